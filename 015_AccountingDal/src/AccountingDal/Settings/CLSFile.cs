@@ -22,10 +22,7 @@ namespace AccountingDal.Settings
                     return null;
                 }
 
-                using var fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                using var br = new BinaryReader(fs);
-                byte[] data = br.ReadBytes((int) br.BaseStream.Length);
-                return data;
+                return File.ReadAllBytes(fileName);
             }
             catch (Exception exc)
             {
