@@ -221,7 +221,7 @@ namespace SolraTix.TableRelationShip
                 Log.Error(ex, "");
                 foreach (MasterRlation master in _masterList)
                 {
-                    master.Childs?.TrySetException(ex);
+                    master.Childs.TrySetException(ex);
                 }
             }
         }
