@@ -421,7 +421,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // When this call opened the transaction, the save is committed or rolled back
                 // here, before the view update. If the steps after this fail, the saved operation
                 // is kept, and the finally block only closes the transaction.
-                if (autoTran & transactionHasBeenCreated)
+                if (autoTran)
                     res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false, "VagozarKardanAsync"));
 
                 var forceUpdateConfig = new ViewChequeMForceUpdateConfig()
