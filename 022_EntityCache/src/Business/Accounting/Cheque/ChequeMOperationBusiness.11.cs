@@ -53,8 +53,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 if (ret.IsSuccess == false)
                     return ret;
             }
-            if (cheques.Any())
-                ret = cheques.FirstOrDefault().Tag.AccessViolation;
+            ret = cheques.FirstOrDefault()?.Tag.AccessViolation;
 
             return new ReturnedSaveFuncInfo { IsSuccess = true };
         }
