@@ -1063,7 +1063,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 var tfSourceGroup = await tafsil.GetTafsilGroupAsync();
                 cls2.MoeinGuid = tfSourceGroup.MoeinPardakhtGuid;
 
-                res.AddReturnedValue(await cls2.SaveAsync(EnSystem.OpClient, token, Priority.Realtime, true, true, false, 10, tranName));
+                res.AddReturnedValue(await cls2.SaveAsync(EnSystem.OpClient, token, tranName: tranName));
             }
             catch (Exception ex)
             {
