@@ -283,9 +283,8 @@ namespace EntityCache.Business.Advertise
             {
                 var lst = await VisitorAdvBusiness.GetAllAsync(contextGuid, visitorGuid);
                 if (lst == null || !lst.Any()) return null;
-                // adv starts as a new instance with IsPishNevis false, so the loop body runs at
-                // least once. The loop then only repeats while the fetched advert has IsPishNevis
-                // true; a null result ends it.
+                // adv starts as a new instance with IsPishNevis false, so the loop body runs
+                // once. Whatever it fetches, an advert of either kind or null, ends the loop.
                 while (!(adv?.IsPishNevis ?? true))
                 {
                     var rand = new Random();
