@@ -68,17 +68,11 @@ namespace EntityCache
                 ret.AddReturnedValue(buffer);
                 if (ret.HasError)
                     return ret;
-                try
-                {
-                    // Cancellation is checked after the buffer is obtained and before any packet is
-                    // sent.
-                    token.ThrowIfCancellationRequested();
-                    ret.AddReturnedValue(await buffer.value.SendData(packets, PriorityLevel));
-                }
-                finally
-                {
-                    buffer.value?.Dispose();
-                }
+                using var customerBuffer = buffer.value;
+                // Cancellation is checked after the buffer is obtained and before any packet is
+                // sent.
+                token.ThrowIfCancellationRequested();
+                ret.AddReturnedValue(await customerBuffer.SendData(packets, PriorityLevel));
             }
             catch (Exception ex)
             {
