@@ -94,7 +94,7 @@ namespace EntityCache.Business.Crm
                 
                 // The new object is returned only when the save reported no errors.
                 var saveResult = await ret.SaveAsync(token);
-                if (saveResult == null || saveResult.HasError)
+                if (saveResult.HasError)
                     throw new Exception($"CallingLine could not be saved.\r\n LineNumber:{lineNumber}\r\n DeviceNumber:{deviceNumber}");
                 
               
