@@ -82,7 +82,6 @@ namespace EntityCache.Business
             var isTransactionContext = string.IsNullOrEmpty(tranName);
             if (isTransactionContext)
                 tranName = Guid.NewGuid().ToString();
-            var isOwn = isTransactionContext;
             try
             {
                 try
@@ -115,7 +114,7 @@ namespace EntityCache.Business
             finally
             {
                 if (isTransactionContext)
-                    reVal.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, reVal.HasError, isOwn));
+                    reVal.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, reVal.HasError, true));
             }
             return reVal;
         }
