@@ -338,19 +338,13 @@ namespace EntityCache.Business.OrderDepot.OrderCouponCalculation
                     List<OrderDetailBusiness> validProducts;
                     List<Guid> lstGuid = new List<Guid>();
 
-                    foreach (var item in dicProductGroupRelation)
+                    if (dicProductGroupRelation.Values.Any(v => v?.Any() == true))
                     {
-                        if (item.Value?.Any() == true)
-                        {
-                            foreach (var groupGuid in item.Value)
-                            {
-                                lstGuid.AddRange(
-                                        order.ListKala.Where(q => !dicProductGroupRelation.TryGetValue(q.ProductGuid, out var groups) || groups?.Any(g => couponDet.ProductGroupList.Select(a => a.EntityGuid).Contains(g)) != true)?
-                                            .Select(q => q.Guid)?
-                                            .ToList()
-                                            );
-                            }
-                        }
+                        lstGuid.AddRange(
+                                order.ListKala.Where(q => !dicProductGroupRelation.TryGetValue(q.ProductGuid, out var groups) || groups?.Any(g => couponDet.ProductGroupList.Select(a => a.EntityGuid).Contains(g)) != true)?
+                                    .Select(q => q.Guid)?
+                                    .ToList()
+                                    );
                     }
 
                     if (lstGuid?.Any() != true)
