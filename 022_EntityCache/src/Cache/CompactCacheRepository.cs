@@ -77,13 +77,9 @@ namespace EntityCache.Cache
         public string ContextGuid { get => Context?.Guid; }
 
         public CompactCacheRepository(ICompactRepository<T> dbRepository, int cachingTime)
+            : this(dbRepository, cachingTime, null)
         {
-            if (IsDisposed)
-                throw new ObjectDisposedException(this.GetType().Name);
-            this.DbRepository = dbRepository;
             this.cachingTime = cachingTime;
-            TimingCache = new TimingCache<Guid, T>(this.Context?.Guid ?? "", MapperForCaching, cachingTime);
-            TimingCache.OnCollect += TimingCache_OnCollect;
         }
 
         [DebuggerStepThrough]
