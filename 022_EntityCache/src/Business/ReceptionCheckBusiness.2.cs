@@ -882,31 +882,26 @@ namespace EntityCache.Business
                                         chequeM.IsSanadAffective = true;
                                     }
 
+                                    if ((chequeM.DebitTafsilGuid ?? Guid.Empty) == Guid.Empty ||
+                                        chequeM.DebitTafsilGuid == ParentDefaults.TafsilCoding.CLSTafsil29766)
+                                    {
+                                        chequeM.DebitTafsilGuid = sandouqGuid;
+                                    }
+
                                     if ((chequeM.CreditTafsilGuid ?? Guid.Empty) == Guid.Empty ||
                                         chequeM.CreditTafsilGuid == ParentDefaults.TafsilCoding.CLSTafsil29766)
                                     {
 
-                                        // Reads DebitTafsilGuid before the debit fix below has
-                                        // run, so an empty or default debit account is treated
-                                        // as the first cash box here.
+                                        // Reads DebitTafsilGuid after the debit fix above, so an
+                                        // empty or default debit account is the first cash box here.
                                         if (chequeM.NewState == ENUMCheck.Refunded)
                                         {
-                                            chequeM.CreditTafsilGuid =
-                                                (chequeM.DebitTafsilGuid ?? Guid.Empty) == Guid.Empty ||
-                                                chequeM.DebitTafsilGuid == ParentDefaults.TafsilCoding.CLSTafsil29766
-                                                    ? sandouqGuid
-                                                    : chequeM.DebitTafsilGuid.Value;
+                                            chequeM.CreditTafsilGuid = chequeM.DebitTafsilGuid.Value;
                                         }
                                         else
                                         {
                                             chequeM.CreditTafsilGuid = sandouqGuid;
                                         }
-                                    }
-
-                                    if ((chequeM.DebitTafsilGuid ?? Guid.Empty) == Guid.Empty ||
-                                        chequeM.DebitTafsilGuid == ParentDefaults.TafsilCoding.CLSTafsil29766)
-                                    {
-                                        chequeM.DebitTafsilGuid = sandouqGuid;
                                     }
 
                                     // The first move out of Undetected must credit a cash box, so
