@@ -132,7 +132,7 @@ namespace EntityCache.Business
             {
                 if (string.IsNullOrEmpty(Name)) ret.AddError(system, "وارد کردن عنوان گروه الزامی است", nameof(Name));
                 if (TafsilGroupGuid == Guid.Empty && (autoFixValidationErrorsCount <= 0 || system == EnSystem.Sepidar)) ret.AddError(system, "لطفا گروه تفصیلی را انتخاب نمایید", nameof(TafsilGroupGuid));
-                if (TafsilGroupGuid == Guid.Empty || GetTafsilGroup(token, tranName) == null)
+                if (GetTafsilGroup(token, tranName) == null)
                 {
                     // Sepidar never has its tafsil group replaced. It always gets an error here
                     // instead.
