@@ -215,10 +215,8 @@ namespace EntityCache.Persistence.Repository.Accounting
                 var data = await AsyncConnection.QueryAsync<KolBusinessWithEmptyConstructor>(query, groupGuid.ToString());
                 // This returns one more than the highest code within startCode..endCode, or
                 // startCode when that range has no rows.
-                var codes = data?.Select(p => p.Code).Where(c => c >= startCode && c <= endCode).ToList();
-                if (codes == null || codes.Count == 0)
-                    return startCode;
-                return codes.Max() + 1;
+                var codes = data.Select(p => p.Code).Where(c => c >= startCode && c <= endCode).ToList();
+                return codes.Count == 0 ? startCode : codes.Max() + 1;
             }
             catch (Exception ex)
             {
