@@ -78,11 +78,7 @@ namespace EntityCache.WebService.Repository
                         List<NoteBusiness> list2 = await NoteMapper.Instance.MapListAsync(e.Connection.Context.Guid, list, null, "", default(CancellationToken));
                         // Read responses are stored in one batch with no delivery reply, unlike
                         // save requests.
-                        var saveRangeResult = await NoteBusiness.SaveRangeAsync(EnSystem.Accounting, false, e.Connection.cancellationToken, list2);
-                        if (saveRangeResult.HasError)
-                        {
-                            Log.Error("Saving notes of read response failed: {Message}", saveRangeResult.GetErrorMessage());
-                        }
+                        (await NoteBusiness.SaveRangeAsync(EnSystem.Accounting, false, e.Connection.cancellationToken, list2)).throwExceptionIfError();
                     }
                     else
                     {
