@@ -32,8 +32,7 @@ namespace TimeAttendanceDAL.Dal.Reports
             try
             {
                 RPTGenDet ret = null;
-                using (SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
-                {
+                using SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
                 SqlCommand cmd = new SqlCommand("sp_ReportGeneratorDHozor_SelectRow", cn);
                 cmd.Parameters.AddWithValue("RepID", pID);
                 cmd.Parameters.AddWithValue("ParameterName", PName);
@@ -45,7 +44,6 @@ namespace TimeAttendanceDAL.Dal.Reports
                     ret = LoadData(contextGuid, dr);
 
                 cn.Close();
-                }
 
                 return ret;
             }
@@ -86,8 +84,7 @@ namespace TimeAttendanceDAL.Dal.Reports
         {
             try
             {
-                using (SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString()))
-                {
+                using SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString());
                 SqlCommand cmd = new SqlCommand("", cn)
                 {
                     CommandType = CommandType.StoredProcedure
@@ -106,7 +103,6 @@ namespace TimeAttendanceDAL.Dal.Reports
                 // ends it.
                 cmd.ExecuteReader();
                 cn.Close();
-                }
 
                 return true;
             }
@@ -121,8 +117,7 @@ namespace TimeAttendanceDAL.Dal.Reports
         {
             try
             {
-                using (SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
-                {
+                using SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
                 SqlCommand cmd = new SqlCommand("[dbo].[sp_ReportGeneratorDHozor_DeleteRow]", cn)
                 {
                     CommandType = CommandType.StoredProcedure
@@ -132,7 +127,6 @@ namespace TimeAttendanceDAL.Dal.Reports
                 await cn.OpenAsync(token);                
                 await cmd.ExecuteNonQueryAsync(token);
                 cn.Close();
-                }
 
                 return true;
             }
@@ -150,8 +144,7 @@ namespace TimeAttendanceDAL.Dal.Reports
                 
                 try
                 {
-                    using (SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
-                    {
+                    using SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
                 SqlCommand cmd = new SqlCommand("[sp_ReportGeneratorDHozor_SelectAll]", cn)
                 {
                     CommandType = CommandType.StoredProcedure
@@ -163,7 +156,6 @@ namespace TimeAttendanceDAL.Dal.Reports
                     while (await dr.ReadAsync(token))
                         ret.Add(LoadData(contextGuid, dr));
                     cn.Close();
-                    }
                 }
                 catch (Exception ex)
                 {
