@@ -367,33 +367,29 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
         {
             try
             {
-                // The connection and command here are inside using blocks, so they are released
-                // on every path.
-                using (SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString()))
-                using (SqlCommand cmd = new SqlCommand("", cn) { CommandType = CommandType.StoredProcedure })
+                using SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString());
+                using SqlCommand cmd = new SqlCommand("", cn) { CommandType = CommandType.StoredProcedure };
+                cmd.Parameters.AddWithValue("Name", this.Name.FixString());
+                cmd.Parameters.AddWithValue("St", this.ST.ToString());
+                cmd.Parameters.AddWithValue("Desc", this.Desc.FixString());
+                await cn.OpenAsync(token);
+                // Zero or below means not yet stored: insert and take the returned key; otherwise
+                // update by ID.
+                if (this.ID <= 0)
                 {
-                    cmd.Parameters.AddWithValue("Name", this.Name.FixString());
-                    cmd.Parameters.AddWithValue("St", this.ST.ToString());
-                    cmd.Parameters.AddWithValue("Desc", this.Desc.FixString());
-                    await cn.OpenAsync(token);
-                    // Zero or below means not yet stored: insert and take the returned key; otherwise
-                    // update by ID.
-                    if (this.ID <= 0)
-                    {
-                        cmd.CommandText = "dbo.sp_Per_Eisar_Insert";
-                        object retval = await cmd.ExecuteScalarAsync(token);
-                        if (retval != null)
-                            this.ID = Convert.ToInt16( retval.ToString());
-                    }
-                    else
-                    {
-                        cmd.CommandText = "dbo.sp_Per_Eisar_Update";
-                        cmd.Parameters.AddWithValue("Id", this.ID);
-                        await cmd.ExecuteNonQueryAsync(token);
-                    }
-                    cn.Close();
-                    return true;
+                    cmd.CommandText = "dbo.sp_Per_Eisar_Insert";
+                    object retval = await cmd.ExecuteScalarAsync(token);
+                    if (retval != null)
+                        this.ID = Convert.ToInt16( retval.ToString());
                 }
+                else
+                {
+                    cmd.CommandText = "dbo.sp_Per_Eisar_Update";
+                    cmd.Parameters.AddWithValue("Id", this.ID);
+                    await cmd.ExecuteNonQueryAsync(token);
+                }
+                cn.Close();
+                return true;
             }
             catch (OperationCanceledException)
             {
@@ -414,17 +410,13 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
         {
             try
             {
-                // The using blocks release the connection even when an exception occurs before
-                // Close.
-                using (SqlConnection cn = new SqlConnection(this.ContextGuid.GetSqlConnectionString()))
-                using (SqlCommand cmd = new SqlCommand("[dbo].[sp_Per_Eisar_DeleteRow]", cn) { CommandType = CommandType.StoredProcedure })
-                {
-                    cmd.Parameters.AddWithValue("Id", this.ID);
-                    await cn.OpenAsync(token);
-                    await cmd.ExecuteNonQueryAsync(token);
-                    cn.Close();
-                    return true;
-                }
+                using SqlConnection cn = new SqlConnection(this.ContextGuid.GetSqlConnectionString());
+                using SqlCommand cmd = new SqlCommand("[dbo].[sp_Per_Eisar_DeleteRow]", cn) { CommandType = CommandType.StoredProcedure };
+                cmd.Parameters.AddWithValue("Id", this.ID);
+                await cn.OpenAsync(token);
+                await cmd.ExecuteNonQueryAsync(token);
+                cn.Close();
+                return true;
             }
             catch (OperationCanceledException)
             {
