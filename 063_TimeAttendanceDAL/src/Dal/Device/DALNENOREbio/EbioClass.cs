@@ -122,7 +122,6 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
                     // has been collected so far.
                     if (!IsLog) return ReturnedValue;
                     // Every record fetched is added, starting with the first.
-                    if (IsLog == true)
                         ReturnedValue.Add(new RecordEbio(dwSEnrollNumber,
                                                      nGMachineNumber,
                                                      nVerifyMode,
@@ -192,7 +191,6 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
                         // With this inner try, an exception from one fetch is logged with the loop
                         // counter and the loop continues without incrementing ix.
                         if (!IsLog) return ReturnedValue;
-                        if (IsLog == true)
                             ReturnedValue.Add(new RecordAllDevice(this.ContextGuid, DeviceId: nGMachineNumber,
                                                      EmployeeCode: nVerifyMode,
                                                      PeriodId: 0,
