@@ -92,7 +92,7 @@ namespace TimeAttendanceDAL.Dal.User
                     // ExecuteScalarAsync returns the first value the procedure selects, if any;
                     // Id is updated only when that value is an integer key.
                     var obj = await cmd.ExecuteScalarAsync(token);
-                    if (obj != null && obj != DBNull.Value && int.TryParse(obj.ToString(), out var newId) && newId != Id)
+                    if (int.TryParse(obj?.ToString(), out var newId))
                         Id = newId;
                     cn.Close();
                     return true;
