@@ -216,16 +216,7 @@ namespace TimeAttendanceDevices.Raltenix
                 returnClass.AddReturnedValue(ex);
               WebErrorLog.ErrorLogInstance.StartLog(ex, "", "GetSystemData");
                 if (isOpened)
-                {
-                    try
-                    {
-                        returnClass.AddReturnedValue(await CloseDeviceAsync());
-                    }
-                    catch (Exception closeEx)
-                    {
-                        returnClass.AddReturnedValue(closeEx);
-                    }
-                }
+                    returnClass.AddReturnedValue(await CloseDeviceAsync());
             }
             // The value is always assigned, even after a failure. Counts that were never read stay
             // 0, malformed ones are -1, and the firmware version may be unset.
@@ -290,16 +281,7 @@ namespace TimeAttendanceDevices.Raltenix
                 returnClass.AddReturnedValue(ex);
                 WebErrorLog.ErrorLogInstance.StartLog(ex, "", "GetSystemTimeAsync");
                 if (isOpened)
-                {
-                    try
-                    {
-                        returnClass.AddReturnedValue(await CloseDeviceAsync());
-                    }
-                    catch (Exception closeEx)
-                    {
-                        returnClass.AddReturnedValue(closeEx);
-                    }
-                }
+                    returnClass.AddReturnedValue(await CloseDeviceAsync());
             }
             // The returned time is always set. A caller should treat DateTime.MinValue as "no time
             // read" and check the collected outcomes.
