@@ -20,6 +20,7 @@ namespace ClientHub.AccountingHubs
 
         private bool _isDisposed = false;
         static Dictionary<string, GoldAndCurrencyHubInstances> _dic = new Dictionary<string, GoldAndCurrencyHubInstances> { };
+        static readonly object _dicLock = new object();
         #endregion
 
         #region Properties
@@ -34,7 +35,10 @@ namespace ClientHub.AccountingHubs
         public static GoldAndCurrencyHubInstances GetInstance(string contextGuid)
         {
             GoldAndCurrencyHubInstances instance;
-            _dic.TryGetValue(contextGuid, out instance);
+            lock (_dicLock)
+            {
+                _dic.TryGetValue(contextGuid, out instance);
+            }
             return instance;
         }
         /// <summary>
@@ -47,12 +51,15 @@ namespace ClientHub.AccountingHubs
             {
 
                 GoldAndCurrencyHubInstances item;
-                _dic.TryGetValue(contextGuid, out item);
+                lock (_dicLock)
+                {
+                    _dic.TryGetValue(contextGuid, out item);
 
-                if (item != null)
-                    return;
+                    if (item != null)
+                        return;
 
-                _dic.Add(contextGuid, instance);
+                    _dic.Add(contextGuid, instance);
+                }
             }
             catch (Exception e)
             {
