@@ -61,7 +61,7 @@ namespace ClientHub.AccountingHubs.Note
 
 
                 });
-                Connection.On<WebNote>("OnGetAllByFilterAsync", (e) =>
+                Connection.On<WebNote>("OnGetAsync", (e) =>
                  {
                      try
                      {
