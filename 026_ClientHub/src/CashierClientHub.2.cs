@@ -105,7 +105,7 @@ namespace ClientHub
                 // Cancelling the token cancels the wait.
                 token.Register(() => _getAllTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetAllAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetAllAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // The list arrives as a push, bounded by GetOutTime and the token.
                 var result = await _getAllTask.Task.WaitAsync<List<WebCashier>>(GetOutTime(), token);
