@@ -81,7 +81,7 @@ namespace ClientHub
                 // Cancelling the token ends the wait early with a cancelled task.
                 token.Register(() => _getAllTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetAllAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetAllAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // Waits for the pushed list, bounded by GetOutTime and the token.
                 var result = await _getAllTask.Task.WaitAsync<List<WebCheckedSave>>(GetOutTime(), token);
