@@ -73,8 +73,8 @@ namespace ClientHub
                     return ret.AddError("ارتباط با سرویس برقرار نمیباشد.");
                 }
 
-                await Connection.SendAsync("GetAllAsync", reportType,hesabGuid,status, token,tranName);
                 _getAllTask = new TaskCompletionSource<List<WebCheckedSave>>();
+                await Connection.SendAsync("GetAllAsync", reportType,hesabGuid,status, token,tranName);
                 // Ten seconds (10 * 1000 ms). A timeout comes back as the cancelled-token error,
                 // and the token does not end this wait.
                 var delayTask = Task.Delay(10 * 1000);
