@@ -76,10 +76,10 @@ namespace ClientHub
                     return ret;
                 }
 
+                _getAllTask = new TaskCompletionSource<byte[]>();
                 // Because token is the last argument, it binds to SendAsync's cancellation
                 // parameter rather than being sent as a hub argument.
                 await Connection.SendAsync("GetAllAsync", filter, system, tranName, token);
-                _getAllTask = new TaskCompletionSource<byte[]>();
                 Task delayTask = Task.Delay(10000);
                 if (await Task.WhenAny(delayTask, _getAllTask.Task) == delayTask)
                 {
