@@ -81,6 +81,7 @@ namespace ClientHub
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                res.AddReturnedValue(ex);
             }
             return res;
         }
@@ -122,13 +123,19 @@ namespace ClientHub
                     return res;
                 }
 
-                // A fresh completion source per call; the "OnGetSettings" handler completes
-                // whichever one is current, so overlapping calls share one server reply and the
-                // earlier awaiter is never completed. There is no timeout here and the token is
-                // not applied, so the await waits until the server pushes settings.
-                _setting = new TaskCompletionSource<List<SolvereneCallCenterBase>>();
+                // A pending completion source is shared by overlapping calls, so they all receive
+                // the next server reply; a new one is created only when none is pending. The token
+                // bounds the wait without cancelling the shared source.
+                TaskCompletionSource<List<SolvereneCallCenterBase>> setting = _setting;
+                if (setting == null || setting.Task.IsCompleted)
+                {
+                    var fresh = new TaskCompletionSource<List<SolvereneCallCenterBase>>();
+                    setting = Interlocked.CompareExchange(ref _setting, fresh, setting) == setting ? fresh : _setting;
+                }
                 await Connection.SendAsync(nameof(GetCallCenterSettings)).ConfigureAwait(false);
-                res.value = await _setting.Task.ConfigureAwait(false);
+                await Task.WhenAny(setting.Task, Task.Delay(Timeout.Infinite, token)).ConfigureAwait(false);
+                token.ThrowIfCancellationRequested();
+                res.value = await setting.Task.ConfigureAwait(false);
             }
             catch (Exception ex)
             {
