@@ -115,7 +115,7 @@ namespace ClientHub
         }
         /// <summary>
         /// Requests settings with a one-way send, then waits for the hub to push them back on
-        /// "OnGetSettings". The token is not passed to the send or to the wait.
+        /// "OnGetSettings". The token is passed to the send and ends the wait when cancelled.
         /// </summary>
         public async Task<ReturnedSaveFuncInfoWithValue<List<SolvereneCallCenterBase>>> GetCallCenterSettings(CancellationToken token = default(CancellationToken))
         {
@@ -137,10 +137,12 @@ namespace ClientHub
                 // The completion source is created before sending so that a fast reply finds it in
                 // place and is not lost.
                 _setting = new TaskCompletionSource<List<SolvereneCallCenterBase>>();
-                await Connection.SendAsync(nameof(GetCallCenterSettings));
+                var pending = _setting;
+                await Connection.SendAsync(nameof(GetCallCenterSettings), token);
                 // Waits until the "OnGetSettings" handler sets the result. An exception is thrown
-                // here only if the send itself fails.
-                res.value = await _setting.Task;
+                // here if the send fails or the token is cancelled.
+                using (token.Register(() => pending.TrySetCanceled()))
+                    res.value = await pending.Task;
             }
             catch (Exception ex)
             {
