@@ -74,9 +74,10 @@ namespace ClientHub.PayamakApi
                 var ret = new ReturnedSaveFuncInfo();
                 try
                 {
-                    // The success report depends only on result.HasError, and the result is not
-                    // merged into ret, so ret carries only caught exceptions.
+                    // The helper's errors are copied to ret, and success is reported only when it
+                    // has none.
                     var result = await HttpHelpers.DeleteAsync(baseAddress + singleEndpoint + id.ToString(), null!, token: token);
+                    ret.AddReturnedValue(result);
                     if (!result.HasError)
                     {
                         reporter.ReportSuccess();
@@ -175,11 +176,14 @@ namespace ClientHub.PayamakApi
                 {
                     // The item is posted to the collection path, with no id in the URL.
                     var result = await HttpHelpers.PostStreamAsync(item, baseAddress + singleEndpoint , new HttpClient(), token: token);
-                    // A non-success status adds nothing to ret, so the returned result carries
-                    // only errors from caught exceptions.
+                    // A non-success status adds an error to ret carrying the status code.
                     if (result.IsSuccessStatusCode)
                     {
                         reporter.ReportSuccess();
+                    }
+                    else
+                    {
+                        ret.AddError($"Save request failed with status {(int)result.StatusCode}.");
                     }
                 }
                 catch (System.Exception ex)
