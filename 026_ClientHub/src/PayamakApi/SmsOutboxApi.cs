@@ -186,11 +186,16 @@ namespace ClientHub.PayamakApi
             {
                 var url = baseAddress + singleEndpoint;
                 var result = await HttpHelpers.PostStreamAsync(item, url, new HttpClient(), token: token);
-                // The response body is never read, so the returned list of ids always stays at its
-                // default; callers only learn success or failure through the absence of errors.
+                // The response body is read only as the error text, so the returned list of ids
+                // always stays at its default; callers only learn success or failure through the
+                // absence of errors.
                 if (result.IsSuccessStatusCode)
                 {
                     reporter.ReportSuccess();
+                }
+                else
+                {
+                    _ = ret.AddError(await result.Content.ReadAsStringAsync());
                 }
             }
             catch (Exception ex)
@@ -209,11 +214,15 @@ namespace ClientHub.PayamakApi
             {
                 var url = baseAddress + listEndpoint;
                 var result = await HttpHelpers.PostStreamAsync(items, url, new HttpClient(), token: token);
-                // As with SaveAsync, only the status code is checked and nothing from the response
-                // is kept.
+                // As with SaveAsync, only the status code is checked; the response body is kept
+                // only as the error text when the status is not a success.
                 if (result.IsSuccessStatusCode)
                 {
                     reporter.ReportSuccess();
+                }
+                else
+                {
+                    _ = ret.AddError(await result.Content.ReadAsStringAsync());
                 }
             }
             catch (Exception ex)
@@ -261,7 +270,7 @@ namespace ClientHub.PayamakApi
                 else
                 {
                     // A non-success response puts the response body into the errors, unlike the
-                    // other calls, which leave the result without an error and without a value
+                    // read calls, which leave the result without an error and without a value
                     // when the status is not a success.
                     _ = ret.AddError(await result.Content.ReadAsStringAsync());
                 }
