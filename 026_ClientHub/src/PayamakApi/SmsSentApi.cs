@@ -109,8 +109,9 @@ namespace ClientHub.PayamakApi
             try
             {
                 var value = await HttpHelpers.DeleteAsync(baseAddress + listEndpoint, list, null, token);
-                // Only the helper's HasError flag decides whether success is reported; the
-                // returned result carries no value.
+                // The helper's errors are copied to the returned result, and only its HasError
+                // flag decides whether success is reported; the returned result carries no value.
+                ret.AddReturnedValue(value);
                 if (value.HasError is false)
                     reporter.ReportSuccess();
             }
@@ -330,10 +331,11 @@ namespace ClientHub.PayamakApi
                 // slash, with no id added.
                 string endpoint = baseAddress + singleEndpoint;
                 var value = await HttpHelpers.PostStreamAsync(item, endpoint, new HttpClient(), null, token);
-                // On a non-success status the result carries no error, so callers can detect a
-                // failed save only from the missing success report.
+                // On a non-success status the result carries an error naming the status code.
                 if (value.IsSuccessStatusCode)
                     reporter.ReportSuccess();
+                else
+                    ret.AddError($"Save failed with status {value.StatusCode}");
             }
             catch (Exception err)
             {
