@@ -39,7 +39,9 @@ public class SmsTemplateApi : ISmsTemplateService
         ReturnedSaveFuncInfo ret = new();
         try
         {
-            if (!(await (baseAddress + singleEndpoint + id.ToString()).DeleteAsync(null, null, token).ConfigureAwait(false)).HasError)
+            var res = await (baseAddress + singleEndpoint + id.ToString()).DeleteAsync(null, null, token).ConfigureAwait(false);
+            ret.AddReturnedValue((ReturnedSaveFuncInfo)res);
+            if (!res.HasError)
                 reporter.ReportSuccess();
         }
         catch (Exception e)
