@@ -162,15 +162,16 @@ namespace ClientHub
                 res.AddReturnedValue(st);
                 if (res.HasError) return res;
 
-                // The request is sent before the completion source exists, so a very quick reply
-                // could find the old source or none.
+                // The completion source exists before the request is sent, so a quick reply finds it.
+                var setting = new TaskCompletionSource<List<SolvereneCallCenterBase>>();
+                _setting = setting;
+
                 await Connection.SendAsync(methodName: "GetCallCenterSetting", token).ConfigureAwait(false);
 
-                _setting = new TaskCompletionSource<List<SolvereneCallCenterBase>>();
-
-                // Nothing in this class completes _setting, so this await ends only when something
-                // outside it sets the result.
-                res.value = await _setting.Task.ConfigureAwait(false);
+                // Nothing in this class sets the result of _setting, so this await ends when something
+                // outside it sets the result or when the token is cancelled.
+                using (token.Register(() => setting.TrySetCanceled()))
+                    res.value = await setting.Task.ConfigureAwait(false);
             }
             catch (Exception e)
             {
