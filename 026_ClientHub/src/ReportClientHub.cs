@@ -127,11 +127,16 @@ namespace ClientHub
                 {
                     return res;
                 }
+                // The completion source exists before the request is sent, so a quick reply finds it.
+                var setting = new TaskCompletionSource<List<SolvereneCallCenterBase>>();
+                _setting = setting;
                 // Without an object cast, the token binds to SendAsync's cancellation parameter.
-                // The hub method then receives no arguments, and the token only cancels sending.
+                // The hub method then receives no arguments.
                 await base.Connection.SendAsync("GetCallCenterSetting",token);
-                _setting = new TaskCompletionSource<List<SolvereneCallCenterBase>>();
-                res.value = await _setting.Task;
+                // Nothing in this class sets the result of _setting, so this await ends when something
+                // outside it sets the result or when the token is cancelled.
+                using (token.Register(() => setting.TrySetCanceled()))
+                    res.value = await setting.Task;
             }
             catch (Exception e)
             {
