@@ -32,10 +32,13 @@ namespace ClientHub
 
 
         /// <summary>
-        /// Up to 20 connection attempts can hold a slot at the same time, so this caps concurrent
-        /// attempts but does not serialize them.
+        /// Up to 20 requests of the derived hubs can hold a slot at the same time.
         /// </summary>
         public SemaphoreSlim _connectionSemaphore = new SemaphoreSlim(20, 20);
+        /// <summary>
+        /// Only one connection attempt can hold the slot at a time, so attempts are serialized.
+        /// </summary>
+        private readonly SemaphoreSlim _generateSemaphore = new SemaphoreSlim(1, 1);
         public CancellationTokenSource? _connectionToken;
         public CancellationTokenSource? _generateConnectionToken;
         /// <summary>
@@ -104,14 +107,15 @@ namespace ClientHub
         private async Task GenerateConnectionAsync(CancellationToken internalToken)
         {
             bool semaphoreHasBeenTaken = false;
+            CancellationTokenSource? attemptSource = null;
             try
             {
                 if (IsDisposed || internalToken.IsCancellationRequested) return;
                 _connectionToken?.Cancel();
-                _connectionToken = new CancellationTokenSource();
+                attemptSource = _connectionToken = new CancellationTokenSource();
                 // Cancelled either by a newer attempt or by replacing _generateConnectionToken.
                 var token = CancellationTokenSource.CreateLinkedTokenSource(_connectionToken.Token, internalToken).Token;
-                await _connectionSemaphore!.WaitAsync();
+                await _generateSemaphore.WaitAsync();
                 semaphoreHasBeenTaken = true;
                 if (IsDisposed || token.IsCancellationRequested) return;
 
@@ -179,6 +183,7 @@ namespace ClientHub
                 // semaphore slot stays taken during the wait. _connectionTask is set only after
                 // the wait, so a first failure surfaces to CheckConnectionAsync as its 10 s
                 // timeout.
+                if (!IsDisposed) attemptSource?.Cancel();
                 await Task.Delay(300000);
                 _ = GenerateConnectionAsync(internalToken);
                 _connectionTask.TrySetResult(new ReturnedSaveFuncInfo(ex));
@@ -187,15 +192,14 @@ namespace ClientHub
             {
                 PacketParser.Utilities.RaiseEvent(Changed, this, new ConnectionEventArgs<HubConnectionState>() { ConnectionData = new List<HubConnectionState>() { HubConnectionState.Disconnected } });
                 Log.Error(ex, "EndPointUrl: " + EndPointUrl);
+                if (!IsDisposed) attemptSource?.Cancel();
                 await Task.Delay(300000);
                 _ = GenerateConnectionAsync(internalToken);
                 _connectionTask.TrySetResult(new ReturnedSaveFuncInfo(ex));
             }
             finally
             {
-                // Not released after disposal, because DisposeAsync has already disposed the
-                // semaphore and set it to null.
-                if (!IsDisposed & semaphoreHasBeenTaken) _connectionSemaphore?.Release();
+                if (semaphoreHasBeenTaken) _generateSemaphore.Release();
             }
         }
 
