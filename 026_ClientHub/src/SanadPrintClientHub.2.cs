@@ -21,6 +21,7 @@ namespace ClientHub
     public class SanadPrintClientHub : RetriableHubConnection, ISanadPrintSignalRClient
     {
         private TaskCompletionSource<WebSanadPrint> _getTask;
+        private readonly SemaphoreSlim _getLock = new SemaphoreSlim(1, 1);
 
         //Propertys
         public string ContextGuid { get; set; }
@@ -71,17 +72,28 @@ namespace ClientHub
                     asType
                 };
 
-                // A fresh source for each call keeps a late reply from an earlier call from being
-                // read as this one's.
-                _getTask = new TaskCompletionSource<WebSanadPrint>();
+                // Calls are taken one at a time, each with a fresh source, so overlapping calls
+                // do not share a slot.
+                await _getLock.WaitAsync(token);
+                WebSanadPrint result;
+                try
+                {
+                    var getTask = new TaskCompletionSource<WebSanadPrint>();
+                    _getTask = getTask;
 
-                // Cancelling the token cancels the wait on the push.
-                token.Register(() => _getTask.TrySetCanceled(token));
+                    // Cancelling the token cancels the wait on the push.
+                    token.Register(() => getTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                    await Connection.InvokeCoreAsync("GetAsync", InvokeParameters.ToArray(), token);
 
-                // The invoke returns before the data does, so this waits for the "OnGetItem" push.
-                var result = await _getTask.Task.WaitAsync<WebSanadPrint>(GetOutTime(), token);
+                    // The invoke returns before the data does, so this waits for the "OnGetItem" push.
+                    result = await getTask.Task.WaitAsync<WebSanadPrint>(GetOutTime(), token);
+                }
+                finally
+                {
+                    _getTask = null;
+                    _getLock.Release();
+                }
 
                 ReturnedSaveFuncInfoWithValue<WebSanadPrint> res = new ReturnedSaveFuncInfoWithValue<WebSanadPrint>();
 
