@@ -121,8 +121,8 @@ namespace ClientHub
 
 
         /// <summary>
-        /// Completes once the channel is secured. The empty catch also swallows the fault set by a
-        /// reset, so the caller cannot tell a reset from success.
+        /// Completes once the channel is secured. The fault set by a reset is passed on to the
+        /// caller, so a reset is not taken for success.
         /// </summary>
         public async Task SecureChannel()
         {
@@ -133,7 +133,7 @@ namespace ClientHub
 
             }
             catch
-            { }
+            { throw; }
         }
 
         void Cancel()
