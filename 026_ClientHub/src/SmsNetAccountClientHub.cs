@@ -214,6 +214,12 @@ namespace ClientHub
  
                 var t = await Connection.InvokeAsync<ReturnedSaveFuncInfoWithValue<decimal>>("CheckAccountCreditAsync", accountId, (object)token);
                 res.AddReturnedValue(t);   
+                if (res.HasError)
+                {
+                    return res;
+                }
+
+                res.value = t.value;
             }
             catch (Exception e)
             {
