@@ -79,7 +79,13 @@ namespace ClientHub
                     await this.Connection.StopAsync();
                     return ret.AddError("ارتباط با سرویس برقرار نمیباشد.");
                 }
-                ret.AddReturnedValue(await Connection.InvokeAsync<ReturnedSaveFuncInfoWithValue<List<int>>>("SaveAsync", item, token));
+                var res = await Connection.InvokeAsync<ReturnedSaveFuncInfoWithValue<List<int>>>("SaveAsync", item, token);
+                ret.AddReturnedValue(res);
+                if (ret.HasError)
+                {
+                    return ret;
+                }
+                ret.value = res.value;
             }
             catch (Exception ex)
             {
