@@ -95,7 +95,7 @@ namespace ClientHub
                 // leaving it until the timeout.
                 token.Register(() => _getAllTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetAllAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetAllAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // The server's answer arrives as a separate push, so this waits for it with the
                 // GetOutTime limit.
@@ -133,7 +133,7 @@ namespace ClientHub
 
                 // Invokes "GetAsync", whose reply comes back on the "OnGetAsync" event rather than
                 // as a return value.
-                await Connection.InvokeAsync("GetAsync", InvokeParameters.ToArray(),cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 var result = await _getTask.Task.WaitAsync<WebTafsilGroup>(GetOutTime(), token);
 
