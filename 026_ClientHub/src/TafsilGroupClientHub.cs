@@ -99,11 +99,12 @@ namespace ClientHub
                 if (res.HasError)
                     return res;
 
+                _getAllTask = new TaskCompletionSource<List<WebTafsilGroup>>();
+
                 //send request
                 await Connection.SendAsync("GetAllAsync", status, token, tranName);
 
                 //wait for response
-                _getAllTask = new TaskCompletionSource<List<WebTafsilGroup>>();
                 // 10 * 1000 ms is ten seconds. The token does not shorten this wait, and a timeout
                 // returns the same cancelled error as a cancelled token.
                 var delayTask = Task.Delay(10 * 1000);
@@ -156,11 +157,12 @@ namespace ClientHub
                 if (res.HasError)
                     return res;
 
+                _getTask = new TaskCompletionSource<WebTafsilGroup>();
+
                 //send request
                 await Connection.SendAsync("GetAsync", guid, token, tranName);
 
                 //wait for response
-                _getTask = new TaskCompletionSource<WebTafsilGroup>();
                 var delayTask = Task.Delay(10 * 1000);
                 var winner = await Task.WhenAny(delayTask, _getTask.Task);
                 if (winner == delayTask)
