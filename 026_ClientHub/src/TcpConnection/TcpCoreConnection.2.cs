@@ -314,6 +314,7 @@ namespace ClientHub.TcpConnection
             {
                 try
                 {
+                    _isStoped = false;
                     // The socket is opened only on the first Start. Later calls reuse the existing
                     // connection, and the TcpClient constructor connects synchronously, so a
                     // refused connection throws into the catch blocks below.
@@ -540,8 +541,8 @@ namespace ClientHub.TcpConnection
             }
             catch (InvalidOperationException sefe)
             {
-                // This exception is not added to the result, so the caller gets a result with no
-                // error even though nothing was sent.
+                // This exception is added to the result, so the caller sees that nothing was sent.
+                ret.AddReturnedValue(sefe);
                 if (sefe.Message.ToLower().Contains("The 'SendCoreAsync' method cannot be called if the connection is not active".ToLower()) == false)
                 {
                     WebErrorLog.Instance.StartLog(sefe);
@@ -580,8 +581,8 @@ namespace ClientHub.TcpConnection
                     {
                         return Task.CompletedTask;
                     }
-                    // The flag lets stop work run once per instance. It is never cleared, so after
-                    // a later Start a second Stop does nothing.
+                    // The flag lets stop work run once per start. Start clears it, so after a
+                    // later Start a second Stop runs again.
                     if (this._isStoped == true)
                     {
                         return Task.CompletedTask;
@@ -644,7 +645,8 @@ namespace ClientHub.TcpConnection
                         _connection.Received -= _connection_Received;
                         _connection.Disposed -= _connection_Disposed;
                     }
-                    // The inner connection is only let go here, not disposed.
+                    // The inner connection is disposed and let go here.
+                    (_connection as IDisposable)?.Dispose();
                     _connection = null;
                     {
                         _tokenSource?.Cancel();
