@@ -503,8 +503,9 @@ namespace ClientHub.TcpConnection
             }
             catch (InvalidOperationException ex)
             {
-                // Inactive-connection errors are not logged. No error entry is added to the
+                // Inactive-connection errors are not logged. They are still recorded in the
                 // result.
+                ret.AddReturnedValue(ex);
                 if (!ex.Message.ToLower().Contains("The 'SendCoreAsync' method cannot be called if the connection is not active".ToLower()))
                 {
                     Log.Error(ex, "");
@@ -596,6 +597,7 @@ namespace ClientHub.TcpConnection
                         // this instance.
                         _connection.Received -= _connection_Received;
                         _connection.Disposed -= _connection_Disposed;
+                        (_connection as IDisposable)?.Dispose();
                     }
                     _connection = null;
                     token?.Cancel();
