@@ -210,20 +210,23 @@ public class BackGroundManager
     private async Task LoadBackGroundsAsync(CacheBaseForm owner, CancellationToken token)
     {
         // Repeats passes over the slides until ListData is cleared or replaced by a list of one or
-        // fewer, for example by ForceToSetBackGround.
+        // fewer, for example by ForceToSetBackGround, or a pass finds no slide with an image.
         while ((ListData?.Count ?? 0) > 1)
         {
             try
             {
-                // A disposed form ends the rotation; cancellation only abandons the current pass
-                // and is caught below.
-                if (owner.IsDisposed) break;
+                // A disposed form or a cancelled token ends the rotation; a cancellation during a
+                // pass abandons that pass and is caught below.
+                if (owner.IsDisposed || token.IsCancellationRequested) break;
+                bool shown = false;
                 foreach (var link in ListData)
                 {
                     token.ThrowIfCancellationRequested();
                     if (link?.Image == null) continue;
                     await LoadBackGroundAsync(owner, link, token).ConfigureAwait(false);
+                    shown = true;
                 }
+                if (!shown) break;
             }
             catch (OperationCanceledException) { }
             catch (Exception ex)
