@@ -24,6 +24,7 @@ namespace FormCustom.Assistance.Formatters {
 
         public string Format(string format, object arg, IFormatProvider formatProvider)
         {
+            if (format == null) format = "c";
             long? num;
             if (arg is decimal?)
             {
