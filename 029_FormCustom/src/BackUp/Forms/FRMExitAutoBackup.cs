@@ -124,6 +124,8 @@ namespace FormCustom.BackUp.Forms
 
 					if(item.DriveType != DriveType.CDRom && item.IsReady && info.Path != "")
 					{
+						try
+						{
 						// Folders on NTFS drives are created with the compressed attribute.
 						if(info.DriveInfo.DriveFormat == "NTFS")
 						{
@@ -135,6 +137,11 @@ namespace FormCustom.BackUp.Forms
 						}
 
 						lsPathInformation.Add(info);
+						}
+						catch(Exception ex)
+						{
+							Log.Error(ex , "");
+						}
 
 					}
 
@@ -416,12 +423,14 @@ namespace FormCustom.BackUp.Forms
 							{
 								line = 103;
 
-								// ret collects the results from every drive, so HasError reflects
-								// all the copies made so far, not only this one.
-								ret.AddReturnedValue(_Backup(item.Path));
+								// ret collects the results from every drive; this drive's own
+								// result decides its row.
+								var driveRet = _Backup(item.Path);
+								ret.AddReturnedValue(driveRet);
 
-								if(ret.HasError)
+								if(driveRet.HasError)
 								{
+									SetGrid(item.Path , "پشتیبان با شکست مواجه شد" , 1);
 									continue;
 								}
 
