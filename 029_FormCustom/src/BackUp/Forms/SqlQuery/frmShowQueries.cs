@@ -212,7 +212,7 @@ namespace FormCustom.BackUp.Forms.SqlQuery
                 for (int i = 0; i <= DGrid.RowCount - 1; i++)
                 {
                     DGrid[dgChecked.Index, i].Value = !(bool)DGrid[dgChecked.Index, i].Value;
-                    ((JallaLio.AssistanceClasses.SqlQuery)sqlQueryBindingSource.Current).IsChecked = (bool)DGrid[dgChecked.Index, i].Value;
+                    ((JallaLio.AssistanceClasses.SqlQuery)DGrid.Rows[i].DataBoundItem).IsChecked = (bool)DGrid[dgChecked.Index, i].Value;
                 }
                 HighLightGrid();
             }
