@@ -691,17 +691,21 @@ namespace FormCustom
             {
                 foreach (Control c in pobj)
                 {
+                    bool isExceptionControl = false;
                     if (exceptionControlsName != null && exceptionControlsName.Any())
                         foreach (string exceptionContrl in exceptionControlsName)
                         {
                             if (c.Name.ToLower() == exceptionContrl.ToLower())
                             {
-                                // This return leaves the whole call, not only the current control,
-                                // so controls after a matching name are not wired.
-                                return;
+                                // A matching name skips only this control and its children;
+                                // the controls after it are still wired.
+                                isExceptionControl = true;
+                                break;
                             }
 
                         }
+                    if (isExceptionControl)
+                        continue;
                     if (c is CheckBox checkBoxTemp)
                         checkBoxTemp.CheckedChanged += c_ControlChanged;
                     else
@@ -769,7 +773,7 @@ namespace FormCustom
         }
 
         /// <summary>
-        /// Only the listed exact input types mark the form as changed. Labels and other controls
+        /// Only the listed exact input types and any text box mark the form as changed. Labels and other controls
         /// whose text changes are ignored.
         /// </summary>
         private void c_ControlChanged(object sender, EventArgs e)
@@ -786,7 +790,7 @@ t == typeof(MaskedTextBoxAdv) ||
 t == typeof(CheckBox) ||
 t == typeof(TextBoxFa) ||
 t == typeof(DateBoxFa) ||
-t == typeof(TextBoxBase)
+sender is TextBoxBase
 )
                     IsFormContentsChanged = true;
             }
