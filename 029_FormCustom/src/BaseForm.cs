@@ -428,11 +428,12 @@ namespace FormCustom
             try
             {
                 // The exact runtime type is compared, so a control derived from a listed type does
-                // not mark the form changed unless its own type is listed.
+                // not mark the form changed unless its own type is listed. Any control derived from
+                // TextBoxBase counts.
                 var t = ((Control)sender).GetType();
                 if (t == typeof(ComboBox) || t == typeof(DevComponents.DotNetBar.Controls.ComboBoxEx) || t == typeof(NumericUpDown)
                     || t == typeof(DevComponents.DotNetBar.Controls.MaskedTextBoxAdv) || t == typeof(CheckBox) || t == typeof(TextBoxFa)
-                    || t == typeof(DateBoxFa) || t == typeof(TextBoxBase))
+                    || t == typeof(DateBoxFa) || typeof(TextBoxBase).IsAssignableFrom(t))
                     IsFormContentsChanged = true;
             }
             catch (Exception ex)
