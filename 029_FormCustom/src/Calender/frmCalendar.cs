@@ -88,9 +88,8 @@ namespace FormCustom.Calender
                     {
                         txtDate.MiladiDate = CurrentObject?.DateM ?? DateTime.Now;
                         chbHoliday.Checked = CurrentObject?.STRasmi ?? false;
-                        // Only the first time-window row gets no OnDelete handler, so its delete
-                        // action has no effect on the form; rows from the saved list and rows
-                        // added later are removable.
+                        // Every time-window row gets an OnDelete handler, so the initial blank
+                        // row, rows from the saved list and rows added later are removable.
                         txtMonasebat.Text = CurrentObject?.Monasebat ?? "";
                         txtDescription.Text = CurrentObject?.Description ?? "";
 
@@ -105,6 +104,7 @@ namespace FormCustom.Calender
                             };
 
                             SafeTask.Run(() => ucTimeSendSms.InitAsync(ContextGuid, null, Aggregator));
+                            ucTimeSendSms.OnDelete += UcTimeSendSms_OnDelete;
                             pnlSmsConfigs.Controls.Add(ucTimeSendSms);
                         }
                         else
