@@ -149,7 +149,7 @@ public static partial class ControlUtilities
 			foreach (Control c in objects)
 			{
 				ChangeControlText(controlsEvent, c, config, events);
-				if (c.Controls.Count > 0)
+				if (c.Controls.Count > 0 && !(c is UserControl))
 				{
 					CeckControl(controlsEvent, c.Controls, config, events);
 				}
@@ -304,10 +304,7 @@ public static partial class ControlUtilities
 						}
 					}
 
-					foreach (Control crl in userControl.Controls)
-					{
-						ChangeControlText(handledEvents, crl, config, events);
-					}
+					CeckControl(handledEvents, userControl.Controls, config, events);
 
 					break;
 				}
