@@ -119,9 +119,11 @@ namespace FormCustom.CurrencyTextBox
                     default:
                         break;
                 }
-                // Replaces the caller's event with a handled Keys.None, so the text box never
-                // inserts the typed character. This happens for every key, not only the ones
-                // mapped here.
+                // Marks the caller's event handled with its key press suppressed, then replaces
+                // it with a handled Keys.None, so the text box never inserts the typed character.
+                // This happens for every key, not only the ones mapped here.
+                e.SuppressKeyPress = true;
+                e.Handled = true;
                 e = new KeyEventArgs(Keys.None) { Handled = true };
             }
             catch (Exception exp)
