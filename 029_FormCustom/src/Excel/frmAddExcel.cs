@@ -127,9 +127,9 @@ namespace FormCustom.Excel
                                 item.RowIndex = 0;
                             }
 
-                        // The field is picked from Filds by colIndex, not by the clicked menu
+                        // The field is picked from Filds by the position of the clicked menu
                         // item.
-                        dal.Filds[colIndex].RowIndex = colIndex;
+                        dal.Filds[CmItems.Items.IndexOf(mnu)].RowIndex = colIndex;
                         DGrid.Columns[colIndex - 1].DefaultCellStyle.BackColor = Color.Thistle;
 
                         // Passing colIndex makes the header of this column show the chosen field
@@ -138,7 +138,7 @@ namespace FormCustom.Excel
                     }
                     else
                     {
-                        dal.Filds[colIndex].RowIndex = 0;
+                        dal.Filds[CmItems.Items.IndexOf(mnu)].RowIndex = 0;
                         DGrid.Columns[colIndex - 1].DefaultCellStyle.BackColor = Color.White;
                         ReDrawHeaders();
                     }
@@ -418,8 +418,9 @@ namespace FormCustom.Excel
         }
 
         /// <summary>
-        /// Once the scroll position passes 70% of the current row count, up to 100 more rows from
-        /// _list are appended. For example, with 50 rows, NewValue 36 gives 72, so rows are added.
+        /// Once the scroll position passes 70% of the current row count, up to 100 more records,
+        /// as many as _list has left, are appended. For example, with 50 rows, NewValue 36 gives
+        /// 72, so rows are added.
         /// </summary>
         private void DGrid_Scroll(object sender, ScrollEventArgs e)
         {
@@ -434,7 +435,7 @@ namespace FormCustom.Excel
                     List<object> list = NextItems(DGrid.RowCount, 100);
                     foreach (var listItem in list)
                     {
-                        DGrid.Rows.Add(listItem);
+                        DGrid.Rows.Add(dal.Records.ElementAt(DGrid.RowCount).ItemsForBing2Grid.Select(p => (object)p).ToArray());
                         max_rows_added++;
                     }
                 }
