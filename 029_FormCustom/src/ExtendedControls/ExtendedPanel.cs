@@ -50,6 +50,10 @@ namespace FormCustom.ExtendedControls
             }
         }
 
+        protected override void OnPaintBackground(PaintEventArgs e)
+        {
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             // Maps the percentage to alpha with integer division: 50 gives 50 * 255 / 100 = 127,
