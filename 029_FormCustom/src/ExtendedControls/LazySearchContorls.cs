@@ -75,7 +75,7 @@ namespace FormCustom.ExtendedControls
         private async void ScrollBar_Scroll(object sender, ScrollEventArgs e)
         {
 
-            if(this.Items == null|| this.bindingSource == null|| this.Items.Count() == 0)
+            if(this.Items == null|| this.bindingSource == null|| this.Items.Count() == 0|| this.bindingSource.Count == 0)
                 return;
 
             // With 50 rows bound, a new scroll value of 36 gives 72 and loads more; 35 gives
@@ -86,9 +86,9 @@ namespace FormCustom.ExtendedControls
 
                 try
                 {
-                    // The comparison is in whole pages of perPage, using integer division.
-                    var itemCount = this.Items.Count() / this.perPage;
-                    var bindingSourceCount = this.bindingSource.Count / this.perPage;
+                    // The comparison is in rows, so a final partial page is still appended.
+                    var itemCount = this.Items.Count();
+                    var bindingSourceCount = this.bindingSource.Count;
                     if (itemCount == bindingSourceCount)
                         return;
                   
@@ -171,8 +171,8 @@ namespace FormCustom.ExtendedControls
             }
 
 
-            // Takes a snapshot of Items. The Where calls below are deferred and run only when a
-            // page is taken.
+            // Takes a snapshot of Items. Each Where call below runs at once, while SeachText
+            // holds its word.
             this.SearchedItems = this.Items.ToList();
 
 
@@ -183,7 +183,8 @@ namespace FormCustom.ExtendedControls
             foreach (var item in PacketParser.Text.SplitString(seachText, " /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:"))
             {
 
-                this.SeachText = item;
+                if (!string.IsNullOrEmpty(item))
+                    this.SeachText = item;
                 if (token.IsCancellationRequested || IsDisposed)
                     return ;
 
@@ -191,12 +192,12 @@ namespace FormCustom.ExtendedControls
                     if (isFirst || this.OtherExpresion == null)
                     {
                         isFirst = false;
-                        this.SearchedItems = this.SearchedItems?.Where(FirstExpresion);
+                        this.SearchedItems = this.SearchedItems?.Where(FirstExpresion).ToList();
 
                     }
                     else
                     {
-                        this.SearchedItems = this.SearchedItems?.Where(this.OtherExpresion);
+                        this.SearchedItems = this.SearchedItems?.Where(this.OtherExpresion).ToList();
 
                     }
 
@@ -206,7 +207,7 @@ namespace FormCustom.ExtendedControls
             if (token.IsCancellationRequested || this.IsDisposed)
                 return;
            
-            // ToList evaluates the chained filters only as far as the first page.
+            // The filters have already run; this takes the first page.
             this.SetControlDataSource(this.SearchedItems.Take(this.perPage).ToList());
 
         }
