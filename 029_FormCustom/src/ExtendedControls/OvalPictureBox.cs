@@ -81,10 +81,10 @@ namespace FormCustom.ExtendedControls
 				Bitmap bitmap = null;
 				if (Image != null)
 				{
-					bitmap = new Bitmap(Image);
+					using Bitmap source = new Bitmap(Image);
 					// The 3-pixel margin on every ellipse bound keeps the antialiased edge inside
 					// the control.
-					bitmap = new Bitmap(bitmap, new Size(Width - 3, Height - 3));
+					bitmap = new Bitmap(source, new Size(Width - 3, Height - 3));
 				}
 				else
 				{
@@ -92,9 +92,11 @@ namespace FormCustom.ExtendedControls
 				}
 
 				brush = new TextureBrush(bitmap);
+				using Bitmap textureSource = bitmap;
 				using Graphics graphics = Graphics.FromImage(bitmap);
 				graphics.FillRectangle(Brushes.White, 0, 0, Width - 3, Height - 3);
 				bitmap = new Bitmap(Width - 3, Height - 3, graphics);
+				bitmap.Dispose();
 			}
 			catch
 			{
@@ -102,9 +104,10 @@ namespace FormCustom.ExtendedControls
 			}
 
 			e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-			System.Drawing.Drawing2D.GraphicsPath path = new();
+			using System.Drawing.Drawing2D.GraphicsPath path = new();
 			path.AddEllipse(0, 0, Width - 3, Height - 3);
 			e.Graphics.FillPath(brush, path);
+			brush.Dispose();
 		}
 
 		private string CreateText(string colorBaseText)
