@@ -80,6 +80,8 @@ public sealed class BlinkingLabel : Label
             while (!token.IsCancellationRequested)
             {
                 await Task.Delay(500);
+                if (token.IsCancellationRequested)
+                    break;
                 BackColor = _isFirstColor ? BackColor1 : BackColor2;
                 _isFirstColor = !_isFirstColor;
             }
