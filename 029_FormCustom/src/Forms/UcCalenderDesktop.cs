@@ -369,7 +369,13 @@ namespace FormCustom.Forms
                     line = 8;
                     // The splitter returns one entry per stored note. A note from another cashier
                     // comes back as an empty string, so it still produces a blank item.
-                    foreach (var note in await DescriptionSpliterReturnAsync(pCurrent?.Description ?? "", token))
+                    var lstNotes = await DescriptionSpliterReturnAsync(pCurrent?.Description ?? "", token);
+                    if (this.IsDisposed || token.IsCancellationRequested)
+                    {
+
+                        return;
+                    }
+                    foreach (var note in lstNotes)
                     {
                         line = 9;
                         var noteMenuItem = new ToolStripMenuItem() { Name = "Note" + index.ToString(), AutoSize = true, BackColor = Color.LightSeaGreen, Text = note };
@@ -393,8 +399,14 @@ namespace FormCustom.Forms
                     }
 
                     line = 14;
+                var lstBedehi = await GetListBedehi(token);
+                    if (this.IsDisposed || token.IsCancellationRequested)
+                    {
+
+                        return;
+                    }
                 var asd = contextMenuStrip1.Items;
-                    asd.AddRange(CreateBedahiToolStrip(await GetListBedehi(token)).ToArray()); 
+                    asd.AddRange(CreateBedahiToolStrip(lstBedehi).ToArray()); 
                         
                     
 
@@ -461,9 +473,8 @@ namespace FormCustom.Forms
                     lstTempTatili = LstCalender?.Where(p => p.STRasmi);
 
                     line = 10;
-                    // Trim is called on Description, so a row whose Description is null throws
-                    // here.
-                    lstTempDescription = LstCalender?.Where(p => !string.IsNullOrEmpty(p.Description.Trim()));
+                    // A row whose Description is null or blank is skipped.
+                    lstTempDescription = LstCalender?.Where(p => !string.IsNullOrEmpty(p.Description?.Trim()));
                     line = 11;
                 }
 
@@ -576,7 +587,7 @@ namespace FormCustom.Forms
                 // optionally followed by '#'. Splitting a match on '[' gives three parts: an empty
                 // string, "guid]" and "text]". Parts 1 and 2 are therefore read after removing
                 // ']'.
-                string Pattern = @"\[(?<CashierGuids>)[a-fA-F0-9-]+\]\[(?<Text>)[\u0600-\u06ff\sa-zA-Z0-9#$+-@$()%~]+\]\#*";
+                string Pattern = @"\[(?<CashierGuids>)[a-fA-F0-9-]+\]\[(?<Text>)[^\[\]]+\]\#*";
                 System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(Pattern, System.Text.RegularExpressions.RegexOptions.Compiled | System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 var Matches = regex.Matches(Description);
                 if (Matches.Count > 0)
@@ -623,7 +634,7 @@ namespace FormCustom.Forms
                 var pCashierGuid = (await EntityCache.Business.Accounting.CashierBusiness.GetCurrentCashierAsync(
                 ContextGuid)).Guid;
 
-                string Pattern = @"\[(?<CashierGuids>)[a-fA-F0-9-]+\]\[(?<Text>)[\u0600-\u06ff\sa-zA-Z0-9#$+-@$()%~]+\]\#*";
+                string Pattern = @"\[(?<CashierGuids>)[a-fA-F0-9-]+\]\[(?<Text>)[^\[\]]+\]\#*";
                 System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(Pattern, System.Text.RegularExpressions.RegexOptions.Compiled | System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 var Matches = regex.Matches(Description);
                 if (Matches.Count > 0)
@@ -728,9 +739,14 @@ namespace FormCustom.Forms
                     InputTextToSave = "[" + pCashierGuid.ToString()+ "]" + "[" + NoteText + "]";
 
                     var dtSelected = monthCalender.GetSelectedDateInDateTime();
-                    // The day must exist in LstCalender. Otherwise Cur is null, the exception is
-                    // only logged, and the reload still runs.
-                    var Cur = LstCalender.Where((p) => p.DateM.Date == dtSelected.Date).SingleOrDefault();
+                    // The day must exist in LstCalender. Otherwise Cur is null and an error is
+                    // shown to the user.
+                    var Cur = LstCalender?.Where((p) => p.DateM.Date == dtSelected.Date).SingleOrDefault();
+                    if (Cur == null)
+                    {
+                        ret.AddError(EnSystem.AllSystems, "Selected Day Not Found In Calender");
+                        return;
+                    }
                     {
                         //متن یادداشت از قبل وجود دارددر این صورت ان را نیز در کنار می فرستیم
                         Cur.Description = Cur.Description + InputTextToSave;
