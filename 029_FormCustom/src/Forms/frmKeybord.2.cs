@@ -97,8 +97,7 @@ namespace FormCustom.Forms
                 switch (keyData)
                 {
                     case Keys.Up:
-                        // Up and Down step by a fixed 5000. The step is applied to Price, not to
-                        // the text being typed.
+                        // Up and Down step by a fixed 5000 from the text shown.
                         ucNumberPanel1_OnIncrease(5000, null);
                         break;
 
@@ -240,7 +239,8 @@ namespace FormCustom.Forms
                 Text = text;
                 if (Price != 0)
                 {
-                    Price = Utilities.ParseToDecimal(txtPrice.Text, decimal.Zero, 0);
+                    this.Price = Price;
+                    txtPrice.Text = type == EnWageCalculationMethod.Amount ? Price.ToString("N0") : Price.ToString();
                 }
 
 
@@ -301,11 +301,12 @@ namespace FormCustom.Forms
         {
             try
             {
-                // A step that would take the value below zero is ignored. With Price at 3000, Down
+                // A step that would take the value below zero is ignored. With 3000 shown, Down
                 // leaves the text unchanged.
-                if (Price - (decimal)value >= 0)
+                var current = Utilities.ParseToDecimal(txtPrice.Text, decimal.Zero, 3);
+                if (current - (decimal)value >= 0)
                 {
-                    txtPrice.Text = (Price - (decimal)value).ToString("N0");
+                    txtPrice.Text = (current - (decimal)value).ToString("N0");
                 }
             }
             catch (Exception ex)
@@ -320,7 +321,8 @@ namespace FormCustom.Forms
         {
             try
             {
-                txtPrice.Text = (Price + (decimal)value).ToString("N0");
+                var current = Utilities.ParseToDecimal(txtPrice.Text, decimal.Zero, 3);
+                txtPrice.Text = (current + (decimal)value).ToString("N0");
             }
             catch (Exception ex)
             {
@@ -486,7 +488,8 @@ namespace FormCustom.Forms
                     Type = EnWageCalculationMethod.Percent;
                 }
 
-                // Price is set only on OK. After Cancel it keeps whatever value it had.
+                // Price is read back from the text only on OK. After Cancel it keeps the value
+                // given to the constructor.
                 Price = Utilities.ParseToDecimal(txtPrice.Text, decimal.Zero, 3);
                 DialogResult = DialogResult.OK;
                 Close();
