@@ -469,9 +469,8 @@ namespace FormCustom.Forms
         {
             try
             {
-                // The cap applies only when the form was opened with a non-null Type. When the
-                // user chooses Percent with a null Type, the check is skipped.
-                if (!rbPercent.Checked || Type == null)
+                // The cap applies whenever rbPercent is checked, whether Type was given or not.
+                if (!rbPercent.Checked)
                     return;
                 if (Utilities.ParseToDecimal(txtPrice.Text, decimal.Zero, 0) <= 100)
                     return;
