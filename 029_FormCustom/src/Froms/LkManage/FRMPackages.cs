@@ -23,14 +23,17 @@ namespace FormCustom.Froms.LkManage
 		}
 
 		/// <summary>
-		/// KeyPreview is on, so any key pressed anywhere on the form clicks the exit button and
-		/// closes the form, not only Escape.
+		/// KeyPreview is on, so Escape pressed anywhere on the form clicks the exit button and
+		/// closes the form.
 		/// </summary>
 		public void FRMPackages_KeyDown(object sender, KeyEventArgs e)
 		{
 			try
 			{
-				BTNCancel.PerformClick();
+				if (e.KeyCode == Keys.Escape)
+				{
+					BTNCancel.PerformClick();
+				}
 			}
 			catch (Exception ex)
 			{
