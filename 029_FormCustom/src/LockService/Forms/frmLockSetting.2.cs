@@ -174,10 +174,11 @@ namespace FormCustom.LockService.Forms
             catch (Exception ex)
             {
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                res.AddError(ex.Message);
             }
             finally
             {
-                // If an exception is only logged, res has no error, so the dialog still closes
+                // An exception is recorded in res as an error, so the dialog does not close
                 // with OK.
                 if (res.HasError)
                 {
