@@ -327,8 +327,8 @@ namespace FormCustom.Menu
         {
            try
             {
-                // Double-click runs the current item without the Enable check that Enter applies.
-                if (this.Current == null)
+                // Double-click runs the current item with the same Enable check that Enter applies.
+                if (this.Current == null || !this.Current.Enable)
                 {
                     return;
                 }
