@@ -58,6 +58,11 @@ namespace FormCustom.Notification
         {
             try
             {
+                _title = title;
+                _message = message;
+                _status = icon;
+                _clickAction = clickAction;
+                _doubleClickAction = doubleClickAction;
                 _autoDisposedToken?.Cancel();
                 // Linking to the caller's token means either the caller or a later update can
                 // cancel this round.
