@@ -63,7 +63,6 @@ namespace PayamakUi.Forms.FRMOthers
                     if (form?.IsDisposed ?? true)
                     {
                         form = new frmLockNotify(contextGuid);
-                        _intance = new Dictionary<string, frmLockNotify>();
                         _intance.Remove(contextGuid);
                         _intance.Add(contextGuid, form);
                     }
