@@ -161,6 +161,14 @@ namespace FormCustom.ServiceManagement
                         picRestart.Image = Resources.WinService_restart;
 
                         break;
+                    case ServiceStatus.Stopped:
+                        lblStart.Enabled = true;
+                        picStart.Enabled = true;
+                        picStart.Image = Resources.WinService_start;
+                        lblUninstall.Enabled = true;
+                        picUninstall.Enabled = true;
+                        picUninstall.Image = Resources.WinService_Uninstall;
+                        break;
                     case ServiceStatus.NotFound:
                         lblInstall.Enabled = true;
                         picInstall.Enabled = true;
