@@ -74,7 +74,7 @@ namespace FormCustom.ServiceManagement
                         ConnectionString = Config.ConnectionString;
                         txtIP.Text = config.Ip;
                         // Assigning the value raises nudPort_ValueChanged, which writes it back to
-                        // Config.Port. A port outside the 0–9999 designer range throws and is
+                        // Config.Port. A port outside the 0–65535 designer range throws and is
                         // logged by the catch below.
                         nudPort.Value = config.Port;
                         lblSetUpIp.Text = config.SetUpIp;
@@ -732,7 +732,7 @@ namespace FormCustom.ServiceManagement
             nudPort.Font = new Font("B Yekan", 9.75F);
             nudPort.Location = new Point(315, 59);
             nudPort.Margin = new Padding(4, 3, 4, 3);
-            nudPort.Maximum = new decimal(new int[] { 9999, 0, 0, 0 });
+            nudPort.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             nudPort.Name = "nudPort";
             nudPort.Size = new Size(83, 27);
             nudPort.TabIndex = 1;
