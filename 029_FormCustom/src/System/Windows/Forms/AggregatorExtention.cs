@@ -91,6 +91,7 @@ namespace System.Windows.Forms
                 } while (!uc.IsHandleCreated);
                 if (!uc.Visible || !uc.Enabled) { throw new Exception("UserControl(" + uc.Name + ") is invisible! or not enabled!" + $"/MemberName:{memberName}/sourceFilePath:{sourceFilePath}"); };
                 var frm = new TaskCompletionSource<FrmShowErrorMessage>();
+                token.Token.Register(() => frm.TrySetCanceled());
                 if (uc.IsDisposed || token.IsCancellationRequested)
                 {
                     return DialogResult.Cancel;
@@ -100,14 +101,15 @@ namespace System.Windows.Forms
                     try
                     {
                         var f = new FrmShowErrorMessage(((CacheBaseForm)uc.FindForm()).ContextGuid, returnedInfo, title);
-                        // The result is set before Show, so the awaiting caller gets the dialog
-                        // even if Show then throws inside this try.
-                        frm.TrySetResult(f);
+                        // The result is set after Show, so a Show failure reaches the catch and
+                        // the awaiting caller gets Cancel.
                         f.Show(uc);
+                        frm.TrySetResult(f);
                     }
                     catch (Exception es)
                     {
                         Log.Error(es, "");
+                        frm.TrySetException(es);
                     }
                 }));
                 if (uc.IsDisposed || token.IsCancellationRequested)
@@ -116,8 +118,8 @@ namespace System.Windows.Forms
                 }
                 // The first await yields the dialog once the queued delegate creates it, and the
                 // second completes only when that dialog reports its result. If the delegate
-                // throws before TrySetResult, frm.Task never completes, so this await does not
-                // return.
+                // throws before TrySetResult, or the 60 seconds pass first, frm.Task faults or is
+                // cancelled, and the catch returns Cancel.
                 var result = await (await frm.Task).DialogResultTask.Task;
 
                 return result;
@@ -212,19 +214,21 @@ namespace System.Windows.Forms
                 }
                 if (!frm.Visible || !frm.Enabled) { throw new Exception("frm(" + frm.Name + ") is invisible! or not enabled!" + $"/MemberName:{memberName}/sourceFilePath:{sourceFilePath}"); };
                 var frmTask = new TaskCompletionSource<FrmShowErrorMessage>();
+                token.Register(() => frmTask.TrySetCanceled());
                 frm.BeginInvoke(new Action(() =>
                 {
                     try
                     {
                         var f = new FrmShowErrorMessage(((CacheBaseForm)frm.FindForm()).ContextGuid, returnedInfo, title);
-                        // The result is set before Show, so the awaiting caller gets the dialog
-                        // even if Show then throws inside this try.
-                        frmTask.TrySetResult(f);
+                        // The result is set after Show, so a Show failure reaches the catch and
+                        // the awaiting caller gets Cancel.
                         f.Show(frm);
+                        frmTask.TrySetResult(f);
                     }
                     catch (Exception es)
                     {
                         Log.Error(es, "");
+                        frmTask.TrySetException(es);
                     }
 
                 }));
@@ -451,6 +455,8 @@ namespace System.Windows.Forms
                         // delegate runs.
                         if (frm == null || frm.IsDisposed || token.IsCancellationRequested)
                         {
+                            frmWarning.DialogResultTask.TrySetResult(DialogResult.Cancel);
+                            frmWarning.Dispose();
                             return;
                         }
                         frmWarning.Show(frm);
