@@ -188,7 +188,7 @@ namespace FormCustom.UC.Cards
                 // With None the label keeps its designer alignment, MiddleCenter.
                 if (_card.Text1 != null && _card.Text1.TextAlign != ContentAlignment.None)
                 {
-                    lblText1.TextAlign = _card.Text1.TextAlign;
+                    lblText1.TextAlign = (System.Drawing.ContentAlignment)_card.Text1.TextAlign;
                 }
             }
             catch (Exception e)
