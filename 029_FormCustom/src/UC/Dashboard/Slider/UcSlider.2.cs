@@ -72,6 +72,8 @@ namespace FormCustom.UC.Dashboard.Slider
                 // for an empty list.
                 if (e.Posts?.Any() == true)
                     _cls = e.Posts;
+                else
+                    return;
 
                 await Task.CompletedTask.ConfigureAwait(false);
 
@@ -99,7 +101,7 @@ namespace FormCustom.UC.Dashboard.Slider
 
                 // This runs on a pool thread after ConfigureAwait(false). BeginInvoke needs a
                 // window handle, so poll once a second until the form has one.
-                while (!FindForm().IsHandleCreated)
+                while (FindForm()?.IsHandleCreated != true)
                 {
                     await Task.Delay(1000).ConfigureAwait(false);
                     if (IsDisposed || token.IsCancellationRequested) return;
@@ -121,7 +123,9 @@ namespace FormCustom.UC.Dashboard.Slider
                         {
                             using (var ms = new MemoryStream(post.Image))
                             {
-                                var img = new Bitmap(ms);
+                                Bitmap img;
+                                using (var src = new Bitmap(ms))
+                                    img = new Bitmap(src);
 
                                 var btn = new PictureBox
                                 {
@@ -143,7 +147,12 @@ namespace FormCustom.UC.Dashboard.Slider
                         if (_current != null && _current.Image != null)
                         {
                             using (var ms = new MemoryStream(_current.Image))
-                                picSlider.Image = new Bitmap(ms);
+                            using (var src = new Bitmap(ms))
+                            {
+                                var old = picSlider.Image;
+                                picSlider.Image = new Bitmap(src);
+                                old?.Dispose();
+                            }
                         }
                         SetSizeWhenSelect();
 
@@ -211,7 +220,10 @@ namespace FormCustom.UC.Dashboard.Slider
                 //  نمایش تصویر تازه‌بار
                 using (var ms = new MemoryStream(post.Image))
                 {
-                    picSlider.Image = new Bitmap(ms);
+                    var old = picSlider.Image;
+                    using (var src = new Bitmap(ms))
+                        picSlider.Image = new Bitmap(src);
+                    old?.Dispose();
                     picSlider.Cursor = string.IsNullOrEmpty(post.Link) ? Cursors.Default : Cursors.Hand;
                     SetSizeWhenSelect();
                     // A zero or negative display time falls back to 5 s, so a 5 s slide runs for
