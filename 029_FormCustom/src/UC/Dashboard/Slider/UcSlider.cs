@@ -120,6 +120,8 @@ namespace FormCustom.UC.Dashboard.Slider
                         _timer = new Timer { Interval = 5000 };
                         _timer.Tick += Timer_Tick;
                         _timer.Start();
+                        var timer = _timer;
+                        Disposed += (s, e) => { timer.Stop(); timer.Dispose(); };
                     }
                     catch (Exception ex)
                     {
