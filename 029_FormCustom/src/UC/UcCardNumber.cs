@@ -225,6 +225,7 @@ namespace FormCustom.UC
 					{
 						break;
 					}
+					e.SuppressKeyPress = true;
 					// A short paste goes into the box that has focus.
 					if (text.Length <= 4)
 					{
