@@ -93,10 +93,10 @@ namespace FormCustom.UC
         {
             try
             {
-                // Only the displayed text is reset here. InputPrice and OnChangValue are not
-                // touched.
+                // The value is reset to zero and listeners are notified.
                 txtAmount.Clear();
-                txtAmount.Text = "0";
+                SetInputPrice(0);
+                OnChangValue?.Invoke(InputPrice);
             }
             catch (Exception ex)
             {
