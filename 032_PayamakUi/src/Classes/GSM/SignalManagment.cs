@@ -23,7 +23,7 @@
                 {
                     try
                     {
-                        var xSecond = LastUpdate.Subtract(DateTime.Now.TimeOfDay).Seconds;
+                        var xSecond = LastUpdate.Subtract(DateTime.Now.TimeOfDay).TotalSeconds;
                         if (Math.Abs(xSecond) > 200)
                         {
                             DalnenorSettings.Registry.Write("SignalStrength", "0");
