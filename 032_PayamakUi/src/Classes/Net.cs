@@ -68,6 +68,7 @@ namespace PayamakUi.Classes
             {
                 _Message = message;
                 _Number = Number;
+                _Numbers = new List<string> { Number };
                 _ScadulingDate = Dates;
                 _User = User;
                 _Pass = Pass;
@@ -190,7 +191,7 @@ namespace PayamakUi.Classes
         {
             try
             {
-                // A null list is the only case that reports false.
+                // A null list reports false without queuing anything.
                 if (List == null) return false;
                 foreach (var item in List)
                 {
@@ -226,8 +227,8 @@ namespace PayamakUi.Classes
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                // Failures also return true, so callers cannot tell a partial send from success.
-                return true;
+                // Failures return false, so callers can tell a failed or partial send from success.
+                return false;
             }
 
         }
