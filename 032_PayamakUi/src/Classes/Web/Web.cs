@@ -154,8 +154,8 @@ namespace PayamakUi.Classes.Web
             try
             {
                 {
-                    // Uses the single-number field; GetDate still divides by the list count, so a
-                    // null list drops into its catch and the entry is sent now.
+                    // Uses the single-number field; with no number list, GetDate gives the first
+                    // scheduled date.
                     var h = new SmsOutBox(_Message, _Number, _Delivery, _Priority, GetDate());
                     await _instance.SmsOutBox.SaveAsync(h);
                 }
@@ -169,6 +169,7 @@ namespace PayamakUi.Classes.Web
                 // No schedule means immediate sending, and the index is not advanced.
                 if (_ScadulingDate == null) return DateTime.Now;
                 _itemIndex = _itemIndex + 1;
+                if (_Numbers == null) return _ScadulingDate[0];
                 // Same bucketing as in Net: round(numbers/dates) items per date, with the overflow
                 // clamped to the last date.
                 var Count1 = (int)Math.Round((double)_Numbers.Count / (double)_ScadulingDate.Count);
