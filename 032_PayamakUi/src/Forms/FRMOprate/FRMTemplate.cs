@@ -50,9 +50,10 @@ namespace PayamakUi.Forms.FRMOprate
                 this.TXTGroupName.Focus();
 
 
-                    // Only content and date are loaded from the template; group name and title
-                    // fields start empty, so saving overwrites those members of the same instance
-                    // with whatever is typed.
+                    // Group name, title, content and date are loaded from the template; saving
+                    // overwrites those members of the same instance with whatever is typed.
+                    TXTGroupName.Text = template.GroupName;
+                    TxtTitle.Text = template.Title;
                     TXTContent.Text = template.Content;
                     TXTDate.MiladiDate = template.DateRegister;
                
