@@ -439,6 +439,7 @@ public class FRMPersonGroupMain : CacheBaseForm
 			Controls.Add(PanelEx1);
 			FormBorderStyle = FormBorderStyle.FixedSingle;
 			KeyPreview = true;
+			Load += new EventHandler(FRMPersonGroupMain_Load);
 			MaximizeBox = false;
 			MinimizeBox = false;
 			Name = "FRMPersonGroupMain";
