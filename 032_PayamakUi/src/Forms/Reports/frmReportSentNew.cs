@@ -55,7 +55,7 @@ namespace PayamakUi.Forms.Reports
             try
             {
                 // An empty or all-separator search leaves the full list in place.
-                _filteredList = _listData;
+                var filtered = _listData;
 
                 if (token.IsCancellationRequested || IsDisposed)
                     return;
@@ -71,7 +71,7 @@ namespace PayamakUi.Forms.Reports
                             return;
 
                         if (!string.IsNullOrEmpty(item))
-                            _filteredList = _filteredList?.Where(x => PacketParser.Text.StringComparisons(x.Number, item, StringComparison.OrdinalIgnoreCase)
+                            filtered = filtered?.Where(x => PacketParser.Text.StringComparisons(x.Number, item, StringComparison.OrdinalIgnoreCase)
                                                                       || PacketParser.Text.StringComparisons(x.RefrencedID, item, StringComparison.OrdinalIgnoreCase)
                                                                       || PacketParser.Text.StringComparisons(x.DeliveryStatusForDisplay, item, StringComparison.OrdinalIgnoreCase)
                                                                       || PacketParser.Text.StringComparisons(x.Message, item, StringComparison.OrdinalIgnoreCase));
@@ -109,6 +109,7 @@ namespace PayamakUi.Forms.Reports
                    {
                        // Sorted by DateM before binding; the token is passed through so building
                        // the list can stop early.
+                       _filteredList = filtered;
                        ViewSMSSentBindingSource.DataSource = _filteredList?.OrderBy(q => q.DateM).ToSortableBindingList(token);
                        lblCounter.Text = string.Format("تعداد پیامک ارسال شده: {0:N0}", _filteredList?.Count() ?? 0);
                    }
