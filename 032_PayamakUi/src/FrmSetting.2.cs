@@ -249,7 +249,7 @@ namespace PayamakUi
                 if (CMBPortNumberDial.Items.Count > 0)
                 {
                     var prg = new FRMProgress(ContextGuid, CMBPortNumberDial.Items.Count);
-                    prg.ShowDialog(this);
+                    prg.Show(this);
                     // Tries every listed port in turn, each with the currently selected speed, 8
                     // data bits, one stop bit, no parity and no handshake. With no speed selected,
                     // the parse throws and the outer catch ends the whole search.
@@ -259,6 +259,7 @@ namespace PayamakUi
                         int Speed = int.Parse(CMBSpeedPortDial.SelectedItem.ToString());
 
                         prg.PortNumber = PortNumber;
+                        prg.Refresh();
 
                         // A failure on one port is only logged, and the loop moves on to the next
                         // port. Each port that connects shows its own message, so two modems give
@@ -285,6 +286,8 @@ namespace PayamakUi
                             Log.Error(exception, "");
                         }
                     }
+
+                    prg.Close();
                 }
             }
             catch (Exception exception)
