@@ -380,13 +380,13 @@ public partial class FrmSetting : CacheBaseForm
 		LabelX7.TextAlign = ContentAlignment.MiddleLeft;
 		Min1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 		Min1.Location = new Point(447, 16);
-		Min1.Maximum = new decimal(new int[4] { 23, 0, 0, 0 });
+		Min1.Maximum = new decimal(new int[4] { 59, 0, 0, 0 });
 		Min1.Name = "Min1";
 		Min1.Size = new Size(40, 20);
 		Min1.TabIndex = 8;
 		Hour1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 		Hour1.Location = new Point(391, 16);
-		Hour1.Maximum = new decimal(new int[4] { 59, 0, 0, 0 });
+		Hour1.Maximum = new decimal(new int[4] { 23, 0, 0, 0 });
 		Hour1.Name = "Hour1";
 		Hour1.Size = new Size(40, 20);
 		Hour1.TabIndex = 9;
