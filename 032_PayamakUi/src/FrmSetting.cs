@@ -399,9 +399,13 @@ namespace PayamakUi
                         DisableCheckPIN = true,
                         DataBits = mCore.DataBits.Eight,
                         FlowControl = mCore.FlowControl.None,
-                        BaudRate = (mCore.BaudRate)CMB_PortSpeed.SelectedItem
+                        BaudRate = (mCore.BaudRate)Enum.Parse(typeof(mCore.BaudRate), "BaudRate" + CMB_PortSpeed.Text.Trim())
                     };
-                    single.Connect();
+                    if (!single.Connect())
+                    {
+                        MessageBox.Show("مودم شناسایی نشد", "خطا", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
+                        return;
+                    }
                     string b11 = "مودم با مدل " + single.Model + " بر روی پورت شماره " + single.Port + "شناسایی شد";
                     MessageBox.Show(b11, "پیغام سیستم", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
                     single.Disconnect();
