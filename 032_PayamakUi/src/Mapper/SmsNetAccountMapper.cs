@@ -62,9 +62,8 @@ namespace PayamakUi.Mapper
                 destination.Password = source.Password;
                 destination.MetaData = source.MetaData;
                 destination.GSM_Connection = source.GSM_Connection;
-                // GSM_On_Sendeng_Message takes its value from source.GSM_Connection, so the two
-                // always hold the same value after mapping.
-                destination.GSM_On_Sendeng_Message = source.GSM_Connection;
+                // GSM_On_Sendeng_Message takes its value from source.GSM_On_Sendeng_Message.
+                destination.GSM_On_Sendeng_Message = source.GSM_On_Sendeng_Message;
                 destination.GSMPDUMode = source.GSMPDUMode;
                 destination.GSMNO = source.GSMNO;
                 destination.GSMSignal = source.GSMSignal;
