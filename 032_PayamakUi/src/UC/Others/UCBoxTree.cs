@@ -58,12 +58,13 @@ namespace PayamakUi.UC.Others
                     return null;
                 }
 
-                if (this.lstBox.FindAll(p => p.ID == ParentID).Any() == false)
+                if (this.lstBox.FindAll(p => p.ParentID == ParentID).Any() == false)
                     return null;
 
                 var lstID = new List<int>();
-                for (int i = 0, loopTo = this.lstBox.Count; i <= loopTo; i++)
-                    lstID.Add((this.lstBox[i].ID));
+                for (int i = 0, loopTo = this.lstBox.Count; i < loopTo; i++)
+                    if (this.lstBox[i].ParentID == ParentID)
+                        lstID.Add((this.lstBox[i].ID));
                 return lstID;
             }
             catch (Exception ex)
@@ -84,7 +85,7 @@ namespace PayamakUi.UC.Others
             {
                 if (((this.lstBox.Count == 0)))
                 {
-                   _= Task.Run(() => LoadData());
+                   _= LoadData();
                 }
 
                 var nName = this.lstBox.FirstOrDefault(p => p.ID == ID);
@@ -330,6 +331,7 @@ namespace PayamakUi.UC.Others
             this.TV.Size = new System.Drawing.Size(244, 328);
             this.TV.StateImageList = this.ImageList1;
             this.TV.TabIndex = 0;
+            this.TV.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.TV_NodeMouseClick);
             // 
             // UCBoxTree
             // 
