@@ -74,6 +74,7 @@ namespace PayamakUi.UC.Others
             // 
             Timer1.Enabled = true;
             Timer1.Interval = 500;
+            Timer1.Tick += new EventHandler(Timer1_Tick);
             // 
             // UCSignal
             // 
@@ -82,6 +83,7 @@ namespace PayamakUi.UC.Others
             BackColor = System.Drawing.Color.Transparent;
             Controls.Add(PictureBox1);
             Name = "UCSignal";
+            Load += new EventHandler(UCSignal_Load);
             Size = new System.Drawing.Size(48, 48);
             ((System.ComponentModel.ISupportInitialize)PictureBox1).EndInit();
             ResumeLayout(false);
