@@ -113,6 +113,7 @@ namespace PayamakUi.UC.Others
             // 
             TimerTime.Enabled = true;
             TimerTime.Interval = 1000;
+            TimerTime.Tick += TimerTime_Tick;
             // 
             // ToolStripStatusLabel3
             // 
