@@ -25,6 +25,7 @@ namespace PayamakUi.UC.UCPhoneBook
         public void Load(string contextGuid)
         {
             ContextGuid = contextGuid;
+            _cls = null;
             // Fire and forget. FillControlAsync catches and logs its own exceptions, so nothing
             // reaches the caller.
             _ = FillControlAsync();
@@ -58,9 +59,9 @@ namespace PayamakUi.UC.UCPhoneBook
             try
             {
                 ContextGuid = contextGuid;
-                // Not awaited, so the combo data sources may be replaced after LoadDataAsync has
-                // set their selected values.
-                _ = FillControlAsync();
+                // Awaited, so the combo data sources are in place before LoadDataAsync sets
+                // their selected values.
+                await FillControlAsync();
 
                 // A missing record becomes a new PhoneBook with Id 0, so the save path treats it
                 // as new and runs the Mob1 duplicate check.
@@ -80,7 +81,7 @@ namespace PayamakUi.UC.UCPhoneBook
         public async Task LoadAsync(string contextGuid, int id)
         {
             ContextGuid = contextGuid;
-            _ = FillControlAsync();
+            await FillControlAsync();
 
             // A missing id yields an empty PhoneBook with Id 0, which saves as a new contact.
             var result = await PhoneBook.GetAsync(id) ?? new PhoneBook();
@@ -206,7 +207,7 @@ namespace PayamakUi.UC.UCPhoneBook
         {
             try
             {
-                // _cls is null only when no Load method ran first, and then the record starts as
+                // _cls is null when no contact was loaded, and then the record starts as
                 // new with Id 0.
                 if (_cls == null)
                     _cls = new PhoneBook();
