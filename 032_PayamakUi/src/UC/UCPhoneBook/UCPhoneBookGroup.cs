@@ -213,7 +213,7 @@ namespace PayamakUi.UC.UCPhoneBook
             {
                 try
                 {
-                    TV.SelectedNode = TV.Nodes[value];
+                    TV.SelectedNode = TV.Nodes.Find(value.ToString(), true).FirstOrDefault();
                 }
                 catch (Exception ex)
                 {
@@ -424,7 +424,10 @@ namespace PayamakUi.UC.UCPhoneBook
                             TV.Nodes.Clear();
                             for (int i = 0; i <= lstPhoneBookGroup.Count - 1; i++)
                             {
-                                await addNodeAsync(lstPhoneBookGroup[i].ID, null);
+                                if (lstPhoneBookGroup[i].ParentID == 0)
+                                {
+                                    await addNodeAsync(lstPhoneBookGroup[i].ID, null);
+                                }
                             }
                         }
                         catch (Exception ex)
@@ -466,8 +469,9 @@ namespace PayamakUi.UC.UCPhoneBook
 
                 if (lstPhoneBookGroup.FirstOrDefault(p => p.ParentID == ID) != null)
                 {
-                    for (int i = 0, loopTo = lstPhoneBookGroup.Count; i <= loopTo; i++)
-                        await addNodeAsync(lstPhoneBookGroup[i].ID, N);
+                    for (int i = 0, loopTo = lstPhoneBookGroup.Count; i < loopTo; i++)
+                        if (lstPhoneBookGroup[i].ParentID == ID)
+                            await addNodeAsync(lstPhoneBookGroup[i].ID, N);
                 }
             }
             catch (Exception ex)
