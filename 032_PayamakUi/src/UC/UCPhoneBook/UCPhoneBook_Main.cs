@@ -79,12 +79,12 @@ public partial class UCPhoneBook_Main
 
             System.Drawing.Font font = await PayamakSettings.Font.GetFontProgramAsync(default);
 
-            DGrid.Font = font;
+            OnUi(() => DGrid.Font = font);
 
             if (ISSimCardSelect != 1)
             {
 
-                if (UcGroup1.ItemCount <= 0)
+                if (OnUi(() => UcGroup1.ItemCount <= 0))
                 {
                     // The group panel is loaded once, only when it is empty, with its own 60
                     // second timeout.
@@ -129,6 +129,11 @@ public partial class UCPhoneBook_Main
         }
     }
 
+    private T OnUi<T>(Func<T> func)
+    {
+        return InvokeRequired ? (T)Invoke(func) : func();
+    }
+
     private async void BTNDelete_Click(object sender, EventArgs e)
     {
        
@@ -155,9 +160,8 @@ public partial class UCPhoneBook_Main
                 // fills nulls with false.
                 if (bool.Parse(DGrid[DGCheck.Index, index].Value.ToString()))
                 {
-                    // Ids are read from the hidden DGID column and parsed as short, so an id
-                    // outside the short range throws and ends the loop.
-                    var phoneBook = await PhoneBook.GetAsync(Convert.ToInt32(short.Parse(DGrid[DGID.Index, index].Value.ToString())));
+                    // Ids are read from the hidden DGID column and parsed as int.
+                    var phoneBook = await PhoneBook.GetAsync(int.Parse(DGrid[DGID.Index, index].Value.ToString()));
                     phoneBook.St = false;
                     await phoneBook.SaveAsync(default);
                 }
@@ -239,7 +243,7 @@ public partial class UCPhoneBook_Main
                 {
                     if (bool.Parse(DGrid[DGCheck.Index, index].Value.ToString()))
                     {
-                        var phoneBook = await PhoneBook.GetAsync(Convert.ToInt32(short.Parse(DGrid[DGID.Index, index].Value.ToString())));
+                        var phoneBook = await PhoneBook.GetAsync(int.Parse(DGrid[DGID.Index, index].Value.ToString()));
 
                         string Mob1 = phoneBook.Mob1;
                         string Mob2 = phoneBook.Mob2;
@@ -365,6 +369,7 @@ public partial class UCPhoneBook_Main
             // Text is read here on the UI thread. The pool thread started below must not read the
             // control.
             var Text = TXTSearch.Text;
+            SearchString = Text;
             SearchToken?.Cancel();
             SearchToken = new CancellationTokenSource(60000);
             var token = SearchToken.Token;
