@@ -37,8 +37,8 @@ namespace PayamakUi.UC.UCSMS
         {
             try
             {
-                DGrid.Focus();
-                DGrid.Font = await PayamakSettings.Font.GetFontProgramAsync();
+                var font = await PayamakSettings.Font.GetFontProgramAsync();
+                this.Invoke(new Action(() => { DGrid.Focus(); DGrid.Font = font; }));
                 // Cancel any load still in flight before starting a new one, so an older GetAll
                 // cannot finish later and overwrite the newer result.
                 TokenSource?.Cancel();
