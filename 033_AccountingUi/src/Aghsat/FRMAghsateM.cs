@@ -31,13 +31,8 @@ namespace AccountingUi.Aghsat
             try
             {
                 TXTDate.Text = _currentObject.DateSh;
-                // For a new installment the due date comes from the object. Otherwise it is shown
-                // as the issue date plus one month. AddMonths clamps to the month's end, so 31
-                // January becomes 28 or 29 February.
-                if (_currentObject.ChangeStatus == PacketParser.Entities.EntityChangeSt.New)
-                    TXTDateSarresid.Text = _currentObject.DateSarResidSh;
-                else
-                    TXTDateSarresid.Text = PacketParser.Calendar.MiladiToShamsi(_currentObject.Date.AddMonths(+1));
+                // New or existing, the installment shows its stored due date.
+                TXTDateSarresid.Text = _currentObject.DateSarResidSh;
                 TXTDescription.Text = _currentObject.Description;
                 // An Id2 of 0 means no number is assigned yet, so the next free number is fetched.
                 TXTNumber.Text = _currentObject.Id2 != 0 ? _currentObject.Id2.ToString() : (await AghsatMBusiness.NextId2Async(ContextGuid)).ToString();
@@ -124,11 +119,13 @@ namespace AccountingUi.Aghsat
                 _token?.Dispose();
                 _token = null;
                 // Cancel, Abort and None all take this branch. Only a successful save sets OK.
-                if (DialogResult != DialogResult.OK)
+                if (DialogResult != DialogResult.OK && _originalObject != null)
                 {
                     try
                     {
-                        AghsatMMapper.Instance.MapAsync(ContextGuid, _originalObject, _originalObject, "", default);
+                        AghsatMMapper.Instance.MapAsync(ContextGuid, _originalObject, _currentObject, "", default);
+                        _currentObject.TafsilGuid = _originalObject.TafsilGuid;
+                        _currentObject.HType = _originalObject.HType;
                     }
                     catch (Exception ex)
                     {
@@ -168,6 +165,10 @@ namespace AccountingUi.Aghsat
                 Access = _menu;
                 _key = new System.Windows.Forms.KeyEventArgs(Keys.None);
                 _currentObject = cls ?? new AghsatMBusiness(ContextGuid);
+                _originalObject = new AghsatMBusiness(ContextGuid);
+                AghsatMMapper.Instance.MapAsync(contextGuid, _currentObject, _originalObject, "", default);
+                _originalObject.TafsilGuid = _currentObject.TafsilGuid;
+                _originalObject.HType = _currentObject.HType;
                 _group ??= new AghsatM_GroupBusiness(ContextGuid);
             }
             catch (Exception ex)
@@ -254,6 +255,7 @@ namespace AccountingUi.Aghsat
                 _currentObject.DateSarResid = dateSarresid;
                 _currentObject.TafsilGuid = hGuid;
                 _currentObject.HType = hType;
+                _originalObject = new AghsatMBusiness(ContextGuid);
 
                 try
                 {
