@@ -144,7 +144,7 @@ public class FRMAghsateSH : AccountingBaseForm
             _isDisposed = true;
 
             // Any close other than a successful save maps _originalObject back, so edits made to
-            // the shared item while the dialog was open are meant to be rolled back.
+            // the shared item while the dialog was open are rolled back.
             if (DialogResult != DialogResult.OK)
             {
                 try
@@ -152,7 +152,7 @@ public class FRMAghsateSH : AccountingBaseForm
                     // The call is not awaited, so its own exceptions do not reach this catch
                     // block.
                     AghsatShMapper.Instance.MapAsync(ContextGuid, _originalObject,
-                        _originalObject);
+                        _currentObject);
                 }
                 catch (Exception exc)
                 {
@@ -190,6 +190,7 @@ public class FRMAghsateSH : AccountingBaseForm
             {
                 // Copies the item into _originalObject as a snapshot for rollback in Dispose. The
                 // call is not awaited.
+                _originalObject = new AghsatShBusiness(ContextGuid);
                 AghsatShMapper.Instance.MapAsync(contextGuid, _currentObject, _originalObject);
             }
             catch (Exception exc)
@@ -220,6 +221,7 @@ public class FRMAghsateSH : AccountingBaseForm
     {
         var res = new bc.ReturnedSaveFuncInfo();
         var list = new List<AghsatShBusiness>();
+        var isDuplicate = false;
         try
         {
             // A new item gets its identity here, so the duplicate check below can tell it apart
@@ -241,6 +243,7 @@ public class FRMAghsateSH : AccountingBaseForm
                                             U.GetTranslate("شماره " + nextId2 + " جایگزین شماره قبلی خواهد شد"),
                     "هشدار");
                 TXTNumber.Text = nextId2;
+                isDuplicate = true;
             }
             else
             {
@@ -269,13 +272,13 @@ public class FRMAghsateSH : AccountingBaseForm
         }
         finally
         {
-            // The duplicate-number path leaves res without errors, so it also reaches the branch
-            // that closes the dialog.
+            // The duplicate-number path leaves res without errors, but it keeps the dialog open so
+            // the user can press OK again.
             if (res.HasError)
             {
                 await this.ShowReturnedSavedFuncInfoAsync(res, U.GetTranslate("خطا در ثبت قسط شخصی"));
             }
-            else
+            else if (!isDuplicate)
             {
                 list.Add(_cls);
                 DialogResult = DialogResult.OK;
