@@ -78,6 +78,7 @@ namespace AccountingUi.Aghsat
 
                             return retVal;
                         }
+                        return retVal;
                     }
                     else
                     {
