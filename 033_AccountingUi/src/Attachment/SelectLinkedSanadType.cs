@@ -211,7 +211,8 @@ public class SelectLinkedSanadType : AccountingBaseForm
     {
         try
         {
-            var filter = new Report.Filter_Forms.FRMFilterFactor(ContextGuid, Access, true, _receptionItem.TafsilGuid,
+            var filter = new Report.Filter_Forms.FRMFilterFactor(ContextGuid, Access, true,
+                _receptionItem != null ? _receptionItem.TafsilGuid : _orderItem.GetTafsilGuid(),
                 true);
             Utilities.CheckVisibility(this);
             if (filter.ShowDialog(this) == DialogResult.OK)
@@ -219,7 +220,10 @@ public class SelectLinkedSanadType : AccountingBaseForm
                 foreach (var item in filter.SelectedItems)
                 {
                     // Unlike receptions, each factor keeps the type reported by the filter list.
-                    _receptionItem.AddToLinkedSanads(item.Guid, item.FactorType, false);
+                    if (_receptionItem != null)
+                        _receptionItem.AddToLinkedSanads(item.Guid, item.FactorType, false);
+                    else
+                        _orderItem.AddToLinkedSanads(item.Guid, item.FactorType, false);
                 }
             }
 
