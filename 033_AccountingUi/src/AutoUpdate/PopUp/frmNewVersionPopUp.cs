@@ -53,21 +53,21 @@ namespace AccountingUi.AutoUpdate.PopUp
         }
 
         /// <summary>
-        /// Keeps one popup per context. When a form for the context is already cached, it is
-        /// returned as is, and version and modelList are ignored.
+        /// Keeps one popup per context. When an undisposed form for the context is already cached,
+        /// it is returned as is, and version and modelList are ignored.
         /// </summary>
         public static frmNewVersionPopUp GetInstance(string contextGuid, SoftwarePackage version, List<SoftwarePackageModel> modelList)
         {
             try
             {
                 _dic.TryGetValue(contextGuid, out var frm);
-                if (frm != null)
+                if (frm != null && !frm.IsDisposed)
                 {
                     return frm;
                 }
 
                 frm = new frmNewVersionPopUp(contextGuid, version, modelList);
-                _dic.TryAdd(contextGuid, frm);
+                _dic[contextGuid] = frm;
                 return frm;
             }
             catch (Exception e)
