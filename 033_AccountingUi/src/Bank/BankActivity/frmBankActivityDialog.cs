@@ -98,12 +98,12 @@ namespace AccountingUi.Bank.BankActivity
                         // UI thread.
                         if (IsDisposed || token.IsCancellationRequested) return;
 
-                        btnSandoughEnteghal.Enabled = Access.SandoghSandoghEnteghal;
-                        btnBardashtNaghd.Enabled = Access.BankBardashteNaghd;
-                        btnKasrKarmozd.Enabled = Access.BankKarmozd;
-                        btnBankEnteghal.Enabled = Access.BanknBankEnteghal;
-                        btnVarizNaghd.Enabled = Access.BankVarizeNaghd;
-                        btnVarizSood.Enabled = Access.BankVarizeSood;
+                        btnSandoughEnteghal.Enabled = picSandoughEnteghal.Enabled = Access.SandoghSandoghEnteghal;
+                        btnBardashtNaghd.Enabled = picBardashtNaghd.Enabled = Access.BankBardashteNaghd;
+                        btnKasrKarmozd.Enabled = picKasrKarmozd.Enabled = Access.BankKarmozd;
+                        btnBankEnteghal.Enabled = picBankEnteghal.Enabled = Access.BanknBankEnteghal;
+                        btnVarizNaghd.Enabled = picVarizNaghd.Enabled = Access.BankVarizeNaghd;
+                        btnVarizSood.Enabled = picVarizSood.Enabled = Access.BankVarizeSood;
                     }
                     catch (Exception ex)
                     {
