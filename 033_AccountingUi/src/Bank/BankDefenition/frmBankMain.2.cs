@@ -204,7 +204,7 @@ namespace AccountingUi.Bank.BankDefenition
             {
                 // Starts over from the full list each time, so removing characters from the search
                 // widens the result again.
-                _filteredList = _listData;
+                var filtered = _listData;
                 if (token.IsCancellationRequested || IsDisposed)
                 {
                     return;
@@ -212,7 +212,7 @@ namespace AccountingUi.Bank.BankDefenition
 
                 if (IsJustPoss)
                 {
-                    _filteredList = _filteredList?.Where(p => p.IsPos);
+                    filtered = filtered?.Where(p => p.IsPos);
                 }
 
                 // The search text is split on spaces and punctuation, including the Persian
@@ -234,7 +234,7 @@ namespace AccountingUi.Bank.BankDefenition
                             // term matches if it is found in the name, the account number or the
                             // code. The Where calls are lazy and only run when the sum is taken or
                             // the list is bound.
-                            _filteredList = _filteredList?.Where(x =>
+                            filtered = filtered?.Where(x =>
                                 PacketParser.Text.StringComparisons(x.Name, item, StringComparison.OrdinalIgnoreCase) ||
                                 PacketParser.Text.StringComparisons(x.HesabNo, item, StringComparison.OrdinalIgnoreCase) ||
                                 PacketParser.Text.StringComparisons(x.Code, item, StringComparison.OrdinalIgnoreCase));
@@ -250,13 +250,13 @@ namespace AccountingUi.Bank.BankDefenition
                 var totalSum = 0M;
                 // The sum query runs only when something matched. With no matches the total stays
                 // 0.
-                if (_filteredList?.Any() == true)
+                if (filtered?.Any() == true)
                 {
                     // The balance query only covers the listed accounts under MoeinGuidList. For
                     // example, ids A and B with balances -100 and -50 give -150, which is shown as
                     // 150.
                     totalSum = await AccountBusiness.GetAccountSumAsync(ContextGuid, MoeinGuidList,
-                        _filteredList.Select(q => q.Guid).ToList(), true).ConfigureAwait(false);
+                        filtered.Select(q => q.Guid).ToList(), true).ConfigureAwait(false);
                 }
 
                 if (token.IsCancellationRequested || IsDisposed)
@@ -294,6 +294,7 @@ namespace AccountingUi.Bank.BankDefenition
 
                         // Binding replaces the grid rows. lblCount reads DGrid.RowCount
                         // afterwards, so it must stay after this line.
+                        _filteredList = filtered;
                         BankBindingSource.DataSource = _filteredList?.ToSortableBindingList(token);
                         // The sum's sign is reversed for display, matching the way the per-row
                         // Account sign is shown.
@@ -1160,13 +1161,13 @@ namespace AccountingUi.Bank.BankDefenition
         private async void BTNDelete_OnClick(object sender, EventArgs e)
         {
             var ret = new ReturnedSaveFuncInfo();
+            if (!BTNDelete.Enabled || Current == null)
+            {
+                return;
+            }
+
             try
             {
-                if (!BTNDelete.Enabled || Current == null)
-                {
-                    return;
-                }
-
                 // The button is disabled while the operation runs, so a second click or key press
                 // is ignored. The finally block always enables it again.
                 BTNDelete.Enabled = false;
