@@ -1098,7 +1098,7 @@ public partial class frmBankMain : FormCustom.AccountingBaseForm
                 await this.ShowReturnedSavedFuncInfoAsync(ret, Utilities.GetTranslate("خطا در حذف حساب بانک"));
             else
             {
-                this._loadDataToken.Cancel();
+                this._loadDataToken?.Cancel();
                 this._loadDataToken = new CancellationTokenSource(60000);
                 var token = this._loadDataToken.Token;
                 Task.Run(() => this.LoadDataAsync(token));
