@@ -236,9 +236,8 @@ namespace AccountingUi.Bazaryab.Business
 
                     MyCommand.Parameters.AddWithValue("GUID", Guid);
 
-                    // A null EndDate gives AddWithValue a null value; the row is saved only if the
-                    // procedure handles that.
-                    MyCommand.Parameters.AddWithValue("EndDate", EndDate);
+                    // A null EndDate is sent as DBNull, so the parameter is still passed.
+                    MyCommand.Parameters.AddWithValue("EndDate", (object)EndDate ?? DBNull.Value);
 
                     // The status goes out as a short, matching the short that LoadData expects
                     // back.
