@@ -23,6 +23,7 @@ namespace AccountingUi.Cashier
             if (!btnSabt.Enabled) return;
 
             ReturnedSaveFuncInfo returnedSaveFuncInfo = new ReturnedSaveFuncInfo();
+            var isCanceled = false;
             try
             {
                 btnSabt.Enabled = false;
@@ -118,6 +119,7 @@ namespace AccountingUi.Cashier
                     // error.
                     if (MessageBox.Show(Utilities.GetTranslate("آیا برای اعمال تغییرات مطمئن هستید؟"), Utilities.GetTranslate("هشدار"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign) == DialogResult.No)
                     {
+                        isCanceled = true;
                         return;
                     }
                 }
@@ -151,15 +153,15 @@ namespace AccountingUi.Cashier
             }
             finally
             {
-                // This also runs on every early return. Any exit without a recorded error closes
-                // the form with OK.
+                // This also runs on every early return. Any exit without a recorded error or a
+                // declined confirmation closes the form with OK.
                 btnSabt.Enabled = true;
 
                 if (returnedSaveFuncInfo.HasError)
                 {
                     await this.ShowReturnedSavedFuncInfoAsync(returnedSaveFuncInfo, Utilities.GetTranslate("خطا در ثبت کاربر"));
                 }
-                else
+                else if (!isCanceled)
                 {
                     _originalCashier = null;
                     this.DialogResult = DialogResult.OK;
