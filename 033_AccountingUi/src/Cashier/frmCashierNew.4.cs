@@ -25,6 +25,7 @@ namespace AccountingUi.Cashier {
             }
 
             ReturnedSaveFuncInfo returnedSaveInfo = new();
+            var cancelled = false;
 
             try {
                 btnSabt.Enabled = false;
@@ -117,9 +118,10 @@ namespace AccountingUi.Cashier {
                 }
                 else {
                     // On edit, choosing No returns with no error, so the finally block re-enables
-                    // the button and closes the form with OK.
+                    // the button and leaves the form open.
                     if (MessageBox.Show(GetTranslate("آیا برای اعمال تغییرات مطمئن هستید؟"), GetTranslate("هشدار"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign) ==
                         DialogResult.No) {
+                        cancelled = true;
                         return;
                     }
 
@@ -158,7 +160,7 @@ namespace AccountingUi.Cashier {
                 if (returnedSaveInfo.HasError) {
                     await this.ShowReturnedSavedFuncInfoAsync(returnedSaveInfo, GetTranslate("خطا در ثبت کاربر"));
                 }
-                else {
+                else if (!cancelled) {
                     _originalCashier = null;
                     DialogResult = DialogResult.OK;
                     Close();
