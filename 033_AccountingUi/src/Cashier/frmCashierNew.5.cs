@@ -586,7 +586,7 @@ public partial class frmCashierNew : FormCustom.AccountingBaseForm
           {
             if (!token.IsCancellationRequested)
             {
-              bindingSource4.DataSource = enumerable;
+              bindingSource4.DataSource = calculatingList;
             }
           }
         }
@@ -617,6 +617,15 @@ public partial class frmCashierNew : FormCustom.AccountingBaseForm
       () => LoadLevelsAsync(),
       () => LoadFareOrderCreditAsync(token)
     });
+    while (!base.IsHandleCreated && !IsDisposed && !token.IsCancellationRequested)
+    {
+      await Task.Delay(100);
+    }
+    if (IsDisposed || token.IsCancellationRequested)
+    {
+      await task;
+      return;
+    }
     if (IsAdd)
     {
       txtName.BeginInvoke(new Action(async delegate
