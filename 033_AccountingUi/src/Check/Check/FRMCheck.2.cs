@@ -134,7 +134,7 @@ namespace AccountingUi.Check.Check
 						string d2 = num1.ToString() + "/" + Conversions.ToString(txtShMounth2.Value) + "/" + Conversions.ToString(txtShDay2.Value);
 
 						// The to-date is pushed forward one day so that cheques due on the to-date
-						// itself still pass the "<=" test below.
+						// itself still pass the "<" test below.
 						date1M = Calendar.ShamsiToMiladi(d1);
 						date2M = Calendar.ShamsiToMiladi(d2).AddDays(1.0);
 					}
@@ -166,7 +166,7 @@ namespace AccountingUi.Check.Check
 					}
 					if (date2M != null)
 					{
-						_chequeShFilteredList = _chequeShFilteredList?.Where(q => q.DateSaresid <= date2M);
+						_chequeShFilteredList = _chequeShFilteredList?.Where(q => q.DateSaresid < date2M);
 					}
 
 					// The grid lists cheques by due date, earliest first; count and sum cover the
