@@ -639,7 +639,7 @@ public partial class FRMCheck : AccountingBaseForm
 			}
 			else if ((e.KeyCode == Keys.Space) & (DGCheckM.RowCount > 0) && DGCheckM.CurrentRow != null && DGCheckM.CurrentCell.ColumnIndex != dgR_Checked.Index)
 			{
-				DGCheckM[dgR_Checked.Index, DGCheckM.CurrentRow.Index].Value = !(bool)DGCheckM[dgR_Checked.Index, DGCheckM.CurrentRow.Index].Value;
+				DGCheckM[dgR_Checked.Index, DGCheckM.CurrentRow.Index].Value = !((bool?)DGCheckM[dgR_Checked.Index, DGCheckM.CurrentRow.Index].Value ?? false);
 			}
 		}
 		catch (Exception ex4)
