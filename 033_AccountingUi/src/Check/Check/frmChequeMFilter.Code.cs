@@ -235,7 +235,7 @@ namespace AccountingUi.Check.Check
         {
             try
             {
-                DialogResult = DialogResult.OK;
+                DialogResult = DialogResult.Cancel;
                 Close();
             }
             catch (Exception ex)
