@@ -80,7 +80,11 @@ namespace AccountingUi.Check.DasteCheck
                 // This runs on a pool thread started by Task.Run, so the binding below is
                 // marshalled to the UI thread with Invoke.
                 var bank = await BankBusiness.GetAllAsync(ContextGuid, EnSystem.Accounting);
-                Invoke((MethodInvoker)delegate { BankhesabBindingSource.DataSource = bank.ToSortableBindingList(); });
+                Invoke((MethodInvoker)delegate
+                {
+                    BankhesabBindingSource.DataSource = bank.ToSortableBindingList();
+                    CMBBank.SelectedValue = _bankGuid;
+                });
             }
             catch (Exception ex)
             {
