@@ -263,6 +263,7 @@ namespace AccountingUi.Check.Report
         private async void CMMNaghd_Click(object sender, EventArgs e)
         {
             var res = new ReturnedSaveFuncInfoWithValue<int>();
+            var isCanceled = true;
             try
             {
                 var frm = new FRMSandoghMain(ContextGuid, true, Access);
@@ -274,6 +275,7 @@ namespace AccountingUi.Check.Report
                 FormCustom.Utilities.CheckVisibility(this);
                 if (frm.ShowDialog(this) != DialogResult.OK)
                     return;
+                isCanceled = false;
                 var list = await CheckMGetSelectedListAsync();
                 foreach (var receptionCheckBusiness in list)
                 {
@@ -303,7 +305,7 @@ namespace AccountingUi.Check.Report
                 if (res.HasError)
                     await this.ShowReturnedSavedFuncInfoAsync(res, "پیغام سیستم", nameof(CMMNaghd_Click),
                         @"D:\Projects\IXRIVAN\WebService_Team\Accounting6\AccountingUi\AccountingUi\Check\Report\frmBedehiTalabNew.cs");
-                else
+                else if (!isCanceled)
                 {
                     this.ShowMessage(
                         Utilities.GetTranslate("چک (ها) طی شماره سند") + Utilities.GetTranslate($"{res.value}") +
