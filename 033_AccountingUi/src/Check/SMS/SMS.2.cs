@@ -156,7 +156,9 @@ namespace AccountingUi.Check.SMS
                         // of -2 gives 09:00 on D-2.
                         dSms = dSms.AddHours(9);
                         var reception = await cm.GetReceptionAsync(system);
+                        if (reception == null) continue;
                         SanadPrintBusiness s = await SanadPrintBusiness.GetAsync(ContextGuid, reception.TafsilGuid);
+                        if (s == null) continue;
 
                         if (fori)
                         {
@@ -236,12 +238,12 @@ namespace AccountingUi.Check.SMS
                             // Paid-cheque reminders carry Payamak_Manage_Mobile as well as the
                             // counterparty and bank names. The bank text is the bank name followed
                             // by its branch, separated by a space.
-                            var csh = new PacketParser.Payamak.Setting.CheckItemSh(setting.Payamak.Payamak_Manage_Mobile, setting.Payamak.Account_ID, psh.Number, psh.DateSaresid, psh.Price, tafsil.Name, tafsilBank);
+                            var csh = new PacketParser.Payamak.Setting.CheckItemSh(setting.Payamak.Payamak_Manage_Mobile, setting.Payamak.Account_ID, psh.Number, psh.DateSaresid, psh.Price, tafsil?.Name ?? "", tafsilBank);
                             items.Add(csh);
                         }
                         else
                         {
-                            var csh = new PacketParser.Payamak.Setting.CheckItemSh(setting.Payamak.Payamak_Manage_Mobile, setting.Payamak.Account_ID, psh.Number, psh.DateSaresid, dSms, psh.Price, tafsil.Name, tafsilBank);
+                            var csh = new PacketParser.Payamak.Setting.CheckItemSh(setting.Payamak.Payamak_Manage_Mobile, setting.Payamak.Account_ID, psh.Number, psh.DateSaresid, dSms, psh.Price, tafsil?.Name ?? "", tafsilBank);
                             items.Add(csh);
                         }
                     }
@@ -250,6 +252,7 @@ namespace AccountingUi.Check.SMS
                         DateTime dSms = Convert.ToDateTime(atm.DateSarResid.AddDays(setting.Payamak.CheckAghsat_DaysAutoCount));
                         dSms = dSms.AddHours(9);
                         var sms = await SanadPrintBusiness.GetAsync(this.ContextGuid, atm.Guid);
+                        if (sms == null) continue;
 
                         if (fori)
                         {
