@@ -147,7 +147,11 @@ namespace AccountingUi.Check.SMS
                         var dueDate = dateCecheckM.AddDays(ss.Payamak.CheckAghsat_DaysAutoCount);
                         dueDate = dueDate.AddHours(9);
                         var r = await v.GetReceptionAsync(system);
+                        if (r == null)
+                            continue;
                         var tf = await SanadPrintBusiness.GetAsync(ContextGuid, r.TafsilGuid);
+                        if (tf == null)
+                            continue;
 
                         if (fori)
                         {
@@ -234,14 +238,14 @@ namespace AccountingUi.Check.SMS
                             // Issued cheques go to the management mobile from settings, not to a
                             // counterparty number. The bank name and branch are joined by a space.
                             var item = new CheckItemSh(ss.Payamak.Payamak_Manage_Mobile, ss.Payamak.Account_ID, psh.Number,
-                                psh.DateSaresid, psh.Price, tafsil.Name, bs);
+                                psh.DateSaresid, psh.Price, tafsil?.Name ?? "", bs);
                             list.Add(item);
                         }
                         else
                         {
 
                             var itemSh = new CheckItemSh(ss.Payamak.Payamak_Manage_Mobile, ss.Payamak.Account_ID, psh.Number,
-                                psh.DateSaresid, dueDate, psh.Price, tafsil.Name, bs);
+                                psh.DateSaresid, dueDate, psh.Price, tafsil?.Name ?? "", bs);
                             list.Add(itemSh);
                         }
 
@@ -253,6 +257,8 @@ namespace AccountingUi.Check.SMS
                         dueDate = dueDate.AddHours(9);
 
                         var san = await SanadPrintBusiness.GetAsync(ContextGuid, m.Guid);
+                        if (san == null)
+                            continue;
 
                         if (fori)
                         {
