@@ -149,6 +149,7 @@ public class ModemManager : PacketParser.Entities.Interfaces.IHasContext
                        Guid = answerEventArgument.Guid,
                        DateM = _firstRingTime ?? DateTime.Now,
                        Status = EnumNotification.PickUp,
+                       IsIncoming = true,
                    };
                    // An answer on an outgoing record does not fit the answered-call path. The
                    // record is closed with a note and saved instead of being marked picked up.
@@ -213,8 +214,8 @@ public class ModemManager : PacketParser.Entities.Interfaces.IHasContext
                     arg.DeviceNumber,
                     arg.LineNumber);
                 // A missed call never creates a record. It only closes the last one found for the
-                // line.
-                if (log != null)
+                // line when that record is still open.
+                if (log != null && !log.IsCompleteCall)
                 {
                     if (!log.IsIncoming)
                     {
