@@ -129,7 +129,7 @@ public class FRMCustomerCards : CacheBaseForm
             if (DialogResult != DialogResult.OK)
                 try
                 {
-                    CusCardMapper.Instance.MapAsync(ContextGuid, _originalObject, _originalObject, "");
+                    CusCardMapper.Instance.MapAsync(ContextGuid, _originalObject, _currentObject, "");
                 }
                 catch (Exception ex)
                 {
@@ -155,6 +155,7 @@ public class FRMCustomerCards : CacheBaseForm
             Access = menu;
             try
             {
+                _originalObject = new CusCardBusiness(ContextGuid);
                 CusCardMapper.Instance.MapAsync(ContextGuid, _currentObject, _originalObject, "");
             }
             catch (Exception ex)
