@@ -80,13 +80,14 @@ namespace AccountingUi.Customers.Cards
 
                 _isDisposed = true;
 
-                // On any close other than a successful save, the mapper runs on _originalObject.
-                // Its task is not awaited, so its failures never reach this catch.
+                // On any close other than a successful save, the mapper copies _originalObject
+                // back onto _currentObject. Its task is not awaited, so its failures never reach
+                // this catch.
                 if (DialogResult != DialogResult.OK)
                 {
                     try
                     {
-                        CusCardMapper.Instance.MapAsync(ContextGuid, _originalObject, _originalObject);
+                        CusCardMapper.Instance.MapAsync(ContextGuid, _originalObject, _currentObject);
                     }
                     catch (Exception ex)
                     {
@@ -116,6 +117,7 @@ namespace AccountingUi.Customers.Cards
                     // The mapper runs with the incoming card and _originalObject; the task is not
                     // awaited, so this catch only sees exceptions thrown before the task is
                     // returned.
+                    _originalObject = new CusCardBusiness(ContextGuid);
                     CusCardMapper.Instance.MapAsync(ContextGuid, _currentObject, _originalObject);
                 }
                 catch (Exception ex)
