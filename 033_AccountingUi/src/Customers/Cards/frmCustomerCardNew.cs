@@ -50,6 +50,7 @@ namespace AccountingUi.Customers.Cards
             {
                 InitializeComponent();
                 _currentObject = card;
+                _originalObject = new CusCardBusiness(contextGuid);
                 Access = menu;
                 // Mapping failures are logged so the dialog still opens.
                 try
@@ -79,7 +80,7 @@ namespace AccountingUi.Customers.Cards
                 {
                     try
                     {
-                        CusCardMapper.Instance.MapAsync(ContextGuid, _originalObject, _originalObject);
+                        CusCardMapper.Instance.MapAsync(ContextGuid, _originalObject, _currentObject);
                     }
                     catch (Exception ex)
                     {
