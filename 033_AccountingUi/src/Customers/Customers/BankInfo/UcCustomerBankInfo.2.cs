@@ -81,7 +81,8 @@ namespace AccountingUi.Customers.Customers.BankInfo
                     else
                     {
                         using var ms = new System.IO.MemoryStream(bankLogo);
-                        picBankLogo.Image = Image.FromStream(ms);
+                        using var img = Image.FromStream(ms);
+                        picBankLogo.Image = new Bitmap(img);
                     }
                 }
                 catch (Exception ex)
