@@ -80,8 +80,9 @@ namespace AccountingUi.Customers.Customers.BankInfo
                     }
 
                     using (MemoryStream ms = new MemoryStream(result))
+                    using (Image img = Image.FromStream(ms))
                     {
-                        picBankLogo.Image = Image.FromStream(ms);
+                        picBankLogo.Image = new Bitmap(img);
                     }
                 }
                 catch (Exception ex)
