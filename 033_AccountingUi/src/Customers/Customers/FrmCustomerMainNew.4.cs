@@ -228,12 +228,12 @@ public partial class FrmCustomerMainNew : AccountingBaseForm
             var line = 0;
             var str = SelectedItem.CusComapct;
             LBLADD.Text = "";
-            _ = Task.Run(() =>
+            _ = BeginInvoke((Action)(() =>
             {
                 try
                 {
                     if (IsDisposed || token.IsCancellationRequested) return;
-                    // Sets a control from a thread-pool thread, so any cross-thread exception ends
+                    // Sets the control on the UI thread, so any exception ends
                     // up only in this log.
                     LBLADD.Text = str?.Address1 ?? "";
                 }
@@ -241,7 +241,7 @@ public partial class FrmCustomerMainNew : AccountingBaseForm
                 {
                     Log.Error(exception, $"111111//Line:{line} ISDisposed Has :{IsDisposed}");
                 }
-            });
+            }));
         }
         catch (Exception EX)
         {
@@ -265,7 +265,7 @@ public partial class FrmCustomerMainNew : AccountingBaseForm
             var token = _loadDataToken?.Token ?? CancellationToken.None;
             var line = 0;
             var cus = SelectedItem.CusComapct;
-            _ = Task.Run(() =>
+            _ = BeginInvoke((Action)(() =>
             {
                 try
                 {
@@ -299,7 +299,7 @@ public partial class FrmCustomerMainNew : AccountingBaseForm
                 {
                     Log.Error(exception, $"Line:{line}/IsDisposed:{IsDisposed}");
                 }
-            });
+            }));
         }
         catch (Exception ex)
         {
