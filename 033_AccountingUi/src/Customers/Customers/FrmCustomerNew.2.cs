@@ -48,6 +48,7 @@ public partial class FrmCustomerNew : CacheBaseForm
             if (str?.Family == null) _isAdd = true;
             Str = str;
             _currentObject = Str ?? new CusBusiness(contextGuid);
+            _originalObject = new CusBusiness(contextGuid);
             try
             {
                 CustomerMapper.Instance.MapAsync(ContextGuid, _currentObject, _originalObject).ConfigureAwait(false);
@@ -897,7 +898,7 @@ public partial class FrmCustomerNew : CacheBaseForm
             {
                 try
                 {
-                    CustomerMapper.Instance.MapAsync(ContextGuid, _originalObject, _originalObject).ConfigureAwait(false);
+                    CustomerMapper.Instance.MapAsync(ContextGuid, _originalObject, _currentObject).ConfigureAwait(false);
                 }
                 catch (Exception e)
                 {
