@@ -39,7 +39,7 @@ namespace AccountingUi.Customers.Customers
             await UpdateCustomerTitleAsync();
 
 
-            await Task.Run(async () =>
+            await ((Func<Task>)(async () =>
             {
                 try
                 {
@@ -190,7 +190,7 @@ namespace AccountingUi.Customers.Customers
                     // stay partly filled.
                     Log.Error(ex, "");
                 }
-            }, token);
+            }))();
         }
 
         /// <summary>
