@@ -245,6 +245,7 @@ namespace AccountingUi.Customers.Customers
                 // Runs only after a successful save; the group's ledger account gets its tracking
                 // flags updated.
                 var grp = await TafsilGroupBusiness.GetAsync(ContextGuid, tafsilGroup?.TafsilGroupGuid ?? Guid.Empty);
+                if (grp is null) goto End;
 
                 Guid moeinGuid = await grp.GetMoeinGuidAsync();
 
