@@ -88,7 +88,7 @@ namespace AccountingUi.Customers.Customers
                             (await TafsilBusiness.NextCodeInGroupAsync(ContextGuid, EnSystem.Accounting,
                                 group.TafsilGroupGuid))?.value.ToString();
                         if (!await TafsilBusiness.IsCodeTafsilInRangeAsync(ContextGuid,
-                                TxtCode.Text.ParseToLong(), group.TafsilGroupGuid))
+                                codeHesab.ParseToLong(), group.TafsilGroupGuid))
                         {
                             var tafsil1 =
                                 await TafsilGroupBusiness.GetAsync(ContextGuid, group.TafsilGroupGuid);
