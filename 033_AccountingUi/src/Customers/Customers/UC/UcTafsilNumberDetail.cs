@@ -66,9 +66,9 @@ namespace AccountingUi.Customers.Customers.UC
 				}
 				string text = Utilities.GetTranslate("آیا از حذف  " + Data.NumberForDisplay() + " اطمینان دارید؟");
 				FrmShowErrorMessage frmShowErrorMessage = new FrmShowErrorMessage(ContextGuid, text, Utilities.GetTranslate("هشدار"), MessageBoxButtons.YesNo);
-				// Only an explicit No cancels. Any other dialog result falls through to the delete
+				// Only an explicit Yes proceeds. Any other dialog result cancels the delete
 				// request.
-				if (frmShowErrorMessage.ShowDialog(this) == DialogResult.No)
+				if (frmShowErrorMessage.ShowDialog(this) != DialogResult.Yes)
 				{
 					// A form shown with ShowDialog is not disposed when it closes, so each path
 					// disposes it.
