@@ -120,10 +120,10 @@ namespace AccountingUi.Customers.Customers
                 // Same pattern as the other loops, but every 5 seconds.
                 var finanTask = System.Threading.Tasks.Task.Run(async () => { try { while (Disposing == false && !IsDisposed && !token.IsCancellationRequested) { await CalcFinancialYearHesabKol(token); await Task.Delay(5000); } } catch (Exception ex) { Log.Error(ex, "FrmCustomer/LoadDataAsync/Loop"); } });
 
-                // Completes only after every loop above has exited, which needs the form to be
-                // disposing or disposed, or the token to be cancelled.
+                // Waits only for the one-shot tasks; the repeating loops above keep running until
+                // the form is disposing or disposed, or the token is cancelled.
                 await System.Threading.Tasks.Task.WhenAll(
-               metaTask, accTask, cusInfoTask, bankCountTask, setAccTask, JustDetailTask, setAccJustTask, setAccSelectedTask, lastFactorTask, finanTask);
+               metaTask, accTask, cusInfoTask, bankCountTask, setAccJustTask);
 
                 var tafsil = await EntityCache.Business.Accounting.TafsilBusiness.GetAsync(ContextGuid, system, Str.Guid, "");
                 if (!IsDisposed && !token.IsCancellationRequested)
