@@ -27,9 +27,9 @@ public partial class frmCustomerNewMaster : AccountingBaseForm
 
 			await this.Str.SetCodeAsync( EnSystem.Accounting,PacketParser.Utilities.ParseToLong(this.TxtCode.Text, 0), " ");
 
-			// This random Guid is only a placeholder. It is replaced by the group's
+			// This empty Guid is only a placeholder. It is replaced by the group's
 			// TafsilGroupGuid whenever Str or the combo names a group.
-			Guid tafsilGroupGuid = Guid.NewGuid();
+			Guid tafsilGroupGuid = Guid.Empty;
 
 			if (this.Str.GroupGuid != Guid.Empty)
 			{
