@@ -62,6 +62,7 @@ namespace AccountingUi.Customers.Customers
                     if (frmShowErrorMessage.ShowDialog(this) == DialogResult.No)
                     {
                         txt_name.Focus();
+                        isOkPressed = true;
                         return;
                     }
                 }
@@ -244,8 +245,8 @@ namespace AccountingUi.Customers.Customers
                     string messageWarning = Utilities.GetTranslate("مایل به اعمال تغییرات هستید ؟");
                             
                     using FrmShowErrorMessage frmShowErrorMessage = new FrmShowErrorMessage(ContextGuid, messageWarning, Utilities.GetTranslate("هشدار سیستم"), MessageBoxButtons.YesNo, true);
-                    // Declining the edit saves nothing, yet the code still goes on to update the
-                    // ledger account and then closes with OK, because no error was recorded.
+                    // Declining the edit saves nothing, leaves the ledger account untouched and
+                    // keeps the form open.
                     if (frmShowErrorMessage.ShowDialog(this) == DialogResult.Yes)
                     {
                         Str.ServerStatus = ServerStatusForClient.Waiting;
@@ -255,6 +256,11 @@ namespace AccountingUi.Customers.Customers
                          false, false, 0, isServer,
                          Priority.Urgent, true, "", "", 60000, false, ucNumbers.List,
                          10, "", PicFaceFileInfo, PicSignFileInfo, null));
+                    }
+                    else
+                    {
+                        isOkPressed = true;
+                        return;
                     }
                 }
 
