@@ -124,6 +124,12 @@ public partial class frmCustomerNewMaster : AccountingBaseForm
 
                     if (!b)
                     {
+                        if (grp is null || grp.TafsilGroupGuid == Guid.Empty)
+                        {
+                            TxtCode.Text = null;
+                            return;
+                        }
+
                         code = (await TafsilBusiness.NextCodeInGroupAsync(ContextGuid, EnSystem.Customer,
                                 grp.TafsilGroupGuid))
                             ?.value.ToString();
