@@ -279,7 +279,10 @@ namespace AccountingUi.Customers.Customers
                 {
                     using (MemoryStream ms = new MemoryStream(imageArray))
                     {
-                        return new Bitmap(ms);
+                        using (Bitmap decoded = new Bitmap(ms))
+                        {
+                            return new Bitmap(decoded);
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -833,6 +836,8 @@ namespace AccountingUi.Customers.Customers
             return PacketParser.Json.FromJson<AccGlobalSettings>(setting.Value, "frmCustomerNewMaster") ?? new AccGlobalSettings();
         }
 
+        private bool _customerOperationsCompleted;
+
         #region UpdateData
         /// <summary>
         /// Checks the name, runs the SMS steps when SMS is active, saves the customer and closes
@@ -884,9 +889,10 @@ namespace AccountingUi.Customers.Customers
                 await HandleCustomerOperationsAsync();
 
 
-                // Also reached when HandleCustomerOperationsAsync returned early after showing a
-                // validation message, so the form closes in that case too.
-                Close();
+                // Closes only when HandleCustomerOperationsAsync ran to its end, so a validation
+                // message keeps the form open.
+                if (_customerOperationsCompleted)
+                    Close();
             }
             catch (Exception ex)
             {
@@ -972,6 +978,7 @@ namespace AccountingUi.Customers.Customers
         /// </summary>
         private async Task HandleCustomerOperationsAsync()
         {
+            _customerOperationsCompleted = false;
             var phones = textBox2.Text;
             // textBox2 is the same mobile list used for SMS; an empty list stops here.
             if (string.IsNullOrWhiteSpace(phones))
@@ -1015,6 +1022,8 @@ namespace AccountingUi.Customers.Customers
                 await HandleExistingCustomer();
             else
                 await HandleNewCustomer();
+
+            _customerOperationsCompleted = true;
         }
         /// <summary>
         /// Saves an existing customer: form fields, tafsil and its levels, numbers, metadata and
@@ -1115,7 +1124,7 @@ namespace AccountingUi.Customers.Customers
             else
                 customerTafsil.LevelList = new List<TafsilLevelBusiness>();
 
-            TafsilLevelBusiness.DeleteAsync(customerTafsil.Guid);
+            await TafsilLevelBusiness.DeleteAsync(customerTafsil.Guid);
 
             // ucTafsilLevel1 writes the levels onto customerTafsil before the tafsil itself is
             // saved.
@@ -1129,7 +1138,7 @@ namespace AccountingUi.Customers.Customers
                 var updateCustomer = await Str.SaveOrUpdateAsync();
 
                 //اپدیت مشتری
-                if (updateCustomer.Status == OperationResultStatus.Saved)
+                if (updateCustomer.Status == OperationResultStatus.Saved || updateCustomer.Status == OperationResultStatus.Updated)
                 {
                     customer.LoadMetaDataAsync = false;
                     customer.FamilyEN = customer.Family?.Convert("fa", "en").Trim();
@@ -1164,9 +1173,8 @@ namespace AccountingUi.Customers.Customers
                 customer.TafsilGuid = customerTafsil.Guid;
                 var updateCustomer = await customer.SaveOrUpdateAsync();
 
-                // Here too only Saved continues. Any other status, Updated included, logs and
-                // returns.
-                if (updateCustomer.Status == OperationResultStatus.Saved)
+                // Here too Saved or Updated continues. Any other status logs and returns.
+                if (updateCustomer.Status == OperationResultStatus.Saved || updateCustomer.Status == OperationResultStatus.Updated)
                 {
                     customer.LoadMetaDataAsync = false;
                     customer.FamilyEN = customer.Family?.Convert("fa", "en").Trim();
@@ -1182,9 +1190,9 @@ namespace AccountingUi.Customers.Customers
                     var mm = await ucNumbers.SaveAccNumber(customerTafsil.ContextGuid, Name, customer.Guid);
 
                     // The tafsil name is the code followed by the English family name. For
-                    // example, 1001 and "X" give "1001 X", and with tafsilCodeToUse at 0 it
-                    // becomes "0 X".
-                    customerTafsil.Name = tafsilCodeToUse + " " + customer.FamilyEN;
+                    // example, 1001 and "X" give "1001 X". With tafsilCodeToUse at 0 the tafsil's
+                    // own code is used.
+                    customerTafsil.Name = (tafsilCodeToUse != 0 ? tafsilCodeToUse : customerTafsil.Code) + " " + customer.FamilyEN;
                     var u2 = await customerTafsil.SaveOrUpdateAsync();
                 }
                 else
@@ -1727,7 +1735,7 @@ namespace AccountingUi.Customers.Customers
             Str.CodeMeli = TXTCodeMeli.Value.Trim();
             Str.Email = New_RSTR9.Value?.Trim();
 
-            if (RBCust.Checked == false)
+            if (RBCust.Checked == false && RBSUP.Checked == false && RBVisitor.Checked == false)
             {
                 Str.VisitorGuid = Guid.Empty;
                 Str.SupervisorGuid = Guid.Empty;
