@@ -201,6 +201,7 @@ public class frmCustomerQuick : CacheBaseForm
             {
                 return returnedSaveFuncInfo;
             }
+            lstTafsilNumber.Clear();
             List<string> lstTitle = new List<string>();
             // The caller must have run EndEdit, or the cell being edited still holds its old
             // value.
@@ -701,7 +702,7 @@ public class frmCustomerQuick : CacheBaseForm
             {
                 try
                 {
-                    CustomerMapper.Instance.MapAsync(base.ContextGuid, _originalObject, _originalObject);
+                    CustomerMapper.Instance.MapAsync(base.ContextGuid, _originalObject, _currentObject);
                 }
                 catch (Exception ex)
                 {
@@ -821,6 +822,7 @@ public class frmCustomerQuick : CacheBaseForm
                 Str = new CusBusiness(contextGuid);
             }
             _currentObject = Str ?? new CusBusiness(contextGuid);
+            _originalObject = new CusBusiness(contextGuid);
             try
             {
                 CustomerMapper.Instance.MapAsync(base.ContextGuid, _currentObject, _originalObject);
@@ -1315,7 +1317,7 @@ public class frmCustomerQuick : CacheBaseForm
                 {
                     ReturnedSaveFuncInfoWithValue<long> returnedSaveFuncInfoWithValue2 = await TafsilBusiness.NextCodeInGroupAsync(base.ContextGuid, PacketParser.Entities.EnSystem.Customers, cusGroupBusiness.TafsilGroupGuid);
                     str = returnedSaveFuncInfoWithValue2?.value.ToString();
-                    if (!await TafsilBusiness.IsCodeTafsilInRangeAsync(base.ContextGuid, PacketParser.Utilities.ParseToLong(((Control)TxtCode).Text), cusGroupBusiness.TafsilGroupGuid))
+                    if (!await TafsilBusiness.IsCodeTafsilInRangeAsync(base.ContextGuid, PacketParser.Utilities.ParseToLong(str), cusGroupBusiness.TafsilGroupGuid))
                     {
                         TafsilGroupBusiness tafsilGroupBusiness3 = await TafsilGroupBusiness.GetAsync(base.ContextGuid, cusGroupBusiness.TafsilGroupGuid);
                         str = tafsilGroupBusiness3.CodeMin.ToString();
