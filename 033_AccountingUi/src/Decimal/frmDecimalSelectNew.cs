@@ -136,7 +136,7 @@ namespace AccountingUi.Decimal
 
                         }
 
-                        txtCount.Text = Quantity.NpToString("N0", 0);
+                        txtCount.Text = Quantity.ToString();
                     }
                     catch (Exception ex)
                     {
