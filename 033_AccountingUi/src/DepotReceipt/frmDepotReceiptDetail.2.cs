@@ -588,7 +588,10 @@ namespace AccountingUi.DepotReceipt
                     }
 
                     if (e.KeyCode == Keys.Return && !string.IsNullOrEmpty(txtQuantity.Text))
+                    {
                         SendKeys.Send("{Tab}");
+                        return;
+                    }
 
                     // Once the quantity holds a separator, a second decimal point key is
                     // suppressed.
@@ -686,6 +689,7 @@ namespace AccountingUi.DepotReceipt
         private async void btnOk_OnClick(object sender, EventArgs e)
         {
             ReturnedSaveFuncInfo res = new();
+            bool validationFailed = false;
             try
             {
                 try
@@ -697,6 +701,7 @@ namespace AccountingUi.DepotReceipt
                 }
                 catch (Exception ex)
                 {
+                    validationFailed = true;
                     Log.Error(ex, "");
                 }
             }
@@ -720,7 +725,7 @@ namespace AccountingUi.DepotReceipt
                         Close();
                     }
                 }
-                else
+                else if (!validationFailed)
                 {
                     DialogResult = DialogResult.OK;
                     Close();
