@@ -326,6 +326,8 @@ namespace AccountingUi.DepotReceipt
                 // fixing it at the top.
                 crs.Add(new CashierBusiness(ContextGuid) { Guid = Guid.Empty, Name = "[کاربر انتخاب نشده است]" });
                 CashierBindingSource.DataSource = crs.OrderBy(q => q.Name).ToSortableBindingList();
+                if ((Filter?.CashierGuid ?? Guid.Empty) != Guid.Empty)
+                    cmbCashier.SelectedValue = Filter.CashierGuid.Value;
             }
             catch (Exception ex)
             {
