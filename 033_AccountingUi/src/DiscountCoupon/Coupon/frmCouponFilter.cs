@@ -198,6 +198,8 @@ namespace AccountingUi.DiscountCoupon.Coupon
                     // Visibility follows the menu check marks. A control is only touched when its
                     // state differs, because every change raises VisibleChanged, which queues
                     // another redraw.
+                    if (ucDateNew1.Visible != mnuDate.Checked)
+                        ucDateNew1.Visible = mnuDate.Checked;
                     if (ucCouponUsingStatus1.Visible != mnuUsage.Checked)
                         ucCouponUsingStatus1.Visible = mnuUsage.Checked;
                     if (ucServerStatusNew1.Visible != mnuServerStatus.Checked)
@@ -386,6 +388,10 @@ namespace AccountingUi.DiscountCoupon.Coupon
         private void mnuUsage_Click(object sender, EventArgs e)
         {
             ucCouponUsingStatus1.Visible = mnuUsage.Checked;
+        }
+        private void mnuDate_Click(object sender, EventArgs e)
+        {
+            ucDateNew1.Visible = mnuDate.Checked;
         }
         private void mnuServerStatus_Click(object sender, EventArgs e)
         {
@@ -614,6 +620,7 @@ namespace AccountingUi.DiscountCoupon.Coupon
             this.mnuDate.Name = "mnuDate";
             this.mnuDate.Size = new Size(238, 24);
             this.mnuDate.Text = "[نمایش تاریخ]";
+            this.mnuDate.Click += new EventHandler(this.mnuDate_Click);
             // 
             // mnuUsage
             // 
