@@ -272,7 +272,7 @@ public partial class frmSelectGift : AccountingBaseForm
             // The sum of all entered counts must not exceed the package maximum; with no gift or
             // metadata the maximum is 0, so any positive count fails. Example: entries 2 and 3
             // against a maximum of 4 give 5 > 4 and an error.
-            if ((_listData?.Sum(q => q.UserEnteredCount) ?? 0) > (Gift?.MetaData?.MaxGiftCount ?? 0))
+            if ((_listData?.Sum(q => q.IsChecked && q.UserEnteredCount <= 0 ? q.Count : q.UserEnteredCount) ?? 0) > (Gift?.MetaData?.MaxGiftCount ?? 0))
                 await errs.AddErrorAsync(PacketParser.Utilities.GetTranslate("تعداد هدیه انتخاب شده از تعداد هدیه مجاز بیشتر است"));
 
             if (errs.HasError) return;
@@ -284,8 +284,8 @@ public partial class frmSelectGift : AccountingBaseForm
             {
                 foreach (var item in SelectedGifts)
                 {
-                    // A ticked row with no count gets its full allowed count. This happens after
-                    // the maximum check, so these filled-in counts are not checked against it.
+                    // A ticked row with no count gets its full allowed count. The maximum check
+                    // above already counts such rows at this full count.
                     if (item?.UserEnteredCount <= 0)
                     {
                         item.UserEnteredCount = item.Count;
