@@ -216,8 +216,7 @@ namespace AccountingUi.DiscountCoupon
                 try
                 {
                     // Kept for Dispose, which maps it onto _cls when the dialog is not confirmed.
-                    _clsOrginal = couponDiscountDetail;
-                    CouponDiscountDetailMapper.Instans.MapAsync(ContextGuid, _cls, _clsOrginal);
+                    _clsOrginal = CouponDiscountDetailMapper.Instans.MapAsync(ContextGuid, _cls).GetAwaiter().GetResult();
                 }
                 catch (Exception exception)
                 {
