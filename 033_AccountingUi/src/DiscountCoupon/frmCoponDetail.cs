@@ -34,6 +34,7 @@ namespace AccountingUi.DiscountCoupon
         /// The values that Dispose maps back onto _cls when the dialog closes without OK.
         /// </summary>
         private CouponDiscountDetailBusiness _clsOrginal;
+        private bool _isNew;
 
         private CancellationTokenSource _token;
 
@@ -122,12 +123,12 @@ namespace AccountingUi.DiscountCoupon
                 _isDisposed = true;
 
                 // Any close other than OK undoes the edit. A detail that was never saved (Guid
-                // still empty) is disposed, and an existing one has _clsOrginal mapped back onto
+                // empty when the dialog opened) is disposed, and an existing one has _clsOrginal mapped back onto
                 // _cls. Errors are only logged, so closing never throws.
                 if (DialogResult != DialogResult.OK)
                     try
                     {
-                        if (_cls.Guid == Guid.Empty)
+                        if (_isNew)
                         {
                             _cls.Dispose();
                         }
@@ -358,11 +359,11 @@ namespace AccountingUi.DiscountCoupon
                 // starting page.
                 pnlInformation.Visible = true;
                 _cls = couponDiscountDetail;
+                _isNew = _cls.Guid == Guid.Empty;
                 Text = $"جزئیات {_cls.Master.Type.GetDisplay()}".GetTranslate();
                 try
                 {
-                    _clsOrginal = couponDiscountDetail;
-                    CouponDiscountDetailMapper.Instans.MapAsync(ContextGuid, _cls, _clsOrginal);
+                    _clsOrginal = CouponDiscountDetailMapper.Instans.MapAsync(ContextGuid, _cls, _clsOrginal).GetAwaiter().GetResult();
                 }
                 catch (Exception e)
                 {
