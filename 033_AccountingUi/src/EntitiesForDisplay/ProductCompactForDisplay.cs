@@ -75,14 +75,14 @@ namespace AccountingUi.EntitiesForDisplay
         }
 
         /// <summary>
-        /// The getter always reads from the business object. The setter stores the value in
+        /// The getter returns _orderPrice once set, else the business object's value. The setter stores the value in
         /// _orderPrice and then asks bound controls, on the UI thread, to re-read this property.
         /// </summary>
         public string OrderPriceString
         {
             get
             {
-                return _prdComapct.OrderPriceString;
+                return _orderPrice ?? _prdComapct.OrderPriceString;
             }
 
             set
@@ -100,11 +100,11 @@ namespace AccountingUi.EntitiesForDisplay
         {
             get
             {
-                return _prdComapct.OrderQuantityString;
+                return _orderQt ?? _prdComapct.OrderQuantityString;
             }
 
             // Same pattern as OrderPriceString: the value goes to _orderQt, and the getter reads
-            // the business object.
+            // it once set, else the business object.
             set
             {
                 _orderQt = value;
