@@ -200,9 +200,9 @@ namespace AccountingUi.Evaluation
         }
 
         /// <summary>
-        /// async void, so exceptions past the catch reach the UI thread. Rows are appended to List
-        /// on each run and never cleared, so pressing OK twice after an error adds the same rows
-        /// again.
+        /// async void, so exceptions past the catch reach the UI thread. List is cleared before
+        /// rows are collected on each run, so pressing OK again after an error starts from an
+        /// empty list.
         /// </summary>
         private async void btnOk_OnClick(object sender, EventArgs e)
         {
@@ -225,6 +225,7 @@ namespace AccountingUi.Evaluation
                     return;
                 }
 
+                List.Clear();
                 frm.Show(this);
                 for (var i = 0; i <= DGrid.RowCount - 1; i++)
                 {
