@@ -248,6 +248,7 @@ public class frmFileInfoManage : AccountingBaseForm
     private async void btnSabt_OnClick(object sender, EventArgs e)
     {
         ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
+        bool declined = false;
 
         try
         {
@@ -264,7 +265,10 @@ public class frmFileInfoManage : AccountingBaseForm
                 FrmShowErrorMessage fr = new FrmShowErrorMessage(ContextGuid, msg, Utilities.GetTranslate("هشدار سیستم"), MessageBoxButtons.YesNo);
 
                 if (fr.ShowDialog(this) != DialogResult.Yes)
+                {
+                    declined = true;
                     return;
+                }
             }
 
             res.AddReturnedValue(await CurrentObject.SaveAsync(system, 10, true));
@@ -281,7 +285,7 @@ public class frmFileInfoManage : AccountingBaseForm
             if (res.HasError && IsDisposed == false)
                 await this.ShowReturnedSavedFuncInfoAsync(res, title: "پیغام سیستم", memberName: nameof(btnSabt_OnClick));
 
-            if (IsDisposed == false && res.HasError == false)
+            if (IsDisposed == false && res.HasError == false && declined == false)
             {
                 DialogResult = DialogResult.OK;
                 Close();
@@ -413,7 +417,7 @@ public class frmFileInfoManage : AccountingBaseForm
             if (string.IsNullOrEmpty(lblLink.Text) || lblLink.Text == "---")
                 return;
 
-            System.Diagnostics.Process.Start(lblLink.Text);
+            System.Diagnostics.Process.Start(new ProcessStartInfo(lblLink.Text) { UseShellExecute = true });
         }
         catch (Exception ex)
         {
