@@ -333,7 +333,11 @@ namespace AccountingUi.FrmMainPartials.Dashboard
                 // The panel keeps whatever rows it already had.
                 if (list?.Any() != true)
                 {
-                    UserControl.LblChequeHeader.Text = "لیست اسناد دریافتنی و پرداختنی";
+                    Action resetHeader = () => UserControl.LblChequeHeader.Text = "لیست اسناد دریافتنی و پرداختنی";
+                    if (UserControl.Uc.InvokeRequired)
+                        UserControl.Uc.BeginInvoke(resetHeader);
+                    else
+                        resetHeader();
                     return;
                 }
 
