@@ -160,12 +160,11 @@ namespace AccountingUi.FrmMainPartials
 
                 var logsids = logs.Select(p => p.ReceptionCheque.Id).ToList();
                 var guids = logs.Select(p => p.ReceptionCheque.Guid).ToList();
-                var reciptionchequeLastUpdateDate = logs.Select(p => p.ReceptionCheque.LastUpdateDate).ToList();
                 // Picks cheques due today (by date only) that have no earlier "MakeSh" log. A
-                // cheque is left out when its Id, its Guid or its LastUpdateDate matches any
-                // cheque already in those logs.
+                // cheque is left out when its Id or its Guid matches any cheque already in those
+                // logs.
                 var chequesnotsentmsg = await SqlServerAccDl.Database.Context.ReceptionCheque.Where(p => p.DueDateMiladi.Date == DateTime.Now.Date
-                && !logsids.Contains(p.Id) && !guids.Contains(p.Guid) && !reciptionchequeLastUpdateDate.Contains(p.LastUpdateDate))
+                && !logsids.Contains(p.Id) && !guids.Contains(p.Guid))
                     .ToListAsync(token);
 
                 IndexTableTmpDal.Default.WriteLog($"{logs.Count()} Sms.have Been Send Before.");
