@@ -256,6 +256,10 @@ namespace AccountingUi.FrmMainPartials
             bool disposeOnFinally = false;
             try
             {
+                // Cancel must be set before the first await. Once this async void handler
+                // yields, WinForms has already read e.Cancel, so setting it later would have no
+                // effect. The form is instead disposed below when Master agrees.
+                e.Cancel = !ForceClose;
                 // Serialises closing attempts. A second close request waits up to 60000 ms (one
                 // minute) for the first to finish. If the wait times out, the result is ignored
                 // and the handler goes on anyway.
@@ -267,11 +271,6 @@ namespace AccountingUi.FrmMainPartials
                 {
                     return;
                 }
-
-                // Cancel must be set before the first real await. Once this async void handler
-                // yields, WinForms has already read e.Cancel, so setting it later would have no
-                // effect. The form is instead disposed below when Master agrees.
-                e.Cancel = true;
 
                 // Master decides whether closing may go ahead, for example after its own checks on
                 // open child forms. Only a true result leads to disposal.
@@ -723,7 +722,7 @@ namespace AccountingUi.FrmMainPartials
         {
             try
             {
-                if (!CMAghsateM.Enabled)
+                if (!CMAghsateSH.Enabled)
                 {
                     return;
                 }
