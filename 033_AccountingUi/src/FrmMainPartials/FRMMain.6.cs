@@ -289,9 +289,15 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     #region AmaniSadere
     private async void CMSAmani_Sadere_Click(object sender, EventArgs e)
     {
-        // Unlike the other invoice entries, this one has no try/catch. A failure while fetching
-        // the cashier or building the new order escapes the async void handler.
-        Master.DisplayFrm(new FRM_Factor(await CashierBusiness.GetCurrentCashierAsync(ContextGuid), ContextGuid, await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.NPAcc, Document.Fact_Amani, ClsCache.GetCache(ContextGuid).Source), Access), true);
+        // A failure while fetching the cashier or building the new order is logged.
+        try
+        {
+            Master.DisplayFrm(new FRM_Factor(await CashierBusiness.GetCurrentCashierAsync(ContextGuid), ContextGuid, await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.NPAcc, Document.Fact_Amani, ClsCache.GetCache(ContextGuid).Source), Access), true);
+        }
+        catch (Exception ex)
+        {
+            Log.Error(ex, "");
+        }
     }
 
     #endregion
@@ -408,42 +414,42 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     private void CMS_Guid_Click(object sender, EventArgs e)
     {
         // The help and article items open the same page in the default browser.
-        Process.Start("https://help.accounting.example/category/accounting/");
+        Process.Start(new ProcessStartInfo("https://help.accounting.example/category/accounting/") { UseShellExecute = true });
     }
     #endregion
 
     #region مقالات
     private void CMS_Maghalat_Click(object sender, EventArgs e)
     {
-        Process.Start("https://help.accounting.example/category/accounting/");
+        Process.Start(new ProcessStartInfo("https://help.accounting.example/category/accounting/") { UseShellExecute = true });
     }
     #endregion
 
     #region مشاوره
     private void CMS_Moshavere_Click(object sender, EventArgs e)
     {
-        Process.Start("https://help.accounting.example/contact/");
+        Process.Start(new ProcessStartInfo("https://help.accounting.example/contact/") { UseShellExecute = true });
     }
     #endregion
 
     #region مرکز دانلود
     private void CMS_Center_Click(object sender, EventArgs e)
     {
-        Process.Start("https://help.accounting.example/download-application-software/");
+        Process.Start(new ProcessStartInfo("https://help.accounting.example/download-application-software/") { UseShellExecute = true });
     }
     #endregion
 
     #region مرکز آپدیت
     private void CMS_UpdateCenter_Click(object sender, EventArgs e)
     {
-        Process.Start("https://help.accounting.example/download-software/");
+        Process.Start(new ProcessStartInfo("https://help.accounting.example/download-software/") { UseShellExecute = true });
     }
     #endregion
 
     #region پرسش و پاسخ
     private void CMS_Questions_Click(object sender, EventArgs e)
     {
-        Process.Start("https://help.accounting.example/docs/");
+        Process.Start(new ProcessStartInfo("https://help.accounting.example/docs/") { UseShellExecute = true });
     }
     #endregion
     private async void CMCashier_Click(object sender, EventArgs e)
