@@ -256,12 +256,18 @@ namespace AccountingUi.FrmMainPartials
                         // The count appears in the menu text. For example, three visits show
                         // "(3)".
                         if (visitPeriodList?.Any() == true)
+                        {
                             mnuVisitPriod.Text = GetTranslate($"یادآوری دوره ویزیت ({visitPeriodList.Count()})");
+                            mnuVisitPriod.Enabled = true;
+                        }
                         else
                             mnuVisitPriod.Enabled = false;
 
                         if (sanadStatusReportErrorTime?.Any() == true)
+                        {
                             mnuSanadStatusReportNotif.Text = GetTranslate($"یادآوری وضعیت اسناد ({sanadStatusReportErrorTime.Count()})");
+                            mnuSanadStatusReportNotif.Enabled = true;
+                        }
                         else
                             mnuSanadStatusReportNotif.Enabled = false;
                     }
