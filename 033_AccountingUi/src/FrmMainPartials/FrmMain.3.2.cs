@@ -295,12 +295,9 @@ namespace AccountingUi.FrmMainPartials
                 ucDcimalDoshboardMain.Visible = true;
                 picContactUs.Visible = true;
 
-                // This runs on a thread-pool thread, while the method it calls sets control
-                // properties directly.
-                Task.Run
-                (
-                    () => InitCurrencyDashboardAsync_(token)
-                );
+                // Callers start this method on a pool thread (Task.Run), while the method it calls
+                // sets control properties directly, so it is run on the UI thread through Invoke.
+                await (Task)Invoke(new Func<Task>(() => InitCurrencyDashboardAsync_(token)));
             }
             catch (Exception ex)
             {
