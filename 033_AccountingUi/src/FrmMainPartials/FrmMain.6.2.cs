@@ -187,6 +187,11 @@ namespace AccountingUi.FrmMainPartials
                         catch (Exception exception)
                         {
                             Logger.Log(exception);
+
+                            if (serverStatusToken.IsCancellationRequested)
+                                break;
+
+                            await Task.Delay(100);
                         }
                     }
                 });
