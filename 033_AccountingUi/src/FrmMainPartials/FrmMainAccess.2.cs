@@ -226,12 +226,11 @@ namespace AccountingUi.FrmMainPartials
                     TxtuserName.Visible = TxtusearCodeFilter.Visible;
 
                     // رمزعبور تغییر کرد!
-                    if (this.ReadListString.Exists(s => s == "ChangeAccesUserPassword"))
+                    if (this.ReadListString.Exists(s => s.StartsWith("ChangeAccesUserPassword ")))
                     {
-                        // The entry found must equal "ChangeAccesUserPassword" exactly, so it
-                        // contains no space. Split(' ')[1] then throws, and the outer catch logs
-                        // it.
-                        var accUserPasswordText = this.ReadListString.Find(s => s == "ChangeAccesUserPassword")?.Split(' ')[1];
+                        // The entry found starts with "ChangeAccesUserPassword" and a space, so
+                        // Split(' ')[1] is its date part.
+                        var accUserPasswordText = this.ReadListString.Find(s => s.StartsWith("ChangeAccesUserPassword "))?.Split(' ')[1];
                         var dt = Convert.ToDateTime(accUserPasswordText);
                         var day = Utilities.ServerDateTime.Value.Date.Subtract(dt.Date).Days;
                         // A non-negative day count means the change date is today or earlier by
