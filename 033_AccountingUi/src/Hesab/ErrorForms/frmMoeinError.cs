@@ -301,7 +301,7 @@ namespace AccountingUi.Hesab.ErrorForms
                     await item.Moein.SaveAsync(system);
                     line = 4;
                 }
-            }catch(Exception ex){Log.Error(ex,$@"The Error Line iS :{line}");}
+            }catch(Exception ex){Log.Error(ex,$@"The Error Line iS :{line}");throw;}
         }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace AccountingUi.Hesab.ErrorForms
                         line = 5;
                     }
                 }
-            }catch(Exception ex){Log.Error(ex,$@"The Error Line iS :{line}");}
+            }catch(Exception ex){Log.Error(ex,$@"The Error Line iS :{line}");throw;}
         }
 
         private void BTNEdit_Dasti_Click(object sender, EventArgs e)
