@@ -273,7 +273,7 @@ public class frmMoghayerat37 : AccountingBaseForm
 
     private void lblLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
-        System.Diagnostics.Process.Start(lblLink.Text);
+        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(lblLink.Text) { UseShellExecute = true });
     }
 
     private void InitializeComponent()
