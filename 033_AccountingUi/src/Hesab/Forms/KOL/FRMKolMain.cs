@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using static AccountingUi.Hesab.Forms.UC.UCKol;
 namespace AccountingUi.Hesab.Forms.KOL
 {
-    public class FRMKolMain : AccountingBaseForm
+    public partial class FRMKolMain : AccountingBaseForm
     {
         private bool _isDisposed;
         private IContainer? components = null;
