@@ -163,6 +163,7 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
 
                 try
                 {
+                    _originalObject = new TafsilGroupBusiness(ContextGuid);
                     // Maps the passed object onto _originalObject to keep a snapshot for rollback.
                     // The call is not awaited, so the try/catch here only sees exceptions thrown
                     // before its first await.
@@ -373,7 +374,7 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
         }
 
         /// <summary>
-        /// Error messages are collected in res, but saving still goes ahead after them. The caller
+        /// Error messages are collected in res, and saving does not go ahead after them. The caller
         /// is expected to read res before treating the save as done.
         /// </summary>
         private async Task<ReturnedSaveFuncInfo> SaveDataAsync()
@@ -411,6 +412,9 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
                 {
                     res.AddError(Utilities.GetTranslate("مقادیر بازه گروه تفصیلی نامعتبر است"));
                 }
+
+                if (string.IsNullOrEmpty(name) || codeMin <= 0 || codeMax <= 0 || codeMin >= codeMax)
+                    return res;
 
                 // A new group gets its Guid here, before the floating branch below looks up
                 // relations by that Guid.
