@@ -264,10 +264,10 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
                 // Any result other than OK, including closing with Escape or Cancel, maps the
                 // constructor's snapshot back over the edited object; the arguments are swapped
                 // relative to the constructor call.
-                if (this.DialogResult != DialogResult.OK)
+                if (this.DialogResult != DialogResult.OK && _originalObject != null)
                     try
                     {
-                        TafsilGroupMapper.Instance.MapAsync(ContextGuid, _originalObject, _currentObject);
+                        Task.Run(() => TafsilGroupMapper.Instance.MapAsync(ContextGuid, _originalObject, _currentObject)).GetAwaiter().GetResult();
                     }
                     catch (Exception ex)
                     {
@@ -313,6 +313,9 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
                 // 1000..1999 passes, while 1000..1000 or 0..500 adds an error.
                 if (CodeMin <= 0 || CodeMax <= 0 || CodeMin >= CodeMax)
                     res.AddError(Utilities.GetTranslate("مقادیر بازه گروه تفصیلی نامعتبر است"));
+
+                if (string.IsNullOrEmpty(name) || CodeMin <= 0 || CodeMax <= 0 || CodeMin >= CodeMax)
+                    return res;
 
                 // مقداردهی نهایی
                 if (this._currentObject.Guid == Guid.Empty)
@@ -385,7 +388,9 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
                 {
                     // Snapshot of the incoming group, taken before any edit; Dispose maps it back
                     // when the dialog is not accepted.
-                    TafsilGroupMapper.Instance.MapAsync(ContextGuid, _currentObject, _originalObject);
+                    var snapshot = new TafsilGroupBusiness(ContextGuid);
+                    Task.Run(() => TafsilGroupMapper.Instance.MapAsync(ContextGuid, _currentObject, snapshot)).GetAwaiter().GetResult();
+                    _originalObject = snapshot;
                 }
                 catch (Exception ex)
                 {
