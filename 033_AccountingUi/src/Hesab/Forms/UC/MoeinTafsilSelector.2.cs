@@ -140,8 +140,8 @@ namespace AccountingUi.Hesab.Forms.UC
                 _tafsilGuid = value;
 
                 _moeinTafsilUserControl.FireOnTafsilSelect();
-                // Releases SelectTafsilAsync, which waits on this before looking up the
-                // sub-accounts linked to the new tafsil.
+                // Lets SelectTafsilAsync, which checks this, look up the sub-accounts linked to
+                // the new tafsil.
                 tafsilGuidHasBeenSet.TrySetResult(true);
                 // Cancelling the previous token stops an older, slower label refresh from
                 // overwriting the text for this newer value; the new token also expires on its own
@@ -312,11 +312,11 @@ namespace AccountingUi.Hesab.Forms.UC
                                 break;
                         }
 
-                        // Waits until some tafsil guid has been set at least once, so the
-                        // sub-account lookup below reads the value the dialog just chose; the
+                        // Stops here if no tafsil guid has ever been set, so the sub-account
+                        // lookup below reads the value the dialog just chose; the
                         // short delay gives the background label refresh started by SetTafsilGuid
                         // time to begin.
-                        await tafsilGuidHasBeenSet.Task;
+                        if (!tafsilGuidHasBeenSet.Task.IsCompleted) return;
                         await Task.Delay(200);
                         var selectedTafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Accounting, _tafsilGuid, "", default, "SelectTafsilAsync");
                         if (selectedTafsil != null)
@@ -339,7 +339,7 @@ namespace AccountingUi.Hesab.Forms.UC
 
                                 // Exactly one sub-account is linked, so it is filled in without
                                 // asking.
-                                var tafsilGroup = await TafsilGroupBusiness.GetAsync(ContextGuid, this.tafsil?.TafsilGroupGuid ?? Guid.Empty);
+                                var tafsilGroup = await TafsilGroupBusiness.GetAsync(ContextGuid, selectedTafsil?.TafsilGroupGuid ?? Guid.Empty);
                                 if (tafsilGroup != null)
                                 {
                                     Guid moeinGuid = await tafsilGroup.GetMoeinGuidAsync();
