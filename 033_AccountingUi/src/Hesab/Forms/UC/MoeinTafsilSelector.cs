@@ -47,7 +47,7 @@ namespace AccountingUi.Hesab.Forms.UC
             => _moeinTafsilUserControl.TafsilMotefaregheName == "-------- --------" ? "" : _moeinTafsilUserControl.TafsilMotefaregheName;
         /// <summary>
         /// Completed by the first SetTafsilGuid that changes the value and never replaced here.
-        /// After that, the await in SelectTafsilAsync returns at once.
+        /// After that, the check in SelectTafsilAsync lets the ledger step run.
         /// </summary>
         private TaskCompletionSource<bool> tafsilGuidHasBeenSet = new TaskCompletionSource<bool>();
 
@@ -258,7 +258,8 @@ namespace AccountingUi.Hesab.Forms.UC
                                     SetTafsilGuid(ftfrm.SelectedGuid);
                                 break;
                         }
-                        await tafsilGuidHasBeenSet.Task;
+                        if (!tafsilGuidHasBeenSet.Task.IsCompleted)
+                            return;
                         await Task.Delay(200);
                         // Reads back _tafsilGuid rather than the dialog result, so a cancelled
                         // dialog reuses the current tafsil. An empty or unknown one ends here
@@ -287,7 +288,7 @@ namespace AccountingUi.Hesab.Forms.UC
                         }
                         else if (moeinTafsilGroups.Count() == 1)
                         {
-                            var tafsilGroup = await TafsilGroupBusiness.GetAsync(ContextGuid, tafsil?.TafsilGroupGuid ?? Guid.Empty, EnSystem.Accounting);
+                            var tafsilGroup = await TafsilGroupBusiness.GetAsync(ContextGuid, tafsilBus?.TafsilGroupGuid ?? Guid.Empty, EnSystem.Accounting);
                             if (tafsilGroup != null)
                             {
                                 var g = await tafsilGroup.GetMoeinGuidAsync();
@@ -459,13 +460,16 @@ namespace AccountingUi.Hesab.Forms.UC
                             var g = await tafsilGroup.GetMoeinGuidAsync();
                             SetMoeinGuid(g);
                         }
-                        // This dialog is shown whether or not a customer group already supplied
-                        // its ledger above.
-                        FRMKolMoein fkm = new FRMKolMoein(this.ContextGuid, true);
-                        if (fkm.ShowDialog(_moeinTafsilUserControl.Uc) == DialogResult.OK)
+                        // This dialog is shown only when no customer group supplied its ledger
+                        // above.
+                        else
                         {
-                            _moeinGuid = fkm.SelectedMoeinGuid;
-                            await SetMoeinGuidAsync(token);
+                            FRMKolMoein fkm = new FRMKolMoein(this.ContextGuid, true);
+                            if (fkm.ShowDialog(_moeinTafsilUserControl.Uc) == DialogResult.OK)
+                            {
+                                _moeinGuid = fkm.SelectedMoeinGuid;
+                                await SetMoeinGuidAsync(token);
+                            }
                         }
                     }
                 }
