@@ -572,7 +572,7 @@ public partial class UcAccountTree : UserControl, IHasContext
     {
         try
         {
-            if (IsDisposed || Current is null || OnAccountInsert is null)
+            if (IsDisposed || Current is null || OnAccountGardesh is null)
                 return;
 
             OnAccountGardesh?.Invoke(Current.Guid, Current.Level);
