@@ -76,8 +76,8 @@ public partial class frmHesabGroupMain : AccountingBaseForm
                     if (_cls.Guid != Guid.Empty)
                     {
                         nudCode.Value = _cls.Code;
-                        // Changing the selected type fires bindHesabType_CurrentChanged, which can
-                        // replace the code just set with the next free code for that type.
+                        // Changing the selected type fires bindHesabType_CurrentChanged, which keeps
+                        // the saved code while the saved type is selected.
                         ComHesabType.SelectedValue = _cls.TypeGuid;
                     }
                     else
@@ -176,7 +176,8 @@ public partial class frmHesabGroupMain : AccountingBaseForm
             // Asks for the next code only after the current type is known; an exception from a
             // missing current item is logged and the code left unchanged.
             Current = (HesabTypeBusiness)bindHesabType.Current;
-            nudCode.Value = await HesabGroupBusiness.GetNextCodeHesabGroupAsync(contextGuid: ContextGuid, Current.Guid);
+            var nextCode = await HesabGroupBusiness.GetNextCodeHesabGroupAsync(contextGuid: ContextGuid, Current.Guid);
+            nudCode.Value = _cls.Guid != Guid.Empty && Current.Guid == _cls.TypeGuid ? _cls.Code : nextCode;
         }
         catch (Exception exception)
         {
