@@ -358,6 +358,7 @@ namespace AccountingUi.Hotel
             this.flowLayoutPanel1.Controls.Add(this.panel2);
             this.flowLayoutPanel1.Controls.Add(this.pnlbasicinformation);
             this.flowLayoutPanel1.Controls.Add(this.pnlreception);
+            this.flowLayoutPanel1.Controls.Add(this.pnlaccounting);
             this.flowLayoutPanel1.Controls.Add(this.pnlstore);
             this.flowLayoutPanel1.Controls.Add(this.pnlrights);
             this.flowLayoutPanel1.Controls.Add(this.pnltreasury);
@@ -567,7 +568,6 @@ namespace AccountingUi.Hotel
             this.pnlreception.BackColor = System.Drawing.Color.FromArgb(237, 247, 251);
             this.pnlreception.Controls.Add(this.btnReceiption);
             this.pnlreception.Controls.Add(this.flowLayoutPanel3);
-            this.pnlreception.Controls.Add(this.pnlaccounting);
             this.pnlreception.Location = new System.Drawing.Point(12, 966);
             this.pnlreception.Margin = new System.Windows.Forms.Padding(0);
             this.pnlreception.Name = "pnlreception";
