@@ -26,8 +26,6 @@ public class FRMBankCheck : CacheBaseForm
 
     private IEnumerable<SuggestedBankBusiness> _listData;
 
-    private IEnumerable<SuggestedBankBusiness> _filteredList;
-
     internal BindingSource BankListBindingSource;
     internal ButtonX BTNDelete;
     internal Label LBLSearch;
@@ -131,7 +129,7 @@ public class FRMBankCheck : CacheBaseForm
             {
                 BTNSelect.PerformClick();
             }
-            else if (e.KeyCode == Keys.Delete)
+            else if (e.KeyCode == Keys.Delete & !TXTSearch.Focused)
             {
                 BTNDelete.PerformClick();
             }
@@ -204,7 +202,7 @@ public class FRMBankCheck : CacheBaseForm
         {
             // Filtering always restarts from the full loaded list, so each new search string is
             // applied fresh rather than narrowing the previous result.
-            _filteredList = _listData;
+            var filteredList = _listData;
 
             if (token.IsCancellationRequested || IsDisposed)
             {
@@ -227,7 +225,7 @@ public class FRMBankCheck : CacheBaseForm
                         // Each search word narrows the list further, so a row must match every
                         // word in at least one of branch code, account number or bank name. The
                         // query is lazy and only runs when the binding list is built.
-                        _filteredList = _filteredList?.Where(x => x.ShobeCode.StringComparisons(item) ||
+                        filteredList = filteredList?.Where(x => x.ShobeCode.StringComparisons(item) ||
                                                                   x.AccountNo.StringComparisons(item) ||
                                                                   x.BankName.StringComparisons(item));
                     }
@@ -269,7 +267,7 @@ public class FRMBankCheck : CacheBaseForm
                 try
                 {
                     BankListBindingSource.DataSource =
-                        _filteredList?.OrderBy(q => q.BankName).ToSortableBindingList(token);
+                        filteredList?.OrderBy(q => q.BankName).ToSortableBindingList(token);
                 }
                 catch (Exception ex)
                 {
@@ -311,7 +309,7 @@ public class FRMBankCheck : CacheBaseForm
             // its highlight.
             for (var Rows = 0; Rows <= DGrid.RowCount - 1; Rows++)
             {
-                if ((bool)DGrid[DGChecked.Index, Rows].Value)
+                if (DGrid[DGChecked.Index, Rows].Value is true)
                 {
                     DGrid.Rows[Rows].DefaultCellStyle.BackColor = Color.LightBlue;
                 }
@@ -346,13 +344,14 @@ public class FRMBankCheck : CacheBaseForm
     {
         try
         {
-            // Highlighting is only refreshed for clicks in the check column of a grid that has
-            // rows.
-            if (e.ColumnIndex != DGChecked.Index || DGrid.RowCount <= 0)
+            // The check cell is toggled and highlighting refreshed only for clicks in the check
+            // column of a grid that has rows.
+            if (e.ColumnIndex != DGChecked.Index || DGrid.RowCount <= 0 || e.RowIndex < 0)
             {
                 return;
             }
 
+            DGrid[DGChecked.Index, e.RowIndex].Value = !(DGrid[DGChecked.Index, e.RowIndex].Value is true);
             HighlightGrid();
         }
         catch (Exception ex)
@@ -387,7 +386,7 @@ public class FRMBankCheck : CacheBaseForm
             // deleting does not change the rows being read.
             for (var Counter = 0; Counter <= DGrid.RowCount - 1; Counter++)
             {
-                if ((bool)DGrid[DGChecked.Index, Counter].Value)
+                if (DGrid[DGChecked.Index, Counter].Value is true)
                 {
                     selectedBanks.Add((Guid)DGrid[guidDataGridViewTextBoxColumn.Index, Counter].Value);
                     ch = true;
