@@ -103,11 +103,11 @@ namespace ClientHub
                 if (ret.HasError)
                     return ret;
 
+                _getAllTask = new TaskCompletionSource<List<WebCallingLogDetail>>();
                 // token is sent as the second hub argument, not used as the send's cancellation
                 // token. The wait below does not observe it, so cancelling after this point does
                 // not shorten the 20 s wait.
                 await Connection.SendAsync("GetAllByFilterAsync", filter, token, tranName);
-                _getAllTask = new TaskCompletionSource<List<WebCallingLogDetail>>();
                 // Listing by filter gets 20000 ms (20 s), twice the 10 s that GetAsync and
                 // SaveAsync allow.
                 var delayTask = Task.Delay(20000);
@@ -150,8 +150,8 @@ namespace ClientHub
                 if (ret.HasError)
                     return ret;
 
-                await Connection.SendAsync("GetAsync", uuid, token, tranName);
                 _getTask = new TaskCompletionSource<WebCallingLogDetail>();
+                await Connection.SendAsync("GetAsync", uuid, token, tranName);
 
                 var delayTask = Task.Delay(10000);
 
@@ -196,8 +196,8 @@ namespace ClientHub
                 if (res.HasError)
                     return res;
 
-                await Connection.SendAsync("SaveAsync", callDet, token, tranName);
                 _saveTask = new TaskCompletionSource<ReturnedSaveFuncInfo>();
+                await Connection.SendAsync("SaveAsync", callDet, token, tranName);
                 var delay = Task.Delay(10000);
 
                 var completeTask = await Task.WhenAny(delay, _saveTask.Task);
