@@ -101,11 +101,11 @@ namespace ClientHub
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
                     return res;
-                // status is nullable and is sent as it is, null included.
-                await Connection.SendAsync("GetAllAsync", status, token, tranName);
                 // Replaced on every call. A reply completes whichever source the field holds at
                 // that moment.
                 _getAllTask = new TaskCompletionSource<List<WebCashier>>();
+                // status is nullable and is sent as it is, null included.
+                await Connection.SendAsync("GetAllAsync", status, token, tranName);
                 // 10000 ms = 10 s. The delay ignores the token.
                 var delayTask = Task.Delay(10000);
                 // A timeout returns the same error as cancellation.
@@ -150,8 +150,8 @@ namespace ClientHub
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
                     return res;
-                await Connection.SendAsync("GetAsync", guid, token, tranName);
                 _getTask = new TaskCompletionSource<WebCashier>();
+                await Connection.SendAsync("GetAsync", guid, token, tranName);
                 var delayTask = Task.Delay(10000);
                 if (await Task.WhenAny(delayTask, _getTask.Task) == delayTask)
                     return res.AddErrorTokenIsCancelled();
@@ -189,9 +189,9 @@ namespace ClientHub
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
                     return res;
+                _getByUserTask = new TaskCompletionSource<WebCashier>();
                 // A null or empty username is passed to the server unchecked.
                 await Connection.SendAsync("GetByUsernameAsync", username, token, tranName);
-                _getByUserTask = new TaskCompletionSource<WebCashier>();
                 var delayTask = Task.Delay(10000);
                 if (await Task.WhenAny(delayTask, _getByUserTask.Task) == delayTask)
                     return res.AddErrorTokenIsCancelled();
