@@ -119,9 +119,9 @@ namespace ClientHub
                     return ret.AddError("ارتباط با سرویس برقرار نمیباشد.");
                 }
 
-                await Connection.SendAsync("RollBackTransaction", config, tranName, disposeContext);
-
                 _rollBackTask = new TaskCompletionSource<ReturnedSaveFuncInfo>();
+
+                await Connection.SendAsync("RollBackTransaction", config, tranName, disposeContext);
 
                 // The server has 10000 ms (10 s) to reply. On timeout a cancellation error is
                 // returned, even though the server may still carry out the rollback.
@@ -169,8 +169,8 @@ namespace ClientHub
                     return ret.AddError("ارتباط با سرویس برقرار نمیباشد.");
                 }
 
-                await Connection.SendAsync("BeginTransaction", config, tranName, timeout);
                 _beginTask = new TaskCompletionSource<ReturnedSaveFuncInfo>();
+                await Connection.SendAsync("BeginTransaction", config, tranName, timeout);
 
                 var delayTask = Task.Delay(10000);
 
@@ -213,8 +213,8 @@ namespace ClientHub
                     return ret.AddError("ارتباط با سرویس برقرار نمیباشد.");
                 }
 
-                await Connection.SendAsync("CommitTransaction", config, tranName, disposedContext);
                 _commitTask = new TaskCompletionSource<ReturnedSaveFuncInfo>();
+                await Connection.SendAsync("CommitTransaction", config, tranName, disposedContext);
 
                 var delayTask = Task.Delay(10000);
 
@@ -256,8 +256,8 @@ namespace ClientHub
                     return ret.AddError("ارتباط با سرویس برقرار نمیباشد.");
                 }
 
-                await Connection.SendAsync("ExistsTransaction", tranName);
                 _existTask = new TaskCompletionSource<bool>();
+                await Connection.SendAsync("ExistsTransaction", tranName);
 
                 var delayTask = Task.Delay(10000);
 
