@@ -89,8 +89,8 @@ namespace ClientHub
                     return ret.AddError("ارتباط با سرویس برقرار نمیباشد.");
                 }
 
-                await Connection.SendAsync("GetAllAsync", status, token, tranName);
                 _getAllTask = new TaskCompletionSource<List<WebDesc>>();
+                await Connection.SendAsync("GetAllAsync", status, token, tranName);
                 // Ten-second cap, independent of the token. A timeout is reported as the
                 // cancelled-token error.
                 var delayTask = Task.Delay(10 * 1000);
@@ -141,9 +141,9 @@ namespace ClientHub
                     return ret.AddError("ارتباط با سرویس برقرار نمیباشد.");
                 }
 
-                await Connection.SendAsync("GetAllWithSectionAsync", section, status, token, tranName);
-
                 _getAllWithSectionTask = new TaskCompletionSource<List<WebDesc>>();
+
+                await Connection.SendAsync("GetAllWithSectionAsync", section, status, token, tranName);
                 // Same ten-second cap. Cancelling the token after the send does not end the wait
                 // early.
                 var delayTask = Task.Delay(10 * 1000);
