@@ -85,9 +85,9 @@ namespace ClientHub
                     return ret.AddError("ارتباط با سرویس برقرار نمیباشد.");
                 }
 
-                await Connection.SendAsync("GetAllAsync", entityGuid, part, justFromCache, token, tranName);
-
                 _getTask = new TaskCompletionSource<List<WebFileInfo>>();
+
+                await Connection.SendAsync("GetAllAsync", entityGuid, part, justFromCache, token, tranName);
 
                 Task delayTask = Task.Delay(10000);
 
@@ -133,9 +133,9 @@ namespace ClientHub
                     return ret.AddError("ارتباط با سرویس برقرار نمیباشد.");
                 }
 
-                await Connection.SendAsync("SaveAsync", item, token, tranName);
-
                 _saveTask = new TaskCompletionSource<ReturnedSaveFuncInfo>();
+
+                await Connection.SendAsync("SaveAsync", item, token, tranName);
                 Task delayTask = Task.Delay(10000);
                 if (await Task.WhenAny(delayTask, _saveTask.Task) == delayTask)
                 {
