@@ -82,11 +82,11 @@ namespace ClientHub
                 if (res.HasError)
                     return res;
 
+                _getTask = new TaskCompletionSource<WebSanadPrint>();
                 //send request
                 await Connection.SendAsync("GetAsync", asGuid, asType, token, tranName);
 
                 //wait for response
-                _getTask = new TaskCompletionSource<WebSanadPrint>();
                 // Ten seconds. The token is not part of this wait, and a timeout yields the same
                 // cancelled-token error as a cancelled request.
                 var delayTask = Task.Delay(10 * 1000);
