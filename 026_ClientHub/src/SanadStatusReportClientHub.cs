@@ -76,9 +76,9 @@ namespace ClientHub
                     return res;
                 }
 
-                await Connection.SendAsync("GetAllAsync", asType, status, token, tranName);
-
                 _getTask = new TaskCompletionSource<List<WebSanadStatusReport>>();
+
+                await Connection.SendAsync("GetAllAsync", asType, status, token, tranName);
 
                 Task delayTask = Task.Delay(10000);
 
