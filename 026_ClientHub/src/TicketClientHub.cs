@@ -124,9 +124,9 @@ namespace ClientHub
                 }
 
 
-                await Connection.SendAsync("SaveAsync", item, token, tranName);
-
                 _saveTask = new TaskCompletionSource<ReturnedSaveFuncInfo>();
+
+                await Connection.SendAsync("SaveAsync", item, token, tranName);
                 // Fixed limit of 10000 ms, ten seconds. The token is not passed here, so
                 // cancelling it does not shorten the wait.
                 var delayTask = Task.Delay(10000);
@@ -182,9 +182,9 @@ namespace ClientHub
                     return res;
                 }
 
-                await Connection.SendAsync("GetAllAsync", filter, token, tranName);
-
                 _getAllTask = new TaskCompletionSource<List<WebTicketReport>>();
+
+                await Connection.SendAsync("GetAllAsync", filter, token, tranName);
                 var delayTask = Task.Delay(10000);
 
                 if (await Task.WhenAny(delayTask, _getAllTask.Task) == delayTask)
@@ -234,9 +234,9 @@ namespace ClientHub
                     return res;
                 }
 
-                await Connection.SendAsync("GetAsync", guid, token, tranName);
-
                 _getTask = new TaskCompletionSource<WebTicket>();
+
+                await Connection.SendAsync("GetAsync", guid, token, tranName);
                 var delayTask = Task.Delay(10000);
 
                 if (await Task.WhenAny(delayTask, _getTask.Task) == delayTask)
@@ -289,9 +289,9 @@ namespace ClientHub
                 }
 
 
-                await Connection.SendAsync("ChangeStatusAsync", guid, statusId, token, tranName);
-
                 _changeStatusTask = new TaskCompletionSource<ReturnedSaveFuncInfo>();
+
+                await Connection.SendAsync("ChangeStatusAsync", guid, statusId, token, tranName);
                 var delayTask = Task.Delay(10000);
 
                 if (await Task.WhenAny(delayTask, _changeStatusTask.Task) == delayTask)
