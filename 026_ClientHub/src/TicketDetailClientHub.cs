@@ -106,10 +106,10 @@ namespace ClientHub
                 if (res.HasError)
                     return res;
 
-                await Connection.SendAsync("SaveAsync", item, token, tranName);
                 // A new source for each request. The handler completes whichever instance this
                 // field holds when the reply arrives.
                 _saveTask = new TaskCompletionSource<ReturnedSaveFuncInfo>();
+                await Connection.SendAsync("SaveAsync", item, token, tranName);
                 // 10000 ms is the ten-second reply limit. The delay is not tied to the token, so
                 // cancelling after the send does not shorten the wait.
                 var delayTask = Task.Delay(10000);
@@ -151,8 +151,8 @@ namespace ClientHub
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
                     return res;
-                await Connection.SendAsync("GetAllAsync", masterGuid, token, tranName);
                 _getAllTask = new TaskCompletionSource<List<WebTicketDet>>();
+                await Connection.SendAsync("GetAllAsync", masterGuid, token, tranName);
                 var delayTask = Task.Delay(10000);
                 if (await Task.WhenAny(delayTask, _getAllTask.Task) == delayTask)
                     return res.AddErrorTokenIsCancelled();
@@ -191,10 +191,10 @@ namespace ClientHub
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
                     return res;
+                _getAll = new TaskCompletionSource<List<WebTicketReport>>();
                 // The server method is "GetAllByFilterAsync", but its reply comes back on
                 // "OnGetAllByFilterResponseAsync".
                 await Connection.SendAsync("GetAllByFilterAsync", filter, token, tranName);
-                _getAll = new TaskCompletionSource<List<WebTicketReport>>();
                 var delayTask = Task.Delay(10000);
                 if (await Task.WhenAny(delayTask, _getAll.Task) == delayTask)
                     return res.AddErrorTokenIsCancelled();
