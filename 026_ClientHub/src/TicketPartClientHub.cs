@@ -97,9 +97,9 @@ namespace ClientHub
                     return res;
                 }
 
-                await Connection.SendAsync("GetAllAsync", status, token, tranName);
-
                 _getAllTask = new TaskCompletionSource<List<WebTicketPart>>();
+
+                await Connection.SendAsync("GetAllAsync", status, token, tranName);
                 // Ten-second limit (10000 ms), not linked to token, so cancelling after the send
                 // does not end the wait early.
                 var delayTask = Task.Delay(10000);
@@ -151,9 +151,9 @@ namespace ClientHub
                     return res;
                 }
 
-                await Connection.SendAsync("GetAsync", guid, token, tranName);
-
                 _getTask = new TaskCompletionSource<WebTicketPart>();
+
+                await Connection.SendAsync("GetAsync", guid, token, tranName);
                 var delayTask = Task.Delay(10000);
 
                 if (await Task.WhenAny(delayTask, _getTask.Task) == delayTask)
