@@ -81,9 +81,9 @@ namespace ClientHub
                     return res;
                 }
 
-                await Connection.SendAsync("GetAllAsync", status, token, tranName);
-
                 _getTask = new TaskCompletionSource<List<WebTicketTarget>>();
+
+                await Connection.SendAsync("GetAllAsync", status, token, tranName);
                 var delayTask = Task.Delay(10000);
 
                 if (await Task.WhenAny(delayTask, _getTask.Task) == delayTask)
