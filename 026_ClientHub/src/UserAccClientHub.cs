@@ -72,11 +72,11 @@ public class UserAccClientHub : RetriableHubConnection, IUserAccSignalRClient
 				return res;
 			}
 
-			await Connection.SendAsync("GetAsync", guid, token, tranName);
-
 			_getTask?.TrySetCanceled();
 
 			_getTask = new TaskCompletionSource<WebUserAcc>();
+
+			await Connection.SendAsync("GetAsync", guid, token, tranName);
 			// Waits 10000 ms, ten seconds; a timeout is returned as an error, not thrown.
 			var delayTask = Task.Delay(10000);
 			if (await Task.WhenAny(delayTask, _getTask.Task) == delayTask)
