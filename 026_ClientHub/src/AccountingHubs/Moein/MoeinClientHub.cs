@@ -78,8 +78,8 @@ namespace ClientHub.AccountingHubs.Moein
                 if (res.HasError)
                     return res;
 
-                await Connection.SendAsync("GetAsync", guid, token, tranName);
                 _getTask = new TaskCompletionSource<WebMoein>();
+                await Connection.SendAsync("GetAsync", guid, token, tranName);
                 // 10 s wait, independent of the token. A timeout is reported with the same
                 // cancelled error as cancellation.
                 var waitTask = Task.Delay(10000);
@@ -122,8 +122,8 @@ namespace ClientHub.AccountingHubs.Moein
                 if (res.HasError)
                     return res;
 
-                await Connection.SendAsync("SaveAsync", moein, updateAccount, tryCount, token, tranName);
                 _saveTask = new TaskCompletionSource<ReturnedSaveFuncInfo>();
+                await Connection.SendAsync("SaveAsync", moein, updateAccount, tryCount, token, tranName);
                 var waitTask = Task.Delay(10000);
                 if (await Task.WhenAny(new[] { waitTask, _saveTask.Task }) == waitTask)
                     return res.AddErrorTokenIsCancelled();
