@@ -92,11 +92,11 @@ namespace ClientHub.AccountingHubs.Order
                     return res;
 
 
+                _getTask = new TaskCompletionSource<WebOrderReport>();
+
                 // SendAsync returns once the message is sent. The order itself arrives later
                 // through the "OnGetLastOrderByTafsilGuidAsync" callback.
                 await Connection.SendAsync("GetLastOrderByTafsilGuidAsync", tafsilGuid, orderType, token, tranName);
-
-                _getTask = new TaskCompletionSource<WebOrderReport>();
 
                 // 10000 ms is ten seconds. A timeout is reported as a cancelled error, not as an
                 // exception.
@@ -142,9 +142,9 @@ namespace ClientHub.AccountingHubs.Order
                     return res;
 
 
-                await Connection.SendAsync("GetAllAsync", filter, token, tranName);
-
                 _getAllTask = new TaskCompletionSource<List<WebOrderReport>>();
+
+                await Connection.SendAsync("GetAllAsync", filter, token, tranName);
 
                 var delay = Task.Delay(10000);
                 var result1 = await Task.WhenAny(delay, _getAllTask.Task);
