@@ -73,10 +73,10 @@ namespace ClientHub.AccountingHubs.Reception
                     return res;
 
 
-                await this.Connection.SendAsync("GetReportAsync", guid, token, tranName);
-
-
                 _getTask = new TaskCompletionSource<WebReceptionReport>();
+
+
+                await this.Connection.SendAsync("GetReportAsync", guid, token, tranName);
 
                 // The ten-second wait is not tied to the token. If it ends first, the caller gets
                 // the same cancelled error as for a cancelled token.
