@@ -145,8 +145,8 @@ namespace ClientHub.AccountingHubs.NoteGroup
                 if (res.HasError)
                     return res;
 
-                await Connection.SendAsync("GetAllAsync", token, tranName);
                 _getAllTask = new TaskCompletionSource<List<WebNoteGroup>>();
+                await Connection.SendAsync("GetAllAsync", token, tranName);
                 // 10000 ms is 10 s. The delay is not linked to the token, so cancelling after the
                 // send does not shorten the wait.
                 var waitTask = Task.Delay(10000);
@@ -186,8 +186,8 @@ namespace ClientHub.AccountingHubs.NoteGroup
                 if (res.HasError)
                     return res;
 
-                await Connection.SendAsync("CheckNameAsync", guid, name, token, tranName);
                 _checkTask = new TaskCompletionSource<WebNoteGroup>();
+                await Connection.SendAsync("CheckNameAsync", guid, name, token, tranName);
                 var waitTask = Task.Delay(10000);
                 if (await Task.WhenAny(new[] { waitTask, _checkTask.Task }) == waitTask)
                     return res.AddErrorTokenIsCancelled();
@@ -226,8 +226,8 @@ namespace ClientHub.AccountingHubs.NoteGroup
                 if (res.HasError)
                     return res;
 
-                await Connection.SendAsync("GetAllByGuidAsync", parentGuid, token, tranName);
                 _getAllByGuidTask = new TaskCompletionSource<List<WebNoteGroup>>();
+                await Connection.SendAsync("GetAllByGuidAsync", parentGuid, token, tranName);
                 var waitTask = Task.Delay(10000);
                 if (await Task.WhenAny(new[] { waitTask, _getAllByGuidTask.Task }) == waitTask)
                     return res.AddErrorTokenIsCancelled();
@@ -262,8 +262,8 @@ namespace ClientHub.AccountingHubs.NoteGroup
                 if (res.HasError)
                     return res;
 
-                await Connection.SendAsync("GetAsync", guid, token, tranName);
                 _getTask = new TaskCompletionSource<WebNoteGroup>();
+                await Connection.SendAsync("GetAsync", guid, token, tranName);
                 var waitTask = Task.Delay(10000);
                 if (await Task.WhenAny(new[] { waitTask, _getTask.Task }) == waitTask)
                     return res.AddErrorTokenIsCancelled();
@@ -302,8 +302,8 @@ namespace ClientHub.AccountingHubs.NoteGroup
                 if (res.HasError)
                     return res;
 
-                await Connection.SendAsync("CountGroupChildsAsync", groupGuid, token, tranName);
                 _countGroup = new TaskCompletionSource<int>();
+                await Connection.SendAsync("CountGroupChildsAsync", groupGuid, token, tranName);
                 var waitTask = Task.Delay(10000);
                 if (await Task.WhenAny(new[] { waitTask, _countGroup.Task }) == waitTask)
                     return res.AddErrorTokenIsCancelled();
@@ -343,8 +343,8 @@ namespace ClientHub.AccountingHubs.NoteGroup
                 if (res.HasError)
                     return res;
 
-                await Connection.SendAsync("SaveAsync", item, tryCount, token, tranName);
                 _saveTask = new TaskCompletionSource<ReturnedSaveFuncInfo>();
+                await Connection.SendAsync("SaveAsync", item, tryCount, token, tranName);
                 var waitTask = Task.Delay(10000);
                 if (await Task.WhenAny(new[] { waitTask, _saveTask.Task }) == waitTask)
                     return res.AddErrorTokenIsCancelled();
