@@ -122,9 +122,9 @@ namespace ClientHub
 
                
 
-                await Connection.SendAsync("GetAsync", guid,lstMoeinGuids,  token, tranName);
-
                 _getTask = new TaskCompletionSource<WebCusCompact>();
+
+                await Connection.SendAsync("GetAsync", guid,lstMoeinGuids,  token, tranName);
 
                 // This 10-second wait is not tied to the token, so cancelling the token does not
                 // shorten it.
@@ -179,9 +179,9 @@ namespace ClientHub
                     return ret;
                 }
 
-                await Connection.SendAsync("GetAllAsync", lstMoeinGuids,status, token, tranName);
-
                 _getAllTask = new TaskCompletionSource<List<WebCusCompact>>();
+
+                await Connection.SendAsync("GetAllAsync", lstMoeinGuids,status, token, tranName);
                 
                 Task delayTask = Task.Delay(10000);
 
@@ -234,9 +234,9 @@ namespace ClientHub
                     return ret;
                 }
 
-                await Connection.SendAsync("GetAllByFilterAsync", filter, token, tranName);
-
                 _getAllByFilter = new TaskCompletionSource<List<WebCusCompact>>();
+
+                await Connection.SendAsync("GetAllByFilterAsync", filter, token, tranName);
 
                 // Filtered lists get 20 seconds, twice as long as the other calls.
                 Task delayTask = Task.Delay(20000);
