@@ -47,7 +47,7 @@ namespace ClientHub.AccountingHubs.Note
                     }
                 });
 
-                Connection.On<WebNote>("OnGetAllByFilterAsync", e =>
+                Connection.On<WebNote>("OnGetAsync", e =>
                 {
                     try
                     {
@@ -115,10 +115,10 @@ namespace ClientHub.AccountingHubs.Note
                     return res;
 
 
-                await Connection.SendAsync("GetAllByFilterAsync", filter, token, tranName);
-
-
                 _getAllByFilterTask = new TaskCompletionSource<List<WebNote>>();
+
+
+                await Connection.SendAsync("GetAllByFilterAsync", filter, token, tranName);
                 // Ten seconds, not linked to the token. On timeout the caller gets the cancelled
                 // error, and a reply arriving afterwards completes a field that no one awaits.
                 var delay = Task.Delay(10000);
@@ -165,9 +165,9 @@ namespace ClientHub.AccountingHubs.Note
                     return res;
 
 
-                await Connection.SendAsync("GetAsync", guid, token, tranName);
-
                 _getTask = new TaskCompletionSource<WebNote>();
+
+                await Connection.SendAsync("GetAsync", guid, token, tranName);
 
                 var delay = Task.Delay(10000);
                 var result1 = await Task.WhenAny(delay, _getTask.Task);
@@ -210,9 +210,9 @@ namespace ClientHub.AccountingHubs.Note
                     return res;
 
 
-                await Connection.SendAsync("CountNumbersInGroupAsync", groupGuid, token, tranName);
-
                 _countNumber = new TaskCompletionSource<int>();
+
+                await Connection.SendAsync("CountNumbersInGroupAsync", groupGuid, token, tranName);
 
                 var delay = Task.Delay(10000);
                 var result1 = await Task.WhenAny(delay, _countNumber.Task);
@@ -256,11 +256,11 @@ namespace ClientHub.AccountingHubs.Note
                     return res;
 
 
+                _saveTask = new TaskCompletionSource<ReturnedSaveFuncInfo>();
+
                 // The note and tryCount go to the server as given. This method does not retry on
                 // its own.
                 await Connection.SendAsync("SaveAsync", item, tryCount, token, tranName);
-
-                _saveTask = new TaskCompletionSource<ReturnedSaveFuncInfo>();
 
                 var delay = Task.Delay(10000);
                 var result1 = await Task.WhenAny(delay, _saveTask.Task);
