@@ -141,7 +141,7 @@ namespace ClientHub
 
                 token.Register(() => _getTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // Waits for "OnGetItem".
                 var result = await _getTask.Task.WaitAsync<WebCashier>(GetOutTime(), token);
@@ -177,7 +177,7 @@ namespace ClientHub
 
                 token.Register(() => _getByUserTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetByUsernameAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetByUsernameAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // Waits for "OnGetByUsernameAsync".
                 var result = await _getByUserTask.Task.WaitAsync<WebCashier>(GetOutTime(), token);
