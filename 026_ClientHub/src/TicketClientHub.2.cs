@@ -121,7 +121,7 @@ namespace ClientHub
                 // Cancelling the token ends the wait with a cancellation.
                 token.Register(() => _saveTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("SaveAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("SaveAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // The save outcome arrives after the invoke returns, bounded by GetOutTime.
                 var result = await _saveTask.Task.WaitAsync<ReturnedSaveFuncInfo>(GetOutTime(), token);
@@ -158,7 +158,7 @@ namespace ClientHub
 
                 token.Register(() => _getAllTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetAllByFilterAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetAllByFilterAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // Waits for the pushed report rows.
                 var result = await _getAllTask.Task.WaitAsync<List<WebTicketReport>>(GetOutTime(), token);
@@ -195,7 +195,7 @@ namespace ClientHub
 
                 token.Register(() => _getTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // Waits for "OnGetItem", bounded by GetOutTime and the token.
                 var result = await _getTask.Task.WaitAsync<WebTicket>(GetOutTime(), token);
@@ -235,7 +235,7 @@ namespace ClientHub
                 // Cancelling the token cancels the wait on the status reply.
                 token.Register(() => _changeStatusTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("ChangeStatusAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("ChangeStatusAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // Waits for "OnChangeStatusResponse".
                 var result = await _changeStatusTask.Task.WaitAsync<ReturnedSaveFuncInfo>(GetOutTime(), token);
