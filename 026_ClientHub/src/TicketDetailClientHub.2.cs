@@ -107,7 +107,7 @@ namespace ClientHub
                 // Cancelling the token ends the wait with a cancellation.
                 token.Register(() => _saveTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("SaveAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("SaveAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // The save outcome arrives as a push after the invoke returns.
                 var result = await _saveTask.Task.WaitAsync<ReturnedSaveFuncInfo>(GetOutTime(), token);
@@ -142,7 +142,7 @@ namespace ClientHub
 
                 token.Register(() => _getAllTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetAllAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetAllAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // Waits for the pushed list, bounded by GetOutTime and the token.
                 var result = await _getAllTask.Task.WaitAsync<List<WebTicketDet>>(GetOutTime(), token);
@@ -182,7 +182,7 @@ namespace ClientHub
 
                 token.Register(() => _getAll.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetAllByFilterAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetAllByFilterAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // Waits for the filtered report push.
                 var result = await _getAll.Task.WaitAsync<List<WebTicketReport>>(GetOutTime(), token);
