@@ -92,7 +92,7 @@ namespace ClientHub
                 // Cancelling the token ends the wait with a cancellation.
                 token.Register(() => _getAllTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetAllAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetAllAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 var result = await _getAllTask.Task.WaitAsync<List<WebDesc>>(GetOutTime(), token);
 
@@ -132,7 +132,7 @@ namespace ClientHub
                 // Cancelling the token cancels the wait on this overload's slot.
                 token.Register(() => _getAllWithSectionTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetAllWithSectionAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetAllWithSectionAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 // Waits for the section reply, bounded by GetOutTime and the token.
                 var result = await _getAllWithSectionTask.Task.WaitAsync<List<WebDesc>>(GetOutTime(), token);
