@@ -109,9 +109,9 @@ namespace ClientHub
                 // the outgoing invoke.
                 token.Register(() => _getTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("GetAllAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("GetAllAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
-                // InvokeAsync only confirms that the server method ran. The data comes later in a
+                // The invoke only confirms that the server method ran. The data comes later in a
                 // separate push, so this waits for it, bounded by GetOutTime and the token.
                 var result = await _getTask.Task.WaitAsync<List<WebFileInfo>>(GetOutTime(), token);
 
@@ -147,7 +147,7 @@ namespace ClientHub
 
                 token.Register(() => _saveTask.TrySetCanceled(token));
 
-                await Connection.InvokeAsync("SaveAsync", InvokeParameters.ToArray(), cancellationToken: token);
+                await Connection.InvokeCoreAsync("SaveAsync", InvokeParameters.ToArray(), cancellationToken: token);
 
                 var result = await _saveTask.Task.WaitAsync<ReturnedSaveFuncInfo>(GetOutTime(), token);
 
