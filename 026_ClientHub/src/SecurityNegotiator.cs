@@ -104,18 +104,19 @@ namespace ClientHub
         {
             try
             {
-                // Exceptions are swallowed, so a Reset ends the wait without an error and the
-                // caller cannot tell it apart from success.
+                // The fault set by a Reset is passed on to the caller, so a reset is not taken for
+                // success.
                 await symmetricSource!.Task;
             }
             catch
             {
+                throw;
             }
         }
 
         /// <summary>
-        /// Faults the old source so that pending waiters return, then provides a fresh source for
-        /// the next negotiation.
+        /// Faults the old source so that pending waiters get that fault, then provides a fresh
+        /// source for the next negotiation.
         /// </summary>
         void Cancel()
         {
