@@ -24,7 +24,7 @@ namespace ClientHub.TcpConnection
     /// <summary>
     /// Client TCP connection to one message server at Url. Outgoing byte data is split into
     /// numbered packets. Incoming packets are parsed and passed either to RecieveSystemMessages or
-    /// to Received. Stopping and disposal each run their work only once per instance.
+    /// to Received. Stopping runs its work once per start, disposal once per instance.
     /// </summary>
     public class TcpCoreConnection : IConnection
     {
@@ -311,6 +311,7 @@ namespace ClientHub.TcpConnection
             {
                 try
                 {
+                    _isStoped = false;
                     // The server speaks first, with its public key, as soon as the link opens: Reset's
                     // listeners (a new key negotiation) have run before the link hands on what it reads.
                     await Utilities.RaiseEvent(Reset, this, new EventArgs());
@@ -541,8 +542,7 @@ namespace ClientHub.TcpConnection
                     {
                         return Task.CompletedTask;
                     }
-                    // Only the first Stop on an instance does the work. Nothing in this class
-                    // clears the flag.
+                    // Only the first Stop after a Start does the work. Start clears the flag.
                     if (_isStoped)
                     {
                         return Task.CompletedTask;
