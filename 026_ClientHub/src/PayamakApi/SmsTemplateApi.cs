@@ -113,10 +113,13 @@ public class SmsTemplateApi : ISmsTemplateService
         {
             var sendUrl = baseAddress + singleEndpoint;
 
-            // Success is reported only for a success status code. Other statuses leave the result
-            // without errors.
-            if ((await item.PostStreamAsync(sendUrl, new HttpClient(), null, token).ConfigureAwait(false)).IsSuccessStatusCode)
+            // Success is reported only for a success status code. Other statuses add an error
+            // naming the status code.
+            var result = await item.PostStreamAsync(sendUrl, new HttpClient(), null, token).ConfigureAwait(false);
+            if (result.IsSuccessStatusCode)
                 reporter.ReportSuccess();
+            else
+                ret.AddError($"Save failed with status {result.StatusCode}");
         }
         catch (Exception e)
         {
