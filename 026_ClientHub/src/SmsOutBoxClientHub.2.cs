@@ -117,7 +117,16 @@ namespace ClientHub
                 // argument. It does not cancel this invocation. Without the cast, the InvokeAsync
                 // overload that takes a CancellationToken would consume it locally, and the server
                 // would get one argument fewer.
-                res.AddReturnedValue(await Connection.InvokeAsync<ReturnedSaveFuncInfoWithValue<List<int>>>("SaveAsync", item, (object)token).ConfigureAwait(false));
+                var answer = await Connection.InvokeAsync<ReturnedSaveFuncInfoWithValue<List<int>>>("SaveAsync", item, (object)token).ConfigureAwait(false);
+
+                res.AddReturnedValue(answer);
+
+                if (res.HasError)
+                {
+                    return res;
+                }
+
+                res.value = answer.value;
             }
             catch (Exception er)
             {
