@@ -45,7 +45,7 @@ namespace ClientHub
         private List<SolvereneCallCenterBase> _asternetList;
         /// <summary>
         /// Pending reply for GetCallCenterSettings. It is completed only by the "OnGetSettings"
-        /// handler, and each request replaces it.
+        /// handler, and a request replaces it only once it is completed.
         /// </summary>
         private TaskCompletionSource<List<SolvereneCallCenterBase>> _setting;
         #endregion
@@ -135,14 +135,21 @@ namespace ClientHub
                     return res.AddError("ارتباط با سرویس برقرار نمیباشد.");
                 }
                 // The completion source is created before sending so that a fast reply finds it in
-                // place and is not lost.
-                _setting = new TaskCompletionSource<List<SolvereneCallCenterBase>>();
+                // place and is not lost. A pending one is shared by overlapping calls, so one reply
+                // completes them all.
+                if (_setting == null || _setting.Task.IsCompleted)
+                    _setting = new TaskCompletionSource<List<SolvereneCallCenterBase>>();
                 var pending = _setting;
                 await Connection.SendAsync(nameof(GetCallCenterSettings), token);
                 // Waits until the "OnGetSettings" handler sets the result. An exception is thrown
-                // here if the send fails or the token is cancelled.
-                using (token.Register(() => pending.TrySetCanceled()))
-                    res.value = await pending.Task;
+                // here if the send fails or the token is cancelled; the token ends only this
+                // call's wait, not the shared source.
+                var cancelled = new TaskCompletionSource<bool>();
+                using (token.Register(() => cancelled.TrySetCanceled()))
+                    await Task.WhenAny(pending.Task, cancelled.Task);
+                if (!pending.Task.IsCompleted)
+                    token.ThrowIfCancellationRequested();
+                res.value = await pending.Task;
             }
             catch (Exception ex)
             {
