@@ -18,6 +18,7 @@ namespace ClientHub.AccountingHubs
     public class GoldAndCurrencyHubInstances :  INpAsyncDisposable
     {
         private static Dictionary<string, GoldAndCurrencyHubInstances> _dic = new Dictionary<string, GoldAndCurrencyHubInstances>();
+        private static readonly object _dicLock = new object();
         public IGoldAndCurrencySignalRClient GoldAndCurrency { get; set; }
 
 
@@ -31,8 +32,11 @@ namespace ClientHub.AccountingHubs
         /// </summary>
         public static GoldAndCurrencyHubInstances GetInstance(string contextGuid) 
         {
-            _dic.TryGetValue(contextGuid,out var result);
-            return result;
+            lock (_dicLock)
+            {
+                _dic.TryGetValue(contextGuid,out var result);
+                return result;
+            }
         }
 
         /// <summary>
@@ -44,12 +48,15 @@ namespace ClientHub.AccountingHubs
         {
             try
             {
-                _dic.TryGetValue(contextGuid, out var old);
-                if (old != null) 
+                lock (_dicLock)
                 {
-                    return;
+                    _dic.TryGetValue(contextGuid, out var old);
+                    if (old != null) 
+                    {
+                        return;
+                    }
+                    _dic.Add(contextGuid,instance);
                 }
-                _dic.Add(contextGuid,instance);
             }
             catch (Exception ex)
             {
