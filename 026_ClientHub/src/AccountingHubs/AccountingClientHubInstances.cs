@@ -39,6 +39,7 @@ namespace ClientHub.AccountingHubs
         /// not even when its instance is disposed.
         /// </summary>
         static Dictionary<string, AccountingClientHubInstances> _dic = new Dictionary<string, AccountingClientHubInstances> { };
+        static readonly object _dicLock = new object();
         #endregion
 
         #region Properties
@@ -127,7 +128,10 @@ namespace ClientHub.AccountingHubs
         public static AccountingClientHubInstances GetInstance(string contextGuid)
         {
             AccountingClientHubInstances instance;
-            _dic.TryGetValue(contextGuid, out instance);
+            lock (_dicLock)
+            {
+                _dic.TryGetValue(contextGuid, out instance);
+            }
             return instance;
         }
         /// <summary>
@@ -141,12 +145,15 @@ namespace ClientHub.AccountingHubs
             {
 
                 AccountingClientHubInstances item;
-                _dic.TryGetValue(contextGuid, out item);
+                lock (_dicLock)
+                {
+                    _dic.TryGetValue(contextGuid, out item);
 
-                if (item != null && !item.IsDisposed)
-                    return;
+                    if (item != null && !item.IsDisposed)
+                        return;
 
-                _dic[contextGuid] = instance;
+                    _dic[contextGuid] = instance;
+                }
             }
             catch (Exception e)
             {
