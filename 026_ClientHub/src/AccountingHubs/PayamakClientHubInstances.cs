@@ -30,6 +30,7 @@ namespace ClientHub.AccountingHubs
         private bool _isDisposed = false;
 
         static Dictionary<string, PayamakClientHubInstances> _dic = new Dictionary<string, PayamakClientHubInstances> { };
+        static readonly object _dicLock = new object();
 
         #endregion
 
@@ -55,7 +56,10 @@ namespace ClientHub.AccountingHubs
         public static PayamakClientHubInstances GetInstance(string contextGuid)
         {
             PayamakClientHubInstances instance;
-            _dic.TryGetValue(contextGuid, out instance);
+            lock (_dicLock)
+            {
+                _dic.TryGetValue(contextGuid, out instance);
+            }
             return instance;
         }
 
@@ -71,15 +75,18 @@ namespace ClientHub.AccountingHubs
             try
             {
                 PayamakClientHubInstances curentInstance;
-                _dic.TryGetValue(contextGuid, out curentInstance);
+                lock (_dicLock)
+                {
+                    _dic.TryGetValue(contextGuid, out curentInstance);
 
-                if (curentInstance != null && !curentInstance.IsDisposed)
-                    throw new DuplicateNameException($"Context with Guid:{contextGuid} is already Exist");
+                    if (curentInstance != null && !curentInstance.IsDisposed)
+                        throw new DuplicateNameException($"Context with Guid:{contextGuid} is already Exist");
 
-                if (curentInstance != null && curentInstance.IsDisposed)
-                    _dic.Remove(contextGuid);
+                    if (curentInstance != null && curentInstance.IsDisposed)
+                        _dic.Remove(contextGuid);
 
-                _dic.Add(contextGuid, instance);
+                    _dic.Add(contextGuid, instance);
+                }
 
                 SmsNetAccountClientHub smsNetAccountClientHub = (SmsNetAccountClientHub)instance.SmsNetAccount;
                 SmsOutBoxClientHub smsOutBoxClientHub = (SmsOutBoxClientHub)instance.SmsOutBox;
