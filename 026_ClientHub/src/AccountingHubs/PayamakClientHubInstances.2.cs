@@ -19,6 +19,7 @@ namespace ClientHub.AccountingHubs
     public class PayamakClientHubInstances : INpAsyncDisposable
     {
         private static Dictionary<string, PayamakClientHubInstances> _dic = new Dictionary<string, PayamakClientHubInstances>();
+        private static readonly object _dicLock = new object();
         /// <summary>
         /// Static, so handlers see changes from every registered session. The sender argument tells
         /// the clients apart.
@@ -39,8 +40,11 @@ namespace ClientHub.AccountingHubs
         /// </summary>
         public static PayamakClientHubInstances GetInstance(string contextGuid)
         {
-            _dic.TryGetValue(contextGuid, out var result);
-            return result;
+            lock (_dicLock)
+            {
+                _dic.TryGetValue(contextGuid, out var result);
+                return result;
+            }
         }
 
         /// <summary>
@@ -52,21 +56,24 @@ namespace ClientHub.AccountingHubs
         {
             try
             {
-                _dic.TryGetValue(contextGuid, out var old);
-                if (old != null && old.IsDisposed == false)
+                lock (_dicLock)
                 {
-                    throw new System.Data.DuplicateNameException("Context with Guid:" + contextGuid + " is already Exist");
-                }
+                    _dic.TryGetValue(contextGuid, out var old);
+                    if (old != null && old.IsDisposed == false)
+                    {
+                        throw new System.Data.DuplicateNameException("Context with Guid:" + contextGuid + " is already Exist");
+                    }
 
-                if (old != null && old.IsDisposed == true)
-                {
-                    _dic.Remove(contextGuid);
-                }
+                    if (old != null && old.IsDisposed == true)
+                    {
+                        _dic.Remove(contextGuid);
+                    }
 
-                // Each client is cast to its concrete hub type to reach StateChanged. A different
-                // implementation throws InvalidCastException after the Add, leaving the entry
-                // registered with only some handlers attached. A null client fails the same way.
-                _dic.Add(contextGuid, instance);
+                    // Each client is cast to its concrete hub type to reach StateChanged. A different
+                    // implementation throws InvalidCastException after the Add, leaving the entry
+                    // registered with only some handlers attached. A null client fails the same way.
+                    _dic.Add(contextGuid, instance);
+                }
                 ((SmsNetAccountClientHub)instance.SmsNetAccount).StateChanged += PayamakClientHubInstances_Changed;
                 ((SmsOutBoxClientHub)instance.SmsOutBox).StateChanged += PayamakClientHubInstances_Changed;
                 ((SmsSentClientHub)instance.SmsSent).StateChanged += PayamakClientHubInstances_Changed;
