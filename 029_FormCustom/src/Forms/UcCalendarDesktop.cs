@@ -323,7 +323,9 @@ namespace FormCustom.Forms
                 if (IsDisposed || token.IsCancellationRequested) return;
                 Line = 8;
 
-                foreach (var item2 in await DescriptionSpliterReturnAsync(pCurrent?.Description ?? "", token))
+                var notes = await DescriptionSpliterReturnAsync(pCurrent?.Description ?? "", token);
+                if (IsDisposed || token.IsCancellationRequested) return;
+                foreach (var item2 in notes)
                 {
                     Line = 9;
                     var newItem2 = new ToolStripMenuItem() { Name = "Note" + y, AutoSize = true, BackColor = Color.LightSeaGreen, Text = item2 };
@@ -341,7 +343,9 @@ namespace FormCustom.Forms
                 var cm=contextMenuStrip1.Items;
                 // Due cheques and installments for the selected day are appended last, after the
                 // notes.
-                cm.AddRange(CreateBedahiToolStrip(await GetListBedehi(token)).ToArray());
+                var bedehi = await GetListBedehi(token);
+                if (IsDisposed || token.IsCancellationRequested) return;
+                cm.AddRange(CreateBedahiToolStrip(bedehi).ToArray());
         }
             catch (Exception ex)
             {
@@ -387,7 +391,7 @@ namespace FormCustom.Forms
                     // the UI delegate, not here.
                     lstTempTatili = LstCalender?.Where(p => p.STRasmi);
                     line = 10;
-                    lstTempDescription = LstCalender?.Where(p => !string.IsNullOrEmpty(p.Description.Trim()));
+                    lstTempDescription = LstCalender?.Where(p => !string.IsNullOrEmpty(p.Description?.Trim()));
                     line = 11;
                 }
                 line = 12;
@@ -489,7 +493,7 @@ try
                 // A note is stored as "[hex-guid][text]" and may be followed by '#' characters.
                 // Splitting a match on '[' gives "", "guid]", "text]". For "[ab12][hi]" that is
                 // ChildItem[1] = "ab12]" and ChildItem[2] = "hi]".
-                Regex RG = new Regex(@"\[(?<CashierGuids>)[a-fA-F0-9-]+\]\[(?<Text>)[\u0600-\u06ff\sa-zA-Z0-9#$+-@$()%~]+\]\#*", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+                Regex RG = new Regex(@"\[(?<CashierGuids>)[a-fA-F0-9-]+\]\[(?<Text>)[^\[\]]+\]\#*", RegexOptions.Compiled | RegexOptions.IgnoreCase);
                 MatchCollection matchVehicle = RG.Matches(Description);
                 if (matchVehicle.Count > 0)
                 {
@@ -527,7 +531,7 @@ try
                 var CashierCurrent = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
                 // Same note format and split as DescriptionSpliterAsync: "[guid][text]", where
                 // index 1 is the guid and index 2 is the text.
-                Regex RG = new Regex(@"\[(?<CashierGuids>)[a-fA-F0-9-]+\]\[(?<Text>)[\u0600-\u06ff\sa-zA-Z0-9#$+-@$()%~]+\]\#*", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+                Regex RG = new Regex(@"\[(?<CashierGuids>)[a-fA-F0-9-]+\]\[(?<Text>)[^\[\]]+\]\#*", RegexOptions.Compiled | RegexOptions.IgnoreCase);
                 MatchCollection matchVehicle = RG.Matches(Description);
                 if (matchVehicle.Count > 0)
                 {
@@ -573,8 +577,13 @@ try
                     var text = "[" + Cashier.Guid.ToString() + "][" + input + "]";
                     var dtSelected = monthCalendar.GetSelectedDateInDateTime();
                     // SingleOrDefault throws if two entries share the date. It returns null when
-                    // the selected day has no entry, and the next line then throws into the catch.
-                    CalendarBusiness CurrentCalendar = LstCalender.SingleOrDefault(p => p.DateM.Date == dtSelected.Date);
+                    // the selected day has no entry, and an error is then shown to the user.
+                    CalendarBusiness CurrentCalendar = LstCalender?.SingleOrDefault(p => p.DateM.Date == dtSelected.Date);
+                    if (CurrentCalendar == null)
+                    {
+                        ret.AddError(EnSystem.Default, "Selected Day Not Found In Calender");
+                        return;
+                    }
                     CurrentCalendar.Description = CurrentCalendar.Description + text;
 
 
