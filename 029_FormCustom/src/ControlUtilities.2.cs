@@ -93,8 +93,7 @@ namespace FormCustom
                 foreach (Control item in objects)
                 {
                     await ChangeControlTextAsync(item, config);
-                    // Children are visited again after the control's own handling, so a
-                    // UserControl's direct children get translated twice.
+                    // Children are visited after the control's own handling.
                     if (item.Controls.Count > 0)
                     {
                         await CeckControlAsync(item.Controls, config);
@@ -195,8 +194,8 @@ namespace FormCustom
                     return;
                 }
 
-                // Handles the UserControl's own context menu and direct children, but not its
-                // Text.
+                // Handles the UserControl's own context menu, but not its Text; its children are
+                // visited by CeckControlAsync.
                 if (item is UserControl)
                 {
                     UserControl uc = item as UserControl;
@@ -206,11 +205,6 @@ namespace FormCustom
                         {
                             cm.Text = PacketParser.LanguageAndCalendar.Instance.GetValue(cm.Text, config.ChangeOriginalKey);
                         }
-                    }
-
-                    foreach (Control inner in uc.Controls)
-                    {
-                        await ChangeControlTextAsync(inner, config);
                     }
 
                     return;
