@@ -238,11 +238,11 @@ namespace FormCustom
 
                 foreach (Control c in objects)
                 {
-                    // Each visited control also gets a TextChanged handler. Visiting the same
-                    // control twice attaches the handler twice.
+                    // Each visited control also gets a TextChanged handler. A user control's
+                    // children are walked by ChangeControlTextAsync, so they are not visited here.
                     await ChangeControlTextAsync(c);
 
-                    if (c.Controls.Count > 0)
+                    if (c.Controls.Count > 0 && !(c is UserControl))
                         await CeckControlAsync(c.Controls);
                 }
                 return;
@@ -334,16 +334,15 @@ namespace FormCustom
                                 c.Text = PacketParser.LanguageAndCalendar.Instance.GetValue(c.Text, Config.ChangeOriginalKey);
                             }
                             break;
-                        // User control children are translated here, and CeckControlAsync visits
-                        // them again through the Controls collection.
+                        // User control children are translated here, so CeckControlAsync does
+                        // not visit them again through the Controls collection.
                         case UserControl uc:
                             if (uc.ContextMenuStrip != null && uc.ContextMenuStrip.Items.Count > 0)
                                 foreach (ToolStripItem c1 in uc.ContextMenuStrip.Items)
                                 {
                                     c1.Text = PacketParser.LanguageAndCalendar.Instance.GetValue(c1.Text, Config.ChangeOriginalKey);
                                 }
-                            foreach (Control c4 in uc.Controls)
-                                await ChangeControlTextAsync(c4);
+                            await CeckControlAsync(uc.Controls);
                             break;
 
                         // Menu items are translated down to six levels deep. Deeper items keep
@@ -415,7 +414,8 @@ namespace FormCustom
 
                 Type t = item.GetType();
 
-                // This compares exact types, so subclasses of these controls are not matched.
+                // This compares exact types, so subclasses of these controls are not matched; any
+                // text box counts.
                 if (t == typeof(ComboBox) ||
             t == typeof(ComboBoxEx) ||
             t == typeof(NumericUpDown) ||
@@ -423,7 +423,7 @@ namespace FormCustom
             t == typeof(CheckBox) ||
             t == typeof(TextBoxFa) ||
             t == typeof(DateBoxFa) ||
-            t == typeof(TextBoxBase))
+            item is TextBoxBase)
                 {
                     item.Leave += c_OnLeave;
                     item.Enter += c_OnEnter;
