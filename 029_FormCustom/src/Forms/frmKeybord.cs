@@ -284,11 +284,11 @@ namespace FormCustom.Forms
         {
             try
             {
-                // The step is taken from InputPrice, not from the text box, so repeated presses
-                // show the same result. The step is skipped when it would go below zero (e.g.
-                // InputPrice 3000 minus 5000).
-                if ((InputPrice - (decimal)value) >= decimal.Zero)
-                    txtPrice.Text = (InputPrice - (decimal)value).ToString("N0");
+                // The step is taken from the text shown. It is skipped when it would go below
+                // zero (e.g. 3000 minus 5000).
+                var current = Utilities.ParseToDecimal(txtPrice.Text, decimal.Zero, 3);
+                if ((current - (decimal)value) >= decimal.Zero)
+                    txtPrice.Text = (current - (decimal)value).ToString("N0");
             }
             catch (Exception ex)
             {
@@ -302,8 +302,7 @@ namespace FormCustom.Forms
         {
             try
             {
-                // Also based on InputPrice, which changes only in the constructor and on OK.
-                txtPrice.Text = (InputPrice + (decimal)value).ToString("N0");
+                txtPrice.Text = (Utilities.ParseToDecimal(txtPrice.Text, decimal.Zero, 3) + (decimal)value).ToString("N0");
             }
             catch (Exception ex)
             {
