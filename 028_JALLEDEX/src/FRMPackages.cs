@@ -251,14 +251,16 @@ namespace JALLEDEX
 		}
 
 		/// <summary>
-		/// Any key press, not just Escape, acts as Cancel because the handler ignores which key was
-		/// pressed.
+		/// Escape, pressed anywhere on the form, acts as Cancel.
 		/// </summary>
 		public void FRMPackages_KeyDown(object sender, KeyEventArgs e)
 		{
 			try
 			{
-				BTNCancel.PerformClick();
+				if (e.KeyCode == Keys.Escape)
+				{
+					BTNCancel.PerformClick();
+				}
 			}
 			catch (Exception ex)
 			{
