@@ -182,6 +182,7 @@ namespace FormCustom.LockService.Forms
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                res.AddError(ex.Message);
             }
             finally
             {
