@@ -82,7 +82,7 @@ namespace FormCustom.ServiceManagement
                         ConnectionString = serviceConString;
                         txtIP.Text = Ip;
                         // Setting Value throws if the port is outside the designer range of 0 to
-                        // 9999. The catch logs it, and the finally still refreshes the buttons.
+                        // 65535. The catch logs it, and the finally still refreshes the buttons.
                         // Setting the value also raises nudPort_ValueChanged, and setting txtIP
                         // raises txtIP_TextChanged.
                         nudPort.Value = Port;

@@ -95,7 +95,7 @@ namespace FormCustom.ServiceManagement
             this.nudPort.Location = new System.Drawing.Point(27, 28);
             this.nudPort.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
             this.nudPort.Maximum = new decimal(new int[] {
-            9999,
+            65535,
             0,
             0,
             0});
