@@ -280,6 +280,7 @@ namespace FormCustom.UC.Dashboard.Slider
                 _bindToken?.Cancel();
                 _bindToken?.Dispose();
                 _bindToken = null;
+                _timer?.Dispose();
 
                 components?.Dispose();   // بقیه‌ی منابع حاضر در Designer
                 base.Dispose(disposing);
