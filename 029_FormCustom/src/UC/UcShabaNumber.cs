@@ -340,6 +340,7 @@ namespace FormCustom.UC
                                 if (str.Length <= 2)
                                 {
                                     txtShaba1.Text = str;
+                                    e.SuppressKeyPress = true;
                                 }
                                 if (str.Length >= 24 && str.Length <= 26)
                                 {
