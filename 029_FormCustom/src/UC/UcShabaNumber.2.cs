@@ -285,7 +285,7 @@ namespace FormCustom.UC
                             if (String.IsNullOrEmpty(clip)) return;
                             // Up to two digits fit txtShaba1 alone. Lengths 3 to 23, and lengths
                             // above 26, change no field here.
-                            if (clip.Length <= 2) txtShaba1.Text = clip; 
+                            if (clip.Length <= 2) { txtShaba1.Text = clip; e.SuppressKeyPress = true; }
                             if (clip.Length == 24 || clip.Length == 25 || clip.Length == 26)
                             {
                                 // With 24 digits, "IR" is prepended so the offsets below, which
