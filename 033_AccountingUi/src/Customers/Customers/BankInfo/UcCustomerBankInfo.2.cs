@@ -505,6 +505,7 @@ namespace AccountingUi.Customers.Customers.BankInfo
                             if (paste.Length <= 2)
                             {
                                 ((TextBox)sender).Text = paste;
+                                e.SuppressKeyPress = true;
                                 return;
                             }
 
@@ -582,6 +583,7 @@ namespace AccountingUi.Customers.Customers.BankInfo
 
                             var paste = PacketParser.Text.RemoveNoNumbers(Clipboard.GetText());
                             if (string.IsNullOrEmpty(paste)) return;
+                            e.SuppressKeyPress = true;
                             // Up to four digits go into the focused box only.
                             if (paste.Length <= 4)
                             {
