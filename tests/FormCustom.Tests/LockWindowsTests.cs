@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
+using FormCustom.Froms.LkManage;
 using FormCustom.LockService.Class;
 using FormCustom.LockService.Forms;
 using PacketParser.Entities;
@@ -10,9 +11,21 @@ using Xunit;
 
 namespace FormCustom.Tests
 {
-    /// <summary>The lock service's windows: its tray window per context and its settings window.</summary>
+    /// <summary>The lock service's windows: its tray window per context, its settings window and the packages window.</summary>
     public class LockWindowsTests
     {
+        [Fact]
+        public void PackagesWindow_ClosesOnEscapeOnly()
+        {
+            using var packages = new FRMPackages("packages-test");
+            packages.Show();
+            packages.FRMPackages_KeyDown(packages, new KeyEventArgs(Keys.Tab));
+            Assert.True(packages.Visible);
+            packages.FRMPackages_KeyDown(packages, new KeyEventArgs(Keys.Escape));
+            Assert.Equal(DialogResult.Cancel, packages.DialogResult);
+            Assert.False(packages.Visible);
+        }
+
         [Fact]
         public void TrayWindow_AClosedContextGetsANewOne_WhileOtherContextsKeepTheirs()
         {
