@@ -63,7 +63,7 @@ namespace FormCustom.UC.Dashboard.Slider
                     return;
 
                 // منتظر Handle فرم اصلی بمون
-                while (!FindForm().IsHandleCreated)
+                while (FindForm()?.IsHandleCreated != true)
                 {
                     await Task.Delay(1000);
                     if (IsDisposed || token.IsCancellationRequested)
@@ -110,7 +110,12 @@ namespace FormCustom.UC.Dashboard.Slider
                         if (_current != null && _current.Image != null)
                         {
                             using (var ms = new MemoryStream(_current.Image))
-                                picSlider.Image = Image.FromStream(ms);
+                            using (var src = Image.FromStream(ms))
+                            {
+                                var old = picSlider.Image;
+                                picSlider.Image = new Bitmap(src);
+                                old?.Dispose();
+                            }
                         }
 
                         SetSizeWhenSelect();
@@ -188,7 +193,12 @@ namespace FormCustom.UC.Dashboard.Slider
                     if (item.Image != null)
                     {
                         using (var ms = new MemoryStream(item.Image))
-                            picSlider.Image = Image.FromStream(ms);
+                        using (var src = Image.FromStream(ms))
+                        {
+                            var old = picSlider.Image;
+                            picSlider.Image = new Bitmap(src);
+                            old?.Dispose();
+                        }
                     }
                 }
             }
@@ -215,7 +225,12 @@ namespace FormCustom.UC.Dashboard.Slider
                     if (_current != null && _current.Image != null)
                     {
                         using (var ms = new MemoryStream(_current.Image))
-                            picSlider.Image = Image.FromStream(ms);
+                        using (var src = Image.FromStream(ms))
+                        {
+                            var old = picSlider.Image;
+                            picSlider.Image = new Bitmap(src);
+                            old?.Dispose();
+                        }
                     }
                 }
             }
