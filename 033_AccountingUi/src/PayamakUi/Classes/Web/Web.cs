@@ -227,6 +227,7 @@ namespace PayamakUi.Classes.Web
                 if (_ScadulingDate == null) return DateTime.Now;
 
                 _itemIndex += 1;
+                if (_Numbers == null) return _ScadulingDate[0];
                 // Group size. Example: 10 numbers and 3 dates give round(3.33)=3, so records 1-2
                 // get date 0, 3-5 date 1, 6-8 date 2, and 9-10 fall through to the last date.
                 var _Qutient = (int)Math.Round((double)_Numbers.Count / _ScadulingDate.Count);
