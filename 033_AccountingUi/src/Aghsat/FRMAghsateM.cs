@@ -281,6 +281,7 @@ namespace AccountingUi.Aghsat
         public async void BTNOK_Click(object sender, EventArgs e)
         {
             PacketParser.BusinessLayer.ReturnedSaveFuncInfo res = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+            var isDuplicate = false;
             try
             {
                 var res1 = await AghsatMBusiness.GetAsync(ContextGuid, PacketParser.Utilities.ParseToInt(TXTNumber.Text));
@@ -291,6 +292,7 @@ namespace AccountingUi.Aghsat
                     int nextId2 = await AghsatMBusiness.NextId2Async(ContextGuid);
                     await this.ShowWarningAsync(PacketParser.Utilities.GetTranslate($@"شماره قسط {TXTNumber.Text} تکراری می باشد {Environment.NewLine}") + PacketParser.Utilities.GetTranslate(@$"شماره {nextId2} جایگزین شماره قبلی خواهد شد"), "هشدار");
                     TXTNumber.Text = nextId2.ToString();
+                    isDuplicate = true;
                     return;
                 }
                 _currentObject.Date = TXTDate.MiladiDate;
@@ -345,13 +347,13 @@ namespace AccountingUi.Aghsat
             }
             finally
             {
-                // The dialog closes with OK only when no step reported an error. Otherwise it
-                // stays open and shows the collected result.
+                // The dialog closes with OK only when no step reported an error and the number was
+                // not replaced. Otherwise it stays open and shows the collected result.
                 if (res.HasError)
                 {
                     await this.ShowReturnedSavedFuncInfoAsync(res, "پیغام سیستم", "BTNOK_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Aghsat\\FRMAghsateM.cs");
                 }
-                else
+                else if (!isDuplicate)
                 {
                     this.DialogResult = System.Windows.Forms.DialogResult.OK;
                     this.Close();
