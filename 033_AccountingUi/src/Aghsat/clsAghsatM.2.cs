@@ -37,8 +37,7 @@ namespace AccountingUi.Aghsat
                 ReceptionBusiness p = null;
                 AccountingUi.Khazane.frmKhazane frmM = null;
                 // With more than one installment a single grouped receipt covers them all; if that
-                // dialog is not confirmed, the method falls through to the single-installment path
-                // for the first item.
+                // dialog is not confirmed, nothing is recorded.
                 if (list.Count > 1)
                 {
 
@@ -65,6 +64,7 @@ namespace AccountingUi.Aghsat
                         }
                         return res;
                     }
+                    return res;
 
  
                 }
