@@ -292,9 +292,9 @@ namespace AccountingUi.Bank.BankDefenition
                             return;
                         }
 
+                        _filteredList = filtered;
                         // Binding replaces the grid rows. lblCount reads DGrid.RowCount
                         // afterwards, so it must stay after this line.
-                        _filteredList = filtered;
                         BankBindingSource.DataSource = _filteredList?.ToSortableBindingList(token);
                         // The sum's sign is reversed for display, matching the way the per-row
                         // Account sign is shown.
@@ -1228,7 +1228,7 @@ namespace AccountingUi.Bank.BankDefenition
                 }
                 else
                 {
-                    _loadDataToken.Cancel();
+                    _loadDataToken?.Cancel();
                     _loadDataToken = new CancellationTokenSource(60000);
                     var tkn = _loadDataToken.Token;
                     Task.Run(() => LoadDataAsync(tkn));
