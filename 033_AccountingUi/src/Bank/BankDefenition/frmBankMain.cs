@@ -250,11 +250,11 @@ public partial class frmBankMain : FormCustom.AccountingBaseForm
     {
         try
         {
-            this._filteredList = this._listData;
+            var filtered = this._listData;
             if (token.IsCancellationRequested || this.IsDisposed) return;
 
             if (this.IsJustPoss)
-                this._filteredList = this._filteredList?.Where(p => p.IsPos);
+                filtered = filtered?.Where(p => p.IsPos);
 
             var parts = PacketParser.Text.SplitString(this.SearchString);
             if (parts?.Count > 0)
@@ -264,7 +264,7 @@ public partial class frmBankMain : FormCustom.AccountingBaseForm
                     if (token.IsCancellationRequested || this.IsDisposed) return;
                     if (string.IsNullOrEmpty(item)) continue;
 
-                    this._filteredList = this._filteredList?.Where(x =>
+                    filtered = filtered?.Where(x =>
                         PacketParser.Text.StringComparisons(x.Name, item, StringComparison.OrdinalIgnoreCase) ||
                         PacketParser.Text.StringComparisons(x.HesabNo, item, StringComparison.OrdinalIgnoreCase) ||
                         PacketParser.Text.StringComparisons(x.Code, item, StringComparison.OrdinalIgnoreCase));
@@ -274,9 +274,9 @@ public partial class frmBankMain : FormCustom.AccountingBaseForm
 
             // Stays 0 when nothing matches, and the sum call is skipped.
             decimal totalSum = default;
-            if (this._filteredList?.Any() == true)
+            if (filtered?.Any() == true)
                 totalSum = await AccountBusiness.GetAccountSumAsync(base.ContextGuid, this.MoeinGuidList,
-                    this._filteredList.Select(q => q.Guid).ToList(), true);
+                    filtered.Select(q => q.Guid).ToList(), true);
             
             if(token.IsCancellationRequested || this.IsDisposed) return;
 
@@ -306,6 +306,7 @@ public partial class frmBankMain : FormCustom.AccountingBaseForm
 
                     #endregion
 
+                    this._filteredList = filtered;
                     this.BankBindingSource.DataSource = this._filteredList?.ToSortableBindingList(token);
                     // Shown negated. A sum of -1500000 displays as 1,500,000 where the culture
                     // groups with commas.
