@@ -367,7 +367,7 @@ public class frmChequeMFilter : AccountingBaseForm
 	{
 		try
 		{
-			base.DialogResult = DialogResult.OK;
+			base.DialogResult = DialogResult.Cancel;
 			Close();
 		}
 		catch (Exception ex)
