@@ -186,6 +186,7 @@ namespace AccountingUi.Crm
                         oldLog.Guid = o.Guid;
                         oldLog.DateM = _firstRingTime ?? DateTime.Now;
                         oldLog.Status = EnumNotification.ConversationStarted;
+                        oldLog.IsIncoming = true;
                     }
 
 
@@ -229,7 +230,7 @@ namespace AccountingUi.Crm
         }
 
         /// <summary>
-        /// A missed call with no existing log is ignored. An outgoing log is only closed. An
+        /// A missed call with no open log is ignored. An outgoing log is only closed. An
         /// incoming one is marked حذف and its pick-up and hang-up times are cleared.
         /// </summary>
         private async Task InstanceOnMissedCall(object sender, ConnectionEventArgs<MissedCallEventArgument> e)
@@ -247,7 +248,7 @@ namespace AccountingUi.Crm
                     var oldLog = await CallingLogBusiness.GetLast(ContextGuid, o.DeviceSerial, o.DeviceNumber,
                         o.LineNumber);
 
-                    if (oldLog != null)
+                    if (oldLog != null && !oldLog.IsCompleteCall)
                     {
                         if (!oldLog.IsIncoming)
                         {
