@@ -43,6 +43,7 @@ namespace AccountingUi.Customers.Customers
                         {
                             fa.Dispose();
                             txt_name.Focus();
+                            sabtBedonMoeinTafsil = true;
                             return;
                         }
                         else
@@ -249,15 +250,17 @@ namespace AccountingUi.Customers.Customers
                             Str.ServerStatus = (PacketParser.Entities.ServerStatusForClient)0;
                             result.AddReturnedValue(await Str.SaveAsync(system, ucNumbers.List));
                         }
+                        else sabtBedonMoeinTafsil = true;
                         faServerSave.Dispose();
                     }
-                    // Any save error stops the run here, before the linked Moein account is
-                    // touched.
-                    if (result.HasError)
+                    // Any save error, or a declined edit, stops the run here, before the linked
+                    // Moein account is touched.
+                    if (result.HasError || sabtBedonMoeinTafsil)
                         return;
                     // The Moein account is reached through the customer group's tafsil group, and
                     // its Tedadi and Peygiri options are saved after the person.
                     var CustomerTafsilGroup = await EntityCache.Business.Accounting.TafsilGroupBusiness.GetAsync(this.ContextGuid, CusGroupB?.TafsilGroupGuid ?? Guid.Empty, system);
+                    if (CustomerTafsilGroup == null) return;
                     var MoeinB = await EntityCache.Business.Accounting.MoeinBusiness.GetAsync(ContextGuid, await CustomerTafsilGroup.GetMoeinGuidAsync());
                     MoeinB.Tedadi = CHTedadi.Checked;
                     MoeinB.Peygiri = CHTedadi.Checked;
