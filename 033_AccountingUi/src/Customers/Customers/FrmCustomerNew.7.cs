@@ -54,6 +54,7 @@ namespace AccountingUi.Customers.Customers
                     {
                         frm1.Dispose();
                         txt_name.Focus();
+                        show = true;
                         goto End;
                     }
 
@@ -226,18 +227,18 @@ namespace AccountingUi.Customers.Customers
                 {
                     string msg = "مایل به اعمال تغییرات هستید ؟";
                     FrmShowErrorMessage f3 = new FrmShowErrorMessage(ContextGuid, msg, "هشدار سیستم", MessageBoxButtons.YesNo, true);
-                    // Declining the edit prompt saves nothing, yet the method still reaches End
-                    // with no error and closes with OK.
+                    // Declining the edit prompt saves nothing and keeps the form open.
                     if (f3.ShowDialog(this) == DialogResult.Yes)
                     {
                         Str.ServerStatus = ServerStatusForClient.Updated;
                         ret.AddReturnedValue(await Str.SaveAsync(EnSystem.Accounting, false, false, 0, true, Priority.Urgent, lstTafsilNumber: lstTafsilNumber, faceExtension: PicFaceFileInfo, signExtension: PicSignFileInfo));
                     }
+                    else show = true;
                     f3.Dispose();
                 }
 
 
-                if (ret.HasError) goto End;
+                if (ret.HasError || show) goto End;
 
 
 
