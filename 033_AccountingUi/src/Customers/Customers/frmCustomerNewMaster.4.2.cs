@@ -270,6 +270,8 @@ namespace AccountingUi.Customers.Customers
                 // The group lookup may have returned null. In that case the tafsil group lookup
                 // uses Guid.Empty.
                 TafsilGroupBusiness tafsilGroupBusiness = await EntityCache.Business.Accounting.TafsilGroupBusiness.GetAsync(ContextGuid, cusGroupBusiness?.TafsilGroupGuid ?? Guid.Empty);
+                if (tafsilGroupBusiness == null)
+                    return;
                 Guid moeingGuid = await tafsilGroupBusiness.GetMoeinGuidAsync();
                 MoeinBusiness moeinBusiness = await MoeinBusiness.GetAsync(ContextGuid, moeingGuid);
 
