@@ -703,8 +703,10 @@ namespace AccountingUi.DepotReceipt
 
                     // In the quantity box, Enter moves on only when a value has been entered.
                     if (e.KeyCode == Keys.Return)
-                        if (!string.IsNullOrEmpty(txtQuantity.Text))
+                        if (!string.IsNullOrEmpty(txtQuantity.Text)) {
                             SendKeys.Send("{Tab}");
+                            return;
+                        }
                     // The text is treated as already holding a separator if it has either "." or
                     // "/". A second separator key is then swallowed, so "1/2/3" cannot be typed.
                     if (txtQuantity.Text.Replace(".", "/").Contains("/")) {
@@ -817,7 +819,7 @@ namespace AccountingUi.DepotReceipt
                 res.AddReturnedValue(await Current.CheckValidationAsync(system));
             } catch(Exception ex) {
                 Log.Error(ex,"");
-                
+                res.AddReturnedValue(ex);
             } finally {
                 // Errors are shown and the dialog stays open. With no errors and no warnings, the
                 // line is accepted with DialogResult.OK.
