@@ -31,6 +31,7 @@ namespace AccountingUi.DiscountCoupon
         public bool IsDisposed { get { return base.IsDisposed || _isDisposed;}}
         private CouponDiscountDetailBusiness _cls;
         private CouponDiscountDetailBusiness _clsOrginal;
+        private bool _isNew;
         private CancellationTokenSource _token;
         public DitelDiscountTypeForDisplay Current { get; private set; }
         #endregion
@@ -49,11 +50,11 @@ namespace AccountingUi.DiscountCoupon
                 if (base.DialogResult != DialogResult.OK)
                     try
                     {
-                        // An entry with an empty Guid was never confirmed in btnOk_OnClick, so it
-                        // is disposed rather than restored. Any other entry has _clsOrginal mapped
-                        // onto it, with the arguments in the reverse order of the constructor's
-                        // call.
-                        if (_cls.Guid == Guid.Empty)
+                        // An entry whose Guid was empty when the dialog opened was never confirmed,
+                        // so it is disposed rather than restored. Any other entry has _clsOrginal
+                        // mapped onto it, with the arguments in the reverse order of the
+                        // constructor's call.
+                        if (_isNew)
                             _cls.Dispose();
                         else
                             CouponDiscountDetailMapper.Instans.MapAsync(ContextGuid, _clsOrginal, _cls);
@@ -213,10 +214,11 @@ namespace AccountingUi.DiscountCoupon
                 flowLayoutPanel1.AutoScroll = false;
                 pnlInformation.Visible = true;
                 _cls = couponDiscountDetail;
+                _isNew = _cls.Guid == Guid.Empty;
                 try
                 {
                     // Kept for Dispose, which maps it onto _cls when the dialog is not confirmed.
-                    _clsOrginal = CouponDiscountDetailMapper.Instans.MapAsync(ContextGuid, _cls).GetAwaiter().GetResult();
+                    _clsOrginal = CouponDiscountDetailMapper.Instans.MapAsync(ContextGuid, _cls, _clsOrginal).GetAwaiter().GetResult();
                 }
                 catch (Exception exception)
                 {
