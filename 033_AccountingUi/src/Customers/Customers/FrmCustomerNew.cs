@@ -485,6 +485,7 @@ namespace AccountingUi.Customers.Customers
                 {
                     return returnVal;
                 }
+                lstTafsilNumber.Clear();
                 var lstTitle = new List<string?>();
                 for (int i = 0; i < DGrid.RowCount; i++)
                 {
