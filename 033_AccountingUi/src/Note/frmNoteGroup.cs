@@ -24,6 +24,7 @@ namespace AccountingUi.Note
                 InitializeComponent();
 
                 _currentObject = noteGroupItem;
+                _originalObject = new NoteGroupBusiness(contextGuid);
                 try
                 {
                     // Maps the passed item against _originalObject so that Dispose can map the
@@ -297,7 +298,7 @@ namespace AccountingUi.Note
                 {
                     try
                     {
-                        EntityCache.Mapping.BusinessMappers.Accounting.Note.NoteGroupMapper.Instance.MapAsync(this.ContextGuid, _originalObject, _originalObject);
+                        EntityCache.Mapping.BusinessMappers.Accounting.Note.NoteGroupMapper.Instance.MapAsync(this.ContextGuid, _originalObject, _currentObject);
 
                     }
                     catch (Exception ex)
