@@ -615,14 +615,14 @@ namespace AccountingUi.User
                 this._isDisposed = true;
 
 
-                // Unless the dialog closed with OK, _originalObject is passed to
-                // UserAccMapper.MapAsync as both source and target. The call is not awaited, so
+                // Unless the dialog closed with OK, _originalObject is mapped back onto _user by
+                // UserAccMapper.MapAsync. The call is not awaited, so
                 // this catch only sees exceptions thrown before its first await.
                 if (base.DialogResult != DialogResult.OK)
                 {
                     try
                     {
-                        UserAccMapper.Instance.MapAsync(this.ContextGuid, this._originalObject, this._originalObject);
+                        UserAccMapper.Instance.MapAsync(this.ContextGuid, this._originalObject, this._user);
                     }
                     catch (Exception ex)
                     {
