@@ -381,6 +381,7 @@ namespace AccountingUi.User
 
                 #region بارگذاری اطلاعات
 
+                _originalObject = new UserAccBusiness(contextGuid);
                 try
                 {
                     // MapAsync is not awaited, so this catch only sees exceptions thrown before
