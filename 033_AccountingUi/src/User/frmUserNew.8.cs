@@ -480,14 +480,14 @@ namespace AccountingUi.User
                 // true to background loaders that are still polling while base.Dispose runs.
                 _isDisposed = true;
 
-                // Closing without OK hands the original object to the mapper as both source and
-                // target, so pending edits to the user are not kept. The returned task is
+                // Closing without OK maps the original object back onto the user, so pending
+                // edits to the user are not kept. The returned task is
                 // discarded, so this does not wait for that mapping.
                 if (DialogResult != DialogResult.OK)
                 {
                     try
                     {
-                        _ = UserAccMapper.Instance.MapAsync(ContextGuid, _originalObject, _originalObject);
+                        _ = UserAccMapper.Instance.MapAsync(ContextGuid, _originalObject, _user);
                     }
                     catch (Exception exception)
                     {
