@@ -359,6 +359,7 @@ public partial class frmUserNew : CacheBaseForm
                 this.Text = "ویرایش گروه کاربری";
             }
             UC_Groupping.SetContextGuid(contextGuid, EnSystem.AccountingGroup);
+            _originalObject = new UserAccBusiness(contextGuid);
             try
             {
                 // A mapping failure is only logged, so the form still opens for editing.
