@@ -59,6 +59,7 @@ namespace AccountingUi.Decimal
                 InitializeComponent();
              
                 _currentObject = decimalItem;
+                _originalObject = new DecimalBusiness(contextGuid);
                 this.txtPrice.BackColorTextBoxWhenFocus = AccountingDal.Settings.ApllicationSettings.APPSettings.TXTBackColorFocusedV6;
                 // Not awaited. Loading runs off the UI thread and only touches the controls
                 // through BeginInvoke once a window handle exists.
@@ -98,7 +99,7 @@ namespace AccountingUi.Decimal
                     try
                     {
                         EntityCache.Mapping.BusinessMappers.Accounting.DecimalMapper.Instance.MapAsync(this.ContextGuid,
-                            _originalObject, _originalObject);
+                            _originalObject, _currentObject);
                     }
                     catch (Exception ex)
                     {
