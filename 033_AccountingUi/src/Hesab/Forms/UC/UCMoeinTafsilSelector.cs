@@ -28,16 +28,12 @@ namespace AccountingUi.Hesab.Forms.UC
         public string MoeinTitle
         {
             get { return lblMoeinTitle.Text; }
-            // The setter ignores value and always writes the translated fixed title, so assigning
-            // any text just reapplies that title.
-            set { lblMoeinTitle.Text = Utilities.GetTranslate("معین طرف حساب (Alt+م):"); }
+            set { lblMoeinTitle.Text = Utilities.GetTranslate(value); }
         }
         public string TafsilTitle
         {
             get { return lblTafsilTitle.Text; }
-            // As with MoeinTitle, the assigned value is ignored and the fixed translated title is
-            // written instead.
-            set { lblTafsilTitle.Text = Utilities.GetTranslate("تفصیلی طرف حساب (Alt+ت):"); }
+            set { lblTafsilTitle.Text = Utilities.GetTranslate(value); }
         }
         public Guid GetMoeinGuid()
         {
