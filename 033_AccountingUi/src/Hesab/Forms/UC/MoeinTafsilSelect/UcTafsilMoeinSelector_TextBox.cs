@@ -29,7 +29,7 @@ namespace AccountingUi.Hesab.Forms.UC.MoeinTafsilSelect
             }
             set
             {
-                this.lblMoeinTitle.Text = Utilities.GetTranslate("معین طرف حساب (Alt+م):");
+                this.lblMoeinTitle.Text = Utilities.GetTranslate(value);
             }
         }
         public string TafsilTitle
@@ -40,7 +40,7 @@ namespace AccountingUi.Hesab.Forms.UC.MoeinTafsilSelect
             }
             set
             {
-                this.lblTafsilTitle.Text = Utilities.GetTranslate("تفصیلی طرف حساب (Alt+ت):");
+                this.lblTafsilTitle.Text = Utilities.GetTranslate(value);
             }
         }
 
