@@ -24,13 +24,13 @@ public partial class UCMoeinTafsilSelector : UserControl,IMoeinTafsilUserControl
     public string MoeinTitle
     {
         get => lblMoeinTitle.Text;
-        set => lblMoeinTitle.Text= @"معین طرف حساب (Alt+م):".GetTranslate();
+        set => lblMoeinTitle.Text= value.GetTranslate();
     }
 
     public string TafsilTitle
     {
         get => lblTafsilTitle.Text;
-        set => lblTafsilTitle.Text = @"تفصیلی طرف حساب (Alt+ت):".GetTranslate();
+        set => lblTafsilTitle.Text = value.GetTranslate();
     }
 
     public Document Type
