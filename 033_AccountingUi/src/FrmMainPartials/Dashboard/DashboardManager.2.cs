@@ -285,7 +285,11 @@ namespace AccountingUi.FrmMainPartials.Dashboard
 
                 if (lst?.Any() != true)
                 {
-                    UserControl.LblChequeHeader.Text = "لیست اسناد دریافتنی و پرداختنی";
+                    Action resetHeader = () => UserControl.LblChequeHeader.Text = "لیست اسناد دریافتنی و پرداختنی";
+                    if (UserControl.Uc.InvokeRequired)
+                        UserControl.Uc.BeginInvoke(resetHeader);
+                    else
+                        resetHeader();
                     return;
                 }
                 // This waits in random steps of up to one second until the control has a window
