@@ -338,10 +338,9 @@ namespace AccountingUi.Hesab.ErrorForms
             }
             catch (Exception ex)
             {
-                // Errors are only logged and not rethrown, so the caller's error message is never
-                // shown for a failure here and the range pass still runs.
+                // Errors are logged and rethrown, so the caller shows its error message.
                 Log.Error(ex, "");
-
+                throw;
             }
         }
 
@@ -363,7 +362,7 @@ namespace AccountingUi.Hesab.ErrorForms
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-
+                throw;
             }
         }
 
