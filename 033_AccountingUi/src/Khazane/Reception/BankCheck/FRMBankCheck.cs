@@ -23,7 +23,6 @@ namespace AccountingUi.Khazane.Reception.BankCheck
         private bool _isDisposed;
 
         private IEnumerable<SuggestedBankBusiness> _listData;
-        private IEnumerable<SuggestedBankBusiness> _filteredList;
         
         public bool? Status { get; set; } = true;
         /// <summary>
@@ -109,7 +108,7 @@ namespace AccountingUi.Khazane.Reception.BankCheck
             {
                 // Each search starts again from the full list instead of narrowing the previous
                 // result.
-                _filteredList = _listData;
+                var filteredList = _listData;
 
                 if (token.IsCancellationRequested || IsDisposed)
                     return;
@@ -131,7 +130,7 @@ namespace AccountingUi.Khazane.Reception.BankCheck
                         // of the three fields. For "12 45", a row must match "12" somewhere and
                         // also "45" somewhere. The query is lazy and runs only when the list is
                         // built on the UI thread.
-                        _filteredList = _filteredList?.Where(x =>
+                        filteredList = filteredList?.Where(x =>
                             x.ShobeCode.StringComparisons(item, StringComparison.OrdinalIgnoreCase) ||
                             x.AccountNo.StringComparisons(item, StringComparison.OrdinalIgnoreCase) ||
                             x.BankName.StringComparisons(item, StringComparison.OrdinalIgnoreCase)
@@ -164,7 +163,7 @@ namespace AccountingUi.Khazane.Reception.BankCheck
                     try
                     {
                         BankListBindingSource.DataSource =
-                          _filteredList?.OrderBy(q => q.BankName)
+                          filteredList?.OrderBy(q => q.BankName)
                                   .ToSortableBindingList(token);
                     }
                     catch (Exception ex)
@@ -198,9 +197,9 @@ namespace AccountingUi.Khazane.Reception.BankCheck
                     if (DGrid.RowCount == 0) return;
                     for (int jx = 0; jx <= DGrid.RowCount - 1; jx++)
                     {
-                        // The value comes from the bound Ischecked property. The column is
-                        // read-only, so the click does not change it here.
-                        if ((bool)DGrid[DGChecked.Index, jx].Value == true)
+                        // The check column has no property of the bank behind it, so a row never
+                        // clicked holds no value and counts as unchecked.
+                        if (DGrid[DGChecked.Index, jx].Value is true)
                         {
                             DGrid.Rows[jx].DefaultCellStyle.BackColor = Color.LightBlue;
                         }
@@ -260,7 +259,7 @@ namespace AccountingUi.Khazane.Reception.BankCheck
                     {
                         BTNSelect.PerformClick();
                     }
-                    else if (e.KeyCode == System.Windows.Forms.Keys.Delete)
+                    else if (e.KeyCode == System.Windows.Forms.Keys.Delete && TXTSearch.Focused == false)
                     {
                         BTNDelete.PerformClick();
                     }
@@ -328,10 +327,11 @@ namespace AccountingUi.Khazane.Reception.BankCheck
                 {
                     return;
                 }
-                if (DGrid.RowCount <= 0)
+                if (DGrid.RowCount <= 0 || e.RowIndex < 0)
                 {
                     return;
                 }
+                DGrid[DGChecked.Index, e.RowIndex].Value = !(DGrid[DGChecked.Index, e.RowIndex].Value is true);
                 HighlightGrid();
             }
             catch (Exception ex)
@@ -362,7 +362,7 @@ namespace AccountingUi.Khazane.Reception.BankCheck
                     // Guids are collected before any removal, because the refresh afterwards
                     // rebuilds the rows.
                     for (var jx = 0; jx <= DGrid.RowCount - 1; jx++)
-                        if ((bool)DGrid[DGChecked.Index, jx].Value == true)
+                        if (DGrid[DGChecked.Index, jx].Value is true)
                         {
                             ihl.Add((Guid)DGrid[guidDataGridViewTextBoxColumn.Index, jx].Value);
                             ch = true;
