@@ -505,9 +505,6 @@ namespace EntityCache.Business.Accounting
                     return ret;
                 if (system != EnSystem.Cashier)
                 {
-                    // When the prepayment totals zero or less (or was never built), it must not be
-                    // saved as a document. Any copy already on the database is detached and
-                    // removed instead.
                     if (this._reception is null && (this.ReceptionGuid ?? Guid.Empty) != Guid.Empty)
                         this._reception = await ReceptionBusiness.GetAsync(
                             ContextGuid,
@@ -516,6 +513,9 @@ namespace EntityCache.Business.Accounting
                             fromDatabase: true,
                             token: token,
                             tranName: tranName);
+                    // When the prepayment totals zero or less (or was never built), it must not be
+                    // saved as a document. Any copy already on the database is detached and
+                    // removed instead.
                     decimal sum = this._reception?.Sum ?? decimal.Zero;
                     if (sum <= decimal.Zero)
                     {
