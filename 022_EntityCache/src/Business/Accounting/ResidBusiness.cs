@@ -371,10 +371,10 @@ namespace EntityCache.Business.Accounting
 
                     if (system != EnSystem.CasherDesk)
                     {
-                        // A reception with no positive Sum is not kept. The link is cleared, and
-                        // any stored copy is removed.
                         if (_reception == null && (ReceptionGuid ?? Guid.Empty) != Guid.Empty)
                             _reception = await ReceptionBusiness.GetAsync(ContextGuid, ReceptionGuid.Value, system, fromDatabase: true, token: token, tranName: tranName);
+                        // A reception with no positive Sum is not kept. The link is cleared, and
+                        // any stored copy is removed.
                         if ((_reception?.Sum ?? 0) <= 0)
                         {
                             ReceptionBusiness receptionOnDb = null;
