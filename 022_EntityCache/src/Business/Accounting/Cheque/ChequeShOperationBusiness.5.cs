@@ -610,11 +610,11 @@ namespace EntityCache.Business.Accounting.Cheque
                             }
                             break;
                         case ENCheckSHStatus.Pardakht_Shode_Bargashti:
+                            var autoTran = string.IsNullOrEmpty(tranName);
+                            if (autoTran) tranName = System.Guid.NewGuid().ToString();
                             // This branch alone takes the process-wide semaphore, so only one
                             // caller at a time can run this reversal, whatever the context.
                             // The Release in finally must stay paired with this wait.
-                            var autoTran = string.IsNullOrEmpty(tranName);
-                            if (autoTran) tranName = System.Guid.NewGuid().ToString();
                             await _databaseSemaphore.WaitAsync(token);
                             try
                             {
