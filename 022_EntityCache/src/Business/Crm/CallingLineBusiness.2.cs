@@ -152,9 +152,8 @@ namespace EntityCache.Business.Crm
                 // Cancellation gives null instead of a list, so callers must check for null.
                 if (token.IsCancellationRequested) return null;
                 if (status != null) all = all.Where(x => x.Status == status.Value);
-                foreach (var str in searchSplit)
+                foreach (var s in searchSplit)
                 {
-                    var s = str;
                     all = all.Where(x => (x.ComputerName ?? "").Contains(s) || (x.Number ?? "").Contains(s) ||
                                          x.DeviceNumber.ToString().Contains(s) || x.LineNumber.ToString().Contains(s));
                 }
