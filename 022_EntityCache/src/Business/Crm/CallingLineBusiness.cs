@@ -126,9 +126,8 @@ namespace EntityCache.Business.Crm
                 {
                     list = list.Where(x => x.Status == status.Value);
                 }
-                foreach (string str in searchStrs)
+                foreach (string s in searchStrs)
                 {
-                    string s = str;
                     list = list.Where(x => (x.ComputerName ?? "").Contains(s) || (x.Number ?? "").Contains(s) ||
                                            x.DeviceNumber.ToString().Contains(s) || x.LineNumber.ToString().Contains(s));
                 }
