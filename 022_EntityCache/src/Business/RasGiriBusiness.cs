@@ -308,7 +308,6 @@ namespace EntityCache.Business
             }
             var ret = new ReturnedSaveFuncInfo();
             bool transactionHasBeenCreated = false;
-            bool exceptionThrown = false;
             try
             {
                 using (var dis = await _databaseSemaphore.GaurdAsync(awaitOnSemaphore, "RasGiriBusiness/SaveAsync", 60000, token))
@@ -330,17 +329,17 @@ namespace EntityCache.Business
             }
             catch (Exception ex)
             {
-                exceptionThrown = true;
                 Serilog.Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
                 throw;
             }
             finally
             {
                 // The transaction is only ended when this method started it. The error state of
-                // the result, or a thrown exception, decides its outcome.
+                // the result, which a thrown exception also sets, decides its outcome.
                 if (autoTran && transactionHasBeenCreated)
                 {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError || exceptionThrown));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
                 }
             }
             return ret;
@@ -353,7 +352,6 @@ namespace EntityCache.Business
                 tranName = System.Guid.NewGuid().ToString();
             }
             var ret = new ReturnedSaveFuncInfo();
-            bool removeFailed = false;
             try
             {
                 if (autoTran)
@@ -372,15 +370,15 @@ namespace EntityCache.Business
             }
             catch (Exception ex)
             {
-                removeFailed = true;
                 Serilog.Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
                 throw;
             }
             finally
             {
                 if (autoTran)
                 {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError || removeFailed));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
                 }
             }
             return ret;
