@@ -597,7 +597,7 @@ namespace ClientHub.TcpConnection
                         // this instance.
                         _connection.Received -= _connection_Received;
                         _connection.Disposed -= _connection_Disposed;
-                        (_connection as IDisposable)?.Dispose();
+                        _connection.Dispose();
                     }
                     _connection = null;
                     token?.Cancel();
