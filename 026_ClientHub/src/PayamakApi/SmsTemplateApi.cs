@@ -40,7 +40,7 @@ public class SmsTemplateApi : ISmsTemplateService
         try
         {
             var res = await (baseAddress + singleEndpoint + id.ToString()).DeleteAsync(null, null, token).ConfigureAwait(false);
-            ret.AddReturnedValue((ReturnedSaveFuncInfo)res);
+            ret.AddReturnedValue(res);
             if (!res.HasError)
                 reporter.ReportSuccess();
         }
