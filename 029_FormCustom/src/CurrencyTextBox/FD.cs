@@ -123,7 +123,6 @@ namespace FormCustom.CurrencyTextBox
                 // it with a handled Keys.None, so the text box never inserts the typed character.
                 // This happens for every key, not only the ones mapped here.
                 e.SuppressKeyPress = true;
-                e.Handled = true;
                 e = new KeyEventArgs(Keys.None) { Handled = true };
             }
             catch (Exception exp)
