@@ -314,7 +314,7 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
                 if (CodeMin <= 0 || CodeMax <= 0 || CodeMin >= CodeMax)
                     res.AddError(Utilities.GetTranslate("مقادیر بازه گروه تفصیلی نامعتبر است"));
 
-                if (string.IsNullOrEmpty(name) || CodeMin <= 0 || CodeMax <= 0 || CodeMin >= CodeMax)
+                if (res.HasError)
                     return res;
 
                 // مقداردهی نهایی
