@@ -413,7 +413,7 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
                     res.AddError(Utilities.GetTranslate("مقادیر بازه گروه تفصیلی نامعتبر است"));
                 }
 
-                if (string.IsNullOrEmpty(name) || codeMin <= 0 || codeMax <= 0 || codeMin >= codeMax)
+                if (res.HasError)
                     return res;
 
                 // A new group gets its Guid here, before the floating branch below looks up
