@@ -114,10 +114,10 @@ namespace AccountingUi.Customers.Cards
                 Access = menu;
                 try
                 {
+                    _originalObject = new CusCardBusiness(ContextGuid);
                     // The mapper runs with the incoming card and _originalObject; the task is not
                     // awaited, so this catch only sees exceptions thrown before the task is
                     // returned.
-                    _originalObject = new CusCardBusiness(ContextGuid);
                     CusCardMapper.Instance.MapAsync(ContextGuid, _currentObject, _originalObject);
                 }
                 catch (Exception ex)
