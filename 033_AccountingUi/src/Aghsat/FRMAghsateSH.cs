@@ -188,9 +188,9 @@ public class FRMAghsateSH : AccountingBaseForm
 
             try
             {
+                _originalObject = new AghsatShBusiness(ContextGuid);
                 // Copies the item into _originalObject as a snapshot for rollback in Dispose. The
                 // call is not awaited.
-                _originalObject = new AghsatShBusiness(ContextGuid);
                 AghsatShMapper.Instance.MapAsync(contextGuid, _currentObject, _originalObject);
             }
             catch (Exception exc)
