@@ -468,8 +468,8 @@ namespace Pos2PC
         /// <summary>
         /// Cancels any earlier source and creates one that cancels itself after 60000 ms (60 s).
         /// Every later result display checks this token, so a result that arrives after 60 s, or
-        /// after the form is disposed, is never shown; a Pasargad run lifts the 60 s limit. The exchange runs on a pool thread so the
-        /// dialog keeps pumping messages while it waits.
+        /// after the form is disposed, is never shown; a Pasargad run lifts the 60 s limit. The
+        /// exchange runs on a pool thread so the dialog keeps pumping messages while it waits.
         /// </summary>
         private void FRMPos_Load(object sender, EventArgs e)
         {
