@@ -87,10 +87,10 @@ namespace ScaleWirelessApi
             Connection.Disconnected -= Connection_Disconnected;
             Connection.Dispose();
             await Disconnected.RaiseEvent(this, e);
-            // Three seconds between disconnect and reconnect keeps a down scale from being
-            // hammered.
             while (true)
             {
+                // Three seconds before each reconnect attempt keeps a down scale from being
+                // hammered.
                 await Task.Delay(3000);
                 if (isDisposed)
                 {
