@@ -1,7 +1,5 @@
 using Microsoft.AspNetCore.SignalR.Client;
-using Microsoft.Extensions.DependencyInjection;
 using PacketParser.Entities;
-using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -13,20 +11,8 @@ namespace IssabelCore.Tests
     /// The description relay (025 DescClientHub with 017 DescAccountingHub): the accounting client's answer goes
     /// back to the desktop that asked, even when another desktop called the hub in between.
     /// </summary>
-    [Collection(CallCentreServiceCollection.Name)]
-    public class DescRelayTests
+    public partial class CallCentreServiceTests
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(20);
-        private readonly CallCentreServiceFixture _service;
-
-        public DescRelayTests(CallCentreServiceFixture service)
-        {
-            _service = service;
-        }
-
-        private HubConnection Connect(string hub) =>
-            new HubConnectionBuilder().WithUrl(_service.BaseUrl + hub).AddNewtonsoftJsonProtocol().Build();
-
         [Fact]
         public async Task TheDescriptionsReachTheDesktopThatAskedWhenAnotherDesktopPingedMeanwhile()
         {
