@@ -1,6 +1,5 @@
 using ClientHub.AccountingHubs.Note;
 using Microsoft.AspNetCore.SignalR.Client;
-using Microsoft.Extensions.DependencyInjection;
 using PacketParser.Entities;
 using Serilog;
 using System;
@@ -15,20 +14,12 @@ namespace IssabelCore.Tests
     /// NoteAccountingHub) by the desktop's own NoteClientHub: the accounting client's answer comes
     /// back on "OnGetAsync".
     /// </summary>
-    [Collection(CallCentreServiceCollection.Name)]
-    public class NoteRelayTests
+    public partial class CallCentreServiceTests
     {
-        private readonly CallCentreServiceFixture _service;
-
-        public NoteRelayTests(CallCentreServiceFixture service)
-        {
-            _service = service;
-        }
-
         [Fact]
         public async Task TheNoteAskedForByGuidReachesTheDesktop()
         {
-            var accounting = new HubConnectionBuilder().WithUrl(_service.BaseUrl + "/NoteAccountingHub").AddNewtonsoftJsonProtocol().Build();
+            var accounting = Connect("/NoteAccountingHub");
             accounting.On<Guid, object, string>("OnGetAsync", (guid, token, tranName) =>
                 accounting.SendAsync("GetResponseAsync", new WebNote { Guid = guid, Title = "Call back" }));
             await accounting.StartAsync();
