@@ -1,9 +1,7 @@
-using System;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using ScaleDal_CSharp.Classes;
 using ScaleWirelessApi;
 using Xunit;
 
