@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Entities;
 using PacketParser.Scale;
-using ScaleDal_CSharp.Classes;
 using ScaleWirelessApi;
 using ScaleWirelessApi.CommandParsers;
 using ScaleWirelessApi.Connection;
