@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using AccountingUi.Aghsat;
@@ -8,6 +7,7 @@ using EntityCache;
 using EntityCache.Business.Accounting.Aghsat;
 using FormCustom.CurrencyTextBox;
 using Xunit;
+using static AccountingUi.Tests.PersonWindowTests;
 using static AccountingUi.Tests.WindowWaits;
 
 namespace AccountingUi.Tests
@@ -15,9 +15,6 @@ namespace AccountingUi.Tests
     /// <summary>The receivable (FRMAghsateM) and payable (FRMAghsateSH) installment windows over the year's local cache.</summary>
     public class InstallmentWindowTests
     {
-        private static T Field<T>(Form window, string name) => (T)window.GetType()
-            .GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
-
         /// <summary>Receivable number 5, issued 1404/01/01 and due 1404/04/01, and payable number 5, as the store keeps them.</summary>
         private static ClsCache StoreInstallmentsNumbered5()
         {

@@ -166,7 +166,7 @@ namespace AccountingUi.Tests
             Assert.Contains(grid.Rows.Cast<DataGridViewRow>(), r => "9121234567".Equals(r.Cells["dg_Number"].Value?.ToString()));
         }
 
-        private static T Field<T>(Form window, string name) => (T)window.GetType()
+        internal static T Field<T>(Form window, string name) => (T)window.GetType()
             .GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(window);
 
         [Fact]
