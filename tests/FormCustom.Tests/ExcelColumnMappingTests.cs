@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using FormCustom.Excel;
 using Xunit;
+using static FormCustom.Tests.FrmAddExcelTests;
 
 namespace FormCustom.Tests
 {
@@ -40,7 +41,7 @@ namespace FormCustom.Tests
                 sheet.Rows.Add(i, "Item" + i, i * 100);
             var form = new frmAddExcel("test-context", master);
             Set(form, "_tableCollection", sheet.DataSet.Tables);
-            await (Task)typeof(frmAddExcel).GetMethod("LoadDataGridViewAsync", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { "Goods" });
+            await (Task)Call(form, "LoadDataGridViewAsync", "Goods");
             return form;
         }
 
@@ -49,9 +50,9 @@ namespace FormCustom.Tests
         {
             var master = new Master();
             using var form = await LoadGoodsAsync(master);
-            var grid = Get<DataGridView>(form, "DGrid");
+            var grid = Private<DataGridView>(form, "DGrid");
             grid.CurrentCell = grid[1, 0];
-            var name = (ToolStripMenuItem)Get<ContextMenuStrip>(form, "CmItems").Items[0];
+            var name = (ToolStripMenuItem)Private<ContextMenuStrip>(form, "CmItems").Items[0];
 
             name.PerformClick();
             Assert.Equal(2, master.Filds[0].RowIndex);
@@ -66,7 +67,7 @@ namespace FormCustom.Tests
         public async Task ScrollingPastTheFirstPage_AddsTheNextRecordsValues()
         {
             using var form = await LoadGoodsAsync(new Master());
-            var grid = Get<DataGridView>(form, "DGrid");
+            var grid = Private<DataGridView>(form, "DGrid");
             Assert.Equal(50, grid.RowCount);
 
             typeof(DataGridView).GetMethod("OnScroll", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -76,9 +77,6 @@ namespace FormCustom.Tests
             Assert.Equal("Item51", grid[0, 50].Value);
             Assert.Equal("6000", grid[1, 59].Value);
         }
-
-        private static T Get<T>(object target, string field)
-            => (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
 
         private static void Set(object target, string field, object value)
             => target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);

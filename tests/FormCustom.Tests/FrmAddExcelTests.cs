@@ -79,10 +79,10 @@ namespace FormCustom.Tests
             }
         }
 
-        private static T Private<T>(object target, string field)
+        internal static T Private<T>(object target, string field)
             => (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
 
-        private static object Call(object target, string method, params object[] args)
+        internal static object Call(object target, string method, params object[] args)
             => target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
 
         /// <summary>A minimal OpenXml workbook of one sheet: numbers as numbers, text as inline strings.</summary>
