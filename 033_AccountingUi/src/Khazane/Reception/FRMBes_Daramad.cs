@@ -199,9 +199,9 @@ namespace AccountingUi.Khazane.Reception
             LBLHesabName.Font = new Font("Tahoma", 9.75f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
             LBLHesabName.ForeColor = Color.Blue;
             LBLHesabName.ImageAlign = ContentAlignment.MiddleLeft;
-            LBLHesabName.Location = new Point(40, 13);
+            LBLHesabName.Location = new Point(88, 13);
             LBLHesabName.Name = "LBLHesabName";
-            LBLHesabName.Size = new Size(295, 25);
+            LBLHesabName.Size = new Size(247, 25);
             LBLHesabName.TabIndex = 4;
             LBLHesabName.Text = "-";
             LBLHesabName.TextAlign = ContentAlignment.MiddleLeft;
