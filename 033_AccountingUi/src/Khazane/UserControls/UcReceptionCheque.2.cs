@@ -205,8 +205,7 @@ public class UcReceptionCheque : UserControl, IHasContext
 							dateSh = Calendar.MiladiToShamsi(DateTime.Now);
 						}
 						// Each assignment fires TXTNaghdiDay_ValueChanged, so Date is recomputed
-						// three times. Intermediate combinations can throw there, and the handler
-						// logs them.
+						// three times; only the last one sees all three parts.
 						TXTNaghdiDay.Value = Calendar.GetDayOfDateSh(dateSh);
 						TXTNaghdiMonth.Value = Calendar.GetMonthOfDate(dateSh);
 						TXTNaghdiYear.Value = Calendar.GetYearOfDateSh(dateSh);
@@ -349,10 +348,9 @@ public class UcReceptionCheque : UserControl, IHasContext
 	{
 		try
 		{
-			// The Shamsi numbers go into the Gregorian DateTime constructor as they are. A
-			// combination that constructor rejects, such as month 2 with day 30, throws and is
-			// logged, and Date keeps its previous value.
-			Date = new DateTime((int)TXTNaghdiYear.Value, (int)TXTNaghdiMonth.Value, (int)TXTNaghdiDay.Value).ToString();
+			// The Shamsi numbers are joined into a Shamsi string in the same form as DateM, so a
+			// day past the month's end is read as its last day, as it is saved.
+			Date = TXTNaghdiYear.Value + "/" + TXTNaghdiMonth.Value + "/" + TXTNaghdiDay.Value;
 			SetDateUi();
 		}
 		catch (Exception exception)
