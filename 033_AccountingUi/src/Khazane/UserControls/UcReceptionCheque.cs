@@ -272,14 +272,9 @@ namespace AccountingUi.Khazane.UserControls
         {
             try
             {
-                // Any day, month and year combination that DateTime rejects throws here. The
-                // exception is logged and Date keeps its previous value.
-                Date = new DateTime((int)TXTNaghdiYear.Value,
-                    (int)TXTNaghdiMonth.Value,
-                    (int)TXTNaghdiDay.Value,
-                    0,
-                    0,
-                    0).ToString();
+                // The Shamsi parts are joined in the form DateM reads, so a day past the month's
+                // end is read as its last day, as it is saved.
+                Date = $"{TXTNaghdiYear.Value}/{TXTNaghdiMonth.Value}/{TXTNaghdiDay.Value}";
                 SetDateUi();
             }
             catch (Exception ex)
