@@ -360,7 +360,7 @@ namespace AccountingUi.Khazane
 
                 if (IsDisposed || token.IsCancellationRequested)
                     return;
-                BeginInvoke((Action)(() =>
+                Invoke((Action)(() =>
                 {
                     try
                     {
@@ -685,8 +685,9 @@ namespace AccountingUi.Khazane
                         // The cheque's own current number is removed first so that editing a
                         // cheque does not flag its own number as a duplicate.
                         var oldNumber = ((ReceptionCheckBusiness)Cheque).Number;
-                        Data.UsedNumberList =
-                            Data?.UsedNumberList?.Where(q => q != oldNumber)?.ToList();
+                        if (Data != null)
+                            Data.UsedNumberList =
+                                Data.UsedNumberList?.Where(q => q != oldNumber)?.ToList();
                         // Grouping removes repeats, so each distinct used number can prompt at
                         // most once.
                         var list = Data?.UsedNumberList?.GroupBy(q => q)?.ToList();
