@@ -524,12 +524,12 @@ namespace AccountingUi.Khazane
 				}
 				else
 				{
-					// The cast relies on ValueMember being "Guid". The fetch finishes before the
-					// previous SetUi job is cancelled.
-					var strC = await ReceptionCheckBusiness.GetAsync(ContextGuid, (Guid)CMBCheckMSerial.SelectedValue);
+					// The cast relies on ValueMember being "Guid". The previous SetUi job is
+					// cancelled before the fetch starts.
 					_setUiToken?.Cancel();
 					_setUiToken = new CancellationTokenSource(60000);
 					var token = _setUiToken.Token;
+					var strC = await ReceptionCheckBusiness.GetAsync(ContextGuid, (Guid)CMBCheckMSerial.SelectedValue);
 					Task.Run(() => SetUiAsync(strC, token));
 				}
 			}
@@ -675,6 +675,7 @@ namespace AccountingUi.Khazane
 						((PardakhtCheckMBusiness)Cheque).MasterGuid = Master.Guid;
 						Cheque.SetPrice(system, strC?.Price ?? LBLCheckMPrice.Text.ParseToDecimal());
 						((PardakhtCheckMBusiness)Cheque).SayadiRegistered = strC?.SayadiRegistered ?? chbSayadi.Checked;
+						((PardakhtCheckMBusiness)Cheque).RowDesc = TXTNaghdiDesc.Text;
 					}
 				}
 			}
