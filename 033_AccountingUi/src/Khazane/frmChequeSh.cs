@@ -467,7 +467,7 @@ public class frmChequeSh : AccountingBaseForm
             {
                 return;
             }
-            BeginInvoke(() =>
+            Invoke(() =>
             {
                 try
                 {
