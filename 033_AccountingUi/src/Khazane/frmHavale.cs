@@ -771,6 +771,7 @@ namespace AccountingUi.Khazane
                     return;
                 }
 
+                Price = TXTNaghd_Price.Value;
                 if (Price == 0)
                 {
                     MessageBox.Show(this, "مبلغ را وارد نمایید".GetTranslate(),
