@@ -72,8 +72,8 @@ namespace AccountingUi.Khazane
         {
             try
             {
-                // This token is never passed to the calls below. It only makes the update be
-                // skipped once 60 seconds have passed since loading began.
+                // This token is never passed to the calls below. It only ends the wait for the
+                // handle and skips the update once 60 seconds have passed since loading began.
                 CancellationToken token =
                     new CancellationTokenSource(60000).Token;
                 var bank = await BankBusiness.GetAsync(ContextGuid, BankGuid);
@@ -91,8 +91,9 @@ namespace AccountingUi.Khazane
                 AccountInGardesh = res?.value?.OrderByDescending(q => q.Date).FirstOrDefault()?.Rem ?? 0;
 
                 // BeginInvoke needs a window handle. Loading runs on a pool thread and can finish
-                // before the form is shown, so poll every 100 ms until the handle exists.
-                while (!IsHandleCreated)
+                // before the form is shown, so poll every 100 ms until the handle exists, the form
+                // is disposed or the token ends.
+                while (!IsHandleCreated && !IsDisposed && !token.IsCancellationRequested)
                 {
                     await Task.Delay(100);
                 }
@@ -284,7 +285,7 @@ namespace AccountingUi.Khazane
             try
             {
                 // The sign of the stored value follows the chosen side. Index 2 is accepted only
-                // with a zero amount, and then RealAccount is not reassigned.
+                // with a zero amount, and then RealAccount is set to zero.
                 if (cmbBankType.SelectedIndex == 0)
                 {
                     RealAccount = -txtRealAccount.Value;
@@ -297,6 +298,10 @@ namespace AccountingUi.Khazane
                 {
                     this.ShowError(Utilities.GetTranslate("لطفا بدهکار و یا بستانکار بودن حساب را مشخص نمایید"), "خطا");
                     return;
+                }
+                else if (cmbBankType.SelectedIndex == 2)
+                {
+                    RealAccount = 0;
                 }
 
                 DialogResult = DialogResult.OK;
