@@ -27,6 +27,7 @@ namespace AccountingUi.Khazane
     public class frmKhazaneDialog : AccountingBaseForm
     {
         private bool _isDisposed;
+        private bool _isBusy;
 
         /// <summary>
         /// Also true while Dispose is running, so waiting loops stop once disposal has begun.
@@ -307,6 +308,8 @@ namespace AccountingUi.Khazane
         {
             try
             {
+                if (_isBusy)
+                    return;
                 Close();
                 Dispose();
             }
@@ -326,7 +329,7 @@ namespace AccountingUi.Khazane
             try
             {
                 // KeyPreview is on, so these shortcuts fire whichever control has focus. F4 clicks
-                // the third-party cheque button even while it is hidden for receptions.
+                // the third-party cheque button only when it is shown, i.e. not for receptions.
                 switch (e.KeyCode)
                 {
                     case Keys.Escape:
@@ -342,7 +345,8 @@ namespace AccountingUi.Khazane
                         btnChequeSh.PerformClick();
                         break;
                     case Keys.F4:
-                        btnChequeM.PerformClick();
+                        if (Master.Type != EnKhazaneMaster.Reception)
+                            btnChequeM.PerformClick();
                         break;
                     case Keys.F5:
                         btnEnteghal.PerformClick();
@@ -367,6 +371,9 @@ namespace AccountingUi.Khazane
         {
             try
             {
+                if (_isBusy)
+                    return;
+                _isBusy = true;
                 // The suggestion is computed before the entry form opens so it can be passed to
                 // it.
                 var price = await SetPrice(CancellationToken.None);
@@ -385,6 +392,7 @@ namespace AccountingUi.Khazane
             }
             catch (Exception exception)
             {
+                _isBusy = false;
                 Serilog.Log.Error(exception, "");
             }
         }
@@ -393,6 +401,9 @@ namespace AccountingUi.Khazane
         {
             try
             {
+                if (_isBusy)
+                    return;
+                _isBusy = true;
                 var price = await SetPrice(CancellationToken.None);
                 if (Master.Type == EnKhazaneMaster.Reception)
                     KhazaneDetail = new ReceptionHavaleBusiness(ContextGuid);
@@ -413,6 +424,7 @@ namespace AccountingUi.Khazane
             }
             catch (Exception exception)
             {
+                _isBusy = false;
                 Serilog.Log.Error(exception, "");
             }
         }
@@ -421,6 +433,9 @@ namespace AccountingUi.Khazane
         {
             try
             {
+                if (_isBusy)
+                    return;
+                _isBusy = true;
                 // The detail is created with its initial cheque status before SetPrice runs,
                 // unlike the other buttons.
                 if (Master.Type == EnKhazaneMaster.Reception)
@@ -441,6 +456,7 @@ namespace AccountingUi.Khazane
             }
             catch (Exception exception)
             {
+                _isBusy = false;
                 Serilog.Log.Error(exception, "");
             }
         }
@@ -453,6 +469,9 @@ namespace AccountingUi.Khazane
         {
             try
             {
+                if (_isBusy)
+                    return;
+                _isBusy = true;
                 KhazaneDetail = new PardakhtCheckMBusiness(ContextGuid);
 
                 var f = new frmChequeM(ContextGuid, KhazaneDetail, Master, Access, ChequeMGuidList);
@@ -466,6 +485,7 @@ namespace AccountingUi.Khazane
             }
             catch (Exception exception)
             {
+                _isBusy = false;
                 Serilog.Log.Error(exception, "");
             }
         }
@@ -474,6 +494,9 @@ namespace AccountingUi.Khazane
         {
             try
             {
+                if (_isBusy)
+                    return;
+                _isBusy = true;
                 var price = await SetPrice(CancellationToken.None);
                 var doc = Document.Pardakht;
                 if (Master.Type == EnKhazaneMaster.Reception)
@@ -492,6 +515,7 @@ namespace AccountingUi.Khazane
             }
             catch (Exception exception)
             {
+                _isBusy = false;
                 Serilog.Log.Error(exception, "");
             }
         }
