@@ -73,7 +73,7 @@ namespace AccountingUi.Khazane
                 var token = cts.Token;
                 var sandoghList = await TafsilBusiness.GetAllAsync(ContextGuid, system, new TafsilFilter()
                 {
-                    HesabType = HesabType.Bank,
+                    HesabType = HesabType.Sandogh,
                     Status = true
                 });
 
@@ -125,7 +125,7 @@ namespace AccountingUi.Khazane
 
                             TXTNaghdiDesc.Text = naghdi.Description;
                             TXTNaghdiDay.Select(0, TXTNaghdiDay.Text.Length);
-                            NaghdiDate = naghdi.DateM.ToString();
+                            NaghdiDate = $"{(int)TXTNaghdiYear.Value}/{(int)TXTNaghdiMonth.Value}/{(int)TXTNaghdiDay.Value} {(int)N_H.Value}:{(int)N_M.Value}";
                             TXTNaghd_Price.Text = Price.ToString() ?? "0";
                         }
                         else
@@ -154,12 +154,12 @@ namespace AccountingUi.Khazane
                             }
 
                             TXTNaghdiDay.Select(0, TXTNaghdiDay.Text.Length);
-                            NaghdiDate = naghdi.DateM.ToString();
+                            NaghdiDate = $"{(int)TXTNaghdiYear.Value}/{(int)TXTNaghdiMonth.Value}/{(int)TXTNaghdiDay.Value} {(int)N_H.Value}:{(int)N_M.Value}";
                         }
 
-                        // NaghdiDate was just set from the stored Gregorian date, so the label
-                        // shows that value. Setting the spinners may already have rebuilt it from
-                        // their values.
+                        // NaghdiDate was just rebuilt as a Persian-calendar string from the
+                        // spinners, so the label shows the stored date. Setting the spinners may
+                        // already have rebuilt it from their values.
                         SetDateUi();
                         TXTNaghd_Price.Text = Price.ToString() ?? "0";
 
