@@ -194,6 +194,7 @@ namespace AccountingUi.Khazane
                     {
                         returnedValue.AddWarning("DialogResult is Cancel");
                         dlgUcCheqCheck.Dispose();
+                        return;
                     }
                     else
                     {
