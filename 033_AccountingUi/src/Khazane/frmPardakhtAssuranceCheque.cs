@@ -151,6 +151,7 @@ namespace AccountingUi.Khazane
         private async void BTNInsert_OnClick(object sender, EventArgs e)
         {
             ReturnedSaveFuncInfo info = new ReturnedSaveFuncInfo();
+            var duplicateCancelled = false;
             try
             {
                 try
@@ -209,7 +210,7 @@ namespace AccountingUi.Khazane
                             FormCustom.Utilities.CheckVisibility(this);
                             if (frm.ShowDialog(this) == DialogResult.Cancel)
                             {
-                                info.AddWarning("DialogResult is Cancel");
+                                duplicateCancelled = true;
                                 return;
                             }
                         }
@@ -238,13 +239,13 @@ namespace AccountingUi.Khazane
             }
             finally
             {
-                // Without errors the dialog closes with OK. With errors it stays open so the user
-                // can correct the input.
+                // Without errors the dialog closes with OK, unless the duplicate dialog was
+                // cancelled. With errors it stays open so the user can correct the input.
                 if (info.HasError)
                 {
                     await System.Windows.Forms.AggregatorExtention.ShowReturnedSavedFuncInfoAsync(this, info, "پیغام سیستم", "BTNInsert_OnClick", @"D:\Projects\IXRIVAN\WebService_Team\Accounting6\AccountingUi\AccountingUi\Khazane\Pardakht\frmPardakhtAssuranceCheque.cs");
                 }
-                else
+                else if (!duplicateCancelled)
                 {
                     DialogResult = DialogResult.OK;
                     this.Close();
