@@ -182,6 +182,7 @@ namespace AccountingUi.Khazane
         private async void BTNInsert_OnClick(object sender, EventArgs e)
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
+            var duplicateCancelled = false;
 
             try
             {
@@ -266,6 +267,7 @@ namespace AccountingUi.Khazane
 
                     if (frmCheck.ShowDialog(this) == DialogResult.Cancel)
                     {
+                        duplicateCancelled = true;
                         return;
                     }
                 }
@@ -305,13 +307,13 @@ namespace AccountingUi.Khazane
             finally
             {
                 // Runs on every exit: validation failures, save errors and the catch block all
-                // report through here. Any path that reaches here without errors closes the form
-                // with OK.
+                // report through here. Any path that reaches here without errors, other than a
+                // cancelled duplicate check, closes the form with OK.
                 if (res.HasError)
                 {
                     await this.ShowReturnedSavedFuncInfoAsync(res, _title: "پیغام سیستم");
                 }
-                else
+                else if (!duplicateCancelled)
                 {
                     DialogResult = DialogResult.OK;
                     Close();
