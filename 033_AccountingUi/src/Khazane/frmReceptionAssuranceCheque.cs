@@ -170,6 +170,7 @@ namespace AccountingUi.Khazane
         private async void BTNInsert_OnClick(object sender, EventArgs e)
         {
             var res = new ReturnedSaveFuncInfo();
+            var duplicateCancelled = false;
 
             try
             {
@@ -244,7 +245,10 @@ namespace AccountingUi.Khazane
                         this.CheckVisibility();
 
                         if (frm.ShowDialog(this) == DialogResult.Cancel)
+                        {
+                            duplicateCancelled = true;
                             return;
+                        }
                     }
 
 
@@ -285,12 +289,12 @@ namespace AccountingUi.Khazane
             finally
             {
                 // With errors the form stays open and shows them. Without errors it closes with
-                // OK.
+                // OK, unless the duplicate dialog was cancelled.
                 if (res.HasError)
                 {
                     await this.ShowReturnedSavedFuncInfoAsync(res);
                 }
-                else
+                else if (!duplicateCancelled)
                 {
                     DialogResult = DialogResult.OK;
                     Close();
