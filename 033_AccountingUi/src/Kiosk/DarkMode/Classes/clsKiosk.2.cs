@@ -195,11 +195,6 @@ namespace AccountingUi.Kiosk.DarkMode.Classes
 
                 }
 
-                var factord = await Scale.GetSaleAsync(factor.Id);
-                // Marked read only after every line has been added, so a failure while building
-                // the order leaves the scale sale unread and it can be loaded again.
-                await Scale.MarkReadAsync(factord.value);// تنظیم وضعیت فاکتور های خوانده شده به ترازو جدید
-
                 var pay = await PaymentAsync("");
                 if (pay.HasError)
                 {
@@ -207,6 +202,12 @@ namespace AccountingUi.Kiosk.DarkMode.Classes
                     ult.ShowDialog(Owner);
                     return;
                 }
+                if (pay.value != DialogResult.OK) return;
+
+                var factord = await Scale.GetSaleAsync(factor.Id);
+                // Marked read only after every line has been added and the order paid, so a failure
+                // while building or paying the order leaves the scale sale unread and it can be loaded again.
+                await Scale.MarkReadAsync(factord.value);// تنظیم وضعیت فاکتور های خوانده شده به ترازو جدید
             }
             catch (Exception e) { Log.Error(e, ""); res.AddReturnedValue(e); }
 
@@ -233,7 +234,7 @@ namespace AccountingUi.Kiosk.DarkMode.Classes
                 // changed here; only quantity and price are applied.
                 await EditDetAsync(det, det.Quantity, param.UnitPrice, param.TaxPercent, false);
             }
-            catch (Exception e) { Log.Error(e, ""); }
+            catch (Exception e) { Log.Error(e, ""); throw; }
 
         }
         public async Task EditDetAsync(OrderDetailBusiness orderdet, decimal quantity, decimal unitPrice, decimal maliatPercent, bool isEnableTax)
