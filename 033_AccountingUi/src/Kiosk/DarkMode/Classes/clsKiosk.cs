@@ -307,10 +307,6 @@ namespace AccountingUi.Kiosk.DarkMode.Classes
                     };
                     await AddDetAsync(param);
                 }
-                // The scale sale is marked read once the line loop ends, before payment. It is
-                // marked even when payment later fails or every item was skipped.
-                var scaleFactor = await Scale.GetSaleAsync(factor.Id);
-                await Scale.MarkReadAsync(scaleFactor.value);
 
                 var model = new PaymentModel()
                 {
@@ -325,6 +321,12 @@ namespace AccountingUi.Kiosk.DarkMode.Classes
                     frmKioskNotification frmN = new frmKioskNotification(ContextGuid, resPayment.ErrorMessage, MessageBoxButton.OK);
                     frmN.ShowDialog(Owner);
                     return;
+                }
+                // The scale sale is marked read only after the terminal payment succeeds.
+                if (resPayment.value == DialogResult.OK)
+                {
+                    var scaleFactor = await Scale.GetSaleAsync(factor.Id);
+                    await Scale.MarkReadAsync(scaleFactor.value);
                 }
             }
             catch (Exception ex)
