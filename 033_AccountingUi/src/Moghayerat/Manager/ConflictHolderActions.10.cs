@@ -28,7 +28,7 @@ namespace AccountingUi.Moghayerat.Manager
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner, null))
             {
                 // Assigned before the try so the variable is definitely assigned after the using
-                // block, even when the fetch throws.
+                // block.
                 GetErrorData = new List<TafsilErrorView>();
                 try
                 {
@@ -37,6 +37,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
 
@@ -60,7 +61,7 @@ namespace AccountingUi.Moghayerat.Manager
             List<TafsilGroupErrorView> GetErrorData;
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner, null))
             {
-                // Keeps the variable assigned when the fetch throws and only the log call runs.
+                // Keeps the variable assigned before the fetch runs.
                 GetErrorData = new List<TafsilGroupErrorView>();
                 try
                 {
@@ -69,6 +70,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
 
@@ -97,6 +99,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
 
@@ -126,6 +129,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
 
