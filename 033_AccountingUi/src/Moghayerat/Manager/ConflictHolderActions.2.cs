@@ -25,7 +25,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
 
             // Starts as an empty list so a failed fetch leaves it empty. A logged failure
-            // therefore ends in the success path, not in the conflict form.
+            // returns before either the success path or the conflict form.
             List<clsMoghayerat17> data = new();
             // The waiter is disposed when the fetch finishes or throws, before any result is
             // shown. So the indicator is gone before the success message or the conflict form
@@ -41,6 +41,7 @@ namespace AccountingUi.Moghayerat.Manager
                     // The error is only logged here and is not rethrown. The user is not told that
                     // the check failed.
                     WebErrorLog.Instance.StartLog(exp);
+                    return;
                 }
             }
 
@@ -73,6 +74,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exp)
                 {
                     WebErrorLog.Instance.StartLog(exp);
+                    return;
                 }
             }
 
@@ -100,6 +102,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exp)
                 {
                     WebErrorLog.Instance.StartLog(exp);
+                    return;
                 }
             }
 
@@ -126,6 +129,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exp)
                 {
                     WebErrorLog.Instance.StartLog(exp);
+                    return;
                 }
             }
 
@@ -142,8 +146,8 @@ namespace AccountingUi.Moghayerat.Manager
         private async Task btn21_OnClick(ConflictHolder holder)
         {
 
-            // This check only asks whether any conflicts exist. A fetch failure leaves this false
-            // and is treated as success.
+            // This check only asks whether any conflicts exist. A fetch failure returns before
+            // either path runs.
             var result = false;
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
             {
@@ -154,6 +158,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exp)
                 {
                     WebErrorLog.Instance.StartLog(exp);
+                    return;
                 }
             }
 
@@ -183,6 +188,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exp)
                 {
                     WebErrorLog.Instance.StartLog(exp);
+                    return;
                 }
             }
 
@@ -209,6 +215,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exp)
                 {
                     WebErrorLog.Instance.StartLog(exp);
+                    return;
                 }
             }
 
