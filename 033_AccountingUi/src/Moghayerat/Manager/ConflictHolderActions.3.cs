@@ -20,13 +20,14 @@ namespace AccountingUi.Moghayerat.Manager
         /// <summary>
         /// Runs one consistency check under a progress window, then opens a form listing the
         /// problems or, if none are found, runs the success step. The outcome is handled in
-        /// finally, so a failed load still reaches one of the two branches.
+        /// finally, and a failed load shows its error instead of either branch.
         /// </summary>
         public async Task btn24_OnClick(ConflictHolder holder)
         {
             Waiter waiter = null;
-            // Starts as an empty list, so a load that throws leaves it empty and the success step
-            // runs, the same as when no problems are found.
+            // Starts as an empty list; a load that throws is kept in loadError and shows the error
+            // instead of running the success step.
+            Exception loadError = null;
             List<clsMoghayerat24> lst24 = new ();
             try
             {
@@ -36,6 +37,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception e)
             {
                 WebErrorLog.Instance.StartLog(e);
+                loadError = e;
             }
             finally
             {
@@ -49,6 +51,10 @@ namespace AccountingUi.Moghayerat.Manager
                     // Of these checks, only 24 and 28 pass the holder's access to their form.
                     ShowErrorForm(new(new frmMoghayerat24(holder.ContextGuid, lst24, holder.Access), 1, ReturnedState.CloseWithOk));
                 }
+                else if (loadError != null)
+                {
+                    MessageBox.Show(loadError.Message);
+                }
                 else
                 {
                     HandleSuccessAction(holder);
@@ -59,6 +65,7 @@ namespace AccountingUi.Moghayerat.Manager
         public async Task btn25_OnClick(ConflictHolder holder)
         {
             Waiter waiter = null;
+            Exception loadError = null;
             List<clsMoghayerat25> lst25 = new();
             try
             {
@@ -68,6 +75,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception e)
             {
                 WebErrorLog.Instance.StartLog(e);
+                loadError = e;
             }
             finally
             {
@@ -75,6 +83,10 @@ namespace AccountingUi.Moghayerat.Manager
                 if (lst25?.Any() ?? false)
                 {
                     ShowErrorForm(new(new frmMoghayerat25(holder.ContextGuid, lst25), 1, ReturnedState.CloseWithOk));
+                }
+                else if (loadError != null)
+                {
+                    MessageBox.Show(loadError.Message);
                 }
                 else
                 {
@@ -86,8 +98,9 @@ namespace AccountingUi.Moghayerat.Manager
         public async Task btn26_OnClick(ConflictHolder holder)
         {
             Waiter waiter = null;
-            // Starts as an empty instance rather than null, so after a failed load the success
-            // test reads its default counts.
+            // Starts as an empty instance rather than null; a failed load is kept in loadError and
+            // shows the error before the success test is read.
+            Exception loadError = null;
             clsMoghayerat26 htgSanadSum = new ();
             try
             {
@@ -97,6 +110,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception e)
             {
                 WebErrorLog.Instance.StartLog(e);
+                loadError = e;
             }
             finally
             {
@@ -105,7 +119,11 @@ namespace AccountingUi.Moghayerat.Manager
                 // master and the view count equals the detail count. For example, 0 orphans with
                 // 120 in the view and 120 details passes, while 0 orphans with 118 in the view and
                 // 120 details opens the form.
-                if (htgSanadSum is null || (htgSanadSum.SanadDetWithoutMasterCount == 0 && htgSanadSum.ViewSanadDetailCount == htgSanadSum.SanadDetCount))
+                if (loadError != null)
+                {
+                    MessageBox.Show(loadError.Message);
+                }
+                else if (htgSanadSum is null || (htgSanadSum.SanadDetWithoutMasterCount == 0 && htgSanadSum.ViewSanadDetailCount == htgSanadSum.SanadDetCount))
                 {
                     HandleSuccessAction(holder);
                 }
@@ -119,6 +137,7 @@ namespace AccountingUi.Moghayerat.Manager
         public async Task btn27_OnClick(ConflictHolder holder)
         {
             Waiter waiter = null;
+            Exception loadError = null;
             List<clsMoghayerat27> lst27 = new();
             try
             {
@@ -128,6 +147,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception e)
             {
                 WebErrorLog.Instance.StartLog(e);
+                loadError = e;
             }
             finally
             {
@@ -137,6 +157,10 @@ namespace AccountingUi.Moghayerat.Manager
                     // This is the only check whose form closes with a yes/no choice; the others
                     // close with OK.
                     ShowErrorForm(new(new frmMoghayerat27(holder.ContextGuid, lst27), 1, ReturnedState.CloseWithYesNo));
+                }
+                else if (loadError != null)
+                {
+                    MessageBox.Show(loadError.Message);
                 }
                 else
                 {
@@ -148,6 +172,7 @@ namespace AccountingUi.Moghayerat.Manager
         public async Task btn28_OnClick(ConflictHolder holder)
         {
             Waiter waiter = null;
+            Exception loadError = null;
             List<clsMoghayerat28> lst28 = new();
             try
             {
@@ -157,6 +182,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception e)
             {
                 WebErrorLog.Instance.StartLog(e);
+                loadError = e;
             }
             finally
             {
@@ -164,6 +190,10 @@ namespace AccountingUi.Moghayerat.Manager
                 if (lst28?.Any() ?? false)
                 {
                     ShowErrorForm(new(new frmMoghayerat28(holder.ContextGuid, lst28, holder.Access), 1, ReturnedState.CloseWithOk));
+                }
+                else if (loadError != null)
+                {
+                    MessageBox.Show(loadError.Message);
                 }
                 else
                 {
@@ -175,6 +205,7 @@ namespace AccountingUi.Moghayerat.Manager
         public async Task btn29_OnClick(ConflictHolder holder)
         {
             Waiter waiter = null;
+            Exception loadError = null;
             List<MoghayeratChequeAvalDoreModel> lst29 = new();
             try
             {
@@ -186,6 +217,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception e)
             {
                 WebErrorLog.Instance.StartLog(e);
+                loadError = e;
             }
             finally
             {
@@ -193,6 +225,10 @@ namespace AccountingUi.Moghayerat.Manager
                 if (lst29?.Any() ?? false)
                 {
                     ShowErrorForm(new(new frmMoghayerat29(holder.ContextGuid, lst29), 1, ReturnedState.CloseWithOk));
+                }
+                else if (loadError != null)
+                {
+                    MessageBox.Show(loadError.Message);
                 }
                 else
                 {
