@@ -48,12 +48,12 @@ namespace AccountingUi.Moghayerat.Manager
                     }
                     else
                     {
-                        // Unlike the other checks, this one shows its form with
-                        // ReturnedState.Success rather than AtLeastOneTransaction. The short value
+                        // Like the other checks, this one shows its form with
+                        // ReturnedState.AtLeastOneTransaction. The short value
                         // 1 is the same in every check.
                         ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
                           new frmMoghayerat30(holder.ContextGuid, data, holder.Access),
-                          1, ReturnedState.Success));
+                          1, ReturnedState.AtLeastOneTransaction));
                     }
                 }
             }
