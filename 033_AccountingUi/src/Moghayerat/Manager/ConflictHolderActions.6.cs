@@ -39,28 +39,29 @@ namespace AccountingUi.Moghayerat.Manager
             // Starts as an empty list, so it stays non-null when the loader throws before
             // assigning.
             var list = new List<clsMoghayerat42>();
+            var failed = false;
             try
             {
                 list = await clsMoghayerat42.GetAllAsync(holder.ContextGuid, holder.Token);
             }
             catch (Exception exception)
             {
-                // A failed load is logged and swallowed, so the caller never sees the exception.
+                // A failed load is logged and ends the check with neither result shown.
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 // The waiter is disposed before either result UI opens, so it never stays over the
                 // success notice or the correction form.
                 waiter?.Dispose();
-                // This is true for both a null and an empty result. Because the check sits in
-                // finally, a load that threw leaves the list empty and is reported as a pass, not
-                // as an error.
-                if (list?.Any() != true)
+                // This is true for both a null and an empty result. A load that threw is skipped
+                // here, so it is not reported as a pass.
+                if (!failed && list?.Any() != true)
                 {
                     HandleSuccessAction(holder);
                 }
-                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat42(holder.ContextGuid, list), 1, ReturnedState.Conflict));
+                else if (!failed) ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat42(holder.ContextGuid, list), 1, ReturnedState.Conflict));
             }
         }
 #endif
@@ -70,6 +71,7 @@ namespace AccountingUi.Moghayerat.Manager
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
             #endregion
             var list = new List<ProductCompactBusiness>();
+            var failed = false;
             try
             {
                 // This loader takes no token, unlike the clsMoghayerat loaders, so holder.Token
@@ -79,15 +81,16 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (list?.Any() != true)
+                if (!failed && list?.Any() != true)
                 {
                     HandleSuccessAction(holder);
                 }
-                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat43(holder.ContextGuid, list), 1, ReturnedState.Conflict));
+                else if (!failed) ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat43(holder.ContextGuid, list), 1, ReturnedState.Conflict));
             }
         }
         public async Task btn44_OnClick(ConflictHolder holder)
@@ -96,6 +99,7 @@ namespace AccountingUi.Moghayerat.Manager
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
             #endregion
             var list = new List<clsMoghayerat44>();
+            var failed = false;
             try
             {
                 list = await clsMoghayerat44.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -103,15 +107,16 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (list?.Any() != true)
+                if (!failed && list?.Any() != true)
                 {
                     HandleSuccessAction(holder);
                 }
-                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat44(holder.ContextGuid, list), 1, ReturnedState.Conflict));
+                else if (!failed) ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat44(holder.ContextGuid, list), 1, ReturnedState.Conflict));
             }
         }
         public async Task btn45_OnClick(ConflictHolder holder)
@@ -120,6 +125,7 @@ namespace AccountingUi.Moghayerat.Manager
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
             #endregion
             var list = new List<ProductCompactBusiness>();
+            var failed = false;
             try
             {
                 // Like the attribute-conflict loader, this one is not given holder.Token.
@@ -128,15 +134,16 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (list?.Any() != true)
+                if (!failed && list?.Any() != true)
                 {
                     HandleSuccessAction(holder);
                 }
-                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat45(holder.ContextGuid, list), 1, ReturnedState.Conflict));
+                else if (!failed) ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat45(holder.ContextGuid, list), 1, ReturnedState.Conflict));
             }
         }
         public async Task btn46_OnClick(ConflictHolder holder)
@@ -145,6 +152,7 @@ namespace AccountingUi.Moghayerat.Manager
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
             #endregion
             var list = new List<clsMoghayerat46>();
+            var failed = false;
             try
             {
                 list = await clsMoghayerat46.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -152,17 +160,18 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (list?.Any() != true)
+                if (!failed && list?.Any() != true)
                 {
                     // This form is also given holder.Access, so it opens with the user's access
                     // where the check needs it.
                     HandleSuccessAction(holder);
                 }
-                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat46(holder.ContextGuid, list, holder.Access), 1, ReturnedState.Conflict));
+                else if (!failed) ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat46(holder.ContextGuid, list, holder.Access), 1, ReturnedState.Conflict));
             }
         }
         public async Task btn47_OnClick(ConflictHolder holder)
@@ -171,8 +180,9 @@ namespace AccountingUi.Moghayerat.Manager
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
             #endregion
             // Starts as null rather than an empty list, because the loader returns an IEnumerable.
-            // The null-conditional Any below covers a throw before assignment.
+            // The null-conditional Any below covers a null result.
             IEnumerable<KardexConflictRecord> list = null;
+            var failed = false;
             try
             {
                 list = await KardexBusiness.GetAllConflictsAsync(holder.ContextGuid);
@@ -180,17 +190,18 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
                 // Any() may enumerate a lazy sequence once here, and ToList() below enumerates it
                 // again.
-                if (list?.Any() != true)
+                if (!failed && list?.Any() != true)
                 {
                     HandleSuccessAction(holder);
                 }
-                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat47(holder.ContextGuid, list.ToList(), holder.Access), 1, ReturnedState.Conflict));
+                else if (!failed) ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat47(holder.ContextGuid, list.ToList(), holder.Access), 1, ReturnedState.Conflict));
             }
         }
         public async Task btn48_OnClick(ConflictHolder holder)
@@ -199,6 +210,7 @@ namespace AccountingUi.Moghayerat.Manager
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
             #endregion
             var list = new List<clsMoghayerat48>();
+            var failed = false;
             try
             {
                 list = await clsMoghayerat48.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -206,15 +218,16 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (list?.Any() != true)
+                if (!failed && list?.Any() != true)
                 {
                     HandleSuccessAction(holder);
                 }
-                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat48(holder.ContextGuid, list), 1, ReturnedState.Conflict));
+                else if (!failed) ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat48(holder.ContextGuid, list), 1, ReturnedState.Conflict));
             }
         }
     }
