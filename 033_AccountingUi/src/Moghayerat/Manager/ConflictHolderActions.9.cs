@@ -1514,9 +1514,9 @@ public partial class ConflictHolderActions
                 else
                 {
                     // In this branch the task count differs from the index. When the count is
-                    // greater, the index is reset before being advanced, so the next task is
+                    // smaller, the index is reset before being advanced, so the next task is
                     // chosen from the reset position.
-                    if (holder.Tasks.Count > holder.Index) holder.ResetErrorTaskIndex();
+                    if (holder.Tasks.Count < holder.Index) holder.ResetErrorTaskIndex();
 
 
                     holder.Index++;
