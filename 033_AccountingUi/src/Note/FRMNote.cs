@@ -448,6 +448,7 @@ namespace AccountingUi.Note
             {
                 // Saves first, so the report, selected by the note's Guid, finds the stored note.
                 res.AddReturnedValue(await SaveAsync());
+                if (res.HasError) return;
                 var C = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
                 // Whether a preview is shown and which paper type is used come from the current
                 // cashier's print settings.
