@@ -460,7 +460,7 @@ namespace AccountingUi.Note
                 {
                     var frmVazeyat = new FrmShowErrorMessage(ContextGuid, PacketParser.Utilities.GetTranslate("مایل به حذف یادداشت جاری هستید ؟."), PacketParser.Utilities.GetTranslate("هشدار سیستم"),
                                MessageBoxButtons.YesNo);
-                    if (frmVazeyat.ShowDialog(this) == DialogResult.No)
+                    if (frmVazeyat.ShowDialog(this) != DialogResult.Yes)
                     {
                         frmVazeyat.Dispose();
                         declined = true;
