@@ -103,9 +103,8 @@ namespace PayamakUi.Classes
             try
             {
                 var instance = PayamakClientHubInstances.GetInstance(contextGuid);
-                // CountAsync is not awaited here, so ToString formats the Task object, not the
-                // count.
-                return  "(" + instance.SmsSent.CountAsync(token).ToString() + ")";
+                // CountAsync is not awaited here, so the call blocks until the count is ready.
+                return  "(" + instance.SmsSent.CountAsync(token).GetAwaiter().GetResult().value.ToString() + ")";
             }
             catch (Exception ex)
             {
