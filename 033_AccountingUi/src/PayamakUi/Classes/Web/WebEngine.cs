@@ -22,20 +22,21 @@ namespace PayamakUi.Classes.Web
 
         private static async Task<bool> WebCheckere_Tick()
         {
-            try
+            while (true)
             {
-                // This token cancels itself after 60000 ms, one minute.
-                await WebSMS.StartSend(new CancellationTokenSource(60000).Token);
+                try
+                {
+                    // This token cancels itself after 60000 ms, one minute.
+                    await WebSMS.StartSend(new CancellationTokenSource(60000).Token);
+                }
+                catch (Exception exp)
+                {
+                    Log.Error(exp, "");
+                }
 
                 // 30 * 60 * 1000 ms is 30 minutes.
                 await Task.Delay(30 * 60 * 1000);
             }
-            catch (Exception exp)
-            {
-                Log.Error(exp, "");
-            }
-
-            return true;
         }
     }
 }
