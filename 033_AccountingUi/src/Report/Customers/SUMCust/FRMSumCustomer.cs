@@ -100,12 +100,12 @@ namespace AccountingUi.Report.Customers.SUMCust
             {
                 // Each run starts again from the full list, so group and text filters are rebuilt
                 // rather than stacked on the previous result.
-                _listDataForDisplay = _listData;
+                IEnumerable<KardexCustomerModel> listDataForDisplay = _listData;
 
                 // Guid.Empty means no group is current, and then every group's accounts are kept.
                 if (SelectedGroupGuid != Guid.Empty)
                 {
-                    _listDataForDisplay = _listDataForDisplay?.Where(q => q.GroupGuid == SelectedGroupGuid);
+                    listDataForDisplay = listDataForDisplay?.Where(q => q.GroupGuid == SelectedGroupGuid);
                 }
 
                 // Every distinct search word narrows the list further, so a row must match all of
@@ -120,7 +120,7 @@ namespace AccountingUi.Report.Customers.SUMCust
                         // This query is deferred. Nothing is evaluated until the list is
                         // materialized below, which happens on this worker thread rather than
                         // during binding.
-                        _listDataForDisplay = _listDataForDisplay?.Where(x =>
+                        listDataForDisplay = listDataForDisplay?.Where(x =>
                             x.TafsilCode.StringComparisons(item, StringComparison.OrdinalIgnoreCase) ||
                             x.TafsilName.StringComparisons(item, StringComparison.OrdinalIgnoreCase));
 
@@ -130,7 +130,7 @@ namespace AccountingUi.Report.Customers.SUMCust
                 if (IsDisposed || token.IsCancellationRequested) return;
 
                 // Materializes the filtered rows once, so the grid binds to a fixed list.
-                _listDataForDisplay = _listDataForDisplay?.ToSortableBindingList(token);
+                listDataForDisplay = listDataForDisplay?.ToSortableBindingList(token);
 
                 if (!IsDisposed && !token.IsCancellationRequested)
                 {
@@ -154,6 +154,7 @@ namespace AccountingUi.Report.Customers.SUMCust
                             // Double-check cancellation before UI update
                             if (IsDisposed || token.IsCancellationRequested) return;
 
+                            _listDataForDisplay = listDataForDisplay;
                             SpKardexCustomerGardeshBetweenBindingSource.DataSource = _listDataForDisplay;
                         }
                         catch (Exception ex)
