@@ -356,9 +356,9 @@ namespace AccountingUi.Report.Filter_Forms
             if (Type == PacketParser.Entities.ENFilterType.ResidSupply)
             {
                var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
-               // The status control is filled on a background task that is not awaited, so Load
-               // goes on before its list is populated.
-               _ = Task.Run(() => ucSanadStatusReports1.SetContextGuidAsync(ContextGuid, Document.Resid, cashier?.Settings?.Resids?.SelectedStatus));
+               // The status control is filled on the UI thread and awaited, so Load goes on after
+               // its list is populated.
+               await ucSanadStatusReports1.SetContextGuidAsync(ContextGuid, Document.Resid, cashier?.Settings?.Resids?.SelectedStatus);
             }
          }
          catch (Exception exception)
@@ -796,7 +796,7 @@ namespace AccountingUi.Report.Filter_Forms
                         frm = new FRMRPT_TafsilMoeins(ContextGuid, UcDate1.Date1, UcDate1.Date2, TafsilGuid, UcMoein1.Code_Special, UcMoein1.Code_Special, Access);
                         FormCustom.Utilities.CheckVisibility(this);
                         frm.ShowDialog(this);
-                        break;
+                        return;
                      }
 
                      DateM1 = UcDate1.Date1;
