@@ -146,7 +146,7 @@ namespace AccountingUi.Report.Filter_Forms
                 if (CMSDescription.Checked != cashier.Settings.OtherSettings.PardakhtDisplayDescription)
                     CMSDescription.Checked = cashier.Settings.OtherSettings.PardakhtDisplayDescription;
 
-                if (CMSHesab.Checked != cashier.Settings.OtherSettings.PardakhtDisplayHesab)
+                if (_CustGuid == Guid.Empty && CMSHesab.Checked != cashier.Settings.OtherSettings.PardakhtDisplayHesab)
                     CMSHesab.Checked = cashier.Settings.OtherSettings.PardakhtDisplayHesab;
 
                 if (CMSNumber.Checked != cashier.Settings.OtherSettings.PardakhtDisplayNumber)
@@ -634,10 +634,11 @@ namespace AccountingUi.Report.Filter_Forms
         public async void ذخیرهتنظیماتفرمToolStripMenuItem_Click(object sender, EventArgs e)
         {
             var res = new ReturnedSaveFuncInfo();
-            var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
 
             try
             {
+                var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
+
                 if (_reception)
                 {
                     cashier.Settings.OtherSettings.ReceptionDisplayDate = CMSDate.Checked;
