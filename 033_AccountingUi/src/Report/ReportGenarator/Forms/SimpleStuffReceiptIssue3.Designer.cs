@@ -39,7 +39,7 @@ namespace AccountingUi.Report.ReportGenarator.Forms
             // 
             // DatagridviewIssueItems
             // 
-            this.DatagridviewIssueItems.AutoGenerateColumns = false;
+            this.DatagridviewIssueItems.AutoGenerateColumns = true;
             this.DatagridviewIssueItems.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.DatagridviewIssueItems.DataSource = this.StuffAccountItemBindingSource;
             resources.ApplyResources(this.DatagridviewIssueItems, "DatagridviewIssueItems");
