@@ -174,6 +174,7 @@ namespace AccountingUi.Report.Sorthaye_Mali.Rozname
                     if (token.IsCancellationRequested || IsDisposed) return;
                     // Setting Visible fires VisibleChanged, which queues another pass and cancels
                     // this token. That pass reaches the same state, so the loop settles.
+                    if (ucDateNew1.Visible != mnuDate.Checked) ucDateNew1.Visible = mnuDate.Checked;
                     if (ucSanadNumber.Visible != mnuSanadNo.Checked) ucSanadNumber.Visible = mnuSanadNo.Checked;
                     if (ucDebit.Visible != mnuDebit.Checked) ucDebit.Visible = mnuDebit.Checked;
                     if (ucCredit.Visible != mnuCredit.Checked) ucCredit.Visible = mnuCredit.Checked;
@@ -182,7 +183,7 @@ namespace AccountingUi.Report.Sorthaye_Mali.Rozname
                     if (ucMoein.Visible != mnuMoein.Checked) ucMoein.Visible = mnuMoein.Checked;
                     if (ucTafsil.Visible != mnuTafsil.Checked) ucTafsil.Visible = mnuTafsil.Checked;
                     // The order of these blocks sets the on-screen order of the sections. The date
-                    // section's visibility is never driven from mnuDate here, only by its own
+                    // section's visibility is driven from mnuDate above, as well as by its own
                     // click handler.
                     var top = 6;
                     if (ucDateNew1.Visible)
