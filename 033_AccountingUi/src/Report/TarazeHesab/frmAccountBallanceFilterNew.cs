@@ -474,6 +474,12 @@ namespace AccountingUi.Report.TarazeHesab
 					ColumnCount = ucTarazColumn1.ColumnCount,
 				};
 
+				if (res.HasError)
+				{
+					await this.ShowReturnedSavedFuncInfoAsync(res);
+					return;
+				}
+
 				var bs = new FRMTarazeHesab(ContextGuid, filter, Access);
 				this.CheckVisibility();
 				await bs.ShowAsync(this);
