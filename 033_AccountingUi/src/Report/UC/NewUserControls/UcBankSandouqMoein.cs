@@ -247,7 +247,8 @@ namespace AccountingUi.Report.UC.NewUserControls
                 var token = _token.Token;
                 // The text is read on the UI thread when the task is created, before it runs in
                 // the background.
-                var _ = Task.Run(() => GetAsync(Utilities.ParseToLong(txtCode.Text), token));
+                var code = Utilities.ParseToLong(txtCode.Text);
+                var _ = Task.Run(() => GetAsync(code, token));
             }
             catch (Exception ex)
             {
