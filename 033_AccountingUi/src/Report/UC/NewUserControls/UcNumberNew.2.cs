@@ -244,7 +244,7 @@ namespace AccountingUi.Report.UC.NewUserControls
                 {
                     foreach (string newnumber in PacketParser.Text.RemoveNoNumbers(PacketParser.Text.FixString(UcList1.listOfNumbers), ",").Split(",".ToCharArray()).Distinct().ToArray())
                     {
-                        if (Utilities.ParseToShort(newnumber) > 0)
+                        if (Utilities.ParseToInt(newnumber) > 0)
                         {
                             if (_Numbers.Trim() == "")
                                 _Numbers = newnumber;
