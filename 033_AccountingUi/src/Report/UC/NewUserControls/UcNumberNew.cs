@@ -183,7 +183,7 @@ namespace AccountingUi.Report.UC.NewUserControls
                     List<string> tList = PacketParser.Text.RemoveNoNumbers(PacketParser.Text.FixString(this.UcList1.listOfNumbers), ",").Split(",".ToCharArray()).Distinct().ToList();
                     foreach (var item in tList)
                     {
-                        if (Utilities.ParseToShort(item, 0) > 0)
+                        if (Utilities.ParseToInt(item, 0) > 0)
                         {
                             if (list.Trim() == "")
                                 list = item;
