@@ -126,8 +126,8 @@ namespace AccountingUi.Report.UC
                     return ret.AddErrorTokenIsCancelled();
                 }
 
-                // This may run before the queued data-source update, so it can count the previous
-                // SelectedGuid.
+                // This may run before the queued data-source update and count the previous
+                // SelectedGuid; that count is then not shown, as the selection has changed.
                 await RefreshLablesAsync(token);
             }
             catch (Exception ex)
@@ -150,7 +150,8 @@ namespace AccountingUi.Report.UC
 
                 // The count is fetched before the handle wait because it needs no UI; the label is
                 // set later on the UI thread.
-                var count = await CusGroupBusiness.CountInGroupActiveAsync(ContextGuid, SelectedGuid);
+                var guid = SelectedGuid;
+                var count = await CusGroupBusiness.CountInGroupActiveAsync(ContextGuid, guid);
                 while (!IsHandleCreated)
                 {
                     await Task.Delay(100);
@@ -169,7 +170,7 @@ namespace AccountingUi.Report.UC
                 {
                     try
                     {
-                        if (IsDisposed || token.IsCancellationRequested)
+                        if (IsDisposed || token.IsCancellationRequested || guid != SelectedGuid)
                         {
                             return;
                         }
