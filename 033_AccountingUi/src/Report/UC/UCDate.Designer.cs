@@ -324,6 +324,12 @@ namespace AccountingUi.Report.UC {
                     PanelDateBetween.Enabled = true;
                     RBTarikhBetween.Checked = true;
                 }
+                else if (_SelectionType == PacketParser.Entities.GardeshHesab.YekTarikh) {
+                    RBAllGardesh.Checked = true;
+                }
+                else if (_SelectionType == PacketParser.Entities.GardeshHesab.HamyeGardesh) {
+                    RB30GardeshAkhar.Checked = true;
+                }
                 else if (_SelectionType == PacketParser.Entities.GardeshHesab.InDate) {
                     if ((RBInDate.Checked == true)) {
                         PanelInDate.Enabled = true;
