@@ -7,7 +7,7 @@ using Serilog;
 namespace AccountingUi.Report.UC
 {
     [DesignerGenerated()]
-    public class UCDepot : System.Windows.Forms.UserControl, PacketParser.Entities.Interfaces.IHasContext
+    public partial class UCDepot : System.Windows.Forms.UserControl, PacketParser.Entities.Interfaces.IHasContext
     {
 
         //UserControl overrides dispose to clean up the component list.
