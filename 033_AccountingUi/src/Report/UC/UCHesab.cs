@@ -179,7 +179,8 @@ public partial class UCHesab : UserControl, IHasContext
         // captions. Writing it back clears the chosen account only when the kind really changed. A
         // switch raises this handler twice, once for the button losing its check and once for the
         // one gaining it. The second call finds the kind unchanged and does nothing more.
-        HType = HType;
+        if (EnalbleControl)
+            HType = HType;
     }
 
     public void RBSpecial_CheckedChanged(object sender, EventArgs e)
@@ -287,8 +288,8 @@ public partial class UCHesab : UserControl, IHasContext
                         if (Frm.ShowDialog(this) == DialogResult.OK)
                         {
                             var Current = EntityCache.Business.Accounting.TafsilBusiness.Get(ContextGuid, Frm.SelectedGuid);
-                            HGuid = Current.Guid;
                             HType = (short)Current.HType;
+                            HGuid = Current.Guid;
                         }
 
                         Frm.Dispose();
