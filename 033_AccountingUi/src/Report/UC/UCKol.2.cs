@@ -233,6 +233,7 @@ namespace AccountingUi.Report.UC
             // itself.
             this.UcPane1.MainPanel.Controls.Add(this.PanelUser);
             this.PanelUser.Top = 0;
+            RefreshPanel();
             // The Enable setter ignores the assigned value and copies UcPane1.Expand, so this
             // self-assignment re-reads the pane state and sets the header to the current choice or
             // to "disabled".
@@ -475,8 +476,8 @@ namespace AccountingUi.Report.UC
         }
 
         /// <summary>
-        /// Only the input of the selected mode is editable; the range panel starts disabled in the
-        /// designer even though the range option starts checked, until a CheckedChanged fires.
+        /// Only the input of the selected mode is editable; the constructor applies this once so the
+        /// initial state matches the option checked in the designer.
         /// </summary>
         private void RefreshPanel()
         {
