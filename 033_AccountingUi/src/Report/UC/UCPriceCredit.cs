@@ -464,6 +464,8 @@ namespace AccountingUi.Report.UC
             this.UcHesabSelect1.TabIndex = 2;
             this.UcHesabSelect1.TitleFont = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
             this.UcHesabSelect1.Resize += new System.EventHandler(this.UcHesabSelect1_Resize);
+            this.UcHesabSelect1.OnExpandEvent += this.UcHesabSelect1_OnCollapse;
+            this.UcHesabSelect1.OnCollapseEvent += this.UcHesabSelect1_OnCollapse;
             // 
             // UCPriceCredit
             // 
