@@ -153,7 +153,9 @@ namespace AccountingUi.Report.UC
             set
             {
                 _SearchType = value;
-                switch (SearchType)
+                // The combo follows the assigned type, so the amounts read the same type as the labels.
+                CMBPrice.SelectedIndex = (short)value;
+                switch (_SearchType)
                 {
                     case ENNumberSelectionType.Between:
                         {
