@@ -273,7 +273,7 @@ namespace AccountingUi.Report.UC
             try
             {
                 EntityCache.Business.ProductCompactBusiness a = await EntityCache.Business.ProductCompactBusiness.GetAsync(ContextGuid, GetProductGuid(), EnSystem.StandardCalculating, null, "", default, true);
-                if (a != null && a.Name == TXTName.Text)
+                if (a != null && a.Code.ToString() == TXTCode.Text)
                 {
                     return;
                 }
