@@ -152,10 +152,10 @@ public partial class UCProduct
         try
         {
             {
-                // If the name already matches the current product, this text change came from
+                // If the name and code already match the current product, this text change came from
                 // SetProductGuid and needs no lookup.
                 var withBlock = await ProductCompactBusiness.GetAsync(ContextGuid, GetProductGuid());
-                if (withBlock != null && withBlock.Name == TXTName.Text)
+                if (withBlock != null && withBlock.Name == TXTName.Text && withBlock.Code.ToString() == TXTCode.Text)
                 {
                     return;
                 }
