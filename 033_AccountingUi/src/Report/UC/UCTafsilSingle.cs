@@ -296,6 +296,7 @@ namespace AccountingUi.Report.UC
             // The control follows the header panel's size, so collapsing the panel shrinks the
             // control.
             Size = UcTafsilCode1.Size;
+            UcTafsilCode1_OnExpand();
         }
 
         public string ContextGuid
