@@ -127,11 +127,13 @@ public class UcTaxResault : UserControl
     public void UcPane1_OnCollapse()
     {
         Enable = Enable;
+        UpdateStatus();
     }
 
     public void UcPane1_OnExpand()
     {
         Enable = Enable;
+        UpdateStatus();
     }
 
     private void UcPane1_Resize(object sender, EventArgs e)
