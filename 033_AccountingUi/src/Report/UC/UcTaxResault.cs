@@ -47,11 +47,13 @@ namespace AccountingUi.Report.UC
         public void UcPane1_OnCollapse()
         {
             Enable = Enable;
+            UpdateStatus();
         }
 
         public void UcPane1_OnExpand()
         {
             Enable = Enable;
+            UpdateStatus();
         }
         private void UcPane1_Resize(object sender, EventArgs e)
         {
