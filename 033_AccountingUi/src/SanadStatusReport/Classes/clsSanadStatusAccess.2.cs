@@ -53,7 +53,7 @@ namespace AccountingUi.SanadStatusReport.Classes
                 // added for it uses (Document)206. Both must change together or this row will show
                 // statuses from another document kind.
                 SanadStatusAccessManager<OrderPreBuySanadStatusAccess> prebuy = new SanadStatusAccessManager<OrderPreBuySanadStatusAccess>(_user.UserAccess.PreBuy.SanadStatusAccess, _allStatus?.Where(q => (int)q.AsType == 206));
-                SanadStatusAccessManager<OrderZayeatSanadStatusAccess> orderZayeat = new SanadStatusAccessManager<OrderZayeatSanadStatusAccess>(_user.UserAccess.Zayeat.SanadStatusAccess, _allStatus?.Where(q => q.AsType == Document.OrderAmani));
+                SanadStatusAccessManager<OrderZayeatSanadStatusAccess> orderZayeat = new SanadStatusAccessManager<OrderZayeatSanadStatusAccess>(_user.UserAccess.Zayeat.SanadStatusAccess, _allStatus?.Where(q => q.AsType == Document.OrderZayeat));
                 SanadStatusAccessManager<OrderAmaniVorodSanadStatusAccess> orderAmaniVorod = new SanadStatusAccessManager<OrderAmaniVorodSanadStatusAccess>(_user.UserAccess.AmaniVarede.SanadStatusAccess, _allStatus?.Where(q => q.AsType == Document.AmaniEntry));
                 SanadStatusAccessManager<OrderAmaniKhorojSanadStatusAccess> orderAmaniKhoroj = new SanadStatusAccessManager<OrderAmaniKhorojSanadStatusAccess>(_user.UserAccess.AmaniSadere.SanadStatusAccess, _allStatus?.Where(q => q.AsType == Document.AmaniOut));
                 SanadStatusAccessManager<ManualSanadSanadStatusAccess> manualSanad = new SanadStatusAccessManager<ManualSanadSanadStatusAccess>(_user.UserAccess.ManualSanad.SanadStatusAccess, _allStatus?.Where(q => q.AsType == Document.ManualSanad));
@@ -75,7 +75,7 @@ namespace AccountingUi.SanadStatusReport.Classes
                 ac.Add(new clsSanadStatusAccess(Document.OrderBuy, orderBuy.ListAccess));
                 ac.Add(new clsSanadStatusAccess(Document.OrderBackSell, backSell.ListAccess));
                 ac.Add(new clsSanadStatusAccess(Document.OrderBackBuy, backBuy.ListAccess));
-                ac.Add(new clsSanadStatusAccess(Document.OrderAmani, orderZayeat.ListAccess));
+                ac.Add(new clsSanadStatusAccess(Document.OrderZayeat, orderZayeat.ListAccess));
                 ac.Add(new clsSanadStatusAccess(Document.AmaniOut, orderAmaniKhoroj.ListAccess));
                 ac.Add(new clsSanadStatusAccess(Document.AmaniEntry, orderAmaniVorod.ListAccess));
                 ac.Add(new clsSanadStatusAccess(Document.PishFactorPos, pishFactorSell.ListAccess));
