@@ -18,7 +18,7 @@ namespace AccountingUi.SanadStatusReport;
 /// Dialog that lists the statuses of one document type. StatusId stays null when nothing is
 /// selected.
 /// </summary>
-public class frmChangeSanadStatusReport : AccountingBaseForm
+public partial class frmChangeSanadStatusReport : AccountingBaseForm
 {
     #region Constructor
 
