@@ -378,7 +378,30 @@ namespace AccountingUi.SanadStatusReport
                 // A record whose Status is false is not shown.
                 if (_picFileInfo != null && _picFileInfo.Status)
                 {
-                    PIC.Image = await FileInfoCreator.GetImageFromFileInfo(_picFileInfo);
+                    var image = await FileInfoCreator.GetImageFromFileInfo(_picFileInfo);
+
+                    CancellationToken token = new CancellationTokenSource(60000).Token;
+
+                    while (!IsHandleCreated)
+                    {
+                        await Task.Delay(100);
+                        if (IsDisposed || token.IsCancellationRequested) return;
+                    }
+
+                    if (IsDisposed || token.IsCancellationRequested) return;
+
+                    BeginInvoke(new Action(() =>
+                    {
+                        if (IsDisposed) return;
+                        try
+                        {
+                            PIC.Image = image;
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.Error(ex, "");
+                        }
+                    }));
                 }
             }
             catch (Exception ex)
