@@ -109,13 +109,21 @@ namespace AccountingUi.SanadStatusReport
 
 				if (IsDisposed || token.IsCancellationRequested) return;
 
+				while (!IsHandleCreated)
+				{
+					await Task.Delay(100);
+
+					if (IsDisposed || token.IsCancellationRequested) return;
+				}
+
                 // LoadDataAsync runs on a pool thread, so bound controls are only touched through
                 // BeginInvoke.
                 BeginInvoke(new Action(() =>
                 {
 	                try
 	                {
-		                DocumentBindingSource.DataSource = documentList;
+		                if (!(DocumentBindingSource.DataSource is List<DocumentItem>))
+			                DocumentBindingSource.DataSource = documentList;
 	                }
 	                catch (Exception ex)
 	                {
