@@ -479,18 +479,19 @@ namespace AccountingUi.SanadUi
                         }
 
                     default:
-                        // Unknown types throw into the catch below. validationResult is still null
-                        // there, so the exception is only logged and the caller receives an empty
-                        // ReturnedSaveFuncInfo.
+                        // Unknown types throw into the catch below, which logs the exception and
+                        // returns it to the caller inside a ReturnedSaveFuncInfo.
                         throw new NotImplementedException($"AsType({asType})");
                 }
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                // The exception reaches the caller only when validation already produced a result;
-                // otherwise it is only logged.
-                validationResult?.AddReturnedValue(ex);
+                // The exception reaches the caller inside the result, whether or not validation
+                // already produced one.
+                if (validationResult == null)
+                    validationResult = new ReturnedSaveFuncInfo();
+                validationResult.AddReturnedValue(ex);
             }
             // Never returns null.
             return validationResult ?? new ReturnedSaveFuncInfo();
