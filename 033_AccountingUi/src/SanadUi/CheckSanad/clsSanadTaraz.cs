@@ -155,8 +155,7 @@ namespace AccountingUi.SanadUi.CheckSanad
 
         /// <summary>
         /// Reads one row of sp_Sanad_CheckISTaraz. Unlike the date loader it rethrows, which ends
-        /// the loop in GetAllSanadTaraz. That method then logs the error and returns only the rows
-        /// read before the failing one.
+        /// the loop in GetAllSanadTaraz. That method then logs the error and rethrows it.
         /// </summary>
         private static clsSanadTaraz LoadDataCheckTaraz(SqlDataReader dr)
         {
@@ -213,8 +212,8 @@ namespace AccountingUi.SanadUi.CheckSanad
             var res = new ReturnedSaveFuncInfo();
             try
             {
-                // GetAllSanadDate logs its own failures and returns what it has read. A database
-                // error therefore shows up here as fewer rows or none, not as an exception.
+                // GetAllSanadDate logs its own failures and rethrows them. A database error
+                // therefore shows up here as an exception.
                 var list = GetAllSanadDate(contextGuid);
                 if (list.Count > 0)
                 {
@@ -241,8 +240,7 @@ namespace AccountingUi.SanadUi.CheckSanad
             var res = new ReturnedSaveFuncInfo();
             try
             {
-                // As in the date check, a failure surfaces as a shorter list rather than as an
-                // exception.
+                // As in the date check, a failure surfaces as an exception.
                 var list = GetAllSanadTaraz(contextGuid);
                 if (list.Count > 0)
                 {
@@ -291,6 +289,7 @@ namespace AccountingUi.SanadUi.CheckSanad
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
 
             return list;
@@ -329,6 +328,7 @@ namespace AccountingUi.SanadUi.CheckSanad
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
 
             return list;
