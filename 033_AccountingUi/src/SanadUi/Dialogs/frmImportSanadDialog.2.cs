@@ -114,12 +114,23 @@ namespace AccountingUi.SanadUi.Dialogs
 				if (frm.ShowDialog(this) != DialogResult.OK || frm?.SanadExcelList?.Any() != true)
 					return;
 
-				// The existing lines are cleared only after the user confirms and the file yields
-				// rows, so cancelling or an empty file leaves the voucher as it was.
-				Sanad.ClearListSanad(system);
-
-				foreach (var item in frm.SanadExcelList)
-					await item.MapAsync(ContextGuid, Sanad);
+				// The existing lines are dropped only after every row has mapped, so cancelling, an
+				// empty file or a failing row leaves the voucher as it was.
+				var previousLines = Sanad.ListSanad_Det?.ToList() ?? new List<Sanad_DetBusiness>();
+				try
+				{
+					foreach (var item in frm.SanadExcelList)
+						await item.MapAsync(ContextGuid, Sanad);
+				}
+				catch
+				{
+					// Take out the lines this import added; the voucher keeps the lines it had.
+					foreach (var line in (Sanad.ListSanad_Det ?? previousLines).Except(previousLines).ToList())
+						await Sanad.RemoveFromListSanad(line.Guid, system);
+					throw;
+				}
+				foreach (var line in previousLines)
+					await Sanad.RemoveFromListSanad(line.Guid, system);
 
 				DialogResult = DialogResult.OK;
 				Close();
@@ -127,6 +138,7 @@ namespace AccountingUi.SanadUi.Dialogs
 			catch (Exception ex)
 			{
 				Log.Error(ex, "");
+				this.ShowError(ex.Message, "خطا");
 			}
 		}
 
@@ -152,10 +164,11 @@ namespace AccountingUi.SanadUi.Dialogs
 				if (listSanad.Count == 1 && listSanad[0].List.Count <= 0)
 					return;
 
+				var mapped = await CLSEditSanad.MapperAsync(ContextGuid, listSanad[0]);
 				Sanad.ClearListSanad(system);
 				// Sanad is replaced by a new object, so the caller must read the Sanad property
 				// after OK rather than keep its own reference.
-				Sanad = await CLSEditSanad.MapperAsync(ContextGuid, listSanad[0]);
+				Sanad = mapped;
 
 				DialogResult = DialogResult.OK;
 				Close();
@@ -163,6 +176,7 @@ namespace AccountingUi.SanadUi.Dialogs
 			catch (Exception ex)
 			{
 				Log.Error(ex, "");
+				this.ShowError(ex.Message, "خطا");
 			}
 		}
 
