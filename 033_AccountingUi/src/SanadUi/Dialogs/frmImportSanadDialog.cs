@@ -105,8 +105,8 @@ namespace AccountingUi.SanadUi.Dialogs
 
         private async void btnExcel_OnClick(object sender, EventArgs e)
         {
-	        // Everything is caught and logged, because an exception escaping an async void handler
-	        // would surface on the UI thread.
+	        // Everything is caught, logged and shown, because an exception escaping an async void
+	        // handler would surface on the UI thread.
 	        try
 	        {
 		        var excel = new FRMSanad_AddExcel(ContextGuid, false);
@@ -115,13 +115,29 @@ namespace AccountingUi.SanadUi.Dialogs
 		        {
 			        return;
 		        }
-		        // Clearing comes only after a non-empty source is confirmed, so a cancel or an
-		        // empty file leaves the current lines untouched.
-		        Sanad.ClearListSanad(system);
+		        // The current lines are dropped only after every row has mapped, so a cancel, an
+		        // empty file or a failing row leaves them untouched.
+		        var previousLines = Sanad.ListSanad_Det?.ToList() ?? new System.Collections.Generic.List<Sanad_DetBusiness>();
 
-		        foreach (var excel_Sanad in excel.SanadExcelList)
+		        try
 		        {
-			        await excel_Sanad.MapAsync(ContextGuid, Sanad);
+			        foreach (var excel_Sanad in excel.SanadExcelList)
+			        {
+				        await excel_Sanad.MapAsync(ContextGuid, Sanad);
+			        }
+		        }
+		        catch
+		        {
+			        // Take out the lines this import added; the voucher keeps the lines it had.
+			        foreach (var line in (Sanad.ListSanad_Det ?? previousLines).Except(previousLines).ToList())
+			        {
+				        await Sanad.RemoveFromListSanad(line.Guid, system);
+			        }
+			        throw;
+		        }
+		        foreach (var line in previousLines)
+		        {
+			        await Sanad.RemoveFromListSanad(line.Guid, system);
 		        }
 		        DialogResult = DialogResult.OK;
 		        Close();
@@ -129,6 +145,7 @@ namespace AccountingUi.SanadUi.Dialogs
 	        catch (Exception exception)
 	        {
 		        Log.Error(exception, "");
+		        this.ShowError(exception.Message, "خطا");
 	        }
         }
 
@@ -160,10 +177,13 @@ namespace AccountingUi.SanadUi.Dialogs
 		        {
 			        return;
 		        }
+		        // Mapped before the current lines are cleared, so a file that fails to map leaves
+		        // them untouched.
+		        var mapped = await CLSEditSanad.MapperAsync(ContextGuid, hozorsunad[0]);
 		        Sanad.ClearListSanad(system);
 		        // This replaces the Sanad reference, so after OK the caller must read Sanad from
 		        // this dialog rather than keep the instance it passed in.
-		        Sanad = await CLSEditSanad.MapperAsync(ContextGuid, hozorsunad[0]);
+		        Sanad = mapped;
 
 		        DialogResult = DialogResult.OK;
 		        Close();
@@ -172,6 +192,7 @@ namespace AccountingUi.SanadUi.Dialogs
 	        catch (Exception exception)
 	        {
 		        Log.Error(exception, "");
+		        this.ShowError(exception.Message, "خطا");
 	        }
         }
 
