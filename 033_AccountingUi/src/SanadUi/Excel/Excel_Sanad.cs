@@ -91,7 +91,7 @@ namespace AccountingUi.SanadUi.Excel
 					return res.AddError("داده ای جهت پردازش وجود ندارد", "", "ManageAggregatedSanadAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\SanadUi\\Excel\\Excel_Sanad.cs", 60);
 
 				// Rows sharing a voucher number but differing in date form separate groups, each
-				// checked against the stored voucher's date.
+				// checked against the stored voucher's date or, for a new number, refused.
 				var aggregatedSanad = sanadList.GroupBy(q => new
 				{
 					q.SanadNo,
@@ -119,6 +119,10 @@ namespace AccountingUi.SanadUi.Excel
 							res.AddError($"تاریخ سند شماره {existSanad.SanadNo} {existSanad.DateSh} می باشد و قابل تجمیع با تاریخ {Calendar.MiladiToShamsi(item.Key.Date)} نمی باشد", "", "ManageAggregatedSanadAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\SanadUi\\Excel\\Excel_Sanad.cs", 69);
 						}
 
+					}
+					else if (aggregatedSanad.Any(q => q.Key.SanadNo == item.Key.SanadNo && q.Key.Date != item.Key.Date))
+					{
+						res.AddError($"سند شماره {item.Key.SanadNo} با تاریخ های متفاوت در فایل وجود دارد و قابل تجمیع نمی باشد", "", "ManageAggregatedSanadAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\SanadUi\\Excel\\Excel_Sanad.cs", 69);
 					}
 				}
 				if (res.HasError)
