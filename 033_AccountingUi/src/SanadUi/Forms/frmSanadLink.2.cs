@@ -121,13 +121,15 @@ namespace AccountingUi.SanadUi.Forms
                     // The item with the lowest Ordinal fills the existing line; every other
                     // selected item gets a line of its own.
                     var row = list.OrderBy(q => q.Ordinal).FirstOrDefault();
-                    if (row?.ReferenceGuid != null && row?.ReferenceGuid != Guid.Empty)
+                    var referenced = list.OrderBy(q => q.Ordinal)
+                        .FirstOrDefault(q => q?.ReferenceGuid != null && q?.ReferenceGuid != Guid.Empty);
+                    if (referenced != null)
                     {
                         var sanadNo =
                             await ViewSanadDetailBusiness.GetSanadNoAsync(ContextGuid,
-                                row?.ReferenceGuid ?? Guid.Empty);
+                                referenced?.ReferenceGuid ?? Guid.Empty);
                         await this.ShowErrorAsync(
-                            $"کالای {row.ProductName} سابقا در سند {sanadNo} ریالی شده و امکان ریالی شدن مجدد را ندارد");
+                            $"کالای {referenced.ProductName} سابقا در سند {sanadNo} ریالی شده و امکان ریالی شدن مجدد را ندارد");
                         return;
                     }
 
@@ -155,9 +157,8 @@ namespace AccountingUi.SanadUi.Forms
                     {
                         if (item.Guid == row.Guid) continue;
 
-                        // Checked item by item inside the loop, so a rejected item stops the loop
-                        // after earlier items have already been added to Sanad. In that case
-                        // DialogResult stays unset, but the added lines remain in the voucher.
+                        // Every selected item was already checked before the existing line was
+                        // changed, so this check is not expected to stop the loop.
                         if (item?.ReferenceGuid != null && item?.ReferenceGuid != Guid.Empty)
                         {
                             var sanadNo =
