@@ -174,10 +174,11 @@ namespace AccountingUi.SanadUi.Forms
                     // that item by Guid so it is not added twice.
                     var singledetails = selectedItems.OrderBy(q => q.Ordinal).FirstOrDefault();
 
-                    if ((singledetails?.ReferenceGuid ?? Guid.Empty) != Guid.Empty)
+                    var linkedItem = selectedItems.OrderBy(q => q.Ordinal).FirstOrDefault(q => (q?.ReferenceGuid ?? Guid.Empty) != Guid.Empty);
+                    if (linkedItem != null)
                     {
-                        var sanadNo = await ViewSanadDetailBusiness.GetSanadNoAsync(ContextGuid, singledetails?.ReferenceGuid ?? Guid.Empty);
-                        await this.ShowErrorAsync(Utilities.GetTranslate($"کالای {singledetails.ProductName} سابقا در سند {sanadNo} ریالی شده و امکان ریالی شدن مجدد را ندارد"), "خطا");
+                        var sanadNo = await ViewSanadDetailBusiness.GetSanadNoAsync(ContextGuid, linkedItem.ReferenceGuid ?? Guid.Empty);
+                        await this.ShowErrorAsync(Utilities.GetTranslate($"کالای {linkedItem.ProductName} سابقا در سند {sanadNo} ریالی شده و امکان ریالی شدن مجدد را ندارد"), "خطا");
                         return;
                     }
 
@@ -206,9 +207,9 @@ namespace AccountingUi.SanadUi.Forms
                         if (depotReceiptDetail.Guid == singledetails.Guid)
                             continue;
 
-                        // A refused item stops the loop at once. Lines already added for earlier
-                        // items stay in Sanad, this line keeps its new quantity and description,
-                        // and the dialog stays open without OK.
+                        // Every item was checked before this line changed, so a refused item is
+                        // not expected here; if one is, the loop stops and the dialog stays open
+                        // without OK.
                         if ((depotReceiptDetail?.ReferenceGuid ?? Guid.Empty) != Guid.Empty)
                         {
                             var sanadNo2 = await ViewSanadDetailBusiness.GetSanadNoAsync(ContextGuid, depotReceiptDetail?.ReferenceGuid ?? Guid.Empty);
