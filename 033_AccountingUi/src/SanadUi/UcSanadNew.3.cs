@@ -87,6 +87,7 @@ namespace AccountingUi.SanadUi
             {
                 try
                 {
+                    sanadDetBusinessBindingSource.CurrentChanged -= sanadDetBusinessBindingSource_CurrentChanged;
                     if (!base.IsDisposed && !token.IsCancellationRequested)
                     {
                         // The selected line's Guid is read before rebinding, because replacing
@@ -117,6 +118,10 @@ namespace AccountingUi.SanadUi
                 catch (Exception exception3)
                 {
                     Log.Error(exception3, "");
+                }
+                finally
+                {
+                    sanadDetBusinessBindingSource.CurrentChanged += sanadDetBusinessBindingSource_CurrentChanged;
                 }
             });
         }
@@ -341,9 +346,9 @@ namespace AccountingUi.SanadUi
         {
             string value = DGrid.CurrentCell?.Value?.ToString() ?? "";
             CancellationToken token = _cts.Token;
-            // The cell text and token are read here, when the key is pressed, and passed to the
-            // background task. The task then posts the actual edit back through _scheduler.
-            Task.Run(() => GridKeyPressAsync(e.KeyChar, value, token));
+            // The cell text and token are read here, when the key is pressed, and passed to
+            // GridKeyPressAsync, which posts the actual edit through _scheduler in key order.
+            _ = GridKeyPressAsync(e.KeyChar, value, token);
         }
     }
 }
