@@ -89,7 +89,7 @@ namespace AccountingUi.SanadUi
                 // A negative index means no real row is current. The validating handler then
                 // supplies the row, or, without a handler, a new row is appended and its index
                 // used.
-                int CurrentRow = DGrid.CurrentRow.Index;
+                int CurrentRow = DGrid.CurrentRow?.Index ?? -1;
                 if (CurrentRow < 0)
                 {
                     if (OnMoeinCodeValidating != null)
