@@ -767,7 +767,7 @@ namespace AccountingUi.SanadUi;
         /// Searches forward from the row after the current one and wraps round. Each row is tried
         /// at most once, and the current row is checked last. Within a row, columns are tried in
         /// order: codes, names, then description. A match on a name column moves the cursor to its
-        /// code column. A null cell value throws, and the search stops at that point after logging.
+        /// code column. A null cell value is treated as empty text.
         /// </summary>
         public void Search(string sstr)
         {
@@ -785,76 +785,76 @@ namespace AccountingUi.SanadUi;
                     // Wraps the index. With 4 rows and the cursor on row 3, the order is 0, 1, 2,
                     // 3.
                     if (j == DGrid.RowCount) j = 0;
-                    if (DGrid[DGCodeMoein.Index, j].Value.ToString().Contains(sstr))
+                    if (Convert.ToString(DGrid[DGCodeMoein.Index, j].Value).Contains(sstr))
                     {
                         DGrid.CurrentCell = DGrid[DGCodeMoein.Index, j];
                         break;
                     }
 
-                    if (DGrid[dgMoeinName.Index, j].Value.ToString().Contains(sstr))
+                    if (Convert.ToString(DGrid[dgMoeinName.Index, j].Value).Contains(sstr))
                     {
                         DGrid.CurrentCell = DGrid[DGCodeMoein.Index, j];
                         break;
 
                     }
 
-                    if (DGrid[DGCodeTafsil.Index, j].Value.ToString().Contains(sstr))
+                    if (Convert.ToString(DGrid[DGCodeTafsil.Index, j].Value).Contains(sstr))
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil.Index, j];
                         break;
 
                     }
 
-                    if (DGrid[dgTafsilName.Index, j].Value.ToString().Contains(sstr))
+                    if (Convert.ToString(DGrid[dgTafsilName.Index, j].Value).Contains(sstr))
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil.Index, j];
                         break;
 
                     }
 
-                    if (DGrid[DGCodeTafsil2.Index, j].Value.ToString().Contains(sstr))
+                    if (Convert.ToString(DGrid[DGCodeTafsil2.Index, j].Value).Contains(sstr))
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil2.Index, j];
                         break;
 
                     }
 
-                    if (DGrid[dgTafsil2Name.Index, j].Value.ToString().Contains(sstr))
+                    if (Convert.ToString(DGrid[dgTafsil2Name.Index, j].Value).Contains(sstr))
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil2.Index, j];
                         break;
 
                     }
 
-                    if (DGrid[DGCodeTafsil3.Index, j].Value.ToString().Contains(sstr))
+                    if (Convert.ToString(DGrid[DGCodeTafsil3.Index, j].Value).Contains(sstr))
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil3.Index, j];
                         break;
 
                     }
 
-                    if (DGrid[dgTafsil3Name.Index, j].Value.ToString().Contains(sstr))
+                    if (Convert.ToString(DGrid[dgTafsil3Name.Index, j].Value).Contains(sstr))
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil3.Index, j];
                         break;
 
                     }
 
-                    if (DGrid[DGCodeTafsil4.Index, j].Value.ToString().Contains(sstr))
+                    if (Convert.ToString(DGrid[DGCodeTafsil4.Index, j].Value).Contains(sstr))
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil4.Index, j];
                         break;
 
                     }
 
-                    if (DGrid[dgTafsil4Name.Index, j].Value.ToString().Contains(sstr))
+                    if (Convert.ToString(DGrid[dgTafsil4Name.Index, j].Value).Contains(sstr))
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil4.Index, j];
                         break;
 
                     }
 
-                    if (DGrid[DGDescription.Index, j].Value.ToString().Contains(sstr))
+                    if (Convert.ToString(DGrid[DGDescription.Index, j].Value).Contains(sstr))
                     {
                         DGrid.CurrentCell = DGrid[DGDescription.Index, j];
                         break;
