@@ -352,6 +352,8 @@ namespace AccountingUi.SanadUi
                 if (Sanad != null)
                 {
                     Sanad.OnItemRemoved -= _sanad_OnItemRemoved;
+                    Sanad.OnOrdinalChanged -= Sanad_OnOrdinalChanged;
+                    Sanad.OnItemAdded -= Sanad_OnItemAdded;
                 }
 
                 Sanad = sanad;
@@ -1001,55 +1003,55 @@ namespace AccountingUi.SanadUi
                         return;
                     }
 
-                    if (DGrid[dgMoeinName.Index, intRow].Value.ToString().Contains(sstr))
+                    if (DGrid[dgMoeinName.Index, intRow].Value?.ToString().Contains(sstr) ?? false)
                     {
                         DGrid.CurrentCell = DGrid[DGCodeMoein.Index, intRow];
                         return;
                     }
 
-                    if (DGrid[DGCodeTafsil.Index, intRow].Value.ToString().Contains(sstr))
+                    if (DGrid[DGCodeTafsil.Index, intRow].Value?.ToString().Contains(sstr) ?? false)
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil.Index, intRow];
                         return;
                     }
 
-                    if (DGrid[dgTafsilName.Index, intRow].Value.ToString().Contains(sstr))
+                    if (DGrid[dgTafsilName.Index, intRow].Value?.ToString().Contains(sstr) ?? false)
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil.Index, intRow];
                         return;
                     }
 
-                    if (DGrid[DGCodeTafsil2.Index, intRow].Value.ToString().Contains(sstr))
+                    if (DGrid[DGCodeTafsil2.Index, intRow].Value?.ToString().Contains(sstr) ?? false)
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil2.Index, intRow];
                         return;
                     }
 
-                    if (DGrid[dgTafsil2Name.Index, intRow].Value.ToString().Contains(sstr))
+                    if (DGrid[dgTafsil2Name.Index, intRow].Value?.ToString().Contains(sstr) ?? false)
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil2.Index, intRow];
                         return;
                     }
 
-                    if (DGrid[DGCodeTafsil3.Index, intRow].Value.ToString().Contains(sstr))
+                    if (DGrid[DGCodeTafsil3.Index, intRow].Value?.ToString().Contains(sstr) ?? false)
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil3.Index, intRow];
                         return;
                     }
 
-                    if (DGrid[dgTafsil3Name.Index, intRow].Value.ToString().Contains(sstr))
+                    if (DGrid[dgTafsil3Name.Index, intRow].Value?.ToString().Contains(sstr) ?? false)
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil3.Index, intRow];
                         return;
                     }
 
-                    if (DGrid[DGCodeTafsil4.Index, intRow].Value.ToString().Contains(sstr))
+                    if (DGrid[DGCodeTafsil4.Index, intRow].Value?.ToString().Contains(sstr) ?? false)
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil4.Index, intRow];
                         return;
                     }
 
-                    if (DGrid[dgTafsil4Name.Index, intRow].Value.ToString().Contains(sstr))
+                    if (DGrid[dgTafsil4Name.Index, intRow].Value?.ToString().Contains(sstr) ?? false)
                     {
                         DGrid.CurrentCell = DGrid[DGCodeTafsil4.Index, intRow];
                         return;
