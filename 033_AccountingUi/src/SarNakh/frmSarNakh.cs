@@ -374,15 +374,17 @@ namespace AccountingUi.SarNakh
 
         private async void btnSabt_OnClick(object sender, EventArgs e)
         {
+            // F5 and a click can both reach this handler while an earlier save is still
+            // awaiting. The disabled button turns away the second entry, and finally
+            // re-enables it on every later path.
+            if (!btnSabt.Enabled)
+                return;
+
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
+            bool confirmed = true;
 
             try
             {
-                // F5 and a click can both reach this handler while an earlier save is still
-                // awaiting. The disabled button turns away the second entry, and finally
-                // re-enables it on every path.
-                if (!btnSabt.Enabled)
-                    return;
 
                 btnSabt.Enabled = false;
 
@@ -441,7 +443,10 @@ namespace AccountingUi.SarNakh
                         Utilities.GetTranslate("هشدار سیستم"), MessageBoxButtons.YesNo);
 
                     if (frm.ShowDialog(this) != DialogResult.Yes)
+                    {
+                        confirmed = false;
                         return;
+                    }
                 }
 
                 // Results and exceptions are collected in res. The finally block decides from
@@ -464,8 +469,8 @@ namespace AccountingUi.SarNakh
                 if (res.HasError && !IsDisposed)
                     await this.ShowReturnedSavedFuncInfoAsync(res);
 
-                // The dialog closes with OK only when res holds no error.
-                if (!IsDisposed && !res.HasError)
+                // The dialog closes with OK only when the save was confirmed and res holds no error.
+                if (!IsDisposed && !res.HasError && confirmed)
                 {
                     DialogResult = DialogResult.OK;
                     Close();
