@@ -30,14 +30,13 @@ namespace AccountingUi.Scale
         {
             try
             {
-                // The port is static and shared, so only the first instance sets the name, baud
-                // rate and request code; later instances reuse them and only reopen the port if it
-                // is closed.
+                // The port is static and shared, so only the first instance sets the name and baud
+                // rate; later instances reuse them and only reopen the port if it is closed. Each
+                // instance keeps its own request code.
+                _requestCode = requestCode;
                 if (_port == null)
                 {
                     _port = new SerialPort();
-
-                    _requestCode = requestCode;
 
                     _port.PortName = port;
                     _port.BaudRate = Utilities.ParseToInt(baudRate, 0);
@@ -84,6 +83,7 @@ namespace AccountingUi.Scale
                 {
                     _port.Close();
                     _port.Dispose();
+                    _port = null;
                 }
 
                 // Replies framed as "w...$" carry only a weight, so unit and total price stay 0.
