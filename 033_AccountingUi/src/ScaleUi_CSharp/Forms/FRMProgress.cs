@@ -29,9 +29,9 @@ namespace ScaleUi_CSharp.Forms
             {
                 try
                 {
-                    // Integer percentage, e.g. level 3 of 12 gives 25. A zero total or a value
-                    // outside 0–100 throws, and the empty catch ignores it.
-                    ProgressBar1.Value = 100 * value / _Total;
+                    // Integer percentage, e.g. level 3 of 12 gives 25, capped at the bar's maximum.
+                    // A zero total or a negative value throws, and the empty catch ignores it.
+                    ProgressBar1.Value = Math.Min(ProgressBar1.Maximum, 100 * value / _Total);
                     // Closes only once the level is above the total, e.g. total 10 closes at level
                     // 11.
                     if (value - 1 >= _Total)
