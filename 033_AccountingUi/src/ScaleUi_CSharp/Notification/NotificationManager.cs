@@ -264,19 +264,17 @@ namespace ScaleUi_CSharp.Notification
                 await _weightSemaphore.WaitAsync();
                 semaphoreHasBeenTaken = true;
 
-                // A fresh token is issued only for scales already in the map. Cancelling the old
-                // token first tells earlier consumers of that scale's weight to stop, so only the
-                // newest reading stays active.
+                // A fresh token is issued for every reading. Cancelling the old token first tells
+                // earlier consumers of that scale's weight to stop, so only the newest reading
+                // stays active.
                 if (_weightTokenManager.TryRemove(e.Sender, out var tokenSource))
-                {
                     tokenSource?.Cancel();
-                    tokenSource = new CancellationTokenSource();
-                    _weightTokenManager.TryAdd(e.Sender, tokenSource);
-                    e.Token = tokenSource.Token;
-                }
+                tokenSource = new CancellationTokenSource();
+                _weightTokenManager[e.Sender] = tokenSource;
+                e.Token = tokenSource.Token;
 
-                // Every weight is passed on, with or without a new token, and it goes out while
-                // the weight gate is held.
+                // Every weight is passed on with its new token, and it goes out while the weight
+                // gate is held.
                 ScaleWeightHolder.GetInstance(ContextGuid).OnWeightRecived(this, e);
             }
             catch (Exception ex)
