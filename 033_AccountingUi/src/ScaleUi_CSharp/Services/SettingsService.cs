@@ -5,6 +5,7 @@ using PacketParser.Entities;
 using PacketParser.Scale.Entities;
 using ScaleUi_CSharp.Services.Core;
 using Serilog;
+using System;
 using System.Threading.Tasks;
 
 namespace ScaleUi_CSharp.Services;
@@ -27,7 +28,7 @@ public class SettingsService(ISignalRConnectionFactory<SignalRConnectionFactory.
         {
             return await hub.Connection.InvokeAsync<ReturnedSaveFuncInfoWithValue<BaseScaleSettings>>("Get");
         }
-        catch (TaskCanceledException ex)
+        catch (Exception ex)
         {
             return new ReturnedSaveFuncInfoWithValue<BaseScaleSettings>().AddError(EnSystem.Ui, ex.Message);
         }
@@ -42,7 +43,7 @@ public class SettingsService(ISignalRConnectionFactory<SignalRConnectionFactory.
         {
             return await hub.Connection.InvokeAsync<ReturnedSaveFuncInfo>("Set", settings);
         }
-        catch (TaskCanceledException ex)
+        catch (Exception ex)
         {
             return new ReturnedSaveFuncInfo().AddError(EnSystem.Ui, ex.Message);
         }
