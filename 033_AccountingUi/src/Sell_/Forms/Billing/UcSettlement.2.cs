@@ -189,6 +189,9 @@ namespace AccountingUi.Sell_.Forms.Billing
         {
             // Lock the inputs so the amount and account cannot change while the terminal request
             // is pending.
+            var priceEnabled = this.txtPrice.Enabled;
+            var tafsilEnabled = this.cmbTafsil.Enabled;
+            var possEnabled = this.picPoss.Enabled;
             this.txtPrice.Enabled = this.cmbTafsil.Enabled = this.picPoss.Enabled = false;
 
             try
@@ -209,10 +212,14 @@ namespace AccountingUi.Sell_.Forms.Billing
             }
             finally
             {
-                // Inputs are re-enabled only when no response came back, so a completed terminal
-                // response leaves the panel locked with the sent amount.
+                // Inputs are restored to their earlier state only when no response came back, so a
+                // completed terminal response leaves the panel locked with the sent amount.
                 if (this.Response == null)
-                    this.txtPrice.Enabled = this.cmbTafsil.Enabled = this.picPoss.Enabled = true;
+                {
+                    this.txtPrice.Enabled = priceEnabled;
+                    this.cmbTafsil.Enabled = tafsilEnabled;
+                    this.picPoss.Enabled = possEnabled;
+                }
             }
         }
 
