@@ -224,7 +224,7 @@ namespace AccountingUi.Sell_.UC
             try
             {
                 if (Price <= 0)
-                    TXTBankPrice.Value = Rem;
+                    Price = TXTBankPrice.Value = Rem;
 
                 // PosAsync also rejects a non-positive amount, so nothing is charged after this
                 // message.
@@ -266,7 +266,7 @@ namespace AccountingUi.Sell_.UC
                 if (await frm.ShowAsync(this) != DialogResult.OK)
                     return;
 
-                TXTBankPrice.Value = frm.Price;
+                Price = TXTBankPrice.Value = frm.Price;
             }
             catch (Exception exception)
             {
