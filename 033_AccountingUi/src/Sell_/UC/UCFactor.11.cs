@@ -155,7 +155,7 @@ namespace AccountingUi.Sell_.UC
                     // may have returned, so its exceptions are not caught by the catch below.
                     BeginInvoke(async () =>
                     {
-                        CboPriceType.SelectedValue = _allPriceOption.Guid;
+                        CboPriceType.SelectedValue = role?.PriceTypeGuid ?? _allPriceOption.Guid;
                         CboPriceType_SelectedIndexChanged(null, null);
                         
                         // Newlines become spaces so a multi-line address fits the single-line box.
