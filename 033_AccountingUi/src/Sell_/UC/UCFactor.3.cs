@@ -360,7 +360,7 @@ namespace AccountingUi.Sell_.UC
 						_customerGetToken?.Cancel();
 						_customerGetToken = new CancellationTokenSource(60000);
 						CancellationToken token2 = _customerGetToken.Token;
-						Task.Run(() => GetCustomerByCodeAsync(PacketParser.Utilities.ParseToLong(TxtCode.Text), token2));
+						_ = GetCustomerByCodeAsync(PacketParser.Utilities.ParseToLong(TxtCode.Text), token2);
 					}
 				}
 				catch (Exception ex)
