@@ -142,7 +142,7 @@ namespace AccountingUi.Sell_.UC
                 OrderBusiness o = await OrderBusiness.GetLastOrderAsync(ContextGuid, _order.FactorType, date);
                 // The query runs up to the last millisecond of today, but a result dated on any
                 // other day is dropped, so only today's invoices are shown.
-                if (o.GetDate().Date != DateTime.Now.Date) o = null;
+                if (o != null && o.GetDate().Date != DateTime.Now.Date) o = null;
                 if (o == null)
                 {
                     res.AddError(EnSystem.Factor, Utilities.GetTranslate("فاکتوری جهت نمایش وجود ندارد."));
