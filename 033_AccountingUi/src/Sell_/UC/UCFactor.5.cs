@@ -495,7 +495,7 @@ public partial class UCFactor : UserControl, INpDisposable
                                                  {
                                                      var splitCount = txtSplit.Count() - 1;
                                                      txt = string.Join(",", txtSplit.Take(splitCount).Select(q => q));
-                                                     txt += (string.Join(" و ", txtSplit.Skip(splitCount))).Trim(' ', '-');
+                                                     txt += (splitCount > 0 ? " و " : "") + (string.Join(" و ", txtSplit.Skip(splitCount))).Trim(' ', '-');
                                                      txt = txt.Trim().StartsWith(",") ? txt.Trim().Substring(1) : txt;
                                                  }
 
@@ -697,13 +697,13 @@ public partial class UCFactor : UserControl, INpDisposable
                 _order.Customers.Add(current.Guid);
             }
 
-        // The save comes before the reload, so LoadDataAsync reads the stored state back into the
-        // controls.
-        await _order.SaveToDatabaseAsync();
-
         // The follow-up name is copied only when a single customer guid is set.
         if (_order.CustomerGuid != Guid.Empty)
             _order.CustomerPersonPeigiriCode = _order.CustomerFullName;
+        // The save comes after the follow-up name and before the reload, so LoadDataAsync reads
+        // the stored state back into the controls.
+        await _order.SaveToDatabaseAsync();
+
         await LoadDataAsync(_order.Guid);
     }
 
@@ -953,7 +953,7 @@ public partial class UCFactor : UserControl, INpDisposable
                     var selectedRows = DGrid.SelectedRows;
                     var herarchyNumbers = DGrid.DataTable.AsEnumerable().Select(r => r.ConvertTo<OrderDetailBusiness>())
                         .Select(s => s.GetHerarchyRadif(_order.GetEntity().Details)).ToArray();
-                    for (int i = 0, j = e.RowIndex; j < DGrid.DataTable.Rows.Count && i < herarchyNumbers.Length; i++, j++)
+                    for (int i = e.RowIndex, j = e.RowIndex; j < DGrid.DataTable.Rows.Count && i < herarchyNumbers.Length; i++, j++)
                     {
                         if (string.IsNullOrEmpty(herarchyNumbers[i]))
                             break;
@@ -983,7 +983,7 @@ public partial class UCFactor : UserControl, INpDisposable
 
     /// <summary>
     /// Uses the first receipt whose sum covers the total. If none exists and the total is above
-    /// zero, a receipt is created and the method runs again to pick it up. A zero total with no
+    /// zero, a receipt is created and the receipts are read again to pick it up. A zero total with no
     /// receipt does nothing.
     /// </summary>
     public async Task BTNBlockReceptions_ClickAsync()
@@ -1000,9 +1000,11 @@ public partial class UCFactor : UserControl, INpDisposable
             {
                 var recept_ = await NewReception(false);
 
-                await BTNBlockReceptions_ClickAsync();
-
-                return;
+                ds = await ContextGuid.CreateQuery<ReceptionBusiness>(r => r.OrderGuid == _order.Guid)
+                                      .Include(r => r.Details)
+                                      .Include(r => r.BankFacility)
+                                      .ToListAsync();
+                rrecep = ds.FirstOrDefault(q => q.Sum >= TXTTotalSum.Value);
             }
 
             if (rrecep == null)
