@@ -72,7 +72,7 @@ public partial class UCFactor : UserControl, INpDisposable
             // The new number and date are applied when no other invoice uses this number, or when
             // the user declines to view it. Answering Yes discards the change and opens the other
             // invoice instead.
-            if (existingGuid == System.Guid.Empty || new FrmShowErrorMessage(ContextGuid, "فاکتور دیگری با همین شماره از قبل در سیستم ثبت شده است. \r\n آیا مایل به مشاهده آن هستید؟", "پیغام سیستم", MessageBoxButtons.YesNo).ShowDialog((IWin32Window)this) != System.Windows.Forms.DialogResult.Yes)
+            if (existingGuid == System.Guid.Empty || existingGuid == _order.Guid || new FrmShowErrorMessage(ContextGuid, "فاکتور دیگری با همین شماره از قبل در سیستم ثبت شده است. \r\n آیا مایل به مشاهده آن هستید؟", "پیغام سیستم", MessageBoxButtons.YesNo).ShowDialog((IWin32Window)this) != System.Windows.Forms.DialogResult.Yes)
             {
                 _order.SetId2(id2);
                 await _order.SetDateAsync(dateM);
