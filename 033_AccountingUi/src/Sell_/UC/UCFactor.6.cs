@@ -186,7 +186,8 @@ public partial class UCFactor : UserControl, INpDisposable
 
                             PicPic.Image = img ?? Image.FromFile("ImageView/no_image.png");
                             PicPic.SizeMode = PictureBoxSizeMode.StretchImage;
-                            sender.Sanad.MablaghKol = unitPrice * sender.Sanad.Count;
+                            if (unitPrice > 0)
+                                sender.Sanad.MablaghKol = unitPrice * sender.Sanad.Count;
                         }));
         }
         catch (Exception ex)
