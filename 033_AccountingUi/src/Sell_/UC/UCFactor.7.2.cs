@@ -238,9 +238,9 @@ namespace AccountingUi.Sell_.UC
                             txtucCarInsurance.SetValues(_order.LicensePlatePart_1, _order.LicensePlatePart_2, _order.LicensePlatePart_3, _order.LicensePlatePart_4);
                             txtucCarInsurance.InsuranceDeductionPercent = _order.DeductionInsurancePercent;
                             // PaymentDate is read as DateTime ticks, and 0 means no date, which
-                            // keeps the picker's current value. The cast to int limits the value
-                            // to Int32 range, so new DateTime(s) gives a date early in year 1.
-                            int s = (int?)_order.PaymentDate ?? 0;
+                            // keeps the picker's current value. The value is kept as a long so
+                            // the full tick count reaches new DateTime(s).
+                            long s = (long?)_order.PaymentDate ?? 0;
                             TXTVisitor.Item_PaymentDate.Value = (
                                 s == 0 ? TXTVisitor.Item_PaymentDate.Value :
                                 new DateTime(s)
