@@ -127,7 +127,7 @@ public partial class UCFactor : UserControl, INpDisposable, IDisposable
             {
                 CMBPriceType.SelectedValue = setting.Factors.SellTypeGuid.Value;
             }
-            else
+            else if (role?.PriceTypeGuid != null)
             {
                 CMBPriceType.SelectedValue = role.PriceTypeGuid.Value;
             }
