@@ -69,7 +69,7 @@ namespace AccountingUi.Sell_.UC
             {
                 var cashierBusiness = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, ct: CancellationToken.None);
 
-                var userAccBusiness = await cashierBusiness.GetUserAsync();
+                var userAccBusiness = cashierBusiness != null ? await cashierBusiness.GetUserAsync() : null;
 
                 this._listScaleFactors = new System.Collections.Generic.List<ReportSales>();
 
@@ -109,13 +109,13 @@ namespace AccountingUi.Sell_.UC
 
                 PriceTypeBindingSource.DataSource = priceLevel;
 
-                CMBPriceType.Enabled = userAccBusiness.UserAccess.Sell.Sell_EditPrice;
+                CMBPriceType.Enabled = userAccBusiness?.UserAccess.Sell.Sell_EditPrice == true;
                 // The stored setting is cast through short to EnPriceType so it matches the values
                 // bound from PriceTypes.GetSellPrices.
                 CMBPriceType.SelectedValue = (EnPriceType)(short)accGlobalSettings.Factors.SellType;
                 // Depends on BTNSave.Enabled having been set to true above, so only the
                 // aggregate-sanad access right decides here.
-                lblSanadNo.Enabled = BTNSave.Enabled && userAccBusiness.UserAccess.ManualSanad.manualSanad_AggSanad;
+                lblSanadNo.Enabled = BTNSave.Enabled && userAccBusiness?.UserAccess.ManualSanad.manualSanad_AggSanad == true;
 
                 lblSanadNo.Text = "---";
                 _print = null;
@@ -140,7 +140,7 @@ namespace AccountingUi.Sell_.UC
                 // customer set by the defaults is not overwritten.
                 if ((this._order?.TafsilGuid ?? Guid.Empty) == Guid.Empty)
                 {
-                    Guid? cusGuid = await cashierBusiness.GetCusGuidAsync(EnSystem.Sell);
+                    Guid? cusGuid = cashierBusiness != null ? await cashierBusiness.GetCusGuidAsync(EnSystem.Sell) : null;
 
                     var ctrl = ucCustomers1;
                     CusCompactBusiness cCompactBusiness = await CusCompactBusiness.GetAsync(ContextGuid,
