@@ -118,7 +118,7 @@ namespace AccountingUi.Sell_.UC
                 {
                     var cusGuid = await cashier.GetCusGuidAsync(EnSystem.PosAcc);
                     var customers = ucCustomers1;
-                    CusCompactBusiness? customer = await CusCompactBusiness.GetAsync(ContextGuid, default(EnSystem), _order.TafsilGuid);
+                    CusCompactBusiness? customer = await CusCompactBusiness.GetAsync(ContextGuid, EnSystem.PosAcc, cusGuid ?? Guid.Empty);
 
                     customers.SelectedCustomer = customer;
 
