@@ -89,7 +89,7 @@ namespace AccountingUi.Sell_.UC
                 SanadPrintBusiness? sanadPrint = null;
                 // The print record is loaded only for a saved invoice whose customer is in
                 // CustomerMotefaregheList. Otherwise chkPrint2 below stays unchecked.
-                if (cusInfo != null && guid != Guid.Empty && setting.Customers.CustomerMotefaregheList.Contains(cusInfo?.Guid ?? Guid.Empty))
+                if (cusInfo != null && guid != Guid.Empty && setting != null && setting.Customers.CustomerMotefaregheList.Contains(cusInfo?.Guid ?? Guid.Empty))
                 {
                     sanadPrint = await SanadPrintBusiness.GetAsync(ContextGuid, guid, Document.OrderFactor);
                 }
