@@ -582,11 +582,10 @@ namespace AccountingUi.Sell_.UC
 
 #endif
             var info=  await SaveBasic(false, true);
-            if (info.IsSuccess)
+            if (!info.IsSuccess)
             {
-                // After a successful save, pending scale report entries are dropped and no scale
+                // After a failed save, pending scale report entries are kept and no scale
                 // report is produced.
-                _listScaleFactors.Clear();
                 return info;
             }
 
