@@ -127,7 +127,9 @@ public partial class UcCardAttribute : UserControl, PacketParser.Entities.Interf
 
                 // The alignment list is rebuilt on every assignment, from every value of
                 // ContentAlignment in declaration order.
+                var savedAlign = _att.TextAlign;
                 AlignBindingSource.DataSource = aligns;
+                AlignBindingSource.Position = aligns.FindIndex(a => a.Align == savedAlign);
                 
             }
             catch (Exception ex)
