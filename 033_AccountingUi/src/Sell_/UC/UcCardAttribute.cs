@@ -21,6 +21,7 @@ namespace AccountingUi.Sell_.UC
         private Font _font;
         public event Func<CardAttribute, CancellationToken, Task> OnChanged;
         private CancellationTokenSource _eventToken = new CancellationTokenSource();
+        private bool _loadingAlign;
         public CardAttribute Attribute
         {
             // Copies the current text box contents into the attribute, so handlers always see the
@@ -69,7 +70,17 @@ namespace AccountingUi.Sell_.UC
                     var lst = new List<TextAlign>();
                     foreach (ContentAlignment align in Enum.GetValues(typeof(ContentAlignment)))
                         lst.Add(new TextAlign(align));
-                    AlignBindingSource.DataSource = lst;
+                    var savedAlign = _att.TextAlign;
+                    _loadingAlign = true;
+                    try
+                    {
+                        AlignBindingSource.DataSource = lst;
+                        AlignBindingSource.Position = lst.FindIndex(x => x.Align == savedAlign);
+                    }
+                    finally
+                    {
+                        _loadingAlign = false;
+                    }
                 }
                 catch (Exception exception)
                 {
@@ -245,6 +256,8 @@ namespace AccountingUi.Sell_.UC
         {
             try
             {
+                if (_loadingAlign)
+                    return;
                 var obj = (TextAlign)AlignBindingSource.Current;
                 if (obj != null)
                 {
