@@ -106,6 +106,7 @@ namespace AccountingUi.Setting.ApllicationSettings.Company
                 else
                 {
                     Text = "ویرایش خصیصه";
+                    _STR = ClsUserAtt.Getinfo(base.ContextGuid, _OName);
                     TXTName.Text = _OName;
                     TXTValue.Text = _STR.Value.ToString();
                 }
