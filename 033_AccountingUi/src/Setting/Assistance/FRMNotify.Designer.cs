@@ -118,6 +118,7 @@ partial class FRMNotify
             this.قطعارتباطToolStripMenuItem.Name = "قطعارتباطToolStripMenuItem";
             this.قطعارتباطToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
             this.قطعارتباطToolStripMenuItem.Text = "خروج";
+            this.قطعارتباطToolStripMenuItem.Click += (sender, e) => System.Windows.Forms.Application.Exit();
             // 
             // Timer1
             // 
