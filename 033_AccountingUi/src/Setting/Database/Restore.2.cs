@@ -33,8 +33,8 @@ namespace AccountingUi.Setting.Database
     public class Restore
     {
         /// <summary>
-        /// Only a declined password sets operationCancelledByUser. A declined warning or file
-        /// dialog returns with no error, so finally still shows the success message.
+        /// A declined password, warning or file dialog sets operationCancelledByUser, so finally
+        /// shows no message.
         /// </summary>
         public static async Task RestoreAsync(string connectionString,string contextGuid,Form owner,CancellationToken token=default)
         {
@@ -56,12 +56,12 @@ namespace AccountingUi.Setting.Database
 
                 var txt = "در صورت بازگردانی اطلاعات کلیه اطلاعات سال مالی فعلی از بین میرود \r\n مایل به ادامه هستید؟";
                 FrmShowErrorMessage f = new FrmShowErrorMessage(contextGuid, txt, "هشدار سیستم", MessageBoxButtons.YesNo, true,enLanguage: LanguageTypes.Persian);
-                if (f.ShowDialog(owner) != DialogResult.Yes) return;
+                if (f.ShowDialog(owner) != DialogResult.Yes) { operationCancelledByUser = true; return; }
                 f.Dispose();
                 
                 var fileName = "";
                 OpenFileDialog ofd = new OpenFileDialog();
-                if (ofd.ShowDialog(owner) != DialogResult.OK) return;
+                if (ofd.ShowDialog(owner) != DialogResult.OK) { operationCancelledByUser = true; return; }
                 fileName = ofd.FileName;
                 // Pooled connections can keep sessions open on the database and block the restore,
                 // so they are dropped first.
