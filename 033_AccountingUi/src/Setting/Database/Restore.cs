@@ -23,7 +23,8 @@ namespace AccountingUi.Setting.Database
         /// <summary>
         /// Runs a full restore of the company database from a backup file. With handleUiActions it
         /// asks for the password, a confirmation and a file, and the chosen file replaces the path
-        /// argument. Without it, path is used as given and no dialog or message is shown.
+        /// argument. Without it, path is used as given, no dialog or message is shown, and a failed
+        /// restore throws.
         /// </summary>
         public static async Task RestoreAsync(string connectionString, string contextGuid,
             System.Windows.Forms.Form owner, bool handleUiActions, string path, CancellationToken token = default)
@@ -163,6 +164,10 @@ namespace AccountingUi.Setting.Database
                             // The application never continues after a failed restore that was
                             // started from the UI.
                             Process.GetCurrentProcess().Kill();
+                        }
+                        else
+                        {
+                            throw new InvalidOperationException("Database restore failed.");
                         }
                     }
                     else if (handleUiActions)
