@@ -450,8 +450,8 @@ namespace AccountingUi.Setting
         }
 
         /// <summary>
-        /// Loads restaurant and shop options, the start index and the reset times. Unlike the other
-        /// loaders, this catch does not rethrow, so the caller continues after a failure.
+        /// Loads restaurant and shop options, the start index and the reset times. Errors are logged
+        /// and rethrown, like the other loaders.
         /// </summary>
         private async Task GetSellFactorResSettingAsync(AccGlobalSettings localSetting)
         {
@@ -462,8 +462,8 @@ namespace AccountingUi.Setting
                 CMSell_Resturan_ReceptionNaghdForm.Checked = localSetting.Factors.Sell_Resturan_ReceptionNaghdForm;
                 CHB_ShowMaliat_Sell_.Checked = localSetting.Factors.Sell_Resturan_ShowMaliatCol;
                 // SelectedIndex must be between -1 and the item count minus one. Outside that
-                // range the setter throws, the catch below only logs it, and none of the remaining
-                // controls in this method are loaded.
+                // range the setter throws, the catch below logs and rethrows it, and none of the
+                // remaining controls in this method are loaded.
                 CMBSellType.SelectedIndex = localSetting.Factors.SellType;
                 // The trailing comment only repeats the property name.
                 CMSell_Resturant_Tajmi.Checked = localSetting.Factors.Res_Tajmi;//Res_Tajmi
@@ -475,10 +475,8 @@ namespace AccountingUi.Setting
                 CBFactorFotroshgahiShowKala.Checked = localSetting.Factors.FactorFotroshgahiShowKala;
                 CBFactorForoshgahiSearchCust.Checked = localSetting.Factors.FactorFotroshgahiSearchCust;
                 chbInvoideOrder_IntroductionMethod.Checked = localSetting.Factors.InvoiceOrderIntroductionMethod;
-                // If KerayeTafsilGuid has no value, .Value throws. The start index and reset-time
-                // list below are then never loaded, because this method's catch logs without
-                // rethrowing.
-                _KerayeTafsilGuid = localSetting.Sells.KerayeTafsilGuid.Value;
+                // If KerayeTafsilGuid has no value, the default GUID is used.
+                _KerayeTafsilGuid = localSetting.Sells.KerayeTafsilGuid.GetValueOrDefault();
                 txtStartIndex.Value = localSetting.Factors.FishNoStartIndex;
                 // The list is cleared first so that loading more than once does not duplicate the
                 // reset times.
@@ -498,6 +496,7 @@ namespace AccountingUi.Setting
             catch (System.Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
         }
 
