@@ -229,11 +229,12 @@ namespace AccountingUi.Setting
 
                 foreach (Entity.Business.Tafsil tafsil in name)
                 {
-                    // This compares each picked name only with the last row of the grid, so a
-                    // duplicate is skipped only when it matches that row. With no rows, RowCount -
-                    // 1 is -1 and the indexer throws, which stops the whole loop in the catch
-                    // below.
-                    var result = DGCustomerMotafareghe[1, DGCustomerMotafareghe.RowCount - 1].Value.ToString() != tafsil.Name;
+                    // This compares each picked name with every row of the grid, so a duplicate
+                    // is skipped when it matches any row.
+                    var result = true;
+                    foreach (DataGridViewRow row in DGCustomerMotafareghe.Rows)
+                        if (row.Cells[1].Value?.ToString() == tafsil.Name)
+                            result = false;
                     if (!result)
                         continue;
                     // The customer is reloaded by RowGuid. Picks that are not found as customers
