@@ -123,14 +123,14 @@ public partial class FrmSettings
             lblScaleServiceStatus.Text = status.GetDisplay();
             switch (status)
             {
-                // Running and pending states allow start, uninstall and restart, while stop stays
+                // Running and pending states allow stop, uninstall and restart, while start stays
                 // disabled.
                 case ServiceStatus.Running:
                 case ServiceStatus.Pending:
                 case ServiceStatus.StartPending:
-                    lblScaleService_Start.Enabled = true;
-                    picScaleService_Start.Enabled = true;
-                    picScaleService_Start.Image = Resources.WinService_start;
+                    lblScaleService_Stop.Enabled = true;
+                    picScaleService_Stop.Enabled = true;
+                    picScaleService_Stop.Image = Resources.WinService_stop;
 
                     lblScaleService_Uninstall.Enabled = true;
                     picScaleService_uninstall.Enabled = true;
@@ -140,16 +140,18 @@ public partial class FrmSettings
                     picScaleService_Restart.Enabled = true;
                     picScaleService_Restart.Image = Resources.WinService_restart;
                     break;
-                // A stopped service offers only install.
+                // A stopped service offers start and uninstall.
                 case ServiceStatus.Stopped:
-                    lblScaleService_Install.Enabled = true;
-                    picScaleService_Install.Enabled = true;
-                    picScaleService_Install.Image = Resources.WinService_install;
+                    lblScaleService_Start.Enabled = true;
+                    picScaleService_Start.Enabled = true;
+                    picScaleService_Start.Image = Resources.WinService_start;
+
+                    lblScaleService_Uninstall.Enabled = true;
+                    picScaleService_uninstall.Enabled = true;
+                    picScaleService_uninstall.Image = Resources.WinService_Uninstall;
                     break;
-                // StopPending and NotCreated both enable uninstall, restart and stop, while
-                // install stays disabled.
+                // StopPending enables uninstall, restart and stop, while install stays disabled.
                 case ServiceStatus.StopPending:
-                case ServiceStatus.NotCreated:
                     lblScaleService_Uninstall.Enabled = true;
                     picScaleService_uninstall.Enabled = true;
                     picScaleService_uninstall.Image = Resources.WinService_Uninstall;
@@ -161,6 +163,12 @@ public partial class FrmSettings
                     lblScaleService_Stop.Enabled = true;
                     picScaleService_Stop.Enabled = true;
                     picScaleService_Stop.Image = Resources.WinService_stop;
+                    break;
+                // A service that is not created offers only install.
+                case ServiceStatus.NotCreated:
+                    lblScaleService_Install.Enabled = true;
+                    picScaleService_Install.Enabled = true;
+                    picScaleService_Install.Image = Resources.WinService_install;
                     break;
             }
         }
@@ -496,9 +504,10 @@ public partial class FrmSettings
             // stay as read from disk and the shown Image is only for display.
             imgLogo = File.ReadAllBytes(fileName);
             using (var stream = new MemoryStream(imgLogo))
+            using (var image = Image.FromStream(stream))
             {
-                // The preview comes from a stream over those bytes.
-                PIC.Image = Image.FromStream(stream);
+                // The preview is a copy of the image read from a stream over those bytes.
+                PIC.Image = new Bitmap(image);
             }
         }
         catch (Exception ex)
