@@ -820,7 +820,7 @@ namespace AccountingUi.Setting
             this.btnPayamakSarresid_CompanyTel.TabIndex = 101;
             this.btnPayamakSarresid_CompanyTel.Text = "تلفن فروشگاه";
             this.btnPayamakSarresid_CompanyTel.UseVisualStyleBackColor = true;
-            this.btnPayamakSarresid_CompanyTel.Click += new System.EventHandler(this.btnSmsArgument_ShopTitle_Click);
+            this.btnPayamakSarresid_CompanyTel.Click += new System.EventHandler(this.btnSmsArgument_ShopPhone_Click);
             // 
             // btnPayamakSarresid_CompanyName
             // 
@@ -831,7 +831,7 @@ namespace AccountingUi.Setting
             this.btnPayamakSarresid_CompanyName.TabIndex = 100;
             this.btnPayamakSarresid_CompanyName.Text = "عنوان فروشگاه";
             this.btnPayamakSarresid_CompanyName.UseVisualStyleBackColor = true;
-            this.btnPayamakSarresid_CompanyName.Click += new System.EventHandler(this.btnSmsArgument_ShopPhone_Click);
+            this.btnPayamakSarresid_CompanyName.Click += new System.EventHandler(this.btnSmsArgument_ShopTitle_Click);
             // 
             // BTNPayamak_DeleteSelection
             // 
