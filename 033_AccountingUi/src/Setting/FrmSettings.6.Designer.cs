@@ -27,7 +27,7 @@ namespace AccountingUi.Setting
 			this.btnPayamakSarresid_CompanyTel.TabIndex = 101;
 			this.btnPayamakSarresid_CompanyTel.Text = "[تلفن فروشگاه]";
 			this.btnPayamakSarresid_CompanyTel.UseVisualStyleBackColor = true;
-			this.btnPayamakSarresid_CompanyTel.Click += new System.EventHandler(btnSmsArgument_ShopTitle_Click);
+			this.btnPayamakSarresid_CompanyTel.Click += new System.EventHandler(btnSmsArgument_ShopPhone_Click);
 			this.btnPayamakSarresid_CompanyName.Font = new System.Drawing.Font("Tahoma", 8.25f);
 			this.btnPayamakSarresid_CompanyName.Location = new System.Drawing.Point(7, 391);
 			this.btnPayamakSarresid_CompanyName.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
@@ -36,7 +36,7 @@ namespace AccountingUi.Setting
 			this.btnPayamakSarresid_CompanyName.TabIndex = 100;
 			this.btnPayamakSarresid_CompanyName.Text = "[عنوان فروشگاه]";
 			this.btnPayamakSarresid_CompanyName.UseVisualStyleBackColor = true;
-			this.btnPayamakSarresid_CompanyName.Click += new System.EventHandler(btnSmsArgument_ShopPhone_Click);
+			this.btnPayamakSarresid_CompanyName.Click += new System.EventHandler(btnSmsArgument_ShopTitle_Click);
 			this.BTNPayamak_DeleteSelection.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
 			this.BTNPayamak_DeleteSelection.Font = new System.Drawing.Font("Tahoma", 8.25f);
 			this.BTNPayamak_DeleteSelection.Location = new System.Drawing.Point(345, 417);
