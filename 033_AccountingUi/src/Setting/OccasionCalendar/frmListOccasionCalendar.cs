@@ -30,6 +30,8 @@ public partial class frmListOccasionCalendar : AccountingBaseForm
 
     private CancellationTokenSource? _setToken = null;
 
+    private OccasionCalendarModel? _selectAfterBind = null;
+
     #endregion
 
     #region [- Properties -]
@@ -92,7 +94,11 @@ public partial class frmListOccasionCalendar : AccountingBaseForm
                 {
                     // The grid shows entries sorted by Ordinal. The ListData list itself is not
                     // reordered.
+                    var selected = _selectAfterBind;
                     bindOccasionCalender.DataSource = ListData?.OrderBy(q => q.Ordinal).ToSortableBindingList(token);
+                    var index = selected is null ? -1 : bindOccasionCalender.IndexOf(selected);
+                    if (index >= 0)
+                        bindOccasionCalender.Position = index;
                 }
                 catch (Exception e)
                 {
@@ -117,6 +123,7 @@ public partial class frmListOccasionCalendar : AccountingBaseForm
             // cancels itself after 60000 ms.
             _setToken = new CancellationTokenSource(60000);
             var token = _setToken.Token;
+            _selectAfterBind = Current;
             Task.Run(() => SetDataAsync(token));
         }
         catch (Exception e)
@@ -163,9 +170,9 @@ public partial class frmListOccasionCalendar : AccountingBaseForm
             {
                 foreach (var model in a)
                 {
-                    // Each entry still at ordinal 0 is given the highest ordinal in the list, so
-                    // it sorts after the ordered entries. This mutates the caller's list.
-                    model.Ordinal = ListData.Max(q => q.Ordinal);
+                    // Each entry still at ordinal 0 is given one past the highest ordinal in the
+                    // list, so it sorts after the ordered entries. This mutates the caller's list.
+                    model.Ordinal = (short)(ListData.Max(q => q.Ordinal) + 1);
                 }
             }
             Dispose(true);
@@ -314,7 +321,6 @@ public partial class frmListOccasionCalendar : AccountingBaseForm
                     next.Ordinal = Current.Ordinal;
                     Current.Ordinal++;
                     LoadData();
-                    bindOccasionCalender.MoveNext();
                 }
             }
             else if (e.KeyCode == Keys.Up && e.Control)
@@ -331,7 +337,6 @@ public partial class frmListOccasionCalendar : AccountingBaseForm
                     previous.Ordinal = Current.Ordinal;
                     Current.Ordinal--;
                     LoadData();
-                    bindOccasionCalender.MovePrevious();
                 }
             }
         }
