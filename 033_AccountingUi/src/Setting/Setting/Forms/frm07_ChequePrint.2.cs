@@ -72,8 +72,8 @@ public partial class frm07_ChequePrint : frmSettingBaseForm
     {
         try
         {
-            // Written back as typed, even when the dynamic option is selected.
-            CashierSetting.Checks.DarVajhe = txtDarVajh.Text;
+            // Written back as typed; the dynamic option stores an empty payee.
+            CashierSetting.Checks.DarVajhe = rbtnDynamicDarVajh.Checked ? string.Empty : txtDarVajh.Text;
         }
         catch (Exception ex)
         {
