@@ -84,9 +84,9 @@ namespace AccountingUi.Setting.Setting.Forms
         {
             try
             {
-                // An empty box saves an empty value, which LoadDataAsync reads back as the dynamic
-                // option.
-                CashierSetting.Checks.DarVajhe = txtDarVajh.Text;
+                // The dynamic option, or an empty box, saves an empty value, which LoadDataAsync
+                // reads back as the dynamic option.
+                CashierSetting.Checks.DarVajhe = rbtnDynamicDarVajh.Checked ? string.Empty : txtDarVajh.Text;
             }
             catch (Exception e)
             {
