@@ -14,7 +14,7 @@ namespace AccountingUi.Setting.Setting.Forms;
 /// <summary>
 /// Settings page that picks the document status invoices receive after a table's bill is settled.
 /// </summary>
-public class frm08_ReservationSetting : frmSettingBaseForm
+public partial class frm08_ReservationSetting : frmSettingBaseForm
 {
     private bool _isDisposed;
     private System.ComponentModel.IContainer components;
@@ -35,7 +35,7 @@ public class frm08_ReservationSetting : frmSettingBaseForm
             var statusList = status.ToList();
             if (!statusList.Any(q => q.Guid == Guid.Empty))
             {
-                statusList = [new SanadStatusReportBusiness(ContextGuid) { AsType = Document.NoSanad, Guid = Guid.Empty, Name = PacketParser.Utilities.GetTranslate("<انتخاب نشده>") }];
+                statusList.Insert(0, new SanadStatusReportBusiness(ContextGuid) { AsType = Document.NoSanad, Guid = Guid.Empty, Name = PacketParser.Utilities.GetTranslate("<انتخاب نشده>") });
 
             }
 
