@@ -99,7 +99,7 @@ namespace AccountingUi.Setting.Setting.Forms
             {
 
                 // This is awaited before any local setting is assigned. If it throws, none of the
-                // settings below change and the error is only logged.
+                // settings below change and the error is logged and rethrown.
                 ReturnedSaveFuncInfo edit =
                     await new CLSSanad(ContextGuid).SetEftetahieDate(TXTEftetahie.MiladiDate);
 
@@ -116,6 +116,7 @@ namespace AccountingUi.Setting.Setting.Forms
             catch (Exception e)
             {
                 Log.Error(e, "");
+                throw;
             }
         }
         protected override void Dispose(bool disposing)
