@@ -226,12 +226,27 @@ namespace AccountingUi.Setting.Setting.Forms
 
                 if (IsDisposed || token.IsCancellationRequested) return;
 
-                // The values are posted to the UI thread. Only the size, defaults and the first
-                // three labels are written back here.
+                // The values are posted to the UI thread. Every field that FetchDataAsync saves is
+                // written back here.
                 BeginInvoke(new Action(() =>
                 {
                     txtCustomersMainWidth.Value = LocalSetting.Customers.DisplayWidth;
                     txtCustomersMainHeight.Value = LocalSetting.Customers.DisplayHeight;
+                    chbCustomersFullScreen.Checked = LocalSetting.Customers.IsFullScreen;
+                    chbCustomerSuggestFamilyWhenNotFound.Checked = LocalSetting.Customers.SuggestFamilyWhenNotFound;
+
+                    chbSearchByAdd1.Checked = CashierSetting.CustomerS.SrchByAdd1;
+                    chbSearchByAdd2.Checked = CashierSetting.CustomerS.SrchByAdd2;
+                    chbSearchByCode.Checked = CashierSetting.CustomerS.SrchByCode;
+                    chbSearchByFamily.Checked = CashierSetting.CustomerS.SrchByFamily;
+                    chbSearchByName.Checked = CashierSetting.CustomerS.SrchByName;
+                    chbSearchByDesc.Checked = CashierSetting.CustomerS.SrchByDecription;
+                    chbSearchByTelMob.Checked = CashierSetting.CustomerS.SrchByTelMob;
+                    chbSearchByZip.Checked = CashierSetting.CustomerS.SrchByZip;
+                    chbCustomerTax.Checked = LocalSetting.Sells.CustomerTaxEnable;
+
+                    chbSuggestGapCode.Checked = LocalSetting.Customers.SuggestionType == EnSuggestionType.FillGaps;
+                    chbSuggestMaxCode.Checked = LocalSetting.Customers.SuggestionType == EnSuggestionType.NextBiggest;
 
                     ucDefTitle.Guid = LocalSetting.Customers.DefaultTitleGuid;
                     ucDefGroup.Guid = LocalSetting.Customers.DefaultGroupGuid;
@@ -239,6 +254,45 @@ namespace AccountingUi.Setting.Setting.Forms
                     txtT1.Text = LocalSetting.Customers.HomeTell;
                     txtT2.Text = LocalSetting.Customers.WorkTell;
                     txtT3.Text = LocalSetting.Customers.Mob1;
+                    txtT4.Text = LocalSetting.Customers.Mob2;
+                    txtT5.Text = LocalSetting.Customers.HomeAddress;
+                    txtT6.Text = LocalSetting.Customers.WorkAddress;
+                    txtT7.Text = LocalSetting.Customers.Fax;
+                    txtT8.Text = LocalSetting.Customers.Customer8;
+                    txtT9.Text = LocalSetting.Customers.Customer9;
+
+                    txtErtebatiT1.Text = LocalSetting.Customers.Tell1;
+                    txtErtebatiT2.Text = LocalSetting.Customers.Tell2;
+                    txtErtebatiT3.Text = LocalSetting.Customers.Tell3;
+                    txtErtebatiT4.Text = LocalSetting.Customers.Tell4;
+                    txtErtebatiT5.Text = LocalSetting.Customers.Tell5;
+                    txtErtebatiT6.Text = LocalSetting.Customers.Tell6;
+                    txtErtebatiT7.Text = LocalSetting.Customers.Tell7;
+                    txtErtebatiT8.Text = LocalSetting.Customers.Tell8;
+                    txtErtebatiT9.Text = LocalSetting.Customers.Tell9;
+                    txtErtebatiT10.Text = LocalSetting.Customers.Tell10;
+
+                    chbT1.Checked = LocalSetting.Customers.DisplayTell1InGrid;
+                    chbT2.Checked = LocalSetting.Customers.DisplayTell2InGrid;
+                    chbT3.Checked = LocalSetting.Customers.DisplayMob1InGrid;
+                    chbT4.Checked = LocalSetting.Customers.DisplayMob2InGrid;
+                    chbT5.Checked = LocalSetting.Customers.DisplayAddress1InGrid;
+                    chbT6.Checked = LocalSetting.Customers.DisplayAddress2InGrid;
+                    chbT7.Checked = LocalSetting.Customers.DisplayFaxInGrid;
+                    chbT8.Checked = LocalSetting.Customers.DisplayZipInGrid;
+                    chbT9.Checked = LocalSetting.Customers.DisplayDescriptionInGrid;
+                    chbShowPic.Checked = LocalSetting.Customers.DisplayPic;
+                    chbNextCode.Checked = LocalSetting.Customers.SuggestNextCode;
+
+                    SetStateOptions(LocalSetting.Customers.Customer_WithoutNumber, rbtnCustomer_WithoutNumber_Error, rbtnCustomer_WithoutNumber_Warning, rbtnCustomer_WithoutNumber_None);
+                    SetStateOptions(LocalSetting.Customers.Customer_WithoutName, rbtnCustomer_WithoutName_Error, rbtnCustomer_WithoutName_Warning, rbtnCustomer_WithoutName_None);
+                    SetStateOptions(LocalSetting.Customers.Customer_WithoutAddress, rbtnCustomer_WithoutAddress_Error, rbtnCustomer_WithoutAddress_Warning, rbtnCustomer_WithoutAddress_None);
+                    SetStateOptions(LocalSetting.Customers.Customer_WithoutMethodOfIntroduction, rbtnCustomer_WithoutMethodOfIntroduction_Error, rbtnCustomer_WithoutMethodOfIntroduction_Warning, rbtnCustomer_WithoutMethodOfIntroduction_None);
+                    SetStateOptions(LocalSetting.Customers.Customer_WithoutEmail, rbtnCustomer_WithoutEmail_Error, rbtnCustomer_WithoutEmail_Warning, rbtnCustomer_WithoutEmail_None);
+                    SetStateOptions(LocalSetting.Customers.Customer_WithoutUserName, rbtnCustomer_WithoutUserName_Error, rbtnCustomer_WithoutUserName_Warning, rbtnCustomer_WithoutUserName_None);
+                    SetStateOptions(LocalSetting.Customers.Customer_WithoutArea, rbtnCustomer_WithoutState_Error, rbtnCustomer_WithoutState_Warning, rbtnCustomer_WithoutState_None);
+                    SetStateOptions(LocalSetting.Customers.Customer_WithoutNationalCode, rbtnCustomer_WithoutNatCode_Error, rbtnCustomer_WithoutNatCode_Warning, rbtnCustomer_WithoutNatCode_None);
+                    SetStateOptions(LocalSetting.Customers.Customer_WithoutZip, rbtnCustomer_WithoutZip_Error, rbtnCustomer_WithoutZip_Warning, rbtnCustomer_WithoutZip_None);
                 }));
             }
             catch (OperationCanceledException)
@@ -251,6 +305,15 @@ namespace AccountingUi.Setting.Setting.Forms
             }
         }
 
+        private static void SetStateOptions(ReturnedState state, RadioButton error, RadioButton warning, RadioButton none)
+        {
+            if (state == ReturnedState.Error)
+                error.Checked = true;
+            else if (state == ReturnedState.Warning)
+                warning.Checked = true;
+            else
+                none.Checked = true;
+        }
 #endif
         #endregion
 
@@ -473,6 +536,12 @@ namespace AccountingUi.Setting.Setting.Forms
                     return;
 
                 if (IsDisposed) return;
+
+                while (!IsHandleCreated)
+                {
+                    await Task.Delay(100, token);
+                    if (IsDisposed) return;
+                }
 
                 // This method is started through Task.Run, so it is normally off the UI thread and
                 // the grid update has to be marshalled. When it does run on the UI thread, the
