@@ -532,7 +532,10 @@ namespace AccountingUi.Setting.Setting.Forms
         #region Load CustomerMotefareqe
         private async Task LoadCustomerMotefareqeAsync(CancellationToken token)
         {
-            DGCustomerMotafareghe.Rows.Clear();
+            if (DGCustomerMotafareghe.InvokeRequired)
+                BeginInvoke(new Action(() => DGCustomerMotafareghe.Rows.Clear()));
+            else
+                DGCustomerMotafareghe.Rows.Clear();
             // "[]" is folded into "" so that an empty JSON array and an empty setting both return
             // before any parsing or database call.
             string cusMotefaregheGuids =
