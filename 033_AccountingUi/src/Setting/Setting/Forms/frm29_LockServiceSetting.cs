@@ -50,12 +50,17 @@ namespace AccountingUi.Setting.Setting.Forms
 
                     try
                     {
-                        // A null setting, an empty address or a port of zero or below swaps in a
-                        // whole new default setting, so a stored setup address is dropped too and
-                        // _setting no longer refers to the object passed to the constructor.
-                        if (string.IsNullOrEmpty(_setting?.Ip) ||
-                            (_setting?.Port ?? 0) <= 0)
+                        // A null setting gets a new default setting; an empty address or a port of
+                        // zero or below resets those values on the object passed to the constructor.
+                        if (_setting == null)
                             _setting = new LockClientSetting("127.0.0.1", "0.0.0.0", 7596);
+                        else if (string.IsNullOrEmpty(_setting.Ip) || _setting.Port <= 0)
+                        {
+                            _setting.Ip = "127.0.0.1";
+                            _setting.Port = 7596;
+                            if (string.IsNullOrEmpty(_setting.SetUpIp))
+                                _setting.SetUpIp = "0.0.0.0";
+                        }
 
                         var config = new ServiceManagerConfig
                         {
