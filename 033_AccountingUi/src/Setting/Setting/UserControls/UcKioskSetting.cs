@@ -92,6 +92,11 @@ public  class UcKioskSetting : UserControl, PacketParser.Entities.Interfaces.IHa
                     // The data source must be set before SelectedValue below, or the currency
                     // match against the Currency member finds nothing.
                     currencyBindingSource.DataSource = list.ToSortableBindingList(token);
+                    if (setting == null)
+                    {
+                        lblKiosk_ProductGroupName.Text = grp?.Title ?? "";
+                        return;
+                    }
                     // Any theme other than Light checks the dark option.
                     if (setting.Theme == EnTheme.Light)
                     {
