@@ -28,7 +28,7 @@ namespace AccountingUi.Setting.Setting.UserControls
 
                 // Polls every 100 ms until the parent form has a handle, since BeginInvoke needs
                 // one; FindForm returns null if the control is not yet on a form.
-                while (!this.FindForm().IsHandleCreated)
+                while (this.FindForm()?.IsHandleCreated != true)
                 {
                     await Task.Delay(100);
                     if (this.IsDisposed || token.IsCancellationRequested)
