@@ -13,7 +13,7 @@ namespace AccountingUi.ShortCutManagement
     /// <summary>
     /// Lists the menu as a tree and assigns a modifier and key combination to each leaf command.
     /// </summary>
-    internal class FRMSettings : FormCustom.AccountingBaseForm
+    internal partial class FRMSettings : FormCustom.AccountingBaseForm
     {
 
         private ShortCutBusiness Shortcut { get; set; }
