@@ -61,6 +61,8 @@ namespace AccountingUi.SiteManagement.Classess
                     foreach (string item in imgs)
                     {
                         string localImg = item.Replace("file://", "");
+                        if (Regex.IsMatch(localImg, "^/[A-Za-z]:"))
+                            localImg = localImg.Substring(1);
                         if (File.Exists(localImg))
                         {
                             string name = new FileInfo(localImg).Name;
