@@ -224,9 +224,9 @@ namespace AccountingUi.SiteManagement
             try
             {
                 _Link.Title = PacketParser.Text.FixString(TxtTitle.Text);
-                // CmbTarget is a DropDownList that the constructors set to an item, so
-                // SelectedItem is not null when the form is opened for a new link.
-                _Link.Target = CmbTarget.SelectedItem.ToString();
+                // CmbTarget is a DropDownList. An edited link whose stored target matches no item
+                // leaves SelectedItem null, and then keeps its stored target.
+                _Link.Target = CmbTarget.SelectedItem?.ToString() ?? _Link.Target;
                 _Link.Url = PacketParser.Text.FixString(TxtURL.Text);
                 _Link.Style = PacketParser.Text.FixString(TxtStyle.Text);
                 // CmbCate accepts free text, so a category that is not in the supplied list is
@@ -406,7 +406,7 @@ namespace AccountingUi.SiteManagement
         private void BtnDel_Click(object sender, EventArgs e)
         {
             Pic.Image = Resources.no_camera_sign;
-            _ImagePath = Resources.no_camera_sign.ToString();
+            _ImagePath = "";
         }
         #endregion
 
