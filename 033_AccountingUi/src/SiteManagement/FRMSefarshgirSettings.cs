@@ -56,7 +56,7 @@ namespace AccountingUi.SiteManagement
             catch (Exception e)
             {
                 Log.Error(e, "");
-                return null;
+                throw;
             }
         }
 
@@ -98,6 +98,11 @@ namespace AccountingUi.SiteManagement
             catch (Exception exception)
             {
                 Log.Error(exception, "");
+                var errormessage = new ReturnedSaveFuncInfo();
+                errormessage.AddReturnedValue(exception);
+                await this.ShowReturnedSavedFuncInfoAsync(errormessage);
+                this.DialogResult = DialogResult.Cancel;
+                this.Close();
             }
         }
 
