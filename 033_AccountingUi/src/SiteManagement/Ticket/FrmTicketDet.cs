@@ -109,6 +109,8 @@ namespace AccountingUi.SiteManagement.Ticket
                     if (inBusinessState.HasError || inBusinessState.HasWarning)
                     {
                         await this.ShowReturnedSavedFuncInfoAsync(inBusinessState, "خطا");
+                        if (inBusinessState.HasError)
+                            return;
                     }
 
                     await _currTicketDet.SaveAsync(EnSystem.User, _currTicket.Guid, send2server, token);
