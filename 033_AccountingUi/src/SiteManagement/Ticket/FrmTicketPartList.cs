@@ -326,6 +326,7 @@ namespace AccountingUi.SiteManagement.Ticket
             this.TxtSearch.Name = "TxtSearch";
             this.TxtSearch.Size = new System.Drawing.Size(676, 21);
             this.TxtSearch.TabIndex = 1;
+            this.TxtSearch.TextChanged += new System.EventHandler(this.txtSearch_TextChanged);
             // 
             // LblRecCount
             // 
@@ -651,8 +652,9 @@ namespace AccountingUi.SiteManagement.Ticket
                 // into index i.
                 while (i < node.Nodes.Count)
                 {
-                    if (!FilterNode(node.Nodes[i], toFilter, out count))
+                    if (!FilterNode(node.Nodes[i], toFilter, out int childCount))
                         i++;
+                    count += childCount;
                 }
                 if (!node.Text.Contains(toFilter))
                 {
@@ -742,7 +744,7 @@ namespace AccountingUi.SiteManagement.Ticket
                     // Filtering starts at the top node, which is never removed because it has no
                     // parent.
                     FilterNode(treeView1.TopNode, text, out count);
-                    LblRecCount.Text = "رکوردها : " + count.ToString("#,##0");
+                    LblRecCount.Text = "رکوردها : " + (_ticketLists.Count - count).ToString("#,##0");
                 }
                 SetLabels();
                 // Restoring the selection happens after filtering and SetLabels, so the wanted
