@@ -80,6 +80,10 @@ namespace AccountingUi.Tests
             var cache = Run(LocalStore.OpenAsync());
             var part = new TicketPartBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), MetaData = new TicketPartMetaData { ValidPartGuidList = new List<Guid> { Guid.NewGuid() } } };
             using var page = new frm03_TicketPartAccess(cache.ContextGuid, part);
+            _ = page.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(page));
+            page.Show();
+            Run(page.LoadDataAsync(CancellationToken.None));
             Run(page.FetchDataAsync(CancellationToken.None));
 
             Assert.Null(part.MetaData);

@@ -89,12 +89,15 @@ namespace AccountingUi.SiteManagement.Ticket.TicketPart.SubForms
         {
             try
             {
+                if (list == null)
+                    return Task.CompletedTask;
                 TicketPart.MetaData ??= new();
                 TicketPart.MetaData.ValidPartGuidList ??= [];
 
                 TicketPart.MetaData.ValidPartGuidList = list?.Where(q => q.IsChecked).Select(q => q.Guid).ToList();
-                // When nothing is ticked, or nothing was loaded, the whole settings object is
-                // cleared, not just the identifier list.
+                // When nothing is ticked, the whole settings object is cleared, not just the
+                // identifier list. A list not loaded yet (or whose load failed) returns above and
+                // keeps the stored settings.
                 if (TicketPart.MetaData?.ValidPartGuidList?.Any() != true)
                     TicketPart.MetaData = null;
             }
