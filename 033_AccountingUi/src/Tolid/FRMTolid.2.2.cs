@@ -15,11 +15,9 @@ public partial class FRMTolid : FormExtention
     public async void TSBDelete_ButtonClick(object sender, EventArgs e)
     {
         var res = new ReturnedSaveFuncInfo();
+        var removed = false;
         try
         {
-            // Cleared before anything else, so a later close is not treated as leaving unsaved
-            // edits, even if the user declines the delete.
-            IsFormContentsChanged = false;
             if (IsDisposed)
                 return;
 
@@ -36,9 +34,13 @@ public partial class FRMTolid : FormExtention
                     (MessageBoxOptions)MessageBoxOptions.RightAlign) != DialogResult.Yes)
                 return;
 
+            // Cleared only for a confirmed delete, so a declined or skipped delete leaves the form
+            // open with its unsaved edits still flagged.
+            IsFormContentsChanged = false;
             // Any error from removal lands in res, so the finally block decides between showing
             // errors and closing.
             res.AddReturnedValue(await _cls.RemoveAsync(EnSystem.Accounting, 10));
+            removed = true;
         }
         catch (Exception ex)
         {
@@ -49,7 +51,7 @@ public partial class FRMTolid : FormExtention
         {
             if (res.HasError)
                 await this.ShowReturnedSavedFuncInfoAsync(res);
-            else
+            else if (removed)
             {
                 // OK marks the close as confirmed, which stops Dispose from restoring the original
                 // values.
@@ -71,6 +73,7 @@ public partial class FRMTolid : FormExtention
 
             // Unsaved edits must be dealt with first: a new receipt cannot print until saved,
             // while an existing one may print with or without saving.
+            var declined = false;
             if (IsFormContentsChanged)
             {
                 if (_cls.Guid == Guid.Empty)
@@ -100,6 +103,8 @@ public partial class FRMTolid : FormExtention
                         _isLoad = false;
                         BTNSave.PerformClick();
                     }
+                    else
+                        declined = true;
                 }
             }
 
@@ -113,7 +118,7 @@ public partial class FRMTolid : FormExtention
                 f.ShowDialog(this);
             }
 
-            DialogResult = DialogResult.OK;
+            DialogResult = declined ? DialogResult.Cancel : DialogResult.OK;
             Close();
         }
         catch (Exception ex)
