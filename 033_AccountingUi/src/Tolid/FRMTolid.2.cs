@@ -23,11 +23,9 @@ namespace AccountingUi.Tolid
         public async void TSBDelete_ButtonClick(object sender, EventArgs e)
         {
             var res = new ReturnedSaveFuncInfo();
+            var deleted = false;
             try
             {
-                // The changed flag is cleared before any check, so it is cleared even when the
-                // delete is declined or skipped.
-                IsFormContentsChanged = false;
                 if (IsDisposed) return;
                 if (TSBDelete.Enabled == false || TSBDelete.Visible == false) return;
                 if (_cls.Guid == Guid.Empty) return;
@@ -36,7 +34,11 @@ namespace AccountingUi.Tolid
                     MessageBoxIcon.Hand, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign) ==
                     DialogResult.Yes)
                 {
+                    // The changed flag is cleared only for a confirmed delete, so a declined or
+                    // skipped delete leaves the form open with its unsaved edits still flagged.
+                    IsFormContentsChanged = false;
                     res.AddReturnedValue(await _cls.RemoveAsync(PacketParser.Entities.EnSystem.Accounting, 10));
+                    deleted = true;
                 }
             }
             catch (Exception ex)
@@ -46,13 +48,13 @@ namespace AccountingUi.Tolid
             }
             finally
             {
-                // Runs on every path, early returns and a declined prompt included. Any path
-                // without an error closes the form with OK.
+                // Runs on every path, early returns and a declined prompt included. Only a
+                // completed delete without an error closes the form with OK.
                 if (res.HasError)
                 {
                     await this.ShowReturnedSavedFuncInfoAsync(res);
                 }
-                else
+                else if (deleted)
                 {
                     // OK stops Dispose from mapping the original values back into _cls.
                     DialogResult = DialogResult.OK;
