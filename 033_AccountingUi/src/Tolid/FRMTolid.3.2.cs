@@ -44,6 +44,7 @@ public partial class FRMTolid : FormExtention
     private async void Button1_Click(object sender, EventArgs e)
     {
         var returnValue = new ReturnedSaveFuncInfo();
+        var saveBlocked = false;
         try
         {
             BTNSave.Enabled = false;
@@ -112,6 +113,7 @@ public partial class FRMTolid : FormExtention
                 {
                     TCTolid.Focus();
                     BTNSave.Enabled = false;
+                    saveBlocked = true;
                     returnValue.AddError((EnSystem.Accounting),
                         "تا زمانی که مجموع هزینه های تولید و مواد مصرفی با مجموع ارزش ریالی کالاهای تولید شده (بهای تمام شده تولید) برابر نشوند رسید تولید قابل ثبت نخواهد بود");
                     return;
@@ -173,7 +175,7 @@ public partial class FRMTolid : FormExtention
         finally
         {
             // This runs on every exit path, including the early returns above.
-            BTNSave.Enabled = true;
+            BTNSave.Enabled = !saveBlocked;
             if (returnValue.HasError)
             {
                 await this.ShowReturnedSavedFuncInfoAsync(returnValue, "پیغام سیستم");
