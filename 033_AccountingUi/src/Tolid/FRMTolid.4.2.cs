@@ -82,8 +82,15 @@ public partial class FRMTolid : FormExtention
         {
             // The save prompt appears only for changed, still-editable, unconfirmed vouchers whose
             // Official material list has at least one item; otherwise the form closes silently.
-            if (IsFormContentsChanged && BTNSave.Enabled && _cls.SanadSt == SanadSt.Question && (await _cls.GetMavadListAsync(EnSystem.Official))?.ListKala?.Count > 0)
+            if (IsFormContentsChanged && BTNSave.Enabled && _cls.SanadSt == SanadSt.Question)
             {
+                e.Cancel = true;
+                if (!((await _cls.GetMavadListAsync(EnSystem.Official))?.ListKala?.Count > 0))
+                {
+                    IsFormContentsChanged = false;
+                    Close();
+                    return;
+                }
                 var res = MessageBox.Show("مایل به اعمال تغییرات هستید ؟", "هشدار", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button3, MessageBoxOptions.RightAlign);
                 switch (res)
                 {
@@ -93,11 +100,13 @@ public partial class FRMTolid : FormExtention
                         break;
                     case System.Windows.Forms.DialogResult.Yes:
                         BTNSave.PerformClick();
+                        IsFormContentsChanged = false;
                         DialogResult = System.Windows.Forms.DialogResult.OK;
                         Close();
                         break;
                     case System.Windows.Forms.DialogResult.No:
-                        e.Cancel = false;
+                        IsFormContentsChanged = false;
+                        Close();
                         break;
                 }
             }
@@ -117,12 +126,12 @@ public partial class FRMTolid : FormExtention
             decimal sumMavad = 0, sumExport = 0, sumHazine = 0;
             if (_cls != null)
             {
-                // The recalculation reads the Official lists, while the load reads the lists for
-                // the current system value, so the two can total different lists.
-                var sumMavadAsync = await _cls.GetMavadListAsync(EnSystem.Official);
+                // The recalculation reads the lists for the current system value, the same lists
+                // the load reads and the balancing line is added to.
+                var sumMavadAsync = await _cls.GetMavadListAsync(system);
                 sumMavad = sumMavadAsync?.SumKalaKhadamat ?? 0;
                 sumHazine = _cls.HazineList?.Sum(q => q.Price) ?? 0;
-                var SumExportAsync = await _cls.GetExportListAsync(EnSystem.Official);
+                var SumExportAsync = await _cls.GetExportListAsync(system);
                 sumExport = SumExportAsync?.SumKalaKhadamat ?? 0;
             }
 
