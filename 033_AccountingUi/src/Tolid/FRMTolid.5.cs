@@ -25,6 +25,7 @@ namespace AccountingUi.Tolid
         private async void Button1_Click(object sender, EventArgs e)
         {
             var res = new ReturnedSaveFuncInfo();
+            bool saveBlocked = false;
             try
             {
                 try
@@ -80,6 +81,7 @@ namespace AccountingUi.Tolid
                         {
                             TCTolid.Focus();
                             BTNSave.Enabled = false;
+                            saveBlocked = true;
                             res.AddError(system, "تا زمانی که مجموع هزینه های تولید و مواد مصرفی با مجموع ارزش ریالی کالاهای تولید شده (بهای تمام شده تولید) برابر نشوند رسید تولید قابل ثبت نخواهد بود");
                             return;
                         }
@@ -124,8 +126,8 @@ namespace AccountingUi.Tolid
             finally
             {
                 // The finally block runs after every return above, including the validation and
-                // declined-balance returns, so Save always ends enabled.
-                BTNSave.Enabled = true;
+                // declined-balance returns, so Save ends enabled unless balancing was declined.
+                BTNSave.Enabled = !saveBlocked;
                 // Errors added by the early returns or the catch are shown here; the balance label
                 // is refreshed only when none were recorded.
                 if (res.HasError)
