@@ -39,8 +39,6 @@ namespace AccountingUi.Tolid
             try
             {
                 InitializeComponent();
-                Task.Run(() => EntityCache.Mapping.BusinessMappers.Accounting.Tolid.TolidMapper.Instance.MapAsync(ContextGuid, _cls, _originalObject));
-
                 Access = menu;
                 FormExtentions.Initialize(DGHazine, ApllicationSettings.APPSettings.Font);
                 DGridExport.Font = ApllicationSettings.APPSettings.Font;
@@ -49,6 +47,7 @@ namespace AccountingUi.Tolid
                 DGridMavad.ContextGuid = contextGuid;
                 _cls = cls;
                 _isSave = isSave;
+                Task.Run(() => EntityCache.Mapping.BusinessMappers.Accounting.Tolid.TolidMapper.Instance.MapAsync(ContextGuid, _cls, _originalObject));
             }
             catch (Exception ex)
             {
@@ -261,8 +260,11 @@ namespace AccountingUi.Tolid
             {
                 if (Disposing || IsDisposed)
                     return;
-                // The prompt is skipped only when Windows or Task Manager is closing the form and
-                // nothing has changed; in every other case the user is asked. Cancel maps to null,
+                // A close with OK and nothing changed (a finished save or delete) needs no prompt.
+                if (DialogResult == DialogResult.OK && !IsFormContentsChanged)
+                    return;
+                // Otherwise the prompt is skipped only when Windows or Task Manager is closing the
+                // form and nothing has changed; in every other case the user is asked. Cancel maps to null,
                 // Yes to true, and anything else to false.
                 bool? nullable = e.CloseReason is CloseReason.TaskManagerClosing or CloseReason.WindowsShutDown &&
                                  !IsFormContentsChanged ? new bool?(false) : MessageBox.Show("مقادیر جدید ذخیره نشده است آیا مایل به ذخیره هستید؟",
@@ -411,7 +413,7 @@ namespace AccountingUi.Tolid
                 return;
             // _isLoad decides whether the finally block closes the form. It is cleared only when
             // the user declines the warnings dialog.
-            _isLoad = _isSave = true;
+            _isLoad = true;
             var res = new ReturnedSaveFuncInfo();
             var saveTaskComplation = new TaskCompletionSource<bool>();
             // The waiter stays up until saveTaskComplation is completed in the finally block,
