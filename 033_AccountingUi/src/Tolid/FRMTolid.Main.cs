@@ -131,6 +131,7 @@ namespace AccountingUi.Tolid
                     {
                         if (_cls.SanadSt == SanadSt.Draft)
                         {
+                            e.Cancel = true;
                             var ordBMainClass =
                                 await ((BaseTolidBusiness)_cls).GetMavadListAsync(EnSystem.Accounting);
                             if (ordBMainClass?.ListKala?.Count > 0)
@@ -150,13 +151,20 @@ namespace AccountingUi.Tolid
                                         // Yes saves through the button's own handler, then closes
                                         // with an OK result.
                                         BTNSave.PerformClick();
+                                        IsFormContentsChanged = false;
                                         DialogResult = DialogResult.OK;
                                         Close();
                                         break;
                                     case DialogResult.No:
-                                        e.Cancel = false;
+                                        IsFormContentsChanged = false;
+                                        Close();
                                         break;
                                 }
+                            }
+                            else
+                            {
+                                IsFormContentsChanged = false;
+                                Close();
                             }
                         }
                     }
@@ -195,6 +203,7 @@ namespace AccountingUi.Tolid
                 if (export != hazinehExtra + sumKalaKhadamat)
                 {
                     var amount = export -hazinehExtra- sumKalaKhadamat;
+                    if (Math.Round(amount) == 0) return;
                     // Math.Round rounds to a whole number, with midpoints going to the even value:
                     // 50.5 becomes 50.
                     var tolidHazineBusiness = new TolidHazineBusiness(ContextGuid)
