@@ -106,14 +106,14 @@ namespace AccountingUi.TransferMali.Classes
                 // The voucher build gets a fresh 60-second token, separate from the ones used for
                 // progress reporting.
                 var invokeTkn = cl_ProgressBar.Token;
-                // The voucher build is fire-and-forget: its result and exceptions are not awaited,
-                // so this method returns and reports success before the voucher exists.
-                async void StartChequeMMojodTransferAsync()
+                // The voucher build is awaited, so its exceptions reach the catch below and this
+                // method reports its result only after the voucher exists.
+                async System.Threading.Tasks.Task StartChequeMMojodTransferAsync()
                 {
                     var sanadList = await EntityCache.Business.ReceptionCheckBusiness.BuildTransferMSanad(ContextGuidTransferMaliYear, EntityCache.Business.Accounting.CashierBusiness.GetCurrentCashierGuid(ContextGuid), EnSystem.SabtVaEdareAsnad, false, list, true, false, null, invokeTkn);
                 }
 
-                System.Threading.Tasks.Task.Run(StartChequeMMojodTransferAsync);
+                await System.Threading.Tasks.Task.Run(StartChequeMMojodTransferAsync);
 
 
                 userGuid = Guid.Empty;
