@@ -169,9 +169,8 @@ namespace AccountingUi.TransferMali.Classes
                         _bProMelli.Status = PacketParser.Entities.ENUMCheck.PardakhteShode;
                         _bProMelli.MasterGuid = null;
                         _bProMelli.SanadNo = null;
-                        // This call is not awaited, so it may still be running when SaveAsync
-                        // starts.
-                        _bProMelli.UpdateKhazeneTypeGuidThreadAsync(default);
+                        // This call is awaited, so it has finished before SaveAsync starts.
+                        await _bProMelli.UpdateKhazeneTypeGuidThreadAsync(default);
                         res.AddReturnedValue(await _bProMelli.SaveAsync());
                         tknCheqMPardakht?.Cancel();
                         // Unlike the received-cheque transfer, this progress token lasts only 20
