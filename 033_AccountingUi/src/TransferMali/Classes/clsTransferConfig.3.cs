@@ -39,6 +39,7 @@ public partial class clsTransferConfig
 					DateFrom = ChequeMDate
 				});
 				Guid currentCashierGuid = CashierBusiness.GetCurrentCashierGuid(ContextGuid);
+				Guid defaultCashierGuid = currentCashierGuid;
 				// Rows are read from the closing year but mapped into the new year's context.
 				List<ReceptionCheckBusiness> listCheck = await EntityCache.Mapping.BusinessMappers.ReceptionCheckMapper.Instance.MapListAsync(ContextGuidTransferMaliYear, listKharj, new List<ReceptionCheckBusiness>());
 				// Cheque saves below use the new year's detail accounts and cashiers, so nothing
@@ -47,6 +48,7 @@ public partial class clsTransferConfig
 				foreach (ReceptionCheckBusiness receptionCheck in listCheck ?? new List<ReceptionCheckBusiness>())
 				{
 					currCount++;
+					currentCashierGuid = defaultCashierGuid;
 					// These defaults reach KharjKardanAsync when neither source has a match. They
 					// are the current cashier, an empty Moein and no Tafsil.
 					Guid moeinGuid = Guid.Empty;
@@ -75,7 +77,7 @@ public partial class clsTransferConfig
 						IEnumerable<PardakhtCheckMBusiness> enumerable2 = await PardakhtCheckMBusiness.GetAllAsync(ContextGuid, ((BaseKhazaneDetail)receptionCheck).Guid);
 						if (enumerable2 != null && enumerable2.Any())
 						{
-							PardakhtCheckMBusiness pardakhtCheckMBusiness = enumerable2.First((PardakhtCheckMBusiness q) => q.MasterGuid != Guid.Empty);
+							PardakhtCheckMBusiness? pardakhtCheckMBusiness = enumerable2.FirstOrDefault((PardakhtCheckMBusiness q) => q.MasterGuid != Guid.Empty);
 							if (pardakhtCheckMBusiness != null)
 							{
 								PardakhtBusiness obj2 = await PardakhtBusiness.GetAsync(ContextGuid, pardakhtCheckMBusiness.MasterGuid, true);
