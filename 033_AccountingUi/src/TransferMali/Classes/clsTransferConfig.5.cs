@@ -66,9 +66,9 @@ namespace AccountingUi.TransferMali.Classes
                             .FirstOrDefault();
                     if (mBusiness != null)
                     {
-                        // A null DebitTafsilGuid throws here, and the catch below then ends the
-                        // whole loop.
-                        debitTafsilGuid = (Guid)mBusiness.DebitTafsilGuid;
+                        // A null DebitTafsilGuid leaves debitTafsilGuid empty, so no hand-over is
+                        // re-recorded for this cheque.
+                        debitTafsilGuid = mBusiness.DebitTafsilGuid ?? Guid.Empty;
                         // This overwrites the shared cashierGuid, so later cheques without a
                         // hand-over operation use this value.
                         cashierGuid = mBusiness.CashierGuid;
@@ -189,7 +189,7 @@ namespace AccountingUi.TransferMali.Classes
                         ret.AddReturnedValue(await crm.SaveAsync(EnSystem.Transfer));
                     }
 
-                if (TransferWaiter?.ChequeMVagozar?.PercentageAction != null)
+                if (TransferWaiter?.ChequeMEnteghali?.PercentageAction != null)
                 {
                     tpcts?.Cancel();
                     tpcts = new CancellationTokenSource(60000);
@@ -205,15 +205,15 @@ namespace AccountingUi.TransferMali.Classes
             }
             finally
             {
-                TransferWaiter.ChequeMVagozar.Result.AddReturnedValue(ret);
-                TransferWaiter.ChequeMVagozar.TaskStatus.TrySetResult(!ret.HasError);
+                TransferWaiter.ChequeMEnteghali.Result.AddReturnedValue(ret);
+                TransferWaiter.ChequeMEnteghali.TaskStatus.TrySetResult(!ret.HasError);
                 TransferWaiter.ReturnedResult.AddReturnedValue(ret);
                 // This end signal goes out even after an error.
-                if (TransferWaiter?.ChequeMVagozar?.PercentageAction != null)
+                if (TransferWaiter?.ChequeMEnteghali?.PercentageAction != null)
                 {
                     tpcts?.Cancel();
                     tpcts = new CancellationTokenSource(60000);
-                    Task.Run(() => TransferWaiter?.ChequeMVagozar?.PercentageAction(
+                    Task.Run(() => TransferWaiter?.ChequeMEnteghali?.PercentageAction(
                         new PacketParser.EventArgs.PercenteCompletedEventArgs(0, 0, "", tpcts.Token)));
                 }
             }
