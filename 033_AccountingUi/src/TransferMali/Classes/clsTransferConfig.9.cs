@@ -266,7 +266,7 @@ namespace AccountingUi.TransferMali.Classes
                     totalTaxTimer = new CancellationTokenSource(60000);
                     var cahceInvokeToken = totalTaxTimer.Token;
 
-                    TransferWaiter.Tax.PercentageAction(new PercenteCompletedEventArgs(taxes.Count(), taxes.Count(), "", cahceInvokeToken));
+                    TransferWaiter.Tax.PercentageAction(new PercenteCompletedEventArgs(taxes?.Count() ?? 0, taxes?.Count() ?? 0, "", cahceInvokeToken));
                 }
                 totalTaxTimer = null;
 
