@@ -44,13 +44,16 @@ namespace AccountingUi.TransferMali.Classes
                 ContextGuidTransferMaliYear = Guid.NewGuid().ToString();
 
                 // The key is already replaced here, so a failed database check leaves a fresh key
-                // with no cache and returns a result with no error.
+                // with no cache and returns a result carrying an error.
                 if (!await CheckNewYearDataBaseAsync())
+                {
+                    result.AddError(PacketParser.Utilities.GetTranslate("اتصال به پایگاه داده سال مالی انتخاب شده ممکن نیست"));
                     return result;
+                }
 
                 IBazsazi bazsazi = AccountingBazsaziInstanceFactory.Get(ContextGuidTransferMaliYear, token);
                 var webContextHolder = WebContextHolder.GetWebContextHolder(ContextGuidTransferMaliYear);
-                var persistence = new PersistenceAggregatorAccountingVersion6(PacketParser.Extensions.GetSqlConnectionString(ContextGuid), webContextHolder);
+                var persistence = new PersistenceAggregatorAccountingVersion6(NewYearConnectionString, webContextHolder);
                 var userInterfaceAggregator = new UserInterfaceAggregator(ContextGuidTransferMaliYear, ENSource.Desktop, Owner, persistence);
 
                 var initResult = await bazsazi.InitCacheAsync(ContextGuidTransferMaliYear, NewYearConnectionString, false, Owner, userInterfaceAggregator);
