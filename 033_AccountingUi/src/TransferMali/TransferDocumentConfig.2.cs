@@ -727,6 +727,7 @@ namespace AccountingUi.TransferMali
 
                 res.AddReturnedValue(await transfer.StartTransferAsync());
 
+                if (res.HasError || !RemoveDocumentAfterTransfer) return res;
                 foreach (var item in operationList ?? new List<EntityCache.Business.Accounting.PrdAnbarGardaniReportBusiness>())
                 {
                     var prdAnbarGardani = await EntityCache.Business.Accounting.PrdAnbarGardaniBusiness.GetAsync(ContextGuid, item.Guid, token);
