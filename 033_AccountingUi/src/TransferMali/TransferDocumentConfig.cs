@@ -215,8 +215,9 @@ namespace AccountingUi.TransferMali
 
                     // Passing a guid sends only this one record, with the reverse flag and fixed
                     // description set. Its path never deletes the source record.
-                    res.AddReturnedValue(await TransferAnbarGardaniAsync(report.Guid),
-                        ReturnedState.None, nameof(TransferAsync));
+                    if (report != null)
+                        res.AddReturnedValue(await TransferAnbarGardaniAsync(report.Guid),
+                            ReturnedState.None, nameof(TransferAsync));
                 }
 
                 // From here on, no step checks res.HasError. Every selected type is attempted, and
