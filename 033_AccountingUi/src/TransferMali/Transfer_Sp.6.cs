@@ -105,10 +105,9 @@ namespace AccountingUi.TransferMali
                             var mdItem = md.OrderByDescending(q => q.Ordinal).FirstOrDefault(q => q.NewState == ENUMCheck.vosolshode);
                             if (mdItem != null)
                             {
-                                // DebitTafsilGuid is read with .Value, so a matching operation
-                                // without a debit tafsil throws and ends the whole transfer
-                                // through the catch.
-                                tafsilGuid = mdItem.DebitTafsilGuid.Value;
+                                // A matching operation without a debit tafsil leaves tafsilGuid
+                                // empty, so no collection operation is recreated for it.
+                                tafsilGuid = mdItem.DebitTafsilGuid ?? Guid.Empty;
                                 cashierGuid = mdItem.CashierGuid;
                             }
                         }
@@ -202,6 +201,8 @@ namespace AccountingUi.TransferMali
 
                 if (config.ChequeKharjShode)
                 {
+                    await Task.WhenAll(transferAggregtor.Tafsil.Task, transferAggregtor.Cashier.Task);
+
                     var m = await EntityCache.Business.ReceptionCheckBusiness
                         .GetAllAsync(oldContextGuid, new ReceptionChequeFilter { Status = ENUMCheck.kharjshode });
                     var t = await EntityCache.Mapping.BusinessMappers.ReceptionCheckMapper.Instance
