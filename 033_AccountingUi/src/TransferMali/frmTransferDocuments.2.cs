@@ -239,14 +239,14 @@ namespace AccountingUi.TransferMali
                         var c1 = SqlListMaliYears.ListMaliYearsInstance?.MaliYear?.Where(q => q.TypeApp == ENSource.Hesabdari)
                             ?.OrderByDescending(q => q.CreateTime)?.ToList();
                         FrmValidMaliYear d = new FrmValidMaliYear(ContextGuid, c1);
-                        // Any result other than OK leaves mali null. The steps below still run in
-                        // that case.
+                        // Any result other than OK leaves mali null, and the steps below do not run
+                        // in that case.
                         if(d.ShowDialog() == DialogResult.OK)
                             mali = d.SelectdItem;
                         d.Dispose();
-                        // With no year chosen, the connection string is empty, so opening the
-                        // connection fails. That failure is logged and recorded, so HasError is
-                        // true when the finally block runs.
+                        if (mali == null)
+                            return;
+                        // The index is dropped in the chosen year before any data is written there.
                         ReturnedSaveFuncInfo returnedInfo = await RemoveConstraintAsync(mali?.ConnectionString ?? "");
                         returnSaveInfo.AddReturnedValue(returnedInfo);
                         // Each operation row supplies whether it is moved and the status it gets
