@@ -351,9 +351,15 @@ namespace AccountingUi.TransferMali
 
                 frm.Dispose();
 
+                if (source == null)
+                {
+                    status = 1;
+                    return;
+                }
+
                 // Drops the SanadNo index in the chosen target database before anything is copied.
-                // A failure here only adds to ret and does not stop the transfer below. Without a
-                // chosen target, source is null and the connection string falls back to "".
+                // A failure here only adds to ret and does not stop the transfer below. A run
+                // without a chosen target has already stopped above as a cancel.
                 ret.AddReturnedValue(await RemoveConstraintAsync(source?.ConnectionString ?? ""));
 
                 // One flag per base-data checkbox, plus the date range and the opening and
