@@ -53,7 +53,8 @@ namespace AccountingUi.Ui.Accounting.Payment.FileInfo
                     }
                     else if (Clipboard.ContainsImage())
                     {
-                        ProcessClipboardImage();
+                        using var img = Clipboard.GetImage();
+                        ProcessImage(img);
                     }
                 }
             }
@@ -110,7 +111,8 @@ namespace AccountingUi.Ui.Accounting.Payment.FileInfo
                 }
                 else if (e.Data.GetDataPresent(DataFormats.Bitmap) || e.Data.GetDataPresent(DataFormats.Dib))
                 {
-                    ProcessClipboardImage();
+                    // The dropped image itself is saved; it stays owned by the drag source.
+                    ProcessImage(e.Data.GetData(DataFormats.Bitmap, true) as Image);
                 }
 
             }
@@ -120,13 +122,12 @@ namespace AccountingUi.Ui.Accounting.Payment.FileInfo
             }
         }
         /// <summary>
-        ///  تصویر کلیپ‌بورد در یک فایل موقت ذخیره می شود
+        ///  تصویر کلیپ‌بورد یا تصویر رها شده در یک فایل موقت ذخیره می شود
         /// </summary>
-        private void ProcessClipboardImage()
+        private void ProcessImage(Image img)
         {
             try
             {
-                var img = Clipboard.GetImage();
                 if (img == null)
                 {
                     // An empty string tells listeners that no file is selected.
@@ -140,7 +141,6 @@ namespace AccountingUi.Ui.Accounting.Payment.FileInfo
                 string tempPath = Path.Combine(Path.GetTempPath(), fileName);
                 Directory.CreateDirectory(Path.GetTempPath());
                 img.Save(tempPath, System.Drawing.Imaging.ImageFormat.Png);
-                img.Dispose();
                 SelectedFilePath = tempPath;
             }
             catch (Exception ex)
