@@ -263,6 +263,7 @@ public class FRMUserMain : LkUiFactory
                     btn_add.PerformClick();
                     break;
                 case Keys.Delete:
+                    if (TxtSerach.Focused) break;
                     btn_delete.PerformClick();
                     break;
                 case Keys.F7:
