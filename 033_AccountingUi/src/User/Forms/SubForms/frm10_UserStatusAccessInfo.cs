@@ -39,7 +39,7 @@ namespace AccountingUi.User.Forms.SubForms
                     ;
                 if (IsDisposed || token.IsCancellationRequested) return;
 
-                // BeginInvoke throws until the window handle exists, so poll every 100 ms,
+                // Invoke throws until the window handle exists, so poll every 100 ms,
                 // rechecking disposal and cancellation after each wait.
                 while (!IsHandleCreated)
                 {
@@ -49,7 +49,8 @@ namespace AccountingUi.User.Forms.SubForms
 
                 if (IsDisposed || token.IsCancellationRequested) return;
 
-                BeginInvoke(new Action(() =>
+                Task initTask = null;
+                Invoke(new Action(() =>
                 {
                     // Checked again on the UI thread because the form may have closed or the token
                     // been cancelled while the call was queued.
@@ -57,10 +58,9 @@ namespace AccountingUi.User.Forms.SubForms
 
                     try
                     {
-                        // The panel's init runs on a pool thread and is not awaited, so its
-                        // exceptions never reach these catch blocks and cancellation cannot stop
-                        // it.
-                        Task.Run(() => ucSanadStatusAccess1.InitAsync(ContextGuid, User, listStatus));
+                        // The panel's init starts on the UI thread; its task is awaited below so
+                        // its exceptions reach the outer catch blocks.
+                        initTask = ucSanadStatusAccess1.InitAsync(ContextGuid, User, listStatus);
                     }
                     catch (OperationCanceledException) { }
                     catch (Exception ex)
@@ -68,6 +68,7 @@ namespace AccountingUi.User.Forms.SubForms
                         WebErrorLog.Instance.StartLog(ex);
                     }
                 }));
+                if (initTask != null) await initTask;
             }
             catch (OperationCanceledException) { } // Task was cancelled - normal behavior
             catch (Exception ex)
