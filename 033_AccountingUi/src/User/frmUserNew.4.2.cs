@@ -33,38 +33,40 @@ namespace AccountingUi.User
 
                 var items = await GetCashiersAsync(token);
 
-                // The list is cleared and filled from the awaited continuation. This method is
-                // started through Task.Run in InitAsync, so that continuation may not be on the UI
-                // thread.
-                this.lstCashiers.Items.Clear();
-
-                foreach (var pos in items)
+                // The list is cleared and filled on the UI thread. This method is started through
+                // Task.Run in InitAsync, so the awaited continuation may not be on the UI thread.
+                this.InvokeIfRequired(() =>
                 {
-                    var itm = lstCashiers.Items.Add(pos.Name);
-                    // Tag holds the register Guid. The matching loop below casts it back to Guid,
-                    // so every item added here must carry one.
-                    itm.Tag = pos.Guid;
-                    itm.Checked = pos.Check;
-                    itm.BackColor = Color.White;
-                }
+                    this.lstCashiers.Items.Clear();
 
-                if (this.IsDisposed || token.IsCancellationRequested)
-                    return;
-
-                // For each allowed Guid, every row is scanned, which costs allowed × rows
-                // comparisons. Ids with no matching row are ignored.
-                if (_user.UserAccess.ListPosDeviceUid.Any())
-                    foreach (var posId in _user.UserAccess.ListPosDeviceUid)
+                    foreach (var pos in items)
                     {
+                        var itm = lstCashiers.Items.Add(pos.Name);
+                        // Tag holds the register Guid. The matching loop below casts it back to Guid,
+                        // so every item added here must carry one.
+                        itm.Tag = pos.Guid;
+                        itm.Checked = pos.Check;
+                        itm.BackColor = Color.White;
+                    }
 
-                        foreach (ListViewItem itemPos in lstCashiers.Items)
+                    if (this.IsDisposed || token.IsCancellationRequested)
+                        return;
+
+                    // For each allowed Guid, every row is scanned, which costs allowed × rows
+                    // comparisons. Ids with no matching row are ignored.
+                    if (_user.UserAccess.ListPosDeviceUid.Any())
+                        foreach (var posId in _user.UserAccess.ListPosDeviceUid)
                         {
 
-                            if ((Guid)itemPos.Tag != posId) continue;
+                            foreach (ListViewItem itemPos in lstCashiers.Items)
+                            {
 
-                            itemPos.Checked = true;
+                                if ((Guid)itemPos.Tag != posId) continue;
+
+                                itemPos.Checked = true;
+                            }
                         }
-                    }
+                });
             }
             catch (Exception ex)
             {
