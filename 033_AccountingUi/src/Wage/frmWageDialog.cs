@@ -179,9 +179,11 @@ namespace AccountingUi.Wage
             try
             {
                 var wageModel = await WageBusiness.GetAsync(ContextGuid, Havale?.WageGuid ?? Guid.Empty);
-                // With no stored fee found, the dialog stays open.
+                // With no stored fee found, the dialog closes without the selection screen.
                 if (wageModel == null)
                 {
+                    DialogResult = DialogResult.Cancel;
+                    Close();
                     return;
                 }
 
