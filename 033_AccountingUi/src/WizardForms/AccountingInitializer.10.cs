@@ -59,6 +59,7 @@ public class AccountingInitializer : IMaliYear
     }
 
     private static TaskCompletionSource<bool> _attachmentTask;
+    private static readonly SemaphoreSlim _skuSlugLock = new(1, 1);
 
 
     /// <summary>
@@ -189,9 +190,10 @@ public class AccountingInitializer : IMaliYear
             var taskList = new List<Task>();
             foreach (var item in ls)
             {
-                // Full products are loaded one at a time, but up to 20 saves run at once. When the
-                // list reaches 20, one finished task is awaited and removed before another is
-                // added.
+                // Full products are loaded one at a time, and up to 20 save tasks are pending at
+                // once; the lock lets only one probe and save at a time, so two products of the
+                // same name never take the same slug or SKU. When the list reaches 20, one
+                // finished task is awaited and removed before another is added.
                 taskList.Add(FixProductSkuAndSlugAsync_(contextGuid, await item.GetFullProductAsync()));
                 if (taskList.Count < 20) continue;
                 var task = await Task.WhenAny(taskList);
@@ -216,6 +218,7 @@ public class AccountingInitializer : IMaliYear
 
     private async Task FixProductSkuAndSlugAsync_(string contextGuid, ProductBusiness item)
     {
+        await _skuSlugLock.WaitAsync();
         try
         {
             if (item == null) return;
@@ -250,6 +253,10 @@ public class AccountingInitializer : IMaliYear
         catch (Exception exception)
         {
             Log.Error(exception, "");
+        }
+        finally
+        {
+            _skuSlugLock.Release();
         }
     }
 
