@@ -325,7 +325,6 @@ public partial class AccountingInitializer : IMaliYear
          Task.Run(() => cusSnifts.InsertCustomers());
 
 
-         connectionString = null;
          bazsaziFactoriesAccounting = null;
          ver = null;
          transferAggregator = null;
