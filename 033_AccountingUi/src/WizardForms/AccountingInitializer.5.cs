@@ -122,9 +122,10 @@ namespace AccountingUi.WizardForms
                     // The old ledger code must be captured before it is overwritten, because
                     // sub-ledger codes are rewritten from it.
                     int oldHesabGroupCode = kol.Code;
-                    // The ledger code is rewritten as text, replacing the old group code with the
-                    // new one. For example, with an old group code of 3, ledger 31 becomes 811.
-                    kol.Code = Utilities.ParseToInt(kol.Code.ToString().Replace(hesabGroupCode.ToString(), _hesabGroup.Code.ToString()));
+                    // The ledger code is rewritten as text, replacing the leading old group code
+                    // with the new one. For example, with an old group code of 3, ledger 31 becomes
+                    // 811.
+                    kol.Code = kol.Code.ToString().StartsWith(hesabGroupCode.ToString()) ? Utilities.ParseToInt(_hesabGroup.Code.ToString() + kol.Code.ToString().Substring(hesabGroupCode.ToString().Length)) : kol.Code;
                     kol.ServerStatus = ServerStatusForClient.روی_همین_سرور_وجود_ندارد;
                     ReturnedSaveFuncInfo retSaveKol =
                         await kol.SaveAsync(EnSystem.HotelAccounting, canSyncToServer: true, discardCode: false, priority: Priority.Medium);
@@ -132,7 +133,7 @@ namespace AccountingUi.WizardForms
 
                     // When a ledger save fails, its sub-ledgers are left untouched. The
                     // accumulated error also keeps the flag unset.
-                    if (returnedSaveFuncInfo.HasError)
+                    if (retSaveKol.HasError)
                         continue;
 
 
@@ -146,7 +147,7 @@ namespace AccountingUi.WizardForms
                     {
                         // Sub-ledger codes are rewritten using the ledger's old and new codes. For
                         // example, with ledger 31 now 811, sub-ledger 3105 becomes 81105.
-                        hid.Code = Utilities.ParseToInt(hid.Code.ToString().Replace(oldHesabGroupCode.ToString(), kol.Code.ToString()));
+                        hid.Code = hid.Code.ToString().StartsWith(oldHesabGroupCode.ToString()) ? Utilities.ParseToInt(kol.Code.ToString() + hid.Code.ToString().Substring(oldHesabGroupCode.ToString().Length)) : hid.Code;
                         hid.ServerStatus = ServerStatusForClient.روی_همین_سرور_وجود_ندارد;
 
                         ReturnedSaveFuncInfo retSaveTafzili =
@@ -172,7 +173,7 @@ namespace AccountingUi.WizardForms
         {
             try
             {
-                string key = "Duplicate_Options_ProductAttribute";
+                string key = "Add_Duplicate_Options_ProductAttribute";
                 string fixedAll = await LocalSettingBusiness.GetAsync(contextGuid, key, true);
                 if (Utilities.ParseToBoolean(fixedAll,false))
                     return;
