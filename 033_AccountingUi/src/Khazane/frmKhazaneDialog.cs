@@ -107,6 +107,8 @@ namespace AccountingUi.Khazane
             }
         }
         private bool _isDisposed;
+        // Set by the entry buttons: a second click while the first one's amount loads opens nothing.
+        private bool _isBusy;
         /// <summary>
         /// Also true once Dispose has started, so the polling loops stop before the base flag is
         /// set.
@@ -306,6 +308,8 @@ namespace AccountingUi.Khazane
         {
             try
             {
+                if (_isBusy)
+                    return;
                 Close();
                 Dispose();
             }
@@ -339,7 +343,9 @@ namespace AccountingUi.Khazane
                         btnChequeSh.PerformClick();
                         break;
                     case Keys.F4:
-                        btnChequeM.PerformClick();
+                        // The third-party cheque button is hidden for a receipt, and so is its key.
+                        if (Master.Type != EnKhazaneMaster.Reception)
+                            btnChequeM.PerformClick();
                         break;
                     case Keys.F5:
                         btnEnteghal.PerformClick();
@@ -364,6 +370,9 @@ namespace AccountingUi.Khazane
         {
             try
             {
+                if (_isBusy)
+                    return;
+                _isBusy = true;
                 var price = await SetPrice(CancellationToken.None);
                 if (Master.Type == EnKhazaneMaster.Reception)
                 {
@@ -389,6 +398,7 @@ namespace AccountingUi.Khazane
             }
             catch (Exception ex)
             {
+                _isBusy = false;
                 Log.Error(ex, "");
             }
         }
@@ -397,6 +407,9 @@ namespace AccountingUi.Khazane
         {
             try
             {
+                if (_isBusy)
+                    return;
+                _isBusy = true;
                 var price = await SetPrice(CancellationToken.None);
                 if (Master.Type == EnKhazaneMaster.Reception)
                 {
@@ -421,6 +434,7 @@ namespace AccountingUi.Khazane
             }
             catch (Exception ex)
             {
+                _isBusy = false;
                 Log.Error(ex, "");
             }
         }
@@ -429,6 +443,9 @@ namespace AccountingUi.Khazane
         {
             try
             {
+                if (_isBusy)
+                    return;
+                _isBusy = true;
                 if (Master.Type == EnKhazaneMaster.Reception)
                 {
                     var x = new ReceptionCheckBusiness(ContextGuid) { Status = ENUMCheck.Mojod };
@@ -485,6 +502,7 @@ namespace AccountingUi.Khazane
             }
             catch (Exception ex)
             {
+                _isBusy = false;
                 Log.Error(ex, "");
             }
         }
@@ -496,6 +514,9 @@ namespace AccountingUi.Khazane
         {
             try
             {
+                if (_isBusy)
+                    return;
+                _isBusy = true;
                 KhazaneDetail = new PardakhtCheckMBusiness(ContextGuid);
                 var frm = new frmChequeM(ContextGuid, KhazaneDetail, Master, Access, ChequeMGuidList);
                 if (frm.ShowDialog(this) != DialogResult.OK)
@@ -509,6 +530,7 @@ namespace AccountingUi.Khazane
             }
             catch (Exception ex)
             {
+                _isBusy = false;
                 Log.Error(ex, "");
             }
         }
@@ -517,6 +539,9 @@ namespace AccountingUi.Khazane
         {
             try
             {
+                if (_isBusy)
+                    return;
+                _isBusy = true;
                 var price = await SetPrice(CancellationToken.None);
                 var document = Document.PardakhtNaghd;
                 if (Master.Type == EnKhazaneMaster.Reception)
@@ -540,6 +565,7 @@ namespace AccountingUi.Khazane
             }
             catch (Exception ex)
             {
+                _isBusy = false;
                 Log.Error(ex, "");
             }
         }
