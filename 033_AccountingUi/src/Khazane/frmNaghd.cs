@@ -130,7 +130,7 @@ namespace AccountingUi.Khazane
                             TXTNaghdiDesc.Text = khaz.Description;
 
                             TXTNaghdiDay.Select(0, TXTNaghdiDay.Text.Length);
-                            NaghdiDate = Naghd.DateM.ToString();
+                            NaghdiDate = $"{(int)TXTNaghdiYear.Value}/{(int)TXTNaghdiMonth.Value}/{(int)TXTNaghdiDay.Value} {(int)N_H.Value}:{(int)N_M.Value}";
                             TXTNaghd_Price.Text = Price.ToString() ?? "0";
                         }
                         else
@@ -158,7 +158,7 @@ namespace AccountingUi.Khazane
                             }
 
                             TXTNaghdiDay.Select(0, TXTNaghdiDay.Text.Length);
-                            NaghdiDate = Naghd.DateM.ToString();
+                            NaghdiDate = $"{(int)TXTNaghdiYear.Value}/{(int)TXTNaghdiMonth.Value}/{(int)TXTNaghdiDay.Value} {(int)N_H.Value}:{(int)N_M.Value}";
                         }
 
                         SetDateUi();
