@@ -359,6 +359,7 @@ namespace AccountingUi.Kiosk.DarkMode.Classes
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
 
         }
