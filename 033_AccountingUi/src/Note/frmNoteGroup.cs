@@ -193,7 +193,7 @@ namespace AccountingUi.Note
 
                 // SelectedValue holds the Guid because the combo's ValueMember is "Guid". A group
                 // cannot be chosen as its own parent.
-                if (CMBGP.SelectedValue != null && _currentObject.Guid == (Guid)CMBGP.SelectedValue)
+                if (CB_GRP_Farei.Checked == true && CMBGP.SelectedValue != null && _currentObject.Guid == (Guid)CMBGP.SelectedValue)
                 {
                     MessageBox.Show(PacketParser.Utilities.GetTranslate("گروه و زیرگروه نمی توانند یکسان باشند"), PacketParser.Utilities.GetTranslate("خطا"), MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign);
                     CMBGP.Focus();
@@ -215,6 +215,10 @@ namespace AccountingUi.Note
                         _currentObject.ParentGuid = Guid.Empty;
                     }
 
+                }
+                else
+                {
+                    _currentObject.ParentGuid = Guid.Empty;
                 }
 
 
