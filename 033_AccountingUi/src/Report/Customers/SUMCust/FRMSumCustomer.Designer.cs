@@ -118,19 +118,19 @@ public class FRMSumCustomer : AccountingBaseForm
     {
         try
         {
-            _listDataForDisplay = _listData;
+            IEnumerable<KardexCustomerModel>? listDataForDisplay = _listData;
             if (SelectedGroupGuid != Guid.Empty)
-                _listDataForDisplay = _listDataForDisplay?.Where(q => q.GroupGuid == SelectedGroupGuid);
+                listDataForDisplay = listDataForDisplay?.Where(q => q.GroupGuid == SelectedGroupGuid);
             IEnumerable<string>? words = _searchString == null ? null : PacketParser.Text.SplitString(_searchString, " /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:")?.Distinct();
             foreach (string item in words ?? new List<string>())
             {
                 if (string.IsNullOrEmpty(item?.Trim())) continue;
-                _listDataForDisplay = _listDataForDisplay?.Where(x => PacketParser.Text.StringComparisons(x.TafsilCode, item, StringComparison.OrdinalIgnoreCase) ||
+                listDataForDisplay = listDataForDisplay?.Where(x => PacketParser.Text.StringComparisons(x.TafsilCode, item, StringComparison.OrdinalIgnoreCase) ||
                                                     PacketParser.Text.StringComparisons(x.TafsilName, item, StringComparison.OrdinalIgnoreCase));
             }
 
             if (IsDisposed || token.IsCancellationRequested) return;
-            _listDataForDisplay = _listDataForDisplay?.ToSortableBindingList(token);
+            listDataForDisplay = listDataForDisplay?.ToSortableBindingList(token);
             if (IsDisposed || token.IsCancellationRequested) return;
 
             while (!IsHandleCreated)
@@ -145,6 +145,7 @@ public class FRMSumCustomer : AccountingBaseForm
                 try
                 {
                     if (IsDisposed || token.IsCancellationRequested) return;
+                    _listDataForDisplay = listDataForDisplay;
                     SpKardexCustomerGardeshBetweenBindingSource.DataSource = _listDataForDisplay;
                 }
                 catch (Exception ex)
