@@ -113,7 +113,7 @@ namespace AccountingUi.Report.Filter_Forms
 				var curCash =await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
 				if (CMSDate.Checked != curCash.Settings.OtherSettings.PardakhtDisplayDate) CMSDate.Checked = curCash.Settings.OtherSettings.PardakhtDisplayDate;
 				if (CMSDescription.Checked != curCash.Settings.OtherSettings.PardakhtDisplayDescription) CMSDescription.Checked = curCash.Settings.OtherSettings.PardakhtDisplayDescription;
-				if (CMSHesab.Checked != curCash.Settings.OtherSettings.PardakhtDisplayHesab) CMSHesab.Checked = curCash.Settings.OtherSettings.PardakhtDisplayHesab;
+				if (_CustGuid == Guid.Empty && CMSHesab.Checked != curCash.Settings.OtherSettings.PardakhtDisplayHesab) CMSHesab.Checked = curCash.Settings.OtherSettings.PardakhtDisplayHesab;
 				if (CMSNumber.Checked != curCash.Settings.OtherSettings.PardakhtDisplayNumber) CMSNumber.Checked = curCash.Settings.OtherSettings.PardakhtDisplayNumber;
 				if (CMSPrice.Checked != curCash.Settings.OtherSettings.PardakhtDisplayPrice) CMSPrice.Checked = curCash.Settings.OtherSettings.PardakhtDisplayPrice;
 				if (CMSUser.Checked != curCash.Settings.OtherSettings.PardakhtDisplayUser) CMSUser.Checked = curCash.Settings.OtherSettings.PardakhtDisplayUser;
@@ -553,10 +553,10 @@ namespace AccountingUi.Report.Filter_Forms
 		public async void ذخیرهتنظیماتفرمToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			var res = new ReturnedSaveFuncInfo();
-			var curCash =await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
 			
 			try
 			{
+				var curCash =await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
 				if (_reception)
 				{
 					curCash.Settings.OtherSettings.ReceptionDisplayDate = CMSDate.Checked;
