@@ -159,7 +159,8 @@ namespace AccountingUi.Report.UC.NewUserControls
                 _token?.Cancel();
                 _token = new CancellationTokenSource(60000);
                 var token = _token.Token;
-                Task.Run(() => GetAsync(TXTCode.Text.ParseToLong(), token));
+                var code = TXTCode.Text.ParseToLong();
+                Task.Run(() => GetAsync(code, token));
             }
             catch (Exception exception)
             {
