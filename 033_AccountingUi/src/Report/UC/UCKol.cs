@@ -100,9 +100,9 @@ namespace AccountingUi.Report.UC
         }
 
         /// <summary>
-        /// In range mode a box that parses to 0 reads as 1. With all accounts chosen this returns
-        /// 9999999, so with Code_1 at 0 the choice reads as the range 0 to 9999999. Single-code
-        /// mode returns 0.
+        /// In range mode a box that parses to 0 reads as 9999999, the same open end as all accounts.
+        /// With all accounts chosen this returns 9999999, so with Code_1 at 0 the choice reads as the
+        /// range 0 to 9999999. Single-code mode returns 0.
         /// </summary>
         public long Code_2
         {
@@ -112,7 +112,7 @@ namespace AccountingUi.Report.UC
                 {
                     if (Utilities.ParseToLong(TXTCode2.Text, 0L) != 0L)
                         return Utilities.ParseToLong(TXTCode2.Text, 0L);
-                    return 1L;
+                    return 9999999;
                 }
 
                 if (RBAllCodes.Checked)
