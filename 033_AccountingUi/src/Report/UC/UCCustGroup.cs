@@ -136,7 +136,8 @@ public partial class UCCustGroup : UserControl, IHasContext
             if (this.IsDisposed || token.IsCancellationRequested)
                 return;
 
-            var count = await CusGroupBusiness.CountInGroupActiveAsync(ContextGuid, SelectedGuid);
+            var guid = SelectedGuid;
+            var count = await CusGroupBusiness.CountInGroupActiveAsync(ContextGuid, guid);
 
             // The count is fetched before waiting for a handle, so a fresh control still gets its
             // label once it is shown.
@@ -154,7 +155,7 @@ public partial class UCCustGroup : UserControl, IHasContext
             {
                 try
                 {
-                    if (this.IsDisposed || token.IsCancellationRequested)
+                    if (this.IsDisposed || token.IsCancellationRequested || guid != SelectedGuid)
                         return;
 
                     LBLCount.Text = PacketParser.Utilities.GetTranslate(($"تعداد اشخاص در گروه:{count}"));
