@@ -100,7 +100,7 @@ namespace PayamakUi.Classes
 			try
 			{
 				var retInfo = await PayamakClientHubInstances.GetInstance(contextGuid).SmsSent.CountAsync(token);
-				return "(" + retInfo + ")";
+				return "(" + retInfo.value + ")";
 			}
 			catch (Exception ex)
 			{
