@@ -141,10 +141,9 @@ namespace AccountingUi.Report.Filter_Forms
                 if (Type == ENFilterType.ReportResid)
                 {
                     var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
-                    // The saved status selection is pushed on a background task that is not
-                    // awaited. This method can therefore return before the status control is
-                    // filled.
-                    Task.Run(async () => { await ucSanadStatusReports1.SetContextGuidAsync(ContextGuid, Document.Resid, cashier?.Settings?.Resids?.SelectedStatus); });
+                    // The saved status selection is pushed on the UI thread and awaited, so this
+                    // method returns after the status control is filled.
+                    await ucSanadStatusReports1.SetContextGuidAsync(ContextGuid, Document.Resid, cashier?.Settings?.Resids?.SelectedStatus);
                 }
             }
             catch (Exception ex)
