@@ -101,10 +101,11 @@ public partial class UcKolNew : UserControl, IHasContext
     {
         get
         {
-            // Same 0-to-1 rule as Code_1. In All mode the range becomes 0 to 9999999.
+            // In range mode a blank upper code falls back to the same 9999999 as All mode, so
+            // the range runs from the start code to the last code.
             if (RBFromCode.Checked)
                 if (PacketParser.Utilities.ParseToLong(TXTCode2.Text, 0) == 0)
-                    return 1;
+                    return 9999999;
                 else
                     return PacketParser.Utilities.ParseToLong(TXTCode2.Text, 0);
             else if (RBAllCodes.Checked)
