@@ -111,10 +111,10 @@ namespace AccountingUi.Report.UC.NewUserControls
                 switch (Type)
                 {
                     case SearchType.FromCode2Code:
-                        // The same fallback as CodeFrom: a blank "to" code becomes 1, so a range
-                        // with an empty upper bound reads as 1..1.
+                        // A blank "to" code falls back to the same upper bound as All, so a range
+                        // with an empty upper bound runs from the start code to the last code.
                         return Utilities.ParseToLong(txtCodeTo.Text, 0) == 0
-                                 ? 1 : Utilities.ParseToLong(txtCodeTo.Text, 0);
+                                 ? 9999999 : Utilities.ParseToLong(txtCodeTo.Text, 0);
 
                     case SearchType.SpecialCode:
                         return Utilities.ParseToLong(SpecialCode, 0);
