@@ -78,7 +78,7 @@ namespace AccountingUi.Report.UC
             get
             {
                 if (_rbFromCode.Checked)
-                    return string.IsNullOrWhiteSpace(_txtCode2.Text) ? "1" : _txtCode2.Text.Trim();
+                    return string.IsNullOrWhiteSpace(_txtCode2.Text) ? "9999999" : _txtCode2.Text.Trim();
                 return _rbAllCodes.Checked ? "9999999" : Code_Special;
             }
             set => _txtCode2.Text = value ?? "";
