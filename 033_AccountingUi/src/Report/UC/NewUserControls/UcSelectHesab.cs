@@ -279,7 +279,8 @@ namespace AccountingUi.Report.UC.NewUserControls
                 var token = _token.Token;
 
                 // Every keystroke starts a fresh lookup and cancels the previous one.
-                Task.Run(() => GetAsync(txtCode.Text.ParseToLong(0), token));
+                var code = txtCode.Text.ParseToLong(0);
+                Task.Run(() => GetAsync(code, token));
 
             }
             catch (Exception exception)
