@@ -392,6 +392,14 @@ namespace AccountingUi.Report.UC
                     PanelDateBetween.Enabled = true;
                     RBTarikhBetween.Checked = true;
                 }
+                else if (_selectionType == GardeshHesab.Full)
+                {
+                    RBAllGardesh.Checked = true;
+                }
+                else if (_selectionType == GardeshHesab.BeforMonth)
+                {
+                    RB30GardeshAkhar.Checked = true;
+                }
                 else if (_selectionType == GardeshHesab.Askhar)
                 {
                     if (RBInDate.Checked)
