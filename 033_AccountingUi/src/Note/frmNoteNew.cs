@@ -507,9 +507,10 @@ namespace AccountingUi.Note
             var res = new ReturnedSaveFuncInfo();
             try
             {
-                // Saving first makes the report find the note by Note.Guid. Save errors are
-                // collected and shown in the finally block.
+                // Saving first makes the report find the note by Note.Guid. A save error stops the
+                // print and is shown in the finally block.
                 res.AddReturnedValue(await SaveAsync());
+                if (res.HasError) return;
 
                 var cs = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
                 bool print2Prev = cs.Settings.Print.ShowPreview;
