@@ -194,7 +194,8 @@ public class UCHesab : UserControl, IHasContext
 
     public void RBCode_CheckedChanged(object sender, EventArgs e)
     {
-        HType = HType;
+        if (EnalbleControl)
+            HType = HType;
     }
 
     public void RBSpecial_CheckedChanged(object sender, EventArgs e)
@@ -312,8 +313,8 @@ public class UCHesab : UserControl, IHasContext
                     if (fRMTafsil_Main.ShowDialog(this) == DialogResult.OK)
                     {
                         var tafsil = EntityCache.Business.Accounting.TafsilBusiness.Get(ContextGuid, fRMTafsil_Main.SelectedGuid);
-                        HGuid = tafsil.Guid;
                         HType = (short)tafsil.HType;
+                        HGuid = tafsil.Guid;
                     }
 
                     fRMTafsil_Main.Dispose();
