@@ -19,6 +19,7 @@ namespace AccountingUi.Report.UC
             InitializeComponent();
             this.UcPane1.MainPanel.Controls.Add(this.PanelUser);
             this.PanelUser.Top = 0;
+            RefreshPanel();
             Enable = Enable;
         }
 
