@@ -215,8 +215,8 @@ namespace AccountingUi.Report.UC
         }
 
         /// <summary>
-        /// Only the inputs of the active mode stay editable. PanelBetweenCode starts disabled in
-        /// the designer, and RBFromCode starts checked.
+        /// Only the inputs of the active mode stay editable; the constructor applies this once so the
+        /// initial state matches the option checked in the designer.
         /// </summary>
         private void RefreshPanel()
         {
@@ -233,6 +233,7 @@ namespace AccountingUi.Report.UC
                 // expand and collapse. Top 0 aligns it to the body's top edge.
                 UcTafsil1.MainPanel.Controls.Add(PanelUser);
                 PanelUser.Top = 0;
+                RefreshPanel();
                 // Syncs the header text with the initial expand state.
                 Enable = Enable;
             }
