@@ -193,6 +193,7 @@ public partial class UcKolNew : UserControl, IHasContext
         try
         {
             this.InitializeComponent();
+            RefreshPanel();
 
             // Both fold directions go to one handler, which reads UcPane1.Expand to pick the
             // height.
