@@ -152,6 +152,8 @@ namespace AccountingUi.Report.UC
 			UcHesabSelect1.TabIndex = 2;
 			UcHesabSelect1.TitleFont = new Font("Microsoft Sans Serif", 9.75f, FontStyle.Bold, GraphicsUnit.Point, 178);
 			UcHesabSelect1.Resize += UcHesabSelect1_Resize;
+			UcHesabSelect1.OnExpandEvent += UcHesabSelect1_OnCollapse;
+			UcHesabSelect1.OnCollapseEvent += UcHesabSelect1_OnCollapse;
 			base.AutoScaleDimensions = new SizeF(6f, 13f);
 			base.AutoScaleMode = AutoScaleMode.Font;
 			Controls.Add(PanelPrice);
