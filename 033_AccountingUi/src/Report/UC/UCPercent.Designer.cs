@@ -60,6 +60,8 @@ namespace AccountingUi.Report.UC
 			this.UcHesabSelect1.TabIndex = 2;
 			this.UcHesabSelect1.TitleFont = new System.Drawing.Font("Microsoft Sans Serif", 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, Conversions.ToByte(178));
 			this.UcHesabSelect1.Resize += this.UcHesabSelect1_Resize;
+			this.UcHesabSelect1.OnExpandEvent += this.UcHesabSelect1_OnCollapse;
+			this.UcHesabSelect1.OnCollapseEvent += this.UcHesabSelect1_OnCollapse;
 			// 
 			// PanelPrice
 			// 
