@@ -175,6 +175,8 @@ namespace AccountingUi.Report.UC
             UcAvarez1.Size = new System.Drawing.Size(513, 60);
             UcAvarez1.TabIndex = 2;
             UcAvarez1.Resize += new System.EventHandler(UcHesabSelect1_Resize);
+            UcAvarez1.OnExpandEvent += new Action(UcHesabSelect1_OnCollapse);
+            UcAvarez1.OnCollapseEvent += new Action(UcHesabSelect1_OnCollapse);
             //
             //UCAvarez
             //
