@@ -214,6 +214,8 @@ namespace AccountingUi.Report.UC
             UcMaliat1.TabIndex = 2;
             UcMaliat1.TitleFont = new System.Drawing.Font("Microsoft Sans Serif", 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 178);
             UcMaliat1.Resize += UcHesabSelect1_Resize;
+            UcMaliat1.OnExpandEvent += UcHesabSelect1_OnCollapse;
+            UcMaliat1.OnCollapseEvent += UcHesabSelect1_OnCollapse;
             // 
             // UCMaliat
             // 
