@@ -119,6 +119,8 @@ namespace AccountingUi.Report.UC
             UcHesabSelect1.TabIndex = 2;
             UcHesabSelect1.TitleFont = new Font("Microsoft Sans Serif", 9.75f, FontStyle.Bold, GraphicsUnit.Point, 178);
             UcHesabSelect1.Resize += UcHesabSelect1_Resized;
+            UcHesabSelect1.OnExpandEvent += UcHesabSelect1_OnExpand;
+            UcHesabSelect1.OnCollapseEvent += UcHesabSelect1_OnExpand;
             // 
             // UCSerial
             // 
