@@ -121,6 +121,8 @@ namespace AccountingUi.Report.UC
             UcHesabSelect1.TabIndex = 2;
             UcHesabSelect1.TitleFont = new global::System.Drawing.Font("Microsoft Sans Serif", 9.75f, global::System.Drawing.FontStyle.Bold, global::System.Drawing.GraphicsUnit.Point, 178);
             UcHesabSelect1.Resize += new global::System.EventHandler(UcHesabSelect1_Resized);
+            UcHesabSelect1.OnExpandEvent += new global::System.Action(UcHesabSelect1_OnExpand);
+            UcHesabSelect1.OnCollapseEvent += new global::System.Action(UcHesabSelect1_OnExpand);
             // 
             // UCProduct
             // 
