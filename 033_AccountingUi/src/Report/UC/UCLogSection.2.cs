@@ -96,6 +96,8 @@ namespace AccountingUi.Report.UC
             this.UcPane1.Size = new System.Drawing.Size(513, 62);
             this.UcPane1.TabIndex = 0;
             this.UcPane1.Resize += new System.EventHandler(this.UcPane1_Resize);
+            this.UcPane1.OnExpandEvent += new System.Action(this.UcPane1_OnCollapse);
+            this.UcPane1.OnCollapseEvent += new System.Action(this.UcPane1_OnCollapse);
             // 
             // UCLogSection
             // 
