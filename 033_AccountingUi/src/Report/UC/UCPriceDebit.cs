@@ -146,14 +146,14 @@ public partial class UCPriceDebit : UserControl, IHasContext
 	{
 		get
 		{
-			// Always re-read from the combo box, so the value given to the setter is not what is
-			// read back; the setter's switch below also goes by the combo index.
+			// Always re-read from the combo box; the setter moves the combo to the value it is given.
 			_SearchType = (ENNumberSelectionType)(short)CMBPrice.SelectedIndex;
 			return _SearchType;
 		}
 		set
 		{
 			_SearchType = value;
+			CMBPrice.SelectedIndex = (short)value;
 			switch (SearchType)
 			{
 			case ENNumberSelectionType.Between:
