@@ -228,8 +228,9 @@ namespace AccountingUi.Report.UC
             set
             {
                 _searchType = value;
-                // This switch reads the getter, so the labels follow the combo's current index;
-                // the passed value only lands in _searchType.
+                // The combo is moved to the passed value, so the getter, the labels and the
+                // amounts all follow it.
+                CMBPrice.SelectedIndex = (short)value;
                 switch (SearchType)
                 {
                     case ENNumberSelectionType.Between:
