@@ -640,16 +640,17 @@ namespace AccountingUi.SanadUi
                         }
                         break;
                     default:
-                        // This is caught by the handler below rather than reaching the caller.
+                        // The handler below logs this and returns it to the caller in the result.
                         throw new NotSupportedException($"AsType({asType})");
                 }
             }
             catch (Exception exception)
             {
                 Log.Error(exception, "");
-                // If the exception comes before any validation result exists, it is only logged,
-                // and the caller gets the empty result built below.
-                validationResult?.AddReturnedValue(exception, sourceLineNumber: 545);
+                // The exception reaches the caller in the result, whether or not validation
+                // already produced one.
+                validationResult ??= new ReturnedSaveFuncInfo();
+                validationResult.AddReturnedValue(exception, sourceLineNumber: 545);
             }
 
             return validationResult ?? new ReturnedSaveFuncInfo();
