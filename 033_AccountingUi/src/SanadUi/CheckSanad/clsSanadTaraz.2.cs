@@ -82,8 +82,7 @@ namespace AccountingUi.SanadUi.CheckSanad
             catch (Exception e)
             {
                 Serilog.Log.Error(e, "");
-                // Rethrown, so GetAllSanadTaraz stops reading and returns only the rows loaded
-                // before the bad one.
+                // Rethrown, so GetAllSanadTaraz stops reading and rethrows it too.
                 throw;
             }
             return cls;
@@ -91,8 +90,7 @@ namespace AccountingUi.SanadUi.CheckSanad
 
         /// <summary>
         /// Adds an error only when at least one row comes back; with 3 rows the message carries
-        /// "3". Exceptions inside GetAllSanadDate are logged there and appear here as a smaller
-        /// count, not as a returned exception.
+        /// "3". Exceptions inside GetAllSanadDate are logged there, rethrown and returned here.
         /// </summary>
         private static  ReturnedSaveFuncInfo CheckSanadDate(string contextGuid)
         {
@@ -167,6 +165,7 @@ namespace AccountingUi.SanadUi.CheckSanad
             catch (Exception e)
             {
                 Serilog.Log.Error(e, "");
+                throw;
             }
             return liste;
         }
@@ -193,6 +192,7 @@ namespace AccountingUi.SanadUi.CheckSanad
             catch (Exception e)
             {
                 Serilog.Log.Error(e, "");
+                throw;
             }
             return liste;
         }
