@@ -89,6 +89,7 @@ namespace AccountingUi.SanadUi.CheckSanad
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
         }
 
