@@ -74,7 +74,8 @@ namespace AccountingUi.SanadUi.Excel
                 if (sanadList?.Any() != true)
                     return res.AddError($"داده ای جهت پردازش وجود ندارد");
                 // Rows are grouped by both number and date, so one number with two dates forms two
-                // groups, and each is checked against the same stored voucher.
+                // groups, and each is checked against the same stored voucher or, for a new
+                // number, refused.
                 var aggregatedSanad = sanadList.GroupBy(q => new
                 {
                     q.SanadNo,
@@ -100,6 +101,8 @@ namespace AccountingUi.SanadUi.Excel
                         if (inSanad.DateSh != MiladiToShamsi(item.Key.Date))
                             res.AddError($"تاریخ سند شماره {inSanad.SanadNo} {inSanad.DateSh} می باشد و قابل تجمیع با تاریخ {MiladiToShamsi(item.Key.Date)} نمی باشد");
                     }
+                    else if (aggregatedSanad.Any(q => q.Key.SanadNo == item.Key.SanadNo && q.Key.Date != item.Key.Date))
+                        res.AddError($"سند شماره {item.Key.SanadNo} با تاریخ های متفاوت در فایل وجود دارد و قابل تجمیع نمی باشد");
                 }
 
                 if (res.HasError) return res;
