@@ -79,11 +79,12 @@ namespace AccountingUi.DepotReceipt
                 }
 
                 var del = selectedItemList.OrderBy(q => q.Ordinal).FirstOrDefault();
+                var linked = selectedItemList.OrderBy(q => q.Ordinal).FirstOrDefault(q => (q?.ReferenceGuid ?? System.Guid.Empty) != System.Guid.Empty);
 
-                if ((del?.ReferenceGuid ?? System.Guid.Empty) != System.Guid.Empty)
+                if (linked != null)
                 {
-                    var sanadNo = await EntityCache.Business.Accounting.ViewSanadDetailBusiness.GetSanadNoAsync(ContextGuid, del?.ReferenceGuid ?? System.Guid.Empty);
-                    await result.AddErrorAsync(PacketParser.Utilities.GetTranslate("کالای") + " " + PacketParser.Utilities.GetTranslate(del.ProductName ?? "") + " " + PacketParser.Utilities.GetTranslate("سابقا در سند") + " " + PacketParser.Utilities.GetTranslate($"{sanadNo}") + " " + PacketParser.Utilities.GetTranslate("ریالی شده و امکان ریالی شدن مجدد را ندارد"));
+                    var sanadNo = await EntityCache.Business.Accounting.ViewSanadDetailBusiness.GetSanadNoAsync(ContextGuid, linked.ReferenceGuid ?? System.Guid.Empty);
+                    await result.AddErrorAsync(PacketParser.Utilities.GetTranslate("کالای") + " " + PacketParser.Utilities.GetTranslate(linked.ProductName ?? "") + " " + PacketParser.Utilities.GetTranslate("سابقا در سند") + " " + PacketParser.Utilities.GetTranslate($"{sanadNo}") + " " + PacketParser.Utilities.GetTranslate("ریالی شده و امکان ریالی شدن مجدد را ندارد"));
                     return result;
                 }
                 else if (selectedSanadDetail != null)
