@@ -264,10 +264,9 @@ namespace AccountingUi.SarNakh
 		{
 			PacketParser.BusinessLayer.ReturnedSaveFuncInfo res = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
 			var saved = false;
+			if (!btnSabt.Enabled) return;
 			try
 			{
-
-				if (!btnSabt.Enabled) return;
 				btnSabt.Enabled = false;
 
 				this.CurrentObject.FullName = this.txtName.Text;
