@@ -156,6 +156,9 @@ namespace AccountingUi.Sell_.Forms.Billing
         {
             // Locked before the await, so a second click or an edit can't change the amount or
             // account while the terminal request is pending.
+            var priceEnabled = this.txtPrice.Enabled;
+            var tafsilEnabled = this.cmbTafsil.Enabled;
+            var possEnabled = this.picPoss.Enabled;
             this.txtPrice.Enabled = this.cmbTafsil.Enabled = this.picPoss.Enabled = false;
             try
             {
@@ -174,10 +177,14 @@ namespace AccountingUi.Sell_.Forms.Billing
             finally
             {
                 // A non-null terminal answer leaves the amount, account and terminal button locked
-                // for good. They unlock again only when no answer arrived: no terminal, a failed
-                // send or a null result.
+                // for good. They return to their earlier state only when no answer arrived: no
+                // terminal, a failed send or a null result.
                 if (Response == default)
-                    this.txtPrice.Enabled = this.cmbTafsil.Enabled = this.picPoss.Enabled = true;
+                {
+                    this.txtPrice.Enabled = priceEnabled;
+                    this.cmbTafsil.Enabled = tafsilEnabled;
+                    this.picPoss.Enabled = possEnabled;
+                }
 
             }
         }
