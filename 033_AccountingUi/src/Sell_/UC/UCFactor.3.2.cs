@@ -297,7 +297,7 @@ namespace AccountingUi.Sell_.UC
                 _customerGetToken?.Cancel();
                 _customerGetToken = new CancellationTokenSource(60000);
                 var token2 = _customerGetToken.Token;
-                Task.Run(() => GetCustomerByCodeAsync(TxtCode.Text.ParseToLong(), token2));
+                _ = GetCustomerByCodeAsync(TxtCode.Text.ParseToLong(), token2);
             }
             catch (Exception ex)
             { Serilog.Log.Error(ex, ""); }
