@@ -90,9 +90,10 @@ public partial class UCFactor : UserControl, INpDisposable
 
             //بررسی وجود فاکتوری با همین شماره در سیستم
             var existedOrderId = await EntityCache.Business.OrderBusiness.GetById2Async(true, token, contextGuid: ContextGuid, factortype: _order.FactorType, id: newId);
-            // An empty Guid means no other invoice of this type has newId. If the user declines to
-            // view the other invoice, the new number is still applied to the current one.
-            if (existedOrderId != Guid.Empty && new FrmShowErrorMessage(ContextGuid, PacketParser.Utilities.GetTranslate("فاکتور دیگری با همین شماره از قبل در سیستم ثبت شده است. \r\n آیا مایل به مشاهده آن هستید؟"), PacketParser.Utilities.GetTranslate("پیغام سیستم"), MessageBoxButtons.YesNo, true).ShowDialog(this) == DialogResult.Yes)
+            // An empty Guid, or this invoice's own, means no other invoice of this type has newId.
+            // If the user declines to view the other invoice, the new number is still applied to
+            // the current one.
+            if (existedOrderId != Guid.Empty && existedOrderId != _order.Guid && new FrmShowErrorMessage(ContextGuid, PacketParser.Utilities.GetTranslate("فاکتور دیگری با همین شماره از قبل در سیستم ثبت شده است. \r\n آیا مایل به مشاهده آن هستید؟"), PacketParser.Utilities.GetTranslate("پیغام سیستم"), MessageBoxButtons.YesNo, true).ShowDialog(this) == DialogResult.Yes)
             {
                 if (_changed)
                 {
