@@ -278,11 +278,13 @@ namespace AccountingUi.SanadUi;
                 var token = _resetBindingToken.Token; 
                 
 
-                // Only OnItemRemoved is detached from the previous voucher here. The
-                // ordinal-changed and item-added handlers are detached only in Dispose.
+                // The previous voucher's handlers are detached before the new voucher's are
+                // attached, so they do not pile up.
                 if (Sanad != null)
                 {
                     Sanad.OnItemRemoved -= _sanad_OnItemRemoved;
+                    Sanad.OnOrdinalChanged -= Sanad_OnOrdinalChanged;
+                    Sanad.OnItemAdded -= Sanad_OnItemAdded;
                 }
 
                 Sanad = sanad;
