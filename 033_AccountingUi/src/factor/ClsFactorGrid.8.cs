@@ -43,13 +43,13 @@ namespace AccountingUi.factor
                     if (cell == Dgrid.RowCount)
                         cell = 0;
 
-                    if (Dgrid[DgCode.Index, cell].Value.ToString().Contains(searchString))
+                    if (Dgrid[DgCode.Index, cell].Value?.ToString().Contains(searchString) ?? false)
                     {
                         Dgrid.CurrentCell = Dgrid[DgCode.Index, cell];
                         return;
                     }
 
-                    if (Dgrid[DgName.Index, cell].Value.ToString().Contains(searchString))
+                    if (Dgrid[DgName.Index, cell].Value?.ToString().Contains(searchString) ?? false)
                     {
                         Dgrid.CurrentCell = Dgrid[DgName.Index, cell];
                         return;
