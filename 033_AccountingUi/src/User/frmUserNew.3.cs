@@ -26,15 +26,14 @@ namespace AccountingUi.User
 
         private async void btnSabt_OnClick(object sender, EventArgs e)
         {
+            // The Enabled check stops a second save from starting while the first is still
+            // awaiting, for example from an F5 press that calls PerformClick.
+            if (!btnSabt.Enabled) return;
 
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
 
             try
             {
-                // The Enabled check stops a second save from starting while the first is still
-                // awaiting, for example from an F5 press that calls PerformClick.
-                if (!btnSabt.Enabled) return;
-
                 btnSabt.Enabled = false;
 
                 if (_user==null)
