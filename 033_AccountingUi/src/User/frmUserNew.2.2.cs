@@ -439,11 +439,12 @@ public partial class frmUserNew : CacheBaseForm
 
     private async void btnSabt_OnClick(object sender, EventArgs e)
     {
+        // Saving is disabled for the whole run, so a second click or F5 during the awaits
+        // below is ignored. The finally block turns it back on on every later path.
+        if (!btnSabt.Enabled) return;
         ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
         try
         {
-            // Saving is disabled for the whole run, so a second click or F5 during the awaits
-            // below is ignored. The finally block turns it back on on every path.
             if (btnSabt.Enabled)
             {
                 btnSabt.Enabled = false;
