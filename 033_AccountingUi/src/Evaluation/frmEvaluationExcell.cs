@@ -206,6 +206,9 @@ namespace AccountingUi.Evaluation
         /// </summary>
         private async void btnOk_OnClick(object sender, EventArgs e)
         {
+            // Guards against re-entry from F5 or a second click while rows are still being
+            // collected; the button is re-enabled in finally.
+            if (!btnOk.Enabled) return;
             var res = new ReturnedSaveFuncInfo();
             frmProgress frm = null;
             try
@@ -214,9 +217,6 @@ namespace AccountingUi.Evaluation
                 // grid the maximum is -1 and the form is never shown.
                 frm = new frmProgress(ContextGuid, DGrid.RowCount - 1);
                 DGrid.Focus();
-                // Guards against re-entry from F5 or a second click while rows are still being
-                // collected; the button is re-enabled in finally.
-                if (!btnOk.Enabled) return;
                 btnOk.Enabled = false;
 
                 if (DGrid.RowCount == 0)
