@@ -219,10 +219,10 @@ namespace AccountingUi.Khazane
         /// <summary>Writes the header to the document and saves it; closes with OK when the save succeeds.</summary>
         private async void picOk_Click(object sender, EventArgs e)
         {
+            if (!picOk.Enabled) return;
             var rInfo = new ReturnedSaveFuncInfo();
             try
             {
-                if (!picOk.Enabled) return;
                 picOk.Enabled = false;
                 if (!_isFrmInherited)
                     KhazaneItem.Description = TXTDescription.Text;
