@@ -126,12 +126,13 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
 
         private async void btn_sabt_OnClick(object sender, EventArgs e)
         {
+            // The Enabled check, before try, blocks a second click while a save is running. Past
+            // it, the finally block always re-enables the button and closes the dialog with OK
+            // whenever no error was recorded.
+            if (!btn_sabt.Enabled) return;
             var res = new ReturnedSaveFuncInfo();
             try
             {
-                // The Enabled check blocks a second click while a save is running. The finally
-                // block always re-enables the button and closes the dialog with OK whenever no
-                // error was recorded.
                 if (btn_sabt.Enabled)
                 {                   
                     btn_sabt.Enabled = false;
