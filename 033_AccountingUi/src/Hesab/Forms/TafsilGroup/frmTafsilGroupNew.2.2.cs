@@ -16,12 +16,12 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
         /// </summary>
         private  async void btn_sabt_OnClick(object sender, EventArgs e)
         {
-                    
+            // Guards against a second click while a save is still awaiting, because the button
+            // is re-enabled only in finally.
+            if (!btn_sabt.Enabled) return;
             PacketParser.BusinessLayer.ReturnedSaveFuncInfo res = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
             try
             {
-                // Guards against a second click while a save is still awaiting, because the button
-                // is re-enabled only in finally.
                 if (btn_sabt.Enabled)
                 {
                     btn_sabt.Enabled = false;
@@ -38,8 +38,6 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
             }
             finally
             {
-                // The finally block also runs when the button was already disabled and nothing was
-                // saved; res then has no error, so the dialog closes with OK.
                 btn_sabt.Enabled = true;
 
 	            if (res.HasError)
