@@ -1039,6 +1039,9 @@ namespace AccountingUi.Products.Excel
 
         private async void btnOk_OnClick(object sender, EventArgs e)
         {
+            // The Enabled flag guards against a second run, for example F5 pressed while rows
+            // are still saving. It is set back to true only in finally.
+            if (!btnOk.Enabled) return;
             var res = new ReturnedSaveFuncInfo();
             frmProgress frm = null;
             try
@@ -1047,8 +1050,6 @@ namespace AccountingUi.Products.Excel
                 DGrid.Focus();
                 ListNames.Clear();
 
-                // The Enabled flag guards against a second run, for example F5 pressed while rows
-                // are still saving. It is set back to true only in finally.
                 if (btnOk.Enabled)
                 {
 
