@@ -247,14 +247,14 @@ public class frmFileInfoManage : AccountingBaseForm
 
     private async void btnSabt_OnClick(object sender, EventArgs e)
     {
+        if (btnSabt.Enabled == false)
+            return;
+
         ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
         bool declined = false;
 
         try
         {
-            if (btnSabt.Enabled == false)
-                return;
-
             btnSabt.Enabled = false;
             CurrentObject.Title = txtTitle.Text;
             CurrentObject.Description = txtDescription.Text;
