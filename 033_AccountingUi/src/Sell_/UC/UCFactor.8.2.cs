@@ -144,7 +144,7 @@ namespace AccountingUi.Sell_.UC
 
                     var ctrl = ucCustomers1;
                     CusCompactBusiness cCompactBusiness = await CusCompactBusiness.GetAsync(ContextGuid,
-                        default(EnSystem), _order.TafsilGuid, null, "", default(CancellationToken));
+                        EnSystem.Sell, cusGuid ?? Guid.Empty, null, "", default(CancellationToken));
                     ctrl.SelectedCustomer = cCompactBusiness;
                     ctrl = null;
                     // With no cashier default customer, Guid.Empty is passed instead of null.
