@@ -43,7 +43,7 @@ namespace AccountingUi.Sell_.UC
             try
             {
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
-                var user = await cashier.GetUserAsync();
+                var user = cashier != null ? await cashier.GetUserAsync() : null;
 
                 _listScaleFactors = [];
 
@@ -82,7 +82,7 @@ namespace AccountingUi.Sell_.UC
                 var priceTypes = await ProductPriceLevelBusiness.GetAllAsync(ContextGuid, f1);
 
                 PriceTypeBindingSource.DataSource = priceTypes;
-                CMBPriceType.Enabled = user.UserAccess.Sell.Sell_EditPrice;
+                CMBPriceType.Enabled = user?.UserAccess.Sell.Sell_EditPrice == true;
 
                 // A price level is preselected only when the settings hold a non-empty one.
                 if ((setting.Factors?.SellTypeGuid ?? Guid.Empty) != Guid.Empty)
@@ -93,7 +93,7 @@ namespace AccountingUi.Sell_.UC
 
                 // This reads BTNSave.Enabled, so it must run after the button is enabled above.
                 lblSanadNo.Enabled = BTNSave.Enabled &&
-                    user.UserAccess.ManualSanad.manualSanad_AggSanad;
+                    user?.UserAccess.ManualSanad.manualSanad_AggSanad == true;
                 lblSanadNo.Text = "---";
                 _print = null;
 
@@ -116,7 +116,7 @@ namespace AccountingUi.Sell_.UC
                 // cashier without one falls back to Guid.Empty.
                 if ((_order?.TafsilGuid ?? Guid.Empty) == Guid.Empty)
                 {
-                    var cusGuid = await cashier.GetCusGuidAsync(EnSystem.PosAcc);
+                    var cusGuid = cashier != null ? await cashier.GetCusGuidAsync(EnSystem.PosAcc) : null;
                     var customers = ucCustomers1;
                     CusCompactBusiness? customer = await CusCompactBusiness.GetAsync(ContextGuid, EnSystem.PosAcc, cusGuid ?? Guid.Empty);
 
