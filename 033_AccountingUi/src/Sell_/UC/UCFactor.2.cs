@@ -233,7 +233,8 @@ namespace AccountingUi.Sell_.UC
 
                 lblId2.Text = (await _order.GetId2Async(EnSystem.Accounting)).ToString();
                 // Guid.Empty means no default customer, so the customer box is left empty.
-                var defaultTafsilGuid = await (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).GetCusGuidAsync(EnSystem.Accounting) ?? Guid.Empty;
+                var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
+                var defaultTafsilGuid = (cashier != null ? await cashier.GetCusGuidAsync(EnSystem.Accounting) : null) ?? Guid.Empty;
                 if (defaultTafsilGuid != Guid.Empty)
                 {
                     await SetCustomerAsync(defaultTafsilGuid);
