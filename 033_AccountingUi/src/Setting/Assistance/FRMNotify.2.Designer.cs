@@ -104,6 +104,7 @@ namespace AccountingUi.Setting.Assistance
             this.قطعارتباطToolStripMenuItem.Name = "قطعارتباطToolStripMenuItem";
             this.قطعارتباطToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
             this.قطعارتباطToolStripMenuItem.Text = "خروج";
+            this.قطعارتباطToolStripMenuItem.Click += (sender, e) => System.Windows.Forms.Application.Exit();
             // 
             // Timer1
             // 
