@@ -21,7 +21,8 @@ namespace AccountingUi.Setting.Setting.Forms
     {
         /// <summary>
         /// Fills the controls from LocalSetting and CashierSetting only; no data is fetched here,
-        /// so nothing is awaited. The linked customer grid is filled by LoadCustomerMotefareqeAsync.
+        /// so nothing is awaited. The linked customer grid is filled by LoadCustomerMotefareqeAsync,
+        /// started here in the background, so a save sees the stored walk-in customers.
         /// </summary>
         public override async Task LoadDataAsync(CancellationToken token)
         {
@@ -33,6 +34,10 @@ namespace AccountingUi.Setting.Setting.Forms
 
             try
             {
+                _loadMotefareqeToken?.Cancel();
+                _loadMotefareqeToken = new CancellationTokenSource(60000);
+                var loadToken = CancellationTokenSource.CreateLinkedTokenSource(token, _loadMotefareqeToken.Token).Token;
+                _ = Task.Run(() => LoadCustomerMotefareqeAsync(loadToken));
                 ucDefGroup.Init(ContextGuid, EnEntity.CustomerGroup, LocalSetting.Customers.DefaultGroupGuid, true);
                 ucDefTitle.Init(ContextGuid, EnEntity.CustomerTitle, LocalSetting.Customers.DefaultTitleGuid, true);
                 chbCustomersFullScreen.Checked = LocalSetting.Customers.IsFullScreen;
