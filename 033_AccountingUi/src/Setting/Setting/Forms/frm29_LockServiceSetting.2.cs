@@ -81,13 +81,17 @@ namespace AccountingUi.Setting.Setting.Forms
 
                     try
                     {
-                        // Falls back to defaults when either the address is missing or the port is
-                        // not positive; a null _setting also takes this path because the lifted
-                        // comparison with null is false.
-                        if (string.IsNullOrEmpty(_setting?.Ip) || !(_setting?.Port > 0))
-                        {
+                        // A null setting gets a new default setting; an empty address or a port
+                        // that is not positive resets those values on the object passed to the
+                        // constructor, so the edits still reach the caller's setting.
+                        if (_setting == null)
                             _setting = new LockClientSetting("127.0.0.1", AccSetting.GetIp(), 7596);
-
+                        else if (string.IsNullOrEmpty(_setting.Ip) || _setting.Port <= 0)
+                        {
+                            _setting.Ip = "127.0.0.1";
+                            _setting.Port = 7596;
+                            if (string.IsNullOrEmpty(_setting.SetUpIp))
+                                _setting.SetUpIp = AccSetting.GetIp();
                         }
 
                         var config = new ServiceManagerConfig
