@@ -67,8 +67,8 @@ public  class UcKioskSetting : UserControl, PacketParser.Entities.Interfaces.IHa
                 return;
 
             // BeginInvoke needs a window handle, so this polls every 100 ms until the parent
-            // form's handle exists.
-            while (!this.FindForm().IsHandleCreated)
+            // form's handle exists; FindForm returns null while the control is not yet on a form.
+            while (this.FindForm()?.IsHandleCreated != true)
             {
                 await Task.Delay(100);
                 if (IsDisposed || token.IsCancellationRequested)
