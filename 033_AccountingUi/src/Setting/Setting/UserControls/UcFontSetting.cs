@@ -15,7 +15,7 @@ namespace AccountingUi.Setting.Setting.UserControls
                     return;
                 // BeginInvoke needs a window handle, so this polls every 100 ms until the hosting
                 // form has one, rechecking disposal and cancellation after each wait.
-                while (FindForm().IsHandleCreated!=true)
+                while (FindForm()?.IsHandleCreated != true)
                 {
                     // The delay takes no token, so cancellation is noticed only after the current
                     // 100 ms wait ends.
