@@ -28,9 +28,8 @@ namespace AccountingUi.Setting.Setting.UserControls
                     return;
 
                 // Waits in 100 ms steps for the parent form's handle so BeginInvoke below has a
-                // thread to post to; a missing parent form throws and is logged by the outer
-                // catch.
-                while (!this.FindForm().IsHandleCreated)
+                // thread to post to; FindForm returns null while the control is not yet on a form.
+                while (this.FindForm()?.IsHandleCreated != true)
                 {
                     await Task.Delay(100);
                     if (this.IsDisposed || token.IsCancellationRequested)
