@@ -172,9 +172,9 @@ namespace AccountingUi.SiteManagement
             try
             {
                 _Link.Title = PacketParser.Text.FixString(TxtTitle.Text);
-                // CmbTarget is a drop-down list, so the saved target is always one of its five
-                // fixed items.
-                _Link.Target = CmbTarget.SelectedItem.ToString();
+                // CmbTarget is a drop-down list. An edited link whose stored target matches none of
+                // its five fixed items has no selection, and then keeps its stored target.
+                _Link.Target = CmbTarget.SelectedItem?.ToString() ?? _Link.Target;
                 _Link.Url = PacketParser.Text.FixString(TxtURL.Text);
                 _Link.Style = PacketParser.Text.FixString(TxtStyle.Text);
                 // CmbCate can be edited, so its text may be a category that is not in the list.
