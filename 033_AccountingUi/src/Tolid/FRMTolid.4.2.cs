@@ -141,6 +141,7 @@ public partial class FRMTolid : FormExtention
             if (sumExport != sumHazine + sumMavad)
             {
                 var Diff = sumExport - sumHazine - sumMavad;
+                if (Math.Round(Diff) == 0) return;
                 var hazineTolid = new TolidHazineBusiness(ContextGuid)
                 {
                     TafsilGuid = ParentDefaults.TafsilCoding.CLSTafsil44,
