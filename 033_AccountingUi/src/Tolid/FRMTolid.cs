@@ -252,11 +252,6 @@ namespace AccountingUi.Tolid
             try
             {
                 InitializeComponent();
-                Task.Run(() =>
-                {
-                    return EntityCache.Mapping.BusinessMappers.Accounting.Tolid.TolidMapper.Instance.MapAsync(ContextGuid,
-                        _cls, _originalObject);
-                });
                 Access = menu;
                 FormExtentions.Initialize(DGHazine, ApllicationSettings.APPSettings.Font);
                 DGridExport.Font = ApllicationSettings.APPSettings.Font;
@@ -265,6 +260,11 @@ namespace AccountingUi.Tolid
                 DGridMavad.ContextGuid = contextGuid;
                 _cls = cls;
                 _isSave = isSave;
+                Task.Run(() =>
+                {
+                    return EntityCache.Mapping.BusinessMappers.Accounting.Tolid.TolidMapper.Instance.MapAsync(ContextGuid,
+                        _cls, _originalObject);
+                });
             }
             catch (Exception ex)
             {
@@ -393,10 +393,10 @@ namespace AccountingUi.Tolid
                 return;
             }
 
-            // Each click starts with both flags true. _isLoad is cleared only when the user
-            // declines the warning dialog, and then the finally block neither prints nor closes
-            // the form.
-            _isLoad = _isSave = true;
+            // Each click starts with _isLoad true; _isSave keeps the constructor's value. _isLoad is
+            // cleared only when the user declines the warning dialog, and then the finally block
+            // neither prints nor closes the form.
+            _isLoad = true;
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
             TaskCompletionSource<bool> saveTaskComplation = new TaskCompletionSource<bool>();
             // The waiter follows saveTaskComplation. The finally block completes it before any
