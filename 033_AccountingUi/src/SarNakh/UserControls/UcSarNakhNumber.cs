@@ -38,8 +38,9 @@ public partial class UcSarNakhNumber
             Guid = Guid.NewGuid();
             var titleList = await TafsilNumberBusiness.GetTitleListAsync(contextGuid, token, "");
             // Polls every 100 ms until the parent form has a window handle, since BeginInvoke
-            // below needs one; cancellation is only seen at the next poll.
-            while (!IsDisposed && !token.IsCancellationRequested && !FindForm().IsHandleCreated)
+            // below needs one; FindForm is null until the row is on the form, and cancellation is
+            // only seen at the next poll.
+            while (!IsDisposed && !token.IsCancellationRequested && FindForm()?.IsHandleCreated != true)
                 await Task.Delay(100);
             if (IsDisposed || token.IsCancellationRequested)
                 return;
