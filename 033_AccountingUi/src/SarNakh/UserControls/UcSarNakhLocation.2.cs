@@ -49,7 +49,7 @@ public partial class UcSarNakhLocation : UserControl
             // cancelled.
             while (!IsDisposed&&!token.IsCancellationRequested)
             {
-                if (FindForm().IsHandleCreated)
+                if (FindForm()?.IsHandleCreated == true)
                     break;
                 await Task.Delay(100);
             }
