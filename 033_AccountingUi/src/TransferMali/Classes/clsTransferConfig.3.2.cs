@@ -31,6 +31,7 @@ namespace AccountingUi.TransferMali.Classes
                     int kol = 0;
                     IEnumerable<ReceptionCheckReportBusiness> listVagozar = await ReceptionCheckBusiness.GetAllAsync(ContextGuid, new ReceptionChequeFilter() { Status = PacketParser.Entities.ENUMCheck.PardakhteShode });
                     Guid cashierGuid = CashierBusiness.GetCurrentCashierGuid(ContextGuid);
+                    Guid defaultCashierGuid = cashierGuid;
                     await Task.WhenAll(
                         TransferWaiter.Tafsil.TaskStatus.Task,
                         TransferWaiter.Cashier.TaskStatus.Task);
@@ -43,6 +44,7 @@ namespace AccountingUi.TransferMali.Classes
                     {
                         kol++;
                         Guid uGuid = Guid.Empty;
+                        cashierGuid = defaultCashierGuid;
                         ////آخرین چکی که پاس شده بوده که به دست همین چک رسیده
                         IEnumerable<ChequeMOperationBusiness> lst = await ChequeMOperationBusiness.GetAllAsync(ContextGuid, new ChequeMOperationFilter() { ChequeGuid = item.Guid });
                         if (lst != null && lst.Any())
@@ -53,10 +55,9 @@ namespace AccountingUi.TransferMali.Classes
                             ChequeMOperationBusiness lastPass = lst.OrderByDescending(q => q.Ordinal).FirstOrDefault(q => q.NewState == PacketParser.Entities.ENUMCheck.PardakhteShode);
                             if (lastPass != null)
                             {
-                                uGuid = lastPass.DebitTafsilGuid.Value;
-                                // This overwrites the shared cashierGuid for every later cheque
-                                // too, not only for this one, so cheques without their own
-                                // operation fall back to the last cashier found so far.
+                                uGuid = lastPass.DebitTafsilGuid ?? Guid.Empty;
+                                // Only this cheque takes the operation's cashier; the next one
+                                // starts again from the current cashier.
                                 cashierGuid = lastPass.CashierGuid;
                             }
                         }
