@@ -43,6 +43,7 @@ namespace AccountingUi.TransferMali.Classes
                 int i = 0;
                 IEnumerable<ReceptionCheckReportBusiness> listVagozar = listVagozarResult;
                 var cashierGuid = CashierBusiness.GetCurrentCashierGuid(ContextGuid);
+                var defaultCashierGuid = cashierGuid;
                 // Mapping into the new year starts only after both the Tafsil and the Cashier
                 // transfers have completed.
                 await Task.WhenAll(TransferWaiter.Tafsil.TaskStatus.Task, TransferWaiter.Cashier.TaskStatus.Task);
@@ -53,6 +54,7 @@ namespace AccountingUi.TransferMali.Classes
                 foreach (var crm in listVagozarBusiness)
                 {
                     i++;
+                    cashierGuid = defaultCashierGuid;
                     var debitTafsilGuid = Guid.Empty;
                     var vagozarDate = crm.Date;
                     var tacikmi = await ChequeMOperationBusiness.GetAllAsync(ContextGuid,
@@ -69,8 +71,8 @@ namespace AccountingUi.TransferMali.Classes
                         // A null DebitTafsilGuid leaves debitTafsilGuid empty, so no hand-over is
                         // re-recorded for this cheque.
                         debitTafsilGuid = mBusiness.DebitTafsilGuid ?? Guid.Empty;
-                        // This overwrites the shared cashierGuid, so later cheques without a
-                        // hand-over operation use this value.
+                        // Only this cheque takes the operation's cashier; the next one starts
+                        // again from the current cashier.
                         cashierGuid = mBusiness.CashierGuid;
                         vagozarDate = mBusiness.DateM;
                     }
