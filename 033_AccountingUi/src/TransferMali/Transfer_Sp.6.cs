@@ -35,10 +35,10 @@ namespace AccountingUi.TransferMali
             try
             {
                 // Read once from the old context; it is the fallback user for cheques that carry
-                // none, but later passes overwrite it with the cashier of each cheque's last
-                // operation, so later cheques without an operation inherit the previous cheque's
-                // cashier.
+                // none. A cheque whose last operation names a cashier takes that one, and the next
+                // cheque starts again from this fallback.
                 var cashierGuid = EntityCache.Business.Accounting.CashierBusiness.GetCurrentCashierGuid(oldContextGuid);
+                var defaultCashierGuid = cashierGuid;
                 if (config.ChequeM)
                 {
                     // Tafsil and cashier transfers must finish first, because the mapped cheques
@@ -94,6 +94,7 @@ namespace AccountingUi.TransferMali
                     foreach (var item in t ?? new List<ReceptionCheckBusiness>())
                     {
                         var tafsilGuid = Guid.Empty;
+                        cashierGuid = defaultCashierGuid;
 
                         // The newest operation that moved the cheque into Vasool supplies the
                         // debit tafsil and cashier to replay in the new year. Without one,
@@ -212,6 +213,7 @@ namespace AccountingUi.TransferMali
                     {
                         var tafsilGuid = (Guid?)null;
                         var debitMoeinGuid = Guid.Empty;
+                        cashierGuid = defaultCashierGuid;
                         var md = await EntityCache.Business.Accounting.Cheque.ChequeMOperationBusiness
                             .GetAllAsync(oldContextGuid, new ChequeMOperationFilter { ChequeGuid = item.Guid });
                         // The payout account comes from the newest Kharj operation. When the
