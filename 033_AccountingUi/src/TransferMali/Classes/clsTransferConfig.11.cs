@@ -46,6 +46,7 @@ public partial class clsTransferConfig
                 ReceptionChequeFilter filter = new ReceptionChequeFilter() { Status = ENUMCheck.prsKharj , DateFrom = this.ChequeMDate};
                 var listKharj =await ReceptionCheckBusiness.GetAllAsync(ContextGuid, filter,default ,"");
                 Guid cashierGuid = CashierBusiness.GetCurrentCashierGuid(ContextGuid);
+                Guid defaultCashierGuid = cashierGuid;
                 List<ReceptionCheckBusiness> list = await ReceptionCheckMapper.Instance.MapListAsync(ContextGuidTransferMaliYear, listKharj, new List<ReceptionCheckBusiness>());
                 // The loop needs the tafsil and cashier transfers for the new year to have
                 // finished first.
@@ -53,6 +54,7 @@ public partial class clsTransferConfig
                 foreach (var item in list ?? new())
                 {
                     index++;
+                    cashierGuid = defaultCashierGuid;
                     Guid user = Guid.Empty;
                     Guid? tafsil = null;
                     var chequeMList = await ChequeMOperationBusiness.GetAllAsync(ContextGuid, new ChequeMOperationFilter() { ChequeGuid = item.Guid });
@@ -63,8 +65,8 @@ public partial class clsTransferConfig
                         var chequeM = chequeMList.OrderByDescending(q => q.Ordinal).FirstOrDefault(q => q.NewState == ENUMCheck.prsKharj);
                         if (chequeM != null)
                         {
-                            // cashierGuid is not reset per cheque, so a cheque with no match in
-                            // either source reuses the previous cheque's cashier.
+                            // cashierGuid is reset per cheque, so a cheque with no match in
+                            // either source keeps the current cashier.
                             cashierGuid = chequeM.CashierGuid;
                             user = chequeM.DebitMoeinGuid;
                             tafsil = chequeM.DebitTafsilGuid;
