@@ -72,7 +72,7 @@ namespace AccountingUi.TransferMali.Classes
                     productAttributeTimer = new CancellationTokenSource(60000);
                     var cahceInvokeToken = productAttributeTimer.Token;
 
-                    Task.Run(() => TransferWaiter.ProductAttribute.PercentageAction(new PercenteCompletedEventArgs(list.Count(), list.Count(), "", cahceInvokeToken)));
+                    Task.Run(() => TransferWaiter.ProductAttribute.PercentageAction(new PercenteCompletedEventArgs(list?.Count() ?? 0, list?.Count() ?? 0, "", cahceInvokeToken)));
                 }
                 productAttributeTimer = null;
             }
