@@ -95,7 +95,7 @@ namespace AccountingUi.TransferMali.Classes
 
                     var invokeTkn = tokenSource.Token;
                     // The final report marks the transfer as complete and is not awaited.
-                    _ = Task.Run(() => TransferWaiter.ChequeMMojod.PercentageAction(new PercenteCompletedEventArgs(list.Count(), list.Count(), "", invokeTkn)));
+                    _ = Task.Run(() => TransferWaiter.ChequeMMojod.PercentageAction(new PercenteCompletedEventArgs(list?.Count() ?? 0, list?.Count() ?? 0, "", invokeTkn)));
                 }
 
             }
