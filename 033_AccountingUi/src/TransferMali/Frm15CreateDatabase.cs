@@ -296,18 +296,21 @@ namespace AccountingUi.TransferMali
                 var guid = Guid.NewGuid();
                 CLSTransfer.ContextGuidTransferMaliYear = guid.ToString();
 
-                // With the check off, the new guid is kept, but no cache is built and an empty,
-                // error-free result is returned.
+                // When the new year's database cannot be opened, the new guid is kept, no cache
+                // is built and the result carries the reason.
                 if (!CLSTransfer.CheckNewYearDB)
+                {
+                    ret.AddError(CLSTransfer.CheckNewYearDB_Message);
                     return ret;
+                }
 
                 var aggregatorService = AccountingDal.Settings.BazsaziData.Bazsazi.AccountingBazsaziInstanceFactory.Get(CLSTransfer.ContextGuidTransferMaliYear, token);
 
                 var webContextGuid = PacketParser.Entities.WebContextHolder.GetWebContextHolder(CLSTransfer.ContextGuidTransferMaliYear);//WebContextHolder
 
-                // Persistence uses the current company's connection string, while InitCacheAsync
-                // below is given the new year's connection string.
-                var _persistenceAggregator = new JallaLio.Persistence.Aggregator.PersistenceAggregatorAccountingVersion6(this.ContextGuid.GetSqlConnectionString(), webContextGuid);
+                // Persistence and InitCacheAsync below are both given the new year's connection
+                // string.
+                var _persistenceAggregator = new JallaLio.Persistence.Aggregator.PersistenceAggregatorAccountingVersion6(CLSTransfer.NewYearCN, webContextGuid);
                 var _aggregator = new UserInterfaceAggregator(CLSTransfer.ContextGuidTransferMaliYear, ENSource.Accounting, this, _persistenceAggregator);
                 var retval = await aggregatorService.InitCacheAsync(CLSTransfer.ContextGuidTransferMaliYear, CLSTransfer.NewYearCN, false, this, _aggregator);
                 ret.AddReturnedValue(retval);
