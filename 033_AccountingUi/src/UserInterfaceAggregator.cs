@@ -18,8 +18,8 @@ namespace AccountingUi
     /// <summary>
     /// What the accounting program hands the cache when it loads a fiscal year (the login steps, the
     /// year transfer, the rebuild): the source that loads it, the form that waits for it, and the
-    /// persistence of the accounting database. A persistence aggregator given by the caller (one on
-    /// another connection, as the year transfer does) is used; else the Version 6 accounting one is
+    /// persistence of the accounting database. A persistence aggregator given by the caller (the year
+    /// transfer gives one on the new year's connection) is used; else the Version 6 accounting one is
     /// made on the connection the cache opens.
     /// </summary>
     public class UserInterfaceAggregator : IUserInterfaceAggregator
