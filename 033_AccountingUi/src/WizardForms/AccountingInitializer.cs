@@ -38,6 +38,7 @@ namespace AccountingUi.WizardForms
         private static TaskCompletionSource<bool> _taxOrderLogTask;
         private static TaskCompletionSource<bool> _fileInfoTask;
         private static TaskCompletionSource<bool> _noteTax;
+        private static readonly SemaphoreSlim _skuSlugLock = new SemaphoreSlim(1, 1);
 
 
 
@@ -276,6 +277,9 @@ namespace AccountingUi.WizardForms
 
         private  async Task FixProductSkuAndSlugAsync_(string contextGuid, ProductBusiness item)
         {
+            // Up to 20 of these are pending at once; the lock lets only one probe and save at a
+            // time, so two products of the same name never take the same slug or SKU.
+            await _skuSlugLock.WaitAsync();
             try
             {
                 if (item is null) return;
@@ -316,6 +320,10 @@ namespace AccountingUi.WizardForms
             catch (Exception e)
             {
                 Log.Error(e, "");
+            }
+            finally
+            {
+                _skuSlugLock.Release();
             }
         }
 
