@@ -570,6 +570,7 @@ public partial class frmBankMain : FormCustom.AccountingBaseForm
                     this.BTNInsert.PerformClick();
                     break;
                 case Keys.Delete:
+                    if (this.ucSearchBox1.ContainsFocus) break;
                     this.BTNDelete.PerformClick();
                     break;
                 case Keys.F7:
