@@ -609,7 +609,7 @@ namespace AccountingUi.Bank.BankDefenition
 
                 if (e.KeyCode == Keys.Delete)
                 {
-                    BTNDelete.PerformClick();
+                    if (!ucSearchBox1.ContainsFocus) BTNDelete.PerformClick();
                     return;
                 }
 
