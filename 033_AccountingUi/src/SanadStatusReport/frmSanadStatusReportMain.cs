@@ -347,7 +347,7 @@ namespace AccountingUi.SanadStatusReport
 
 	            if (e.KeyCode == Keys.Delete)
 	            {
-		            BTNDelete.PerformClick();
+		            if (!ucSearchBox1.ContainsFocus) BTNDelete.PerformClick();
 
 		            return;
 	            }
