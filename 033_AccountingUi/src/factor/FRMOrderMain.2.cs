@@ -154,6 +154,7 @@ public partial class FRMOrderMain : AccountingBaseForm
 					new Waiter(Utilities.GetTranslate("در حال ویرایش فاکتور"), this, EditAsync(token));
 					break;
 				case Keys.Delete:
+					if (TXTSearch.Focused) break;
 					new Waiter(Utilities.GetTranslate("در حال ابطال فاکتور"), this, DeleteAsync());
 					break;
 				case Keys.Insert:
