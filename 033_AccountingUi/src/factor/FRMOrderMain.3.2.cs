@@ -172,6 +172,7 @@ namespace AccountingUi.factor
                         new Waiter(PacketParser.Utilities.GetTranslate("در حال ویرایش فاکتور"), this, EditAsync(token), true);
                         break;
                     case Keys.Delete:
+                        if (TXTSearch.Focused) break;
                         new Waiter(PacketParser.Utilities.GetTranslate("در حال ابطال فاکتور"), this, DeleteAsync(), true);
                         break;
                     case Keys.Insert:
