@@ -433,6 +433,7 @@ namespace AccountingUi.Products.AnbarGardani
 						BTNUpdate.PerformClick();
 						break;
 					case Keys.Delete:
+						if (TXTSearch.Focused) break;
 						BTNDelete.PerformClick();
 						break;
 					case Keys.Insert:
