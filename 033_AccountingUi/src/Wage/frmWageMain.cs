@@ -353,6 +353,7 @@ public class frmWageMain : AccountingBaseForm
                     BTNUpdate.PerformClick();
                     break;
                 case Keys.Delete:
+                    if (ucSearchBox1.ContainsFocus) break;
                     BTNDelete.PerformClick();
                     break;
                 case Keys.Enter:
