@@ -285,7 +285,7 @@ namespace AccountingUi.Wage
 
                 if (e.KeyCode == Keys.Delete)
                 {
-                    BTNDelete.PerformClick();
+                    if (!ucSearchBox1.ContainsFocus) BTNDelete.PerformClick();
                     return;
                 }
 
