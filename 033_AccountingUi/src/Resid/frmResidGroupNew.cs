@@ -394,7 +394,7 @@ namespace AccountingUi.Resid
 
                         btnEdit.PerformClick();
                         break;
-                    case Keys.Delete:
+                    case Keys.Delete when DGrid.Focused:
 
                         btnDelete.PerformClick();
 
