@@ -21,10 +21,10 @@ namespace AccountingUi.Moghayerat.Manager
             using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
             {
                 var data = new List<ViewSanadDetailBusiness>();
+                var failed = false;
 
-                // If the fetch throws, the exception is logged and swallowed here, and data keeps
-                // its empty initial list. The finally block then takes the success branch, so a
-                // failed check is shown the same way as a check that found nothing.
+                // If the fetch throws, the exception is logged and the check ends with neither
+                // result shown.
                 try
                 {
                     // This query gets a default cancellation token, not holder.Token, so
@@ -37,16 +37,17 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     WebErrorLog.Instance.StartLog(ex);
+                    failed = true;
                 }
                 finally
                 {
                     // A null result and an empty list are treated alike: both mark the check as
                     // passed.
-                    if (data == null || !data.Any())
+                    if (!failed && (data == null || !data.Any()))
                     {
                         HandleSuccessAction(holder);
                     }
-                    else
+                    else if (!failed)
                     {
                         // Like the other checks, this one shows its form with
                         // ReturnedState.AtLeastOneTransaction. The short value
@@ -63,28 +64,28 @@ namespace AccountingUi.Moghayerat.Manager
         {
             using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
             {
-                // Initial empty list: if GetAllAsync throws, this value reaches the finally block
-                // and counts as "no problems found".
                 var data = new List<clsMoghayeratOrder>();
+                var failed = false;
 
                 try
                 {
                     // Cancellation through holder.Token surfaces as an exception, which is caught
-                    // and logged below and then reported as a pass.
+                    // and logged below; neither result is then shown.
                     var _data = await clsMoghayeratOrder.GetAllAsync(holder.ContextGuid, holder.Token);
                     data = _data;
                 }
                 catch (Exception ex)
                 {
                     WebErrorLog.Instance.StartLog(ex);
+                    failed = true;
                 }
                 finally
                 {
-                    if (data == null || !data.Any())
+                    if (!failed && (data == null || !data.Any()))
                     {
                         HandleSuccessAction(holder);
                     }
-                    else
+                    else if (!failed)
                     {
                         ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
                           new frmMoghayerat31(holder.ContextGuid, data, holder.Access),
@@ -99,6 +100,7 @@ namespace AccountingUi.Moghayerat.Manager
             using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
             {
                 var data = new List<clsMoghayerat32>();
+                var failed = false;
 
                 try
                 {
@@ -108,14 +110,15 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     WebErrorLog.Instance.StartLog(ex);
+                    failed = true;
                 }
                 finally
                 {
-                    if (data == null || !data.Any())
+                    if (!failed && (data == null || !data.Any()))
                     {
                         HandleSuccessAction(holder);
                     }
-                    else
+                    else if (!failed)
                     {
                         // This form is built without holder.Access, unlike checks 30, 31, 33, 34
                         // and 36.
@@ -131,6 +134,7 @@ namespace AccountingUi.Moghayerat.Manager
             using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
             {
                 var data = new List<PrdAnbarGardaniReportBusiness>();
+                var failed = false;
 
                 try
                 {
@@ -142,14 +146,15 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     WebErrorLog.Instance.StartLog(ex);
+                    failed = true;
                 }
                 finally
                 {
-                    if (data == null || !data.Any())
+                    if (!failed && (data == null || !data.Any()))
                     {
                         HandleSuccessAction(holder);
                     }
-                    else
+                    else if (!failed)
                     {
                         ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
                           new frmMoghayerat33(holder.ContextGuid, data, holder.Access), 1, ReturnedState.AtLeastOneTransaction));
@@ -164,25 +169,27 @@ namespace AccountingUi.Moghayerat.Manager
             {
 
                 var data = new List<EntityCache.Business.Accounting.Cheque.ChequeMOperationBusiness>();
+                var failed = false;
 
                 try
                 {
                     // The query runs with holder.Token, so it can be cancelled. A cancellation is
-                    // logged and then handled like an empty result.
+                    // logged and shows neither result.
                     var _data = await EntityCache.Business.Accounting.Cheque.ChequeMOperationBusiness.GetAllMoghayeratInSequenceOrderAsync(holder.ContextGuid, holder.Token);
                     data = _data;
                 }
                 catch (Exception ex)
                 {
                     WebErrorLog.Instance.StartLog(ex);
+                    failed = true;
                 }
                 finally
                 {
-                    if (data == null || !data.Any())
+                    if (!failed && (data == null || !data.Any()))
                     {
                         HandleSuccessAction(holder);
                     }
-                    else
+                    else if (!failed)
                     {
                         ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
                           new frmMoghayerat34(holder.ContextGuid, data, holder.Access), 1, ReturnedState.AtLeastOneTransaction));
@@ -196,6 +203,7 @@ namespace AccountingUi.Moghayerat.Manager
             using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
             {
                 var data = new List<clsMoghayerat35>();
+                var failed = false;
                 try
                 {
                     var _data = await clsMoghayerat35.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -204,14 +212,15 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     WebErrorLog.Instance.StartLog(ex);
+                    failed = true;
                 }
                 finally
                 {
-                    // Same rule as the other checks: an empty, null or failed result calls
+                    // Same rule as the other checks: an empty or null result calls
                     // HandleSuccessAction. Any rows open the check-35 form.
-                    if (data == null || !data.Any())
+                    if (!failed && (data == null || !data.Any()))
                         HandleSuccessAction(holder);
-                    else
+                    else if (!failed)
                         ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
                         new frmMoghayerat35(holder.ContextGuid, data), 1, ReturnedState.AtLeastOneTransaction));
                 }
@@ -223,6 +232,7 @@ namespace AccountingUi.Moghayerat.Manager
             using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
             {
                 var data = new List<clsMoghayerat36>();
+                var failed = false;
                 try
                 {
                     var _data = await clsMoghayerat36.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -231,15 +241,16 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     WebErrorLog.Instance.StartLog(ex);
+                    failed = true;
                 }
                 finally
                 {
-                    // Same rule as the other checks: an empty, null or failed result is reported
+                    // Same rule as the other checks: an empty or null result is reported
                     // as passed. Otherwise the rows go to the check-36 form along with the
                     // holder's access.
-                    if (data == null || !data.Any())
+                    if (!failed && (data == null || !data.Any()))
                         HandleSuccessAction(holder);
-                    else
+                    else if (!failed)
                         ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
                       new frmMoghayerat36(holder.ContextGuid, data, holder.Access),
                       1, ReturnedState.AtLeastOneTransaction));
