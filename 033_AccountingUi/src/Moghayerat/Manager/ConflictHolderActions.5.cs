@@ -31,18 +31,19 @@ namespace AccountingUi.Moghayerat.Manager
         public async Task btn36_OnClick(ConflictHolder holder)
         {
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
-            // Starts as an empty list so the outcome step in finally always has a list to test,
-            // even when the fetch throws before assigning it.
+            // Starts as an empty list so the outcome step in finally always has a list to test.
             List<clsMoghayerat36> list = new List<clsMoghayerat36>();
+            var failed = false;
             try
             {
                 list = await clsMoghayerat36.GetAllAsync(holder.ContextGuid, holder.Token);
             }
             catch (Exception ex)
             {
-                // The exception is logged and not rethrown, so the outcome step below still runs
-                // and the caller's task completes normally.
+                // The exception is logged and not rethrown, so the caller's task completes
+                // normally, and the outcome step below shows neither result.
                 WebErrorLog.Instance.StartLog(ex, "");
+                failed = true;
             }
             finally
             {
@@ -50,11 +51,11 @@ namespace AccountingUi.Moghayerat.Manager
                 // success notice or the listing form appears.
                 waiter?.Dispose();
                 // A null result counts the same as an empty one: no mismatches.
-                if (list == null || !list.Any())
+                if (!failed && (list == null || !list.Any()))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     // This check's form also takes the holder's Access value, unlike the other
                     // checks. It is paired with ReturnedState.NonDuplicated.
@@ -67,6 +68,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
             List<clsMoghayerat37> list = new List<clsMoghayerat37>();
+            var failed = false;
             try
             {
                 list = await clsMoghayerat37.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -74,15 +76,16 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex, "");
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (list == null || !list.Any())
+                if (!failed && (list == null || !list.Any()))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     // Checks 37, 39 and 40 pass ReturnedState.Duplicated, while 36, 38, 41 and 42
                     // pass NonDuplicated. Keep each pairing when editing a check.
@@ -94,6 +97,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
             List<clsMoghayerat38> list = new List<clsMoghayerat38>();
+            var failed = false;
             try
             {
                 list = await clsMoghayerat38.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -101,15 +105,16 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex, "");
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (list == null || !list.Any())
+                if (!failed && (list == null || !list.Any()))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(new(new frmMoghayerat38(holder.ContextGuid, list), 1, ReturnedState.NonDuplicated));
                 }
@@ -120,6 +125,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
             List<clsMoghayerat39> list = new List<clsMoghayerat39>();
+            var failed = false;
             try
             {
                 list = await clsMoghayerat39.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -127,15 +133,16 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex, "");
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (list == null || !list.Any())
+                if (!failed && (list == null || !list.Any()))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(new(new frmMoghayerat39(holder.ContextGuid, list), 1, ReturnedState.Duplicated));
                 }
@@ -146,6 +153,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
             List<clsMoghayerat40> list = new List<clsMoghayerat40>();
+            var failed = false;
             try
             {
                 list = await clsMoghayerat40.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -153,15 +161,16 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex, "");
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (list == null || !list.Any())
+                if (!failed && (list == null || !list.Any()))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(new(new frmMoghayerat40(holder.ContextGuid, list), 1, ReturnedState.Duplicated));
                 }
@@ -172,6 +181,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
             List<clsMoghayerat41> list = new List<clsMoghayerat41>();
+            var failed = false;
             try
             {
                 list = await clsMoghayerat41.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -179,15 +189,16 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex, "");
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (list == null || !list.Any())
+                if (!failed && (list == null || !list.Any()))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(new(new frmMoghayerat41(holder.ContextGuid, list), 1, ReturnedState.NonDuplicated));
                 }
@@ -202,6 +213,7 @@ namespace AccountingUi.Moghayerat.Manager
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
             {
                 List<clsMoghayerat42> list = new List<clsMoghayerat42>();
+                var failed = false;
                 try
                 {
                     list = await clsMoghayerat42.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -209,16 +221,17 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     WebErrorLog.Instance.StartLog(ex, "");
+                    failed = true;
                 }
                 finally
                 {
                     // This check has no null test, so a null result from GetAllAsync would throw
-                    // here. The initial empty list covers only the case where the fetch throws.
-                    if (!list.Any())
+                    // here.
+                    if (!failed && !list.Any())
                     {
                         HandleSuccessAction(holder);
                     }
-                    else
+                    else if (!failed)
                     {
                         ShowErrorForm(new(new frmMoghayerat42(holder.ContextGuid, list), 1, ReturnedState.NonDuplicated));
                     }
