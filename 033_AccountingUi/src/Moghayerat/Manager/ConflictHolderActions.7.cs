@@ -27,16 +27,18 @@ namespace AccountingUi.Moghayerat.Manager
             // constructor throws, finally never runs and nothing is logged.
             var myWaiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
             List<clsMoghayerat48> list = new();
+            var failed = false;
             try
             {
                 // The holder's token is passed here, so cancelling it ends the fetch through the
-                // catch below. An exception of that kind is logged and then reported as success
-                // like any other failure.
+                // catch below. An exception of that kind is logged like any other failure, and
+                // neither result is shown.
                 list = await clsMoghayerat48.GetAllAsync(holder.ContextGuid, holder.Token);
             }
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
@@ -45,15 +47,13 @@ namespace AccountingUi.Moghayerat.Manager
                 // is closed on failure too.
                 myWaiter?.Dispose();
 
-                // A fetch that throws leaves the list at its initial empty value, and null from
-                // the fetch also counts as empty, so either case reaches the success path and
-                // reports no mismatches. Logging the exception is the only trace that the check
-                // did not actually run.
-                if (!(list?.Any() ?? false))
+                // A null from the fetch counts as empty, so it reaches the success path and
+                // reports no mismatches. A fetch that threw shows neither result.
+                if (!failed && !(list?.Any() ?? false))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     // Each form in this class is shown with the ErrorAndRequestedText tag and the
                     // Closed state, cast to short because the tuple holds a short.
@@ -70,6 +70,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var myWaiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
             List<clsMoghayerat49> list = new List<clsMoghayerat49>();
+            var failed = false;
             try
             {
                 list = await clsMoghayerat49.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -77,16 +78,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 myWaiter?.Dispose();
 
-                if (!(list?.Any() ?? false))
+                if (!failed && !(list?.Any() ?? false))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
@@ -100,6 +102,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var myWaiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
             List<EntityCache.Business.OrderReportBusiness> list = new();
+            var failed = false;
             try
             {
                 list = await EntityCache.Business.OrderBusiness.GetAllMoghayerat50Async(holder.ContextGuid, holder.Token);
@@ -107,16 +110,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 myWaiter?.Dispose();
 
-                if (!(list?.Any() ?? false))
+                if (!failed && !(list?.Any() ?? false))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
@@ -130,6 +134,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var myWaiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
             List<PacketParser.Records.Kardex.KardexAndAccountConflictRecord> list = new();
+            var failed = false;
             try
             {
                 // Unlike the 48, 49, 50 and 54 checks, this fetch is not given the holder's token,
@@ -143,16 +148,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 myWaiter?.Dispose();
 
-                if (!(list?.Any() ?? false))
+                if (!failed && !(list?.Any() ?? false))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
@@ -166,6 +172,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var myWaiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
             List<PacketParser.BusinessLayer.Models.Product.BarcodeModel> list = new();
+            var failed = false;
             try
             {
                 var fromResult = await EntityCache.Business.BarcodeBusiness
@@ -175,16 +182,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 myWaiter?.Dispose();
 
-                if (!(list?.Any() ?? false))
+                if (!failed && !(list?.Any() ?? false))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
@@ -198,6 +206,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var myWaiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
             List<PacketParser.Records.DocumentRoundMismatchRecord> list = new();
+            var failed = false;
             try
             {
                 var fromResult = await EntityCache.Business.Report.GlobalReportBusiness
@@ -207,16 +216,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 myWaiter?.Dispose();
 
-                if (!(list?.Any() ?? false))
+                if (!failed && !(list?.Any() ?? false))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
@@ -230,6 +240,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var myWaiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
             List<clsMoghayerat54> list = new List<clsMoghayerat54>();
+            var failed = false;
             try
             {
                 list = await clsMoghayerat54.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -237,16 +248,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 myWaiter?.Dispose();
 
-                if (!(list?.Any() ?? false))
+                if (!failed && !(list?.Any() ?? false))
                 {
                     HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
