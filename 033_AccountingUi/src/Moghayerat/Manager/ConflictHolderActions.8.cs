@@ -34,9 +34,9 @@ namespace AccountingUi.Moghayerat.Manager
             // whether the query finishes or throws.
             var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
                 holder.Owner);
-            // Starts as an empty list, so the result check in finally always has a list to test
-            // even when the query throws before assigning.
+            // Starts as an empty list, so the result check in finally always has a list to test.
             List<clsMoghayerat54> result = new List<clsMoghayerat54>();
+            var failed = false;
             try
             {
                 result = await clsMoghayerat54.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -45,6 +45,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
 
             }
             finally
@@ -54,11 +55,11 @@ namespace AccountingUi.Moghayerat.Manager
                 wtr?.Dispose();
                 // "!= true" sends both null and an empty list to the success path; only a list
                 // with at least one row opens the form.
-                if (result?.Any() != true)
+                if (!failed && result?.Any() != true)
                 {
                     this.HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     this.ShowErrorForm(new MoghayeratTuple(new frmMoghayerat54(holder.ContextGuid, result), 1, ReturnedState.ERROR));
                 }
@@ -70,9 +71,9 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
                 holder.Owner);
-            // Starts as an empty list, like check 54, so an exception leaves a list with no rows
-            // for the test in finally.
+            // Starts as an empty list, like check 54.
             List<ProductGroupConflictModel> result = new List<ProductGroupConflictModel>();
+            var failed = false;
             try
             {
                 result = await ProductBusiness.GetAllProductGroupConflictAsync(holder.ContextGuid, holder.Token);
@@ -81,16 +82,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
 
             }
             finally
             {
                 wtr?.Dispose();
-                if (result?.Any() != true)
+                if (!failed && result?.Any() != true)
                 {
                     this.HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     this.ShowErrorForm(new MoghayeratTuple(new frmMoghayerat55(holder.ContextGuid, result,
                         holder.Access), 1, ReturnedState.ERROR));
@@ -102,9 +104,10 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
                 holder.Owner);
-            // Starts as null; the null-conditional Any() in finally treats a query that never
-            // assigned this the same as one that found no conflicts.
+            // Starts as null; the null-conditional Any() in finally treats a null result the
+            // same as one that found no conflicts.
             IEnumerable<ViewSanadDetailBusiness> result = null;
+            var failed = false;
             try
             {
                 result = await ViewSanadDetailBusiness.GetAllTafsilConflictAsync(holder.ContextGuid, holder.Token);
@@ -113,16 +116,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
 
             }
             finally
             {
                 wtr?.Dispose();
-                if (result?.Any() != true)
+                if (!failed && result?.Any() != true)
                 {
                     this.HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     this.ShowErrorForm(
                         new MoghayeratTuple(
@@ -139,6 +143,7 @@ namespace AccountingUi.Moghayerat.Manager
             var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
                 holder.Owner);
             IEnumerable<clsMoghayerat57> result = null;
+            var failed = false;
             try
             {
                 result = await clsMoghayerat57.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -147,16 +152,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
 
             }
             finally
             {
                 wtr?.Dispose();
-                if (result?.Any() != true)
+                if (!failed && result?.Any() != true)
                 {
                     this.HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     this.ShowErrorForm(new MoghayeratTuple(new frmMoghayerat57(holder.ContextGuid, result?.ToList()), 1, ReturnedState.ERROR));
                 }
@@ -168,6 +174,7 @@ namespace AccountingUi.Moghayerat.Manager
             var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
                 holder.Owner);
             IEnumerable<ProductMicroBusiness> result = null;
+            var failed = false;
             try
             {
                 // Unlike the checks above, this query gets no cancellation token from holder.
@@ -177,16 +184,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
 
             }
             finally
             {
                 wtr?.Dispose();
-                if (result?.Any() != true)
+                if (!failed && result?.Any() != true)
                 {
                     this.HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     this.ShowErrorForm(new MoghayeratTuple(new frmMoghayerat58(holder.ContextGuid, result?.ToList(), holder.Access), 1, ReturnedState.ERROR));
                 }
@@ -198,6 +206,7 @@ namespace AccountingUi.Moghayerat.Manager
             var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
                 holder.Owner);
             IEnumerable<ProductInvalidParentKardexModel> result = null;
+            var failed = false;
             try
             {
                 // Like check 58, this query gets no cancellation token from holder.
@@ -207,16 +216,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 WebErrorLog.Instance.StartLog(exception);
+                failed = true;
 
             }
             finally
             {
                 wtr?.Dispose();
-                if (result?.Any() != true)
+                if (!failed && result?.Any() != true)
                 {
                     this.HandleSuccessAction(holder);
                 }
-                else
+                else if (!failed)
                 {
                     this.ShowErrorForm(new MoghayeratTuple(new frmMoghayerat60(holder.ContextGuid, result?.ToList(), holder.Access), 1, ReturnedState.ERROR));
                 }
@@ -231,6 +241,7 @@ namespace AccountingUi.Moghayerat.Manager
                 holder.Owner))
             {
                 List<DocumentWithoutSanadViewModel> result = new List<DocumentWithoutSanadViewModel>();
+                var failed = false;
                 try
                 {
                     result = await DocumentWithoutSanadViewModel.GetAllDocumentWithoutSanadAsync(holder.ContextGuid, holder.Token);
@@ -238,17 +249,18 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    failed = true;
 
                 }
                 finally
                 {
                     // "== false" is true only for a list with no rows. A null result skips the
                     // success path and goes to the error form.
-                    if (result?.Any() == false)
+                    if (!failed && result?.Any() == false)
                     {
                         this.HandleSuccessAction(holder);
                     }
-                    else
+                    else if (!failed)
                     {
                         this.ShowErrorForm(new MoghayeratTuple(new AccountingUi.Moghayerat.DocumentError.frmDocumentError(holder.ContextGuid, result), 1, ReturnedState.ERROR));
                     }
