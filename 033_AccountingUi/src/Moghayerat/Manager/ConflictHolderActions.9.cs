@@ -891,14 +891,14 @@ public partial class ConflictHolderActions
     #region Error Action
 
     /// <summary>
-    /// Error actions in this style log any failure to load the list and then carry on. Because the
-    /// decision sits in finally, a failed load leaves the list empty and is treated as "no errors",
-    /// which advances to the next step.
+    /// Error actions in this style log any failure to load the list. A failed load shows neither
+    /// result and does not advance to the next step.
     /// </summary>
     public async Task btnKol_OnClick(ConflictHolder holder)
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (System.Windows.Forms.Form)holder.Owner);
         List<KolErrorView> list = new();
+        var failed = false;
         try
         {
             list = (await KolErrorView.KolErrorViewAsync(holder.ContextGuid, EnSystem.Accounting, holder.Token)).value;
@@ -906,16 +906,17 @@ public partial class ConflictHolderActions
         catch (Exception ex)
         {
             WebErrorLog.Instance.StartLog(ex, "", "btnKol_OnClick");
+            failed = true;
         }
         finally
         {
             waiter?.Dispose();
             // A null list or a null value from the service counts as empty, the same as no rows.
-            if (list?.Any() != true)
+            if (!failed && list?.Any() != true)
             {
                 HandleSuccessAction(holder);
             }
-            else
+            else if (!failed)
             {
                 // The form type passed here is the literal 1, not an EnForms value as in the other
                 // regions.
@@ -929,6 +930,7 @@ public partial class ConflictHolderActions
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (System.Windows.Forms.Form)holder.Owner);
         List<MoeinErrorView> list = new();
+        var failed = false;
         try
         {
             list = (await MoeinErrorView.MoeinErrorViewAsync(holder.ContextGuid, EnSystem.Accounting, holder.Token))
@@ -937,15 +939,16 @@ public partial class ConflictHolderActions
         catch (Exception ex)
         {
             WebErrorLog.Instance.StartLog(ex, "", "btnMoein_OnClick");
+            failed = true;
         }
         finally
         {
             waiter?.Dispose();
-            if (list?.Any() != true)
+            if (!failed && list?.Any() != true)
             {
                 HandleSuccessAction(holder);
             }
-            else
+            else if (!failed)
             {
                 ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(
                     new frmMoeinError(holder.ContextGuid, list), 1,
@@ -958,6 +961,7 @@ public partial class ConflictHolderActions
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (System.Windows.Forms.Form)holder.Owner);
         List<DocumentWithoutSanadViewModel> list = new();
+        var failed = false;
         try
         {
             list = await DocumentWithoutSanadViewModel.GetAllAsync(holder.ContextGuid, holder.Token);
@@ -965,15 +969,16 @@ public partial class ConflictHolderActions
         catch (Exception ex)
         {
             WebErrorLog.Instance.StartLog(ex, "", "btnDocumentError_OnClick");
+            failed = true;
         }
         finally
         {
             waiter?.Dispose();
-            if (list?.Any() != true)
+            if (!failed && list?.Any() != true)
             {
                 HandleSuccessAction(holder);
             }
-            else
+            else if (!failed)
             {
                 ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(
                     new DocumentError.frmDocumentError(holder.ContextGuid, list, holder.Access),
@@ -986,6 +991,7 @@ public partial class ConflictHolderActions
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (System.Windows.Forms.Form)holder.Owner);
         List<ProductErrorView> list = new();
+        var failed = false;
         try
         {
             // The extra argument 20 is passed through to the product error query as given.
@@ -994,15 +1000,16 @@ public partial class ConflictHolderActions
         catch (Exception ex)
         {
             WebErrorLog.Instance.StartLog(ex, "", "btnProduct_OnClick");
+            failed = true;
         }
         finally
         {
             waiter?.Dispose();
-            if (list?.Any() != true)
+            if (!failed && list?.Any() != true)
             {
                 HandleSuccessAction(holder);
             }
-            else
+            else if (!failed)
             {
                 ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(
                     new AccountingUi.Moghayerat.ProductError.frmProductError(holder.ContextGuid, list, holder.Access),
@@ -1015,6 +1022,7 @@ public partial class ConflictHolderActions
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (System.Windows.Forms.Form)holder.Owner);
         List<ProductGroupErrorView> list = new();
+        var failed = false;
         try
         {
             list = (await ProductGroupErrorView.ProductGroupErrorViewAsync(holder.ContextGuid,
@@ -1023,15 +1031,16 @@ public partial class ConflictHolderActions
         catch (Exception ex)
         {
             WebErrorLog.Instance.StartLog(ex, "", "btnProductGroup_OnClick");
+            failed = true;
         }
         finally
         {
             waiter?.Dispose();
-            if (list?.Any() != true)
+            if (!failed && list?.Any() != true)
             {
                 HandleSuccessAction(holder);
             }
-            else
+            else if (!failed)
             {
                 ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(
                     new frmProductGroupError(holder.ContextGuid, list),
@@ -1058,9 +1067,9 @@ public partial class ConflictHolderActions
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex, "", "btnSFHesab_OnClick");
+                return;
             }
 
-            // An exception is logged and leaves the list empty, which takes the success path.
             if (!list.Any())
             {
                 HandleSuccessAction(holder);
@@ -1087,6 +1096,7 @@ public partial class ConflictHolderActions
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex, "", "btnSFProductGroup_OnClick");
+                return;
             }
 
             if (!list.Any())
@@ -1115,6 +1125,7 @@ public partial class ConflictHolderActions
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex, "", "btnSpcNamayandeShakhs_OnClick");
+                return;
             }
 
             if (!list.Any())
@@ -1143,6 +1154,7 @@ public partial class ConflictHolderActions
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex, "", "btnSpcShakhs_OnClick");
+                return;
             }
 
             if (!list.Any())
@@ -1171,6 +1183,7 @@ public partial class ConflictHolderActions
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex, "", "btnSpcSanadDocument_OnClick");
+                return;
             }
 
             if (!list.Any())
@@ -1191,6 +1204,7 @@ public partial class ConflictHolderActions
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (System.Windows.Forms.Form)holder.Owner);
         List<ProductAttributeErrorView> list = new();
+        var failed = false;
         try
         {
             list = (await ProductAttributeErrorView.ProductAttributeErrorViewAsync(holder.ContextGuid,
@@ -1199,15 +1213,16 @@ public partial class ConflictHolderActions
         catch (Exception ex)
         {
             WebErrorLog.Instance.StartLog(ex, "", "btnProductAttribute_OnClick");
+            failed = true;
         }
         finally
         {
             waiter?.Dispose();
-            if (list?.Any() != true)
+            if (!failed && list?.Any() != true)
             {
                 HandleSuccessAction(holder);
             }
-            else
+            else if (!failed)
             {
                 ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(
                     new frmProductAttributeError(holder.ContextGuid, list),
