@@ -32,15 +32,16 @@ public partial class ConflictHolder
         // throws and the returned Task faults.
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner, null, true);
         var data = new List<clsMoghayerat17>();
+        var failed = false;
         try
         {
             data = await clsMoghayerat17.GetAllAsync(ContextGuid);
         }
         catch (Exception ex)
         {
-            // A failed load is only logged. data keeps its empty initial value, so the user sees
-            // the "nothing to review" message, not an error.
+            // A failed load is only logged, and neither the message nor the form is shown.
             Log.Error(ex, "");
+            failed = true;
         }
         finally
         {
@@ -48,11 +49,11 @@ public partial class ConflictHolder
             // failure paths.
             waiter?.Dispose();
             // Both a null result and an empty list count as nothing to review.
-            if (data?.Any() != true)
+            if (!failed && data?.Any() != true)
             {
                 ((CacheBaseForm)this.Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
             }
-            else
+            else if (!failed)
             {
                 ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat17(ContextGuid, data),
                     (short)ReturnedState.Information, ReturnedState.OK));
@@ -64,6 +65,7 @@ public partial class ConflictHolder
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner, null, true);
         var data = new List<CustomerRoleConflictModel>();
+        var failed = false;
         try
         {
             // This category loads through CustomerRoleBusiness instead of a clsMoghayerat type.
@@ -73,15 +75,16 @@ public partial class ConflictHolder
         catch (Exception ex)
         {
             Log.Error(ex, "");
+            failed = true;
         }
         finally
         {
             waiter?.Dispose();
-            if (data?.Any() != true)
+            if (!failed && data?.Any() != true)
             {
                 ((CacheBaseForm)this.Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
             }
-            else
+            else if (!failed)
             {
                 ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat18(ContextGuid, data, Access),
                     (short)ReturnedState.Information, ReturnedState.OK));
@@ -93,6 +96,7 @@ public partial class ConflictHolder
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner, null, true);
         var data = new List<clsMoghayerat19>();
+        var failed = false;
         try
         {
             data = await clsMoghayerat19.GetAllAsync(ContextGuid);
@@ -100,15 +104,16 @@ public partial class ConflictHolder
         catch (Exception ex)
         {
             Log.Error(ex, "");
+            failed = true;
         }
         finally
         {
             waiter?.Dispose();
-            if (data?.Any() != true)
+            if (!failed && data?.Any() != true)
             {
                 ((CacheBaseForm)this.Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
             }
-            else
+            else if (!failed)
             {
                 ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat19(ContextGuid, data),
                     (short)ReturnedState.Information, ReturnedState.OK));
@@ -120,6 +125,7 @@ public partial class ConflictHolder
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner, null, true);
         var data = new List<clsMoghayerat20>();
+        var failed = false;
         try
         {
             data = await clsMoghayerat20.GetAllAsync(ContextGuid);
@@ -127,15 +133,16 @@ public partial class ConflictHolder
         catch (Exception ex)
         {
             Log.Error(ex, "");
+            failed = true;
         }
         finally
         {
             waiter?.Dispose();
-            if (data?.Any() != true)
+            if (!failed && data?.Any() != true)
             {
                 ((CacheBaseForm)this.Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
             }
-            else
+            else if (!failed)
             {
                 ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat20(ContextGuid, data),
                     (short)ReturnedState.Information, ReturnedState.OK));
@@ -146,8 +153,8 @@ public partial class ConflictHolder
     public async Task btn21_OnClick()
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner, null, true);
-        // Starts as false, so a failed check is handled the same as finding no conflicts.
         var data = false;
+        var failed = false;
         try
         {
             // Only whether conflicts exist is checked here. No records are loaded or passed to the
@@ -157,15 +164,16 @@ public partial class ConflictHolder
         catch (Exception ex)
         {
             Log.Error(ex, "");
+            failed = true;
         }
         finally
         {
             waiter?.Dispose();
-            if (!data)
+            if (!failed && !data)
             {
                 ((CacheBaseForm)this.Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
             }
-            else
+            else if (!failed)
             {
                 ShowErrorForm(new Tuple<Form, short, ReturnedState>(
                     new frmMoghayerat21(ContextGuid, Access),
@@ -178,6 +186,7 @@ public partial class ConflictHolder
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner, null, true);
         var data = new List<clsMoghayerat22>();
+        var failed = false;
         try
         {
             data = await clsMoghayerat22.GetAllAsync(ContextGuid);
@@ -185,15 +194,16 @@ public partial class ConflictHolder
         catch (Exception ex)
         {
             Log.Error(ex, "");
+            failed = true;
         }
         finally
         {
             waiter?.Dispose();
-            if (data?.Any() != true)
+            if (!failed && data?.Any() != true)
             {
                 ((CacheBaseForm)this.Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
             }
-            else
+            else if (!failed)
             {
                 // The loaded list only decides whether the form opens. The form receives
                 // ContextGuid and Access, not the list.
@@ -208,6 +218,7 @@ public partial class ConflictHolder
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner, null, true);
         var data = new List<clsMoghayerat23>();
+        var failed = false;
         try
         {
             data = await clsMoghayerat23.GetAllAsync(ContextGuid);
@@ -215,15 +226,16 @@ public partial class ConflictHolder
         catch (Exception ex)
         {
             Log.Error(ex, "");
+            failed = true;
         }
         finally
         {
             waiter?.Dispose();
-            if (data?.Any() != true)
+            if (!failed && data?.Any() != true)
             {
                 ((CacheBaseForm)this.Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
             }
-            else
+            else if (!failed)
             {
                 // Like category 22, the form does not receive the loaded list. It gets the result
                 // of PersonType.GetAll(true) instead.
