@@ -31,12 +31,9 @@ namespace AccountingUi.Moghayerat.Manager
             // when the block exits on any path.
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
             {
-                // Starting from an empty list, not null, keeps the later check meaningful when the
-                // load throws before assigning.
                 List<clsMoghayerat17> moghayerat17s = new List<clsMoghayerat17>();
-                // A failed load is logged and swallowed; the list then keeps its empty initial
-                // value, so the handler falls through to the "nothing to review" message instead
-                // of throwing out of the click.
+                // A failed load is logged and ends the handler with neither the message nor the
+                // form, instead of throwing out of the click.
                 try
                 {
                     moghayerat17s = await clsMoghayerat17.GetAllAsync(ContextGuid);
@@ -44,11 +41,11 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     WebErrorLog.Instance.StartLog(ex, "");
+                    return;
                 }
 
                 // The null-conditional test treats both a null result and an empty list as
-                // "nothing to review", so a failed load also ends here with the message rather
-                // than opening an empty form.
+                // "nothing to review".
                 if (moghayerat17s?.Any() != true)
                 {
 
