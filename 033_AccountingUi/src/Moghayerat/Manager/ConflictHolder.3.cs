@@ -28,18 +28,17 @@ namespace AccountingUi.Moghayerat.Manager
             // Disposed in finally, before any message or form appears, so the busy indicator never
             // stays up over them, even when the load throws.
             Waiter _ = new(GetTranslate("درحال پردازش ..."), Owner);
-            // Starts empty, so a failed load falls through to the nothing-to-review message
-            // instead of opening the form.
             List<clsMoghayerat23> _23 = new();
             try
             {
-                // Exceptions are logged and swallowed here, and the user sees only the
-                // nothing-to-review message.
+                // Exceptions are logged, and the check then ends with neither the message nor
+                // the form.
                 _23 = await clsMoghayerat23.GetAllAsync(ContextGuid);
             }
             catch (Exception exception)
             {
                 Log.Error(exception,"");
+                return;
             }
             finally
             {
@@ -69,6 +68,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 Log.Error(exception,"");
+                return;
             }
             finally
             {
@@ -99,6 +99,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 Log.Error(exception,"");
+                return;
             }
             finally
             {
@@ -120,8 +121,7 @@ namespace AccountingUi.Moghayerat.Manager
         private async Task btn26_OnClick()
         {
             Waiter _ = new(GetTranslate("درحال پردازش ..."), Owner);
-            // Unlike the list handlers, this starts as a fresh instance rather than empty. If
-            // GetAsync throws, _26 stays non-null and the form below opens with that instance.
+            // Unlike the list handlers, this starts as a fresh instance rather than empty.
             clsMoghayerat26 _26 = new();
             try
             {
@@ -130,6 +130,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 Log.Error(exception,"");
+                return;
             }
             finally
             {
@@ -160,6 +161,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 Log.Error(exception,"");
+                return;
             }
             finally
             {
@@ -189,6 +191,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 Log.Error(exception,"");
+                return;
             }
             finally
             {
