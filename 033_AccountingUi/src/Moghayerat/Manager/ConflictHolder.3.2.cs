@@ -32,14 +32,14 @@ public partial class ConflictHolder
             }
             catch (Exception ex)
             {
-                // The exception is logged and swallowed, so the awaited handler finishes normally
-                // and the empty-result path runs.
+                // The exception is logged and not rethrown, so the awaited handler finishes
+                // normally, with neither the message nor the review form.
                 WebErrorLog.Instance.StartLog(ex);
+                return;
             }
         }
 
-        // A null result and an empty list both mean nothing was found. When loading throws, data
-        // stays the empty list set above, so the user gets this message instead of an error.
+        // A null result and an empty list both mean nothing was found.
         if (data?.Any() != true)
         {
             Owner.ShowMessage(Utilities.GetTranslate(@"داده ای جهت بازنگری وجود ندارد"));
@@ -69,6 +69,7 @@ public partial class ConflictHolder
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                return;
             }
         }
 
@@ -99,6 +100,7 @@ public partial class ConflictHolder
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                return;
             }
         }
 
@@ -129,6 +131,7 @@ public partial class ConflictHolder
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                return;
             }
         }
 
@@ -152,9 +155,8 @@ public partial class ConflictHolder
         clsMoghayerat26 data;
         using (var waiter = new FormCustom.Waiting.Waiter(Utilities.GetTranslate(@"درحال پردازش ..."), Owner))
         {
-            // data starts as a fresh instance, not null. If GetAsync throws, data is still
-            // non-null and the review form opens with that blank instance. Only a null returned by
-            // GetAsync shows the nothing-to-review message.
+            // data starts as a fresh instance, not null. Only a null returned by GetAsync shows
+            // the nothing-to-review message.
             data = new();
             try
             {
@@ -163,6 +165,7 @@ public partial class ConflictHolder
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                return;
             }
         }
 
@@ -194,6 +197,7 @@ public partial class ConflictHolder
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                return;
             }
         }
 
@@ -227,6 +231,7 @@ public partial class ConflictHolder
         catch (Exception ex)
         {
             WebErrorLog.Instance.StartLog(ex);
+            return;
         }
 
         if (data?.Any() != true)
