@@ -24,8 +24,6 @@ namespace AccountingUi.Moghayerat.Manager
             // The using declaration keeps the wait indicator up until the method returns, so it
             // stays shown while the message or review form call runs.
             using var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
-            // Starting from an empty list means a failed load falls through to the no-data message
-            // instead of handing a null or partial result to the form.
             var rsl = new List<MoghayeratChequeAvalDoreModel>();
             try
             {
@@ -35,9 +33,10 @@ namespace AccountingUi.Moghayerat.Manager
             }
             catch (Exception exception)
             {
-                // The failure is only logged, so the user sees the same message as for an empty
-                // result.
+                // The failure is logged, and the check ends with neither the message nor the
+                // form.
                 Log.Error(exception, "");
+                return;
             }
 
             // Null and empty both count as nothing to review, because null?.Any() yields null,
@@ -69,6 +68,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 Log.Error(exception, "");
+                return;
             }
 
             if (rsl?.Any() != true)
@@ -89,14 +89,13 @@ namespace AccountingUi.Moghayerat.Manager
             var rsl = new List<clsMoghayeratOrder>();
             try
             {
-                // A throw here leaves the empty list in place, so the user is shown the no-data
-                // message.
                 rsl = await clsMoghayeratOrder.GetAllAsync(ContextGuid);
 
             }
             catch (Exception exception)
             {
                 Log.Error(exception, "");
+                return;
             }
 
             if (rsl?.Any() != true)
@@ -123,6 +122,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 Log.Error(exception, "");
+                return;
             }
 
             if (rsl?.Any() != true)
@@ -150,6 +150,7 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 Log.Error(exception, "");
+                return;
             }
 
             if (rsl?.Any() != true)
@@ -170,14 +171,13 @@ namespace AccountingUi.Moghayerat.Manager
             var rsl = new List<ChequeMOperationBusiness>();
             try
             {
-                // A throw here leaves the empty list in place, so the user is shown the no-data
-                // message.
                 rsl = await ChequeMOperationBusiness.GetAllMoghayeratInSequenceOrderAsync(ContextGuid, token: default);
 
             }
             catch (Exception exception)
             {
                 Log.Error(exception, "");
+                return;
             }
 
             if (rsl?.Any() != true)
