@@ -33,7 +33,7 @@ namespace AccountingUi.Moghayerat.Manager
     {
         /// <summary>
         /// Loads discrepancy data for review form 28. When there are rows it opens frmMoghayerat28;
-        /// when there are none, or the load fails, it tells the user there is nothing to review.
+        /// when there are none, it tells the user there is nothing to review.
         /// </summary>
         public async Task btn28_OnClick(object sender, EventArgs e)
         {
@@ -47,9 +47,8 @@ namespace AccountingUi.Moghayerat.Manager
                 default
             );
 
-            // Starting with an empty list instead of null keeps the finally block working when
-            // GetAllAsync throws before the assignment.
             List<clsMoghayerat28> people = new List<clsMoghayerat28>();
+            var failed = false;
             try
             {
                 people = await clsMoghayerat28.GetAllAsync(ContextGuid);
@@ -57,9 +56,10 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 // The exception is only logged and never rethrown. Since this method returns Task,
-                // a rethrow would only reach a caller that awaits it, and the finally block
-                // already handles the empty result.
+                // a rethrow would only reach a caller that awaits it; the finally block then shows
+                // neither result.
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
@@ -67,16 +67,14 @@ namespace AccountingUi.Moghayerat.Manager
                 // form opens, whether the load succeeded or threw.
                 waiter?.Dispose();
 
-                // An exception leaves people at its starting empty list, so a load failure also
-                // reaches the "no data to review" message. The null test covers a loader that
-                // returns null.
-                if (people == null || !people.Any())
+                // The null test covers a loader that returns null.
+                if (!failed && (people == null || !people.Any()))
                 {
                     ((FormCustom.Cache.CacheBaseForm)Owner).ShowMessage(
                     PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                     "پیغام سیستم");
                 }
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat28(ContextGuid, people, Access), 1, ReturnedState.ChequeChecks));
             }
         }
@@ -96,6 +94,7 @@ namespace AccountingUi.Moghayerat.Manager
             );
 
             List<MoghayeratChequeAvalDoreModel> people = new List<MoghayeratChequeAvalDoreModel>();
+            var failed = false;
             try
             {
                 people = await ChequeMOperationBusiness.GetAllAvalDoreMoghyerat(ContextGuid);
@@ -103,18 +102,19 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
 
-                if (people == null || !people.Any())
+                if (!failed && (people == null || !people.Any()))
                 {
                     ((FormCustom.Cache.CacheBaseForm)Owner).ShowMessage(
                     PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                     "پیغام سیستم");
                 }
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat29(ContextGuid, people), 1, ReturnedState.ChequeChecks));
             }
         }
@@ -136,6 +136,7 @@ namespace AccountingUi.Moghayerat.Manager
             // The var declaration gives people the type List<ViewSanadDetailBusiness>, which must
             // match what frmMoghayerat30 accepts.
             var people = new List<ViewSanadDetailBusiness>();
+            var failed = false;
             try
             {
                 var data = await ViewSanadDetailBusiness.GetAllSanadOutOfFinancialPeriodAsync(ContextGuid);
@@ -148,18 +149,19 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
 
-                if (people == null || !people.Any())
+                if (!failed && (people == null || !people.Any()))
                 {
                     ((FormCustom.Cache.CacheBaseForm)Owner).ShowMessage(
                     PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                     "پیغام سیستم");
                 }
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat30(ContextGuid, people, Access), 1, ReturnedState.PardakhtReceives));
             }
         }
@@ -178,6 +180,7 @@ namespace AccountingUi.Moghayerat.Manager
             );
 
             List<clsMoghayeratOrder> people = new List<clsMoghayeratOrder>();
+            var failed = false;
             try
             {
                 people = await clsMoghayeratOrder.GetAllAsync(ContextGuid);
@@ -185,18 +188,19 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
 
-                if (people == null || !people.Any())
+                if (!failed && (people == null || !people.Any()))
                 {
                     ((FormCustom.Cache.CacheBaseForm)Owner).ShowMessage(
                     PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                     "پیغام سیستم");
                 }
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat31(ContextGuid, people, Access), 1, ReturnedState.ChequeChecks));
             }
         }
@@ -216,6 +220,7 @@ namespace AccountingUi.Moghayerat.Manager
             );
 
             List<clsMoghayerat32> people = new List<clsMoghayerat32>();
+            var failed = false;
             try
             {
                 people = await clsMoghayerat32.GetAllAsync(ContextGuid);
@@ -223,18 +228,19 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
 
-                if (people == null || !people.Any())
+                if (!failed && (people == null || !people.Any()))
                 {
                     ((FormCustom.Cache.CacheBaseForm)Owner).ShowMessage(
                     PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                     "پیغام سیستم");
                 }
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat32(ContextGuid, people), 1, ReturnedState.ChequeChecks));
             }
         }
@@ -254,6 +260,7 @@ namespace AccountingUi.Moghayerat.Manager
             );
 
             List<PrdAnbarGardaniReportBusiness> people = new List<PrdAnbarGardaniReportBusiness>();
+            var failed = false;
             try
             {
                 people = await PrdAnbarGardaniBusiness.GetAllMoghayeratInTypeAsync(ContextGuid);
@@ -261,18 +268,19 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
 
-                if (people == null || !people.Any())
+                if (!failed && (people == null || !people.Any()))
                 {
                     ((FormCustom.Cache.CacheBaseForm)Owner).ShowMessage(
                     PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                     "پیغام سیستم");
                 }
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat33(ContextGuid, people, Access), 1, ReturnedState.ChequeChecks));
             }
         }
