@@ -20,37 +20,35 @@ namespace AccountingUi.Moghayerat.Manager
     {
         /// <summary>
         /// Loads cheque operations with discrepancies in sequence order and opens their review
-        /// form. If there are none, or the load fails, the user gets the no-data message instead.
+        /// form. If there are none, the user gets the no-data message instead.
         /// Errors are logged and never rethrown, so the caller never sees a fault.
         /// </summary>
         private async Task btn34_OnClick(object sender, EventArgs e)
         {
             Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
-            // Start with an empty list, not null. The finally block must be able to read it even
-            // when the await throws before anything is assigned.
+            // Start with an empty list, not null.
             List<ChequeMOperationBusiness> ChequeMs = new List<ChequeMOperationBusiness>();
+            var failed = false;
             try
             {
                 ChequeMs = await ChequeMOperationBusiness.GetAllMoghayeratInSequenceOrderAsync(ContextGuid);
             }
             catch (Exception ex)
             {
-                // The exception is swallowed here. The outcome the user sees is decided only by
-                // whether the list holds any rows.
+                // The exception is logged here, and neither result is shown.
                 WebErrorLog.Instance.StartLog(ex);
+                failed = true;
             }
             finally
             {
                 // The wait indicator is disposed before the message or form is shown, so it never
                 // stays up over them, on success or on failure.
                 waiter?.Dispose();
-                // This check runs in finally, so it runs even when the fetch threw. The list
-                // starts empty, so a failed fetch ends in the "nothing to review" message after
-                // the error is logged rather than opening an empty form. The null-conditional also
-                // covers a fetch that returns null.
-                if (!(ChequeMs?.Any() ?? false))
+                // A fetch that threw skips both results. The null-conditional covers a fetch that
+                // returns null.
+                if (!failed && !(ChequeMs?.Any() ?? false))
                     Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat34(ContextGuid, ChequeMs, Access), 1, ReturnedState.Modified));
             }
         }
@@ -63,6 +61,7 @@ namespace AccountingUi.Moghayerat.Manager
            
             Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
             List<clsMoghayerat35> chMs = new List<clsMoghayerat35>();
+            var failed = false;
             try
             {
                 chMs = await clsMoghayerat35.GetAllAsync(ContextGuid);
@@ -70,13 +69,14 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (!(chMs?.Any() ?? false))
+                if (!failed && !(chMs?.Any() ?? false))
                     Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat35(ContextGuid, chMs), 1, ReturnedState.Modified));
             }
             
@@ -89,6 +89,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
             List<clsMoghayerat36> mt36s = new List<clsMoghayerat36>();
+            var failed = false;
             try
             {
                 mt36s = await clsMoghayerat36.GetAllAsync(ContextGuid);
@@ -96,13 +97,14 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (!(mt36s?.Any() ?? false))
+                if (!failed && !(mt36s?.Any() ?? false))
                     Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat36(ContextGuid, mt36s, Access), 1, ReturnedState.Changed));
             }
             
@@ -111,6 +113,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
             List<clsMoghayerat37> m37 = new List<clsMoghayerat37>();
+            var failed = false;
             try
             {
                 m37 = await clsMoghayerat37.GetAllAsync(ContextGuid);
@@ -118,13 +121,14 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (!(m37?.Any() ?? false))
+                if (!failed && !(m37?.Any() ?? false))
                     Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat37(ContextGuid,m37), 1, ReturnedState.Modified));
             }
         }
@@ -135,6 +139,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
             List<clsMoghayerat38> m38s = new List<clsMoghayerat38>();
+            var failed = false;
             try
             {
                 m38s = await clsMoghayerat38.GetAllAsync(ContextGuid);
@@ -142,13 +147,14 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (!(m38s?.Any() ?? false))
+                if (!failed && !(m38s?.Any() ?? false))
                     Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat38(ContextGuid,m38s), 1, ReturnedState.Changed));
             }
         }
@@ -156,6 +162,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
             List<clsMoghayerat39> m39 = new List<clsMoghayerat39>();
+            var failed = false;
             try
             {
                 m39 = await clsMoghayerat39.GetAllAsync(ContextGuid);
@@ -163,13 +170,14 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (!(m39?.Any() ?? false))
+                if (!failed && !(m39?.Any() ?? false))
                     Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat39(ContextGuid,m39), 1, ReturnedState.Modified));
             }
         }
@@ -181,6 +189,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
             List<clsMoghayerat40> m40s = new List<clsMoghayerat40>();
+            var failed = false;
             try
             {
                 m40s = await clsMoghayerat40.GetAllAsync(ContextGuid);
@@ -188,13 +197,14 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (!(m40s?.Any() ?? false))
+                if (!failed && !(m40s?.Any() ?? false))
                     Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
-                else
+                else if (!failed)
                     ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat40(ContextGuid, m40s), 1, ReturnedState.Modified));
             }
         }
