@@ -44,30 +44,30 @@ namespace AccountingUi.Moghayerat.Manager
         {
             // The cast runs before the try, so the catch below does not cover it.
             var wc = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner);
-            // Start with an empty list rather than null so that a failed load still reaches the
-            // check in finally with a defined value.
+            // Start with an empty list rather than null.
             var Ok = new System.Collections.Generic.List<clsMoghayerat41>();
+            var failed = false;
             try
             {
                 Ok = await AccountingUi.Moghayerat.Moghayerat41.clsMoghayerat41.GetAllAsync(ContextGuid);
             }
             catch (Exception ex)
             {
-                // The exception is logged and swallowed, so the returned task completes normally
-                // even when the load fails.
+                // The exception is logged and not rethrown, so the returned task completes
+                // normally, with neither result shown.
                 Log.Error(ex, "");
+                failed = true;
             }
             finally
             {
                 // Close the busy indicator before the message or review form opens, so it is never
                 // left over the result.
                 wc?.Dispose();
-                // A null or empty result takes the message branch, as does a failed load, because
-                // Ok then keeps its initial empty list. The user sees the same message either way.
-                if (Ok?.Any() != true)
+                // A null or empty result takes the message branch; a failed load takes neither.
+                if (!failed && Ok?.Any() != true)
                     this.Owner.ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                         "پیغام سیستم");
-                else
+                else if (!failed)
                     ShowErrorForm(Tuple.Create<Form, short, ReturnedState>(
                         new AccountingUi.Moghayerat.Moghayerat41.frmMoghayerat41(ContextGuid, Ok), 1,
                         ReturnedState.ErrorForm));
@@ -81,6 +81,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var wc = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner);
             var Ok = new System.Collections.Generic.List<clsMoghayerat42>();
+            var failed = false;
             try
             {
                 Ok = await AccountingUi.Moghayerat.Moghayerat42.clsMoghayerat42.GetAllAsync(ContextGuid);
@@ -88,14 +89,15 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                failed = true;
             }
             finally
             {
                 wc?.Dispose();
-                if (Ok?.Any() != true)
+                if (!failed && Ok?.Any() != true)
                     this.Owner.ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                         "پیغام سیستم");
-                else
+                else if (!failed)
                     ShowErrorForm(Tuple.Create<Form, short, ReturnedState>(
                         new AccountingUi.Moghayerat.Moghayerat42.frmMoghayerat42(ContextGuid, Ok), 1,
                         ReturnedState.ErrorForm));
@@ -109,6 +111,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var wc = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner);
             var Ok = new System.Collections.Generic.List<ProductCompactBusiness>();
+            var failed = false;
             try
             {
                 Ok = await ProductCompactBusiness.GetAllAttributeConflictAsync(ContextGuid);
@@ -116,14 +119,15 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                failed = true;
             }
             finally
             {
                 wc?.Dispose();
-                if (Ok?.Any() != true)
+                if (!failed && Ok?.Any() != true)
                     this.Owner.ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                         "پیغام سیستم");
-                else
+                else if (!failed)
                     ShowErrorForm(Tuple.Create<Form, short, ReturnedState>(
                         new AccountingUi.Moghayerat.Moghayerat43.frmMoghayerat43(ContextGuid, Ok), 1,
                         ReturnedState.ErrorForm));
@@ -136,6 +140,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var wc = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner);
             var Ok = new System.Collections.Generic.List<clsMoghayerat44>();
+            var failed = false;
             try
             {
                 Ok = await AccountingUi.Moghayerat.Moghayerat44.clsMoghayerat44.GetAllAsync(ContextGuid);
@@ -143,14 +148,15 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                failed = true;
             }
             finally
             {
                 wc?.Dispose();
-                if (Ok?.Any() != true)
+                if (!failed && Ok?.Any() != true)
                     this.Owner.ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                         "پیغام سیستم");
-                else
+                else if (!failed)
                     ShowErrorForm(Tuple.Create<Form, short, ReturnedState>(
                         new AccountingUi.Moghayerat.Moghayerat44.frmMoghayerat44(ContextGuid, Ok), 1,
                         ReturnedState.ErrorForm));
@@ -164,6 +170,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var wc = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner);
             var Ok = new System.Collections.Generic.List<ProductCompactBusiness>();
+            var failed = false;
             try
             {
                 Ok = await ProductCompactBusiness.GetAllAttributeRelationConflictAsync(ContextGuid);
@@ -171,14 +178,15 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                failed = true;
             }
             finally
             {
                 wc?.Dispose();
-                if (Ok?.Any() != true)
+                if (!failed && Ok?.Any() != true)
                     this.Owner.ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                         "پیغام سیستم");
-                else
+                else if (!failed)
                     ShowErrorForm(Tuple.Create<Form, short, ReturnedState>(
                         new AccountingUi.Moghayerat.Moghayerat45.frmMoghayerat45(ContextGuid, Ok), 1,
                         ReturnedState.ErrorForm));
@@ -192,6 +200,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var wc = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner);
             var Ok = new System.Collections.Generic.List<clsMoghayerat46>();
+            var failed = false;
             try
             {
                 Ok = await AccountingUi.Moghayerat.Moghayerat46.clsMoghayerat46.GetAllAsync(ContextGuid);
@@ -199,14 +208,15 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                failed = true;
             }
             finally
             {
                 wc?.Dispose();
-                if (Ok?.Any() != true)
+                if (!failed && Ok?.Any() != true)
                     this.Owner.ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                         "پیغام سیستم");
-                else
+                else if (!failed)
                     ShowErrorForm(Tuple.Create<Form, short, ReturnedState>(
                         new AccountingUi.Moghayerat.Moghayerat46.frmMoghayerat46(ContextGuid, Ok, Access), 1,
                         ReturnedState.ErrorForm));
