@@ -31,7 +31,6 @@ namespace AccountingUi.Moghayerat.Manager
             // appears, so the indicator never stays up behind a modal dialog.
             using (var waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
             {
-                // Seeded empty so that a thrown load still leaves a non-null list to test below.
                 lstConflict = new List<clsMoghayerat40>();
                 try
                 {
@@ -39,14 +38,14 @@ namespace AccountingUi.Moghayerat.Manager
                 }
                 catch (Exception exception)
                 {
-                    // Load errors are logged and swallowed; the user sees the same "no data"
-                    // message as for a genuinely empty result.
+                    // Load errors are logged, and the check ends with neither the message nor
+                    // the form.
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
-            // Null or empty both take the message branch: a failed load leaves the pre-seeded
-            // empty list, and a null result from the loader is caught by the null-conditional, so
-            // the review form never opens with nothing in it.
+            // Null or empty both take the message branch: a null result from the loader is caught
+            // by the null-conditional, so the review form never opens with nothing in it.
             if (lstConflict?.Any() != true)
             {
                 ((CacheBaseForm)Owner).ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
@@ -71,6 +70,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
             if (lstConflict?.Any() != true)
@@ -96,6 +96,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
             if (lstConflict?.Any() != true)
@@ -122,6 +123,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
             if (lstConflict?.Any() != true)
@@ -146,6 +148,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
             if (lstConflict?.Any() != true)
@@ -170,6 +173,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
             if (lstConflict?.Any() != true)
