@@ -28,7 +28,7 @@ namespace AccountingUi.Moghayerat.Manager
         
         /// <summary>
         /// Every handler here follows the same steps: fetch findings for ContextGuid while a waiter
-        /// is shown, log any failure, then either say there is nothing to review or open the
+        /// is shown, log a failure and stop, else either say there is nothing to review or open the
         /// matching review form maximized through ShowErrorForm.
         /// </summary>
         public async Task btn47_OnClick()
@@ -45,13 +45,14 @@ namespace AccountingUi.Moghayerat.Manager
                 }
                 catch (Exception ex)
                 {
-                    // A failure is logged and then swallowed, so the user sees the "nothing to
-                    // review" message rather than an error.
+                    // A failure is logged, and the check ends with neither the message nor the
+                    // form.
                     Serilog.Log.Error(ex, "");
+                    return;
                 }
 
-                // This test is true both when the fetch threw and allConflicts is still null and
-                // when it returned no rows, so both cases show the same message.
+                // This test is true both when the fetch returned null and when it returned no
+                // rows, so both cases show the same message.
                 if (allConflicts?.Any() != true)
                 {
                     ((CacheBaseForm)Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
@@ -78,8 +79,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             using (var waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
             {
-                // Because the list starts empty, a failed fetch falls through to the message
-                // below; the null-conditional check also covers a null returned by GetAllAsync.
+                // The null-conditional check below covers a null returned by GetAllAsync.
                 var allConflicts = new List<clsMoghayerat48>();
 
                 try
@@ -89,6 +89,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     Serilog.Log.Error(ex, "");
+                    return;
                 }
 
                 if (allConflicts?.Any() != true)
@@ -121,6 +122,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     Serilog.Log.Error(ex, "");
+                    return;
                 }
 
 
@@ -154,6 +156,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     Serilog.Log.Error(ex, "");
+                    return;
                 }
 
                 if (allConflicts?.Any() != true)
@@ -187,6 +190,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     Serilog.Log.Error(ex, "");
+                    return;
                 }
 
                 if (allConflicts?.Any() != true)
@@ -213,13 +217,13 @@ namespace AccountingUi.Moghayerat.Manager
 
                 try
                 {
-                    // Only the value part of the returned result is kept; if the call throws, Data
-                    // stays the empty list.
+                    // Only the value part of the returned result is kept.
                     Data = (await KolErrorView.KolErrorViewAsync(ContextGuid, EnSystem.Accounting)).value;
                 }
                 catch (Exception ex)
                 {
                     Serilog.Log.Error(ex, "");
+                    return;
                 }
 
                 if (Data?.Any() != true)
@@ -251,11 +255,10 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     Serilog.Log.Error(ex, "");
+                    return;
                 }
 
 
-                // Data starts as an empty list, so after a failed fetch this check finds no items
-                // and the message is shown.
                 if (!Data.Any())
                 {
                     ((CacheBaseForm)Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
