@@ -40,12 +40,11 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     ex.StartLog();
+                    return;
                 }
             }
 
-            // A null result, an empty result and a failed call all land here. After a logged
-            // exception the list keeps its starting value, so the user sees the nothing-to-review
-            // message rather than an error.
+            // A null result and an empty result both land here.
             if (conflicts?.Any() != true)
             {
                 Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
@@ -58,8 +57,7 @@ namespace AccountingUi.Moghayerat.Manager
 
         /// <summary>
         /// Runs a check and opens its review form when it finds anything. The result starts as
-        /// null, not an empty list, so a failed call falls through to the nothing-to-review
-        /// message.
+        /// null, not an empty list.
         /// </summary>
         private async Task btn47_OnClick(object sender, EventArgs args)
         {
@@ -73,6 +71,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     ex.StartLog();
+                    return;
                 }
             }
 
@@ -100,6 +99,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     ex.StartLog();
+                    return;
                 }
             }
 
@@ -125,6 +125,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     ex.StartLog();
+                    return;
                 }
             }
 
@@ -150,6 +151,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     ex.StartLog();
+                    return;
                 }
             }
 
@@ -178,6 +180,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception ex)
                 {
                     ex.StartLog();
+                    return;
                 }
             }
 
@@ -207,13 +210,14 @@ namespace AccountingUi.Moghayerat.Manager
                     List<BarcodeModel> result = null;
                     try
                     {
-                        // An exception here is logged and leaves the result null, which the check
-                        // below reports as nothing to review.
+                        // An exception here is logged and ends the check with neither the message
+                        // nor the form.
                         result = (await ProductBusiness.GetIncorrectBarcodesAsync(ContextGuid))?.ToList();
                     }
                     catch (Exception ex)
                     {
                         ex.StartLog();
+                        return;
                     }
 
                     if (result?.Any() != true)
