@@ -24,8 +24,8 @@ namespace AccountingUi.Moghayerat.Manager
     public partial class ConflictHolder
     {
         /// <summary>
-        /// Each handler follows the same order: fetch under a waiter, log any failure, then either
-        /// report that there is nothing to review or open that check's form.
+        /// Each handler follows the same order: fetch under a waiter, log a failure and stop, else
+        /// either report that there is nothing to review or open that check's form.
         /// </summary>
         private async Task btn52_OnClick(object sender, EventArgs e)
         {
@@ -35,8 +35,8 @@ namespace AccountingUi.Moghayerat.Manager
             using (var waiter =
                 new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner))
             {
-                // An exception from the query is only logged; the list then keeps its empty
-                // initial value, and the user sees the "no data" message rather than an error.
+                // An exception from the query is logged and ends the check with neither the "no
+                // data" message nor the window.
                 try
                 {
                     // The null-conditional ToList leaves lst null when the query returns null; the
@@ -47,11 +47,12 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
 
             // Null-coalescing to true treats both a null list and an empty list as "nothing
-            // found", so a failed or null fetch shows the message instead of opening the window.
+            // found", so a null fetch shows the message instead of opening the window.
             if (!lst?.Any() ?? true)
             {
                 Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
@@ -78,6 +79,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
 
@@ -109,6 +111,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
 
@@ -137,6 +140,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
 
@@ -153,8 +157,7 @@ namespace AccountingUi.Moghayerat.Manager
 
         private async Task btn56_OnClick(object sender, EventArgs e)
         {
-            // This starts as null rather than an empty list, so if the fetch throws, the null
-            // check below is what routes to the message.
+            // This starts as null rather than an empty list.
             IEnumerable<ViewSanadDetailBusiness> lst = null;
             using (var waiter =
                 new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner))
@@ -166,6 +169,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
 
@@ -196,6 +200,7 @@ namespace AccountingUi.Moghayerat.Manager
                 catch (Exception exception)
                 {
                     WebErrorLog.Instance.StartLog(exception);
+                    return;
                 }
             }
 
