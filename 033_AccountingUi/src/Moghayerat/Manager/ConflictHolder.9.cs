@@ -25,22 +25,19 @@ namespace AccountingUi.Moghayerat.Manager
             // The waiter is declared outside try so finally can dispose it even when its
             // constructor or the query throws; the null-conditional covers a constructor failure.
             Waiter waiter = null;
-            // Starts as an empty list rather than null so a failed query falls through to the "no
-            // data" message instead of an error.
             var forms = new List<KolErrorView>();
+            var failed = false;
             try
             {
                 waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), Owner, null);
-                // Assigning .value replaces the empty list with the result, so the check in
-                // finally sees either what the query returned or, if it threw, the empty starting
-                // list.
+                // Assigning .value replaces the empty list with the result.
                 forms = (await KolErrorView.KolErrorViewAsync(this.ContextGuid, EnSystem.Accounting)).value;
             }
             catch (Exception exception)
             {
-                // Exceptions are logged and swallowed; the user then sees the same "nothing to
-                // review" message as for an empty result, not an error.
+                // Exceptions are logged, and neither the message nor the form is shown.
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
@@ -48,12 +45,12 @@ namespace AccountingUi.Moghayerat.Manager
                 // over them.
                 waiter?.Dispose();
                 // Treats null and empty alike: only a non-empty result opens the review form.
-                if (!(forms?.Any() ?? false))
+                if (!failed && !(forms?.Any() ?? false))
                 {
                     ((CacheBaseForm)Owner).ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                         "پیغام سیستم");
                 }
-                else
+                else if (!failed)
                 {
                     // Every review form is opened with the Marked minimum state and Write as the
                     // returned state.
@@ -71,6 +68,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             Waiter waiter = null;
             var forms = new List<MoeinErrorView>();
+            var failed = false;
             try
             {
                 waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), Owner, null);
@@ -79,16 +77,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (!(forms?.Any() ?? false))
+                if (!failed && !(forms?.Any() ?? false))
                 {
                     ((CacheBaseForm)Owner).ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                         "پیغام سیستم");
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(
                         new frmMoeinError(this.ContextGuid, forms),
@@ -105,6 +104,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             Waiter waiter = null;
             List<DocumentWithoutSanadViewModel> forms = new List<DocumentWithoutSanadViewModel>();
+            var failed = false;
             try
             {
                 waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), Owner, null);
@@ -114,16 +114,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (!(forms?.Any() ?? false))
+                if (!failed && !(forms?.Any() ?? false))
                 {
                     ((CacheBaseForm)Owner).ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                         "پیغام سیستم");
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(
                         new frmDocumentError(this.ContextGuid, forms, this.Access),
@@ -139,6 +140,7 @@ namespace AccountingUi.Moghayerat.Manager
         {
             Waiter waiter = null;
             var forms = new List<ProductAttributeErrorView>();
+            var failed = false;
             try
             {
                 waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), Owner, null);
@@ -147,16 +149,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (!(forms?.Any() ?? false))
+                if (!failed && !(forms?.Any() ?? false))
                 {
                     ((CacheBaseForm)Owner).ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                         "پیغام سیستم");
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(
                         new frmProductAttributeError(this.ContextGuid, forms),
@@ -171,9 +174,10 @@ namespace AccountingUi.Moghayerat.Manager
         private async Task btn58_OnClick(object sender, EventArgs e)
         {
             Waiter waiter = null;
-            // Starts as null, unlike the other handlers, so the null-conditional in finally is
-            // what guards a failed query here.
+            // Starts as null, unlike the other handlers; the null-conditional in finally guards a
+            // null result.
             IEnumerable<ProductMicroBusiness> forms = null;
+            var failed = false;
             try
             {
                 waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), Owner, null);
@@ -182,16 +186,17 @@ namespace AccountingUi.Moghayerat.Manager
             catch (Exception exception)
             {
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(exception);
+                failed = true;
             }
             finally
             {
                 waiter?.Dispose();
-                if (!(forms?.Any()??false))
+                if (!failed && !(forms?.Any()??false))
                 {
                     ((CacheBaseForm)Owner).ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),
                         "پیغام سیستم");
                 }
-                else
+                else if (!failed)
                 {
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(
                         new frmMoghayerat58(this.ContextGuid, forms.ToList(), this.Access),
