@@ -40,7 +40,11 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
                 }
 
                 if (MessageBox.Show("آیا برای حذف انبارگردانی مطمئن هستید؟".Translate(), "پیغام سیستم".Translate(), MessageBoxButtons.YesNo,
-                    MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign) != DialogResult.Yes) return;
+                    MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign) != DialogResult.Yes)
+                {
+                    isLoad = false;
+                    return;
+                }
 
                 // Validation errors stop deletion. Warnings or information let it continue only if
                 // the user picks Ignore in the message dialog.
