@@ -63,6 +63,8 @@ namespace AccountingUi.Products.AnbarGardani
 
                     res.AddReturnedValue(await _cls.RemoveAsync());
                 }
+                else
+                    isLoad = false;
             }
             catch (Exception exception)
             {
@@ -71,7 +73,8 @@ namespace AccountingUi.Products.AnbarGardani
             }
             finally
             {
-                // Errors keep the form open; otherwise it closes with OK.
+                // Errors, and backing out at either question, keep the form open; otherwise it closes
+                // with OK.
                 if (res.HasError)
                 {
                     await this.ShowReturnedSavedFuncInfoAsync(res);
