@@ -667,6 +667,7 @@ namespace AccountingUi.Resid
         private async void btnEbtal_OnClick(object sender, EventArgs e)
         {
             var res = new ReturnedSaveFuncInfo();
+            bool confirmed = true;
             try
             {
                 DGrid.Focus();
@@ -683,6 +684,7 @@ namespace AccountingUi.Resid
                         MessageBoxButtons.YesNo, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button2,
                         MessageBoxOptions.RightAlign) == DialogResult.No)
                 {
+                    confirmed = false;
                     return;
                 }
 
@@ -705,7 +707,7 @@ namespace AccountingUi.Resid
                 {
                     await this.ShowReturnedSavedFuncInfoAsync(res, "پیغام سیستم");
                 }
-                else
+                else if (confirmed)
                 {
                     DialogResult = DialogResult.OK;
                     Close();
