@@ -386,17 +386,19 @@ namespace AccountingUi.Note
         private async void BTNDelete_Click(object sender, EventArgs e)
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
+            var declined = false;
             try
             {
                 // Deletion is offered only for a note that has been saved, and the confirmation
-                // defaults to No. Answering No leaves res without errors, so the form still closes
-                // with OK.
+                // defaults to No. Answering No keeps the form open.
                 if (_cls.Guid != Guid.Empty && System.Windows.Forms.MessageBox.Show(PacketParser.Utilities.GetTranslate("مایل به حذف یادداشت جاری هستید ؟."), PacketParser.Utilities.GetTranslate("هشدار"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign) == DialogResult.Yes)
                 {
                     // The note is given the Delete status rather than being removed.
                     res.AddReturnedValue(await NoteBusiness
                         .ChangeStatusAsync(ContextGuid, system, _cls.Guid, NoteStatus.Deleted, true));
                 }
+                else if (_cls.Guid != Guid.Empty)
+                    declined = true;
             }
             catch (Exception ex)
             {
@@ -407,7 +409,7 @@ namespace AccountingUi.Note
             {
                 if (res.HasError)
                     await this.ShowReturnedSavedFuncInfoAsync(res);
-                else
+                else if (!declined)
                 {
                     DialogResult = DialogResult.OK;
                     Close();
