@@ -145,7 +145,7 @@ namespace AccountingUi.Sell_.UC
                 SanadPrintBusiness? sanadPrint = null;
                 // A saved print document replaces the order's description and balance only for
                 // customers in the CustomerMotefaregheList setting, and only for a non-empty guid.
-                if (cusInfo != null && guid != Guid.Empty && setting.Customers.CustomerMotefaregheList.Contains(cusInfo?.Guid ?? Guid.Empty))
+                if (cusInfo != null && guid != Guid.Empty && setting != null && setting.Customers.CustomerMotefaregheList.Contains(cusInfo?.Guid ?? Guid.Empty))
                 {
                      sanadPrint = await SanadPrintBusiness.GetAsync(ContextGuid, guid, Document.Sell);
                 }
