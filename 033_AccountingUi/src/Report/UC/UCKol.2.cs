@@ -326,9 +326,8 @@ namespace AccountingUi.Report.UC
             {
                 if (RBFromCode.Checked)
                 {
-                    // Same rule as Code_1: with a blank end box the range reads 1 to 1, not an
-                    // open end.
-                    return Utilities.ParseToLong(TXTCode2.Text, 0L) != 0L ? Utilities.ParseToLong(TXTCode2.Text, 0L) : 1L;
+                    // A blank end box reads as the same open end, 9999999, as all accounts.
+                    return Utilities.ParseToLong(TXTCode2.Text, 0L) != 0L ? Utilities.ParseToLong(TXTCode2.Text, 0L) : 9999999;
                 }
                 else
                 {
@@ -423,7 +422,7 @@ namespace AccountingUi.Report.UC
 
         /// <summary>
         /// Shown in the pane's second header line. The range text uses Code_1 and Code_2, so an
-        /// empty box shows as 1 rather than blank.
+        /// empty start box shows as 1 and an empty end box as 9999999, not blank.
         /// </summary>
         private void RefreshTitle()
         {
