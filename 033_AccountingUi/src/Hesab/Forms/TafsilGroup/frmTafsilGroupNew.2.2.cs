@@ -22,13 +22,10 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
             PacketParser.BusinessLayer.ReturnedSaveFuncInfo res = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
             try
             {
-                if (btn_sabt.Enabled)
-                {
-                    btn_sabt.Enabled = false;
+                btn_sabt.Enabled = false;
 
-                    res.AddReturnedValue(await SaveDataAsync());
-                    return;
-                }
+                res.AddReturnedValue(await SaveDataAsync());
+                return;
             }
             catch (Exception ex)
             {
