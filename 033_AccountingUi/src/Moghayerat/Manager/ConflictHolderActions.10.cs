@@ -27,8 +27,6 @@ namespace AccountingUi.Moghayerat.Manager
             List<TafsilErrorView> GetErrorData;
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner, null))
             {
-                // Assigned before the try so the variable is definitely assigned after the using
-                // block.
                 GetErrorData = new List<TafsilErrorView>();
                 try
                 {
@@ -61,7 +59,6 @@ namespace AccountingUi.Moghayerat.Manager
             List<TafsilGroupErrorView> GetErrorData;
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner, null))
             {
-                // Keeps the variable assigned before the fetch runs.
                 GetErrorData = new List<TafsilGroupErrorView>();
                 try
                 {
