@@ -24,8 +24,8 @@ namespace AccountingUi.Moghayerat.Manager
         private async Task btn17_OnClick(ConflictHolder holder)
         {
 
-            // Starts as an empty list so a failed fetch leaves it empty. A logged failure
-            // returns before either the success path or the conflict form.
+            // Starts as an empty list. A logged failure returns before either the success path
+            // or the conflict form.
             List<clsMoghayerat17> data = new();
             // The waiter is disposed when the fetch finishes or throws, before any result is
             // shown. So the indicator is gone before the success message or the conflict form
