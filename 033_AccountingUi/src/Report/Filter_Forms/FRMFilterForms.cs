@@ -451,7 +451,7 @@ namespace AccountingUi.Report.Filter_Forms
                             frm = new Report.Sorthaye_Mali.FRMRPT_TafsilMoeins(ContextGuid, UcDate1.Date1, UcDate1.Date2, TafsilGuid, UcMoein1.Code_Special, UcMoein1.Code_Special, Access);
                             FormCustom.Utilities.CheckVisibility(this);
                             frm.ShowDialog(this);
-                            frm = null;
+                            return;
                         }
                         else
                         {
