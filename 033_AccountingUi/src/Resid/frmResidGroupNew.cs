@@ -169,8 +169,7 @@ namespace AccountingUi.Resid
                         // that a later number change can offer to merge.
                         if (_list == null || _list.Any() == false)
                         {
-                            residBusinessBindingSource.DataSource =
-                                (_list ?? new List<ResidBusiness>()).ToSortableBindingList();
+                            residBusinessBindingSource.DataSource = _list.ToSortableBindingList();
                             NUDID2.Value = await ResidBusiness.NextId2Async(ContextGuid);
                             TXTDateM.MiladiDate = DateTime.Now.Date;
                             TXTDateMoed.MiladiDate = DateTime.Now.Date;
