@@ -360,8 +360,9 @@ namespace AccountingUi.Report.UC
         }
 
         /// <summary>
-        /// The getter reads the radio buttons every time, so a value stored through the setter
-        /// lasts only while no radio is checked. RBInDate and RBToday both map to Askhar.
+        /// The getter reads the radio buttons every time, so the setter checks the radio of Full,
+        /// Bazeye, Askhar or BeforMonth; any other kind lasts only while no radio is checked.
+        /// RBInDate and RBToday both map to Askhar.
         /// </summary>
         public GardeshHesab SelectionType
         {
