@@ -207,16 +207,6 @@ namespace AccountingUi.SanadUi.Forms
                         if (depotReceiptDetail.Guid == singledetails.Guid)
                             continue;
 
-                        // Every item was checked before this line changed, so a refused item is
-                        // not expected here; if one is, the loop stops and the dialog stays open
-                        // without OK.
-                        if ((depotReceiptDetail?.ReferenceGuid ?? Guid.Empty) != Guid.Empty)
-                        {
-                            var sanadNo2 = await ViewSanadDetailBusiness.GetSanadNoAsync(ContextGuid, depotReceiptDetail?.ReferenceGuid ?? Guid.Empty);
-                            await this.ShowErrorAsync(Utilities.GetTranslate($"کالای {depotReceiptDetail.ProductName} سابقا در سند {sanadNo2} ریالی شده و امکان ریالی شدن مجدد را ندارد"), "خطا");
-                            return;
-                        }
-
                         // New lines take the next ordinal from Sanad and get only a quantity and a
                         // description, with no amount.
                         var detailitem = new Sanad_DetBusiness(ContextGuid, system, Sanad.Guid, Document.AccTafsili, Sanad.NextOrdinal())
