@@ -127,7 +127,7 @@ namespace AccountingUi.SanadUi.Forms
                     {
                         var sanadNo =
                             await ViewSanadDetailBusiness.GetSanadNoAsync(ContextGuid,
-                                referenced?.ReferenceGuid ?? Guid.Empty);
+                                referenced.ReferenceGuid ?? Guid.Empty);
                         await this.ShowErrorAsync(
                             $"کالای {referenced.ProductName} سابقا در سند {sanadNo} ریالی شده و امکان ریالی شدن مجدد را ندارد");
                         return;
@@ -156,18 +156,6 @@ namespace AccountingUi.SanadUi.Forms
                     foreach (var item in list)
                     {
                         if (item.Guid == row.Guid) continue;
-
-                        // Every selected item was already checked before the existing line was
-                        // changed, so this check is not expected to stop the loop.
-                        if (item?.ReferenceGuid != null && item?.ReferenceGuid != Guid.Empty)
-                        {
-                            var sanadNo =
-                                await ViewSanadDetailBusiness.GetSanadNoAsync(ContextGuid,
-                                    item?.ReferenceGuid ?? Guid.Empty);
-                            await this.ShowErrorAsync(
-                                $"کالای {item.ProductName} سابقا در سند {sanadNo} ریالی شده و امکان ریالی شدن مجدد را ندارد");
-                            return;
-                        }
 
                         // New lines are numbered with Sanad.NextOrdinal() so they follow the lines
                         // already in the voucher. For example, with lines 1 to 3 and three
