@@ -70,12 +70,11 @@ namespace AccountingUi.Sell_.UC
                     var lst = new List<TextAlign>();
                     foreach (ContentAlignment align in Enum.GetValues(typeof(ContentAlignment)))
                         lst.Add(new TextAlign(align));
-                    var savedAlign = _att.TextAlign;
                     _loadingAlign = true;
                     try
                     {
                         AlignBindingSource.DataSource = lst;
-                        AlignBindingSource.Position = lst.FindIndex(x => x.Align == savedAlign);
+                        AlignBindingSource.Position = lst.FindIndex(x => x.Align == _att.TextAlign);
                     }
                     finally
                     {
