@@ -84,6 +84,8 @@ public partial class FRMTolid : FormExtention
             // Official material list has at least one item; otherwise the form closes silently.
             if (IsFormContentsChanged && BTNSave.Enabled && _cls.SanadSt == SanadSt.Question)
             {
+                // The close is held before the await, since a Cancel set after it comes too late;
+                // each answer that closes the form calls Close itself.
                 e.Cancel = true;
                 if (!((await _cls.GetMavadListAsync(EnSystem.Official))?.ListKala?.Count > 0))
                 {
@@ -96,7 +98,6 @@ public partial class FRMTolid : FormExtention
                 {
                     case System.Windows.Forms.DialogResult.Cancel:
                         // Cancel keeps the form open with its unsaved changes.
-                        e.Cancel = true;
                         break;
                     case System.Windows.Forms.DialogResult.Yes:
                         BTNSave.PerformClick();
