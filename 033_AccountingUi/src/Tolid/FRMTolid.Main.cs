@@ -131,6 +131,8 @@ namespace AccountingUi.Tolid
                     {
                         if (_cls.SanadSt == SanadSt.Draft)
                         {
+                            // The close is held before the await, since a Cancel set after it
+                            // comes too late; each answer that closes the form calls Close itself.
                             e.Cancel = true;
                             var ordBMainClass =
                                 await ((BaseTolidBusiness)_cls).GetMavadListAsync(EnSystem.Accounting);
@@ -144,9 +146,6 @@ namespace AccountingUi.Tolid
                                     MessageBoxDefaultButton.Button3, MessageBoxOptions.RightAlign);
                                 switch (answer)
                                 {
-                                    case DialogResult.Cancel:
-                                        e.Cancel = true;
-                                        break;
                                     case DialogResult.Yes:
                                         // Yes saves through the button's own handler, then closes
                                         // with an OK result.
