@@ -30,6 +30,10 @@ public partial class frmListOccasionCalendar : AccountingBaseForm
 
     private CancellationTokenSource? _setToken = null;
 
+    /// <summary>
+    /// Current when a reload was asked for, selected again after the rebind. The grid's own
+    /// handling of Ctrl+Up or Ctrl+Down moves Current to a neighbour before the rebind runs.
+    /// </summary>
     private OccasionCalendarModel? _selectAfterBind = null;
 
     #endregion
