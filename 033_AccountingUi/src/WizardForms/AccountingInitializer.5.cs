@@ -182,7 +182,6 @@ namespace AccountingUi.WizardForms
 
                 if (productAttributeReports == null || !productAttributeReports.Any())
                 {
-                    key = "Add_Duplicate_Options_ProductAttribute";
                     await LocalSettingBusiness.SaveAsync(contextGuid, key, true.ToString());
                     return;
                 }
@@ -211,7 +210,6 @@ namespace AccountingUi.WizardForms
 
                 if (!returnedSaveFuncInfo.HasError)
                 {
-                    key = "Add_Duplicate_Options_ProductAttribute";
                     await LocalSettingBusiness.SaveAsync(contextGuid, key, true.ToString());
                 }
             }
