@@ -180,15 +180,11 @@ namespace AccountingUi.Wage
             {
                 var wageModel = await WageBusiness.GetAsync(ContextGuid, Havale?.WageGuid ?? Guid.Empty);
                 // With no stored fee found, the dialog closes without the selection screen.
-                if (wageModel == null)
+                if (wageModel != null)
                 {
-                    DialogResult = DialogResult.Cancel;
-                    Close();
-                    return;
+                    frmSelectWage frm = new frmSelectWage(ContextGuid, Havale, wageModel.Type, Access);
+                    frm.ShowDialog(this);
                 }
-
-                frmSelectWage frm = new frmSelectWage(ContextGuid, Havale, wageModel.Type, Access);
-                frm.ShowDialog(this);
 
                 // This dialog returns Cancel whatever the selection screen's outcome.
                 DialogResult = DialogResult.Cancel;
