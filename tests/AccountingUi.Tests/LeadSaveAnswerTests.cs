@@ -8,6 +8,7 @@ using FormCustom;
 using FormCustom.UC;
 using PacketParser.Entities;
 using Xunit;
+using static AccountingUi.Tests.PersonWindowTests;
 using static AccountingUi.Tests.WindowWaits;
 
 namespace AccountingUi.Tests
@@ -26,7 +27,7 @@ namespace AccountingUi.Tests
             _ = window.Handle;
             SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
             window.Show();
-            var save = (UcButtons)typeof(frmSarNakh).GetField("btnSabt", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(window);
+            var save = Field<UcButtons>(window, "btnSabt");
 
             var answered = false;
             using var timer = new System.Windows.Forms.Timer { Interval = 50 };
