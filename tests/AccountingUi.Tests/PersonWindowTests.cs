@@ -19,7 +19,7 @@ namespace AccountingUi.Tests
     public class PersonWindowTests
     {
         /// <summary>A saved person "علی رضایی" with mobile 9121234567 and phone 2188776655, as the Excel import stores one.</summary>
-        private static (ClsCache cache, Excel_Customers import) ImportPerson()
+        internal static (ClsCache cache, Excel_Customers import) ImportPerson()
         {
             var cache = Run(LocalStore.OpenAsync());
             var tafsilGroup = new TafsilGroupBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), Name = "اشخاص", CodeMin = 1, CodeMax = 999, Status = true };
