@@ -1,10 +1,10 @@
 using System.Linq;
 using System.Threading;
-using System.Windows.Forms;
 using AccountingUi.Report.Sorthaye_Mali.Rozname;
 using AccountingUi.Report.UC.NewUserControls;
 using PacketParser.Filters;
 using Xunit;
+using static AccountingUi.Tests.ReportFilterTests;
 using static AccountingUi.Tests.WindowWaits;
 
 namespace AccountingUi.Tests
@@ -19,14 +19,13 @@ namespace AccountingUi.Tests
             using var form = new frmRoznameFilter(cache.ContextGuid, null, new RoznameFilter { MoeinCodeFrom = 1105, MoeinCodeTo = 1200 }, true);
             form.Show();
             SynchronizationContext.SetSynchronizationContext(new WindowContext(form));
-            var moein = form.Controls.Find("ucMoein", true).OfType<UcMoeinNew>().Single();
-            var tafsil = form.Controls.Find("ucTafsil", true).OfType<UcTafsilNew>().Single();
+            var moein = Box<UcMoeinNew>(form, "ucMoein");
+            var tafsil = Box<UcTafsilNew>(form, "ucTafsil");
             WaitFor(() => moein.CodeTo == 1200 && !tafsil.Visible);
 
-            Assert.False(form.Controls.Find("ucDateNew1", true).Single().Visible);
+            Assert.False(Box<UcDateNew>(form, "ucDateNew1").Visible);
             moein.Controls.Find("txtCodeTo", true).Single().Text = "";
-            form.Controls.Find("btnReport", true).OfType<FormCustom.UC.UcButtons>().Single().PerformClick();
-            WaitFor(() => !form.Visible);
+            ReportFilterTests.Report(form);
 
             Assert.Null(form.Filter.DateFrom);
             Assert.Null(form.Filter.DateTo);

@@ -23,9 +23,9 @@ namespace AccountingUi.Tests
     /// </summary>
     public class ReportFilterTests
     {
-        private static T Box<T>(Form form, string name) where T : Control => form.Controls.Find(name, true).OfType<T>().Single();
+        internal static T Box<T>(Form form, string name) where T : Control => form.Controls.Find(name, true).OfType<T>().Single();
 
-        private static void Report(Form form, string button = "btnReport")
+        internal static void Report(Form form, string button = "btnReport")
         {
             Box<FormCustom.UC.UcButtons>(form, button).PerformClick();
             WaitFor(() => !form.Visible);
