@@ -38,12 +38,12 @@ namespace AccountingUi.WizardForms
                                 IEnumerable<CustomerMetaDataBusiness> meta = await customer.GetMetaDataListAsync();
                                 if (meta != null && meta.Any())
                                 {
-                                    // SingleOrDefault throws if a customer has the same key twice.
-                                    // That aborts the whole loop and leaves the flag unsaved.
-                                    CustomerMetaDataBusiness met1 = meta.SingleOrDefault(q => q.MetaKey == CustomerMetaKey.HesabeArzeshEzafhPasAnaz);
-                                    CustomerMetaDataBusiness met2 = meta.SingleOrDefault(q => q.MetaKey == CustomerMetaKey.HesabeArzeshEzafeForoush);
-                                    CustomerMetaDataBusiness met3 = meta.SingleOrDefault(q => q.MetaKey == CustomerMetaKey.HesabeArzeshEzhafePasKhrid);
-                                    CustomerMetaDataBusiness met4 = meta.SingleOrDefault(q => q.MetaKey == CustomerMetaKey.HesabeMaliyatKhordFoorosh);
+                                    // FirstOrDefault takes the first entry if a customer has the same key twice.
+                                    // Such a customer does not stop the loop.
+                                    CustomerMetaDataBusiness met1 = meta.FirstOrDefault(q => q.MetaKey == CustomerMetaKey.HesabeArzeshEzafhPasAnaz);
+                                    CustomerMetaDataBusiness met2 = meta.FirstOrDefault(q => q.MetaKey == CustomerMetaKey.HesabeArzeshEzafeForoush);
+                                    CustomerMetaDataBusiness met3 = meta.FirstOrDefault(q => q.MetaKey == CustomerMetaKey.HesabeArzeshEzhafePasKhrid);
+                                    CustomerMetaDataBusiness met4 = meta.FirstOrDefault(q => q.MetaKey == CustomerMetaKey.HesabeMaliyatKhordFoorosh);
                                     List<CustomerBankInfo> listBank = new();
                                     // Null or empty values are skipped. The list keeps the order
                                     // met1 to met4, so it can hold zero to four entries.
