@@ -34,9 +34,9 @@ namespace AccountingUi.WizardForms.New_Version
             CacheContext context = null;
             try
             {
-                var source = ClsCache.GetCache(context?.ContextGuid)?.Source ?? default(ENSource);
+                var source = ClsCache.GetCache(config.ContextGuid)?.Source ?? default(ENSource);
 
-                ClsCache.GetCache(context?.ContextGuid)?.Dispose();
+                ClsCache.GetCache(config.ContextGuid)?.Dispose();
                 var guid = System.Guid.NewGuid();
                 context = new CacheContext(guid.ToString());
 
