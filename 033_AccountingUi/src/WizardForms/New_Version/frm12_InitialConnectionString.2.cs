@@ -414,10 +414,14 @@ namespace AccountingUi.WizardForms.New_Version
 
                         ConnectionString = txtConnectionString.Text;
                         var mali = SqlCompany.GetCurrent(this.ContextGuid);
-                        // With no current company, this returns without adding an error, so the
-                        // finally block reports success to the wizard.
+                        // With no current company, an error is added and this returns, so the
+                        // finally block shows it.
                         if (mali == null)
+                        {
+                            await returnValue.AddErrorAsync("شرکت جاری یافت نشد",
+                                memberName: nameof(btnOk_OnClick));
                             return;
+                        }
 
                         // The fiscal year takes its source and date range from the settings
                         // already stored in the target database, or from the defaults.
@@ -673,7 +677,10 @@ namespace AccountingUi.WizardForms.New_Version
                         this.ShowMessage(@"ارتباط با موفقیت برقرار شد");
                     }
                     catch (Exception ex)
-                    { ex.StartLog(); }
+                    {
+                        ex.StartLog();
+                        await this.ShowErrorAsync(ex.Message);
+                    }
                 }
             }
             catch (Exception ex)
