@@ -146,7 +146,7 @@ partial class frmSelectSource
         // 
         this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-        this.ClientSize = new System.Drawing.Size(622, 280);
+        this.ClientSize = new System.Drawing.Size(622, 480);
         this.Controls.Add(this.panelEx3);
         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
         this.Name = "frmSelectSource";
