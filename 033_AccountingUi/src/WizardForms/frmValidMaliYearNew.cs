@@ -392,6 +392,9 @@ namespace AccountingUi.WizardForms
                         returnedSaveFuncInfo.AddReturnedValue(await AccountingDal.Fendador.clsData.RunScriptOnTransferAsync(newCompanyGuid, returnCreateDatabase.ConnectionString, true),
                             ReturnedState.Done, nameof(btnCreatFiscalYear_OnClick));
 
+                        if (returnedSaveFuncInfo.HasError == true)
+                            break;
+
                         SqlMaliYears newMaliYears = new SqlMaliYears
                         {
                             MaliYearName = $"Telvebex{databaseNumberCounter}",
