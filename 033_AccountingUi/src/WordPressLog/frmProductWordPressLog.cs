@@ -240,11 +240,11 @@ namespace AccountingUi.WordPressLog
                     if (SelectedGroupGuid != Guid.Empty)
                     {
                         DGrid.Focus();
-                        SelectedGroupGuid = Guid.Empty;
-                        // Selects the first group row again once the group filter is cleared, if
+                        // Selects the first group row again before the group filter is cleared, if
                         // that row has a name.
                         if (DGGroup.CurrentRow.Index != 0 && DGGroup[DGGroup_Name.Index, 0].Value != null)
                             DGGroup.CurrentCell = DGGroup[DGGroup_Name.Index, 0];
+                        SelectedGroupGuid = Guid.Empty;
                     }
                     else if (!string.IsNullOrEmpty(ucSearchBox1.Text))
                     {
@@ -340,7 +340,7 @@ namespace AccountingUi.WordPressLog
             {
                 // Every search starts again from the full list, so the filters from the previous
                 // search do not add up.
-                _filteredList = _listData;
+                var filteredList = _listData;
                 if (token.IsCancellationRequested || IsDisposed)
                     return;
                 var groups = new List<Guid>();
@@ -376,7 +376,7 @@ namespace AccountingUi.WordPressLog
                 {
                     // Filters are deferred LINQ. Nothing is evaluated until ToSortableBindingList
                     // runs on the UI thread.
-                    _filteredList = _filteredList?.Where(q => groups.Contains(q.ProductGroupGuid));
+                    filteredList = filteredList?.Where(q => groups.Contains(q.ProductGroupGuid));
                     if (IsDisposed || token.IsCancellationRequested)
                         return;
                 }
@@ -392,7 +392,7 @@ namespace AccountingUi.WordPressLog
                             return;
                         if (!string.IsNullOrEmpty(item))
                         {
-                            _filteredList = _filteredList?.Where(x =>
+                            filteredList = filteredList?.Where(x =>
                                 x.ProductName.StringComparisons(item) || x.ProductCode.StringComparisons(item) ||
                                 x.ProductKindForDisplay.StringComparisons(item) ||
                                 x.SentResultForDisplay.StringComparisons(item) || x.SentDescription.StringComparisons(item)
@@ -418,7 +418,8 @@ namespace AccountingUi.WordPressLog
                         return;
                     try
                     {
-                        WordPressLogBindingSource.DataSource = _filteredList?.ToSortableBindingList(token);
+                        _filteredList = filteredList;
+                        WordPressLogBindingSource.DataSource = filteredList?.ToSortableBindingList(token);
                     }
                     catch (OperationCanceledException ex)
                     {
