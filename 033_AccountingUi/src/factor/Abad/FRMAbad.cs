@@ -424,6 +424,7 @@ public class FRMAbad : AccountingBaseForm
                     FormCustom.Utilities.CheckVisibility(this);
                     if (fRMAbadType.ShowDialog(this) == DialogResult.OK)
                     {
+                        Type = fRMAbadType.Type;
                         await new AccountingUi.Setting.Key.Key.KeyManagment(base.ContextGuid, this).PressAsync(e);
                     }
 
