@@ -179,7 +179,7 @@ namespace AccountingUi.factor.Abad
                     // only while it has focus. Without these Focused checks, each TextChanged
                     // would fire the other's and the two handlers would keep calling each other.
                     // Example: typing 3 here puts 6 in TXTGhotr.
-                    this.TXTGhotr.Text = (Utilities.ParseToInt(this.TXTX.Text.Replace("/", "."), 0) * 2).ToString().Replace(".", "/");
+                    this.TXTGhotr.Text = (Utilities.ParseToDecimal(this.TXTX.Text.Replace("/", "."), 0M, 3) * 2M).ToString().Replace(".", "/");
                 }
                 if (this.TXTX.Focused)
                 {
@@ -236,7 +236,7 @@ namespace AccountingUi.factor.Abad
                 {
                     // This is the reverse of the TXTX handler and is guarded by the same focus
                     // check. Example: typing 6 here puts 3 in TXTX.
-                    this.TXTX.Text = (Utilities.ParseToInt(this.TXTGhotr.Text.Replace("/", "."), 0) / 2).ToString().Replace(".", "/");
+                    this.TXTX.Text = (Utilities.ParseToDecimal(this.TXTGhotr.Text.Replace("/", "."), 0M, 3) / 2M).ToString().Replace(".", "/");
                 }
             }
             catch (Exception exception)
