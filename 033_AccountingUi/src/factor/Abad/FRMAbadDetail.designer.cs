@@ -112,6 +112,9 @@ namespace AccountingUi.factor.Abad
 						case 1:
 							ShapeType_ = Shape.Circle;
 							break;
+						case 2:
+							ShapeType_ = Shape.RectangleCube;
+							break;
 					}
 					return ShapeType_;
 				}
@@ -132,6 +135,9 @@ namespace AccountingUi.factor.Abad
 							break;
 						case Shape.Circle:
 							CMBShapeType.SelectedIndex = 1;
+							break;
+						case Shape.RectangleCube:
+							CMBShapeType.SelectedIndex = 2;
 							break;
 					}
 				}
