@@ -91,9 +91,10 @@ namespace AccountingUi.Factor.Assistance
 
                 // ConfigureAwait(false) means the rest of this method runs off the UI thread, so
                 // every control update below must go through BeginInvoke.
-                Data = await OrderDetail.CalculateUnitPriceAsync(txtTotalPrice.Value, token).ConfigureAwait(false);
+                var result = await OrderDetail.CalculateUnitPriceAsync(txtTotalPrice.Value, token).ConfigureAwait(false);
 
                 if (IsDisposed || token.IsCancellationRequested) return;
+                Data = result;
 
                 while (!IsHandleCreated)
                 {
