@@ -91,7 +91,8 @@ namespace AccountingUi.Factor.Assistance
                     Status = EnAghsatMStatus.NotRecieved
                 };
                 var installmentList = await AghsatMBusiness.GetAllAsync(ContextGuid, system, quest, token);
-                InstallmentsSum = installmentList?.Sum(q => q.GetPrice()) ?? 0;
+                var ownGroupGuid = Order.AghsatGuid ?? Guid.Empty;
+                InstallmentsSum = installmentList?.Where(q => ownGroupGuid == Guid.Empty || q.GuidGroup != ownGroupGuid).Sum(q => q.GetPrice()) ?? 0;
                 // AghsatSum is only refreshed when the invoice has an installment group. If the
                 // group is cleared later, the previous value stays and still lowers Remain.
                 if ((Order.AghsatGuid ?? Guid.Empty) != Guid.Empty)
