@@ -219,9 +219,13 @@ namespace AccountingUi.factor
                     {
                         if (IsDisposed || token.IsCancellationRequested) return;
 
-                        int currentColIndex = Dgrid.CurrentCell?.ColumnIndex ?? 0;
+                        int currentColIndex = 0;
+                        Invoke(new Action(() =>
+                        {
+                            currentColIndex = Dgrid.CurrentCell?.ColumnIndex ?? 0;
 
-                        orderDetModelBindingSource.DataSource = orderItemsForBind;
+                            orderDetModelBindingSource.DataSource = orderItemsForBind;
+                        }));
 
 
                         // This is checked again because cancellation or disposal can happen while
