@@ -375,7 +375,7 @@ public partial class ClsFactorGrid : UserControl, ISupportInitialize, IHasContex
                     // Focus follows the moved detail by its guid, not by its old row index.
                     _focusedItem = _orderItems?.FirstOrDefault(q => q.Guid == e.DetailGuid);
 
-                    if (focusGridToken.IsCancellationRequested || e.FocusIndex == 0)
+                    if (!focusGridToken.IsCancellationRequested && e.FocusIndex != 0)
                     {
                         AutoResizeColumns();
                         FocusOnGrid(focusGridToken);
