@@ -102,7 +102,7 @@ public partial class ClsFactorGrid : UserControl, ISupportInitialize, IHasContex
 		{
 			try
 			{
-				PacketParser.Settings.Accounting.AccGlobalSettings settings = await LocalSettingBusiness.GetSettingAsync(ContextGuid, default(CancellationToken), "");
+				PacketParser.Settings.Accounting.AccGlobalSettings settings = null;
 				_key = e;
 				switch (e.KeyCode)
 				{
@@ -111,6 +111,7 @@ public partial class ClsFactorGrid : UserControl, ISupportInitialize, IHasContex
 					// Marking Enter handled stops the grid from moving down a row. The checks
 					// below run in order, and the first match wins.
 					e.Handled = true;
+					settings = await LocalSettingBusiness.GetSettingAsync(ContextGuid, default(CancellationToken), "");
 					if (_isStoreInvoice)
 					{
 						SetParentFocus();
@@ -196,6 +197,7 @@ public partial class ClsFactorGrid : UserControl, ISupportInitialize, IHasContex
 				case Keys.OemPeriod:
 				case Keys.OemQuestion:
 					e.Handled = true;
+					settings = await LocalSettingBusiness.GetSettingAsync(ContextGuid, default(CancellationToken), "");
 					// On an empty grid the key is swallowed and nothing else happens.
 					if (RowCount <= 0)
 					{
