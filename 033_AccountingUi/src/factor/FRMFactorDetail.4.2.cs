@@ -141,7 +141,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
 				if (_str.MasterOrder.ChangeStatus == EntityChangeSt.Edited)
 				{
 					line = 95;
-					if (_str.MasterOrder.FactorType != Document.KharidFactor && _str.MasterOrder.FactorType == Document.SefareshKharid)
+					if (_str.MasterOrder.FactorType != Document.KharidFactor && _str.MasterOrder.FactorType != Document.SefareshKharid)
 					{
 						filter.IsMojod = true;
 					}
