@@ -81,8 +81,8 @@ namespace AccountingUi.factor
                                 var errorCodes = log.TaxResultErrorCode.SplitString(" /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:").Where(q => string.IsNullOrEmpty(q) == false).ToList();
                                 var errorMessages = log.TaxResultMessage.SplitString("\r\n").Where(q => string.IsNullOrEmpty(q) == false).ToList();
                                 // The loop runs over codes and indexes messages with the same i.
-                                // If there are fewer message lines than codes, errorMessages[i]
-                                // throws and the whole click ends in the catch.
+                                // If there are fewer message lines than codes, the extra codes
+                                // take the whole message text.
                                 for (int i = 0; i < errorCodes.Count; i++)
                                 {
                                     // A code listed in the stored tax error settings wins over the
@@ -92,7 +92,7 @@ namespace AccountingUi.factor
                                     found ??= new WebTaxErrors()
                                     {
                                         Code = errorCodes[i],
-                                        Title = errorMessages[i]
+                                        Title = errorMessages.ElementAtOrDefault(i) ?? log.TaxResultMessage
                                     };
 
                                     webTaxErrors.Add(found);
