@@ -185,8 +185,9 @@ namespace AccountingUi.factor
             }
             catch (Exception ex)
             {
-                // This exception is only logged and is not added to Result.
+                // This exception is logged and added to Result.
                 Log.Error(ex, "");
+                Result.AddReturnedValue(ex);
             }
             finally
             {
