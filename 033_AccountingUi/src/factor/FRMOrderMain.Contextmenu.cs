@@ -197,9 +197,10 @@ namespace AccountingUi.factor
             }
             catch (Exception ex)
             {
-                // Exceptions here are logged but not added to returnedVal, so a failure part-way
-                // through can still show the success message and reload.
+                // Exceptions here are logged and added to returnedVal, so a failure part-way
+                // through is reported instead of the success message and reload.
                 Log.Error(ex, "");
+                returnedVal.AddReturnedValue(ex);
             }
             finally
             {
