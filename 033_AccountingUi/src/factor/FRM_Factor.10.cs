@@ -158,6 +158,8 @@ namespace AccountingUi.factor
                     // print history are loaded first, off that thread.
                     this.BeginInvoke(new Action(() =>
                     {
+                      try
+                      {
                         // Clearing the data source first makes the null check below bind
                         // _order.DataSource again on every reload.
                         grdInput.DataSource = null;
@@ -285,8 +287,8 @@ namespace AccountingUi.factor
                             if (ContextGuid.IsNotReal() && (_order.CustomerCounterGuid.IsReal() == false || cusInfo.CustomerGuid != Guid.Empty))
                             {
                                 _order.CustomerCounterGuid = cusInfo.CustomerGuid;
-                                txtSearch.Name = cusInfo.Name;
-                                txtCusCode.Name = cusInfo.Code;
+                                txtSearch.Text = cusInfo.Name;
+                                txtCusCode.Text = cusInfo.Code;
                             }
                             else
                             {
@@ -390,9 +392,17 @@ namespace AccountingUi.factor
                         LBLInven.DataBSource = lastSanadPrintInfo?.InvenDoc;
                         // The printer IP, with " => ", is appended only when it holds text.
                         LBLPrintInfo.Text = lastSanadPrintInfo?.LastUser + Environment.NewLine + lastSanadPrintInfo?.LastPrinterName + (lastSanadPrintInfo?.PrinterIp.IsText(false) == true ? " => " + lastSanadPrintInfo?.PrinterIp : "");
+                      }
+                      catch (Exception ex)
+                      {
+                        if (invokeFinished.TrySetException(ex))
+                            FormUtilities.ResumeLayout(this, true);
+                        else
+                            Log.Error(ex, "");
+                      }
                     }));
-                    // The method does not return until the UI pass has reached SetResult. The
-                    // break then ends the wait loop after that single pass.
+                    // The method does not return until the UI pass has reached SetResult or
+                    // failed. The break then ends the wait loop after that single pass.
                     await invokeFinished.Task;
                     break;
                 }
