@@ -74,7 +74,7 @@ namespace AccountingUi.factor
                 if (_order.ChangeStatus == EntityChangeSt.Deleted)
                     cashierName = (await CashierBusiness.GetAsync(ContextGuid, _order.UserAccGuid))?.Name ?? "";
                 else
-                    cashierName = LBLUserFactor.Text = (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).Name;
+                    cashierName = LBLUserFactor.Text = (await CashierBusiness.GetCurrentCashierAsync(ContextGuid))?.Name ?? "";
                 var setting = await LocalSettingBusiness.GetSettingAsync(ContextGuid);
                 IsFormContentsChanged = false;
                 // This is created before the BeginInvoke below, so the await further down always
@@ -263,9 +263,8 @@ namespace AccountingUi.factor
                 }
                 TXTPard_RecSum.Value = msg?.Sum ?? 0;
 
-                // The payment refresh runs as fire-and-forget on a pool thread. It sets control
-                // text from there, and any exception it raises is only logged inside it.
-                _ = Task.Run(() => RefreshPardakhtAsync());
+                // The sum refresh is awaited on the calling thread with the caller token.
+                await RefreshSumAsync(token);
 
                 if (this.IsDisposed || token.IsCancellationRequested)
                     return;
