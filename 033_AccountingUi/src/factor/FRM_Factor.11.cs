@@ -569,12 +569,12 @@ namespace AccountingUi.factor
 
 
                 // This wires change tracking onto the snapshot's TXTControls. It proceeds only
-                // when called off the UI thread (InvokeRequired), with a handle and a snapshot
-                // present. The wiring itself is then marshalled back through BeginInvoke.
+                // with a handle and a snapshot present. The wiring itself is then posted through
+                // BeginInvoke.
                 void WireCIfTXT()
                 {
                     if (IsDisposed || token.IsCancellationRequested ||
-                        !(InvokeRequired && IsHandleCreated && saveFirstControl is not null)) return;
+                        !(IsHandleCreated && saveFirstControl is not null)) return;
 
                     var firsts = new List<Control>();
                     foreach (var control in saveFirstControl)
