@@ -78,7 +78,7 @@ namespace AccountingUi.factor
 
                         // The prompt appears only when the linked visitor differs, and Yes is the
                         // default button.
-                        if (_order.B1TafsilGuid != visitorGuid && MessageBox.Show(PacketParser.Utilities.GetTranslate("طرف حساب فاکتور به ویزیتور " + tafsilBusiness.Name + " ارتباط دارد\r\n") + PacketParser.Utilities.GetTranslate("آیا مایل به تغییر ویزیتور از \r\n") + oldVisitor.Name + "\r\n" + PacketParser.Utilities.GetTranslate("به\r\n") + tafsilBusiness.Name + "\r\n" + PacketParser.Utilities.GetTranslate("هستید؟"), PacketParser.Utilities.GetTranslate("پیغام سیستم"),
+                        if (_order.B1TafsilGuid != visitorGuid && tafsilBusiness != null && MessageBox.Show(PacketParser.Utilities.GetTranslate("طرف حساب فاکتور به ویزیتور " + tafsilBusiness.Name + " ارتباط دارد\r\n") + PacketParser.Utilities.GetTranslate("آیا مایل به تغییر ویزیتور از \r\n") + oldVisitor?.Name + "\r\n" + PacketParser.Utilities.GetTranslate("به\r\n") + tafsilBusiness.Name + "\r\n" + PacketParser.Utilities.GetTranslate("هستید؟"), PacketParser.Utilities.GetTranslate("پیغام سیستم"),
                             MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation,
                             MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                             await _order.SetB1TafsilGuidAsync(visitorGuid, system);
@@ -171,10 +171,10 @@ namespace AccountingUi.factor
                 switch (strFactorType)
                 {
                     case Document.PishFactor:
-                        SetColorFrmFactorAsync(formData.Order.OrderBuyColor.RGBConverter(), token);
+                        SetColorFrmFactorAsync(formData.Order.PishFactorColor.RGBConverter(), token);
                         break;
                     case Document.OrderBuy:
-                        SetColorFrmFactorAsync(formData.Order.OrderZayeatColor.RGBConverter(), token);
+                        SetColorFrmFactorAsync(formData.Order.OrderBuyColor.RGBConverter(), token);
                         break;
                     case Document.Bought:
                         // A null order or Tolid makes the comparison false, so those cases fall to
