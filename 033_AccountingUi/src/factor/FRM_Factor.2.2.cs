@@ -60,11 +60,11 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         {
             OK_Click += BTNSave_Click;
 
-            // The mapper is started before _order is assigned below, so it receives whatever
-            // _order holds at that moment.
+            // The mapper is started before _order is assigned below, so it is given the order
+            // argument directly.
             Task.Run(() =>
                 EntityCache.Mapping.BusinessMappers.OrderDepot.OrderMapper.Instance.MapAsync(ContextGuid,
-                    _order,
+                    order,
                     _originalObject));
 
             _order = order;
@@ -378,9 +378,9 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             for (int i = 0; i <= _order.ListValidKala.Count - 1; i++)
             {
                 // Spreads the invoice tax over the valid rows in proportion to RowSum / Sum. The
-                // ratio is rounded before it is multiplied by the tax.
-                var TaxSharj = Math.Round(_order.ListValidKala.ElementAt(i).RowSum / _order.Sum) *
-                               _order.Tax;
+                // share is rounded after the ratio is multiplied by the tax.
+                var TaxSharj = Math.Round(_order.ListValidKala.ElementAt(i).RowSum / _order.Sum *
+                               _order.Tax);
                 T = T + TaxSharj;
                 _order.ListValidKala.ElementAt(i).SetTax(system, TaxSharj, default);
             }
