@@ -126,13 +126,15 @@ namespace AccountingUi.factor
         {
             try
             {
-                token = new CancellationTokenSource(60000).Token;
+                token = CancellationTokenSource.CreateLinkedTokenSource(token, new CancellationTokenSource(60000).Token).Token;
                 if (IsDisposed || token.IsCancellationRequested)
                     return;
 
                 if (prd != null)
                 {
-                    PIC.Image = await AccountingUi.Assistance.FileInfoCreator.LoadProductDefaultPictureAsync(prd, token);
+                    var image = await AccountingUi.Assistance.FileInfoCreator.LoadProductDefaultPictureAsync(prd, token);
+                    if (!token.IsCancellationRequested)
+                        PIC.Image = image;
                 }
             }
             catch (Exception ex)
@@ -682,6 +684,7 @@ namespace AccountingUi.factor
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
+            base.OnFormClosing(e);
             using (JaegerMonitor monitor = new JaegerMonitor())
             {
                 try
