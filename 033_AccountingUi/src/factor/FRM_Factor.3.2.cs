@@ -134,12 +134,11 @@ namespace AccountingUi.factor
 
                 switch (MessageBox.Show(this, GetTranslate("مایل به اعمال تغییرات هستید ؟"), GetTranslate("هشدار"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button3, MessageBoxOptions.RightAlign))
                 {
-                    // Yes saves through the Save button, then closes with OK so the caller sees a
-                    // result.
+                    // Yes saves through the Save button and keeps the form open while the save
+                    // runs.
                     case DialogResult.Yes:
                         BTNSave.PerformClick();
-                        DialogResult = DialogResult.OK;
-                        Close();
+                        e.Cancel = true;
                         break;
                     // Cancel keeps the form open. No lets the close go ahead without saving.
                     case DialogResult.Cancel:
@@ -204,11 +203,13 @@ namespace AccountingUi.factor
                 // handler was reached.
                 if (!TSBDelete.Enabled)
                 {
+                    operationCancelledByUser = true;
                     return;
                 }
 
                 if (!TSBDelete.Visible)
                 {
+                    operationCancelledByUser = true;
                     return;
                 }
 
@@ -313,11 +314,11 @@ namespace AccountingUi.factor
             {
                 // The customer labels are refreshed with a 60-second timeout after the edit dialog
                 // closes.
-                var token = new CancellationTokenSource(60000).Token;
                 var contextGuid = ContextGuid;
                 var frm = new Customers.Customers.frmCustomerNewMaster(contextGuid, await CusBusiness.GetAsync(ContextGuid, EnSystem.Hesabdari, _order.GetTafsilGuid()));
                 CheckVisibility(this);
                 frm.ShowDialog(this);
+                var token = new CancellationTokenSource(60000).Token;
                 // The labels are reloaded so edits made in the customer form show up here.
                 await DisplayCustomerLablesAsync(token);
             }
@@ -638,13 +639,13 @@ namespace AccountingUi.factor
                         case DialogResult.Cancel:
                             return;
                         // Yes saves and closes this form, then shows the new invoice modally.
+                        // Closing may dispose this form, so it is not the new invoice's owner.
                         case DialogResult.Yes:
                             BTNSave.PerformClick();
                             DialogResult = DialogResult.OK;
                             Close();
                             var frice = new FRM_Factor(cashier, ContextGuid, order, Access);
-                            CheckVisibility(this);
-                            frice.ShowDialog(this);
+                            frice.ShowDialog();
                             break;
                         // No closes without saving and without opening a new invoice.
                         case DialogResult.No:
