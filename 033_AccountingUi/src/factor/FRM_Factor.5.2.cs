@@ -70,10 +70,11 @@ namespace AccountingUi.factor
                 TXTTotalSum.Text = $"{_order.TotalSum:N0}";
                 line = 40;
                 TXTMandeSum.Value = pardakhtSum > 0 ? _order.TotalSum - pardakhtSum : _order.TotalSum;
-                // This assignment overwrites the previous one, so only receptionSum decides the
-                // remaining balance shown. Whenever receptionSum is not positive, the value is the
-                // full TotalSum regardless of pardakhtSum.
-                TXTMandeSum.Value = receptionSum > 0 ? _order.TotalSum - receptionSum : _order.TotalSum;
+                // This assignment overwrites the previous one only when receptionSum is positive,
+                // so receptionSum then decides the remaining balance shown. Otherwise the
+                // payment-based value set above remains.
+                if (receptionSum > 0)
+                    TXTMandeSum.Value = _order.TotalSum - receptionSum;
                 LBLUserFactor.Text = cashierName;
                 TXTHamlAndHazine.Text = _order.KerayeString;
                 TXTHamlAndHazine_Percent.Text = _order.KerayePercentString;
