@@ -82,7 +82,8 @@ namespace AccountingUi.factor
 
                 line = 40;
                 TXTMandeSum.Value = pardakhtSum > 0 ? _order.TotalSum - pardakhtSum : _order.TotalSum;
-                TXTMandeSum.Value = receptionSum > 0 ? _order.TotalSum - receptionSum : _order.TotalSum;
+                if (receptionSum > 0)
+                    TXTMandeSum.Value = _order.TotalSum - receptionSum;
 
                 LBLUserFactor.Text = cashierName;
 
