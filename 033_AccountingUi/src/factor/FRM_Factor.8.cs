@@ -47,7 +47,7 @@ using Account = PacketParser.Finance.Account;
 
 namespace AccountingUi.factor;
 
-public class FRM_Factor : MessageSenderCacheBaseForm
+public partial class FRM_Factor : MessageSenderCacheBaseForm
 {
     #region --->>Pardakht
 
@@ -64,8 +64,6 @@ public class FRM_Factor : MessageSenderCacheBaseForm
         using var jm = new JaegerMonitor(nameof(AddPardakhtAsync), maxMicrosecondThreshold: 60000);
         try
         {
-            // Times out 60000 ms after creation, and that includes the time the dialog stays open.
-            var cancellationToken = new CancellationTokenSource(60000).Token;
             var pardakht = await _order.GetPardakhtAsync(system, default, "");
             pardakht.IsTemp = chbIsTemp.Checked;
             realPardakhtGuid = pardakht.Guid;
@@ -74,6 +72,8 @@ public class FRM_Factor : MessageSenderCacheBaseForm
                 { FactorSum = ParseToDecimal(TXTTotalSum.Text) };
             if (frm.ShowDialog(this) == DialogResult.OK)
             {
+                // Times out 60000 ms after creation, which is after the dialog has closed.
+                var cancellationToken = new CancellationTokenSource(60000).Token;
                 // Loads the counterparty account before the comparison below reads TafsilGuid.
                 await frm.KhazaneItem.GetTafsilAsync(system, cancellationToken, "", true);
 
@@ -131,7 +131,6 @@ public class FRM_Factor : MessageSenderCacheBaseForm
         Guid realReceptionGuid;
         try
         {
-            var cancellationToken = new CancellationTokenSource(60000).Token;
             var reception = await _order.GetReceptionAsync(EnSystem.Accounting);
             reception.IsTemp = chbIsTemp.Checked;
             realReceptionGuid = reception.Guid;
@@ -141,6 +140,7 @@ public class FRM_Factor : MessageSenderCacheBaseForm
 
             if (frm.ShowDialog(this) == DialogResult.OK)
             {
+                var cancellationToken = new CancellationTokenSource(60000).Token;
                 if (frm.KhazaneItem.TafsilGuid != Guid.Empty &&
                     frm.KhazaneItem.TafsilGuid != _order.GetTafsilGuid())
                     await _order.SetTafsilGuid(frm.KhazaneItem.TafsilGuid, system);
