@@ -177,7 +177,7 @@ namespace AccountingUi.factor
 
                     var contextGuid = ContextGuid;
                     var statusReport = _order;
-                    var obj2 = await _order.GetId2Async(EnSystem.POS);
+                    var obj2 = await _order.GetId2Async(system);
                     var btn = await clsSanadStatusReport.CheckId2InRangeAsync(contextGuid, statusReport, obj2, this);
                     if (btn == DialogResult.Cancel)
                     {
