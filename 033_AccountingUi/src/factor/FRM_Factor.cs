@@ -554,7 +554,7 @@ namespace AccountingUi.factor
                 // cost.
                 decimal remind = Math.Round(TXTTotalSum.Value % setting);
                 decimal result = setting - remind;
-                if (result > 0)
+                if (result > 0 && remind != 0)
                 {
                     TXTHamlAndHazine.Value = result;
                 }
