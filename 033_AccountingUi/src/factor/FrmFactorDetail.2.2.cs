@@ -139,7 +139,7 @@ public partial class FrmFactorDetail : FormCustom.AccountingBaseForm
 					Label lBLQ = LBLQ2;
 					string unit = _str.Unit2;
 					decimal num = await _str.GetV2ZaribAsync();
-					lBLQ.Text = Utilities.GetTranslate("هر " + unit + " معادل " + Utilities.ToString(num) + " " + _str.Unit2);
+					lBLQ.Text = Utilities.GetTranslate("هر " + unit + " معادل " + Utilities.ToString(num) + " " + _str.ProductVahed);
 				}
 			}
 			else
