@@ -113,11 +113,11 @@ public partial class FrmFactorDetail : AccountingBaseForm
         {
             if (IsDisposed || token.IsCancellationRequested) return;
 
-            PriceBindingSource.DataSource = _lstPrice?.ToSortableBindingList(token);
+            PriceBindingSource.DataSource = lst?.ToSortableBindingList(token);
 
             if (defautlPriceType.HasValue)
             {
-                var a = _lstPrice?.Where(p => p.PriceType == defautlPriceType).FirstOrDefault();
+                var a = lst?.Where(p => p.PriceType == defautlPriceType).FirstOrDefault();
                 if (a != null)
                 {
                     CMBPrice.Text = a.TitleForDisplay;
@@ -125,7 +125,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
             }
             else
             {
-                CMBPrice.Text = _lstPrice?.FirstOrDefault()?.TitleForDisplay ?? "";
+                CMBPrice.Text = lst?.FirstOrDefault()?.TitleForDisplay ?? "";
             }
         }
         catch (Exception e)
@@ -189,8 +189,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
 
             await _str.Product.SetPriceShowDesign(_str.PriceType, enableDiscount);
 
-            await Task.Run(() =>
-                      TXTMaxDiscountPercent.Text = $@"مجاز تا {temp.DiscountPercent:N0} درصد", token);
+            TXTMaxDiscountPercent.Text = $@"مجاز تا {temp.DiscountPercent:N0} درصد";
 
             if (token.IsCancellationRequested || IsDisposed) return;
             TXTQuantity.Text = _str.QuantityString;
@@ -267,7 +266,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
 
             #endregion م.س حواله مبدا
 
-            await Task.Run(() =>
+            Invoke(new Action(() =>
             {
                 if (token.IsCancellationRequested || IsDisposed) return;
 
@@ -310,7 +309,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
                     LBLWarning.Visible = false;
                     Timer1.Enabled = false;
                 }
-            });
+            }));
         }
         catch (Exception e)
         {
