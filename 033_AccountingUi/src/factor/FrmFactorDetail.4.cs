@@ -43,7 +43,7 @@ namespace AccountingUi.factor
                 {
                     await temp.GetSellAsync(_OriginalOrder.PriceTypeGuid.Value,
                         setting.Sells.AddOriginalPriceToOrder,
-                        token);
+                        refreshFormToken);
                 }
 
                 // The product's own price comes first. The invoice-type fallbacks below run only
@@ -71,11 +71,11 @@ namespace AccountingUi.factor
 
                 if (temp != null)
                 {
-                    b1Percent = await temp.GetBPercent1Async(token);
-                    b2Percent = await temp.GetBPercent2Async(token);
-                    b3Percent = await temp.GetBPercent3Async(token);
-                    b4Percent = await temp.GetBPercent4Async(token);
-                    taxPercent = await temp.GetTaxPercentAsync(token);
+                    b1Percent = await temp.GetBPercent1Async(refreshFormToken);
+                    b2Percent = await temp.GetBPercent2Async(refreshFormToken);
+                    b3Percent = await temp.GetBPercent3Async(refreshFormToken);
+                    b4Percent = await temp.GetBPercent4Async(refreshFormToken);
+                    taxPercent = await temp.GetTaxPercentAsync(refreshFormToken);
                 }
 
                 // Controls may only be touched on the UI thread, so their updates are posted here
@@ -85,8 +85,9 @@ namespace AccountingUi.factor
                 {
                     try
                     {
-                        // While InitLocked is set, the posted update does nothing.
-                        if (InitLocked)
+                        // While InitLocked is set, or once a newer refresh has started, the posted
+                        // update does nothing.
+                        if (InitLocked || refreshFormToken.IsCancellationRequested)
                             return;
 
                         // 1. پاک کردن و پر کردن مجدد CMBPrice (همانند قبل، جهت درج قیمت مرجع در معرض دید کاربر)
