@@ -717,9 +717,9 @@ namespace AccountingUi.factor
                             // With the sayer option visible and checked, a non-zero SellPrice2
                             // that differs from the sell price replaces it. The list entry
                             // captioned with that price is then selected, if one exists.
-                            if (!comp.hasAlert && price2 != 0 && price != price2)
+                            if (price2 != 0 && price != price2)
                             {
-                                MessageBoxShow(comp.alert);
+                                if (comp.hasAlert) MessageBoxShow(comp.alert);
 
                                 price = price2;
                                 var index = CMBPrice.FindStringExact(PriceChecker.GetPriceCaption(priceSetting, price));
@@ -741,7 +741,7 @@ namespace AccountingUi.factor
 
                         // Typed text that fails to parse falls back to the price already stored on
                         // the line.
-                        if (decimal.TryParse(CMBPrice.Text.Replace(",", "/"), out var decimals))
+                        if (decimal.TryParse(CMBPrice.Text.Replace(",", ""), out var decimals))
                         {
                             price = decimals;
                         }
