@@ -146,7 +146,7 @@ namespace AccountingUi.factor
                 var changeKardexAffective = await _order.CanChangeKardexAffectiveAsync(token);
                 // Everything above is awaited before touching controls, so the UI thread only
                 // assigns ready values and adds bindings here.
-                Invoke(new Func<Task>(async () =>
+                var uiTask = (Task)Invoke(new Func<Task>(async () =>
                 {
                     line = 10;
                     _clothingChecker.SetFormFactorCommandsVisibility(_order);
@@ -187,6 +187,8 @@ namespace AccountingUi.factor
                         TXTCartableTitle.DataBindings.Clear();
                     line = 40;
                 }));
+                await uiTask;
+                designFinished.TrySetResult(true);
                 await designFinished.Task;
             }
             catch (Exception e)
