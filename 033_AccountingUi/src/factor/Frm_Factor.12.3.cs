@@ -115,6 +115,7 @@ namespace AccountingUi.factor
 			}
 			catch (Exception ex)
 			{
+				saveTaskComplation?.TrySetResult(true);
 				WebErrorLog.Instance.StartLog(ex, "");
 			}
 		}
@@ -133,18 +134,18 @@ namespace AccountingUi.factor
 					throw new ObjectDisposedException("frmFactor is disposed!");
 				}
 
+				_order = order;
+
 				try
 				{
-					// Started before _order is assigned, so InitAsync_GetOrderAsync may still see
-					// the previous order.
+					// Started after _order is assigned, so InitAsync_GetOrderAsync sees the new
+					// order.
 					tasks.Add(Task.Run(() => InitAsync_GetOrderAsync(changePishFactorToOrder)));
 				}
 				catch (Exception ex)
 				{
 					WebErrorLog.Instance.StartLog(ex, "");
 				}
-
-				_order = order;
 
 				// Factor types 10 and 206 are always forced not to affect the kardex.
 				if ((int)_order.FactorType == 10 || (int)_order.FactorType == 206)
