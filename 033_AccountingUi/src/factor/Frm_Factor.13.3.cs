@@ -70,7 +70,7 @@ public partial class Frm_Factor : MessageSenderCacheBaseForm
                 // New invoices show the current cashier; edited ones show the cashier stored on
                 // the invoice, or an empty name if that cashier is not found.
                 if (_order.ChangeStatus != EntityChangeSt.Edited)
-                    cashierName = LBLUserFactor.Text = (await Accounting.CashierBusiness.GetCurrentCashierAsync(ContextGuid).ConfigureAwait(false)).Name;
+                    cashierName = (await Accounting.CashierBusiness.GetCurrentCashierAsync(ContextGuid).ConfigureAwait(false)).Name;
                 else cashierName = (await Accounting.CashierBusiness.GetAsync(ContextGuid, _order.UserAccGuid)
                             .ConfigureAwait(false))?.Name ?? "";
                 line = 20;
@@ -100,9 +100,11 @@ public partial class Frm_Factor : MessageSenderCacheBaseForm
                         using var snapshot = new JaegerMonitor(nameof(LoadDataAsync), 10000);
                         try
                         {
+                            if (_order.ChangeStatus != EntityChangeSt.Edited)
+                                LBLUserFactor.Text = cashierName;
                             var mainGridDataSource = await _factorServices
                                 .GetChildsWithFinalySumAsync(ContextGuid, system, id2, token)
-                                .ConfigureAwait(false);
+                                .ConfigureAwait(true);
                             dgv.DataSource = mainGridDataSource;
                             LBLSumAfterTakhfifAndManifest.BeginInvoke(() =>
                                 LBLSumAfterTakhfifAndManifest.Text = _order.Sum.ToString().Seperator());
@@ -255,7 +257,7 @@ public partial class Frm_Factor : MessageSenderCacheBaseForm
                             }
 
                             if (!IsDisposed && !token.IsCancellationRequested)
-                                await RefreshSumAsync(token).ConfigureAwait(false);
+                                await RefreshSumAsync(token).ConfigureAwait(true);
                         }
                         catch (Exception exp)
                         {
