@@ -180,8 +180,8 @@ namespace AccountingUi.factor
                                 methodActionTrack = 50;
 
                                 // When the current cashier has no cash box, the user is asked to
-                                // pick one. If that dialog is not confirmed, the receipt keeps
-                                // Guid.Empty as its account.
+                                // pick one. If that dialog is not confirmed, the method returns
+                                // without saving.
                                 var sandoghGuid = (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).SandoghGuid ?? Guid.Empty;
                                 if (sandoghGuid == Guid.Empty)
                                 {
@@ -190,6 +190,10 @@ namespace AccountingUi.factor
                                     if (form.ShowDialog(this) == DialogResult.OK)
                                     {
                                         sandoghGuid = form.SelectedGuid;
+                                    }
+                                    else
+                                    {
+                                        return;
                                     }
                                 }
 
