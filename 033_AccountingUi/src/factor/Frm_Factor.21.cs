@@ -565,10 +565,9 @@ namespace AccountingUi.factor
                         this.Close();
                         return;
                     }
-                    else if (want_newPrice == DialogResult.Yes)
+                    else if (want_newPrice == DialogResult.Yes && cus is not null)
                     {
-                        // cus is read here without a null check, so this branch needs the customer
-                        // load above to have returned a value.
+                        // The flag is toggled only when the customer load above returned a value.
                         cus.IsVip = !cus.IsVip;
                         _ = await cus.SaveAsync(system, token, "");
                     }
@@ -1071,7 +1070,7 @@ namespace AccountingUi.factor
                     report.List = list;
                     await Print2PCManager.PrintAsync(system, report, Parameter, this, cancellation);
                 }
-                else if (Print == true && _order.FactorType == Document.Pardakht && _order.FlagPrint && status == EntityChangeSt.insert)
+                else if (res.Success && Print == true && _order.FactorType == Document.Pardakht && _order.FlagPrint && status == EntityChangeSt.insert)
                 {
                     cancellation = new CancellationTokenSource(10 * 60 * 1000);
                     currentSave = _order;
@@ -1094,7 +1093,7 @@ namespace AccountingUi.factor
                     report.List = list;
                     await Print2PCManager.PrintAsync(system, report, Parameter, this, cancellation);
                 }
-                else if (Print == true && _order.FactorType == Document.Receipt && _order.FlagPrint && status == EntityChangeSt.insert)
+                else if (res.Success && Print == true && _order.FactorType == Document.Receipt && _order.FlagPrint && status == EntityChangeSt.insert)
                 {
                     cancellation = new CancellationTokenSource(10 * 60 * 1000);
                     currentSave = _order;
@@ -1156,6 +1155,7 @@ namespace AccountingUi.factor
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex, "");
+                saveTaskComplation.TrySetResult(true);
             }
         }
     }
