@@ -164,7 +164,7 @@ namespace AccountingUi.factor
 
                             var supervisor = await TafsilBusiness.GetAsync(ContextGuid, system, _order.B2TafsilGuid ?? Guid.Empty);
                             var groupSupervisor = await TafsilGroupBusiness.GetAsync(ContextGuid, supervisor?.TafsilGroupGuid ?? Guid.Empty, system);
-                            _order.B2MoeinGuid = await groupSupervisor.GetMoeinGuidAsync();
+                            _order.B2MoeinGuid = groupSupervisor != null ? await groupSupervisor.GetMoeinGuidAsync() : Guid.Empty;
                         }
                     }
                 }
