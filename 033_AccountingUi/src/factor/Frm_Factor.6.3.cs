@@ -55,10 +55,9 @@ namespace AccountingUi.factor
 					decimal r = this._reciveCash;
 					decimal sum = this._paycheck;
 					decimal beforeAccount = AccountManageBusiness.GetTrazLastBeforeSanadHesab(this._order.OrderGuid, this._order.RowList.Select((OrderRowPacket s) => s.RowGuid).ToArray());
-					// afterAccount uses TXTTotalSum as it stood before this refresh, since the box
-					// is only updated further down; it is added to the balance when _reciveCash is
-					// non-zero, otherwise subtracted.
-					decimal afterAccount = beforeAccount + this.TXTTotalSum.Value * ((this._reciveCash == decimal.Zero) ? -1m : 1m);
+					// afterAccount uses the total computed in this refresh; it is added to the
+					// balance when _reciveCash is non-zero, otherwise subtracted.
+					decimal afterAccount = beforeAccount + totalSum * ((this._reciveCash == decimal.Zero) ? -1m : 1m);
 					// All values are computed before this check, so a form closed or a request
 					// cancelled meanwhile discards them without touching any control.
 					if (!base.IsDisposed && !token.IsCancellationRequested)
