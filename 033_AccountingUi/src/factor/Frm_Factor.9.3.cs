@@ -132,6 +132,7 @@ namespace AccountingUi.factor
                                 this._order.Status = true;
                                 this._order.SanadNo = 0;
                                 this._order.SanadAffective = _order.KardexAffective = true;
+                                chbSanadAffective.Checked = chbKardexAffective.Checked = true;
                             }
 
                             var accPerSetting = await LocalSettingBusiness.GetSettingAsync(ContextGuid);
