@@ -158,6 +158,7 @@ namespace AccountingUi.factor
             try
             {
                 T = new System.Timers.Timer();
+                T.Elapsed += T_Tick;
                 // The first poll runs after 2000 ms. T_Tick changes the interval afterwards
                 // depending on the listen setting.
                 T.Interval = 2000;
