@@ -466,9 +466,10 @@ public class FRMSellprice : AccountingBaseForm
             LBLEftetaheHesab.Text = PacketParser.Calendar.MiladiToShamsi((await CusBusiness.GetAsync(ContextGuid, EnSystem.Customer, stCustomer.GetTafsilGuid()))?.Date);
             if (LBLForoshAVG.Visible && LBLForoshAVG.Enabled)
                 LBLForoshAVG.Text = Strings.Format(avg3Sell, "N0");
-            if (LBLForoshSum.Visible && LBLForoshSum.Visible)
-            {
+            if (LBLForoshSum.Visible && LBLForoshSum.Enabled)
                 LBLForoshSum.Text = Strings.Format(await stCustomer.TotalSumOfSalesAsync(9999), "N0");
+            if (LastSaleDate.Visible || LastSaleSum.Visible)
+            {
                 var lastSale = await OrderBusiness.GetAsync(ContextGuid, stCustomer.LastSale());
                 // With no last sale, the date and sum labels keep their designer text "-".
                 if (lastSale != null)
