@@ -49,6 +49,7 @@ namespace AccountingUi.factor.Sell
         }
 
         private CancellationTokenSource _chequeToken = new ();
+        private Task _loadTask = Task.CompletedTask;
         
         /// <summary>
         /// پروسیجر Initialization های فرم
@@ -68,8 +69,9 @@ namespace AccountingUi.factor.Sell
                     _mandehSum = 0;
                 }
 
-                Task.Run(() => LoadChequeAsync(order.TafsilGuid));
-                Task.Run(() => LoadAghsatAsync(order.TafsilGuid));
+                var tafsilGuid = order?.TafsilGuid ?? Guid.Empty;
+                _loadTask = Task.WhenAll(Task.Run(() => LoadChequeAsync(tafsilGuid)),
+                    Task.Run(() => LoadAghsatAsync(tafsilGuid)));
             }
             catch (Exception ex)
             {
@@ -205,8 +207,8 @@ namespace AccountingUi.factor.Sell
                 var vagozar = _chequeList?.Where(q => q.Status == ENUMCheck.vagozarshode).Sum(q => q.Price) ?? 0;
                 var check = _chequeList?.Sum(q => q.Price) ?? 0;
 
-                var customer = await _order.GetCusInfoAsync(system);
-                var cus = await CusBusiness.GetAsync(ContextGuid, system, _order.TafsilGuid);
+                var customer = _order == null ? null : await _order.GetCusInfoAsync(system);
+                var cus = await CusBusiness.GetAsync(ContextGuid, system, _order?.TafsilGuid ?? Guid.Empty);
 
                 LBLMojod.Text = mojod.ToString("N0");
                 LBLBargasht.Text = bargasht.ToString("N0");
@@ -221,7 +223,7 @@ namespace AccountingUi.factor.Sell
                 LBLEtebar.Text = (cus?.Etebar ?? 0).ToString("N0");
                 LBLSFactor.Text = _mandehSum.ToString("N0");
 
-                var hamKol = check + (cus?.Etebar ?? 0) + _mandehSum;
+                var hamKol = check + (customer?.Account ?? 0) + _mandehSum;
                 LBLSKoli.Text = hamKol.ToString("N0");
 
                 var mandehHesab = hamKol - (cus?.Etebar ?? 0);
@@ -448,6 +450,7 @@ namespace AccountingUi.factor.Sell
 
         public async void FRMCheck_Gest_Load(object sender, EventArgs e)
         {
+            await _loadTask;
             await RefreshKolLablesAsync().ConfigureAwait(false);
         }
 
