@@ -35,6 +35,7 @@ public class STRCustomerSale : IHasContext
     {
         try
         {
+            _strTafsil = null;
             if (await CalcuteAsync(value))
             {
                 _TafsilGuid = value;
@@ -81,6 +82,7 @@ public class STRCustomerSale : IHasContext
 
             // Days are rounded to a whole number, so 2.6 days counts as 3.
             DaysOFAccount = Math.Round(DateTime.Now.Subtract(cus.Date).TotalDays);
+            _TafsilGuid = tafsilGuid;
             TotalSum = await TotalSumOfSalesAsync(DaysOFAccount);
             return true;
         }
@@ -115,8 +117,8 @@ public class STRCustomerSale : IHasContext
     {
         try
         {
-            // The first non-null result is cached and is not refreshed if the GUID changes later.
-            // A null result is fetched again on the next call.
+            // The first non-null result is cached until another GUID is set. A null result is
+            // fetched again on the next call.
             _strTafsil ??= await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Accounting, GetTafsilGuid(), tranName);
         }
         catch (Exception ex)
