@@ -39,6 +39,7 @@ namespace AccountingUi.factor.Sell
             {
                 // The id is kept only if the customer was found and the totals computed. Otherwise
                 // it is reset to Guid.Empty.
+                _strTafsil = null;
                 if (await CalcuteAsync(value, token))
                 {
                     _TafsilGuid = value;
@@ -89,6 +90,7 @@ namespace AccountingUi.factor.Sell
 
                 // Counts whole days, rounded to even at .5, so 2.6 gives 3 and 2.5 gives 2.
                 DaysOFAccount = Math.Round(DateTime.Now.Subtract(cus.Date).TotalDays);
+                _TafsilGuid = tafsilGuid;
                 TotalSum = await TotalSumOfSalesAsync(DaysOFAccount, token);
                 return true;
             }
