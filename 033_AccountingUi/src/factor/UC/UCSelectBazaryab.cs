@@ -291,6 +291,7 @@ namespace AccountingUi.factor.UC
 
 				Enter += UCSelectBazaryab_Enter;
 				Leave += UCSelectBazaryab_Leave;
+				TextChanged += UCSelectBazaryab_TextChanged;
             }
             catch (Exception ex)
             {
