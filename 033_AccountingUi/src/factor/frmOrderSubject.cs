@@ -220,8 +220,10 @@ namespace AccountingUi.factor
         {
             try
             {
-                // Radio grouping allows at most one match. If none is checked, Subject keeps the
-                // constructor value.
+                // Radio grouping allows at most one match. If none is checked, or the checked one
+                // is a subject the user may not send (disabled), the dialog stays open.
+                if (!(rbtnSell.Checked && rbtnSell.Enabled) && !(rbtnEdit.Checked && rbtnEdit.Enabled) &&
+                    !(rbtnDelete.Checked && rbtnDelete.Enabled) && !(rbtnBackSell.Checked && rbtnBackSell.Enabled)) return;
                 if (rbtnSell.Checked)
                 {
                     Subject = EnTaxInvoiceSubject.Sell;
