@@ -372,6 +372,7 @@ namespace AccountingUi.Products.AnbarGardani
 			catch (Exception ex3)
 			{
 				Log.Error(ex3, "");
+				BTNInsert.Enabled = (BTNUpdate.Enabled = (BTNDelete.Enabled = true));
 			}
 		}
 
