@@ -246,7 +246,8 @@ namespace AccountingUi.Products.AnbarGardani
                 // to no row yet (Guid.Empty).
                 proSerialParam.CurrentSerial.AddRange(_current.AnbarGardaniMaster.SerialList
                     ?.Where(q => q.AnFactorMasterGuid == _current.AnbarGardaniMasterGuid && q.ParentGuid is null &&
-                                 (q.AnFactorDetGuid == _current.Guid || q.AnFactorDetGuid == Guid.Empty)));
+                                 (q.AnFactorDetGuid == _current.Guid || q.AnFactorDetGuid == Guid.Empty)) ??
+                    Enumerable.Empty<IPrdSerial>());
 
                 var frm = new FRMSerial(ContextGuid, proSerialParam, Document.InvoiceAnbargardani, _current.Guid, true);
                 FormCustom.Utilities.CheckVisibility(this);
