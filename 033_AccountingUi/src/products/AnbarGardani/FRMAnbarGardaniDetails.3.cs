@@ -249,7 +249,7 @@ public partial class FRMAnbarGardaniDetails : LkUiFactory
                     // Guid) or already tied to this row.
                     filter.CurrentSerial.AddRange(_current.AnbarGardaniMaster.SerialList?.Where(q =>
                         q.Type == Document.SnadAnbarGardaniPishnevis && q.SanadDetGuid == _cls.Guid &&
-                        q.HasSerial && (q.AnbarGardaniDetGuid == Guid.Empty || q.AnbarGardaniDetGuid == _current.Guid)));
+                        q.HasSerial && (q.AnbarGardaniDetGuid == Guid.Empty || q.AnbarGardaniDetGuid == _current.Guid)) ?? Enumerable.Empty<IPrdSerial>());
                     var frmSerial = new Products.Serial.FRMSerial(ContextGuid, filter,
                         Document.SnadAnbarGardaniPishnevis,
                         _current.Guid, true);
