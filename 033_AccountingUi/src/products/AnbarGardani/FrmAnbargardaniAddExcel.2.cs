@@ -127,9 +127,9 @@ namespace AccountingUi.Products.AnbarGardani
                 // this product and depot as of DateM; when no record comes back, the expected
                 // amount is 0.
                 var kardexs = await KardexBusiness.GetLastRecordsByDateAsync(ContextGuid, DateM, prd?.Guid, dpt?.Guid, token);
-                // The price column is read for every row, but a parsed value of zero or less
+                // The price column, when given, is read for every row, but a parsed value of zero or less
                 // leaves UnitPrice at its default; only a positive price overrides it.
-                var kardexPrice =Utilities.ParseToDecimal( DGrid[ColKardexPrice, i].Value.ToString());
+                var kardexPrice = ColKardexPrice < 0 ? 0m : Utilities.ParseToDecimal( DGrid[ColKardexPrice, i].Value.ToString());
 
                 ret.value = new PrdAnbarGardaniDetBusiness(ContextGuid)
                 {
