@@ -217,7 +217,11 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
                                     mess,
                                     "پیغام سیستم".GetTranslate(),
                                     MessageBoxButtons.YesNo, true);
-                            if (frmWarn.ShowDialog(this) == DialogResult.No) { return; }
+                            if (frmWarn.ShowDialog(this) == DialogResult.No)
+                            {
+                                silentExitOnCancelExist = false;
+                                return;
+                            }
                         }
 
                         // The status has to be set on the sheet before the range check, because
@@ -275,6 +279,8 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
                         }
                         #endregion
                     }
+                    else
+                    { ReturnedInfo.AddError(system, "هیچ داده ای برای ثبت وجود ندارد".GetTranslate()); }
                 }
                 #endregion
 
@@ -301,11 +307,11 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
                 }
                 else
                 {
-                    // This flag is cleared only when the status range check is cancelled or the
-                    // warning dialog is not Ignore. Every other early return leaves it set, so
-                    // declining the negative-quantity question, an empty detail list, or an
-                    // unchecked button still reach this branch, and the form closes with an OK
-                    // result whenever no error was recorded.
+                    // This flag is cleared only when the negative-quantity question is declined,
+                    // the status range check is cancelled or the warning dialog is not Ignore.
+                    // Every other early return leaves it set, so a click on a disabled or hidden
+                    // button still reaches this branch, and the form closes with an OK result
+                    // whenever no error was recorded.
                     if (silentExitOnCancelExist)
                     {
                         Modified = false;
