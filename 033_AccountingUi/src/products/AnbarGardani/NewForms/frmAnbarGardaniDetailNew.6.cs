@@ -49,7 +49,7 @@ public partial class frmAnbarGardaniDetailNew : AccountingBaseForm
 						// Fire-and-forget so the handler returns without blocking; cancellation is
 						// swallowed because a superseded or timed-out refresh simply has nothing
 						// to do.
-						_ = Task.Run(async delegate
+						_ = ((Func<Task>)(async delegate
 						{
 							try
 							{
@@ -59,7 +59,7 @@ public partial class frmAnbarGardaniDetailNew : AccountingBaseForm
 							catch (OperationCanceledException)
 							{
 							}
-						});
+						}))();
 					}
 				}
 			}
