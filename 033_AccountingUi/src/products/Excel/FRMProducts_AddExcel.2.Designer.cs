@@ -287,7 +287,7 @@ public partial class FRMProducts_AddExcel : FormCustom.AccountingBaseForm
 
 			void AddBarcode(string barcode)
 			{
-				if (string.IsNullOrEmpty(barcode) || barcode == item.Product.IdProduct)
+				if (string.IsNullOrEmpty(barcode) || barcode == item.Product.IdProduct || (item.BarcodeList?.Any(q => q.BarCode == barcode) ?? false))
 				{
 					return;
 				}
