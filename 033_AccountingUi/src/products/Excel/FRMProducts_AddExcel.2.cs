@@ -58,7 +58,7 @@ public partial class FRMProducts_AddExcel : AccountingBaseForm
                 case 1:
                     if (List_Names.Contains(item.Product.Name))
                         return null;
-                    var filter = new ProductCompactFilter { SearchText = Name };
+                    var filter = new ProductCompactFilter { SearchText = item.Product.Name };
                     var list = await ProductCompactBusiness.GetAllAsync(ContextGuid, EnSystem.Global, filter);
                     // Only an exact name match causes a skip. The search results are filtered
                     // again here rather than relying on the search alone.
