@@ -40,7 +40,12 @@ namespace AccountingUi.Products.Excel
 					{
 						product.Status = true;
 
-						(await ProductBusiness.GetAsync(ContextGuid, product.Guid, CancellationToken.None, ""))?.SaveAsync(true, 0, CancellationToken.None, EnSystem.Catering, true, false, "", "", 60000, null, null, 10, "", null, false, null, null);
+						var fullProduct = await ProductBusiness.GetAsync(ContextGuid, product.Guid, CancellationToken.None, "");
+						if (fullProduct != null)
+						{
+							fullProduct.Status = true;
+							await fullProduct.SaveAsync(true, 0, CancellationToken.None, EnSystem.Catering, true, false, "", "", 60000, null, null, 10, "", null, false, null, null);
+						}
 					}
 
 					// The first duplicate option keeps the existing product and gives the row no
