@@ -62,7 +62,11 @@ namespace AccountingUi.Products.Excel
               // Update by code with no matching product skips the row rather than creating a new
               // one.
               if (productCompactBusiness == null)
-                return null;
+              {
+                if (!IsAdd)
+                  return null;
+                break;
+              }
               ProductMicroBusiness microBusiness = productCompactBusiness;
               pr = await microBusiness.GetFullProductAsync(new CancellationToken(), string.Empty);
               break;
@@ -81,6 +85,13 @@ namespace AccountingUi.Products.Excel
         }
         Excel_Products item = await Excel_Products.GetFactoryAsync(ContextGuid, pr);
         item.Product.Type = ProductType;
+        string nvlGuid = ExcellManager.GetValue(DGrid, ucGuid.Value, index);
+        Guid parsedGuid;
+        // A Guid from the sheet replaces the product's Guid only in add mode. This comes before the
+        // prices, technical entries, images and barcodes below are built, so their ProductGuid or
+        // PrdGuid match the new value.
+        if (IsAdd && !string.IsNullOrEmpty(nvlGuid) && Guid.TryParse(nvlGuid, out parsedGuid))
+          item.Product.Guid = parsedGuid;
         string rawName = ExcellManager.GetValue(DGrid, ucName.Value, index);
         string nvlProductName = (rawName == null ? null : PacketParser.Text.FixString(rawName)) ?? "";
         // Add mode always overwrites, even with an empty value; update mode overwrites only when
@@ -605,13 +616,6 @@ namespace AccountingUi.Products.Excel
         string nvlMappedId = ExcellManager.GetValue(DGrid, ucMappedId.Value, index);
         if (IsAdd || !IsAdd && !string.IsNullOrEmpty(nvlMappedId))
           item.Product.MappId = nvlMappedId;
-        string nvlGuid = ExcellManager.GetValue(DGrid, ucGuid.Value, index);
-        Guid parsedGuid;
-        // A Guid from the sheet replaces the product's Guid only in add mode. This comes after the
-        // prices, technical entries, images and barcodes above were built with the earlier
-        // item.Product.Guid, so their ProductGuid or PrdGuid may not match the new value.
-        if (IsAdd && !string.IsNullOrEmpty(nvlGuid) && Guid.TryParse(nvlGuid, out parsedGuid))
-          item.Product.Guid = parsedGuid;
         // In add mode a missing Sku or Slug is filled in. This runs after the sheet values are
         // applied, so given values are kept.
         if (IsAdd && (string.IsNullOrEmpty(item.Product.Sku) || string.IsNullOrEmpty(item.Product.Slug)))
