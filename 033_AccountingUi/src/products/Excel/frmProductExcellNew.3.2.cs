@@ -102,7 +102,7 @@ namespace AccountingUi.Products.Excel
                             CMBMappingKey.ValueMember = nameof(ProductMappingKeyForDisplay.MappingKey);
                             CMBMappingKey.DataSource = mappingList;
                         }
-                        if (groupList.Count > 0)
+                        if (groupList?.Count > 0)
                         {
                             CMBGroup.DisplayMember = nameof(PrdGroupBusiness.FullGroupPath);
                             CMBGroup.ValueMember = nameof(PrdGroupBusiness.Guid);
@@ -149,7 +149,12 @@ namespace AccountingUi.Products.Excel
                         if (!prd?.Status ?? false)
                         {
                             prd.Status = true;
-                            (await ProductBusiness.GetAsync(ContextGuid, prd.Guid))?.SaveAsync(true, 0, default, system);
+                            var fullPrd = await ProductBusiness.GetAsync(ContextGuid, prd.Guid);
+                            if (fullPrd != null)
+                            {
+                                fullPrd.Status = true;
+                                await fullPrd.SaveAsync(true, 0, default, system);
+                            }
 
                         }
                         return "";
