@@ -112,7 +112,12 @@ namespace AccountingUi.Products.Excel
                     if (product?.Status == false)
                     {
                         product.Status = true;
-                        (await ProductBusiness.GetAsync(ContextGuid, product.Guid))?.SaveAsync(true, 0, default, system);
+                        var fullProduct = await ProductBusiness.GetAsync(ContextGuid, product.Guid);
+                        if (fullProduct != null)
+                        {
+                            fullProduct.Status = true;
+                            await fullProduct.SaveAsync(true, 0, default, system);
+                        }
                     }
 
                     return "";
