@@ -222,6 +222,8 @@ namespace AccountingUi.Products.Product
                     if (IsDisposed || token.IsCancellationRequested)
                         return;
 
+                    Invoke(new MethodInvoker(() =>
+                    {
                     // The base and alternate unit pickers share _lstPrdVahed through this binding
                     // source. Both are then set to the same unit.
                     ProductsvahedBindingSource.DataSource = _lstPrdVahed;
@@ -240,6 +242,7 @@ namespace AccountingUi.Products.Product
                         LB_VahedPaye3.Text = vahedName;
                         LB_VahedPaye4.Text = vahedName;
                     }
+                    }));
                 }
                 catch (Exception e)
                 {
