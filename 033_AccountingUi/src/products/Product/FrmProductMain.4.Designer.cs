@@ -138,7 +138,7 @@ namespace AccountingUi.Products.Product
                 OrderBusiness? order = await OrderBusiness.GetOrCreateAsync(ContextGuid, PacketParser.Entities.Document.Faktor_Foroosh, "", Guid.Empty, cusGuid, user?.StoreInfo?.StoreGuid ?? Guid.Empty);
                 if (order?.CusInfo?.Tafsil?.IsDisable == true)
                 {
-                    order.ChangeCusGuidAsync(Guid.Empty);
+                    await order.ChangeCusGuidAsync(Guid.Empty);
                 }
                 List<OrderDetailBusiness> lstOrderDetail = new();
                 PacketParser.Settings.Accounting.AccGlobalSettings? settings = await FormCustom.AccountingSettingHelper.GetAccountingSettingsAsync(ContextGuid);
@@ -165,7 +165,8 @@ namespace AccountingUi.Products.Product
                 
                 TafsilBusiness? tafsil = await EntityCache.Business.Accounting.TafsilBusiness.GetCashMostaddianceGuidAsync(ContextGuid, cashier.CashierGuid);
                 order?.ChangeMoein(settings.AccGlobalSettings_MoeinKharidKala);
-                order?.ChangeTafsilAsync(tafsil);
+                if (order != null)
+                    await order.ChangeTafsilAsync(tafsil);
 
                 return new()
                 {
