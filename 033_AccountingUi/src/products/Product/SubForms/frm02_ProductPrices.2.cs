@@ -40,18 +40,16 @@ namespace AccountingUi.Products.Product.SubForms
 
                 // BeginInvoke queues the work on the UI thread and returns at once, so this method
                 // finishes before the price load starts.
-                BeginInvoke(new Action(() =>
+                BeginInvoke(new Action(async () =>
                 {
                     if (IsDisposed || token.IsCancellationRequested)
                         return;
 
                     try
                     {
-                        // The returned task is not awaited, so this catch only sees errors from
-                        // starting it, not from InitAsync itself.
-                        Task.Run(() =>
-                           ucProductPrice1.InitAsync(ContextGuid, this.Product, null, token)
-                        );
+                        // The task is awaited on the UI thread, so this catch sees errors from
+                        // InitAsync itself.
+                        await ucProductPrice1.InitAsync(ContextGuid, this.Product, null, token);
                     }
                     catch (Exception ex)
                     {
