@@ -59,10 +59,8 @@ namespace AccountingUi.Products.Product.SubForms
                 else
                 {
                     var ret = new List<FileInfoBusiness>();
-                    // The empty list is cached before the awaits. If a query fails or is
-                    // cancelled, a partial list stays in the dictionary and is returned by later
-                    // calls.
-                    this.FileInfoDictionary.Add(Product.Guid, ret);
+                    // The list is cached only after all queries complete. If a query fails or is
+                    // cancelled, nothing is cached and later calls query again.
 
                     // add product image
                     var lstImages = await FileInfoBusiness.GetAsync(this.ContextGuid, this.Product.Guid, FileManagement_Parts.ProductPic, token);
@@ -91,6 +89,7 @@ namespace AccountingUi.Products.Product.SubForms
                         }
                     }
 
+                    this.FileInfoDictionary[Product.Guid] = ret;
                     return ret;
                 }
             }
