@@ -240,10 +240,12 @@ public partial class UcProductMultiGroup : UserControl
                 return;
 
             // Reloads the tree so a newly saved group appears. Ticks are then restored from the
-            // product's links, since the reload passes no selection.
+            // product's links or the held group list, since the reload passes no selection.
             UC_Groupping.SetContextGuid(ContextGuid, EnSystem.Sanad, null);
             if (Product?.GroupList?.Any() ?? false)
                 UC_Groupping.SelectedGroupGuids = Product.GroupList.Select(q => q.GroupGuid).ToList();
+            else if (Product == null && (_tempGroupGuidList?.Any() ?? false))
+                UC_Groupping.SelectedGroupGuids = _tempGroupGuidList.ToList();
         }
         catch (Exception exception)
         {
@@ -270,6 +272,8 @@ public partial class UcProductMultiGroup : UserControl
             UC_Groupping.SetContextGuid(ContextGuid, EnSystem.Sanad, null);
             if (Product?.GroupList?.Any() ?? false)
                 UC_Groupping.SelectedGroupGuids = Product.GroupList.Select(q => q.GroupGuid).ToList();
+            else if (Product == null && (_tempGroupGuidList?.Any() ?? false))
+                UC_Groupping.SelectedGroupGuids = _tempGroupGuidList.ToList();
         }
         catch (Exception exception)
         {
