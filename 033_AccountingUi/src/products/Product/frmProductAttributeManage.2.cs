@@ -664,8 +664,8 @@ namespace AccountingUi.Products.Product
             {
                 try
                 {
-                    // If there is search text, it is cleared and the save prompt is skipped.
-                    if (!string.IsNullOrEmpty(ucSearchBox1.Text))
+                    // Without unsaved changes, search text is cleared and the save prompt is skipped.
+                    if (!string.IsNullOrEmpty(ucSearchBox1.Text) && !Modified)
                     {
                         ucSearchBox1.Text = "";
                         return;
@@ -683,6 +683,7 @@ namespace AccountingUi.Products.Product
                         MessageBoxDefaultButton.Button3, MessageBoxOptions.RightAlign))
                     {
                         case DialogResult.Yes:
+                            e.Cancel = true;
                             btnOk.PerformClick();
                             break;
                         case DialogResult.Cancel:
