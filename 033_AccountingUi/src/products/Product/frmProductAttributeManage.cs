@@ -346,8 +346,7 @@ namespace AccountingUi.Products.Product
                     {
                         foreach (var item in frm.TechnicalDictionary)
                         {
-                            _technicalList.TryGetValue(item.Key, out var cls);
-                            if (cls != null || item.Value == null)
+                            if (_technicalList.ContainsKey(item.Key))
                             {
                                 _technicalList.Remove(item.Key);
                             }
@@ -997,16 +996,15 @@ namespace AccountingUi.Products.Product
             var returnedValue = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
             var saved = true;
             Waiter w = null;
+            if (!btnOk.Enabled || !btnOk.Visible)
+            {
+                return;
+            }
 
             try
             {
                 try
                 {
-                    if (!btnOk.Enabled || !btnOk.Visible)
-                    {
-                        return;
-                    }
-
                     w = new Waiter("درحال ذخیره کالا و تنوع های کالایی...".Translate(), this,
                         callerMethodName: nameof(btnOk_OnClick));
 
@@ -1202,7 +1200,7 @@ namespace AccountingUi.Products.Product
         }
 
         /// <summary>
-        /// A non-empty search box is cleared and the save prompt is skipped. Otherwise the prompt
+        /// Without unsaved changes, a non-empty search box is cleared. Otherwise the prompt
         /// appears only when there are unsaved changes, btnOk is enabled and the grid has rows.
         /// </summary>
         private void frmProductAttributeSelect_FormClosing(object sender, FormClosingEventArgs e)
@@ -1210,7 +1208,7 @@ namespace AccountingUi.Products.Product
             using var jaegerMonitor = new JaegerMonitor();
             try
             {
-                if (!string.IsNullOrEmpty(ucSearchBox1.Text))
+                if (!string.IsNullOrEmpty(ucSearchBox1.Text) && !Modified)
                 {
                     ucSearchBox1.Text = "";
                     return;
@@ -1234,6 +1232,7 @@ namespace AccountingUi.Products.Product
                     // Yes saves through the OK button, Cancel keeps the window open, and No
                     // closes. A close that is not OK is reverted in Dispose.
                     case DialogResult.Yes:
+                        e.Cancel = true;
                         btnOk.PerformClick();
                         break;
                     case DialogResult.Cancel:
