@@ -135,10 +135,10 @@ public partial class frmProductFilter : AccountingBaseForm
             }
             else
             {
-                // The saved day is dropped and always shown as 1. Year and month come from the
+                // The saved day is restored as well. Year and month come from the
                 // same fixed string positions as above.
                 string date = PacketParser.Calendar.MiladiToShamsi(_filter.CreationDate);
-                TXTDay.Value = 1;
+                TXTDay.Value = PacketParser.Utilities.ParseToDecimal(date.Substring(8, 2));
                 TXTMonth.Value = PacketParser.Utilities.ParseToDecimal(date.Substring(5, 2));
                 // NumericUpDown throws on a year outside 1387–1500. The catch then logs it, and
                 // the kind boxes below are left unchecked.
