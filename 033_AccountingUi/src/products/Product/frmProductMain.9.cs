@@ -251,9 +251,8 @@ public partial class FrmProductMain : AccountingBaseForm
                         return;
                     form.LBLLastBuy.Text = prdtemp.BuyLast.ToString("N0");
                     form.LBLLastBuy_AVG.Text = avg.ToString("N0");
-                    // Description is used without a null check, so a null description throws here
-                    // and is logged by the catch below.
-                    form.LBLDesc.Text = prdtemp.Description.Replace("\r\n", " ");
+                    // A null description leaves the description label empty.
+                    form.LBLDesc.Text = prdtemp.Description?.Replace("\r\n", " ");
                     form.LBLGroup.Text = gName;
                     // The average is shown only when it differs from the last buy price and the
                     // last buy label is visible. For example, a last buy of 1200 and an average of
