@@ -760,8 +760,8 @@ namespace PacketParser.Activation
 
         /// <summary>
         /// Lists locks expiring within DaysBetween days, as interpreted by the procedure.
-        /// Cancellation is recorded in the result but not logged, while other errors are logged but
-        /// not recorded, so the result can look successful after a failure.
+        /// Cancellation is recorded in the result but not logged, while other errors are logged and
+        /// recorded in the result.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfoWithValue<List<LKInfo>>> ListExpire_Soon(int DaysBetween, CancellationToken Token, ICusDal cusDal, string sqlConnectionString)
         {
@@ -792,6 +792,7 @@ namespace PacketParser.Activation
                 catch (Exception ex)
                 {
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
+                    ret.AddReturnedValue(ex);
                 }
                 finally
                 {
