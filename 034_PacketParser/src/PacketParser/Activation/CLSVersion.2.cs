@@ -145,7 +145,7 @@ namespace PacketParser.Activation
         public static async Task<ReturnedSaveFuncInfo> SaveAsync(List<Version> versions, CancellationToken token = new CancellationToken())
         {
             using JaegerMonitor monitor = new JaegerMonitor("SaveAsync", 60_000);
-            ReturnedSaveFuncInfo ret;
+            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
             {
                 ret = new ReturnedSaveFuncInfo();
