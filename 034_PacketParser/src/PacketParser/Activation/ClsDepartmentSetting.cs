@@ -195,7 +195,7 @@ namespace PacketParser.Activation
             try
             {
                 // Dropping the cache makes the next GetAbonmanSettingsAsync re-read and re-parse.
-                if (settings.Name == "Acc_AbonmanSettings")
+                if (settings.Name == "Acc_AbonmanSettings" || settings.Name == "_New_AbonmanSettings")
                     _abonmanSettings = null;
 
                 using (var cn = new SqlConnection(Connection))
