@@ -83,7 +83,7 @@ namespace ZendaDor
                 {
                     UpdateMessage(4, "دسترسی به سایت نمونه افزار وجوود ندارد", false);
                 }
-                if (CheckNpAcccess())
+                if (CheckDontUseProxy())
                 {
                     UpdateMessage(5, "تایید شد", true);
                 }
