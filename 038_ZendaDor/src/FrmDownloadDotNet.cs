@@ -92,6 +92,14 @@ namespace ZendaDor
 
         private void Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Cancelled || e.Error != null)
+            {
+                MessageBox.Show(e.Error != null ? e.Error.Message : "خطایی در دانلود خودکار رخ داده است.", "پیام",
+                    MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1,
+                    MessageBoxOptions.RightAlign);
+                CloseFrm();
+                return;
+            }
             Update();
 
         }
