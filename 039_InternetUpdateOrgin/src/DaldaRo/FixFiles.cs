@@ -1,6 +1,7 @@
 using PacketParser.Entities;
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace DaldaRo
@@ -11,7 +12,7 @@ namespace DaldaRo
         {
             try
             {
-                if (File.Exists(fileName) && File.ReadAllBytes(fileName).Length == content.Length) return;
+                if (File.Exists(fileName) && File.ReadAllBytes(fileName).SequenceEqual(content)) return;
                 File.WriteAllBytes(fileName, content);
             }
             catch (Exception)
