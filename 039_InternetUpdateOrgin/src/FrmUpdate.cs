@@ -163,7 +163,7 @@ namespace Internet_UpdateOrgin
                     totlaDelayed++;
                     await Task.Delay(1000);
                 }
-                ResetCloseTimer();
+                this.Invoke(new Action(ResetCloseTimer));
                 HasUpdate = false;
             }
             catch (Exception ex)
@@ -240,7 +240,7 @@ namespace Internet_UpdateOrgin
         {
             if (e.Error != null)
             {
-                DownloadFiles();
+                UpdateBpBarValue(0);
             }
         }
         private void FrmUpdate_FormClosing(object sender, FormClosingEventArgs e)
@@ -385,6 +385,7 @@ namespace Internet_UpdateOrgin
             {
                 if (MessageBox.Show("برنامه در حال بروز رسانی فایل ها و برنامه ها می باشد.\r\n آیا میخواهید خارج شوید؟", "هشدار", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign) != DialogResult.Yes)
                 {
+                    isDisposed = false;
                     return;
                 }
             }
