@@ -80,7 +80,7 @@ namespace Internet_UpdateOrgin
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "بروزرسانی تاریخ و ساعت";
             this.TopMost = true;
-            this.WindowState = System.Windows.Forms.FormWindowState.Minimized;
+            this.WindowState = System.Windows.Forms.FormWindowState.Normal;
             this.Load += new System.EventHandler(this.FrmMain_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
