@@ -10,6 +10,7 @@ using System.Data.SqlClient;
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -173,6 +174,7 @@ namespace JallaLio.AssistanceClasses
                 // next call runs the same text again.
                 if (scriptExecuteShouldBeRun && checkCrcBeforeExecution)
                 {
+                    jsonData ??= new RunScriptInformation();
                     jsonData.Crc = scriptCrc;
                     jsonData.LastExcecutionDuration = sw.ElapsedMilliseconds;
                     jsonData.LastExcecutionError = ret.ErrorMessage;
@@ -244,13 +246,11 @@ namespace JallaLio.AssistanceClasses
                     return ret;
                 }
 
-                // All case variants of GO anywhere in the text, including inside names and
-                // literals, are lowercased first, then the text is split on "go" next to line
-                // breaks, tabs or spaces. For example, "A\ngo\nB" gives the batches "A" and "B";
-                // empty pieces are dropped.
-                string[] scriptReplacer = { "go" + "\r", "go" + "\r\n", "\n" + "go" + "\n", "\n" + "go" + "\r\n", "\t" + "go" + "\t", " go ", "\r" + "go" + "\r" };
-                script = script.Replace("GO", "go").Replace("Go", "go").Replace("gO", "go");
-                var sqlBatchQueries = script.Split(scriptReplacer, StringSplitOptions.RemoveEmptyEntries);
+                // The text is split on lines holding only GO, in any case, with optional spaces or
+                // tabs around it. For example, "A\ngo\nB" gives the batches "A" and "B";
+                // blank pieces are dropped.
+                var sqlBatchQueries = Regex.Split(script, @"^[ \t]*go[ \t]*\r?$", RegexOptions.Multiline | RegexOptions.IgnoreCase)
+                    .Where(q => !string.IsNullOrWhiteSpace(q)).ToArray();
 
                 using var cmd = new SqlCommand("", cn) { CommandType = CommandType.Text, CommandTimeout = timeOut };
                 if (transaction != null)
@@ -280,6 +280,7 @@ namespace JallaLio.AssistanceClasses
                 // The record fields are filled on every run but stored only when the check is on.
                 if (scriptExecuteShouldBeRun)
                 {
+                    jsonData ??= new RunScriptInformation();
                     jsonData.Crc = scriptCrc;
                     jsonData.LastExcecutionDuration = sw.ElapsedMilliseconds;
                     jsonData.LastExcecutionError = ret.ErrorMessage;
@@ -317,7 +318,7 @@ namespace JallaLio.AssistanceClasses
             }
             catch (System.Exception ex)
             {
-                _ = Task.Run(() => RemoveDependenciesAsync(ex, cmd));
+                await RemoveDependenciesAsync(ex, cmd);
                 _ = Task.Run(() => LogMessageAsync(ex, item, cmd.CommandTimeout, source, guid, token));
                 WebErrorLog.ErrorLogInstance.StartLog(ex, "error in command " + item);
                 ret.AddReturnedValue(ReturnedState.Error, ex.Message + "\r\nQuery:" + item);
