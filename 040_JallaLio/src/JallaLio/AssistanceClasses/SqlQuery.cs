@@ -80,6 +80,7 @@ namespace JallaLio.AssistanceClasses
         public async Task<ReturnedSaveFuncInfo> SaveAsync(string connectionString)
         {
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+            var wasNew = this.Guid == Guid.Empty;
             try
             {
                 using (SqlConnection cn = new SqlConnection(connectionString))
@@ -90,8 +91,8 @@ namespace JallaLio.AssistanceClasses
                     cmd.Parameters.AddWithValue("@Query", this.Query ?? "");
                     if (this.Guid == Guid.Empty)
                     {
-                        // The new Guid is set before the call, so it stays on the object even if
-                        // the insert fails, and a later save goes to update.
+                        // The new Guid is set before the call; if the insert fails it is cleared
+                        // again, so a later save retries the insert.
                         this.Guid = Guid.NewGuid();
                         cmd.CommandText = @"sp_SqlExecuteQuery_Inset";
                     }
@@ -108,6 +109,7 @@ namespace JallaLio.AssistanceClasses
             }
             catch (Exception ex)
             {
+                if (wasNew) this.Guid = Guid.Empty;
                 ret.AddReturnedValue(ex);
                 Serilog.Log.Error(ex, "");
             }
