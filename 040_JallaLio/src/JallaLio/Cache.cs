@@ -482,7 +482,7 @@ namespace JallaLio
                         ret.AddReturnedValue(await RunScript.Instance.RunAsync(BackupSettingsRepo.GetInstance(contextGuid), "acc_Attendance_sp", false, source, JallaLio.Properties.Resources.Attendance_sp, connectionString, 30));
                     }
 
-                    if (isCheckCrc)
+                    if (isCheckCrc && !ret.HasError)
                     {
                         // The save result is not added to ret, so a failed CRC save does not fail
                         // the run. The scripts simply run again next time.
