@@ -76,8 +76,8 @@ public class ContextHolder : IDatabaseManager, IDisposable, INpDisposable
 
     /// <summary>
     /// Removes the context from _dic before rolling back, so a missing or already disposed entry
-    /// surfaces as ArgumentException and is rethrown, while any other failure is only logged and
-    /// returned inside the result.
+    /// surfaces as ArgumentException and is rethrown, while any other failure is logged and
+    /// returned inside the result, and the context is disposed.
     /// </summary>
     public async Task<ReturnedSaveFuncInfo> RollBackTransactionAsync(string tranName, bool disposeContext, string memberName, string sourceFilePath,
         int sourceLineNumber)
@@ -130,6 +130,10 @@ public class ContextHolder : IDatabaseManager, IDisposable, INpDisposable
             {
                 ret.AddReturnedValue(exp);
                 Log.Error(exp, $"File:{sourceFilePath}////memberName:{memberName}////Line:{sourceLineNumber}");
+                if (model?.IsDisposed == false)
+                {
+                    await model.DisposeAsync("RollBackTransactionAsync");
+                }
             }
 
             return ret;
@@ -396,6 +400,7 @@ public class ContextHolder : IDatabaseManager, IDisposable, INpDisposable
     {
         var line = 0;
         var exceptionMessage = "";
+        tranName ??= "";
         if (!_dicActiveContextsCallerNames.ContainsKey(tranName))
         {
             if (_dic.Count > 100)
@@ -470,7 +475,7 @@ public class ContextHolder : IDatabaseManager, IDisposable, INpDisposable
     public async Task<BaseModelContext> GetContextAsync(string tranName, int timeout = 60000, [CallerMemberName] string memberName = "",
         [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
     {
-
+        tranName ??= "";
         if (!_dicActiveContextsCallerNames.ContainsKey(tranName))
         {
             var exceptionMessage = "";
