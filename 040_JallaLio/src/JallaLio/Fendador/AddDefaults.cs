@@ -495,8 +495,8 @@ public class AddDefaults
                         DeliveryShortMessage = ""
                     };
 
-                    // user1 must be saved before the cashiers, because each cashier's UserGuid is
-                    // user1's Guid.
+                    // user1 must be saved before the cashiers, because the first two cashiers'
+                    // UserGuid is user1's Guid.
                     ret.AddReturnedValue(await user1.SaveAsync(false, system, tryCount: tryCount));
                     ret.throwExceptionIfError();
 
@@ -613,9 +613,9 @@ public class AddDefaults
                     {
                         Name = "کاربر پیش فرض برای گروه فروشگاه اینترنتی",
                         UserName = "1000",
-                        Guid = DefaultObjGuids.Cashier,
+                        Guid = user2.GetGuid(),
                         Modified = DateTime.Now,
-                        UserGuid = user1.GetGuid(),
+                        UserGuid = user2.GetGuid(),
                         DateM = DateTime.Now,
                         Status = true,
                         ServerStatus = ServerStatusForClient.Coordinator,
