@@ -120,18 +120,18 @@ namespace JallaLio.Migrations.Acc_Model
                 nullable: true);
 
             // Each pass clears [User] on the row with the highest Guid in every group of duplicate
-            // logins, and the loop repeats until no active login is shared. For example, three
+            // logins, and the loop repeats until no login is shared. For example, three
             // rows sharing one login lose it in two passes and one row keeps it. This must finish
             // before the unique index on User and Email is created.
-            migrationBuilder.Sql("while (exists(select 1 from Acc_Customer where not [User] is null and status='true' group by [User] having count(*)>1)) begin update Acc_Customer set [User]=null where Guid in (select max(GUID) from Acc_Customer where not [User] is null group by [User] having count(*)>1) end");
+            migrationBuilder.Sql("while (exists(select 1 from Acc_Customer where not [User] is null group by [User] having count(*)>1)) begin update Acc_Customer set [User]=null where Guid in (select max(GUID) from Acc_Customer where not [User] is null group by [User] having count(*)>1) end");
 
             // This applies the same pass-by-pass clearing to RSTR9, so duplicate values are
             // removed before they are copied into Email.
-            migrationBuilder.Sql("while (exists(select 1 from Acc_Customer where not RSTR9 is null and status='true' group by RSTR9 having count(*)>1)) begin update Acc_Customer set RSTR9=null where Guid in ( select max(GUID) from Acc_Customer where not RSTR9 is null group by RSTR9 having count(*)>1) end");
+            migrationBuilder.Sql("while (exists(select 1 from Acc_Customer where not RSTR9 is null group by RSTR9 having count(*)>1)) begin update Acc_Customer set RSTR9=null where Guid in ( select max(GUID) from Acc_Customer where not RSTR9 is null group by RSTR9 having count(*)>1) end");
 
             // Only non-null, non-empty RSTR9 values are copied. Rows holding an empty string keep
             // a null Email, and the filtered unique index ignores null Emails.
-            migrationBuilder.Sql("update Acc_Customer set Email=RSTR9 where ISNULL(RSTR9,'')<>''");
+            migrationBuilder.Sql("update Acc_Customer set Email=LEFT(RSTR9,50) where ISNULL(RSTR9,'')<>''");
 
             // RSTR9 can be dropped only after its values have been cleaned and copied into Email
             // above.
