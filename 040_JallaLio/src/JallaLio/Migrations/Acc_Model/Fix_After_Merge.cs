@@ -13,7 +13,7 @@ namespace JallaLio.Migrations.Acc_Model
     /// </summary>
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20221013082101_Fix_After_Merge")]
-    public class Fix_After_Merge : Migration
+    public partial class Fix_After_Merge : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
