@@ -71,16 +71,16 @@ namespace JallaLio.Migrations.Acc_Model {
                 nullable: false,
                 defaultValue: 0m);
 
-            // Existing receipts receive 0001-01-01 as DateM. SQL Server's datetime type starts at
-            // 1753-01-01, so this default may fail when the column is added to a table that
-            // already has rows.
+            // Existing receipts receive 1753-01-01 as DateM, the earliest value SQL Server's
+            // datetime type accepts, so adding the column succeeds on a table that already has
+            // rows.
             migrationBuilder.AddColumn<DateTime>(
                 name: "DateM",
                 table: "Hotel_Recipt",
                 type: "datetime",
                 schema: "Dbo",
                 nullable: false,
-                defaultValue: new DateTime(1, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
+                defaultValue: new DateTime(1753, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
 
             // Nullable so existing receipts need no value and a receipt may have no presenter; the
             // foreign key only checks rows where it is set.
