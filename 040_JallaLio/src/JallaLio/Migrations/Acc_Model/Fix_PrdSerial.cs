@@ -73,11 +73,6 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Acc_PrdSerial");
 
             migrationBuilder.DropColumn(
-                name: "PrdGuid",
-                schema: "Dbo",
-                table: "Acc_PrdSerial");
-
-            migrationBuilder.DropColumn(
                 name: "Sms",
                 schema: "Dbo",
                 table: "Acc_PrdSerial");
@@ -127,15 +122,23 @@ namespace JallaLio.Migrations.Acc_Model
                 oldClrType: typeof(DateTime),
                 oldType: "datetime");
 
-            // Existing rows all receive this default, since the values in the dropped PrdGuid
-            // column are not copied over. The foreign key added last checks every existing row
-            // against Acc_Product.
+            // Existing rows first receive this default, then take their value from PrdGuid,
+            // which is dropped only after the copy. The foreign key added last checks every
+            // existing row against Acc_Product.
             migrationBuilder.AddColumn<Guid>(
                 name: "ProductGuid",
                 schema: "Dbo",
                 table: "Acc_PrdSerial",
                 nullable: false,
                 defaultValue: new Guid("00000000-0000-0000-0000-000000000000"));
+
+            migrationBuilder.Sql(
+                "UPDATE [Dbo].[Acc_PrdSerial] SET [ProductGuid] = [PrdGuid] WHERE [PrdGuid] IS NOT NULL");
+
+            migrationBuilder.DropColumn(
+                name: "PrdGuid",
+                schema: "Dbo",
+                table: "Acc_PrdSerial");
 
             // One row per entry or exit of a serial. It takes over DetailGuid, DetailType and
             // IsKhoroj from Acc_PrdSerial, but the dropped values are not moved here.
