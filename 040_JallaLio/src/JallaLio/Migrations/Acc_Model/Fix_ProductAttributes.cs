@@ -44,8 +44,11 @@ namespace JallaLio.Migrations.Acc_Model
                 schema: "Dbo",
                 table: "Acc_ProductAttribute");
 
-            // Every existing row gets the same default, so the key added below can only succeed if
-            // each product has at most one relation row.
+            // Existing relation rows cannot point to any row of the new value table, so they are
+            // removed before the new column, key and foreign key are added.
+            migrationBuilder.Sql("DELETE FROM [Dbo].[Acc_ProductAttributeRelation];");
+
+            // The table is empty at this point, so the default only satisfies the non-null column.
             migrationBuilder.AddColumn<Guid>(
                 name: "AttributeValueGuid",
                 schema: "Dbo",
