@@ -144,7 +144,7 @@ namespace JallaLio.Migrations.Acc_Model
 
         /// <summary>
         /// This reverses Up in the opposite order. The data in the debit and credit ledger columns
-        /// is dropped, and the old bank ledger values are not restored.
+        /// is dropped, except that the credit ledger values fill the restored bank ledger column.
         /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
@@ -201,16 +201,11 @@ namespace JallaLio.Migrations.Acc_Model
                 schema: "Dbo");
 
             migrationBuilder.DropColumn(
-                name: "CreditMoeinGuid",
-                table: "Acc_PardakhtCheckSh",
-                schema: "Dbo");
-
-            migrationBuilder.DropColumn(
                 name: "CreditTafsilGuid",
                 table: "Acc_PardakhtCheckSh",
                 schema: "Dbo");
 
-            // Every row gets the default value, not its former bank ledger Guid. The column is
+            // Every row then takes its ledger Guid from CreditMoeinGuid. The column is
             // non-nullable, so a default is required when the table already has rows.
             migrationBuilder.AddColumn<Guid>(
                 name: "BankMoeinGuid",
@@ -219,6 +214,14 @@ namespace JallaLio.Migrations.Acc_Model
                 schema: "Dbo",
                 nullable: false,
                 defaultValue: new Guid("00000000-0000-0000-0000-000000000000"));
+
+            migrationBuilder.Sql(
+                "UPDATE [Dbo].[Acc_PardakhtCheckSh] SET [BankMoeinGuid] = [CreditMoeinGuid]");
+
+            migrationBuilder.DropColumn(
+                name: "CreditMoeinGuid",
+                table: "Acc_PardakhtCheckSh",
+                schema: "Dbo");
 
             migrationBuilder.CreateIndex(
                 name: "IX_Acc_PardakhtCheckSh_BankMoeinGuid",
