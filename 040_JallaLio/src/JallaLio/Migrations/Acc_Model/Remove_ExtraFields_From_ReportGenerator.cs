@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlTypes;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 
@@ -240,15 +241,15 @@ namespace JallaLio.Migrations.Acc_Model
                 nullable: true);
 
             // The date columns are non-nullable datetime. Existing rows are filled with the
-            // DateTime default passed here, the CLR minimum of year 1, January 1, at midnight,
-            // with an unspecified kind. The same value applies to DateM1 and DateM2.
+            // DateTime default passed here, the earliest value the datetime type accepts,
+            // January 1, 1753, at midnight. The same value applies to DateM1 and DateM2.
             migrationBuilder.AddColumn<DateTime>(
                 name: "DateM",
                 schema: "Dbo",
                 table: "Acc_ReportGenerator",
                 type: "datetime",
                 nullable: false,
-                defaultValue: new DateTime(1, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
+                defaultValue: SqlDateTime.MinValue.Value);
 
             migrationBuilder.AddColumn<DateTime>(
                 name: "DateM1",
@@ -256,7 +257,7 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Acc_ReportGenerator",
                 type: "datetime",
                 nullable: false,
-                defaultValue: new DateTime(1, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
+                defaultValue: SqlDateTime.MinValue.Value);
 
             migrationBuilder.AddColumn<DateTime>(
                 name: "DateM2",
@@ -264,7 +265,7 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Acc_ReportGenerator",
                 type: "datetime",
                 nullable: false,
-                defaultValue: new DateTime(1, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
+                defaultValue: SqlDateTime.MinValue.Value);
 
             migrationBuilder.AddColumn<string>(
                 name: "Desc",
