@@ -36,6 +36,7 @@ namespace JallaLio.Model
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
         }
     }
