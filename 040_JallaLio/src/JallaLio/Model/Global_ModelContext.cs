@@ -54,8 +54,8 @@ namespace JallaLio.Model
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // Any exception in the mappings below is logged and swallowed; later mappings are then
-            // skipped silently and queries may run against a partial model.
+            // Any exception in the mappings below is logged and rethrown, so the context is never
+            // used with a partial model.
             try
             {
                 base.OnModelCreating(modelBuilder);
@@ -136,6 +136,7 @@ namespace JallaLio.Model
             catch (Exception cus)
             {
                 Serilog.Log.Error(cus, "");
+                throw;
             }
         }
 
