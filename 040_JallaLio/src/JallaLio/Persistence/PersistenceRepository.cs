@@ -143,6 +143,7 @@ namespace JallaLio.Persistence
                     if (item == null)
                     {
                         WebErrorLog.ErrorLogInstance.StartLog($"this is user log/item of list is null!");
+                        ret.AddReturnedValue(new Exception($"this is user log/item of list is null!"));
                         return ret;
                     }
                     line=3;
