@@ -277,9 +277,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                                 }
                             }
 
-                            // This replaces the date-range query built earlier, so when words are
-                            // found the result is not limited to startDate and endDate.
-                            queryable = raftanOmadan.Select(s => s.calling);
+                            // This replaces the query built earlier, so the date range is applied
+                            // again here to keep the result within startDate and endDate.
+                            queryable = raftanOmadan.Select(s => s.calling).Where(w => w.DateM >= startDate && w.DateM <= endDate);
                         }
 
                     }
@@ -298,9 +298,8 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                         queryable = queryable.Where(w => (int?)w.Status == (int?)type);
 
                     // Contains on the local list becomes an IN list in SQL; when tafsilGuid
-                    // matched no numbers the list is empty and this filter is skipped, so no
-                    // restriction by tafsil applies.
-                    if (numbers?.Any() == true)
+                    // matched no numbers the list is empty and no call matches.
+                    if (tafsilGuid != null)
                         queryable = queryable.Where(w => numbers.Contains(w.CalcedNumber));
 
                     // Keeps the newest maxCount rows in range; maxCount of 0 yields an empty
@@ -314,7 +313,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                     if (token.IsCancellationRequested)
                         return null;
 
-                    iq.Reverse();
+                    iq = iq.Reverse();
 
                     if (token.IsCancellationRequested)
                         return null;
