@@ -99,8 +99,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
         private class mapper : IItemAsyncMapper<DecimalUpdatesBusiness, DecimalUpdates>, IItemAsyncMapper<DecimalUpdates, DecimalUpdatesBusiness>
         {
             /// <summary>
-            /// Copies only Guid, Modified, DecimalGuid, DateM and Price; Status is not written, so
-            /// it keeps whatever value the destination already holds.
+            /// Copies Guid, Modified, Status, DecimalGuid, DateM and Price.
             /// </summary>
             public Task<DecimalUpdates> MapAsync(string contextGuid, DecimalUpdatesBusiness source, DecimalUpdates destination = null, string tranName = "", CancellationToken token = default)
             {
@@ -118,6 +117,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         destination = new DecimalUpdates();
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
+                    destination.Status = source.Status;
 
                     destination.DecimalGuid = source.DecimalGuid;
                     destination.DateM = source.DateM;
@@ -148,6 +148,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
 
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
+                    destination.Status = source.Status;
 
                     destination.DecimalGuid = source.DecimalGuid;
                     destination.DateM = source.DateM;
