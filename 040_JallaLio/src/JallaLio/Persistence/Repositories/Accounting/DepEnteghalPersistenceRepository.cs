@@ -283,9 +283,9 @@ namespace JallaLio.Persistence.Repositories.Accounting
             {
                 var dbcontext = (await dbContext.GetContextAsync(tranName)) as Acc_ModelContext;
                 var obj = await dbcontext.DepEnteghals.FirstOrDefaultAsync(x => x.Guid == guid, token);
-                await depEnteghalDet.RemoveAsync(guid, tryCount, token, tranName);
+                ret.AddReturnedValue(await depEnteghalDet.RemoveAsync(guid, tryCount, token, tranName));
                 dbcontext.DepEnteghals.Remove(obj);
-                return new ReturnedSaveFuncInfo();
+                return ret;
             }
             catch (ThreadAbortException)
             {
