@@ -316,7 +316,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
             using var monitor = new JaegerMonitor();
             try
             {
-                var q = await GetAllAsync(token, tranName, filter.TafsilGuid);
+                var q = await GetAllAsync(token, tranName, filter?.TafsilGuid);
 
                 // The filters below narrow the list in memory, after it has been loaded. Each
                 // condition is added only when its field is set, so an empty filter returns
