@@ -512,6 +512,7 @@ internal abstract class KardexPersistenceRepositoryBase : PersistenceNoGuidRepos
                 destination.RemUnitPrice = source.RemUnitPrice;
                 destination.RowSum = source.RowSum;
                 destination.RemTotalPrice = source.RemTotalPrice;
+                destination.UserGuid = source.UserGuid;
                 destination.Description = source.Description;
                 destination.RDescription = source.RDescription;
                 destination.ID2 = source.ID2;
@@ -525,6 +526,7 @@ internal abstract class KardexPersistenceRepositoryBase : PersistenceNoGuidRepos
                 // V2Guid is also set asynchronously within the same transaction.
                 await destination.SetV2GuidAsync(source.V2Guid,token, tranName);
                 destination.V2Qt = source.V2Qt;
+                destination.DiscountPercent = source.DiscountPercent;
                 destination.DiscountPercentString = source.DiscountPercentString;
             }
             catch (Exception e)
