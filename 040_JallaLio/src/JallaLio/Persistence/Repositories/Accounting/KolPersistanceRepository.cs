@@ -682,6 +682,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     // GardeshHesab is copied as well, so a save overwrites the stored column with
                     // whatever the source holds.
                     destination.GardeshHesab = source.GardeshHesab;
+                    destination.Mahiat = source.Mahiat;
                 }
                 catch (Exception exp)
                 {
@@ -729,6 +730,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     destination.HostRefrenced = source.HostRefrenced;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.GardeshHesab = source.GardeshHesab;
+                    destination.Mahiat = source.Mahiat;
                 }
                 catch (Exception exp)
                 {
