@@ -40,7 +40,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 };
                 // Copying into a List runs the procedure here, while the context is still open;
                 // the finally block may dispose it.
-                var query = new List<Entities.Accounting.Lottery>(context.Lottery.FromSqlRaw(@"sp_Acc_Lottery_SelectAll @Status, @Date1, @Date2, @CusGuid", param));
+                var query = new List<Entities.Accounting.Lottery>(context.Lottery.FromSqlRaw(@"sp_Acc_Lottery_SelectAll @Status, @Date1, @Date2, @CusGuid", param.ToArray()));
                 var result = await MapFromDatabase.MapListAsync(contextGuid: ContextGuid, query, mapTo: default(List<LotteryBusiness>), tranName: "", token);
                 return result;
             }
