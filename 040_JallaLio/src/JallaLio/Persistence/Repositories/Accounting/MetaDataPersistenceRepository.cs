@@ -180,6 +180,9 @@ namespace JallaLio.Persistence.Repositories.Accounting
                             .Where(x => x.EntityGuid == entityGuid && x.EntityType == part);
 
                         db.Set<MetaData>().RemoveRange(m);
+
+                        if (string.IsNullOrEmpty(tranName))
+                        { await db.SaveChangesAsync(token); }
                     }
                     catch (Exception ex)
                     {
