@@ -58,9 +58,11 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 // With counts 0, 2 and 5 the first message is returned and its count goes to 1, so
                 // the next call picks it again until it passes the others.
                 m.Count += 1;
-                // Update only stages the new count; it is saved only if the caller's transaction
-                // commits.
+                // Update stages the new count; without a transaction it is saved here, otherwise
+                // only if the caller's transaction commits.
                 dbcontext.Update(m);
+                if (string.IsNullOrEmpty(tranName))
+                    await dbcontext.SaveChangesAsync(token);
                 // The mapped result already holds the incremented count.
                 return await MapFromDatabase.MapAsync(ContextGuid, m, null, tranName, token);
             }
@@ -71,8 +73,8 @@ namespace JallaLio.Persistence.Repositories.Accounting
             }
             finally
             {
-                // A context opened without a transaction is disposed here, which drops the staged
-                // count along with it.
+                // A context opened without a transaction is disposed here, after its count was
+                // saved.
                 if (string.IsNullOrEmpty(tranName))
                     await dbcontext.DisposeAsync();
             }
