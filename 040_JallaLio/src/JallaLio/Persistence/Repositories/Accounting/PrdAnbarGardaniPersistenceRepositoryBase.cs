@@ -205,9 +205,9 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         if (ret.HasError) return ret;
                         {
                             // Serials are saved only when line items saved without error; the
-                            // result of this call is not added to the returned info.
+                            // result of this call is added to the returned info.
                             if (item.SerialList?.Any() == true)
-                                await _serialRepo.SaveRangeAsync(item.SerialList, tryCount, token, tranName);
+                                ret.AddReturnedValue(await _serialRepo.SaveRangeAsync(item.SerialList, tryCount, token, tranName));
                         }
                     }
                 catch (ThreadAbortException)
