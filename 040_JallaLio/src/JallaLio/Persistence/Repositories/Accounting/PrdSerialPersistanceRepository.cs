@@ -85,8 +85,8 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 {
                     if (prdSerial == null)
                         continue;
-                    // A serial is added once for every detail that matches the warehouse, so a
-                    // serial with two matching details appears twice. Each detail costs one
+                    // A serial is added once, at the first of its details that matches the
+                    // warehouse, and the rest of its details are skipped. Each detail costs one
                     // awaited lookup, so time grows with the total number of details.
                     foreach (var det in prdSerial.DetList)
                     {
@@ -104,6 +104,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         if (guid == filter.DepotGuid)
                         {
                             naferaz.Add(prdSerial);
+                            break;
                         }
                     }
                 }
