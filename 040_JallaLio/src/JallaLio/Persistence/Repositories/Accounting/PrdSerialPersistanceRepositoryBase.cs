@@ -250,11 +250,14 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     if (items?.Count() > 0)
                     {
                         var dbcontext = await dbContext.GetContextAsync(tranName);
-                        // Unlike SaveAsync, this path keeps the existing detail rows and adds the
-                        // item's list on top of them. It also doesn't assign a Guid when it is
-                        // empty.
+                        // Like SaveAsync, this path replaces the existing detail rows with the
+                        // item's list, and assigns a Guid when it is empty.
                         foreach (var item in items)
                         {
+                            if (item.Guid == Guid.Empty)
+                            {
+                                item.Guid = Guid.NewGuid();
+                            }
                             var m = await this.MapToDatabase.MapAsync(ContextGuid, item, null, tranName, token);
                             ret.AddReturnedValue(await dbcontext.AddOrUpdateAsync(m, item.Guid));
                             // HasError reflects every result gathered so far, so once one item
@@ -262,7 +265,8 @@ namespace JallaLio.Persistence.Repositories.Accounting
                             // but their detail rows are skipped.
                             if (!ret.HasError)
                             {
-                                if (item.DetList?.Any() == true)
+                                ret.AddReturnedValue(await _detRepo.RemoveAsync(item.Guid, tryCount, token, tranName));
+                                if (!ret.HasError && item.DetList?.Any() == true)
                                 {
                                     ret.AddReturnedValue(await _detRepo.SaveAsync(item.DetList, item.Guid, tryCount, token, tranName));
                                 }
