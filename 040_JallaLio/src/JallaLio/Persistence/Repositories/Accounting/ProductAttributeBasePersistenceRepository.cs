@@ -442,6 +442,8 @@ destination.Modified = source.Modified;
 
 destination.Name = source.Name;
 
+destination.Status = source.Status;
+
 destination.ServerStatus = source.ServerStatus;
 
 destination.DeliveryDate = source.DeliveryDate;
