@@ -160,8 +160,11 @@ namespace JallaLio.Persistence.Repositories.Accounting {
                             return res;
                         }
                         // Each child is mapped with a null destination, so a new entity is built
-                        // for it and its Guid comes from the child. Only the parent's Guid is
-                        // filled in when it is empty; a child's Guid is passed on unchanged.
+                        // for it and its Guid comes from the child. A child whose Guid is empty
+                        // gets a new one first, as the parent does.
+                        if (child.Guid == Guid.Empty) {
+                            child.Guid = Guid.NewGuid();
+                        }
                         var res1 = await MapToDatabase.MapAsync(this.ContextGuid, child, null, tranName, token);
                         // The mapper copies the child's own SanadGuid and SanadType into the
                         // entity, so they are moved here to the Related columns and the parent's
