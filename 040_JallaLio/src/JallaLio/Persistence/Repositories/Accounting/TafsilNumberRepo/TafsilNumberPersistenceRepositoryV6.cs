@@ -142,21 +142,21 @@ internal class TafsilNumberPersistenceRepositoryV6 :
                                                                  methodName: nameof(RemoveAsync));
             var db = (Acc_ModelContext)dbContext;
             var items = new List<TafsilNumberBusiness>();
+            var rows = new List<TafsilNumber>();
             foreach (var item in tafsilGuids)
             {
-                // Only the first row per guid is picked, so a guid with several numbers loses just
-                // one of them here; the single-guid overload below removes them all.
-                var row = await db.TafsilNumber.FirstOrDefaultAsync(w => w.TafsilGuid == item, token);
-                if (row != null) items.Add(await MapFromDatabase.MapAsync(ContextGuid, row, token: token, tranName: tranName));
+                // Every row per guid is picked, so a guid with several numbers loses all of them,
+                // as in the single-guid overload below.
+                var found = await db.TafsilNumber.Where(w => w.TafsilGuid == item).ToListAsync(token);
+                rows.AddRange(found);
+                items.AddRange(await MapFromDatabase.MapListAsync(ContextGuid, found, token: token, tranName: tranName));
             }
 
             // Nothing matched, so an empty result is returned and no remove is issued.
             if (items.Count <= 0)
                 return ret;
-            // The matched rows are mapped back into new TafsilNumber entities before RemoveRange,
-            // rather than reusing the tracked rows loaded above. The empty transaction name passed
-            // to the mapper has no effect on the mapping itself.
-            db.TafsilNumber?.RemoveRange(await MapToDatabase.MapListAsync(ContextGuid, items,tranName: "", token: token));
+            // The rows loaded above are passed to RemoveRange directly.
+            db.TafsilNumber?.RemoveRange(rows);
         }
         catch (Exception ex)
         {
@@ -262,11 +262,10 @@ internal class TafsilNumberPersistenceRepositoryV6 :
                                                                  methodName: nameof(SaveAsync));
             var dbContext1 = (Acc_ModelContext)dbContext;
             var row = await MapToDatabase.MapAsync(ContextGuid, item, tranName: tranName, token: token);
-            // The result of AddOrUpdateAsync is collected in ret, but a fresh empty result is
-            // returned on success, so a failure it reports does not reach the caller; only an
-            // exception ends up in the returned result.
+            // The result of AddOrUpdateAsync is collected in ret and returned, so a failure it
+            // reports reaches the caller as well as any exception.
             ret.AddReturnedValue(await dbContext1.AddOrUpdateAsync(row, item.TafsilGuid, item.OriginalNumber));
-            return new ReturnedSaveFuncInfo();
+            return ret;
         }
         catch (Exception ex)
         {
