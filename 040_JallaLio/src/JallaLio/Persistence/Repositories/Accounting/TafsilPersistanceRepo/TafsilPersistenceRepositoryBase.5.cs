@@ -93,9 +93,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
         /// </summary>
         public async Task<TafsilBusiness> GetAsync(System.Guid hesabGuid, HesabType hesabtype, string tranName = null, CancellationToken token = default)
         {
-            // This context is also inside a using block, so it is disposed at the end of the block
-            // even when a transaction name is given.
-            using (var model = (Acc_ModelContext)await dbContext.GetContextAsync(tranName, 60000).ConfigureAwait(false))
+            // With a transaction name the context belongs to that transaction and must stay open;
+            // without one this call owns it and releases it in the finally block.
+            var model = (Acc_ModelContext)await dbContext.GetContextAsync(tranName, 60000).ConfigureAwait(false);
             using (var jaegerMonitor = new PacketParser.Entities.JaegerMonitor("GetAsync", 60000))
             {
                 TafsilBusinessWithEmptyConstructor selected = null;
