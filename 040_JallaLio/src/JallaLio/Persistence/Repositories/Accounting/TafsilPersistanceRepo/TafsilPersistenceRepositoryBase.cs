@@ -41,7 +41,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                 // empty sequence rather than throwing.
                 var res = a.Tafsil.Where(p => p.Guid == hesabGuid).ToLookup(p => p.Guid);
 
-                return (new Tafsil[] { res[hesabGuid].FirstOrDefault() }).Select(p => new TafsilBusinessWithEmptyConstructor
+                return res[hesabGuid].Select(p => new TafsilBusinessWithEmptyConstructor
                 {
                     ChangeStatus = EntityChangeSt.Edited,
                     ContextGuid = ContextGuid,
@@ -135,9 +135,10 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
             using var monitor = new JaegerMonitor(nameof(UpdateServerStatusAsync));
             // ret starts empty and only collects an error if the update throws.
             var ret = new BusinessLayer.ReturnedSaveFuncInfo();
+            Acc_ModelContext DbContext = null;
             try
             {
-                var DbContext = (await dbContext.GetContextAsync(tranName, 60000, nameof(UpdateServerStatusAsync)));
+                DbContext = (Acc_ModelContext)(await dbContext.GetContextAsync(tranName, 60000, nameof(UpdateServerStatusAsync)));
                 // The update is skipped when ServerStatus already equals the new value, so
                 // repeating a status leaves modified unchanged. {0} and {1} are bound as SQL
                 // parameters from the list, and status is cast to short to match the column.
@@ -156,6 +157,11 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                 // and rethrow.
                 ret.AddReturnedValue(e, "", nameof(UpdateServerStatusAsync));
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    DbContext?.Dispose(nameof(UpdateServerStatusAsync));
+            }
             return ret;
         }
 
@@ -166,11 +172,12 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
         /// </summary>
         public override async Task<TafsilBusiness> GetAsync(Guid hesabGuid, CancellationToken token, string tranName)
         {
+            Acc_ModelContext a = null;
             try
             {
-                var a = (Acc_ModelContext)await dbContext.GetContextAsync(tranName, 60000, nameof(GetAsync));
-                // The token is only observed by FirstOrDefaultAsync. The context is never disposed
-                // in this method, whether or not a transaction name is given.
+                a = (Acc_ModelContext)await dbContext.GetContextAsync(tranName, 60000, nameof(GetAsync));
+                // The token is only observed by FirstOrDefaultAsync. A context opened without a
+                // transaction name is disposed in finally.
                 var result = await a.Tafsil.Where(p => p.Guid == hesabGuid)
                                         .Select(p => new TafsilBusinessWithEmptyConstructor
                                         {
@@ -204,6 +211,11 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
             {
                 Log.Error(ex, "");
                 throw;
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    a?.Dispose(nameof(GetAsync));
             }
         }
 
