@@ -85,9 +85,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.Tolid
                     destination ??= new TolidExportBusiness(contextGuid);
 
                     destination.Guid = source.Guid;
-                    // Modified is set to the time of mapping in both directions, not copied from
-                    // the source; the formula-export mapper copies it instead.
-                    destination.Modified = DateTime.Now;
+                    // Modified is copied from the stored record when loading; it is set to the
+                    // time of mapping only when writing back to the database.
+                    destination.Modified = source.Modified;
                     destination.MasterGuid = source.MasterGuid;
                     // The product Guid goes through an async setter tied to the Acc system, so
                     // this is the only awaited step. Token and tranName are passed through here
