@@ -25,9 +25,8 @@ namespace JallaLio.Persistence.Repositories.Accounting.Tolid
 
         /// <summary>
         /// Rows come from the stored procedure filtered by date and master Guid. A SQL error whose
-        /// message contains "By User" is swallowed without logging; any other SQL error is logged
-        /// and also swallowed, so the caller gets whatever rows were read before the failure,
-        /// possibly an empty list.
+        /// message contains "By User" is swallowed without logging, so the caller gets whatever rows
+        /// were read before it, possibly an empty list; any other SQL error is logged and rethrown.
         /// </summary>
         public override async Task<List<TolidSummaryDetailBusiness>> GetAllAsync(TolidSummaryBusiness master, DateTime dateM, CancellationToken token, string tranName = "")
         {
@@ -62,13 +61,14 @@ namespace JallaLio.Persistence.Repositories.Accounting.Tolid
                 if (!e.Message.Contains("By User"))
                 {
                     WebErrorLog.Instance.StartLog(e);
+                    throw;
                 }
             }
             catch (Exception e)
             {
                 Log.Error(e, "");
-                // Non-SQL exceptions are logged and rethrown, unlike SQL errors, which only return
-                // the partial list.
+                // Non-SQL exceptions are logged and rethrown, like SQL errors whose message does not
+                // contain "By User".
                 throw;
             }
             finally
