@@ -228,6 +228,13 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 ret.AddReturnedValue(ex);
                 Serilog.Log.Error(ex, "");
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await c.DisposeAsync();
+                }
+            }
 
             return ret;
 
@@ -324,6 +331,13 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 WebErrorLog.Instance.StartLog(ex, "sp_VSanadDetail_Insert ");
                 res.AddReturnedValue(ex);
              
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await c.DisposeAsync();
+                }
             }
 
             return res;
