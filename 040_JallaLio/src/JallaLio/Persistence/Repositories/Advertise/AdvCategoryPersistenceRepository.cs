@@ -113,7 +113,7 @@ internal class AdvCategoryPersistenceRepository : Persistence.PersistenceReposit
     {
         /// <summary>
         /// A null source yields null. A given destination is updated in place; otherwise a new
-        /// entity is created. Status is not copied in either direction.
+        /// entity is created. Status is copied in both directions.
         /// </summary>
         public Task<AdvCategory> MapAsync(string contextGuid, AdvCategoryBusiness source, AdvCategory destination = null, string tranName = "", CancellationToken token = default)
         {
@@ -134,6 +134,7 @@ internal class AdvCategoryPersistenceRepository : Persistence.PersistenceReposit
                 destination.Name = source.Name;
                 destination.ParentGuid = source.ParentGuid;
                 destination.Type = source.Type;
+                destination.Status = source.Status;
 
             }
             catch (Exception ex)
@@ -167,6 +168,7 @@ internal class AdvCategoryPersistenceRepository : Persistence.PersistenceReposit
                 destination.Name = source.Name;
                 destination.ParentGuid = source.ParentGuid;
                 destination.Type = source.Type;
+                destination.Status = source.Status;
 
             }
             catch (Exception ex)
