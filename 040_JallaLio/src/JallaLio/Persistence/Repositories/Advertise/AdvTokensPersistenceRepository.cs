@@ -37,9 +37,9 @@ namespace JallaLio.Persistence.Repositories.Advertise
             var c = (Adv_ModelContext)await dbContext.GetContextAsync(tranName, 60000);
             try
             {
-                AdvTokens token = new();
-                // The count covers only active rows, but the queries below filter by number and
-                // type alone. So they can pick an inactive row once one active row exists.
+                AdvTokens? token = null;
+                // Status is not stored (the table has no such column), so every token counts as
+                // active and the queries below filter by number and type alone.
                 var list = await GetAllAsync(simCardNumber, type, true, tranName);
                 if (list.Count() == 1)
                 {
