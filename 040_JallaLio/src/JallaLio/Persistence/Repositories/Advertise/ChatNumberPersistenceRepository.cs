@@ -58,7 +58,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
         }
         public async Task<List<ChatNumberBusiness>> GetAllAsyncBySp(string tranName)
         {
-            var context = (Acc_ModelContext) await dbContext.GetContextAsync(tranName);
+            var context = (Adv_ModelContext) await dbContext.GetContextAsync(tranName);
             using var monitor = new JaegerMonitor();
             try
             {
