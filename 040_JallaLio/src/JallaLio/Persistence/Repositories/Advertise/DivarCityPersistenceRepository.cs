@@ -49,9 +49,12 @@ internal class DivarCityPersistenceRepository : PersistenceRepository<DivarCityB
         using var monitor = new JaegerMonitor();
         try
         {
-            // search, token and status are ignored: the whole DivarCity table is loaded and mapped
-            // without filtering.
-            return await this.MapFromDatabase.MapListAsync(this.ContextGuid, entity.DivarCity?.ToList());
+            // The DivarCity rows are filtered by search on CityName; status is not applied, as the
+            // table has no Status column.
+            IQueryable<Accdb.DivarCity>? query = entity.DivarCity;
+            if (query != null && !string.IsNullOrWhiteSpace(search))
+                query = query.Where(c => c.CityName != null && c.CityName.Contains(search));
+            return await this.MapFromDatabase.MapListAsync(this.ContextGuid, query == null ? null : await query.ToListAsync(token));
         }
         catch (OperationCanceledException)
         {
