@@ -34,9 +34,9 @@ namespace JallaLio.Persistence.Repositories.Advertise
         public override bool HasModified => true;
 
         /// <summary>
-        /// Lists every owner. The search, token and status arguments are not passed on, so the
-        /// procedure always runs unfiltered and with no cancellation token. Unlike the override
-        /// below, any non-cancellation error is logged and rethrown.
+        /// Lists owners, filtered by status when given and by search on the full name when given.
+        /// The token is passed on to the procedure. As in the override below, any non-cancellation
+        /// error is logged and rethrown.
         /// </summary>
         public async Task<IEnumerable<OwnerBusiness>> GetAllAsync(string search, CancellationToken token, bool? status, string tranName)
         {
@@ -49,15 +49,27 @@ namespace JallaLio.Persistence.Repositories.Advertise
             {
                 try
                 {
+                    List<SqlParameter> ps = null;
+                    if (status is not null)
+                    {
+                        ps = new()
+                        {
+                            new("@st",status)
+                        };
+                    }
                     using DbDataReader dr = await context
-                        .ExecuteReaderAsync("sp_AdvOwner_SelectAll", null, tranName, default, CommandType.StoredProcedure, 30, parentMemberName: "GetAllAsync",
+                        .ExecuteReaderAsync("sp_AdvOwner_SelectAll", ps, tranName, token, CommandType.StoredProcedure, 30, parentMemberName: "GetAllAsync",
                         sourceFilePath: "SharedAccAdvertiseSqlServerPersistence/Advertise/OwnerPersistanceRepository.cs");
-                    while (await dr.ReadAsync())
+                    while (await dr.ReadAsync(token))
                     {
                         ls.Add(LoadData(dr));
                     }
 
                     dr.Close();
+                    if (!string.IsNullOrWhiteSpace(search))
+                    {
+                        ls = ls.Where(x => (x.Name + " " + x.Family).Contains(search)).ToList();
+                    }
                 }
                 catch (OperationCanceledException)
                 {
@@ -125,10 +137,9 @@ namespace JallaLio.Persistence.Repositories.Advertise
                 }
                 catch (Exception e)
                 {
-                    // Errors here are logged and swallowed, so the caller gets whatever rows were
-                    // read before the failure, possibly an empty list. Cancellation still
-                    // propagates.
+                    // Errors here are logged and rethrown. Cancellation still propagates.
                     Log.Error(e, "");
+                    throw;
                 }
                 finally
                 {
@@ -148,8 +159,8 @@ namespace JallaLio.Persistence.Repositories.Advertise
         }
 
         /// <summary>
-        /// Loads one owner by Guid. This returns null when no row matches and also when any
-        /// non-cancellation error occurs, so null does not mean "not found" alone.
+        /// Loads one owner by Guid. This returns null when no row matches; any non-cancellation
+        /// error is logged and rethrown.
         /// </summary>
         public override async Task<OwnerBusiness> GetAsync(Guid guid, CancellationToken token, string tranName)
         {
@@ -181,9 +192,9 @@ namespace JallaLio.Persistence.Repositories.Advertise
                 catch (Exception e)
                 {
                     Log.Error(e, "");
-                    // This return still runs the finally block, so the context is disposed on the
+                    // The finally block still runs, so the context is disposed on the
                     // error path as well.
-                    return b = null;
+                    throw;
                 }
                 finally
                 {
