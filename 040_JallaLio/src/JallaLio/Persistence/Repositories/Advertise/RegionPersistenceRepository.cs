@@ -161,9 +161,10 @@ namespace JallaLio.Persistence.Repositories.Advertise
                         destination = new JallaLio.Entities.Advertise.Region();
                     }
 
-                    // Status is not copied in either direction, even though the repository reports
+                    // Status is copied in both directions, since the repository reports
                     // that it has status.
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.CityGuid = source.CityGuid;
                     destination.Name = source.Name;
@@ -201,6 +202,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                     // owner mapper.
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.CityGuid = source.CityGuid;
                     destination.Name = source.Name;
