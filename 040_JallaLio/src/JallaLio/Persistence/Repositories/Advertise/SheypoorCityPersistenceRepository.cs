@@ -37,7 +37,10 @@ namespace JallaLio.Persistence.Repositories.Advertise
             {
                 // The null-conditional yields a null list when the set is absent; that null is
                 // handed to the list mapper as is.
-                IEnumerable<SheypoorCity>? db = context.SheypoorCity?.ToList();
+                // Status is not applied: the table has no Status column.
+                IQueryable<SheypoorCity>? query = context.SheypoorCity;
+                if (query != null && !string.IsNullOrWhiteSpace(search)) query = query.Where(q => q.CityName.Contains(search));
+                IEnumerable<SheypoorCity>? db = query?.ToList();
                 return await MapFromDatabase.MapListAsync(ContextGuid, db);
             }
             catch (OperationCanceledException)
