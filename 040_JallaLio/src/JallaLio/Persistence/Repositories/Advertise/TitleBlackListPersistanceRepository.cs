@@ -196,9 +196,10 @@ namespace JallaLio.Persistence.Repositories.Advertise
 
                     destination ??= new TitleBlackList();
 
-                    // Only Guid, Modified and Words are copied; any other field on an existing
+                    // Only Guid, Modified, Status and Words are copied; any other field on an existing
                     // destination keeps its value.
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Words = source.Words;
                 }
@@ -236,6 +237,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                     destination.ContextGuid = contextGuid;
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Words = source.Words;
                 }
