@@ -161,7 +161,7 @@ namespace JallaLio.Persistence.Repositories
             try
             {
                 var c = await dbContext.GetContextAsync(tranName);
-                var dbcontext = (Acc_ModelContext)c;
+                var dbcontext = (Global_ModelContext)c;
                // A null items sequence is passed on as null, so how an empty or missing list
                // behaves depends on the list mapper.
                var x =await Mapper.MapListAsync(ContextGuid, items?.ToList(), tranName: tranName, token: token);
