@@ -55,7 +55,7 @@ namespace JallaLio.Persistence.Repositories
                 refrenceId.throwExceptionIfError();
 
                 var deleCmd = $"Delete from Acc_TafsilNumbers Where TafsilGuid in (Select Guid From StimulQuery where RefrencedId={refrenceId.value})";
-                ret.AddReturnedValue(await dbcontext.ExecuteNoneQueryAsync(deleCmd, null, tranName, token, "", CommandType.StoredProcedure, 30));
+                ret.AddReturnedValue(await dbcontext.ExecuteNoneQueryAsync(deleCmd, null, tranName, token, "", CommandType.Text, 30));
 
 
                 token.ThrowIfCancellationRequested();
