@@ -177,6 +177,7 @@ namespace JallaLio.Persistence.Repositories
                         if (destination == null)
                             destination = new Desc();
                         destination.Guid = source.Guid;
+                        destination.Status = source.Status;
                         destination.Modified = source.Modified;
                         destination.Section = source.Section;
                         destination.Description = source.Description;
@@ -216,6 +217,7 @@ namespace JallaLio.Persistence.Repositories
                         // caller's context.
                         destination.ContextGuid = contextGuid;
                         destination.Guid = source.Guid;
+                        destination.Status = source.Status;
                         destination.Modified = source.Modified;
                         destination.Section = source.Section;
                         destination.Description = source.Description;
