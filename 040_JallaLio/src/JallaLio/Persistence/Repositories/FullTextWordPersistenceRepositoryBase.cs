@@ -229,11 +229,11 @@ namespace JallaLio.Persistence.Repositories
                         ret.Add(item.Word.Trim(), item.Id);
                     }
 
-                    itesmForSaveOnDb = words.Where(p => !existsWords.Contains(p)).ToList();
+                    itesmForSaveOnDb = words.Where(p => !existsWords.Contains(p?.Trim().ToLower())).Distinct().ToList();
                 }
                 else
                 {
-                    itesmForSaveOnDb = words;
+                    itesmForSaveOnDb = words.Distinct().ToList();
                 }
 
                 token.ThrowIfCancellationRequested();
