@@ -52,13 +52,12 @@ namespace AccountingUi.WizardForms
                         var metaDataBusinessList = fixableCus == null ? null : await fixableCus.GetMetaDataListAsync();
                         if (metaDataBusinessList != null && metaDataBusinessList.Any())
                         {
-                            // SingleOrDefault throws if a customer holds two entries under the
-                            // same key; the catch below then logs it and the whole step stays
-                            // undone.
-                            var hesabBankMetaData = metaDataBusinessList.SingleOrDefault(q => q.MetaKey == CustomerMetaKey.HesabBankNumber1);
-                            var hesabBankMetaData2 = metaDataBusinessList.SingleOrDefault(q => q.MetaKey == CustomerMetaKey.HesabBankNumber2);
-                            var hesabBankMetaData3 = metaDataBusinessList.SingleOrDefault(q => q.MetaKey == CustomerMetaKey.HesabBankNumber3);
-                            var hesabBankMetaData4 = metaDataBusinessList.SingleOrDefault(q => q.MetaKey == CustomerMetaKey.HesabBankNumber4);
+                            // FirstOrDefault takes the first entry if a customer holds two
+                            // entries under the same key, so such a customer does not stop the step.
+                            var hesabBankMetaData = metaDataBusinessList.FirstOrDefault(q => q.MetaKey == CustomerMetaKey.HesabBankNumber1);
+                            var hesabBankMetaData2 = metaDataBusinessList.FirstOrDefault(q => q.MetaKey == CustomerMetaKey.HesabBankNumber2);
+                            var hesabBankMetaData3 = metaDataBusinessList.FirstOrDefault(q => q.MetaKey == CustomerMetaKey.HesabBankNumber3);
+                            var hesabBankMetaData4 = metaDataBusinessList.FirstOrDefault(q => q.MetaKey == CustomerMetaKey.HesabBankNumber4);
                             var customerBankInfoList = new List<CustomerBankInfo>();
                             if (!string.IsNullOrEmpty(hesabBankMetaData?.Value))
                             {
