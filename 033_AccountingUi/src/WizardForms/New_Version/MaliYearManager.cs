@@ -30,11 +30,11 @@ namespace AccountingUi.WizardForms.New_Version
             CacheContext secondContext = null;
             try
             {
-                // secondContext is still null here, so the lookup uses a null guid. When no cache
-                // comes back, the source falls back to default(ENSource).
-                var secondContextType = ClsCache.GetCache(secondContext?.ContextGuid)?.Source ?? default(ENSource);
+                // The source is read from the caller's cache before that cache is disposed. When no
+                // cache comes back, the source falls back to default(ENSource).
+                var secondContextType = ClsCache.GetCache(config?.ContextGuid)?.Source ?? default(ENSource);
 
-                ClsCache.GetCache(secondContext?.ContextGuid)?.Dispose();
+                ClsCache.GetCache(config?.ContextGuid)?.Dispose();
                 var contextGuid = Guid.NewGuid();
                 secondContext = new CacheContext(contextGuid.ToString());
                 // A null config, missing year or empty connection string throws here, and the
