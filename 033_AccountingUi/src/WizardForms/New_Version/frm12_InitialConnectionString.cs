@@ -389,7 +389,11 @@ namespace AccountingUi.WizardForms.New_Version
                     ConnectionString = txtConnectionString.Text;
 
                     var company = AccountingDal.SqlServerMaliYearClass.SqlCompany.GetCurrent(ContextGuid);
-                    if (company == null) return;
+                    if (company == null)
+                    {
+                        await returned.AddErrorAsync("شرکت جاری یافت نشد");
+                        return;
+                    }
 
                     var info = await FillDateAndSourceAsync();
                     var mali = new AccountingDal.SqlServerMaliYearClass.SqlMaliYears
@@ -592,7 +596,7 @@ namespace AccountingUi.WizardForms.New_Version
                 {
                     try
                     {
-                        // A failed open is only logged; this handler shows no message for it.
+                        // A failed open is logged and its message shown.
                         await cn.OpenAsync(new CancellationTokenSource(60000).Token);
                         cn.Close();
                         this.ShowMessage("ارتباط با موفقیت برقرار شد");
@@ -600,6 +604,7 @@ namespace AccountingUi.WizardForms.New_Version
                     catch (Exception ex)
                     {
                         Log.Error(ex, "");
+                        await this.ShowErrorAsync(ex.Message);
                     }
                 }
             }
