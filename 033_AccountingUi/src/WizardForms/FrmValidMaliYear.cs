@@ -269,10 +269,11 @@ namespace AccountingUi.WizardForms
                                     newContextGuid.ToString().GetSqlConnectionString(), "Acc_TranferSettings", transferSettings.ToString()));
                             }
                         }
-                        // This runs even when InitCacheAsync added an error, and the fiscal year
-                        // is then still registered and selected. The error is shown afterwards and
-                        // the dialog stays open.
+                        // This runs even when InitCacheAsync added an error; on any error the
+                        // fiscal year is not registered, the error is shown and the dialog stays
+                        // open.
                         ret.AddReturnedValue(await clsData.RunScriptOnTransferAsync(newContextGuid.ToString(), res.ConnectionString, true));
+                        if (ret.HasError) return;
                         
                         var item = new SqlMaliYears
                         {
