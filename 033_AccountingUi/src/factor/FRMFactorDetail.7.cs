@@ -323,7 +323,7 @@ namespace AccountingUi.factor
                         line = 95;
                         if (_str.MasterOrder.FactorType != Document.Faktor_BuyOrder )
                         {
-                            if(_str.MasterOrder.FactorType == Document.FardayParvande_Kharid)
+                            if(_str.MasterOrder.FactorType != Document.FardayParvande_Kharid)
                                 fil.IsMojod = true;
                         }
 
