@@ -106,7 +106,7 @@ namespace AccountingUi.factor.Abad
                         this.TXTY.Enabled = true;
                         break;
 
-                    case Shape.Pipe:
+                    case Shape.RectangularSolid:
                         this.TXTY.BringToFront();
                         this.TXTY.Visible = true;
                         this.TXTY.Enabled = true;
@@ -565,6 +565,9 @@ namespace AccountingUi.factor.Abad
 
                         case 1:
                             return Shape.Circle;
+
+                        case 2:
+                            return Shape.RectangularSolid;
                     }
                     // Any other index, including -1 for no selection, is reported as Sphere.
                     return Shape.Sphere;
@@ -579,8 +582,8 @@ namespace AccountingUi.factor.Abad
             {
                 try
                 {
-                    // Only Rectangular and Circle change the selection. Any other value leaves the
-                    // combo as it is.
+                    // Only Rectangular, Circle and RectangularSolid change the selection. Any other
+                    // value leaves the combo as it is.
                     switch (value)
                     {
                         case Shape.Rectangular:
@@ -589,6 +592,10 @@ namespace AccountingUi.factor.Abad
 
                         case Shape.Circle:
                             this.CMBShapeType.SelectedIndex = 1;
+                            break;
+
+                        case Shape.RectangularSolid:
+                            this.CMBShapeType.SelectedIndex = 2;
                             break;
                     }
                 }
