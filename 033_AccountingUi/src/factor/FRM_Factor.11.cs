@@ -85,7 +85,7 @@ namespace AccountingUi.factor
                 }
                 else
                 {
-                    LBLUserFactor.Text = cashierName  =  (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).Name;
+                    LBLUserFactor.Text = cashierName  =  (await CashierBusiness.GetCurrentCashierAsync(ContextGuid))?.Name??"";
                 }
                 
                 line = 20;
