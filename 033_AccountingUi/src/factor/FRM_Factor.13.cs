@@ -122,7 +122,7 @@ namespace AccountingUi.factor
                             "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Factor\\FRM_Factor.cs");
 
                         // The prompt is skipped when the new supervisor's record cannot be found.
-                        if (_order.B2TafsilGuid != cus.SupervisorGuid && tafsilBusiness != null && MessageBox.Show(PacketParser.Utilities.GetTranslate("طرف حساب فاکتور به سوپروایزر " + tafsilBusiness.Name + " ارتباط دارد\r\n") + PacketParser.Utilities.GetTranslate("آیا مایل به تغییر سوپروایزر از \r\n") + oldSupervisor.Name + "\r\n" + PacketParser.Utilities.GetTranslate("به\r\n") + tafsilBusiness.Name + "\r\n" + PacketParser.Utilities.GetTranslate("هستید؟"), PacketParser.Utilities.GetTranslate("پیغام سیستم"),
+                        if (_order.B2TafsilGuid != cus.SupervisorGuid && tafsilBusiness != null && MessageBox.Show(PacketParser.Utilities.GetTranslate("طرف حساب فاکتور به سوپروایزر " + tafsilBusiness.Name + " ارتباط دارد\r\n") + PacketParser.Utilities.GetTranslate("آیا مایل به تغییر سوپروایزر از \r\n") + oldSupervisor?.Name + "\r\n" + PacketParser.Utilities.GetTranslate("به\r\n") + tafsilBusiness.Name + "\r\n" + PacketParser.Utilities.GetTranslate("هستید؟"), PacketParser.Utilities.GetTranslate("پیغام سیستم"),
                             MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation,
                             MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                             await _order.SetB2TafsilGuidAsync(cus.SupervisorGuid, system);
