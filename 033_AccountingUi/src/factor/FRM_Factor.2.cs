@@ -602,12 +602,12 @@ namespace AccountingUi.factor
             {
                 try
                 {
-                    var token = new CancellationTokenSource(60000).Token;
                     string contextGuid = ContextGuid;
                     var _cus = await CusBusiness.GetAsync(ContextGuid, system, _order.GetTafsilGuid());
                     var frm = new Customers.Customers.frmCustomerNewMaster(contextGuid, _cus);
                     Utilities.CheckVisibility(this);
                     frm.ShowDialog(this);
+                    var token = new CancellationTokenSource(60000).Token;
                     await DisplayCustomerLablesAsync(token, true);
                 }
                 catch (Exception ex)
@@ -703,8 +703,7 @@ namespace AccountingUi.factor
                                 case DialogResult.Yes:
                                     {
                                         BTNSave.PerformClick();
-                                        DialogResult = DialogResult.OK;
-                                        Close();
+                                        e.Cancel = true;
                                         break;
                                     }
                                 case DialogResult.Cancel:
