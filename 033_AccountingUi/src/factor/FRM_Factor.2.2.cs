@@ -345,10 +345,10 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             if (TXTHamlAndHazine.Value != 0) return;
             // Tops the total up to the next multiple of AddHazine through the freight and cost
             // box. Example: total 12,340 with step 1,000 leaves remainder 340, so 660 is added. An
-            // exact multiple gives 1,000 - 0, so a full step is still added.
+            // exact multiple adds nothing.
             var qt = Math.Round((decimal)(TXTTotalSum.Value % addhazineSetting));
             var z = addhazineSetting - qt;
-            if (z > 0) TXTHamlAndHazine.Value = z;
+            if (z > 0 && qt != 0) TXTHamlAndHazine.Value = z;
         }
         catch (Exception exception)
         {
@@ -589,13 +589,13 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
     {
         try
         {
-            // The caller's token is replaced by a fresh 60-second timeout.
-            token = new CancellationTokenSource(60000).Token;
+            // The caller's token is joined with a 60-second timeout.
+            token = CancellationTokenSource.CreateLinkedTokenSource(token, new CancellationTokenSource(60000).Token).Token;
             if (IsDisposed || token.IsCancellationRequested) return;
             if (prd != null)
             {
                 var image = await FileInfoCreator.LoadProductDefaultPictureAsync(prd, token);
-                PIC.Image = image;
+                if (!token.IsCancellationRequested) PIC.Image = image;
             }
         }
         catch (Exception exception)
