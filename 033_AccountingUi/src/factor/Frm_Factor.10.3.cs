@@ -203,16 +203,16 @@ namespace AccountingUi.factor
         {
             try
             {
-                // The caller's token is replaced by a fresh 60-second one, so loading the picture
+                // The caller's token is joined with a fresh 60-second one, so loading the picture
                 // is limited to that time.
-                token = new CancellationTokenSource(60000).Token;
+                token = CancellationTokenSource.CreateLinkedTokenSource(token, new CancellationTokenSource(60000).Token).Token;
                 if (IsDisposed || token.IsCancellationRequested) return;
 
                 // With no product selected the picture box keeps its current image.
                 if (prd != null)
                 {
                     var image =await AccountingUi.Assistance.FileInfoCreator.LoadProductDefaultPictureAsync(prd, token);
-                    PIC.Image = image;
+                    if (!token.IsCancellationRequested) PIC.Image = image;
                 }
             }
             catch (Exception e)
