@@ -89,9 +89,8 @@ namespace AccountingUi.factor
                 line = 40;
 
                 TXTMandeSum.Value = (pardakhtSum > 0) ? _order.TotalSum - pardakhtSum : _order.TotalSum;
-                // This overwrites the value set on the line above, so only receptionSum decides
-                // the shown remainder; pardakhtSum has no visible effect here.
-                TXTMandeSum.Value = (receptionSum > 0) ? _order.TotalSum - receptionSum : _order.TotalSum;
+                // A positive receptionSum overrides the payment-based remainder set above.
+                if (receptionSum > 0) TXTMandeSum.Value = _order.TotalSum - receptionSum;
 
                 LBLUserFactor.Text = cashierName;
 
