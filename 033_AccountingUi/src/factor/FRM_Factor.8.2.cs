@@ -28,10 +28,6 @@ namespace AccountingUi.factor
             using var monitor = new JaegerMonitor();
             try
             {
-                // One 60-second token covers the party lookup and the label refresh below,
-                // including the time the user spends in the dialog, so a long dialog session
-                // leaves little or no time for those calls.
-                var token = new CancellationTokenSource(TimeSpan.FromSeconds(60)).Token;
                 var pardakhtBusiness = await _order.GetPardakhtAsync(system);
                 var guid = pardakhtBusiness.Guid;
 
@@ -41,6 +37,8 @@ namespace AccountingUi.factor
                 };
                 if (frm.ShowDialog(this) == DialogResult.OK)
                 {
+                    // One 60-second token covers the party lookup and the label refresh below.
+                    var token = new CancellationTokenSource(TimeSpan.FromSeconds(60)).Token;
                     // The party must be loaded before its Guid is compared with the invoice party.
                     await frm.KhazaneItem.GetTafsilAsync(system, token);
                     // An empty party from the dialog never clears the invoice party, and an
@@ -82,7 +80,6 @@ namespace AccountingUi.factor
             using var monitor = new JaegerMonitor();
             try
             {
-                var token = new CancellationTokenSource(TimeSpan.FromSeconds(60)).Token;
                 var receptionBusiness = await _order.GetReceptionAsync(EnSystem.Khazane, "", false);
                 var guid = receptionBusiness.Guid;
 
@@ -92,6 +89,7 @@ namespace AccountingUi.factor
                 };
                 if (frm.ShowDialog(this) == DialogResult.OK)
                 {
+                    var token = new CancellationTokenSource(TimeSpan.FromSeconds(60)).Token;
                     // Unlike the payment path, the party is not loaded here before the comparison.
                     if (frm.KhazaneItem.TafsilGuid != Guid.Empty && frm.KhazaneItem.TafsilGuid != _order.GetTafsilGuid()) await _order.SetTafsilGuid(frm.KhazaneItem.TafsilGuid, system, false);
                     if (Math.Abs(receptionBusiness.Date.Subtract(_order.GetDate()).TotalSeconds) > 30 *1)
