@@ -159,7 +159,7 @@ namespace AccountingUi.factor
                     if (_str.VGuid != null)
                     {
                         LBLQ2.Text =
-                            ("هر " + _str.Unit2 + " معادل " + (await _str.GetV2ZaribAsync()).ToString(3) + " " + _str.Unit2).GetTranslate();
+                            ("هر " + _str.Unit2 + " معادل " + (await _str.GetV2ZaribAsync()).ToString(3) + " " + _str.ProductVahed).GetTranslate();
                     }
                 }
                 else
