@@ -350,13 +350,13 @@ namespace AccountingUi.factor
 
                         case DialogResult.Yes:
                             // Yes saves through the Save button, closes this form with OK, and
-                            // then shows the new invoice modally with this form as owner.
+                            // then shows the new invoice modally. Closing may dispose this form,
+                            // so it is not the new invoice's owner.
                             BTNSave.PerformClick();
                             DialogResult = DialogResult.OK;
                             Close();
                             var frm1 = new FRM_Factor(cashier, ContextGuid, newOrder, Access, false);
-                            Utilities.CheckVisibility(this);
-                            frm1.ShowDialog(this);
+                            frm1.ShowDialog();
                             return;
 
                         case DialogResult.No:
