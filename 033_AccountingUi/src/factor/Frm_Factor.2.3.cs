@@ -278,15 +278,14 @@ namespace AccountingUi.factor
                 {
                     switch (MessageBox.Show(this, "مایل به اعمال تغییرات هستید ؟".GetTranslate(), "پیغام سیستم".GetTranslate(), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button3, MessageBoxOptions.RightAlign))
                     {
-                        // Save, then close this form, then open the new invoice modally with this
-                        // form as owner.
+                        // Save, then close this form, then open the new invoice modally. Closing
+                        // may dispose this form, so it is not the new invoice's owner.
                         case DialogResult.Yes:
                             BTNSave.PerformClick();
                             DialogResult = DialogResult.OK;
                             Close();
                             var newFrm = new Frm_Factor(cashier, ContextGuid, order, Access);
-                            this.CheckVisibility(nameof(BTNNewFactor_Click));
-                            newFrm.ShowDialog(this);
+                            newFrm.ShowDialog();
                             return;
                         // On No, edits are dropped and no new invoice window is opened.
                         case DialogResult.No:
