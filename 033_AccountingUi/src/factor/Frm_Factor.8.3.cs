@@ -23,10 +23,6 @@ namespace AccountingUi.factor
             var jaegerMonitor = new JaegerMonitor(nameof(AddPardakhtAsync));
             try
             {
-                // This 60-second token is used only for account loading and the customer label
-                // refresh; the other awaits here pass CancellationToken.None and are not bounded
-                // by it.
-                CancellationToken token = new CancellationTokenSource(60000).Token;
                 var PardakhtBusiness = await _order.GetPardakhtAsync(system, CancellationToken.None, "").ConfigureAwait(true);
 
                 PardakhtBusiness.IsTemp = chbIsTemp.Checked;
@@ -40,6 +36,10 @@ namespace AccountingUi.factor
                 khazaneItem.FactorSum = PacketParser.Utilities.ParseToDecimal(TXTTotalSum.Text, 0, (int)Cache.MultiLanguageConfig.DigitAfterPoint);
                 if (khazaneItem.ShowDialog(this) == DialogResult.OK)
                 {
+                    // This 60-second token, started once the dialog has closed, is used only for
+                    // account loading and the customer label refresh; the other awaits here pass
+                    // CancellationToken.None and are not bounded by it.
+                    CancellationToken token = new CancellationTokenSource(60000).Token;
                     // The account has to be loaded before its Guid is compared with the invoice's
                     // account below.
                     await khazaneItem.KhazaneItem
@@ -111,7 +111,6 @@ namespace AccountingUi.factor
         {
             try
             {
-                var token = new CancellationTokenSource(60000).Token;
                 var receptionBusiness = await _order.GetReceptionAsync();
                 receptionBusiness.IsTemp = chbIsTemp.Checked;
                 var receptionGuid = receptionBusiness.Guid;
@@ -121,6 +120,7 @@ namespace AccountingUi.factor
 
                 if (khazaneItem.ShowDialog(this) == DialogResult.OK)
                 {
+                    var token = new CancellationTokenSource(60000).Token;
                     if (khazaneItem.KhazaneItem.TafsilGuid != Guid.Empty &&
                         khazaneItem.KhazaneItem.TafsilGuid != _order.GetTafsilGuid())
                         await _order
