@@ -70,7 +70,7 @@ public partial class Frm_Factor : MessageSenderCacheBaseForm
                 // New invoices show the current cashier; edited ones show the cashier stored on
                 // the invoice, or an empty name if that cashier is not found.
                 if (_order.ChangeStatus != EntityChangeSt.Edited)
-                    cashierName = (await Accounting.CashierBusiness.GetCurrentCashierAsync(ContextGuid).ConfigureAwait(false)).Name;
+                    cashierName = (await Accounting.CashierBusiness.GetCurrentCashierAsync(ContextGuid).ConfigureAwait(false))?.Name ?? "";
                 else cashierName = (await Accounting.CashierBusiness.GetAsync(ContextGuid, _order.UserAccGuid)
                             .ConfigureAwait(false))?.Name ?? "";
                 line = 20;
