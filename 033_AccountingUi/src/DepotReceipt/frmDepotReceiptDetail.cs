@@ -854,7 +854,8 @@ namespace AccountingUi.DepotReceipt
         private async void txtIdProduct_KeyPress(object sender, KeyPressEventArgs e) {
             try {
                 
-                var set =await LocalSettingBusiness.GetSettingAsync(ContextGuid);
+                // Read without awaiting, so e.Handled below is set before the key is processed.
+                var set = LocalSettingBusiness.GetSetting(ContextGuid);
                 if (IsDisposed) return;
                 // With the product-code setting on, each typed character is mapped through Negasht
                 // and FixString. When the mapping gives different text, the original key is
