@@ -740,7 +740,8 @@ namespace AccountingUi.DepotReceipt
         {
             try
             {
-                AccGlobalSettings setting = await LocalSettingBusiness.GetSettingAsync(ContextGuid);
+                // Read without awaiting, so e.Handled below is set before the key is processed.
+                AccGlobalSettings setting = LocalSettingBusiness.GetSetting(ContextGuid);
                 if (IsDisposed) return;
 
                 // With the PRDCode setting on, a typed character that maps to different text is
