@@ -609,15 +609,13 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                     tafsilGuid = (await CashierBusiness.GetCurrentCashierAsync(ContextGuid))
                         .SandoghGuid ?? Guid.Empty;
                     // When the current cashier has no cash box (sandogh), the user picks one. If
-                    // that dialog is cancelled, the entry keeps Guid.Empty.
+                    // that dialog is cancelled, nothing is saved.
                     if (Guid.Empty == tafsilGuid)
                     {
                         line = 55;
                         Sandogh.FRMSandoghMain frmSandogh = new(ContextGuid, true, Access);
-                        if (frmSandogh.ShowDialog(this) == DialogResult.OK)
-                        {
-                            tafsilGuid = frmSandogh.SelectedGuid;
-                        }
+                        if (frmSandogh.ShowDialog(this) != DialogResult.OK) return;
+                        tafsilGuid = frmSandogh.SelectedGuid;
                     }
 
                     line = 60;
