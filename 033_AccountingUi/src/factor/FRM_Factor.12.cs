@@ -116,15 +116,15 @@ namespace AccountingUi.factor
                             if (selectType.Type == ENReceptionType.Naghd)
                             {
                                 // Uses the cashier's fund. With none set, the user picks one; if
-                                // that picker is not confirmed, the detail is created with
-                                // Guid.Empty.
+                                // that picker is not confirmed, nothing is saved.
                                 var customerGuid = (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).SandoghGuid ?? Guid.Empty;
 
                                 if (customerGuid == Guid.Empty)
                                 {
                                     var frm = new AccountingUi.Sandogh.FRMSandoghMain(ContextGuid, true, Access);
-                                    if (frm.ShowDialog(this) == DialogResult.OK)
-                                        customerGuid = frm.SelectedGuid;
+                                    if (frm.ShowDialog(this) != DialogResult.OK)
+                                        return;
+                                    customerGuid = frm.SelectedGuid;
                                 }
 
                                 detail = new ReceptionNaghdBusiness(ContextGuid);
