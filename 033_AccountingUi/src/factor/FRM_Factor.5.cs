@@ -179,7 +179,7 @@ namespace AccountingUi.factor
                             var mmm = await TafsilBusiness.GetAsync(ContextGuid, system, _order.B2TafsilGuid ?? Guid.Empty);
                             var tfss = await TafsilGroupBusiness.GetAsync(ContextGuid, mmm?.TafsilGroupGuid ?? Guid.Empty, system);
 
-                            _order.B2MoeinGuid = await tfss.GetMoeinGuidAsync();
+                            _order.B2MoeinGuid = tfss != null ? await tfss.GetMoeinGuidAsync() : Guid.Empty;
                         }
                     }
                 }
