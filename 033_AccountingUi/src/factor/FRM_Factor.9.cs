@@ -92,11 +92,12 @@ namespace AccountingUi.factor
                             return;
                         }
 
-                        // Restoring clears the document number. The two affective flags are set
-                        // again from the checkboxes below.
+                        // Restoring clears the document number and makes the invoice affect the
+                        // document and stock again; the checkboxes, read below, follow.
                         _order.Status = true;
                         _order.SanadNo = 0;
                         _order.SanadAffective = _order.KardexAffective = true;
+                        chbSanadAffective.Checked = chbKardexAffective.Checked = true;
                     }
 
                     #endregion
