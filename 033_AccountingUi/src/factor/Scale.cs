@@ -167,6 +167,7 @@ namespace AccountingUi.factor
 			try
 			{
 				T = new System.Timers.Timer();
+				T.Elapsed += T_Tick;
 				T.Interval = 2000.0;
 				T.Enabled = true;
 				T.Start();
