@@ -725,16 +725,15 @@ namespace AccountingUi.Sell_.UC
                     if (sellSelectReceptionType.Type == ReceptionType.Sandogh)
                     {
                         // Uses the cashier's own cash box when it has one. If the picker is
-                        // cancelled, TafsilGuid stays Guid.Empty.
+                        // cancelled, nothing is saved.
                         var sandoghGuid = cashier.SandoghGuid ?? Guid.Empty;
 
                         if (sandoghGuid == Guid.Empty)
                         {
                             Sandogh.FRMSandoghMain frmGetSandogh = new Sandogh.FRMSandoghMain(ContextGuid, true, Access);
-                            if (frmGetSandogh.ShowDialog(this) == DialogResult.OK)
-                            {
-                                sandoghGuid = frmGetSandogh.SelectedGuid;
-                            }
+                            if (frmGetSandogh.ShowDialog(this) != DialogResult.OK)
+                                return;
+                            sandoghGuid = frmGetSandogh.SelectedGuid;
                         }
 
                         temp = new ReceptionNaghdBusiness(ContextGuid)
