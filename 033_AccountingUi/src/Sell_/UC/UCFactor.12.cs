@@ -447,13 +447,13 @@ namespace AccountingUi.Sell_.UC
                         // نوع صندوقی
                         Guid krsGuid = cashier.SandoghGuid??Guid.Empty;
                         // The cashier's own cash box is used when it has one. Otherwise a cash box
-                        // is chosen from a picker. If that picker is cancelled, the receipt is
-                        // still created with Guid.Empty.
+                        // is chosen from a picker. If that picker is cancelled, nothing is
+                        // saved.
                         if (krsGuid == Guid.Empty)
                         {
                             var frm = new FRMSandoghMain(ContextGuid, true,Access);
-                            if (frm.ShowDialog(this) == DialogResult.OK)
-                                krsGuid = frm.SelectedGuid;
+                            if (frm.ShowDialog(this) != DialogResult.OK) return;
+                            krsGuid = frm.SelectedGuid;
                         }
                         temp = new ReceptionNaghdBusiness(ContextGuid)
                         {
