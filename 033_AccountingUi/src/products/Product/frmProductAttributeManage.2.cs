@@ -341,7 +341,7 @@ namespace AccountingUi.Products.Product
                             // removed first. The latest editor result for a product replaces any
                             // earlier one.
                             _technicalList.TryGetValue(item.Key, out var key);
-                            if (key != null || item.Value == null) _technicalList.Remove(item.Key);
+                            if (_technicalList.ContainsKey(item.Key)) _technicalList.Remove(item.Key);
                             _technicalList.Add(item.Key, item.Value);
                         }
 
@@ -718,9 +718,9 @@ namespace AccountingUi.Products.Product
             ReturnedSaveFuncInfo result = new ReturnedSaveFuncInfo();
             bool close = true;
             Waiter waiter = null;
+            if (!btnOk.Enabled || !btnOk.Visible) return;
             try
             {
-                if (!btnOk.Enabled || !btnOk.Visible) return;
                 waiter = new Waiter("درحال ذخیره کالا و تنوع های کالایی...", this);
                 btnOk.Enabled = false;
                 DGrid.Focus();
