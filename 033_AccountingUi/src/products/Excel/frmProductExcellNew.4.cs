@@ -734,11 +734,11 @@ namespace AccountingUi.Products.Excel
 
                 /*Barcode Parts*/
                 //در صورت نداشتم بارکد مشابه شناسه را اضافه نکند
-                if (!string.IsNullOrEmpty(barcode1) && barcode1 != item.Product.IdProduct)
+                if (!string.IsNullOrEmpty(barcode1) && barcode1 != item.Product.IdProduct && item.BarcodeList?.Any(q => q.BarCode == barcode1) != true)
                 {
                     // Ordinal continues after any barcodes already in the list; with two present,
                     // this one gets 3. Barcodes are added in both modes, but only for non-empty
-                    // cells.
+                    // cells not already in the list.
                     item.BarcodeList.Add(new BarcodeBusiness(ContextGuid)
                     {
                         BarCode = barcode1,
@@ -749,7 +749,7 @@ namespace AccountingUi.Products.Excel
                     });
                 }
 
-                if (!string.IsNullOrEmpty(barcode2) && barcode2 != item.Product.IdProduct)
+                if (!string.IsNullOrEmpty(barcode2) && barcode2 != item.Product.IdProduct && item.BarcodeList?.Any(q => q.BarCode == barcode2) != true)
                 {
                     item.BarcodeList.Add(new BarcodeBusiness(ContextGuid)
                     {
@@ -761,7 +761,7 @@ namespace AccountingUi.Products.Excel
                     });
                 }
 
-                if (!string.IsNullOrEmpty(barcode3) && barcode3 != item.Product.IdProduct)
+                if (!string.IsNullOrEmpty(barcode3) && barcode3 != item.Product.IdProduct && item.BarcodeList?.Any(q => q.BarCode == barcode3) != true)
                 {
                     item.BarcodeList.Add(new BarcodeBusiness(ContextGuid)
                     {
@@ -773,7 +773,7 @@ namespace AccountingUi.Products.Excel
                     });
                 }
 
-                if (!string.IsNullOrEmpty(barcode4) && barcode4 != item.Product.IdProduct)
+                if (!string.IsNullOrEmpty(barcode4) && barcode4 != item.Product.IdProduct && item.BarcodeList?.Any(q => q.BarCode == barcode4) != true)
                 {
                     item.BarcodeList.Add(new BarcodeBusiness(ContextGuid)
                     {
@@ -785,7 +785,7 @@ namespace AccountingUi.Products.Excel
                     });
                 }
 
-                if (!string.IsNullOrEmpty(barcode5) && barcode5 != item.Product.IdProduct)
+                if (!string.IsNullOrEmpty(barcode5) && barcode5 != item.Product.IdProduct && item.BarcodeList?.Any(q => q.BarCode == barcode5) != true)
                 {
                     item.BarcodeList.Add(new BarcodeBusiness(ContextGuid)
                     {
