@@ -561,10 +561,10 @@ namespace AccountingUi.Products.Excel
           if (pic3 != null)
             item.ListFileInfo.Add(pic3);
         }
-        // Barcode cells are added regardless of IsAdd. A barcode equal to the product code is
-        // skipped. Ordinals run from 1 in insertion order, counting entries already in the list,
-        // so with two existing barcodes the next one gets 3.
-        if (!string.IsNullOrEmpty(nvlBarcode1) && nvlBarcode1 != item.Product.IdProduct)
+        // Barcode cells are added regardless of IsAdd. A barcode equal to the product code or
+        // already in the list is skipped. Ordinals run from 1 in insertion order, counting
+        // entries already in the list, so with two existing barcodes the next one gets 3.
+        if (!string.IsNullOrEmpty(nvlBarcode1) && nvlBarcode1 != item.Product.IdProduct && !(item.BarcodeList?.Any(q => q.BarCode == nvlBarcode1)).GetValueOrDefault())
           item.BarcodeList.Add(new BarcodeBusiness(ContextGuid)
           {
             BarCode = nvlBarcode1,
@@ -573,7 +573,7 @@ namespace AccountingUi.Products.Excel
             PrdGuid = item.Product.Guid,
             Quantity = 1M
           });
-        if (!string.IsNullOrEmpty(nvlBarcode2) && nvlBarcode2 != item.Product.IdProduct)
+        if (!string.IsNullOrEmpty(nvlBarcode2) && nvlBarcode2 != item.Product.IdProduct && !(item.BarcodeList?.Any(q => q.BarCode == nvlBarcode2)).GetValueOrDefault())
           item.BarcodeList.Add(new BarcodeBusiness(ContextGuid)
           {
             BarCode = nvlBarcode2,
@@ -582,7 +582,7 @@ namespace AccountingUi.Products.Excel
             PrdGuid = item.Product.Guid,
             Quantity = 1M
           });
-        if (!string.IsNullOrEmpty(nvlBarcode3) && nvlBarcode3 != item.Product.IdProduct)
+        if (!string.IsNullOrEmpty(nvlBarcode3) && nvlBarcode3 != item.Product.IdProduct && !(item.BarcodeList?.Any(q => q.BarCode == nvlBarcode3)).GetValueOrDefault())
           item.BarcodeList.Add(new BarcodeBusiness(ContextGuid)
           {
             BarCode = nvlBarcode3,
@@ -591,7 +591,7 @@ namespace AccountingUi.Products.Excel
             PrdGuid = item.Product.Guid,
             Quantity = 1M
           });
-        if (!string.IsNullOrEmpty(nvlBarcode4) && nvlBarcode4 != item.Product.IdProduct)
+        if (!string.IsNullOrEmpty(nvlBarcode4) && nvlBarcode4 != item.Product.IdProduct && !(item.BarcodeList?.Any(q => q.BarCode == nvlBarcode4)).GetValueOrDefault())
           item.BarcodeList.Add(new BarcodeBusiness(ContextGuid)
           {
             BarCode = nvlBarcode4,
@@ -600,7 +600,7 @@ namespace AccountingUi.Products.Excel
             PrdGuid = item.Product.Guid,
             Quantity = 1M
           });
-        if (!string.IsNullOrEmpty(nvlBarcode5) && nvlBarcode5 != item.Product.IdProduct)
+        if (!string.IsNullOrEmpty(nvlBarcode5) && nvlBarcode5 != item.Product.IdProduct && !(item.BarcodeList?.Any(q => q.BarCode == nvlBarcode5)).GetValueOrDefault())
           item.BarcodeList.Add(new BarcodeBusiness(ContextGuid)
           {
             BarCode = nvlBarcode5,
