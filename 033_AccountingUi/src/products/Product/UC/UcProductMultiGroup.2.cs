@@ -270,12 +270,16 @@ namespace AccountingUi.Products.Product.UC
                         return;
                     }
                     // The tree is reloaded so a newly created group appears. Reloading without a
-                    // selection list drops the ticks, so the product's groups are applied again
-                    // afterwards.
+                    // selection list drops the ticks, so the product's groups, or without a product
+                    // the held group list, are applied again afterwards.
                     UC_Groupping.SetContextGuid(ContextGuid, EnSystem.Accounting);
                     if (Product?.GroupList.Any() == true)
                     {
                         UC_Groupping.SelectedGroupGuids = Product.GroupList.Select(q => q.GroupGuid).ToList();
+                    }
+                    else if (Product == null && _tempGroupGuidList?.Any() == true)
+                    {
+                        UC_Groupping.SelectedGroupGuids = _tempGroupGuidList.ToList();
                     }
                 }
             }
