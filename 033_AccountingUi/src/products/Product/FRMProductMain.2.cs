@@ -233,7 +233,7 @@ namespace AccountingUi.Products.Product
 
                         LBLLastBuy.Text = lastBuy.ToString("N0");
                         LBLLastBuy_AVG.Text = kardexPrice;
-                        LBLDesc.Text = prdtemp.Description.Replace("\r\n", " ");
+                        LBLDesc.Text = prdtemp.Description?.Replace("\r\n", " ");
                         LBLGroup.Text = gName;
                         // The average-cost label appears only when it differs from the last buy
                         // price, and only while the last buy label is visible. The comparison
