@@ -310,11 +310,15 @@ namespace AccountingUi.Products.Product.UC
                         return;
                     }
                     // The tree is reloaded so the edited group's new details show, and the
-                    // product's ticks are applied again.
+                    // product's ticks, or without a product the held group list, are applied again.
                     UC_Groupping.SetContextGuid(ContextGuid, EnSystem.Accounting);
                     if (Product?.GroupList.Any() == true)
                     {
                         UC_Groupping.SelectedGroupGuids = Product.GroupList.Select(q => q.GroupGuid).ToList();
+                    }
+                    else if (Product == null && _tempGroupGuidList?.Any() == true)
+                    {
+                        UC_Groupping.SelectedGroupGuids = _tempGroupGuidList.ToList();
                     }
 
                 }
