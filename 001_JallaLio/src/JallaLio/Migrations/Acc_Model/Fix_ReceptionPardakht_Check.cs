@@ -181,8 +181,8 @@ namespace JallaLio.Migrations.Acc_Model
                 schema: "Dbo",
                 table: "Acc_PardakhtCheckSh");
 
-            // Dropping these columns loses the debit and credit links stored in them. Nothing
-            // below copies their values back.
+            // Dropping these columns loses the debit and credit links stored in them, except that
+            // the credit ledger values are copied into the restored BankMoeinGuid below.
             migrationBuilder.DropColumn(
                 name: "DebitMoeinGuid",
                 schema: "Dbo",
@@ -194,17 +194,13 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Acc_ReceptionCheck");
 
             migrationBuilder.DropColumn(
-                name: "CreditMoeinGuid",
-                schema: "Dbo",
-                table: "Acc_PardakhtCheckSh");
-
-            migrationBuilder.DropColumn(
                 name: "CreditTafsilGuid",
                 schema: "Dbo",
                 table: "Acc_PardakhtCheckSh");
 
-            // The restored column is non-nullable, so existing rows receive the default given here
-            // rather than their earlier values. Its type is stated explicitly as uniqueidentifier.
+            // The restored column is non-nullable, so existing rows first receive the default given
+            // here, then their CreditMoeinGuid, which the foreign key below finds in Acc_Moein.
+            // Its type is stated explicitly as uniqueidentifier.
             migrationBuilder.AddColumn<System.Guid>(
                 name: "BankMoeinGuid",
                 schema: "Dbo",
@@ -212,6 +208,13 @@ namespace JallaLio.Migrations.Acc_Model
                 type: "uniqueidentifier",
                 nullable: false,
                 defaultValue: new System.Guid("00000000-0000-0000-0000-000000000000"));
+
+            migrationBuilder.Sql("UPDATE [Dbo].[Acc_PardakhtCheckSh] SET [BankMoeinGuid] = [CreditMoeinGuid]");
+
+            migrationBuilder.DropColumn(
+                name: "CreditMoeinGuid",
+                schema: "Dbo",
+                table: "Acc_PardakhtCheckSh");
 
             migrationBuilder.CreateIndex(
                 name: "IX_Acc_PardakhtCheckSh_BankMoeinGuid",
