@@ -126,7 +126,7 @@ namespace JallaLio.Migrations.Acc_Model
             migrationBuilder.Sql("while (exists(select 1 from Acc_Customer where not RSTR9 is null group by RSTR9 having count(*)>1)) begin update Acc_Customer set RSTR9=null where Guid in ( select max(GUID) from Acc_Customer where not RSTR9 is null group by RSTR9 having count(*)>1) end");
             // Only non-empty RSTR9 values are copied, so rows with null or '' keep a null Email
             // and fall outside the filtered unique index.
-            migrationBuilder.Sql("update Acc_Customer set Email=RSTR9 where ISNULL(RSTR9,'')<>''");
+            migrationBuilder.Sql("update Acc_Customer set Email=LEFT(RSTR9,50) where ISNULL(RSTR9,'')<>''");
 
             // RSTR9 can only be dropped after its values have been moved into Email.
             migrationBuilder.DropColumn(
