@@ -180,15 +180,10 @@ namespace JallaLio.AssistanceClasses
                     if (string.IsNullOrEmpty(script))
                         return ret;
 
-                    var match = new string[] { "go\r",
-                                               "go\r\n",
-                                               "\ngo\n",
-                                               "\ngo\r\n",
-                                               "\tgo\t",
-                                               " go ",
-                                               "\rgo\r" };
-                    script = script.Replace("GO", "go").Replace("Go", "go").Replace("gO", "go");
-                    var commands = script.Split(match, StringSplitOptions.RemoveEmptyEntries);
+                    // Split on lines holding only GO, in any case, with optional spaces or tabs around it.
+                    var commands = System.Text.RegularExpressions.Regex.Split(script, @"^[ \t]*go[ \t]*\r?$",
+                            System.Text.RegularExpressions.RegexOptions.Multiline | System.Text.RegularExpressions.RegexOptions.IgnoreCase)
+                        .Where(q => !string.IsNullOrWhiteSpace(q)).ToArray();
                     using (System.Data.SqlClient.SqlCommand cmd = new("", cn) { CommandType = System.Data.CommandType.Text, CommandTimeout = timeOut })
                     {
                         if (transaction != null)
@@ -242,7 +237,7 @@ namespace JallaLio.AssistanceClasses
             }
             catch (Exception ex)
             {
-                SafeTask.Run(() => this.RemoveDependenciesAsync(ex, cmd, token));
+                await this.RemoveDependenciesAsync(ex, cmd, token).ConfigureAwait(false);
                 SafeTask.Run(() => this.LogMessageAsync(ex, item, cmd.CommandTimeout, source, guid, token));
                 Entities.WebErrorLog.Instance.StartLog(ex, "error in command " + item);
                 ret.AddReturnedValue(Entities.ReturnedState.Error, ex.Message + "\r\nQuery:" + item);
