@@ -13,8 +13,8 @@ namespace JallaLio.Model
         public virtual DbSet<CustomerRole> CustomerRole { get; set; }
 
         /// <summary>
-        /// Exceptions are logged rather than thrown, so a failure leaves every later step in this
-        /// method unapplied.
+        /// Exceptions are logged and rethrown, so a failure never leaves the later steps in this
+        /// method silently unapplied.
         /// </summary>
         public void OnModelCreatingCustomer(ModelBuilder modelBuilder)
         {
@@ -82,6 +82,7 @@ namespace JallaLio.Model
             catch (System.Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                throw;
             }
         }
     }
