@@ -396,9 +396,8 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                     var r = q.AsEnumerable();
                     token.ThrowIfCancellationRequested();
 
-                    // Enumerable.Reverse returns a new sequence and its result is not kept here,
-                    // so r stays newest first.
-                    r.Reverse();
+                    // Enumerable.Reverse returns a new sequence, so it is kept: r goes oldest first.
+                    r = r.Reverse();
 
                     token.ThrowIfCancellationRequested();
                     return r?.Count() <= 0
