@@ -745,6 +745,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         // business direction never sets them, so loaded business objects do not
                         // carry them.
                         destination.GardeshHesab = source.GardeshHesab;
+                        destination.Mahiat = source.Mahiat;
                     }
                     catch (OperationCanceledException)
                     {
@@ -799,6 +800,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         destination.DeliveryShortMessage = source.DeliveryShortMessage;
                         destination.HostRefrenced = source.HostRefrenced;
                         destination.DeliveryDate = source.DeliveryDate;
+                        destination.Mahiat = source.Mahiat;
                         // Mapped objects are marked Fresh, meaning unchanged since loading.
                         destination.ChangeStatus = EntityChangeSt.NotChanged;
                     }
@@ -844,6 +846,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         destination.HostRefrenced = source.HostRefrenced;
                         destination.DeliveryDate = source.DeliveryDate;
                         destination.GardeshHesab = source.GardeshHesab;
+                        destination.Mahiat = source.Mahiat;
                     }
                     catch (OperationCanceledException)
                     {
