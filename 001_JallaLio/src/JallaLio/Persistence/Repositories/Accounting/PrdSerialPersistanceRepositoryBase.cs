@@ -220,6 +220,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         var dbcontext = await dbContext.GetContextAsync(tranName, 60000).ConfigureAwait(false);
                         foreach (var item in items)
                         {
+                            if (item.Guid == Guid.Empty) { item.Guid = Guid.NewGuid(); }
                             var res = await MapToDatabase.MapAsync(ContextGuid, item, null, tranName, token).ConfigureAwait(false);
                             ret.AddReturnedValue(await dbcontext.AddOrUpdateAsync(res, item.Guid).ConfigureAwait(false));
                             // HasError accumulates over the whole batch. Once any item fails,
