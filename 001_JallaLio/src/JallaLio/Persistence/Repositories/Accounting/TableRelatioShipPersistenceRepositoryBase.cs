@@ -354,8 +354,8 @@ internal abstract partial class TableRelatioShipPersistenceRepositoryBase : Pers
         try
         {
             var dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
-            // This guid is generated for the parent item only. Each child row is keyed by the
-            // child's own Guid.
+            // This guid is generated for the parent item; each child row is keyed by the child's
+            // own Guid, which is generated below when it is empty.
             if (item.Guid == System.Guid.Empty)
             {
                 item.Guid = System.Guid.NewGuid();
@@ -372,6 +372,10 @@ internal abstract partial class TableRelatioShipPersistenceRepositoryBase : Pers
                 if (res.HasError)
                 {
                     break;
+                }
+                if (child.Guid == System.Guid.Empty)
+                {
+                    child.Guid = System.Guid.NewGuid();
                 }
                 // The mapper copies the child's own SanadGuid and SanadType. These are then moved
                 // into the Related fields, and the parent's sanad is written as the source.
