@@ -48,17 +48,23 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
         {
             using var monitor = new JaegerMonitor("UpdateServerStatusAsync");
             var ret = new ReturnedSaveFuncInfo();
+            BaseModelContext context = null;
             try
             {
                 // The ServerStatus<>{0} condition skips rows already in the requested status, so
                 // their modified time is not bumped again. Values are passed as parameters {0} and
                 // {1}, not spliced into the SQL text.
-                await (await dbContext.GetContextAsync(tranName))
+                context = await dbContext.GetContextAsync(tranName);
+                await context
                     .Database.ExecuteSqlRawAsync
                      ($"Update Acc_Tafsil    Set ServerStatus = {{0}}    ,modified=getdate()    Where Guid={{1}} And    ServerStatus<>{{0}}", new List<object>() { (short)status ,guid },token);
             }
             catch (OperationCanceledException) { ret.AddErrorTokenIsCancelled(); }
             catch (Exception ext) { WebErrorLog.Instance.StartLog(ext); ret.AddReturnedValue(ext); }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && context != null) await context.DisposeAsync();
+            }
             return ret;
         }
 
