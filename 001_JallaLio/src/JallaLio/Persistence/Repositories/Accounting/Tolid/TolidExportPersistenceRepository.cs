@@ -227,8 +227,8 @@ internal class
 
     /// <summary>
     /// This mapper converts in both directions between the stored TolidExport row and
-    /// TolidExportBusiness. A null source gives null. Modified is always set to the current time
-    /// instead of being copied.
+    /// TolidExportBusiness. A null source gives null. Modified is copied from the stored row when
+    /// loading and set to the current time when writing.
     /// </summary>
     private class mapper : IItemAsyncMapper<TolidExport, TolidExportBusiness>,
         IItemAsyncMapper<TolidExportBusiness, TolidExport>
@@ -251,7 +251,7 @@ internal class
                 destination ??= new TolidExportBusiness(contextGuid);
 
                 destination.Guid = source.Guid;
-                destination.Modified = DateTime.Now;
+                destination.Modified = source.Modified;
                 destination.MasterGuid = source.MasterGuid;
                 // Only the product Guid and depot Guid are stored. The load resolves them back
                 // into business objects, which costs extra lookups for each row.
