@@ -45,8 +45,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
 
         /// <summary>
         /// Returns the single token for a number and platform. When several active rows exist, the
-        /// one with the latest Modified wins; when none exist, an empty entity is mapped instead of
-        /// null.
+        /// one with the latest Modified wins; when none exist, null is returned.
         /// </summary>
         public async Task<AdvTokensBusiness> GetBySimCardAsync(long simCardNumber, AdvertiseType type, string tranName)
         {
@@ -56,15 +55,12 @@ namespace JallaLio.Persistence.Repositories.Advertise
                 Adv_ModelContext db = (Adv_ModelContext)tempRef_db;
                 try
                 {
-                    Entity.Advertise.AdvTokens tokens = new Entity.Advertise.AdvTokens();
-                    // This count runs in its own context lookup and only counts active rows, so
-                    // the choice below is decided by status while the queries below it ignore
-                    // status.
+                    Entity.Advertise.AdvTokens tokens = null;
+                    // This count runs in its own context lookup. Status is not stored (the table
+                    // has no such column), so the queries below filter by number and type alone.
                     var existToken = await GetAllAsync(simCardNumber, type, true, tranName);
                     if (existToken.Count()==1)
                     {
-                        // The lookup here has no status filter, so with one active row it can
-                        // still return an inactive row for the same number and type.
                         tokens = db.AdvTokens.FirstOrDefault(q => q.Number == simCardNumber && q.Type == type);
                     }
                     else if (existToken.Count() > 1)
@@ -74,8 +70,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                         // the count.
                         tokens = db.AdvTokens.OrderByDescending(q => q.Modified).First(q => q.Number == simCardNumber && q.Type == type);
                     }
-                    // When no active row exists, tokens is still the freshly constructed entity,
-                    // so the caller gets a business object with default fields rather than null.
+                    // When no active row exists, tokens is null and the mapper returns null.
                     return await MapFromDatabase.MapAsync(ContextGuid, tokens).ConfigureAwait(false);
                 }
                 catch (Exception ex)
