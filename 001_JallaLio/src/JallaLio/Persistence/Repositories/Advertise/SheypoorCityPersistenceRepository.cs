@@ -43,8 +43,8 @@ namespace JallaLio.Persistence.Repositories.Advertise
         }
 
         /// <summary>
-        /// search, token and status are accepted but not used in the query, so every row is
-        /// returned no matter what they are.
+        /// The search text filters by city name. Token and status are not used in the query; the
+        /// table has no Status column.
         /// </summary>
         public async Task<List<EntityCache.Business.Advertise.SheypoorCityBusiness>> GetAllAsync(string? search, CancellationToken token, bool? status, string tranName)
         {
@@ -59,7 +59,10 @@ namespace JallaLio.Persistence.Repositories.Advertise
                 {
                     // ToList reads the rows before the finally block can dispose the context; if
                     // the set is null, null is passed to the list mapper.
-                    return await MapFromDatabase.MapListAsync(ContextGuid, ___c.SheypoorCity?.ToList());
+                    var query = ___c.SheypoorCity?.AsQueryable();
+                    if (query != null && !string.IsNullOrWhiteSpace(search))
+                        query = query.Where(q => q.CityName != null && q.CityName.Contains(search));
+                    return await MapFromDatabase.MapListAsync(ContextGuid, query?.ToList());
                 }
                 catch (System.OperationCanceledException)
                 {
