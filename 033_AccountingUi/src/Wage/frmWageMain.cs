@@ -126,7 +126,7 @@ public class frmWageMain : AccountingBaseForm
             // Each search starts again from the full list. Every non-empty key narrows the result
             // further, and a row passes a key if its name, calculation method or type contains it.
             // Example: "cash 5" keeps only rows that match both "cash" and "5".
-            _filteredList = _listData;
+            var filteredList = _listData;
 
             if (token.IsCancellationRequested || IsDisposed)
                 return;
@@ -144,8 +144,8 @@ public class frmWageMain : AccountingBaseForm
                         return;
 
                     if (string.IsNullOrEmpty(item) == false)
-                        _filteredList =
-                        _filteredList?.Where(x => PacketParser.Text.StringComparisons(x.Name, item, StringComparison.OrdinalIgnoreCase) == true ||
+                        filteredList =
+                        filteredList?.Where(x => PacketParser.Text.StringComparisons(x.Name, item, StringComparison.OrdinalIgnoreCase) == true ||
                                                   PacketParser.Text.StringComparisons(x.CalcutationMethodForDisplay, item, StringComparison.OrdinalIgnoreCase) == true ||
                                                   PacketParser.Text.StringComparisons(x.TypeForDispaly, item, StringComparison.OrdinalIgnoreCase) == true);
 
@@ -182,7 +182,8 @@ public class frmWageMain : AccountingBaseForm
 
                     // The filter chain is lazy, so the matching actually runs here on the UI
                     // thread. Rows are ordered by name and then by minimum transaction.
-                    WageBindingSource.DataSource = _filteredList?.OrderBy(q => q.Name).ThenBy(q => q.MinTransaction).ToSortableBindingList(token);
+                    _filteredList = filteredList;
+                    WageBindingSource.DataSource = filteredList?.OrderBy(q => q.Name).ThenBy(q => q.MinTransaction).ToSortableBindingList(token);
                 }
                 catch (Exception exception)
                 {
