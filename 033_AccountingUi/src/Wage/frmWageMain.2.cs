@@ -130,7 +130,7 @@ namespace AccountingUi.Wage
                 // The filter restarts from the full list on every run. Each search word narrows
                 // the previous result, so every word has to match Name, calculation method or
                 // type. For example, "a b" keeps only rows matching both "a" and "b".
-                _filteredList = _listData;
+                var filteredList = _listData;
                 if (token.IsCancellationRequested || IsDisposed) return;
                 var splitSearchStrings =
                     PacketParser.Text.SplitString(SearchString, " /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:");
@@ -141,7 +141,7 @@ namespace AccountingUi.Wage
                     {
                         if (token.IsCancellationRequested || IsDisposed) return;
                         if (!string.IsNullOrEmpty(searchString))
-                            _filteredList = _filteredList?.Where(x =>
+                            filteredList = filteredList?.Where(x =>
                                 PacketParser.Text.StringComparisons(x.Name, searchString, StringComparison.OrdinalIgnoreCase)
                                 || PacketParser.Text.StringComparisons(x.CalcutationMethodForDisplay, searchString,
                                     StringComparison.OrdinalIgnoreCase)
@@ -172,7 +172,8 @@ namespace AccountingUi.Wage
 
                         // The lazy filter is run here on the UI thread, sorted by Name and then
                         // MinTransaction.
-                        WageBindingSource.DataSource = _filteredList?.OrderBy(q => q.Name).ThenBy(q => q.MinTransaction)
+                        _filteredList = filteredList;
+                        WageBindingSource.DataSource = filteredList?.OrderBy(q => q.Name).ThenBy(q => q.MinTransaction)
                             .ToSortableBindingList(token);
                     }
                     catch (Exception exception)
