@@ -202,7 +202,7 @@ namespace AccountingUi.Products.Product
             try
             {
                 // Starts from the full list on every run, because the terms only ever narrow it.
-                _filteredList = _listData;
+                IEnumerable<ProductBusiness> filteredList = _listData;
                 if (token.IsCancellationRequested || IsDisposed)
                 {
                     return;
@@ -227,7 +227,7 @@ namespace AccountingUi.Products.Product
                             // per iteration, so each Where keeps its own term. The filters are
                             // deferred and actually run when the list is enumerated on the UI
                             // thread.
-                            _filteredList = _filteredList?.Where(x =>
+                            filteredList = filteredList?.Where(x =>
                                 x.Name.StringComparisons(item, StringComparison.OrdinalIgnoreCase) ||
                                 x.IdProduct.StringComparisons(item, StringComparison.OrdinalIgnoreCase) ||
                                 x.Amount.ToString().StringComparisons(item, StringComparison.OrdinalIgnoreCase)
@@ -275,7 +275,8 @@ namespace AccountingUi.Products.Product
                         }
 
                         // Ordering by Code gives a stable row order whatever the filter.
-                        ProductBindingSource.DataSource = _filteredList?.OrderBy(q => q.Code).ToSortableBindingList(token);
+                        _filteredList = filteredList;
+                        ProductBindingSource.DataSource = filteredList?.OrderBy(q => q.Code).ToSortableBindingList(token);
                     }
                     catch (Exception ex)
                     {
