@@ -238,7 +238,7 @@ namespace AccountingUi.Products.Product
         {
             try
             {
-                _filteredList = _listData;
+                IEnumerable<ProductBusiness> filteredList = _listData;
 
                 if (token.IsCancellationRequested || IsDisposed)
                 {
@@ -258,7 +258,7 @@ namespace AccountingUi.Products.Product
                         // filter is lazy and first runs in the OrderBy on the UI thread. Each
                         // foreach iteration gets its own item variable, so each Where keeps its
                         // own term.
-                        _filteredList = _filteredList?.Where(x =>
+                        filteredList = filteredList?.Where(x =>
                             x.Name.StringComparisons(item, StringComparison.OrdinalIgnoreCase) ||
                             x.IdProduct.StringComparisons(item, StringComparison.OrdinalIgnoreCase) ||
                             x.Amount.StringComparisons(item, StringComparison.OrdinalIgnoreCase) ||
@@ -294,7 +294,8 @@ namespace AccountingUi.Products.Product
                     try
                     {
                         if (token.IsCancellationRequested || IsDisposed) return;
-                        ProductBindingSource.DataSource = _filteredList?.OrderBy(q => q.Code).ToSortableBindingList(token);
+                        _filteredList = filteredList;
+                        ProductBindingSource.DataSource = filteredList?.OrderBy(q => q.Code).ToSortableBindingList(token);
                     }
                     catch (Exception e)
                     {
