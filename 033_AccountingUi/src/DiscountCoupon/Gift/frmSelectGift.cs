@@ -69,11 +69,11 @@ public partial class frmSelectGift : AccountingBaseForm
             // Filters are built lazily on the full list: each non-empty term adds a Where, so
             // every term must match the code or the name (AND across terms). A search string of
             // only separators leaves the whole list.
-            _filteredList = _listData;
+            var filteredList = _listData;
             foreach (var item in PacketParser.Text.SplitString(SearchString, " /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:"))
             {
                 if (string.IsNullOrEmpty(item)) continue;
-                _filteredList = _filteredList?.Where(q => PacketParser.Text.StringComparisons(q.Code, item, StringComparison.OrdinalIgnoreCase) ||
+                filteredList = filteredList?.Where(q => PacketParser.Text.StringComparisons(q.Code, item, StringComparison.OrdinalIgnoreCase) ||
                                                       PacketParser.Text.StringComparisons(q.Name, item, StringComparison.OrdinalIgnoreCase));
                 if (IsDisposed || token.IsCancellationRequested) return;
             }
@@ -100,7 +100,8 @@ public partial class frmSelectGift : AccountingBaseForm
                 try
                 {
                     // The lazy filter is evaluated here, on the UI thread, sorted by code.
-                    BindingSource.DataSource = _filteredList?.OrderBy(q => q.Code).ToSortableBindingList(token);
+                    _filteredList = filteredList;
+                    BindingSource.DataSource = filteredList?.OrderBy(q => q.Code).ToSortableBindingList(token);
                 }
                 catch (Exception ex)
                 {
