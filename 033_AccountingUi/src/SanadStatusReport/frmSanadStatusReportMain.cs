@@ -151,13 +151,13 @@ namespace AccountingUi.SanadStatusReport
             {
 				// Starts from the full list every time, so filters from an earlier search never
 				// pile up.
-				_filteredList = _listData;
+				var filteredList = _listData;
 
 				if (token.IsCancellationRequested || IsDisposed) return Task.CompletedTask;
 
 				// A null or empty list of valid statuses means no restriction by Id.
 				if (_listValidStatus?.Any() ?? false)
-					_filteredList = _filteredList?.Where(q => _listValidStatus.Contains(q.Id));
+					filteredList = filteredList?.Where(q => _listValidStatus.Contains(q.Id));
 				
 				if (token.IsCancellationRequested || IsDisposed) return Task.CompletedTask;
 
@@ -174,7 +174,7 @@ namespace AccountingUi.SanadStatusReport
 						// materialised on the UI thread. Each lambda captures its own loop
 						// variable, so every token gets its own filter.
 						if (!string.IsNullOrEmpty(item))
-							_filteredList = _filteredList?.Where(x =>
+							filteredList = filteredList?.Where(x =>
 								x.Description.Contains(item) ||
 								x.Name.Contains(item) ||
 								x.AsTypeName.Contains(item));
@@ -190,8 +190,9 @@ namespace AccountingUi.SanadStatusReport
 						// newer search or after the form closed.
 						if(token.IsCancellationRequested || IsDisposed) return;
 
+						_filteredList = filteredList;
 						SanadStatusReportBindingSource.DataSource =
-							_filteredList?.OrderBy(q => q.Id).ToSortableBindingList(token);
+							filteredList?.OrderBy(q => q.Id).ToSortableBindingList(token);
 					}
 					catch (Exception ex)
 					{
