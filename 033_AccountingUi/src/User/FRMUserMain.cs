@@ -201,7 +201,7 @@ public class FRMUserMain : LkUiFactory
         try
         {
             if (IsDisposed || token.IsCancellationRequested) return;
-            _listDataFroDisplay = _listData;
+            var listForDisplay = _listData;
             // The text is split on spaces and punctuation and duplicates are dropped. Each term
             // narrows the list further, so a row must match every term in either Name or
             // Description. For example, "ab cd" keeps only rows where "ab" and "cd" each appear in
@@ -211,13 +211,13 @@ public class FRMUserMain : LkUiFactory
                 ?? new List<string>();
             foreach (var searchString in allSearchString)
                 if (!string.IsNullOrEmpty(searchString))
-                    _listDataFroDisplay = _listDataFroDisplay?.Where(p =>
+                    listForDisplay = listForDisplay?.Where(p =>
                         p.Name.StringComparisons(searchString, StringComparison.OrdinalIgnoreCase) ||
                         p.Description.StringComparisons(searchString, StringComparison.OrdinalIgnoreCase));
             if (IsDisposed || token.IsCancellationRequested) return;
             // Materialized here, off the UI thread, so the deferred Where filters do not run while
             // the grid binds.
-            _listDataFroDisplay = _listDataFroDisplay?.ToSortableBindingList(token);
+            listForDisplay = listForDisplay?.ToSortableBindingList(token);
             if (IsDisposed || token.IsCancellationRequested) return;
             // BeginInvoke needs a window handle. A load started from the constructor can finish
             // before the form is shown.
@@ -236,7 +236,8 @@ public class FRMUserMain : LkUiFactory
                     try
                     {
                         if (IsDisposed || token.IsCancellationRequested) return;
-                        UserBindingSource.DataSource = _listDataFroDisplay;
+                        _listDataFroDisplay = listForDisplay;
+                        UserBindingSource.DataSource = listForDisplay;
                     }
                     catch (Exception e)
                     {
