@@ -132,6 +132,8 @@ namespace AccountingUi.factor
                 // ConfigureAwait(false) and may resume on a pool thread.
                 BeginInvoke(new Action(() =>
                 {
+                  try
+                  {
                     if (listOrderText != null)
                     {
                         label18TafzilAccountCapacity.Text = listOrderText.TafsilAccountCapacity == null ? "0" : ((decimal)listOrderText.TafsilAccountCapacity).ToString("N0");
@@ -186,8 +188,13 @@ namespace AccountingUi.factor
 
                     // Completes the task awaited below, so the method does not return, and the
                     // finally block does not set the changed flag, until the labels have been
-                    // written.
+                    // written. A failure here faults it instead, so the await does not hang.
                     invokeFinished.TrySetResult(true);
+                  }
+                  catch (Exception ex)
+                  {
+                    invokeFinished.TrySetException(ex);
+                  }
                 }));
                 await invokeFinished.Task;
 
