@@ -162,7 +162,7 @@ namespace AccountingUi.factor
                     if (curVis != Guid.Empty)
                     {
                         // An empty visitor is filled in silently. The user is asked only when a
-                        // different visitor is already set.
+                        // different visitor is already set and the customer's visitor is found.
                         if ((this._order.B1TafsilGuid ?? Guid.Empty) == Guid.Empty)
                         {
                             this._order.B1TafsilGuid = curVis;
@@ -172,12 +172,12 @@ namespace AccountingUi.factor
                             TafsilBusiness? visitor;
                             visitor = await TafsilBusiness.GetAsync(this.ContextGuid, EnSystem.AccSetting, this._order.B1TafsilGuid.Value);
                             TafsilBusiness customerVis = await TafsilBusiness.GetAsync(this.ContextGuid, EnSystem.AccSetting, curVis);
-                            if (this._order.B1TafsilGuid.Value != curVis)
+                            if (this._order.B1TafsilGuid.Value != curVis && customerVis != null)
                             {
                                 DialogResult diag = MessageBox.Show(
                                     PacketParser.Utilities.GetTranslate("طرف حساب فاکتور به ویزیتور " + customerVis.Name + " ارتباط دارد\r\n") +
                                     PacketParser.Utilities.GetTranslate("آیا مایل به تغییر ویزیتور از \r\n") +
-                                    visitor.Name + "\r\n" + PacketParser.Utilities.GetTranslate("به\r\n") +
+                                    visitor?.Name + "\r\n" + PacketParser.Utilities.GetTranslate("به\r\n") +
                                     customerVis.Name + "\r\n" + PacketParser.Utilities.GetTranslate("هستید؟"),
                                     PacketParser.Utilities.GetTranslate("پیغام سیستم"),
                                     MessageBoxButtons.YesNo,
@@ -235,7 +235,7 @@ namespace AccountingUi.factor
                                     DialogResult diag = MessageBox.Show(
                                   PacketParser.Utilities.GetTranslate("طرف حساب فاکتور به سوپروایزر " + customerAgent.Name + " ارتباط دارد\r\n") +
                                   PacketParser.Utilities.GetTranslate("آیا مایل به تغییر سوپروایزر از \r\n") +
-                                  supervisorTafsil.Name + "\r\n" + PacketParser.Utilities.GetTranslate("به\r\n") +
+                                  supervisorTafsil?.Name + "\r\n" + PacketParser.Utilities.GetTranslate("به\r\n") +
                                   customerAgent.Name + "\r\n" + PacketParser.Utilities.GetTranslate("هستید؟"),
                                   PacketParser.Utilities.GetTranslate("پیغام سیستم"),
                                   MessageBoxButtons.YesNo,
