@@ -137,11 +137,13 @@ public partial class Frm_Factor : MessageSenderCacheBaseForm
                     {
                         var curentBazaryab = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Undefined, _order.B1TafsilGuid.Value);
                         var curentBazaryabn = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Undefined, visitorGuid);
-                        // When the party's marketer already matches, no question is asked.
+                        // When the party's marketer already matches, or its tafsil cannot be
+                        // found, no question is asked.
                         if (_order.B1TafsilGuid.Value != visitorGuid
+                            && curentBazaryabn is not null
                             && MessageBox.Show(Utilities.GetTranslate("طرف حساب فاکتور به بازاریاب") + " " + Utilities.GetTranslate(curentBazaryabn.Name ?? "") + Utilities.GetTranslate("ارتباط دارد") +
                             "\r\n" + Utilities.GetTranslate("آیا مایل به تغییر بازاریاب از") +
-                            "\r\n" + Utilities.GetTranslate(curentBazaryab!.Name ?? "") + "\r\n" + Utilities.GetTranslate("به") +
+                            "\r\n" + Utilities.GetTranslate(curentBazaryab?.Name ?? "") + "\r\n" + Utilities.GetTranslate("به") +
                             "\r\n" + Utilities.GetTranslate(curentBazaryabn.Name ?? "") + "\r\n"
                             + Utilities.GetTranslate("هستید؟"),
                                Utilities.GetTranslate("پیغام سیستم"),
@@ -191,7 +193,7 @@ public partial class Frm_Factor : MessageSenderCacheBaseForm
                             && MessageBox.Show(Utilities.GetTranslate("طرف حساب فاکتور به سوپروایزر") + " " + Utilities.GetTranslate(curentBazaryabn.Name ?? "")
                             + " " + Utilities.GetTranslate("ارتباط دارد") +
                             "\r\n" + Utilities.GetTranslate("آیا مایل به تغییر سوپروایزر از") +
-                            "\r\n" + Utilities.GetTranslate(curentBazaryab!.Name ?? "") + "\r\n" + Utilities.GetTranslate("به") +
+                            "\r\n" + Utilities.GetTranslate(curentBazaryab?.Name ?? "") + "\r\n" + Utilities.GetTranslate("به") +
                             "\r\n" + curentBazaryabn.Name + "\r\n"
                             + Utilities.GetTranslate("هستید؟"),
                                Utilities.GetTranslate("پیغام سیستم"),
