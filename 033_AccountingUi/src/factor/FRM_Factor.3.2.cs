@@ -113,6 +113,7 @@ namespace AccountingUi.factor
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
+            base.OnFormClosing(e);
             using var _ = new PacketParser.Entities.JaegerMonitor();
 
             try
