@@ -91,11 +91,9 @@ namespace AccountingUi.Products.Product.SubForms
                     return res;
                 }
 
-                // The empty list goes into the dictionary before any await. A second call made
-                // while this one is still loading gets the same list, possibly not yet filled,
-                // instead of starting another load.
+                // The list is cached only after all queries complete. If a query fails or is
+                // cancelled, nothing is cached and later calls query again.
                 List<FileInfoBusiness> ret = new List<FileInfoBusiness>();
-                FileInfoDictionary.Add(Product.Guid, ret);
 
                 // Only active entries count. SingleOrDefault throws if more than one active
                 // product picture comes back.
@@ -120,6 +118,7 @@ namespace AccountingUi.Products.Product.SubForms
                     }
                 }
 
+                FileInfoDictionary[Product.Guid] = ret;
                 return ret;
             }
             catch (OperationCanceledException)
