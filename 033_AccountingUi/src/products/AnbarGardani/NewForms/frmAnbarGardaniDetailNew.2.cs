@@ -466,7 +466,9 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
                         case DialogResult.Yes:
                         {
                             // Choosing Yes saves through the same button the user would click. The
-                            // form then closes whatever the save does.
+                            // close is cancelled, as the save runs on after this handler returns; a
+                            // successful save closes the form itself.
+                            e.Cancel = true;
                             btnSabt.PerformClick();
                             frm.Dispose();
                             break;
