@@ -360,8 +360,7 @@ namespace AccountingUi.Products.Product
                     {
                         foreach (var item in frm.AnbarRelationDictionary)
                         {
-                            _anbarRelationList.TryGetValue(item.Key, out var cls);
-                            if (cls != null)
+                            if (_anbarRelationList.ContainsKey(item.Key))
                             {
                                 _anbarRelationList.Remove(item.Key);
                             }
@@ -374,8 +373,7 @@ namespace AccountingUi.Products.Product
                     {
                         foreach (var item in frm.FileInfoDictionary)
                         {
-                            _fileInfoList.TryGetValue(item.Key, out var cls);
-                            if (cls != null)
+                            if (_fileInfoList.ContainsKey(item.Key))
                             {
                                 _fileInfoList.Remove(item.Key);
                             }
@@ -388,8 +386,7 @@ namespace AccountingUi.Products.Product
                     {
                         foreach (var item in frm.BarcodeDictionary)
                         {
-                            _barcodeList.TryGetValue(item.Key, out var cls);
-                            if (cls != null)
+                            if (_barcodeList.ContainsKey(item.Key))
                             {
                                 _barcodeList.Remove(item.Key);
                             }
