@@ -349,24 +349,21 @@ namespace AccountingUi.Products.Product
                     if (frm.AnbarRelationDictionary?.Any() == true)
                         foreach (var item in frm.AnbarRelationDictionary)
                         {
-                            _anbarRelationList.TryGetValue(item.Key, out var key);
-                            if (key != null) _anbarRelationList.Remove(item.Key);
+                            if (_anbarRelationList.ContainsKey(item.Key)) _anbarRelationList.Remove(item.Key);
                             _anbarRelationList.Add(item.Key, item.Value);
                         }
 
                     if (frm.FileInfoDictionary?.Any() == true)
                         foreach (var item in frm.FileInfoDictionary)
                         {
-                            _fileInfoList.TryGetValue(item.Key, out var key);
-                            if (key != null) _fileInfoList.Remove(item.Key);
+                            if (_fileInfoList.ContainsKey(item.Key)) _fileInfoList.Remove(item.Key);
                             _fileInfoList.Add(item.Key, item.Value);
                         }
 
                     if (frm.BarcodeDictionary?.Any() == true)
                         foreach (var item in frm.BarcodeDictionary)
                         {
-                            _barcodeList.TryGetValue(item.Key, out var key);
-                            if (key != null) _barcodeList.Remove(item.Key);
+                            if (_barcodeList.ContainsKey(item.Key)) _barcodeList.Remove(item.Key);
                             _barcodeList.Add(item.Key, item.Value);
                         }
 
