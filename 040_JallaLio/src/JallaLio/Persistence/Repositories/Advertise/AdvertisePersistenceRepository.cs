@@ -45,6 +45,7 @@ internal class AdvertisePersistenceRepository : PersistenceRepository<AdvertiseB
                 #region Basic
 
                 destination.Guid = source.Guid;
+                destination.Status = source.Status;
 
 
                 #endregion
@@ -92,6 +93,7 @@ internal class AdvertisePersistenceRepository : PersistenceRepository<AdvertiseB
                 destination.ContextGuid = contextGuid;
 
                 destination.Guid = source.Guid;
+                destination.Status = source.Status;
 
 
                 #endregion
