@@ -129,6 +129,7 @@ internal class DepartmentCategoryPersistenceRepository : PersistenceRepository<D
                 destination ??= new Accdb.DepartmentCategory();
 
                 destination.Guid = source.Guid;
+                destination.Status = source.Status;
                 destination.Modified = source.Modified;
                 // DepartmentGuid is the key that GetAllAsync filters on, so it must be copied in
                 // both directions.
@@ -160,6 +161,7 @@ internal class DepartmentCategoryPersistenceRepository : PersistenceRepository<D
                 destination ??= new DepartmentCategoryBusiness(contextGuid);
                 destination.ContextGuid = contextGuid;
                 destination.Guid = source.Guid;
+                destination.Status = source.Status;
                 destination.Modified = source.Modified;
                 destination.DepartmentGuid = source.DepartmentGuid;
                 destination.FirstLevel = source.FirstLevel;
