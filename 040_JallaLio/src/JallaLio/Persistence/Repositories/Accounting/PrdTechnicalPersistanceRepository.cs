@@ -79,8 +79,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         destination = null;
                         return Task.FromResult(destination);
                     }
-                    // An existing entity is updated in place, which keeps a tracked row tracked;
-                    // Status is not copied here.
+                    // An existing entity is updated in place, which keeps a tracked row tracked.
                     destination ??= new PrdTechnical();
                     #region Mapping
                     destination.Code = source.Code;
@@ -88,6 +87,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     destination.TechnicalType = source.TechnicalType;
                     destination.ProductGuid = source.ProductGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     #endregion
                 }
@@ -129,6 +129,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     destination.TechnicalType = source.TechnicalType;
                     destination.ProductGuid = source.ProductGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     #endregion
                 }
