@@ -288,6 +288,7 @@ internal class TicketPersistenceRepository : PersistenceSyncRepository<TicketBus
 
 
                 destination.Guid = source.Guid;
+                destination.Status = source.Status;
                 destination.SourceType = source.SourceType;
                 destination.Source = source.Source;
                 destination.Title = source.Title;
@@ -337,6 +338,7 @@ internal class TicketPersistenceRepository : PersistenceSyncRepository<TicketBus
 
                 destination.ContextGuid = contextGuid;
                 destination.Guid = source.Guid;
+                destination.Status = source.Status;
                 destination.SourceType = source.SourceType;
                 destination.Source = source.Source;
                 destination.Title = source.Title;
