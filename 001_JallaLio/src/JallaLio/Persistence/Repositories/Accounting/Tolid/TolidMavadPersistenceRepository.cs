@@ -247,9 +247,7 @@ internal class TolidMavadPersistenceRepository : PersistenceMasterRepository<Tol
                 destination ??= new TolidMavadBusiness(contextGuid);
 
                 destination.Guid = source.Guid;
-                // Modified is always set to the current local time, so it never carries the stored
-                // value.
-                destination.Modified = DateTime.Now;
+                destination.Modified = source.Modified;
                 destination.MasterGuid = source.MasterGuid;
                 // Product and depot go through async setters on the business object, not plain
                 // assignment like the other fields.
