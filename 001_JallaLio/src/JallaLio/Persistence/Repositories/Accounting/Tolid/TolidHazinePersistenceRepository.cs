@@ -187,9 +187,9 @@ internal class TolidHazinePersistenceRepository : PersistenceMasterRepository<To
                     destination = new TolidHazineBusiness(contextGuid);
 
                 destination.Guid = source.Guid;
-                // Modified is stamped with the local time on every map, in both directions, so it
-                // records when the line was last mapped, not when the stored row last changed.
-                destination.Modified = DateTime.Now;
+                // Modified is copied from the stored row when loading; it is stamped with the local
+                // time only when writing.
+                destination.Modified = source.Modified;
                 destination.MasterGuid = source.MasterGuid;
                 await destination.SetMoeinGuidAsync(EnSystem.Acc, source.MoeinGuid, tranName, token).ConfigureAwait(false);
                 // A null stored TafsilGuid is passed on as Guid.Empty, because the setter takes a
