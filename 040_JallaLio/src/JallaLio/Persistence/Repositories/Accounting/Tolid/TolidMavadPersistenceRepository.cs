@@ -77,9 +77,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.Tolid
                     // Reuses the given destination or creates one bound to contextGuid.
                     destination ??= new EntityCache.Business.Accounting.Tolid.TolidMavadBusiness(contextGuid);
                     destination.Guid = source.Guid;
-                    // Modified is set to the current local time on every load, not copied from the
-                    // record.
-                    destination.Modified = DateTime.Now;
+                    // Modified is copied from the stored record when loading; it is set to the
+                    // time of mapping only when writing back to the database.
+                    destination.Modified = source.Modified;
                     destination.MasterGuid = source.MasterGuid;
                     // Product is set before warehouse and both before the plain fields; each
                     // awaited call gets EnSystem.Accounting and the same tranName. If either
