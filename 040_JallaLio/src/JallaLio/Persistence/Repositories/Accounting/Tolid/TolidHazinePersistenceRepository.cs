@@ -75,9 +75,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.Tolid
                     // created only when none is given, bound to contextGuid.
                     destination ??= new EntityCache.Business.Accounting.Tolid.TolidHazineBusiness(contextGuid);
                     destination.Guid = source.Guid;
-                    // Modified takes the local time of this mapping, not the stored value, so
-                    // every load or save restamps the row.
-                    destination.Modified = DateTime.Now;
+                    // Modified is copied from the stored record when loading; it is set to the
+                    // time of mapping only when writing back to the database.
+                    destination.Modified = source.Modified;
                     destination.MasterGuid = source.MasterGuid;
                     destination.MoeinGuid = source.MoeinGuid;
                     destination.TafsilGuid = source.TafsilGuid;
