@@ -55,6 +55,7 @@ namespace JallaLio.Model
             catch (Exception e)
             {
                 Log.Error(e, "");
+                throw;
             }
         }
 
