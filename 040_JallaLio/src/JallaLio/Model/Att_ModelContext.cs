@@ -47,6 +47,7 @@ namespace JallaLio.Model
             catch (Exception e)
             {
                 Log.Error(e, "");
+                throw;
             }
         }
 
