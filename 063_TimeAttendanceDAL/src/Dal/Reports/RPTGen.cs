@@ -230,20 +230,15 @@ namespace TimeAttendanceDAL.Dal.Reports
 
             if (string.IsNullOrEmpty(sql.Trim())) return ret;
 
-            // The list holds the same " go\r\n" separator three times, so only "go" at a line end
-            // splits; a "go" followed by other text or at the very end of the script stays in the
-            // query.
-            var separators = new string[] { "go\r\n", " go\r\n", " go\r\n", " go\r\n" };           
-            // Case variants are folded to lower case first so the separators match; this also
-            // lowercases those letters inside identifiers or strings, such as "GOOD" becoming
-            // "good".
-            sql = sql.Replace("GO", "go").Replace("Go", "go").Replace("gO", "go");
-           
-            // Empty pieces are dropped, so two separators in a row yield no empty query and no
-            // empty table.
-            string[] sqls = sql.Split(separators, StringSplitOptions.RemoveEmptyEntries);
+            // The text is split on lines holding only GO, in any case, with optional spaces or
+            // tabs around it; the rest of the text is left as it is.
+            string[] sqls = System.Text.RegularExpressions.Regex.Split(sql, @"^[ \t]*go[ \t]*\r?$",
+                System.Text.RegularExpressions.RegexOptions.Multiline | System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             foreach (var item in sqls)
             {             
+                // Blank pieces are dropped, so two separators in a row yield no empty query and no
+                // empty table.
+                if (string.IsNullOrWhiteSpace(item)) continue;
                 // Each batch has "×" turned back into "*" before it is run.
                 ret.Add(item.FixString().Replace("×", "*"));
             }
