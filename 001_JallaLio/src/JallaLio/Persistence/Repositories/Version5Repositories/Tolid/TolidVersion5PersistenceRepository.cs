@@ -168,7 +168,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                         // re-pointed the way product serials are.
                         if (!res.HasError && serList != null && serList.Any())
                         {
-                            await _serialRepo.SaveRangeAsync(serList, token, tranName).ConfigureAwait(false);
+                            res.AddReturnedValue(await _serialRepo.SaveRangeAsync(serList, token, tranName).ConfigureAwait(false));
                         }
                     }
                 }
@@ -198,7 +198,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                             // rows.
                             foreach (var sd in q.SerialStr.SelectMany(s => s.DetList))
                                 sd.DetailGuid = a.Guid;
-                            await _serialRepo.SaveRangeAsync(q.SerialStr, token, tranName).ConfigureAwait(false);
+                            res.AddReturnedValue(await _serialRepo.SaveRangeAsync(q.SerialStr, token, tranName).ConfigureAwait(false));
                         }
                     }
                 }
