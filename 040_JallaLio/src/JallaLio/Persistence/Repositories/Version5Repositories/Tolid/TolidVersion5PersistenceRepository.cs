@@ -154,7 +154,7 @@ internal class TolidVersion5PersistenceRepository : ITolidRepository
                 // x is not null and the mapped rows saved without error, so the serials of all
                 // materials are saved in one call.
                 if (!r.HasError && x != null && x.Any())
-                    await _serialRepo.SaveRangeAsync(x, tryCount, token, tranName);
+                    r.AddReturnedValue(await _serialRepo.SaveRangeAsync(x, tryCount, token, tranName));
             }
 
 
