@@ -162,7 +162,7 @@ namespace JallaLio.Persistence.Repositories.Global
                         {
                             foreach (Guid id in toDelete)
                             {
-                                await _detRepo.RemoveAsync(id, token, tranName).ConfigureAwait(false);
+                                ret.AddReturnedValue(await _detRepo.RemoveAsync(id, token, tranName).ConfigureAwait(false));
                             }
                         }
                     }
