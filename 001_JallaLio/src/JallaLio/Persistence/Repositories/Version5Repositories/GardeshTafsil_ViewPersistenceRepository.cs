@@ -350,6 +350,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories
                 WebErrorLog.Instance.StartLog(ex, $"sp_VSanadDetail_Insert ");
                 res.AddReturnedValue(ex);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await dbcontext.DisposeAsync("SaveRangeAsync").ConfigureAwait(false);
+                }
+            }
             return res;
         }
 
@@ -417,6 +424,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories
             {
                 ret.AddReturnedValue(ex);
                 WebErrorLog.Instance.StartLog(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await dbcontext.DisposeAsync("RemoveAutoArticlesAsync").ConfigureAwait(false);
+                }
             }
             return ret;
         }
