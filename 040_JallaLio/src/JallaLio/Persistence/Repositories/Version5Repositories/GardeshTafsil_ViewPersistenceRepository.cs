@@ -339,6 +339,13 @@ internal class GardeshTafsil_ViewPersistenceRepository : PersistenceRepository<G
             WebErrorLog.Instance.StartLog(ex, "sp_VSanadDetail_Insert ");
             res.AddReturnedValue(ex);
         }
+        finally
+        {
+            if (string.IsNullOrEmpty(tranName))
+            {
+                await context.DisposeAsync();
+            }
+        }
         return res;
     }
 
@@ -408,6 +415,13 @@ internal class GardeshTafsil_ViewPersistenceRepository : PersistenceRepository<G
             // Failures are returned in the result, not thrown.
             ret.AddReturnedValue(ex);
             Log.Error(ex, "");
+        }
+        finally
+        {
+            if (string.IsNullOrEmpty(tranName))
+            {
+                await context.DisposeAsync();
+            }
         }
 
         return ret;
