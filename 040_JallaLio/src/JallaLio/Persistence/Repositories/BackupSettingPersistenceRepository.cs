@@ -62,7 +62,7 @@ namespace JallaLio.Persistence.Repositories
           // Gets the context bound to this transaction name, waiting up to 60000 (milliseconds, by
           // the argument's apparent use) for it.
           var conect = await dbContext.GetContextAsync(tranName, 60000);
-          var dbcontext = (Acc_ModelContext)conect;
+          var dbcontext = (Global_ModelContext)conect;
           // Mapping passes no destination, so a new BackupSettings entity is built from the
           // business item each time.
           BackupSettings OnlineStaticIPS = await MapToDatabase.MapAsync(ContextGuid, item, null, tranName, token);
