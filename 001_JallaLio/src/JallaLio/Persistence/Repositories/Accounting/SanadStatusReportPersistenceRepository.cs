@@ -33,7 +33,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 const string strCommand = "select * from View_SanadStatusReport_ErrorTime";
                 var list = new List<SanadStatusReportErrorTimeModel>();
                 // No parameters are passed, so the whole view is returned with no filter.
-                using (var dr = await c.ExecuteReaderAsync(strCommand, null, tranName, token).ConfigureAwait(false))
+                using (var dr = await c.ExecuteReaderAsync(strCommand, null, tranName, token, System.Data.CommandType.Text).ConfigureAwait(false))
                 {
                     while (await dr.ReadAsync(token).ConfigureAwait(false))
                     {
