@@ -163,7 +163,7 @@ internal class StimulQueryPersistenceRepository : PersistenceRepository<EntityCa
         try
         {
             // Removes every row, so numbering from GetNextRefrenced restarts at 1 afterwards.
-            res.AddReturnedValue(await dbc.ExecuteNoneQueryAsync("Truncate Table StimulQuery", null, tranName, token).ConfigureAwait(false));
+            res.AddReturnedValue(await dbc.ExecuteNoneQueryAsync("Truncate Table StimulQuery", null, tranName, token, commandType: System.Data.CommandType.Text).ConfigureAwait(false));
             return res;
         }
         catch (OperationCanceledException)
