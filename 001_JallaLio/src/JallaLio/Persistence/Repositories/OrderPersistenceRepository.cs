@@ -173,7 +173,7 @@ namespace JallaLio.Persistence.Repositories
                 // never thrown, so callers must inspect it. The context is not disposed here, so
                 // when tranName is empty, disposal depends on GetContextAsync and
                 // ExecuteNoneQueryAsync.
-                res.AddReturnedValue(await context.ExecuteNoneQueryAsync(sql, par, tranName, token).ConfigureAwait(false));
+                res.AddReturnedValue(await context.ExecuteNoneQueryAsync(sql, par, tranName, token, "", CommandType.Text).ConfigureAwait(false));
             }
             catch (OperationCanceledException)
             {
@@ -393,7 +393,7 @@ namespace JallaLio.Persistence.Repositories
                     new SqlParameter("@KardexAffective", kardexAffective),
                     new SqlParameter("@FactorType", (short)factorType)
                 };
-                res.AddReturnedValue(await context.ExecuteNoneQueryAsync(sql, par, tranName, token).ConfigureAwait(false));
+                res.AddReturnedValue(await context.ExecuteNoneQueryAsync(sql, par, tranName, token, "", CommandType.Text).ConfigureAwait(false));
             }
             catch (OperationCanceledException)
             {
