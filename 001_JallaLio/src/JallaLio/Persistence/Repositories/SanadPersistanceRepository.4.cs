@@ -34,7 +34,7 @@ on Acc_ViewSanadDetail.SanadNo=Acc_Sanad.SanadNo where Acc_ViewSanadDetail.Guid 
                 // A timeout of 60000 is passed because this delete runs across the whole voucher
                 // table.
                 context = await dbContext.GetContextAsync(tranName, 60000).ConfigureAwait(false);
-                res.AddReturnedValue(await context.ExecuteNoneQueryAsync(query, null, tranName, token).ConfigureAwait(false));
+                res.AddReturnedValue(await context.ExecuteNoneQueryAsync(query, null, tranName, token, "", CommandType.Text).ConfigureAwait(false));
                 // The cache transaction step is skipped when the delete failed, so it runs only
                 // after the database call succeeded.
                 if (res.HasError) return res;
