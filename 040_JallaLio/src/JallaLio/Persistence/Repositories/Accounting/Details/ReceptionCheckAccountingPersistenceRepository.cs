@@ -39,7 +39,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
 	        // belong to that transaction; with no name the read is lock-free in effect and nothing
 	        // is written.
 	        if (!String.IsNullOrEmpty(tranName))
-                await context.ExecuteNoneQueryAsync($"update Acc_ReceptionCheck set modified=getdate() where Guid='{guid}'", null, tranName, token);
+                await context.ExecuteNoneQueryAsync($"update Acc_ReceptionCheck set modified=getdate() where Guid='{guid}'", null, tranName, token, commandType: CommandType.Text);
 
 
 			if (entities!=null)
