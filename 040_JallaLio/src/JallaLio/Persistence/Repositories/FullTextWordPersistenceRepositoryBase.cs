@@ -174,7 +174,7 @@ namespace JallaLio.Persistence.Repositories
                 await TruncateTempWordsAsync(token, tranName);
                 token.ThrowIfCancellationRequested();
                 line = 12;
-                (await currentContext.ExecuteNoneQueryAsync(query, null,tranName,token))
+                (await currentContext.ExecuteNoneQueryAsync(query, null,tranName,token, commandType: CommandType.Text))
                     .throwExceptionIfError();
 
                 token.ThrowIfCancellationRequested();
@@ -182,7 +182,7 @@ namespace JallaLio.Persistence.Repositories
                 // made by the server's equality on Word, so a stored spelling may differ from the
                 // requested one, which is why both columns are read.
                 await using var reader= await currentContext.ExecuteReaderAsync("select Acc_FullTextWords.id,\r\n       Acc_FullTextWords.Word,\r\n       temp.word as tempWord\r\nfrom \r\n(\r\n      SELECT distinct [Word]\r\n  FROM [Acc_FullTextWords_temp]\r\n    ) as  temp \r\n   inner join Acc_FullTextWords on \r\n   temp.word=Acc_FullTextWords.Word", 
-                      null,tranName,token);
+                      null,tranName,token, CommandType.Text);
 
                 line = 13;
                 var existsKeys = new List<FullTextWordBusiness>();
@@ -203,7 +203,7 @@ namespace JallaLio.Persistence.Repositories
                         Log.Error("این خطا منطقا باید رفع شده باشه و برای داده های قدیمی کاربران یکبار میخوره و باید اصلاح بشه\r\n"+
                             $"word on database:{wordOnDatabase} indexed for word for indexing:{wordForIndexing}. but this tow words are not as same as others.");
                         await currentContext.ExecuteNoneQueryAsync(
-                            $"update Acc_FullTextWords set word=N'{wordForIndexing.Replace("'", "''")}' where id={id}", null, tranName);
+                            $"update Acc_FullTextWords set word=N'{wordForIndexing.Replace("'", "''")}' where id={id}", null, tranName, commandType: CommandType.Text);
                     }
                     
                     // The requested spelling is kept, not the stored one, so callers get back keys
@@ -343,7 +343,7 @@ namespace JallaLio.Persistence.Repositories
 
                 token.ThrowIfCancellationRequested();
                 (await currentContext.ExecuteNoneQueryAsync($"delete from Acc_FullTextWords_temp", null, token: token,
-                    tranName: tranName)).throwExceptionIfError();
+                    tranName: tranName, commandType: CommandType.Text)).throwExceptionIfError();
             }
             catch (Exception exp)
             {
