@@ -75,14 +75,13 @@ namespace JallaLio.Persistence.Repositories
             {
                 Acc_ModelContext dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
                 // The Guid is formatted upper-case, for example 'A1B2...'. The command is passed
-                // with CommandType.StoredProcedure and a 30 second timeout, and its behaviour
-                // depends on how ExecuteNoneQueryAsync handles those arguments.
+                // as text with a 30 second timeout.
                 await dbcontext.ExecuteNoneQueryAsync($"delete from Acc_Gps where Guid='{guid.ToString().ToUpper()}'"
                     , null
                     , tranName
                     , token
                     , ""
-                    , CommandType.StoredProcedure
+                    , CommandType.Text
                     , 30);
             }
             catch (Exception e)
@@ -116,7 +115,7 @@ namespace JallaLio.Persistence.Repositories
                        , tranName
                        , token
                        , ""
-                       , CommandType.StoredProcedure
+                       , CommandType.Text
                        , 30);
                 }
             }
