@@ -993,7 +993,7 @@ namespace JallaLio.Persistence.Repositories
                 var idx = await EntityCache.Business.Global.StimulQueryBusiness.SaveAsync(ContextGuid, productGuids, default, "");
                 idx.throwExceptionIfError();
                 string command = $"Delete from Acc_Barcode Where PrdGuid in (Select Guid From StimulQuery where RefrencedId={idx.value})";
-                ret.AddReturnedValue(await context.ExecuteNoneQueryAsync(command, null, tranName, token));
+                ret.AddReturnedValue(await context.ExecuteNoneQueryAsync(command, null, tranName, token, commandType: System.Data.CommandType.Text));
                 token.ThrowIfCancellationRequested();
 
                 foreach (var item in dbItems)
@@ -1117,7 +1117,7 @@ namespace JallaLio.Persistence.Repositories
                 ret.throwExceptionIfError();
                 // The enum is written as its short value.
                 string command = $"Update Acc_Product set IndexingType={(short)mode} Where Guid in (Select Guid From StimulQuery where RefrencedId={idx.value})";
-                ret.AddReturnedValue(await context.ExecuteNoneQueryAsync(command, null, tranName, token));
+                ret.AddReturnedValue(await context.ExecuteNoneQueryAsync(command, null, tranName, token, commandType: System.Data.CommandType.Text));
             }
             catch (Exception en)
             {
