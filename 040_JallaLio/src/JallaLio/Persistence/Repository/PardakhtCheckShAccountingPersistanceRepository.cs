@@ -124,7 +124,7 @@ namespace JallaLio.Persistence.Repository
                 {
                     // Touches Modified only inside a caller's transaction, so the write joins that
                     // transaction.
-                    await context.ExecuteNoneQueryAsync($"update Acc_PardakhtCheckSh set modified=getdate() where Guid='{guid}'", null, tranName, token);
+                    await context.ExecuteNoneQueryAsync($"update Acc_PardakhtCheckSh set modified=getdate() where Guid='{guid}'", null, tranName, token, commandType: CommandType.Text);
                 }
 
                 return recordDb == null ? null : await MapFromDatabase.MapAsync(ContextGuid, recordDb, tranName: tranName, token: token);
