@@ -37,9 +37,9 @@ namespace AccountingUi.factor.Sell
         {
             try
             {
+                _strTafsil = null;
                 // The id is kept only if the customer was found and the totals computed. Otherwise
                 // it is reset to Guid.Empty.
-                _strTafsil = null;
                 if (await CalcuteAsync(value, token))
                 {
                     _TafsilGuid = value;
