@@ -59,8 +59,6 @@ namespace AccountingUi.Products.Product.SubForms
                 else
                 {
                     var ret = new List<FileInfoBusiness>();
-                    // The list is cached only after all queries complete. If a query fails or is
-                    // cancelled, nothing is cached and later calls query again.
 
                     // add product image
                     var lstImages = await FileInfoBusiness.GetAsync(this.ContextGuid, this.Product.Guid, FileManagement_Parts.ProductPic, token);
@@ -89,6 +87,8 @@ namespace AccountingUi.Products.Product.SubForms
                         }
                     }
 
+                    // The list is cached only after all queries complete. If a query fails or is
+                    // cancelled, nothing is cached and later calls query again.
                     this.FileInfoDictionary[Product.Guid] = ret;
                     return ret;
                 }
