@@ -341,7 +341,6 @@ namespace AccountingUi.Products.Product
                             // Dictionary.Add throws on an existing key, so an existing entry is
                             // removed first. The latest editor result for a product replaces any
                             // earlier one.
-                            _technicalList.TryGetValue(item.Key, out var key);
                             if (_technicalList.ContainsKey(item.Key)) _technicalList.Remove(item.Key);
                             _technicalList.Add(item.Key, item.Value);
                         }
