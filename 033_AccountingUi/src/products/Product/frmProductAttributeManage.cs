@@ -1198,8 +1198,8 @@ namespace AccountingUi.Products.Product
         }
 
         /// <summary>
-        /// Without unsaved changes, a non-empty search box is cleared. Otherwise the prompt
-        /// appears only when there are unsaved changes, btnOk is enabled and the grid has rows.
+        /// Without unsaved changes, a non-empty search box is cleared. The prompt appears only
+        /// when there are unsaved changes, btnOk is enabled and the grid has rows.
         /// </summary>
         private void frmProductAttributeSelect_FormClosing(object sender, FormClosingEventArgs e)
         {
