@@ -141,22 +141,19 @@ internal class TafsilNumberPersistenceRepositoryV6 :
             var dbContext = await this.dbContext.GetContextAsync(tranName,
                                                                  methodName: nameof(RemoveAsync));
             var db = (Acc_ModelContext)dbContext;
-            var items = new List<TafsilNumberBusiness>();
-            var rows = new List<TafsilNumber>();
+            var items = new List<TafsilNumber>();
             foreach (var item in tafsilGuids)
             {
                 // Every row per guid is picked, so a guid with several numbers loses all of them,
                 // as in the single-guid overload below.
-                var found = await db.TafsilNumber.Where(w => w.TafsilGuid == item).ToListAsync(token);
-                rows.AddRange(found);
-                items.AddRange(await MapFromDatabase.MapListAsync(ContextGuid, found, token: token, tranName: tranName));
+                items.AddRange(await db.TafsilNumber.Where(w => w.TafsilGuid == item).ToListAsync(token));
             }
 
             // Nothing matched, so an empty result is returned and no remove is issued.
             if (items.Count <= 0)
                 return ret;
             // The rows loaded above are passed to RemoveRange directly.
-            db.TafsilNumber?.RemoveRange(rows);
+            db.TafsilNumber?.RemoveRange(items);
         }
         catch (Exception ex)
         {
