@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlTypes;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 
@@ -249,7 +248,7 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Acc_ReportGenerator",
                 type: "datetime",
                 nullable: false,
-                defaultValue: SqlDateTime.MinValue.Value);
+                defaultValue: new DateTime(1753, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
 
             migrationBuilder.AddColumn<DateTime>(
                 name: "DateM1",
@@ -257,7 +256,7 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Acc_ReportGenerator",
                 type: "datetime",
                 nullable: false,
-                defaultValue: SqlDateTime.MinValue.Value);
+                defaultValue: new DateTime(1753, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
 
             migrationBuilder.AddColumn<DateTime>(
                 name: "DateM2",
@@ -265,7 +264,7 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Acc_ReportGenerator",
                 type: "datetime",
                 nullable: false,
-                defaultValue: SqlDateTime.MinValue.Value);
+                defaultValue: new DateTime(1753, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
 
             migrationBuilder.AddColumn<string>(
                 name: "Desc",
