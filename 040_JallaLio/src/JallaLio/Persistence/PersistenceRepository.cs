@@ -138,8 +138,8 @@ namespace JallaLio.Persistence
                 line=2;
                 foreach (var item in items)
                 {
-                    // A null entry stops the loop and returns ret with only the items before it;
-                    // those earlier rows stay pending in the context and are not rolled back here.
+                    // A null entry stops the loop and returns ret with an error; the items before
+                    // it stay pending in the context and are not rolled back here.
                     if (item == null)
                     {
                         WebErrorLog.ErrorLogInstance.StartLog($"this is user log/item of list is null!");
