@@ -135,10 +135,10 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
             using var monitor = new JaegerMonitor(nameof(UpdateServerStatusAsync));
             // ret starts empty and only collects an error if the update throws.
             var ret = new BusinessLayer.ReturnedSaveFuncInfo();
-            Acc_ModelContext DbContext = null;
+            BaseModelContext DbContext = null;
             try
             {
-                DbContext = (Acc_ModelContext)(await dbContext.GetContextAsync(tranName, 60000, nameof(UpdateServerStatusAsync)));
+                DbContext = (await dbContext.GetContextAsync(tranName, 60000, nameof(UpdateServerStatusAsync)));
                 // The update is skipped when ServerStatus already equals the new value, so
                 // repeating a status leaves modified unchanged. {0} and {1} are bound as SQL
                 // parameters from the list, and status is cast to short to match the column.
