@@ -53,7 +53,7 @@ internal class DivarCityPersistenceRepository : PersistenceRepository<DivarCityB
             // table has no Status column.
             IQueryable<Accdb.DivarCity>? query = entity.DivarCity;
             if (query != null && !string.IsNullOrWhiteSpace(search))
-                query = query.Where(c => c.CityName != null && c.CityName.Contains(search));
+                query = query.Where(c => c.CityName.Contains(search));
             return await this.MapFromDatabase.MapListAsync(this.ContextGuid, query == null ? null : await query.ToListAsync(token));
         }
         catch (OperationCanceledException)
