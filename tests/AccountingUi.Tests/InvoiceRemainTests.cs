@@ -29,22 +29,14 @@ namespace AccountingUi.Tests
             cash.SetPrice(EnSystem.Accounting, 400);
             pardakht.AddToDetList(cash, EnSystem.Accounting);
             order.SetPardakht(pardakht);
-            var previous = SynchronizationContext.Current;
 
             using var window = new FRM_Factor(new CashierBusiness(cache.ContextGuid), cache.ContextGuid, order);
             var remain = (TextBoxFa)typeof(FRM_Factor).GetField("TXTMandeSum", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
-            try
-            {
-                SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
-                window.Show();
-                WaitFor(() => remain.Text != "");
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
+            window.Show();
+            WaitFor(() => remain.Text != "");
 
-                Assert.Equal(600, remain.Value);
-            }
-            finally
-            {
-                SynchronizationContext.SetSynchronizationContext(previous);
-            }
+            Assert.Equal(600, remain.Value);
         }
     }
 }
