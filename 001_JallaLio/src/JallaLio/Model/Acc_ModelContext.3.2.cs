@@ -13,8 +13,7 @@ namespace JallaLio.Model
         public virtual DbSet<CustomerRole> CustomerRole { get; set; }
 
         /// <summary>
-        /// Exceptions are logged and rethrown, so a failure never leaves the later steps in this
-        /// method silently unapplied.
+        /// Exceptions are logged and rethrown.
         /// </summary>
         public void OnModelCreatingCustomer(ModelBuilder modelBuilder)
         {
