@@ -396,7 +396,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                     var r = q.AsEnumerable();
                     token.ThrowIfCancellationRequested();
 
-                    // Enumerable.Reverse returns a new sequence, so it is kept: r goes oldest first.
+                    // The latest calls are returned oldest first.
                     r = r.Reverse();
 
                     token.ThrowIfCancellationRequested();
