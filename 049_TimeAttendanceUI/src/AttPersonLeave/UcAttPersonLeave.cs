@@ -162,41 +162,41 @@ public partial class UcAttPersonLeave : UserControl
                 return;
             // Filtering always starts again from the full cached list, so one filter never narrows
             // the result of an earlier search.
-            _filteredList = _list;
+            IEnumerable<AttPersonLeaveBusiness> filteredList = _list;
 
             var toDate = DateBoxTo.MiladiDate.Date;
             var fromDate = DateBoxFrom.MiladiDate.Date;
 
             // The date range is compared by calendar day and includes both ends. A request made
             // any time on the "to" day is kept.
-            _filteredList = _filteredList?.Where(p => p.RequestDate.Date >= fromDate && p.RequestDate.Date <= toDate);
+            filteredList = filteredList?.Where(p => p.RequestDate.Date >= fromDate && p.RequestDate.Date <= toDate);
 
             // An empty status list means no status box is ticked, and in that case no status
             // filter is applied at all.
             if (statusList?.Any() == true)
-                _filteredList =
-                    _filteredList?.Where(x => statusList.Contains(x.LeaveStatus));
+                filteredList =
+                    filteredList?.Where(x => statusList.Contains(x.LeaveStatus));
 
             // The type filter applies only when exactly one of Daily and Hourly is ticked. With
             // both ticked, or neither, every type passes.
             if (ChbHourly.Checked == false && ChbDaily.Checked == true)
-                _filteredList = _filteredList?.Where(p => p.Type != EnPersonLeaveType.Hourly);
+                filteredList = filteredList?.Where(p => p.Type != EnPersonLeaveType.Hourly);
 
             if (ChbDaily.Checked == false && ChbHourly.Checked == true)
-                _filteredList = _filteredList?.Where(p => p.Type != EnPersonLeaveType.Daily);
+                filteredList = filteredList?.Where(p => p.Type != EnPersonLeaveType.Daily);
 
             if (rbtnLeave.Checked)
-                _filteredList = _filteredList?.Where(q => q.Quiddity == EnPersonLeaveQuiddity.Leave);
+                filteredList = filteredList?.Where(q => q.Quiddity == EnPersonLeaveQuiddity.Leave);
 
             if (rbtnOverTime.Checked)
-                _filteredList = _filteredList?.Where(q => q.Quiddity == EnPersonLeaveQuiddity.OverTime);
+                filteredList = filteredList?.Where(q => q.Quiddity == EnPersonLeaveQuiddity.OverTime);
 
             if (rbtnMission.Checked)
-                _filteredList = _filteredList?.Where(q => q.Quiddity == EnPersonLeaveQuiddity.Mission);
+                filteredList = filteredList?.Where(q => q.Quiddity == EnPersonLeaveQuiddity.Mission);
 
             // Names must be filled in before the text search, because the search matches against
             // FullName. A person who cannot be found is shown, and searched for, as "نامشخص".
-            foreach (var item in _filteredList)
+            foreach (var item in filteredList)
             {
                 if (IsDisposed || token.IsCancellationRequested)
                     return;
@@ -215,10 +215,10 @@ public partial class UcAttPersonLeave : UserControl
                 // Every word must appear in the name, so the words act as an AND filter. ToList
                 // fixes each step's result so the loop variable is captured per word.
                 foreach (string item in words)
-                    _filteredList = _filteredList.Where(p => p.FullName.Contains(item)).ToList();
+                    filteredList = filteredList.Where(p => p.FullName.Contains(item)).ToList();
             }
 
-            foreach (var item in _filteredList)
+            foreach (var item in filteredList)
             {
                 if (item.Type != EnPersonLeaveType.Daily)
                     continue;
@@ -278,6 +278,7 @@ public partial class UcAttPersonLeave : UserControl
                 {
                     if (IsDisposed || token.IsCancellationRequested)
                         return;
+                    _filteredList = filteredList;
                     var tmp = BindingSourceAttPersonLeaveBusiness;
                     // Rows are shown newest request first. The binding source receives a new list
                     // on every search, so the current row and its ticks follow the new objects.
