@@ -49,9 +49,7 @@ namespace AccountingUi.Moghayerat.Manager
                     }
                     else if (!failed)
                     {
-                        // Like the other checks, this one shows its form with
-                        // ReturnedState.AtLeastOneTransaction. The short value
-                        // 1 is the same in every check.
+                        // The short value 1 is the same in every check.
                         ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
                           new frmMoghayerat30(holder.ContextGuid, data, holder.Access),
                           1, ReturnedState.AtLeastOneTransaction));
