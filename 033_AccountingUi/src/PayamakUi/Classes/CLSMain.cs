@@ -103,7 +103,7 @@ namespace PayamakUi.Classes
             try
             {
                 var instance = PayamakClientHubInstances.GetInstance(contextGuid);
-                // CountAsync is not awaited here, so the call blocks until the count is ready.
+                // CountAsync is waited on synchronously, so the call blocks until the count is ready.
                 return  "(" + instance.SmsSent.CountAsync(token).GetAwaiter().GetResult().value.ToString() + ")";
             }
             catch (Exception ex)
