@@ -385,7 +385,6 @@ namespace AccountingUi.SarNakh
 
             try
             {
-
                 btnSabt.Enabled = false;
 
                 CurrentObject.FullName = txtName.Text;
