@@ -341,28 +341,28 @@ namespace AccountingUi.Products.Product
                             // Dictionary.Add throws on an existing key, so an existing entry is
                             // removed first. The latest editor result for a product replaces any
                             // earlier one.
-                            if (_technicalList.ContainsKey(item.Key)) _technicalList.Remove(item.Key);
+                            _technicalList.Remove(item.Key);
                             _technicalList.Add(item.Key, item.Value);
                         }
 
                     if (frm.AnbarRelationDictionary?.Any() == true)
                         foreach (var item in frm.AnbarRelationDictionary)
                         {
-                            if (_anbarRelationList.ContainsKey(item.Key)) _anbarRelationList.Remove(item.Key);
+                            _anbarRelationList.Remove(item.Key);
                             _anbarRelationList.Add(item.Key, item.Value);
                         }
 
                     if (frm.FileInfoDictionary?.Any() == true)
                         foreach (var item in frm.FileInfoDictionary)
                         {
-                            if (_fileInfoList.ContainsKey(item.Key)) _fileInfoList.Remove(item.Key);
+                            _fileInfoList.Remove(item.Key);
                             _fileInfoList.Add(item.Key, item.Value);
                         }
 
                     if (frm.BarcodeDictionary?.Any() == true)
                         foreach (var item in frm.BarcodeDictionary)
                         {
-                            if (_barcodeList.ContainsKey(item.Key)) _barcodeList.Remove(item.Key);
+                            _barcodeList.Remove(item.Key);
                             _barcodeList.Add(item.Key, item.Value);
                         }
 
