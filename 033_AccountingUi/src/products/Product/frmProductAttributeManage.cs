@@ -347,10 +347,7 @@ namespace AccountingUi.Products.Product
                     {
                         foreach (var item in frm.TechnicalDictionary)
                         {
-                            if (_technicalList.ContainsKey(item.Key))
-                            {
-                                _technicalList.Remove(item.Key);
-                            }
+                            _technicalList.Remove(item.Key);
 
                             _technicalList.Add(item.Key, item.Value);
                         }
@@ -360,10 +357,7 @@ namespace AccountingUi.Products.Product
                     {
                         foreach (var item in frm.AnbarRelationDictionary)
                         {
-                            if (_anbarRelationList.ContainsKey(item.Key))
-                            {
-                                _anbarRelationList.Remove(item.Key);
-                            }
+                            _anbarRelationList.Remove(item.Key);
 
                             _anbarRelationList.Add(item.Key, item.Value);
                         }
@@ -373,10 +367,7 @@ namespace AccountingUi.Products.Product
                     {
                         foreach (var item in frm.FileInfoDictionary)
                         {
-                            if (_fileInfoList.ContainsKey(item.Key))
-                            {
-                                _fileInfoList.Remove(item.Key);
-                            }
+                            _fileInfoList.Remove(item.Key);
 
                             _fileInfoList.Add(item.Key, item.Value);
                         }
@@ -386,10 +377,7 @@ namespace AccountingUi.Products.Product
                     {
                         foreach (var item in frm.BarcodeDictionary)
                         {
-                            if (_barcodeList.ContainsKey(item.Key))
-                            {
-                                _barcodeList.Remove(item.Key);
-                            }
+                            _barcodeList.Remove(item.Key);
 
                             _barcodeList.Add(item.Key, item.Value);
                         }
