@@ -152,7 +152,6 @@ internal class TafsilNumberPersistenceRepositoryV6 :
             // Nothing matched, so an empty result is returned and no remove is issued.
             if (items.Count <= 0)
                 return ret;
-            // The rows loaded above are passed to RemoveRange directly.
             db.TafsilNumber?.RemoveRange(items);
         }
         catch (Exception ex)
