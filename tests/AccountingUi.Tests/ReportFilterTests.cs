@@ -23,7 +23,7 @@ namespace AccountingUi.Tests
     /// </summary>
     public class ReportFilterTests
     {
-        internal static T Box<T>(Form form, string name) where T : Control => form.Controls.Find(name, true).OfType<T>().Single();
+        private static T Box<T>(Form form, string name) where T : Control => form.Controls.Find(name, true).OfType<T>().Single();
 
         internal static void Report(Form form, string button = "btnReport")
         {
@@ -78,6 +78,27 @@ namespace AccountingUi.Tests
             Assert.Equal(9, form.Filter.TafsilCodeTo);
             // The moein box was not asked for: hidden, it gives no range.
             Assert.Equal(0, form.Filter.MoeinCodeTo);
+        }
+
+        [Fact]
+        public void A_journal_filter_with_no_dates_and_a_cleared_upper_moein_code_gives_no_dates_and_a_range_from_the_start_code_upward()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            using var form = new frmRoznameFilter(cache.ContextGuid, null, new RoznameFilter { MoeinCodeFrom = 1105, MoeinCodeTo = 1200 }, true);
+            form.Show();
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(form));
+            var moein = Box<UcMoeinNew>(form, "ucMoein");
+            var tafsil = Box<UcTafsilNew>(form, "ucTafsil");
+            WaitFor(() => moein.CodeTo == 1200 && !tafsil.Visible);
+
+            Assert.False(Box<UcDateNew>(form, "ucDateNew1").Visible);
+            moein.Controls.Find("txtCodeTo", true).Single().Text = "";
+            Report(form);
+
+            Assert.Null(form.Filter.DateFrom);
+            Assert.Null(form.Filter.DateTo);
+            Assert.Equal(1105, form.Filter.MoeinCodeFrom);
+            Assert.True(form.Filter.MoeinCodeTo >= 1105);
         }
 
         [Fact]
