@@ -5,9 +5,11 @@ using System.Threading;
 using System.Windows.Forms;
 using AccountingUi.DiscountCoupon.Coupon;
 using AccountingUi.Evaluation;
+using AccountingUi.Products.Product;
 using AccountingUi.Report.Sorthaye_Mali.Rozname;
 using AccountingUi.Report.UC.NewUserControls;
 using AccountingUi.Sell_.Forms.Reservation;
+using EntityCache.Filters;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using PacketParser.Filters.CouponDiscount;
@@ -25,7 +27,7 @@ namespace AccountingUi.Tests
     {
         private static T Box<T>(Form form, string name) where T : Control => form.Controls.Find(name, true).OfType<T>().Single();
 
-        internal static void Report(Form form, string button = "btnReport")
+        private static void Report(Form form, string button = "btnReport")
         {
             Box<FormCustom.UC.UcButtons>(form, button).PerformClick();
             WaitFor(() => !form.Visible);
@@ -99,6 +101,19 @@ namespace AccountingUi.Tests
             Assert.Null(form.Filter.DateTo);
             Assert.Equal(1105, form.Filter.MoeinCodeFrom);
             Assert.True(form.Filter.MoeinCodeTo >= 1105);
+        }
+
+        [Fact]
+        public void The_product_filter_confirmed_unchanged_gives_back_the_creation_date_it_was_opened_with()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            var created = PacketParser.Calendar.ShamsiToMiladi("1402/07/15");
+            using var form = new frmProductFilter(cache.ContextGuid, new ProductCompactFilter { Status = true, CreationDate = created }, EnProductType.Product);
+            form.Show();
+
+            Report(form, "btn_sabt");
+
+            Assert.Equal(created, form.Filter.CreationDate);
         }
 
         [Fact]
