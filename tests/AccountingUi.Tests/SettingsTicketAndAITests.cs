@@ -90,6 +90,18 @@ namespace AccountingUi.Tests
         }
 
         [Fact]
+        public void Saving_the_access_page_before_its_part_list_loaded_keeps_the_stored_access()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            var allowed = Guid.NewGuid();
+            var part = new TicketPartBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), MetaData = new TicketPartMetaData { ValidPartGuidList = new List<Guid> { allowed } } };
+            using var page = new frm03_TicketPartAccess(cache.ContextGuid, part);
+            Run(page.FetchDataAsync(CancellationToken.None));
+
+            Assert.Equal(new[] { allowed }, part.MetaData.ValidPartGuidList);
+        }
+
+        [Fact]
         public void The_received_cheque_panel_opens_the_Sayadi_fields_for_a_Sayadi_cheque_only()
         {
             var cache = Run(LocalStore.OpenAsync());
