@@ -87,7 +87,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Tolid
                     destination.Description = source.Description;
                     destination.Guid = source.Guid;
                     // Modified is copied from the source in both directions, unlike the
-                    // product-export mapper, which stamps the current time.
+                    // product-export mapper, which stamps the current time when saving.
                     destination.Modified = source.Modified;
                     destination.MasterGuid = source.MasterGuid;
                     // The product is set through the async setter in the Acc system; this awaited
