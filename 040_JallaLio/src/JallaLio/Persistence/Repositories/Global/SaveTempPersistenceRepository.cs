@@ -114,16 +114,15 @@ namespace JallaLio.Persistence.Repositories.Global
                     Status = q.Status
                 });
 
-                // The raw update clears Status on every row of the table, not only the filtered
-                // ones. It runs before the projection is read, so a filter on Status = true then
-                // matches nothing and the method returns null.
-                await context.Database.ExecuteSqlRawAsync("Update Global_SaveTemp Set Status = {0}", new List<object>() { false }, cancellationToken: token);
-
                 var act = list?.Any();
                 // A filter that matches no rows returns null as well.
                 if (!act.HasValue || !act.Value)
                     return null;
-                return await list?.ToListAsync(token);
+                var result = await list?.ToListAsync(token);
+                // Every row's Status is cleared once the list is read, so the rows returned keep
+                // the status they had.
+                await context.Database.ExecuteSqlRawAsync("Update Global_SaveTemp Set Status = {0}", new List<object>() { false }, cancellationToken: token);
+                return result;
             }
             catch (Exception exception)
             {
@@ -143,9 +142,9 @@ namespace JallaLio.Persistence.Repositories.Global
             var context = (Global_ModelContext)await dbContext.GetContextAsync(tranName);
             try
             {
-                // Matching rows are only marked with Status false; no rows are deleted, and
-                // nothing here saves the changes, so they take effect only when the context is
-                // saved later.
+                // Matching rows are only marked with Status false; no rows are deleted. Without a
+                // transaction name the changes are saved here; otherwise they take effect only
+                // when the context is saved later.
                 var all = context.SaveTemp.Where(q => q.AsGuid == asGuid && q.AsType == asType);
                 if (all == null || !all.Any())
                     return res;
@@ -156,11 +155,18 @@ namespace JallaLio.Persistence.Repositories.Global
                     data.Status = false;
                     context.Update(data);
                 }
+                if (string.IsNullOrEmpty(tranName))
+                    await context.SaveChangesAsync(token);
             }
             catch (Exception exception)
             {
                 Log.Error(exception, "");
                 res.AddReturnedValue(exception);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync();
             }
             return res;
         }
