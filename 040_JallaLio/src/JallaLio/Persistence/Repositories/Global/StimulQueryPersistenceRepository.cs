@@ -51,8 +51,8 @@ namespace JallaLio.Persistence.Repositories.Global
 
         /// <summary>
         /// Returns the next reference number, which is one more than the current highest
-        /// RefrencedId. Stale rows are queued for removal here, but nothing in this method saves
-        /// the context, so the removals apply only when the caller's transaction saves.
+        /// RefrencedId. Stale rows are queued for removal here; without a transaction name the
+        /// context is saved here, otherwise the removals apply when the caller's transaction saves.
         /// </summary>
         public async Task<ReturnedSaveFuncInfoWithValue<int>> GetNextRefrenced(CancellationToken token,string tranName)
         {
@@ -88,6 +88,8 @@ namespace JallaLio.Persistence.Repositories.Global
                 {
                     con.StimulQuery.RemoveRange(dataForDelete);
                 }
+                if (string.IsNullOrEmpty(tranName))
+                    await con.SaveChangesAsync(token);
                 // On failure, value stays at its default and the exception is carried in ret
                 // instead of being thrown.
                 ret.value = max + 1;
