@@ -229,8 +229,12 @@ public abstract class LocalSettingPersistenceRepositoryBase : PersistenceNoGuidR
             var dbcontext_1 =await dbContext.GetContextAsync(tranName,60000);
             var dbcontext = (Global_ModelContext)dbcontext_1;
 
-            var items_1 = await dbcontext.LocalSettings.FirstOrDefaultAsync(token);
-            dbcontext.LocalSettings.Remove(items_1);
+            foreach (var item in items)
+            {
+                var items_1 = await dbcontext.LocalSettings.FirstOrDefaultAsync(x => x.Key == item.Key, token);
+                if (items_1 != null)
+                    dbcontext.LocalSettings.Remove(items_1);
+            }
 
         }
         catch (ThreadAbortException)
