@@ -37,8 +37,8 @@ internal class NewsPersistenceRepository : PersistenceRepository<NewsBusiness, N
         try
         {
             // Unlike the filtered lookups, this returns an empty list rather than null when no
-            // article matches, and top is not applied.
-            var list = await ctx.News?.Where(w => w.Type == type)?.ToListAsync(cancellationToken: token);
+            // article matches; at most top articles are returned, newest first by DateM.
+            var list = await ctx.News?.Where(w => w.Type == type).OrderByDescending(p => p.DateM).Take(top)?.ToListAsync(cancellationToken: token);
             return await MapFromDatabase.MapListAsync(ContextGuid, list, token: token, tranName: tranName);
         }
         catch (Exception es)
