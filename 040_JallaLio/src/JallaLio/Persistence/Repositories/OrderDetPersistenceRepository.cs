@@ -395,9 +395,11 @@ namespace JallaLio.Persistence.Repositories
                 // SingleOrDefault throws if the order's last-price list holds two entries for the
                 // same product, and the catch below reports that as an error result.
                 var businessLastPrice = det.MasterOrder.LastPriceList?.SingleOrDefault(q => q.PrdGuid == det.ProductGuid);
+                if (businessLastPrice is null)
+                    return res;
                 var ls = await _lastPriceRepo.GetAllAsync(det.ProductGuid, det.MasterOrder.TafsilGuid, det.MasterOrder.FactorType ,token, tranName);
-                // Taken when the stored list has no entry for this product, or when the order has
-                // no last price for it; in both cases the order's value is written as new.
+                // Taken when the stored list has no entry for this product; the order's value is
+                // then written as new.
                 if (ls?.Select(q => q.PrdGuid)?.Contains(businessLastPrice?.PrdGuid ?? Guid.Empty) != true)
                 {
                     var databaseLastPrice = await _lastPriceRepo.MapToDatabase.MapAsync(ContextGuid, businessLastPrice, null, tranName, token);
