@@ -121,13 +121,14 @@ namespace JallaLio.Persistence.Repositories
         public override async Task<ReturnedSaveFuncInfo> UpdateSanadAffectiveAsync(bool value, CancellationToken token, string tranName)
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
+            BaseModelContext dbContext = null;
 
             try
             {
                 // The context is fetched inside the try block, so a failure to get it is reported
-                // through res rather than thrown. Unlike the reader methods, this method never
-                // disposes the context.
-                BaseModelContext dbContext = await this.dbContext.GetContextAsync(tranName);
+                // through res rather than thrown. Like the reader methods, this method disposes
+                // the context only when no transaction name was given.
+                dbContext = await this.dbContext.GetContextAsync(tranName);
                 // The bool is interpolated into the text as 'True' or 'False'. SQL Server converts
                 // those strings when assigning them to a bit column.
                 res.AddReturnedValue(await dbContext.ExecuteNoneQueryAsync($"update Acc_Order set SanadAffective='{value}' , KardexAffective='{value}'", null, tranName, token));
@@ -136,6 +137,10 @@ namespace JallaLio.Persistence.Repositories
             {
                 Serilog.Log.Error(ex, "");
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && dbContext != null) { await dbContext.DisposeAsync(); }
             }
 
             return res;
