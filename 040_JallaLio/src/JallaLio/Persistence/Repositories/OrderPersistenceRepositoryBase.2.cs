@@ -478,13 +478,12 @@ namespace JallaLio.Persistence.Repositories
                 }
 
                 {
-                    // tafsilGuid and accGuid default to Guid.Empty. The OR filter therefore
-                    // compares unresolved fields against an empty Guid, and the result depends on
-                    // which of the two was resolved.
+                    // tafsilGuid and accGuid default to Guid.Empty. The OR filter compares only
+                    // the fields whose Guid was resolved, so an unresolved search matches no rows.
                     var dr = c.Order
                     .Where(x => x.IsTemp == false)
-                    .Where(x => x.TafsilGuid == tafsilGuid || x.UserTafsilGuid == tafsilGuid ||
-                    x.UserAccGuid == accGuid || x.ModifyUserGuid == accGuid || x.Guid == accGuid);
+                    .Where(x => (tafsilGuid != Guid.Empty && (x.TafsilGuid == tafsilGuid || x.UserTafsilGuid == tafsilGuid)) ||
+                    (accGuid != Guid.Empty && (x.UserAccGuid == accGuid || x.ModifyUserGuid == accGuid || x.Guid == accGuid)));
 
                     if (status != null)
                     {
