@@ -445,7 +445,10 @@ internal abstract partial class OrderPersistenceRepositoryBase : IOrderRepositor
             // its relations are removed, then written again below.
             if (item.Status == EntityChangeSt.Edited)
             {
-                await RemoveAsync(item.Guid, item.FactorType, token, tranName);
+                var removed = await RemoveAsync(item.Guid, item.FactorType, token, tranName);
+                ret.AddReturnedValue(removed);
+                if (removed.IsSuccess != true)
+                    return ret;
             }
 
             ret.AddReturnedValue(await dbcontext.Order.AddOrUpdateAsync(
@@ -662,6 +665,7 @@ internal abstract partial class OrderPersistenceRepositoryBase : IOrderRepositor
         {
             var list = await context.Order
                     .Where(filter.CustomFilter)
+                    .OrderBy(x => x.Guid)
                     .Skip((filter.PageNumber - 1) * filter.CountPerPage).Take(filter.CountPerPage)
                     .ToListAsync(token);
 
