@@ -103,10 +103,10 @@ namespace JallaLio.Persistence.Repositories
                     destination.TafsilGuid = source.TafsilGuid;
                     destination.MoeinGuid = source.MoeinGuid;
                     destination.MasterGuid = source.MasterGuid;
-                    // The short description is computed for EnSystem.TankhahGardan, while reading
-                    // back uses EnSystem.KhazaneDari for the ordinal. Changing one system value
+                    // The short description is computed for EnSystem.KhazaneDari, the same system
+                    // that reading back uses for the ordinal. Changing one system value
                     // does not change the other.
-                    destination.ShortDescription = await source.GetShortDescriptionAsync(EnSystem.TankhahGardan,token,tranName);
+                    destination.ShortDescription = await source.GetShortDescriptionAsync(EnSystem.KhazaneDari,token,tranName);
                     destination.Ordinal = source.Ordinal;
                     destination.DateM = source.DateM;
                 }
