@@ -654,6 +654,11 @@ namespace JallaLio.Persistence.Repositories
                 Log.Error(e, "");
                 ret.AddReturnedValue(e);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await db.DisposeAsync();
+            }
 
             return ret;
         }
