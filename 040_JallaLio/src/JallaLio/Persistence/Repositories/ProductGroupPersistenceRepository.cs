@@ -237,7 +237,8 @@ namespace JallaLio.Persistence.Repositories
                 line = 3;
                 // The cascade runs only when a group goes from not special to special. Clearing
                 // the flag never touches subgroups.
-                if (old != null && !old.Special && item.Special)
+                ProductGroup? current = await dbcontext.Products_group.AsNoTracking().FirstOrDefaultAsync(x => x.Guid == item.Guid, token);
+                if (current != null && !current.Special && item.Special)
                 {
                     line = 4;
                     await SetSubGroupSpecialAsync(item.Guid, dbcontext, token);
@@ -253,7 +254,8 @@ namespace JallaLio.Persistence.Repositories
                     line = 6;
                     // Update only stages the change on the shared context. Nothing is written
                     // until the caller commits the transaction.
-                    dbcontext.Products_group.Update(await MapToDatabase.MapAsync(ContextGuid, old, tranName: tranName, token: token));
+                    ProductGroup? tracked = await dbcontext.Products_group.FirstOrDefaultAsync(x => x.Guid == old.Guid, token);
+                    dbcontext.Products_group.Update(await MapToDatabase.MapAsync(ContextGuid, old, tracked, tranName: tranName, token: token));
                     line = 7;
                     return ret;
                 }
