@@ -65,7 +65,7 @@ namespace JallaLio.Persistence.Repositories.Report
         }
 
         /// <summary>
-        /// Null dates are passed to the procedure as parameter values as they stand. Any exception
+        /// Null dates are passed to the procedure as database nulls. Any exception
         /// is logged and rethrown.
         /// </summary>
         public override async Task<List<TafsilCurrencyGardeshModel>?> GetAllTafsilCurrencyAsync(Guid tafsilGuid,
@@ -83,8 +83,8 @@ namespace JallaLio.Persistence.Repositories.Report
                 List<SqlParameter>? pars = new List<SqlParameter>
                 {
                                 new SqlParameter("@TafsilGuid", tafsilGuid),
-                                new SqlParameter("@Date1", date1),
-                                new SqlParameter("@Date2", date2)
+                                new SqlParameter("@Date1", (object?)date1 ?? DBNull.Value),
+                                new SqlParameter("@Date2", (object?)date2 ?? DBNull.Value)
                             };
                 using (DbDataReader dr = await _con.ExecuteReaderAsync("sp_Acc_Customer_GardeshArzi", pars, tranName, token))
                 {
