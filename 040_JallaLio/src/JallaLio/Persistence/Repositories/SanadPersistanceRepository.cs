@@ -39,7 +39,7 @@ namespace JallaLio.Persistence.Repositories
 
         /// <summary>
         /// Errors are logged and returned inside ReturnedSaveFuncInfo, not thrown. The context is
-        /// not disposed here, even when no transaction name is given.
+        /// disposed here only when no transaction name is given.
         /// </summary>
         public override async Task<ReturnedSaveFuncInfo> ChangeSanadNoAsync(List<int> oldSanadNo, int newSanadNo, string description, DateTime date, CancellationToken token, string tranName)
         {
@@ -70,6 +70,13 @@ namespace JallaLio.Persistence.Repositories
 
                 res.AddReturnedValue(ex);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await c.DisposeAsync();
+                }
+            }
 
             return res;
         }
@@ -95,6 +102,13 @@ namespace JallaLio.Persistence.Repositories
                 Log.Error(ex, "");
 
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await c.DisposeAsync();
+                }
             }
 
             return res;
@@ -901,7 +915,7 @@ namespace JallaLio.Persistence.Repositories
 
         /// <summary>
         /// Builds one carry-forward voucher from the per-account balances. It returns null when the
-        /// procedure yields no rows. The reader here is not wrapped in a using block.
+        /// procedure yields no rows. The reader here is disposed by a using statement.
         /// </summary>
         public override async Task<SanadBusiness> GetStaticEkhtetamieSanadAsync(ContextHolder dbContext, CancellationToken token, string tranName)
         {
@@ -912,7 +926,7 @@ namespace JallaLio.Persistence.Repositories
                 c = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
                 string source = ClsCache.GetCache(dbContext.Context.Guid).Source;
 
-                var dr = await c.ExecuteReaderAsync("Sanad_BastaneMovaghatAndEkhtetamie", null, tranName, token);
+                using (var dr = await c.ExecuteReaderAsync("Sanad_BastaneMovaghatAndEkhtetamie", null, tranName, token))
                 while (await dr.ReadAsync())
                 {
                     if (ret == null)
@@ -989,8 +1003,8 @@ namespace JallaLio.Persistence.Repositories
                     new SqlParameter("@TypeGuidsRefrencedId", refid.value),
                 };
 
-                var dr = await c.ExecuteReaderAsync("SP_Transfer_SanadBastaneMovaghat", sqp, tranName, token);
                 var ordinal = 0;
+                using (var dr = await c.ExecuteReaderAsync("SP_Transfer_SanadBastaneMovaghat", sqp, tranName, token))
                 while (await dr.ReadAsync())
                 {
                     Sanad_DetBusiness det = new Sanad_DetBusiness(dbContext.Context.Guid, EnSystem.AccDoc, Guid.Empty, Document.AccSanad, ordinal++);
@@ -1187,6 +1201,13 @@ namespace JallaLio.Persistence.Repositories
                 Log.Error(ex, "");
 
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await c.DisposeAsync();
+                }
             }
 
             return res;
