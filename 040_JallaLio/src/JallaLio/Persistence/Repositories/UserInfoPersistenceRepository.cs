@@ -41,8 +41,8 @@ namespace JallaLio.Persistence.Repositories
                     }
 
                     destination.Username = source.UserName;
-                    destination.Password = "";
-                    destination.UserData = "";
+                    destination.Password ??= "";
+                    destination.UserData = source.ToString(false);
                 }
                 catch (Exception e)
                 {
@@ -280,7 +280,9 @@ namespace JallaLio.Persistence.Repositories
             {
 
                 var dbcontext = (Global_ModelContext)await dbContext.GetContextAsync(tranName);
-                var newItem = await MapToDatabase.MapAsync(ContextGuid, item, null, tranName, token);
+                var existing = await dbcontext.UserInformation.AsNoTracking()
+                    .FirstOrDefaultAsync(x => x.Username == item.UserName, token);
+                var newItem = await MapToDatabase.MapAsync(ContextGuid, item, existing, tranName, token);
                 ret.AddReturnedValue(await dbcontext.AddOrUpdateAsync(newItem, newItem.Username));
             }
             catch (Exception e)
