@@ -485,9 +485,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                         , (await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token)).Guid));
                     param.Add(new("@Date", dateM));
                     param.Add(new("@SanadNO", sanadNo));
-                    // The value given here is the enum member SqlDbType.BigInt itself, not a value
-                    // of that type, unlike the (short)1 passed by the other procedures.
-                    param.Add(new("@SanadST", SqlDbType.BigInt));
+                    // The value given here is the same (short)1 passed by the other procedures.
+                    param.Add(new("@SanadST", (short)1));
                     param.Add(new("@CheckGuid", item.Guid));
                     res.AddReturnedValue(await context.ExecuteNoneQueryAsync("sp_CheckSHEbtal_Insert", param, tranName
                         , token));
