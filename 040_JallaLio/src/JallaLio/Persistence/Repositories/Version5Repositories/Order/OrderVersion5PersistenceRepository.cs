@@ -209,6 +209,14 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
                 Log.Error(exp);
                 res.AddReturnedValue(exp);
             }
+            finally
+            {
+                if (String.IsNullOrEmpty(tranName))
+                {
+                    //dont need to close a transaction
+                    await context.DisposeAsync();
+                }
+            }
 
             return res;
         }
@@ -236,6 +244,14 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
             {
                 Log.Error(exp);
                 res.AddReturnedValue(exp);
+            }
+            finally
+            {
+                if (String.IsNullOrEmpty(tranName))
+                {
+                    //dont need to close a transaction
+                    await context.DisposeAsync();
+                }
             }
 
             return res;
@@ -472,6 +488,14 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
                 Log.Error(exp);
                 throw;
             }
+            finally
+            {
+                if (String.IsNullOrEmpty(tranName))
+                {
+                    //dont need to close a transaction
+                    await context.DisposeAsync();
+                }
+            }
 
             return res;
         }
@@ -588,6 +612,14 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
             {
                 Log.Error(exp);
                 throw;
+            }
+            finally
+            {
+                if (String.IsNullOrEmpty(tranName))
+                {
+                    //dont need to close a transaction
+                    await context.DisposeAsync();
+                }
             }
 
             // Results are ordered by date and materialised, which also runs the deferred search
@@ -857,7 +889,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
                     item.TaxMoeinGuid = (Guid)dr["TaxMoeinGuid"];
 
                 if (dr["Avarez"] != DBNull.Value)
-                    item.B4 = (decimal)dr["Avarez"];
+                    item.Avarez = (decimal)dr["Avarez"];
                 if (dr["AvarezTafsilGuid"] != DBNull.Value)
                     item.AvarezTafsilGuid = (Guid)dr["AvarezTafsilGuid"];
                 if (dr["AvarezMoeinGuid"] != DBNull.Value)
@@ -886,6 +918,14 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
 
                 if (dr["MoeinGuid"] != DBNull.Value)
                     item.MoeinGuid = (Guid)dr["MoeinGuid"];
+
+                if (dr["FactorType"] != DBNull.Value)
+                {
+                    // The factor type goes through a string parse to short, so the column's stored
+                    // numeric type does not affect the enum cast.
+                    short val = PacketParser.Utilities.ParseToShort(dr["FactorType"].ToString());
+                    item.FactorType = (Document)val;
+                }
 
                 if (item.FactorType == Document.SellInvoice && item.MoeinGuid == ParentDefaults.MoeinCoding.CLSMoein16) //درحیف بودن در لیست های دیگر جستجو نشود
                     item.MoeinGuid = ParentDefaults.MoeinCoding.CLSMoein9;
@@ -970,14 +1010,6 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
 
                 if (dr["BarnameNo"] != DBNull.Value)
                     item.BarnameNo = dr["BarnameNo"].ToString();
-
-                if (dr["FactorType"] != DBNull.Value)
-                {
-                    // The factor type goes through a string parse to short, so the column's stored
-                    // numeric type does not affect the enum cast.
-                    short val = PacketParser.Utilities.ParseToShort(dr["FactorType"].ToString());
-                    item.FactorType = (Document)val;
-                }
 
                 // A null TransferDate leaves the property unset; that marks the order as not yet
                 // transferred.
