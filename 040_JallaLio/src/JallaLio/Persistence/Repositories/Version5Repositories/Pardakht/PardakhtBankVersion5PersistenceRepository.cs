@@ -188,8 +188,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
         }
         
         /// <summary>
-        /// Unlike GetAllAsync, this never disposes the context it gets, even when tranName is
-        /// empty.
+        /// Like GetAllAsync, this disposes the context it gets only when tranName is empty.
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> SaveAsync(WebPardakhtBank item, string tranName)
         {
@@ -222,6 +221,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                 ret.AddReturnedValue(ex);
                 Log.Error(ex, "");
                 throw;
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync();
             }
 
             return ret;
@@ -281,6 +285,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                 Log.Error(ex, "");
                 throw;
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync();
+            }
 
             return ret;
         }
@@ -304,6 +313,10 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                 // The flag is set before disposing, so if DbContext.Dispose throws, later calls
                 // still return early.
                 _isDisposed = true;
+
+                var key = DbContext?.Context?.Guid;
+                if (key != null)
+                    ((ICollection<KeyValuePair<string, PardakhtBankVersion5PersistenceRepository>>)_instance).Remove(new KeyValuePair<string, PardakhtBankVersion5PersistenceRepository>(key, this));
 
                 DbContext?.Dispose();
                 DbContext = null;
