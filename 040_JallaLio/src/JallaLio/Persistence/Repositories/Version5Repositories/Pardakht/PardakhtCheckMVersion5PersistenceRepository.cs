@@ -233,10 +233,11 @@ namespace  JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                 
                 foreach (var checkM in item)
                 {
-                    ret.AddReturnedValue(await SaveAsync(checkM, pardakhtId, tranName));
-                    // HasError reflects every result merged so far, so the first failed insert
+                    var saveRes = await SaveAsync(checkM, pardakhtId, tranName);
+                    ret.AddReturnedValue(saveRes);
+                    // Only the result of this insert is checked, so the first failed insert
                     // stops the whole list and leaves earlier cheques saved.
-                    if (ret.HasError)
+                    if (saveRes.HasError)
                     {
                         return ret;
                     }
