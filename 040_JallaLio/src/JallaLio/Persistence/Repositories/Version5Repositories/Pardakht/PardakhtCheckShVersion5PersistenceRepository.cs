@@ -85,8 +85,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
         public async Task<List<PardakhtCheckShBusiness>> GetAllAsync(System.Guid guid, string number, string tranName)
         {
             List<WebPardakhtCheckSh> res = new List<WebPardakhtCheckSh>();
-            // This method has no finally block, so when tranName is empty the context obtained
-            // here is not disposed here, unlike the other readers.
+            // When tranName is empty the context obtained here is disposed in the finally block,
+            // like the other readers.
             var cntx = await this.DbContext.GetContextAsync(tranName);
             try
             {
@@ -111,6 +111,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
             {
                 Log.Error(exc, "");
                 throw;
+            }
+            finally
+            {
+                if (String.IsNullOrEmpty(tranName))
+                    await cntx.DisposeAsync();
             }
             // Mapping happens after the reader is closed, so each row is first read into the
             // database entity and only then converted.
@@ -184,6 +189,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
             {
                 Log.Error(exc, "");
                 throw;
+            }
+            finally
+            {
+                if (String.IsNullOrEmpty(tranName))
+                    await cntx.DisposeAsync();
             }
             return await PardakhtCheckShMapper.Instance.MapAsync(this.ContextGuid, res, tranName: tranName, token: token);
         }
@@ -470,6 +480,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
             {
                 Log.Error(exc, "");
                 ret.AddReturnedValue(exc);
+            }
+            finally
+            {
+                if (String.IsNullOrEmpty(tranName))
+                    await cntx.DisposeAsync();
             }
             return ret;
         }
