@@ -125,7 +125,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
 		public async Task<ReturnedSaveFuncInfo> RemoveAsync(Guid item, short tryCount, CancellationToken token, string tranName)
 		{
 			ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
-			await DbContext.GetContextAsync(tranName);
+			BaseModelContext context = await DbContext.GetContextAsync(tranName);
 			try
 			{
 				int pardakhtId = await Guid_To_IdAsync(item, token, tranName);
@@ -137,6 +137,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
 			{
 				Serilog.Log.Error(ex, "");
 				res.AddReturnedValue(ex);
+			}
+			finally
+			{
+				if (string.IsNullOrEmpty(tranName))
+					await context.DisposeAsync();
 			}
 			return res;
 		}
@@ -162,6 +167,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
 				Serilog.Log.Error(ex, "");
 				res.AddReturnedValue(ex);
 			}
+			finally
+			{
+				if (string.IsNullOrEmpty(tranName))
+					await context.DisposeAsync();
+			}
 			return res;
 		}
 		private async Task<ReturnedSaveFuncInfo> DeleteAsync(Guid pardakhtGuid, CancellationToken token, string tranName)
@@ -186,6 +196,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
 			{
 				Serilog.Log.Error(ex, "");
 				res.AddReturnedValue(ex);
+			}
+			finally
+			{
+				if (string.IsNullOrEmpty(tranName))
+					await context.DisposeAsync();
 			}
 			return res;
 		}
@@ -343,6 +358,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
 			{
 				Serilog.Log.Error(ex, "");
 				res.AddReturnedValue(ex);
+			}
+			finally
+			{
+				if (string.IsNullOrEmpty(tranName))
+					await context.DisposeAsync();
 			}
 			return res;
 		}
@@ -851,6 +871,11 @@ $"برای انتقال از ورژن 5 به ورژن 6 حساب تفصیلی و
 			{
 				Serilog.Log.Error(ex, "");
 				throw;
+			}
+			finally
+			{
+				if (string.IsNullOrEmpty(tranName))
+					await context.DisposeAsync();
 			}
 			// The rows are sorted by date here, not by the procedure.
 			return res?.OrderBy(q => q.DateM).ToList();
