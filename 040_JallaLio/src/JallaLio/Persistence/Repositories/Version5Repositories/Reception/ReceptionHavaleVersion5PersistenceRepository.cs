@@ -315,6 +315,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
                 Log.Error(ex, string.Empty);
                 res.AddReturnedValue(ex);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await dbSql.DisposeAsync();
+            }
             return res;
         }
         #endregion
@@ -347,6 +352,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
             {
                 Log.Error(ex, string.Empty);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await dbSql.DisposeAsync();
             }
             return res;
         }
