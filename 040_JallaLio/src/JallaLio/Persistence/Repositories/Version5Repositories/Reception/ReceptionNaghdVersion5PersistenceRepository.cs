@@ -205,6 +205,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
                 Log.Error(ex, string.Empty);
                 res.AddReturnedValue(ex);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await dbSql.DisposeAsync();
+            }
             return res;
         }
         #endregion
@@ -235,6 +240,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
             {
                 Log.Error(ex, string.Empty);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await dbSql.DisposeAsync();
             }
             return res;
         }
