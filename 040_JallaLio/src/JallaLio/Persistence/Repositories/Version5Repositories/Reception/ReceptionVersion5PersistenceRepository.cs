@@ -138,6 +138,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
                 res.AddReturnedValue(await model.ExecuteNoneQueryAsync("sp_Reception_DeleteRowBySanadID", paramList, tranName, CancellationToken.None, commandType: System.Data.CommandType.StoredProcedure, timeout: 30));
             }
             catch (Exception ex) { Log.Error(ex, ""); res.AddReturnedValue(ex, "", nameof(DeleteAsync)); }
+            finally { if (string.IsNullOrEmpty(tranName)) await model.DisposeAsync(nameof(DeleteAsync)); }
             return res;
         }
 
@@ -286,6 +287,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
                 }
             }
             catch (Exception ex) { Log.Error(ex, ""); throw; }
+            finally { if (string.IsNullOrEmpty(tranName)) await model.DisposeAsync(nameof(GetAllAsync)); }
 
             // Rows are sorted by date in memory after reading. Rows with a null Date keep
             // DateTime's default and so sort first.
@@ -314,6 +316,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
                 }
             }
             catch (Exception ex) { Log.Error(ex, ""); res.AddReturnedValue(ex, "", nameof(SetReceptionTypeBySellAsync)); }
+            finally { if (string.IsNullOrEmpty(tranName)) await model.DisposeAsync(nameof(SetReceptionTypeBySellAsync)); }
             return res;
         }
 
