@@ -203,7 +203,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
                                    $"creditTafsilGuid:{creditTafsilGuid}\r\n" +
                                    $"SanadDet:{row.ToStringJson()}";
                         
-                        row.Description += test;
+                        Log.Warning("{SanadDetDiagnostic}", test);
                     }
                 }
 
@@ -250,7 +250,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
                                    $"creditTafsilGuid:{creditTafsilGuid}\r\n" +
                                    $"SanadDet:{row.ToStringJson()}";
                         
-                        row.Description += test;
+                        Log.Warning("{SanadDetDiagnostic}", test);
                     }
                 }
 
@@ -332,6 +332,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
                 res.AddReturnedValue(ex);
                 Log.Error(ex, "");
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await context.DisposeAsync();
+                }
+            }
 
             return res;
         }
@@ -400,6 +407,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
             {
                 ret.AddReturnedValue(ex);
                 Log.Error(ex, "");
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await context.DisposeAsync();
+                }
             }
 
             return ret;
@@ -578,6 +592,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
             {
                 res.AddReturnedValue(ex);
                 Log.Error(ex, "");
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await context.DisposeAsync();
+                }
             }
 
             return res;
