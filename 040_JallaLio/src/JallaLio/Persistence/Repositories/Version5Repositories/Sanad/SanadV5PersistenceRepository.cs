@@ -1313,6 +1313,13 @@ public class SanadV5PersistenceRepository
             Log.Error(ex, "");
             res.AddReturnedValue(ex);
         }
+        finally
+        {
+            if (string.IsNullOrEmpty(tranName))
+            {
+                await c.DisposeAsync();
+            }
+        }
         return res;
     }
 
@@ -1661,6 +1668,13 @@ public class SanadV5PersistenceRepository
         {
             Log.Error(ex, "");
             res.AddReturnedValue(ex);
+        }
+        finally
+        {
+            if (string.IsNullOrEmpty(tranName))
+            {
+                await c.DisposeAsync();
+            }
         }
         return res;
     }
@@ -2130,6 +2144,13 @@ public class SanadV5PersistenceRepository
             Log.Error(ex, "");
             res.AddReturnedValue(ex);
         }
+        finally
+        {
+            if (string.IsNullOrEmpty(tranName))
+            {
+                await c.DisposeAsync();
+            }
+        }
         return res;
     }
 
@@ -2194,6 +2215,13 @@ public class SanadV5PersistenceRepository
         {
             Log.Error(ex, "");
             res.AddReturnedValue(ex);
+        }
+        finally
+        {
+            if (string.IsNullOrEmpty(tranName))
+            {
+                await c.DisposeAsync();
+            }
         }
         return res;
     }
