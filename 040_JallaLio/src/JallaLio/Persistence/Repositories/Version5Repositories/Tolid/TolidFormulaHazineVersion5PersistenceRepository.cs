@@ -31,8 +31,8 @@ internal class TolidFormulaHazineVersion5PersistenceRepository : ITolidFormulaHa
     }
 
     /// <summary>
-    /// Failures are returned in the result, not thrown; tryCount is unused and the context is left
-    /// open whatever tranName holds.
+    /// Failures are returned in the result, not thrown; tryCount is unused and the context is
+    /// disposed only when tranName is empty.
     /// </summary>
     public async Task<ReturnedSaveFuncInfo> RemoveAsync(Guid masterGuid, short tryCount,
         CancellationToken token, string tranName)
@@ -57,6 +57,12 @@ internal class TolidFormulaHazineVersion5PersistenceRepository : ITolidFormulaHa
         {
             Log.Error(e, "");
             res.AddReturnedValue(e);
+        }
+        finally
+        {
+            // Only a context opened outside a named transaction is disposed here.
+            if (string.IsNullOrEmpty(tranName))
+                await dbContext.DisposeAsync();
         }
 
         return res;
