@@ -49,6 +49,13 @@ internal class TolidFormulaMavadVersion5PersistenceRepository : ITolidFormulaMav
             Serilog.Log.Error(ex, "AccDb");
             returnValue.AddReturnedValue(ex);
         }
+        finally
+        {
+            if (string.IsNullOrEmpty(tranName))
+            {
+                await dc.DisposeAsync();
+            }
+        }
 
         return returnValue;
     }
