@@ -137,6 +137,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                 Log.Error(e, "");
                 _return.AddReturnedValue(e);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync();
+            }
 
             return _return;
         }
