@@ -287,6 +287,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.Level = source.Level;
                     destination.Description = source.Description;
                     destination.Name = source.Name;
+                    destination.Status = source.Status;
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
                     destination.ParentGuid = source.ParentGuid;
