@@ -180,6 +180,7 @@ public class AghsatShPersistanceRepositoryBase
             var Q = await context
              .AghsatSh
              .Include(x => x.Tafsils)
+             .Include(x => x.Pardakhts)
              .FirstOrDefaultAsync(q => q.ID2 == id2, token);
 
             if(Q == null)
@@ -246,6 +247,7 @@ public class AghsatShPersistanceRepositoryBase
             var Q = await context
              .AghsatSh
              .Include(x => x.Tafsils)
+             .Include(x => x.Pardakhts)
              .FirstOrDefaultAsync(q => q.Guid == guid, token);
 
             if(Q == null)
