@@ -282,6 +282,11 @@ private mapper Mapper { get; set; } = new mapper();
                             if(!updateAccount)
                                 newMoein.Account=oldModel.Account;
 
+                            // Business objects read through this repository carry no GardeshHesab,
+                            // so a missing value keeps the stored one.
+                            if(newMoein.GardeshHesab==null)
+                                newMoein.GardeshHesab=oldModel.GardeshHesab;
+
                             c.Entry(oldModel).CurrentValues.SetValues(newMoein);
 
                             c.Update(oldModel);
