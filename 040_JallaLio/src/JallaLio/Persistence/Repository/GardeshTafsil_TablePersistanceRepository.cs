@@ -126,7 +126,7 @@ namespace JallaLio.Persistence.Repository
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return new List<GardeshTafsilBusiness>();
+                throw;
             }
             finally
             {
