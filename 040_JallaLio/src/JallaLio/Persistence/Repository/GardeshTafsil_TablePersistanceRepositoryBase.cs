@@ -118,6 +118,7 @@ namespace JallaLio.Persistence.Repository
                     destination.Serial = source.Serial;
                     destination.Price = source.Price;
                     destination.Discount = source.Discount;
+                    destination.DiscountPercent = source.DiscountPercent;
                     destination.Id2 = source.Id2;
                     destination.QT = source.QT;
                     destination.QT2 = source.QT2;
@@ -230,7 +231,7 @@ namespace JallaLio.Persistence.Repository
                     // in the transaction.
                     if (token.IsCancellationRequested)
                         return ret.AddError(EnSystem.NotSet, "token Canceled!", nameof(token), nameof(SaveRangeAsync));
-                    await SaveAsync(b, tryCount, tranName, token);
+                    ret.AddReturnedValue(await SaveAsync(b, tryCount, tranName, token));
                 }
             }
             catch (Exception m)
