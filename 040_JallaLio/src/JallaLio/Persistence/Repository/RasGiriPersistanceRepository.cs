@@ -187,6 +187,14 @@ internal class RasGiriPersistanceRepository : PersistenceRepository<RasGiriBusin
 				
 				destination.BaseDateM = source.BaseDateM;
 				destination.Guid = source.Guid;
+				destination.Title = source.Title;
+				destination.Description = source.Description;
+				destination.DateM = source.DateM;
+				destination.DayCount = source.DayCount;
+				destination.RecordCount = source.RecordCount;
+				destination.Sood_Mounthly = source.Sood_Mounthly;
+				destination.Sood_Total = source.Sood_Total;
+				destination.Total_Sum = source.Total_Sum;
 				destination.Sood_Percent = source.Sood_Percent;
 				destination.TafsilGuid = source.TafsilGuid;
 				destination.SanadGuid = source.SanadGuid;
