@@ -202,9 +202,13 @@ class AccountPersistenceRepository : JallaLio.Persistence.PersistenceSyncReposit
                 Account = account,
                 ServerStatus = ServerStatusForClient.DeletedByApi
             };
-            // SaveAsync on this class always throws NotSupportedException, so the result recorded
-            // here is that exception, caught and added to res below.
-            res.AddReturnedValue(await SaveAsync(item, 1, token, tranName));
+            // The matching row is only marked for deletion; it is deleted when the caller saves
+            // the named transaction.
+            var source = await context.Accounts.FindAsync(new object[] { item.MoeinGuid, item.TafsilGuid }, token);
+            if (source != null)
+            {
+                context.Accounts.Remove(source);
+            }
         }
         catch (Exception ex)
         {
