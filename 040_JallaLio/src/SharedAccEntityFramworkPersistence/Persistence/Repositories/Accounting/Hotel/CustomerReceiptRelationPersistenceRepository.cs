@@ -115,9 +115,11 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                 if (customerRange is null || !customerRange.Any())
                     return res;
 
-                // This only marks the rows as deleted in the context; no save happens here, so the
-                // caller must save the context for the rows to go.
+                // The rows are marked as deleted in the context; a context opened without a
+                // transaction name is saved here, otherwise the caller must save it for the rows to go.
                 dbcontext.RemoveRange(customerRange);
+                if (string.IsNullOrEmpty(tranName))
+                    await dbcontext.SaveChangesAsync(token);
             }
             catch (Exception ex)
             {
