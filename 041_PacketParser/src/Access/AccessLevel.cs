@@ -349,16 +349,16 @@ namespace PacketParser.Access
                 if (NewUser.UserAccess.PrdGroupListGuid.Any())
                     Log.Error("عموجون لطفا لیست Guid رو به جای لیست Id گروه های کالا پیاده کن.");
 
-                var prdGroupList = OldUser?.UserAccess?.PrdGroupList;
+                var prdGroupList = OldUser?.UserAccess?.PrdGroupList?.ToList();
                 line = 106;
-                // This AddRange writes into the old user's own PrdGroupList, not into a copy, so
-                // OldUser's list is changed before the counts below read it.
+                // This AddRange writes into a copy of the old user's PrdGroupList, so OldUser's
+                // list is left as it was for the counts below.
                 prdGroupList?.AddRange(NewUser?.UserAccess?.PrdGroupList);
                 line = 6;
                 prdGroupList = prdGroupList?.Distinct().ToList();
 
                 line = 7;
-                // Meant to catch a changed product-group set by comparing the size of the merged
+                // Catches a changed product-group set by comparing the size of the merged
                 // distinct list with each side's count. Because of the AddRange above, old [1,2]
                 // and new [2,3] become [1,2,2,3] before Distinct runs.
                 if ((prdGroupList?.Count() ?? 0) != OldUser?.UserAccess?.PrdGroupList?.Count ||
@@ -496,7 +496,7 @@ namespace PacketParser.Access
 
                 // Tafsili Group
                 line = 210;
-                // The old lists are copied here, unlike the product groups above, so the merge
+                // The old lists are copied here, as with the product groups above, so the merge
                 // below does not change OldUser.
                 var TafsiliGroupList = new List<short>(OldUser?.UserAccess?.TafsilGroupList ?? new List<short>());
                 var TafsiliGroupListGuid = new List<Guid>(OldUser?.UserAccess?.TafsilGroupJustListGuid ?? new List<Guid>());
