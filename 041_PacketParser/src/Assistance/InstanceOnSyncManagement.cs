@@ -42,9 +42,12 @@ namespace PacketParser.Assistance
 				try
 				{
 					// Duplicate ids are ignored, so a repeated part never counts twice.
-					if (!this.PacketIds.Contains(packetId))
-						PacketIds.Add(packetId);
-					return PacketCompelete();
+					lock (PacketIds)
+					{
+						if (!this.PacketIds.Contains(packetId))
+							PacketIds.Add(packetId);
+						return PacketCompelete();
+					}
 				}
 				catch (Exception exp)
 				{
@@ -79,19 +82,21 @@ namespace PacketParser.Assistance
 				if (MaxLength <= 1)
 					return true;
 				
-				// The check-then-add is not atomic, and List<int> is not synchronised. Two threads
-				// sending the first part of the same Guid can each create a container.
+				// Two threads sending the first part of the same Guid can each create a container;
+				// the one whose TryAdd fails adds its part to the stored container instead.
 				if (!Dic_Packet.ContainsKey(PacketGuid))
 				{
 					InnerContainer innerContainer = new InnerContainer(MaxLength);
 					bool b = innerContainer.AddPacketId(PacketId);
-					Dic_Packet.TryAdd(PacketGuid, innerContainer);
-					if (b)
+					if (Dic_Packet.TryAdd(PacketGuid, innerContainer))
 					{
-						InstanceOnSyncManagement.InnerContainer innerContainer2;
-						Dic_Packet.TryRemove(PacketGuid, out innerContainer2);
+						if (b)
+						{
+							InstanceOnSyncManagement.InnerContainer innerContainer2;
+							Dic_Packet.TryRemove(PacketGuid, out innerContainer2);
+						}
+						return b;
 					}
-					return b;
 				}
 				InstanceOnSyncManagement.InnerContainer innerContainer3;
 				Dic_Packet.TryGetValue(PacketGuid, out innerContainer3);
