@@ -90,7 +90,7 @@ namespace PacketParser.Assistance.MultiLingual
                     return MiladiToCalendar(DateTime.Now);
                 }
                 // Two-digit years are taken as 20xx, so "21/03/05" uses 2021. The converted year
-                // is used only by the range check, the month-length lookup and the Year branch;
+                // is used only by the range check and the month-length lookup;
                 // the base date still comes from parsing the original string.
                 if (year.ToString().Length <= 2)
                 {
@@ -116,6 +116,11 @@ namespace PacketParser.Assistance.MultiLingual
                             // For negative counts the length of the previous month is used, since
                             // stepping back crosses it.
                             month--;                       // when month is back, need to reduect 1 month:
+                            if (month == 0)
+                            {
+                                month = 12;
+                                year--;
+                            }
                         }
 
                         // A month step is a fixed day count: count times the length of one month.
@@ -124,9 +129,9 @@ namespace PacketParser.Assistance.MultiLingual
                         countDayForAdd = count * EndDayOfMonthInt((short)month, year);
                         break;
                     case EnPartDate.Year:
-                        // The Year branch returns plain text without date validation, so Feb 29
-                        // plus one year yields a nonexistent date like "2025/02/29".
-                        return (year + count).ToString() + "/" + month.ToString("00") + "/" + day.ToString("00");
+                        // AddYears clamps Feb 29 to Feb 28 when the target year is not a leap year.
+                        miladiDate = miladiDate.AddYears(count);
+                        break;
                     default:
                         break;
                 }
@@ -226,8 +231,8 @@ namespace PacketParser.Assistance.MultiLingual
         }
 
         /// <summary>
-        /// Finds the month length by probing whether day 31, then 30, parses; anything else is
-        /// assumed 29. In a non-leap February this returns 29, since only day 28 would parse.
+        /// Finds the month length by probing whether day 31, then 30, then 29 parses; anything else
+        /// is assumed 28.
         /// </summary>
         public int EndDayOfMonthInt(short civilMonth, int civilyear)
         {
@@ -244,7 +249,12 @@ namespace PacketParser.Assistance.MultiLingual
                     return 30;
                 }
 
-                return 29;
+                if (CheckDate(string.Format("{0}/{1}/29", civilyear, civilMonth)))
+                {
+                    return 29;
+                }
+
+                return 28;
             }
             catch (Exception ex)
             {
@@ -424,8 +434,8 @@ namespace PacketParser.Assistance.MultiLingual
                 string Dateshamsi = MiladiToCalendar(dateM);
                 string Dayname = GetDayNameOfWeek(Dateshamsi.CalendarToMiladi());
 
-                // The last slot is filled with Dayname, a weekday name, not a day number.
-                miladiDate = string.Format("{0} {1}/{2}/{3}", GetDayNameOfWeek(dateM), GetYearOfDate(Dateshamsi), GetMonthOfDate(Dateshamsi), Dayname);
+                // The last slot is filled with the day number of the date.
+                miladiDate = string.Format("{0} {1}/{2}/{3}", GetDayNameOfWeek(dateM), GetYearOfDate(Dateshamsi), GetMonthOfDate(Dateshamsi), GetDayOfDate(Dateshamsi));
             }
             catch (Exception ex)
             {
