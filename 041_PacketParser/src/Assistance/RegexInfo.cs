@@ -5,8 +5,8 @@ namespace PacketParser.Assistance
 {
     /// <summary>
     /// Runs each pattern over the text and collects values from the named groups. Text and patterns
-    /// are both upper-cased, so matching is case-insensitive in effect, and group names must be
-    /// written in upper case.
+    /// are both upper-cased (Calc instead matches its patterns ignoring case), so matching is
+    /// case-insensitive in effect, and group names must be written in upper case.
     /// </summary>
     public class RegexInfo
     {
@@ -22,7 +22,7 @@ namespace PacketParser.Assistance
                 data = data.ToUpper();
                 foreach (var aa in reg)
                 {
-                    System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(aa.ToUpper());
+                    System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(aa, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                     var matches = (regex).Matches(data);
                     System.Text.RegularExpressions.Match c = null;
                     line = 11;
