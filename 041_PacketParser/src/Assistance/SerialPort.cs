@@ -24,9 +24,9 @@ namespace PacketParser.Assistance
             try
             {
                 // Names are lowercased on both sides, so the port lookup ignores case.
-                this.PortName = portName.ToLower();
+                this.PortName = System.IO.Ports.SerialPort.GetPortNames().FirstOrDefault(p => p.ToLower() == portName.ToLower()) ?? portName;
                 this.BaudRate = baudRate;
-                if (!System.IO.Ports.SerialPort.GetPortNames().Select(p => p.ToLower()).ToList().ToList().Contains(this.PortName))
+                if (!System.IO.Ports.SerialPort.GetPortNames().Select(p => p.ToLower()).ToList().ToList().Contains(this.PortName.ToLower()))
                 {
                     // An absent port leaves _port null. PortOpened then reports false, and writes
                     // fail and are only logged.
@@ -198,10 +198,12 @@ namespace PacketParser.Assistance
                 string data = "";
                 if (_port == null)
                 {
+                    _Busy = false;
                     return;
                 }
                 if (!this._port.IsOpen)
                 {
+                    _Busy = false;
                     return;
                 }
                 _Busy = true;
@@ -224,6 +226,7 @@ namespace PacketParser.Assistance
             }
             catch (Exception ex)
             {
+                _Busy = false;
                 Log.Error(ex, "");
             }
 
