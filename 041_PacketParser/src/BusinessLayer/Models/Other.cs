@@ -252,7 +252,7 @@ namespace PacketParser.BusinessLayer.Models
         public Guid AttributeGuid { get; set; }
         [StringLength(500)]
         public string AttributeValue { get; set; }
-        [StringLength(500)]
+        [MaxLength(500)]
         public byte[] DeleteImage { get; set; }
     }
 
