@@ -92,9 +92,9 @@ namespace PacketParser.Caching
                 if (item != null && !item.Equals(null))
                 {
                     line = 5;
-                    // The entry is taken out and added back later, so a concurrent TryGetValue can
-                    // briefly miss this key.
-                    entities.TryRemove(key, out T cachedItem);
+                    // The entry stays in place while it is updated, so concurrent callers map onto
+                    // the same cached instance.
+                    entities.TryGetValue(key, out T cachedItem);
                     line = 6;
                     if (cachedItem != null && !cachedItem.Equals(null))
                     {
@@ -116,7 +116,7 @@ namespace PacketParser.Caching
                         cachedItem = item;
                     }
                     line = 11;
-                    entities.TryAdd(key, cachedItem);
+                    entities[key] = cachedItem;
                     line = 12;
                     // The semaphore makes the check-and-set of isRunning atomic across callers, so
                     // at most one sweep loop is started from here.
