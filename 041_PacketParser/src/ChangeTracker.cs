@@ -29,9 +29,10 @@ public class ChangeTracker
 
         var type = oldObj.GetType();
 
-        // Strings and primitives are compared by value; anything else is walked property by
-        // property.
-        if (oldObj is string || type.IsPrimitive)
+        // Strings, primitives and simple value types (decimals, enums, dates, Guids) are compared by
+        // value; anything else is walked property by property.
+        if (oldObj is string || type.IsPrimitive || type.IsEnum || oldObj is decimal || oldObj is DateTime
+            || oldObj is DateTimeOffset || oldObj is TimeSpan || oldObj is Guid)
         {
             if (!Equals(oldObj, newObj))
             {
@@ -47,6 +48,11 @@ public class ChangeTracker
 
         foreach (var prop in type.GetProperties())
         {
+            if (prop.GetIndexParameters().Length > 0)
+            {
+                continue;
+            }
+
             var propPath = string.IsNullOrEmpty(path) ? prop.Name : $"{path}.{prop.Name}";
 
             object oldVal = prop.GetValue(oldObj);
