@@ -17,8 +17,7 @@ namespace PacketParser.CryptoGraphy
         public static string EncryptDataToBase64(string data, string publicKey)
         {
             var dataBytes = Encoding.UTF8.GetBytes(data);
-            // Encryption uses OAEP padding (true), while decryption below uses PKCS#1 (false), so
-            // data from EncryptDataToBase64 will not decrypt with DecriptData.
+            // Encryption uses OAEP padding (true), matching the decryption below.
             using (var p = new RSACryptoServiceProvider(2048))
             {
                 try
@@ -47,10 +46,9 @@ namespace PacketParser.CryptoGraphy
             RSAParameters a = (RSAParameters)xs.Deserialize(pr);
 
             reader.ImportParameters(a);
-            var resultBytes = reader.Decrypt(data, false);
-            // The result is decoded as UTF-16 while encryption used UTF-8, so text round-trips
-            // only if the sender encoded it as UTF-16.
-            var result = Encoding.Unicode.GetString(resultBytes);
+            var resultBytes = reader.Decrypt(data, true);
+            // The result is decoded as UTF-8, matching the encoding used for encryption.
+            var result = Encoding.UTF8.GetString(resultBytes);
             return result;
         }
     }
