@@ -64,7 +64,7 @@ namespace PacketParser.DepartmentApiModel
                 var headers = new Dictionary<string, string>();
                 headers.Add("UserName", DepClient.UserName);
                 headers.Add("Password", DepClient.Pass);            
-                var res = await HttpHelpers.GetFromApi<List<WebDepartment>>(HttpHelpers.ApiUrl + "api/FileInfo/list", token, headerss: headers);
+                var res = await HttpHelpers.GetFromApi<List<WebDepartment>>(HttpHelpers.ApiUrl + "Department/listAll", token, headerss: headers);
                 // Data is copied only when the response carries no error, which leaves the empty
                 // list in place on failure.
                 if (!ret.AddReturnedValue(res).HasError)
@@ -82,7 +82,7 @@ namespace PacketParser.DepartmentApiModel
 
         /// <summary>
         /// The host address comes from the caller rather than ApiUrl, so it must end with a
-        /// separator before "Department/listAll" is appended.
+        /// separator before "api/FileInfo/list" is appended.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfoWithValue<List<WebFileInfo>>> GetDepFiles(short depid, 
             FileManagement_Parts part, string HostAddress, 
@@ -101,7 +101,7 @@ namespace PacketParser.DepartmentApiModel
                 // The part is sent as its numeric short value, so renumbering the enum members
                 // changes which files the service returns.
                 headers.Add("FilePart", ((short)part).ToString());
-                var res = await HttpHelpers.GetFromApi<List<WebFileInfo>>(HostAddress + "Department/listAll", token, headerss: headers);
+                var res = await HttpHelpers.GetFromApi<List<WebFileInfo>>(HostAddress + "api/FileInfo/list", token, headerss: headers);
                 if (!ret.AddReturnedValue(res).HasError)
                 {
                     ret.value = res.value.Data;
