@@ -34,9 +34,9 @@ namespace PacketParser.DepartmentApiModel
                 };
                 // Built but never passed on.
                 Dictionary<string, string> meta = new Dictionary<string, string> { { "requestmodel", req.ToString(false) } };
-                // Credentials and the caller's token are not forwarded: null login, default token,
+                // The caller's token is not forwarded: default token,
                 // a 15000 timeout and 5 retries.
-                var res = await HttpHelpers.PostToApiAsync<List<WebWooOrderStatus>, WooOrderStatusReadRequestModel>(req, Url + "GetAll/", null, null, timeout: 15000, retrytime: 5, token: default, detailvalue: true
+                var res = await HttpHelpers.PostToApiAsync<List<WebWooOrderStatus>, WooOrderStatusReadRequestModel>(req, Url + "GetAll/", LoginInfo.CreateLoginInfo(depUser, depPass, source), null, timeout: 15000, retrytime: 5, token: default, detailvalue: true
                      )
                     .ConfigureAwait(false);
                 ret.AddReturnedValue(res);
