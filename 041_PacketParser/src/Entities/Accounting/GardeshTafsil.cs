@@ -190,9 +190,9 @@ namespace PacketParser.Entities.Accounting
         [JsonIgnore, XmlIgnore]
         public IPrdVahed PrdVahed
         {
-            // Unlike PrdInfo, this getter dereferences DalTurnover without a null check. When no
+            // Like PrdInfo, this getter returns null when DalTurnover is not set. When no
             // product resolves, it queries with Guid.Empty.
-            get => _prdVahed ?? (_prdVahed = DalTurnover.GetPrdVahed(DepId, PrdInfo?.GuidVahed ?? Guid.Empty));
+            get => _prdVahed ?? (_prdVahed = DalTurnover?.GetPrdVahed(DepId, PrdInfo?.GuidVahed ?? Guid.Empty));
             set => _prdVahed = value;
         }
 
@@ -379,6 +379,9 @@ namespace PacketParser.Entities.Accounting
                 destination.MoeinGuid = source.MoeinGuid;
                 destination.KolGuid = source.KolGuid;
                 destination.UGuid = source.UGuid;
+                destination.DecimalPrice = source.DecimalPrice;
+                destination.DecimalQt = source.DecimalQt;
+                destination.DetailGuid = source.DetailGuid;
                 destination.Tashkhis = source.Tashkhis;
 
 
