@@ -25,9 +25,9 @@ namespace PacketParser.Entities.Accounting.TaxService
             }
             set
             {
-                // The comparison is against the untranslated label, while GetAll offers translated
-                // names.
-                if (value == "< همه >")
+                // The comparison accepts both the untranslated label and the translated
+                // name that GetAll offers.
+                if (value == "< همه >" || value == "< همه >".GetTranslate())
                     _type = "";
                 else
                     _type = value;
@@ -42,7 +42,7 @@ namespace PacketParser.Entities.Accounting.TaxService
             }
             set
             {
-                if (value == "< همه >")
+                if (value == "< همه >" || value == "< همه >".GetTranslate())
                     _taxableOrFree = "";
                 else
                     _taxableOrFree = value;
