@@ -201,15 +201,16 @@ namespace PacketParser.Entities.Attendance
                         {
                             if (OnReadResponse == null && OnSync == null) break;
                             var eventArgs = new ConnectionEventArgs<WebAttPersonLeave>(pack, ConnectionUniqueId, connection);
-                            // Only synced packets raise anything, so an unsynced read response is
-                            // dropped. OnSync takes precedence, and OnReadResponse fires only when
-                            // OnSync has no subscribers, so at most one handler runs.
-                            if (pack.IsSynced)
+                            // A synced packet goes to OnSync when it has subscribers. Otherwise,
+                            // and for every unsynced packet, OnReadResponse fires, so at most one
+                            // handler runs.
+                            if (pack.IsSynced && OnSync != null)
                             {
-                                if (OnSync != null)
-                                    await Utilities.RaiseEvent(OnSync, this, eventArgs, connection.cancellationToken);
-                                else if (OnReadResponse != null)
-                                    await Utilities.RaiseEvent(OnReadResponse, this, eventArgs, connection.cancellationToken);
+                                await Utilities.RaiseEvent(OnSync, this, eventArgs, connection.cancellationToken);
+                            }
+                            else if (OnReadResponse != null)
+                            {
+                                await Utilities.RaiseEvent(OnReadResponse, this, eventArgs, connection.cancellationToken);
                             }
                             break;
                         }
