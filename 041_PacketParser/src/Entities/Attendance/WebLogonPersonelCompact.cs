@@ -19,9 +19,9 @@ namespace PacketParser.Entities.Attendance
         {
             get
             {
-                // The constructor throws when LogTime's Kind is Utc, because the offset must be
-                // zero for a UTC DateTime.
-                return new DateTimeOffset(LogTime, TimeSpan.FromMinutes(210));
+                // LogTime's Kind is cleared first, because the constructor throws when the Kind is
+                // Utc or Local and the offset does not match it.
+                return new DateTimeOffset(DateTime.SpecifyKind(LogTime, DateTimeKind.Unspecified), TimeSpan.FromMinutes(210));
             }
         }
 
