@@ -66,14 +66,15 @@ namespace PacketParser.Entities
                     destination = new CustomerRegister {};
                 }
 
-                // Ip is not copied, so a mapped destination keeps its own Ip, or null when it was
-                // created here.
+                // Ip is copied along with the other fields, so a mapped destination takes the
+                // source Ip.
                 destination.Guid = source.Guid;
                 destination.UserName = source.UserName;
                 destination.Email = source.Email;
                 destination.Mobile = source.Mobile;
                 destination.SentVerificationCode = source.SentVerificationCode;
                 destination.ReciveVerificationCode = source.ReciveVerificationCode;
+                destination.Ip = source.Ip;
                 destination.ConnectionGuid = source.ConnectionGuid;
                 destination.DepId = source.DepId;
                 destination.Source = source.Source;
