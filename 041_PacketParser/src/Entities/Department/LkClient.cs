@@ -603,10 +603,9 @@ namespace PacketParser.Entities.Department
             if (BarCode) str += "بارکد -";
             if (Tolid) str += "تولید -";
             if (Hozor_Hoghogh != default(TypeHozor)) str += Utilities.GetDisplay(Hozor_Hoghogh);
-            // Customer_CLS is dereferenced without a null check, so a record with no customer
-            // attached throws here. The serial and the customer name are concatenated with no
-            // separator between them.
-            return LKSerial + Customer_CLS.FullName + " انقضاء " + ExpireDateSh + str;
+            // A record with no customer attached contributes an empty name. The serial and the
+            // customer name are concatenated with no separator between them.
+            return LKSerial + Customer_CLS?.FullName + " انقضاء " + ExpireDateSh + str;
         }
 
         /// <summary>
