@@ -60,7 +60,7 @@ namespace PacketParser.Entities.Department
                 // result, and again on each enumeration. Date, Description and WpRefrencedId match
                 // case-insensitively. TafsilName matching is case-sensitive. The amounts must
                 // equal Text parsed as a decimal.
-                data = data.Where(p => p.DateInsertSh.ToLower().Contains(Text.ToLower()) || p.TafsilName.Contains(Text) || p.TotalSum == Text.ParseToDecimal() || p.Description.ToLower().Contains(Text.ToLower()) || p.SumKala == Text.ParseToDecimal() || p.WpRefrencedId.ToLower().Contains(Text.ToLower()));
+                data = data.Where(p => p.DateInsertSh.ToLower().Contains(Text.ToLower()) || p.TafsilName?.Contains(Text) == true || p.TotalSum == Text.ParseToDecimal() || p.Description?.ToLower().Contains(Text.ToLower()) == true || p.SumKala == Text.ParseToDecimal() || p.WpRefrencedId?.ToLower().Contains(Text.ToLower()) == true);
             }
             catch (Exception ex)
             {
