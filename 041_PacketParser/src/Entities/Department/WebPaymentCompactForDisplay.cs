@@ -51,7 +51,7 @@ namespace PacketParser.Entities.Department
                 // Deferred filter: it runs when the result is enumerated. Date and Description
                 // match case-insensitively, CustomerFullName case-sensitively, and Sum must equal
                 // Text parsed as a decimal.
-                data = data.Where(p => p.DateSabtSh.ToLower().Contains(Text.ToLower()) || p.CustomerFullName.Contains(Text) || p.Sum == Text.ParseToDecimal() || p.Description.ToLower().Contains(Text.ToLower()));
+                data = data.Where(p => p.DateSabtSh.ToLower().Contains(Text.ToLower()) || (p.CustomerFullName?.Contains(Text) ?? false) || p.Sum == Text.ParseToDecimal() || (p.Description?.ToLower().Contains(Text.ToLower()) ?? false));
             }
             catch (Exception ex)
             {
