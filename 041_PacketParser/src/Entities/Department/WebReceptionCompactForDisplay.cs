@@ -57,7 +57,7 @@ namespace PacketParser.Entities.Department
                     return null;
                 // The filter is deferred until enumeration. Date and Description ignore case,
                 // CustomerFullName does not, and Sum must equal Text parsed as a decimal.
-                data = data.Where(p => p.DateSabtSh.ToLower().Contains(Text.ToLower()) || p.CustomerFullName.Contains(Text) || p.Sum == Text.ParseToDecimal() || p.Description.ToLower().Contains(Text.ToLower()));
+                data = data.Where(p => p.DateSabtSh.ToLower().Contains(Text.ToLower()) || (p.CustomerFullName ?? "").Contains(Text) || p.Sum == Text.ParseToDecimal() || (p.Description ?? "").ToLower().Contains(Text.ToLower()));
             }
             catch (Exception ex)
             {
