@@ -66,8 +66,9 @@ namespace PacketParser.Entities.Department
             }
             catch (Exception ex)
             {
-                // On an exception the error is logged and ret is returned as it stood.
+                // On an exception the error is logged and recorded in ret before it is returned.
                 WebErrorLog.Instance.StartLog(ex);
+                ret.AddReturnedValue(ex);
             }
             return ret;
         }
