@@ -18,8 +18,8 @@ namespace PacketParser.Entities
         [PersianName("سینگل لوکس")] LuxurySingle,
         [PersianName("دبل لوکس")] DoubleLuxury,
         [PersianName("توئین لوکس")] TwinLuxury,
-        [PersianName("سوئیت لوکس")] TriplLux_D,
-        [PersianName("تریپل لوکس D")] LuxurySuite,
+        [PersianName("تریپل لوکس D")] TriplLux_D,
+        [PersianName("سوئیت لوکس")] LuxurySuite,
         [PersianName("کانکت لوکس")] LuxuryConnection,
 
         [PersianName("سوییت دوبلکس")] DuplexSuite,
