@@ -219,7 +219,7 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("دلار آمریکا _ خرید سنایی")]
         sana_buy_usd,
 
-        [PersianNameAttribute.PersianName("یورو _ فروش سنایی")]
+        [PersianNameAttribute.PersianName("یورو _ خرید سنایی")]
         sana_buy_eur,
 
         [PersianNameAttribute.PersianName("درهم امارات _ خرید سنایی")]
