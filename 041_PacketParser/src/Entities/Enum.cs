@@ -133,7 +133,7 @@
         [PersianNameAttribute.PersianName("ثبت فاکتور جدید")] NewOrder = 16,
 
         [PersianNameAttribute.PersianName("فاکتور قبل")] PreviewsOrder = 17,
-        [PersianNameAttribute.PersianName("فاکتور قبل")] NextOrder = 18,
+        [PersianNameAttribute.PersianName("فاکتور بعد")] NextOrder = 18,
         [PersianNameAttribute.PersianName("اولین فاکتور امروز")] FirstTodayOrder = 19,
         [PersianNameAttribute.PersianName("آخرین فاکتور امروز")] LastTodayOrder = 20,
         [PersianNameAttribute.PersianName("ابطال فاکتور")] RemoveOrder = 21,
