@@ -577,7 +577,7 @@ namespace PacketParser.Entities
             {
                 // A cancelled Delay task still completes WhenAny without throwing, so cancellation
                 // is reported as a timeout error here.
-                if (await Task.WhenAny(Task.Delay(Timeout, Token), Waiter.Task).ConfigureAwait(false) != Waiter.Task)
+                if (await Task.WhenAny(Task.Delay(Timeout, Token), Waiter.Task).ConfigureAwait(false) != Waiter.Task || Waiter.Task.IsCanceled)
                 {
                     var errMsg = $"waiter timedOut or token Canceled after {Timeout}(ms)\r\n" + "Description:" + description;
                     ret.AddError(errMsg);
@@ -587,8 +587,8 @@ namespace PacketParser.Entities
                 else
                 {
 
-                    // If the waiter was disposed first, its task is cancelled, so this await
-                    // throws OperationCanceledException to the caller.
+                    // If the waiter was disposed first, its task is cancelled and the timeout
+                    // error above is returned instead, so this await only sees a result.
                     ret.value = await Waiter.Task.ConfigureAwait(false);
                 }
 
