@@ -5,10 +5,9 @@ using System.Xml.Serialization;
 namespace PacketParser.Entities
 {
     /// <summary>
-    /// Sync bookkeeping for one entity. Note that the generic argument is WebEntitySync, not this
-    /// type.
+    /// Sync bookkeeping for one entity.
     /// </summary>
-    public class WebEntitySyncByHash : Serializable<WebEntitySync>
+    public class WebEntitySyncByHash : Serializable<WebEntitySyncByHash>
     {
         public EntityPart EntityType { get; set; }
 
