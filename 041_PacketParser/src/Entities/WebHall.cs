@@ -164,7 +164,7 @@ namespace PacketParser.Entities
                             return;
 
                         var eventArgs = new ConnectionEventArgs<WebHall>(pack, connectionUniqueId, connection);
-                        // Unsynced read responses are dropped without raising any event.
+                        // Unsynced read responses are passed to OnReadResponse.
                         if (pack.IsSynced)
                         {
                             // OnSync takes precedence; OnReadResponse runs only when no sync
@@ -174,6 +174,8 @@ namespace PacketParser.Entities
                             else if (this.OnReadResponse != null)
                                 await this.OnReadResponse.RaiseEvent(this, eventArgs, connection.cancellationToken).ConfigureAwait(false);
                         }
+                        else if (this.OnReadResponse != null)
+                            await this.OnReadResponse.RaiseEvent(this, eventArgs, connection.cancellationToken).ConfigureAwait(false);
                         return;
                 }
             }
