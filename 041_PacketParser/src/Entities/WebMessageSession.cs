@@ -99,12 +99,17 @@ namespace PacketParser.Entities
                 request.Password = password;
 
                 var param = LoginInfo.CreateLoginInfo("YOUR_API_USER", "YOUR_API_PASSWORD", ENSource.None);
-                // The service result body is not copied into the response; only transport errors
-                // reach the caller.
+                // Transport errors and any error in the service result body reach the caller.
                 var httpResult = await HttpHelpers.PostToApiAsync<ReturnedSaveFuncInfo, VarifiTelegramEntity>(request, $"{apiUrl}VarifiCode", param, null, 15000, 5, token);
                 if (httpResult.HasError)
                 {
                     await response.AddErrorAsync(httpResult.ErrorMessage);
+                    return response;
+                }
+
+                if (httpResult.value.Data != null && httpResult.value.Data.HasError)
+                {
+                    await response.AddErrorAsync(httpResult.value.Data.ErrorMessage);
                     return response;
                 }
             }
