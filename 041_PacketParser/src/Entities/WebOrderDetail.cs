@@ -156,7 +156,7 @@ namespace PacketParser.Entities
                 Quantity = item.QT;
                 V2Qt = (double)item.QT2;
                 // Throws InvalidOperationException when PrdGuid has no value; the catch below
-                // swallows it.
+                // logs it and rethrows.
                 ProductGuid = item.PrdGuid.Value;
                 Price = item.Price;
                 Discount = item.Discount;
@@ -166,9 +166,10 @@ namespace PacketParser.Entities
             }
             catch (Exception ex)
             {
-                // Failures are only logged and not rethrown, so a rejected or partial item still
-                // yields an object with whatever fields were set before the failure.
+                // Failures are logged and then rethrown, so a rejected or partial item never
+                // yields an object.
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
+                throw;
             }
         }
     }
