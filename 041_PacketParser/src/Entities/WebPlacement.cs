@@ -187,8 +187,8 @@ namespace PacketParser.Entities
                             return;
 
                         var eventArgs = new ConnectionEventArgs<WebPlacement>(pack, connectionUniqueId, connection);
-                        // Unsynced read responses are dropped; OnSync wins over OnReadResponse, so
-                        // only one handler fires per packet.
+                        // Unsynced read responses go to OnReadResponse; for synced ones OnSync wins over
+                        // OnReadResponse, so only one handler fires per packet.
                         if (pack.IsSynced)
                         {
                             if (this.OnSync != null)
@@ -196,6 +196,8 @@ namespace PacketParser.Entities
                             else if (this.OnReadResponse != null)
                                 await this.OnReadResponse.RaiseEvent(this, eventArgs, connection.cancellationToken).ConfigureAwait(false);
                         }
+                        else if (this.OnReadResponse != null)
+                            await this.OnReadResponse.RaiseEvent(this, eventArgs, connection.cancellationToken).ConfigureAwait(false);
                         return;
                 }
             }
