@@ -156,7 +156,7 @@ namespace PacketParser.Entities
             {
                 if (types != null)
                 {
-                    if (types.Any() && types.Count(c => c != this.Guid) == 0)
+                    if (types.Any() && !types.Contains(this.Guid))
                     {
                         types.Add(this.Guid);
                     }
@@ -463,7 +463,7 @@ namespace PacketParser.Entities
                               ProductGuids=ProductGuids,
                               GroupGuids=GroupGuids,
                               }
-                          }.ToString()
+                          }.ToStringJson()
 
                       }.ToArray(), 0, 1, Guid.NewGuid());
             }
