@@ -176,8 +176,8 @@ public class WebTax : ITax
 					await OnReadRequest.RaiseEvent(this, readRequestEvent, connection.cancellationToken).ConfigureAwait(false);
 					break;
 				case TaxActions.ReadResponse:
-					// Read responses not flagged as synced are dropped even when OnReadResponse is
-					// subscribed. Synced ones go to OnSync first and fall back to OnReadResponse
+					// Read responses not flagged as synced go to OnReadResponse. Synced ones go to
+					// OnSync first and fall back to OnReadResponse
 					// only when OnSync has no subscriber.
 					if (OnReadResponse == null && OnSync == null) return;
 					var readResponse = new ConnectionEventArgs<WebTax>(pack, ConnectionUniqueId, connection);
@@ -187,6 +187,10 @@ public class WebTax : ITax
 							await OnSync.RaiseEvent(this, readResponse, connection.cancellationToken).ConfigureAwait(false);
 						else if (OnReadResponse != null)
 							await OnReadResponse.RaiseEvent(this, readResponse, connection.cancellationToken).ConfigureAwait(false);
+					}
+					else if (OnReadResponse != null)
+					{
+						await OnReadResponse.RaiseEvent(this, readResponse, connection.cancellationToken).ConfigureAwait(false);
 					}
 
 					break;
