@@ -137,7 +137,7 @@ namespace PacketParser
             {
                 if (string.IsNullOrEmpty(url))
                 {
-                    return null;
+                    return Task.FromResult<string>(null);
                 }
 
                 // The URL is lowercased before the prefix is removed, so the file part of the
@@ -161,7 +161,7 @@ namespace PacketParser
             {
                 if (string.IsNullOrEmpty(url))
                 {
-                    return null;
+                    return Task.FromResult<string>(null);
                 }
 
                 // For example, _Url + "/Files/12/a.png" becomes _LocalPath + @"\files\12\a.png".
