@@ -66,7 +66,12 @@ namespace PacketParser
         public NpLoggerProvider(IOptionsMonitor<NpLoggerConfiguration> config)
         {
             _currentConfig = config.CurrentValue;
-            _onChangeToken = config.OnChange(updatedConfig => _currentConfig = updatedConfig);
+            _logLevel = _currentConfig.MinLogLevel;
+            _onChangeToken = config.OnChange(updatedConfig =>
+            {
+                _currentConfig = updatedConfig;
+                _logLevel = updatedConfig.MinLogLevel;
+            });
         }
 
         public NpLoggerProvider(NpLoggerConfiguration configuration)
