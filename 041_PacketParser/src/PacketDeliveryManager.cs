@@ -47,7 +47,7 @@ namespace PacketParser
                 if (pManager == null)
                 {
                     pManager = new PacketDeliveryManager();
-                    _dic.TryAdd(packet.UniqueKey(), pManager);
+                    pManager = _dic.GetOrAdd(packet.UniqueKey(), pManager);
                 }
                 // A RetryCount of zero or less sends nothing and returns false.
                 for (var retryCount = 0; retryCount < RetryCount; retryCount++)
