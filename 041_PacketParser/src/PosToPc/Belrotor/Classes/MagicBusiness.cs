@@ -19,7 +19,7 @@ namespace PacketParser.PosToPc.Belrotor.Classes
 		/// <summary>
 		/// تایمری که برای کنترل زمان پاسخگوی فروشگاه و دستگاه پوز استفاده می کند
 		/// </summary>
-		private static Timer aTimer;
+		private Timer aTimer;
 		/// <summary>
 		/// کامپورت پوز
 		/// </summary>
@@ -222,8 +222,7 @@ namespace PacketParser.PosToPc.Belrotor.Classes
 			}
 
 			// The interval is in milliseconds and is passed as given, so pTimeout must be positive
-			// or the Timer rejects it. The timer is static, so two instances running at once share
-			// it and overwrite each other's timer.
+			// or the Timer rejects it.
 			aTimer = new Timer {Enabled = false, Interval = pTimeout};
 			//----timeout is in millisecond---
 			aTimer.Elapsed += OnTimedEvent;
