@@ -124,8 +124,8 @@ namespace PacketParser.PosToPc.Belrotor.Classes
             if ((this.Connection == null) || (this.Connection.Client == null) || !this.Connection.Connected)
                 return new byte[] { };
 
-            // A single Read of up to 2048 bytes is done. The returned array is always 2048 long,
-            // with zero padding after the bytes actually received.
+            // Reads of up to 2048 bytes are repeated while more data is already waiting. The returned
+            // array holds only the bytes actually received, and is empty if the terminal closed.
             var data = new byte[2048];
 
             try
@@ -135,9 +135,15 @@ namespace PacketParser.PosToPc.Belrotor.Classes
                 var serverStream = this.Connection.GetStream();
                 serverStream.ReadTimeout = Timeout;
 
-                serverStream.Read(data, 0, 2048);
+                var received = new MemoryStream();
+                int count;
+                do
+                {
+                    count = serverStream.Read(data, 0, 2048);
+                    received.Write(data, 0, count);
+                } while (count > 0 && serverStream.DataAvailable);
 
-                return data;
+                return received.ToArray();
             }
             catch (IOException e)
             {
@@ -171,9 +177,15 @@ namespace PacketParser.PosToPc.Belrotor.Classes
                 // is left unchanged.
                 serverStream.ReadTimeout = timeout;
 
-                serverStream.Read(data, 0, 2048);
+                var received = new MemoryStream();
+                int count;
+                do
+                {
+                    count = serverStream.Read(data, 0, 2048);
+                    received.Write(data, 0, count);
+                } while (count > 0 && serverStream.DataAvailable);
 
-                return data;
+                return received.ToArray();
             }
             catch (IOException e)
             {
