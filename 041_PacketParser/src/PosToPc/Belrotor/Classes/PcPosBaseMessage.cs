@@ -18,6 +18,8 @@ namespace PacketParser.PosToPc.Belrotor.Classes
 
         private List<MessageBuilder> items = new List<MessageBuilder>();
 
+        private MessageBuilder versionItem;
+
         #region *** Constructor ***
         public PcPosBaseMessage()
         {
@@ -70,6 +72,8 @@ namespace PacketParser.PosToPc.Belrotor.Classes
                 if (item is StringMessageBuilder)
                 {
                     StringMessageBuilder stringMessageBuilder = item as StringMessageBuilder;
+                    if (stringMessageBuilder.Data == null)
+                        continue;
                     if (stringMessageBuilder.IsPadRight)
                         frameLength = checked(frameLength + Encoding.ASCII.GetBytes(stringMessageBuilder.Data.PadRight(item.MaxLength, stringMessageBuilder.PadChar)).Length);
                     else
@@ -91,6 +95,8 @@ namespace PacketParser.PosToPc.Belrotor.Classes
                 if (item is StringMessageBuilder)
                 {
                     StringMessageBuilder stringMessageBuilder = item as StringMessageBuilder;
+                    if (stringMessageBuilder.Data == null)
+                        continue;
                     if (stringMessageBuilder.IsPadRight)
                         output.AddRange(Encoding.ASCII.GetBytes(stringMessageBuilder.Data.PadRight(item.MaxLength, stringMessageBuilder.PadChar)));
                     else
@@ -126,7 +132,10 @@ namespace PacketParser.PosToPc.Belrotor.Classes
         internal PcPosBaseMessage SetVersion(EnBelrotorFrameVersion version)
         {
             Version = version;
-            items.Add(new StringMessageBuilder("Message Version", 2, ((int)Version).ToString("d"), FramePduLen.Version, Encoding.ASCII, false, '0'));
+            if (versionItem != null)
+                items.Remove(versionItem);
+            versionItem = new StringMessageBuilder("Message Version", 2, ((int)Version).ToString("d"), FramePduLen.Version, Encoding.ASCII, false, '0');
+            items.Add(versionItem);
 
             return this;
         }
