@@ -47,10 +47,10 @@ namespace PacketParser.PosToPc.Belrotor.Classes
             {
                 DeviceType = deviceType;
                 Opt8 = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-                // The static dictionaries are recreated by every constructor call. This discards
-                // the modems and progress flags of any other instance.
-                modems = new Dictionary<string, IModem>();
-                progresses = new Dictionary<string, bool>();
+                // The static dictionaries are created by the first constructor call and then shared
+                // by all instances.
+                if (modems == null) modems = new Dictionary<string, IModem>();
+                if (progresses == null) progresses = new Dictionary<string, bool>();
             }
 
             catch (Exception ex)
@@ -760,9 +760,18 @@ namespace PacketParser.PosToPc.Belrotor.Classes
                     activity.Push(trn);
 
                     // The progress flag is set before Start and cleared afterwards. If Start
-                    // throws, the flag stays true and later sales on this Name get status 6.
+                    // throws, the flag is cleared before the exception propagates.
                     ChangeProgressState(true);
-                    var pr = trn.Start(serialNo, "");
+                    PosResult pr;
+                    try
+                    {
+                        pr = trn.Start(serialNo, "");
+                    }
+                    catch
+                    {
+                        ChangeProgressState(false);
+                        throw;
+                    }
 
                     // The serial port is reset after every non-Magic sale so the next sale reopens
                     // it.
