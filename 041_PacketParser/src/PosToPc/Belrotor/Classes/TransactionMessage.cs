@@ -274,12 +274,14 @@ namespace PacketParser.PosToPc.Belrotor.Classes
         internal TransactionMessage SetFunctionCode(string functionCode)
         {
             FunctionCode = functionCode;
+            transactionItems.RemoveAll(mb => mb.Order == 2);
             transactionItems.Add(new StringMessageBuilder("Function Code", 2, functionCode, 4, Encoding.ASCII, true, ' '));
             return this;
         }
         internal TransactionMessage SetInvoiceNumber(string invoiceNumber)
         {
             InvoiceNumber = invoiceNumber;
+            transactionItems.RemoveAll(mb => mb.Order == 1);
             transactionItems.Add(new StringMessageBuilder("InvoiceNumber", 1, invoiceNumber, 10, Encoding.ASCII, true, ' '));
             return this;
         }
