@@ -36,7 +36,7 @@ namespace PacketParser
                     // The delay ends only when the token is cancelled (int.MaxValue ms is the
                     // largest allowed). That stops the wait, but the action keeps running unless
                     // it watches the token.
-                    await Task.WhenAny(action(), Task.Delay(int.MaxValue, token.Value)).ConfigureAwait(false);
+                    await (await Task.WhenAny(action(), Task.Delay(int.MaxValue, token.Value)).ConfigureAwait(false)).ConfigureAwait(false);
                 }
                 catch (OperationCanceledException)
                 {
