@@ -30,6 +30,7 @@ namespace PacketParser
         private readonly int timeout;
         private readonly string callerName;
         private readonly System.Timers.Timer timer;
+        private CancellationTokenSource _internalSource;
         public CancellationToken Token { get => source.Token; }
         private short _disposingCount = 0;
         /// <summary>
@@ -50,6 +51,7 @@ namespace PacketParser
                 _awaitOnSemaphore = awaitOnSemaphore;
                 _sem = sem ?? throw new ArgumentNullException(nameof(sem));
                 CancellationTokenSource tokenSource = new CancellationTokenSource();
+                _internalSource = tokenSource;
                 var l = new List<CancellationToken>()
                 {
                     tokenSource.Token
@@ -96,6 +98,7 @@ namespace PacketParser
         {
             try
             {
+                lock (_dispose)
                 // The flag is cleared before Release so Dispose cannot release the same slot a
                 // second time.
                 if (SemaphoreHasBeenTaken)
@@ -133,12 +136,15 @@ namespace PacketParser
         public void Dispose()
         {
             Dispose(true);
+            source?.Dispose();
+            _internalSource?.Dispose();
             GC.SuppressFinalize(this);
         }
         protected virtual void Dispose(bool disposing)
         {
             try
             {
+                lock (_dispose)
                 if (!_isDisposed)
                 {
                     // Counts entries that pass the disposed check; above one means two threads
@@ -152,6 +158,7 @@ namespace PacketParser
                     if (SemaphoreHasBeenTaken)
                     {
                         _sem.Release();
+                        SemaphoreHasBeenTaken = false;
                     }
                 }
             }
