@@ -15,11 +15,10 @@ namespace PacketParser.Settings.Accounting
         /// </summary>
         string _sellDescription = "فاکتور فروش شماره : ([شماره]) [شرح فاکتور]";
         /// <summary>
-        /// Sales row template for a product line. Unlike the service line below, this default ends
-        /// without the closing bracket of the last token, so code that replaces that token will not
-        /// match it as written.
+        /// Sales row template for a product line. Like the service line below, this default closes
+        /// every token with its bracket, so code that replaces those tokens matches them as written.
         /// </summary>
-        string _sellDetailProductDescription = "فروش شماره : ([شماره]) ([نام کالا] - [کد کالا]) [شرح فاکتور] [شرح سطر";
+        string _sellDetailProductDescription = "فروش شماره : ([شماره]) ([نام کالا] - [کد کالا]) [شرح فاکتور] [شرح سطر]";
         /// <summary>
         /// Sales row template for a service line. It carries the service name and code placeholders
         /// where the product line has the product ones.
