@@ -57,7 +57,7 @@ namespace PacketParser.Settings.Accounting
         public string Zip { get; set; } = "کد پستی";
         [DefaultValue("توضیحات")]
         public string Description { get; set; } = "توضیحات";
-        [DefaultValue(false)]
+        [DefaultValue(true)]
         public bool IsFullScreen { get; set; } = true;
         /// <summary>
         /// These default to an 800 by 600 size and carry no DefaultValue attribute, so they are
