@@ -219,13 +219,13 @@ namespace PacketParser.Settings.Accounting
         /// <summary>
         /// تاریخ ثبت مشتری
         /// </summary>
-        [DefaultValue(false)]
+        [DefaultValue(true)]
         public bool CMSDate { get; set; } = true;
 
         /// <summary>
         /// کد حساب مشتری
         /// </summary>
-        [DefaultValue(false)]
+        [DefaultValue(true)]
         public bool CMSCode { get; set; } = true;
     }
 }
