@@ -28,8 +28,8 @@ namespace PacketParser
         }
 
         /// <summary>
-        /// Only the minute part of the difference is returned, so whole hours are dropped: "10:00"
-        /// to "11:30" gives 30, not 90.
+        /// The whole difference is returned in minutes, hours included: "10:00"
+        /// to "11:30" gives 90.
         /// </summary>
         public static int Diff(string d1, string d2)
         {
@@ -44,7 +44,7 @@ namespace PacketParser
                 DateTime endTime = Convert.ToDateTime(d2);
 
                 TimeSpan span = endTime - startTime;
-                return span.Minutes;
+                return (int)span.TotalMinutes;
 
             }
             catch (Exception ex)
