@@ -27,12 +27,14 @@ namespace PacketParser.TransferLayer
             set;
         }
         public TaskCompletionSource<ExecuteQueryResponseEventArgs> taskCompletionSource = new TaskCompletionSource<ExecuteQueryResponseEventArgs>();
+        private readonly WebContextHolder _context;
 
 
         public GetQueryResponse(WebContextHolder context,long hashId,Guid refId)
         {
             _hashId = hashId;
             _refId = refId;
+            _context = context;
             // Removing before adding keeps this instance subscribed at most once, because
             // delegates to the same instance method compare equal.
             context.WebExecuteQuery.OnExecuteQueryResponse -= QueryInstance_OnExecuteQueryResponse;
@@ -75,6 +77,10 @@ namespace PacketParser.TransferLayer
                 {
                     WebErrorLog.ErrorLogInstance.StartLog(e);
                     return null;
+                }
+                finally
+                {
+                    _context.WebExecuteQuery.OnExecuteQueryResponse -= QueryInstance_OnExecuteQueryResponse;
                 }
             }
         }
