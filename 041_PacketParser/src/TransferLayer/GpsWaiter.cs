@@ -52,6 +52,11 @@ namespace PacketParser.TransferLayer
                 WebErrorLog.ErrorLogInstance.StartLog(e);
                 ret.AddReturnedValue(e);
             }
+            finally
+            {
+                if (context?.WebGPS != null)
+                    context.WebGPS.OnSaveResponse -= GpsInstance_OnSaveResponse;
+            }
             return ret;
         }
 
@@ -74,6 +79,11 @@ namespace PacketParser.TransferLayer
             {
                 WebErrorLog.ErrorLogInstance.StartLog(e);
                 return null;
+            }
+            finally
+            {
+                if (context?.WebGPS != null)
+                    context.WebGPS.OnSaveResponse -= GpsInstance_OnSaveListResponse;
             }
         }
 
