@@ -15,6 +15,7 @@ namespace PacketParser.TransferLayer
         private CancellationToken _token;
         private int _timeOut;
         private WebCus _cus;
+        private WebContextHolder _context;
         public Task<ReturnedSaveFuncInfoWithValue<CusTmpCmtRsp>> GetTempSaveResponseAsync { get { return this._cusTmpCmtRsp.Task; } }
         TaskCompletionSource<ReturnedSaveFuncInfoWithValue<CusTmpCmtRsp>> _cusTmpCmtRsp = new TaskCompletionSource<ReturnedSaveFuncInfoWithValue<CusTmpCmtRsp>>();
         public RegisterCommitCusWaiter(WebCus cus, WebContextHolder context
@@ -26,6 +27,7 @@ namespace PacketParser.TransferLayer
                 {
                     _cus = cus;
                     context.WebCus.OnTempCommitResponse += CustomerInstance_OnTempCommitResponse;
+                    _context = context;
                     _token = token;
                     // The timeout is given in seconds and converted to milliseconds, so the
                     // default 30 becomes 30000.
@@ -68,6 +70,11 @@ namespace PacketParser.TransferLayer
                 {
                     ret.AddReturnedValue(e);
 
+                }
+                finally
+                {
+                    if (_context != null)
+                        _context.WebCus.OnTempCommitResponse -= CustomerInstance_OnTempCommitResponse;
                 }
 
                 return ret;
