@@ -17,6 +17,7 @@ namespace PacketParser.TransferLayer
         private CancellationToken _token;
         private int _timeOut;
         private WebCus _cus;
+        private WebContextHolder _context;
         public Task<CustomerSaveResponse> GetTempSaveResponse { get { return this._cusTmpCmtRsp.Task; } }
         TaskCompletionSource<CustomerSaveResponse> _cusTmpCmtRsp = new TaskCompletionSource<CustomerSaveResponse>();
         public RegisterCustomerWaiter(WebCus cus, WebContextHolder context
@@ -28,6 +29,7 @@ namespace PacketParser.TransferLayer
                 try
                 {
                     _cus = cus;
+                    _context = context;
                     context.WebCus.OnTempCommitResponse += CustomerInstance_OnTempSaveResponse;
                     _token = Token;
                     // Seconds are converted to milliseconds, so the default 30 becomes 30000.
@@ -74,6 +76,10 @@ namespace PacketParser.TransferLayer
                     ret.AddReturnedValue(e);
                     ret.value = new CustomerSaveResponse() { Status = CusTmpCmtRsp.ErrorInServer };
                 }
+                finally
+                {
+                    Unsubscribe();
+                }
 
 
                 return ret;
@@ -87,7 +93,14 @@ namespace PacketParser.TransferLayer
             if (e.RequestedCustomerGuid == _cus.Guid)
             {
                 _cusTmpCmtRsp.TrySetResult(e.CustomerSaveResponse);
+                Unsubscribe();
             }
+        }
+
+        private void Unsubscribe()
+        {
+            if (_context != null)
+                _context.WebCus.OnTempCommitResponse -= CustomerInstance_OnTempSaveResponse;
         }
     }
 }
