@@ -38,9 +38,9 @@ namespace PacketParser.TransferLayer.Waiters.Accounting.Hesab
         {
             try
             {
-                // SingleOrDefault throws when the event carries more than one response and yields
-                // null when it carries none; both end in the catch and are only logged.
-                if (e.SaveResponses.SingleOrDefault().Guid == EntityGuid)
+                // Only the response whose Guid matches this waiter's entity completes the awaitable;
+                // any exception ends in the catch and is only logged.
+                if (e.SaveResponses.Any(x => x.Guid == EntityGuid))
                 {
                     Waiter.TrySetResult(e.SaveResponses.SingleOrDefault(x => x.Guid == EntityGuid));
                 }
