@@ -36,9 +36,8 @@ namespace PacketParser.TransferLayer.Waiters.Accounting.Hesab
         {
             try
             {
-                // A batch of more than one response throws here and an empty batch gives null;
-                // either way the exception is logged and the waiter keeps waiting.
-                if (e.SaveResponses.SingleOrDefault().Guid == EntityGuid)
+                // Responses for other entities in the batch are ignored and the waiter keeps waiting.
+                if (e.SaveResponses.Any(x => x.Guid == EntityGuid))
                 {
                     // TrySetResult ignores a second matching response once the waiter has
                     // completed or timed out.
