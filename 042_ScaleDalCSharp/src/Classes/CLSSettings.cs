@@ -258,7 +258,7 @@ namespace ScaleDal_CSharp.Classes
                     // A missing row gives a null value, which falls back to a factor of 1.
                     _zaribRial = q_temp.value == null ? 1 : (decimal)Utilities.ParseToDouble(q_temp.value, 1, 3);
                 }
-                if (_zaribRial != 0.1m) { _zaribRial = def; }
+                if (_zaribRial == 0m) { _zaribRial = def; }
                 q.value = _zaribRial.Value;
             }
             catch (Exception ex)
