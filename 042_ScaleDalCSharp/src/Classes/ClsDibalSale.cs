@@ -74,9 +74,8 @@ namespace ScaleDal_CSharp.Classes
             dibalSale.SectionNo = (short)dr["SectionNo"];
             dibalSale.Seller = (int)dr["Seller"];
             dibalSale.Parsed = (bool)dr["IsRead"];
-            // Key2 unboxes as char, which only works when the provider returns a System.Char for
-            // this column. A string column, even one character long, throws here.
-            dibalSale.Key2 = (char)dr["Key2"];
+            // Key2 is converted to char, so the column value must be a single character.
+            dibalSale.Key2 = Convert.ToChar(dr["Key2"]);
             dibalSale.Key = dr["Key"].ToString();
             dibalSale.Group = (short)dr["Group"];
             return dibalSale;
@@ -150,7 +149,7 @@ namespace ScaleDal_CSharp.Classes
                         cmd.Parameters.AddWithValue("@VatType2", dibalSale.VatType2);
                         cmd.Parameters.AddWithValue("@Weight1", dibalSale.Weight1);
                         cmd.Parameters.AddWithValue("@Weight2", dibalSale.Weight2);
-                        cmd.Parameters.AddWithValue("@Key2", dibalSale.Key2);
+                        cmd.Parameters.AddWithValue("@Key2", dibalSale.Key2.ToString());
                         cmd.Parameters.AddWithValue("@Key", dibalSale.Key);
                         cmd.Parameters.AddWithValue("@Group", dibalSale.Group);
 
