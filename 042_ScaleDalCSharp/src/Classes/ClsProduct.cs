@@ -170,8 +170,8 @@ public class ClsProduct : BaseScaleProduct
             var x = Get(id, connectionString);
             q.AddReturnedValue(x);
             // Get returns a blank ClsProduct with no error when id is zero or negative or when no
-            // row matches, so this branch still runs and Save is called with that blank product.
-            if (!x.HasError)
+            // row matches, so the Id is checked before Save is called.
+            if (!x.HasError && x.value != null && x.value.Id > 0)
             {
                 q.value = x.value;
                 // The product is deactivated by saving it back with St set to false, not by
@@ -423,9 +423,10 @@ public class ClsProduct : BaseScaleProduct
             {
                 using (var cmd = new SqlCommand("sp_Product_TestCode", cn) { CommandType = CommandType.StoredProcedure })
                 {
+                    cmd.Parameters.AddWithValue("@Code", code);
                     cn.Open();
-                    // No parameter is sent here; a null scalar from the procedure is reported as
-                    // an error.
+                    // The code is the only parameter sent; a null scalar from the procedure is
+                    // reported as an error.
                     if (cmd.ExecuteScalar() == null)
                         q.AddError("داده ای برای نمایش وجود ندارد");
                     cn.Close();
@@ -558,6 +559,7 @@ public class ClsProduct : BaseScaleProduct
                     // This multiplies the command's current timeout by 30, for example the default
                     // 30 seconds becomes 900.
                     cmd.CommandTimeout *= 30;
+                    cmd.Parameters.AddWithValue("@Code", code);
                     cn.Open();
                     // The unboxing cast requires the scalar to be a SQL smallint; an int result or
                     // a null throws InvalidCastException, which the catch reports.
