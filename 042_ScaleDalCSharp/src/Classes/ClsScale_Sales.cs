@@ -320,11 +320,11 @@ namespace ScaleDal_CSharp.Classes
                 using (SqlConnection cn = new SqlConnection(connectionString))
                 {
                     // A six-character date is taken as two-digit year, month and day and gets the
-                    // "13" century prefix, so "030512" becomes "13030512"; an eight-character date
-                    // is then slashed as "1303/05/12". The same check repeats below, and since the
-                    // first one already made the length 8, the second never fires.
-                    if (dateSh.Length == 6)
-                        dateSh = "13" + dateSh;
+                    // century as Calendar.FixScaleShamsiDate gives it (14 below 50, else 13), so
+                    // "030512" becomes "14030512"; an eight-character date is then slashed as
+                    // "1403/05/12". The same check repeats below and only fires for a non-numeric year.
+                    if (dateSh.Length == 6 && int.TryParse(dateSh.Substring(0, 2), out int shortYear))
+                        dateSh = (shortYear < 50 ? "14" : "13") + dateSh;
                     line = 2;
                     using (SqlCommand cmd = new SqlCommand($"sp_ScaleSale_Select", cn))
                     {
@@ -366,7 +366,8 @@ namespace ScaleDal_CSharp.Classes
                                     // The command object is reused for the queue insert; its
                                     // parameters must be cleared first or the select's parameters
                                     // would still be sent to the insert procedure. The reader is
-                                    // still open on this connection when this runs.
+                                    // closed first so the connection is free for the insert.
+                                    dr.Close();
                                     cmd.Parameters.Clear();
                                     cmd.CommandText = $@"[sp_Scale_Message_ReadSale_Insert]";
                                     cmd.Parameters.AddWithValue("@ScaleID", 0);
