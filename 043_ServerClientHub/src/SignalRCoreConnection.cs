@@ -229,6 +229,7 @@ namespace ServerClientHub
                 if (IsDisposed)
                     return;
                 IsDisposed = true;
+                _connectToken?.Cancel();
                 line = 1;
                 connection.Closed -= SignalRClassicConnection_Closed;
                 line = 2;
