@@ -198,6 +198,7 @@ namespace ServerHub.Attendance
                         // nothing new, so a partition list that keeps changing cannot make it
                         // repeat forever.
                         partitions = partitions?.Where(x => totalPartitions != null && !totalPartitions.Contains(x)).ToList();
+                        totalPartitions.AddRange(partitions ?? new List<short>());
                     }
                 }
             }
