@@ -34,7 +34,10 @@ namespace ServerHub.Attendance.Sybenix
 
                 var ret = await HttpHelpers.PostToApi(attRecord, "https://api.thirdparty.example/agency/api/np/index.php", null, false, 15000, 3);
                 if (ret.HasError)
+                {
                     sb.AppendLine("➡️#SendResult_HasError:" + ret.ErrorMessage);
+                    Log.Error("{SendLog}", sb.ToString());
+                }
                 else
                     sb.AppendLine("✅#SendSuccessFully");
             }
