@@ -23,10 +23,12 @@ namespace ServerHub.Connection
 
         /// <summary>
         /// The per-source List is not thread-safe; only the dictionary slot is concurrent, so
-        /// concurrent Add calls for one source share an unguarded list.
+        /// every read or change of a source list is made under sourceLock.
         /// </summary>
         private ConcurrentDictionary<ENSource, List<ClsConnectionData>> source2Connection =
             new ConcurrentDictionary<ENSource, List<ClsConnectionData>>();
+
+        private readonly object sourceLock = new object();
 
         private ConcurrentDictionary<long, ClsConnectionData> Hash2Connection = new ConcurrentDictionary<long, ClsConnectionData>();
 
@@ -44,28 +46,31 @@ namespace ServerHub.Connection
                 cnt = 1;
                 cnt = 2;
                 cnt = 3;
-                source2Connection.TryGetValue(connection.Source, out connectionsBySource);
+                lock (sourceLock)
+                {
+                    source2Connection.TryGetValue(connection.Source, out connectionsBySource);
 
-                //اگر وجود ندارد
-                cnt = 400;
-                // A missing or empty list for the source is replaced by a fresh list holding just
-                // this connection.
-                if (!(connectionsBySource?.Any() ?? false))
-                {
-                    cnt = 41;
-                    connectionsBySource = new List<ClsConnectionData> {connection};
-                    cnt = 6;
-                    // درون این تی تبادلاتی دارد source همه کسانی که نوع
-                    source2Connection.TryRemove(connection.Source, out var temp);
-                    cnt = 7;
-                    source2Connection.TryAdd(connection.Source, connectionsBySource);
-                    cnt = 8;
-                }
-                else
-                {
-                    //وجود دارد
-                    cnt = 50;
-                    connectionsBySource.Add(connection);
+                    //اگر وجود ندارد
+                    cnt = 400;
+                    // A missing or empty list for the source is replaced by a fresh list holding just
+                    // this connection.
+                    if (!(connectionsBySource?.Any() ?? false))
+                    {
+                        cnt = 41;
+                        connectionsBySource = new List<ClsConnectionData> {connection};
+                        cnt = 6;
+                        // درون این تی تبادلاتی دارد source همه کسانی که نوع
+                        source2Connection.TryRemove(connection.Source, out var temp);
+                        cnt = 7;
+                        source2Connection.TryAdd(connection.Source, connectionsBySource);
+                        cnt = 8;
+                    }
+                    else
+                    {
+                        //وجود دارد
+                        cnt = 50;
+                        connectionsBySource.Add(connection);
+                    }
                 }
 
                 //کانکشن ها
@@ -89,10 +94,13 @@ namespace ServerHub.Connection
         public List<string> GetConnections(ENSource source)
         {
             var result = new List<string>();
-            source2Connection.TryGetValue(source, out var item);
-            if (item != null)
-                foreach (var connection in item)
-                    result.Add(connection.Guid);
+            lock (sourceLock)
+            {
+                source2Connection.TryGetValue(source, out var item);
+                if (item != null)
+                    foreach (var connection in item)
+                        result.Add(connection.Guid);
+            }
 
             return result;
         }
@@ -136,15 +144,18 @@ namespace ServerHub.Connection
         /// </summary>
         public List<string> GetGuids(ENSource Source)
         {
-            source2Connection.TryGetValue(Source, out var item);
+            lock (sourceLock)
+            {
+                source2Connection.TryGetValue(Source, out var item);
 
-            if (item == null)
-                return null;
-            var temp = new List<string>();
-            foreach (var c in item)
-                temp.Add(c.Guid);
+                if (item == null)
+                    return null;
+                var temp = new List<string>();
+                foreach (var c in item)
+                    temp.Add(c.Guid);
 
-            return temp;
+                return temp;
+            }
         }
 
         /// <summary>
@@ -212,10 +223,13 @@ namespace ServerHub.Connection
                 List<ClsConnectionData> sourceCnList = null;
                 // The source list is taken out and put back only if connections remain, so an
                 // emptied source disappears from the index.
-                source2Connection?.TryRemove(connection.Source, out sourceCnList);
-                sourceCnList?.Remove(connection);
-                if (sourceCnList?.Count > 0)
-                    source2Connection.TryAdd(connection.Source, sourceCnList);
+                lock (sourceLock)
+                {
+                    source2Connection?.TryRemove(connection.Source, out sourceCnList);
+                    sourceCnList?.Remove(connection);
+                    if (sourceCnList?.Count > 0)
+                        source2Connection.TryAdd(connection.Source, sourceCnList);
+                }
 
                 Hash2Connection.TryRemove(connection.HashId, out var temp);
                 Task.Run(() =>
@@ -223,12 +237,9 @@ namespace ServerHub.Connection
                         $"**UnHandleConnection**_connection //HasdhId:{connection?.HashId}//DepId:{connection?.DepId}//DepName:{connection?.DepName}//User:{connection?.Username}",
                         default, 10));
                 connection?.Dispose($"{nameof(ConnectionDataAggregator)}.{nameof(UnHandleConnection)}_Reason:{reason}");
-                // A non-null connection is re-added under its HashId after being disposed, so the
-                // index still holds it while Connections and GetGuids skip it.
-                if (connection == null)
+                // A non-null connection is removed from the HashId index after being disposed.
+                if (connection != null)
                     Hash2Connection.TryRemove(connection.HashId, out var temp1);
-                else
-                    Hash2Connection.TryAdd(connection.HashId, connection);
             }
             catch (Exception ex)
             {
