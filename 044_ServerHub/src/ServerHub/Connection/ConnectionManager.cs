@@ -264,14 +264,11 @@ namespace ServerHub.Connection
 
 
                 DepId2ConnectionInfo.TryGetValue(connection.DepId, out var DepConnections);
-                // When the department has no aggregator, a new one replaces whatever is under the
-                // key. Two concurrent callers can each create one, and only the first TryAdd wins,
-                // so the other's connection goes into an aggregator that is not in the map.
+                // When the department has no aggregator, one is created. Concurrent callers all
+                // get the single aggregator that ends up under the key.
                 if (DepConnections == null)
                 {
-                    DepConnections = new ConnectionDataAggregator();
-                    DepId2ConnectionInfo.TryRemove(connection.DepId, out _);
-                    DepId2ConnectionInfo.TryAdd(connection.DepId, DepConnections);
+                    DepConnections = DepId2ConnectionInfo.GetOrAdd(connection.DepId, _ => new ConnectionDataAggregator());
                 }
 
                 DepConnections.Add(cn, connection.Guid);
@@ -310,10 +307,12 @@ namespace ServerHub.Connection
                             continue;
 
                         line = 12;
-                        // A missing context is logged here. The line after it then throws, and the
-                        // catch logs it and ends the whole batch.
+                        // A missing context is logged here, and the item is skipped.
                         if (item?.Context == null)
+                        {
                             WebErrorLog.ErrorLogInstance.StartLog("context is null!!");
+                            continue;
+                        }
 
                         line = 13;
 
@@ -379,8 +378,8 @@ namespace ServerHub.Connection
         }
 
         /// <summary>
-        /// Collects guids across all departments. The loop always queries RemoteSourceHub; the
-        /// Source argument is not passed on.
+        /// Collects guids across all departments. The loop queries the given Source in every
+        /// department.
         /// </summary>
         public static List<string> GetGuids(ENSource Source)
         {
@@ -391,7 +390,7 @@ namespace ServerHub.Connection
                 // ToList takes a snapshot, so departments added during the loop are not seen.
                 var all = DepId2ConnectionInfo?.ToList();
                 foreach (var connInfo in all)
-                    allGuids.AddRange(connInfo.Value?.GetConnections(ENSource.RemoteSourceHub));
+                    allGuids.AddRange(connInfo.Value?.GetConnections(Source));
 
                 return allGuids;
             }
@@ -579,13 +578,11 @@ namespace ServerHub.Connection
                 if (depConnections == null)
                 {
                     line = 14;
-                    depConnections = new ConnectionDataAggregator();
                     line = 15;
-                    // A new aggregator replaces the key, with the same race as in
+                    // The aggregator under the key is shared, as in
                     // HandleAnotherServerConnectionAsync.
-                    DepId2ConnectionInfo.TryRemove(DepId, out _);
                     line = 16;
-                    DepId2ConnectionInfo.TryAdd(DepId, depConnections);
+                    depConnections = DepId2ConnectionInfo.GetOrAdd(DepId, _ => new ConnectionDataAggregator());
                     line = 17;
                 }
                 line = 18;
