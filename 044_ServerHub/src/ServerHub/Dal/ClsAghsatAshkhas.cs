@@ -139,9 +139,9 @@ namespace ServerHub.Dal
                             {
                                 foreach (ClsConnectionData item in lstConnectionData)
                                 {
-                                    // The Guid condition does not depend on the loop item, so when
-                                    // it holds every recipient is skipped.
-                                    if (item == null || item.IsDisposed || e.ConnectionUniqueId == e.Connection.Guid) continue;
+                                    // The Guid condition skips only the connection that sent the
+                                    // save.
+                                    if (item == null || item.IsDisposed || e.ConnectionUniqueId == item.Guid) continue;
 
                                     var con = item;
                                     // With the connection overload, non-accounting recipients get
