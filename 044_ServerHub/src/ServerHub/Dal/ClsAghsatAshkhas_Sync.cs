@@ -27,7 +27,7 @@ namespace ServerHub.Dal
             using PacketParser.Entities.JaegerMonitor monitor = new PacketParser.Entities.JaegerMonitor($"{nameof(Sync2ClientAsync)}");
 
             // Every outcome, including errors and cancellation, is collected in ret; the finally
-            // block always sends the sync-done response and logs the result to sb.
+            // block sends the sync-done response when there is a connection and logs the result to sb.
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
 
            
@@ -36,7 +36,7 @@ namespace ServerHub.Dal
                 {
 
                     // Runs before the null check; a null connection passes here, then gets the
-                    // error return, but the finally block still dereferences connection.
+                    // error return, and the finally block skips the sync-done response.
                     connection?.cancellationToken.ThrowIfCancellationRequested();
 
                     if (connection == null || connection.IsDisposed)
@@ -87,6 +87,7 @@ namespace ServerHub.Dal
                         // keeps reappearing is not synced twice.
                         while (partitions != null && partitions.Any())
                         {
+                            totalPartitions.AddRange(partitions);
                             ret.AddReturnedValue(await SyncPartitionsAsync(partitions, connection, ConnectionUniqueId, maxParalel), ReturnedState.None);
                             partitions = Initializer.Dal.AghsatAshkhas.GetPartitions(connection.DepId, connection.HashId, connection.cancellationToken);
                             partitions = partitions?.Where(x => !totalPartitions.Contains(x))?.ToList(); //partition هایی که قبلا سینک شده اند را نباید دوباره سینک شوند
@@ -105,7 +106,8 @@ namespace ServerHub.Dal
                 finally
                 {
                     // Not awaited; this runs even after an error or cancellation.
-                    ClsSync.SendSyncDoneResponseAsync(connection.cancellationToken, connection);
+                    if (connection != null)
+                        ClsSync.SendSyncDoneResponseAsync(connection.cancellationToken, connection);
                     // The text "ShestAshkhas" is written as it stands; the logged value is true
                     // only when nothing added an error.
                     sb.AppendLine($"ShestAshkhasSyncResult:{!ret.HasError}");
@@ -197,7 +199,7 @@ namespace ServerHub.Dal
                         lst = await ApplyAccessAsync(lst, connection);
                         // Records filtered out by access rules are candidates for deletion on the
                         // client; Except relies on how WebAghsatAshkhas defines equality.
-                        deletedLst = deletedLst?.Except(lst)?.ToList();
+                        deletedLst = lst == null ? null : deletedLst?.Except(lst)?.ToList();
                         if (deletedLst?.Count() > 0)
                         {
                             // Only records deleted or cancelled after the client's last
