@@ -111,10 +111,9 @@ namespace ServerHub.Dal
                             foreach (ClsConnectionData connection in lstcon)
                             {
                                 // Null or disposed connections are skipped because IsDisposed !=
-                                // false is true for both null and true. Every recipient is also
-                                // skipped whenever the event's ConnectionUniqueId equals the
-                                // sender's Guid.
-                                if (connection?.IsDisposed != false || e.ConnectionUniqueId == e.Connection.Guid)
+                                // false is true for both null and true. The connection that sent
+                                // the save is also skipped.
+                                if (connection?.IsDisposed != false || e.ConnectionUniqueId == connection.Guid)
                                     continue;
 
                                 // This uses the access filter for each recipient. It returns null
@@ -223,6 +222,7 @@ namespace ServerHub.Dal
                             await SyncPartitionsAsync(partitions, connection, ConnectionUniqueId, maxParalel);
                             partitions = Initializer.Dal.AghsatShakhsi.GetPartitions(connection.DepId, connection.HashId, connection.cancellationToken);
                             partitions = partitions?.Where(x => totalPartitions != null && !totalPartitions.Contains(x))?.ToList();
+                            if (partitions != null) totalPartitions.AddRange(partitions);
                         }
                     }
                     #endregion
@@ -320,7 +320,7 @@ namespace ServerHub.Dal
                     IEnumerable<WebAghsatShakhsi> deletedLst = lst;
                     lst = await ApplyAccessAsync(lst, connection);
 
-                    deletedLst = deletedLst?.Except(lst)?.ToList();
+                    deletedLst = lst == null ? null : deletedLst?.Except(lst)?.ToList();
                     if (deletedLst?.Count() > 0)
                     {
                         // Only rows reset after the client's last AghsatShakhsi sync time and
