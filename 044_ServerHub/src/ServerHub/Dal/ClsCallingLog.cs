@@ -113,7 +113,7 @@ namespace ServerHub.Dal
                         i = 6;
                         if (lstConnection is not null)
                             foreach (var item in lstConnection)
-                                if (item != null && !item.IsDisposed && e.ConnectionUniqueId != e.Connection.Guid)
+                                if (item != null && !item.IsDisposed && e.ConnectionUniqueId != item.Guid)
                                 {
                                     var lst = await ApplyAccessAsync(e.ConnectionData, item);
                                     if (lst?.Any() == true)
@@ -194,6 +194,8 @@ namespace ServerHub.Dal
                     // that appear during the sync are picked up and the loop ends once no new ones
                     // show up.
                     partitions = Initializer.Dal.CallingLog.GetPartitions(connection.DepId, connection.HashId, connection.cancellationToken)?.Where(x => !totalPartitions.Contains(x)).ToList();
+                    if (partitions != null)
+                        totalPartitions.AddRange(partitions);
                 }
             }
             catch (OperationCanceledException)
