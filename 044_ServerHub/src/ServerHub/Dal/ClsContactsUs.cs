@@ -114,13 +114,13 @@ namespace ServerHub.Dal
                         internalStep = 51;
                         List<ClsConnectionData> conns = ConnectionManager.GetConnectionsData(e.Connection.DepId);
                         internalStep = 52;
-                        conns = conns?.Where(p => p != null && !p.IsDisposed && e.ConnectionUniqueId != e.Connection.Guid).ToList();
+                        conns = conns?.Where(p => p != null && !p.IsDisposed && e.ConnectionUniqueId != p.Guid).ToList();
                         internalStep = 60;
                         if (conns != null)
                         {
                             foreach (var itm in conns)
                             {
-                                if (itm == null || itm.IsDisposed || e.ConnectionUniqueId == e.Connection.Guid)
+                                if (itm == null || itm.IsDisposed || e.ConnectionUniqueId == itm.Guid)
                                     continue;
 
                                 // Each receiver gets only the messages its access allows. For
