@@ -336,6 +336,8 @@ namespace ServerHub.Dal
                     deletedLst = deletedLst.Except(lst);
                     line = 152;
                 }
+                else
+                    deletedLst = null;
                 #endregion
 
                 line = 153;
