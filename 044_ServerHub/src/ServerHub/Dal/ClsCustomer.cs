@@ -250,7 +250,7 @@ namespace ServerHub.Dal
                             request = new RegisterRequest()
                             {
                                 LastRequest = DateTime.Now,
-                                RequestCount = 1
+                                RequestCount = 0
                             };
                             line = 10;
                             await dic_RegRequests.UpdateTimeAsync(ip, request, tranName: tranName);
@@ -287,6 +287,8 @@ namespace ServerHub.Dal
 
 
                             line = 14;
+                            request.LastRequest = DateTime.Now;
+                            request.RequestCount++;
                             await dic_TempRegCus.UpdateTimeAsync(e.TempCustomer.Guid, tmpCus, tranName: tranName);
                             line = 15;
                             e.Connection.cancellationToken.ThrowIfCancellationRequested();
@@ -394,7 +396,8 @@ namespace ServerHub.Dal
                             responsePacket = WebCus.GenerateCommitResponse(CusTmpCmtRsp.NotFound, e.Guid);
                             return;
                         }
-                        tempRequest.RequestCount--;
+                        if (tempRequest != null)
+                            tempRequest.RequestCount--;
                         if (requestTemp.SentVerificationCode == e.SmsCode)
                         {
                             if (dic_TempRegCus.GetAll().Count(w => w.Mobile == requestTemp.Mobile) > 0)
@@ -411,8 +414,11 @@ namespace ServerHub.Dal
                             }
                             else
                             {
-                                await Initializer.Dal.Cus.SaveAsync("serverHubStandar.ClsCustomer.OnTempCommitRequest", connection, new List<WebCus>(1) { tempCus! });
-                                responsePacket = WebCus.GenerateCommitResponse(CusTmpCmtRsp.Ok, tempCus!.Guid);
+                                var saveRes = await Initializer.Dal.Cus.SaveAsync("serverHubStandar.ClsCustomer.OnTempCommitRequest", connection, new List<WebCus>(1) { tempCus! });
+                                if (saveRes?.FirstOrDefault()?.SaveResultStatus == true)
+                                    responsePacket = WebCus.GenerateCommitResponse(CusTmpCmtRsp.Ok, tempCus!.Guid);
+                                else
+                                    responsePacket = WebCus.GenerateCommitResponse(CusTmpCmtRsp.Undefined, e.Guid);
                             }
                         }
                         else
@@ -748,7 +754,7 @@ namespace ServerHub.Dal
                             line = 17;
                             sb.AppendLine($"line:{line}");
                             IEnumerable<WebCus>? c = e.ConnectionData;
-                            if (conn.ClientVersion < 10 && conn.Source != ENSource.Sample_App_1)
+                            if (item.ClientVersion < 10 && item.Source != ENSource.Sample_App_1)
                                 c = await CusInstance.ApplyAccessAsync(c, item);
                             if (c != null && c.Any())
                                 _ = item.SendPacketAsync(WebCus.GenerateReadResponse(c, 0, false), Priority.High, 0, item.cancellationToken);
@@ -1018,6 +1024,7 @@ namespace ServerHub.Dal
                                 if (partitions != null && partitions.Any())
                                 {
                                     partitions = partitions.Where(x => !totalPartitions.Contains(x)).ToList();
+                                    totalPartitions.AddRange(partitions);
                                 }
                                 line = 24;
                             }
@@ -1312,7 +1319,7 @@ namespace ServerHub.Dal
                     {
                         line = 7;
                         var cusGroup = Initializer.Dal.CusGroup.Get(accountingConnection.DepId, cus.GroupGuid);
-                        if (cusGroup.ServerStatus == ServerStatusForClient.Changed || cusGroup.ServerStatus == ServerStatusForClient.Ok)
+                        if (cusGroup?.ServerStatus == ServerStatusForClient.Changed || cusGroup?.ServerStatus == ServerStatusForClient.Ok)
                         {
                             if ((timeOutToken.IsCancellationRequested))
                                 return ret;
@@ -1326,7 +1333,7 @@ namespace ServerHub.Dal
                         line = 11;
                         var resultTitle = await Initializer.Dal.CusTitle.GetAsync(accountingConnection.DepId, cus.TitleGuid);
                         line = 12;
-                        if (resultTitle.ServerStatus == ServerStatusForClient.Changed || resultTitle.ServerStatus == ServerStatusForClient.Ok)
+                        if (resultTitle?.ServerStatus == ServerStatusForClient.Changed || resultTitle?.ServerStatus == ServerStatusForClient.Ok)
                         {
                             if ((timeOutToken.IsCancellationRequested))
                                 return ret;
