@@ -34,7 +34,7 @@ namespace ServerHub.Dal
                 // before anything else runs.
                 ExpiredPacketLogger.MarkPacketAsProcced(PacketType.WebBuyerAddressTransferReq, 0, true);
 
-                return new Task(() =>
+                return Task.Run(() =>
                 {
                 });
 
