@@ -227,6 +227,7 @@ namespace ServerHub.Dal
                             // new. A partition already synced in this call is never sent twice,
                             // even if it reappears.
                             partitions = partitions?.Where(x => totalPartitions == null || !totalPartitions.Contains(x)).ToList();
+                            if (partitions != null) totalPartitions.AddRange(partitions);
                             stepNo = 24;
                         }
 
@@ -343,9 +344,9 @@ namespace ServerHub.Dal
                         ret.AddReturnedValue(ReturnedState.HasError, "WaitForSyncDonePacket timeOut");
                         return ret;
                     }
-                    // After the client confirms, the partition is saved under EntityPart.Sync. The
-                    // empty-list paths above save under EntityPart.Delivery instead.
-                    ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync(partition, EntityPart.Sync, syncing, connection)); /// Get and save max Dates in remote DB where DepId = ...
+                    // After the client confirms, the partition is saved under EntityPart.Delivery,
+                    // as on the empty-list paths above.
+                    ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync(partition, EntityPart.Delivery, syncing, connection)); /// Get and save max Dates in remote DB where DepId = ...
 
                 }
                 catch (OperationCanceledException) { throw; }
