@@ -103,11 +103,9 @@ namespace ServerHub.Dal
 
                                 if (saveResult.HasError)
                                 {
-                                    // On a save error the whole response list is rebuilt with one
-                                    // failure entry per incoming record, all carrying this item's
-                                    // Guid. Responses gathered for earlier records are discarded,
-                                    // and a success-style entry is still appended below.
-                                    lstSaveResult = e?.ConnectionData?.Select(x => new PacketParser.EventArgs.SaveResponse()
+                                    // On a save error a single failure entry is recorded for this
+                                    // item, and the success-style entry below is skipped.
+                                    lstSaveResult.Add(new PacketParser.EventArgs.SaveResponse()
                                     {
                                         Date = DateTime.Now,
                                         ReferencedId = 0,
@@ -116,7 +114,8 @@ namespace ServerHub.Dal
                                         Message = saveResult.ErrorMessage,
                                         SaveResultStatus = false,
                                         Shortmessage = saveResult.ErrorMessage
-                                    }).ToList();
+                                    });
+                                    continue;
                                 }
                                 else
                                     dataToSend.Add(item);
@@ -134,9 +133,9 @@ namespace ServerHub.Dal
                             }
                             catch (Exception ex)
                             {
-                                // An exception rebuilds the list the same way, so every record is
-                                // reported as failed with this exception's message.
-                                lstSaveResult = e?.ConnectionData?.Select(x => new PacketParser.EventArgs.SaveResponse()
+                                // An exception records a single failure entry for this item with
+                                // the exception's message.
+                                lstSaveResult.Add(new PacketParser.EventArgs.SaveResponse()
                                 {
                                     Date = DateTime.Now,
                                     ReferencedId = 0,
@@ -145,7 +144,7 @@ namespace ServerHub.Dal
                                     Message = ex.Message,
                                     SaveResultStatus = false,
                                     Shortmessage = ex.Message
-                                }).ToList();
+                                });
 
                                 WebErrorLog.ErrorLogInstance.StartLog(ex);
 
