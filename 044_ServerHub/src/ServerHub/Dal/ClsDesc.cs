@@ -207,14 +207,14 @@ namespace ServerHub.Dal
             {
                 // Reports failure to the sender with whatever responses were collected, plus one
                 // failed status.
-                ret = ret.Append(new SaveResponse() { SaveResultStatus = false });
+                ret = (ret ?? Enumerable.Empty<SaveResponse>()).Append(new SaveResponse() { SaveResultStatus = false });
                 InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, false);
 
                 ClsConnectionData? _fallbackConnection = ConnectionManager.GetConnection(e.ConnectionUniqueId);
 
                 if (_fallbackConnection is not null)
                     await _fallbackConnection.SendPacketAsync(
-                        WebCus.GenerateSaveResponse(ret),
+                        WebDesc.GenerateSaveResponse(ret),
                         Priority.High, 0, default(CancellationToken));
 
                 WebErrorLog.ErrorLogInstance.StartLog(ex, String.Format("Line:{0}", line));
