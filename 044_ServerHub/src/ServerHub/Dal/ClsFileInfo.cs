@@ -427,6 +427,8 @@ namespace ServerHub.Dal
 						partitions = Initializer.Dal.FileInfo.GetPartitions(connection.DepId, connection.HashId, connection.cancellationToken);
 						// Only partitions not seen earlier in this call go into the next round.
 						partitions = partitions?.Where(x => totalPartitions != null && !totalPartitions.Contains(x)).ToList();
+						if (partitions != null)
+							totalPartitions.AddRange(partitions);
 					}
 				}
 				return true;
