@@ -371,6 +371,8 @@ namespace ServerHub.Dal
                     // partition whose sync failed or timed out is not retried in this loop, and
                     // the loop ends once GetPartitions returns nothing new.
                     partitions = partitions?.Where(x => !totalPartitions.Contains(x))?.ToList();
+                    if (partitions != null && partitions.Any())
+                        totalPartitions.AddRange(partitions);
                     line = 24;
                 }
             }
