@@ -268,7 +268,8 @@ namespace ServerHub.Dal
                             ret.AddReturnedValue(ReturnedState.Error, "connection is disposed or cancellRequsted");
                             return ret;
                         }
-                        await SyncPartitionsAsync(partitions, connection, ConnectionUniqueId, maxParalel);
+                        if (!await SyncPartitionsAsync(partitions, connection, ConnectionUniqueId, maxParalel))
+                            ret.AddReturnedValue(ReturnedState.Error, "partition sync failed");
                         if (connection?.IsDisposed != false || connection.cancellationToken.IsCancellationRequested)
                         {
                             ret.AddReturnedValue(ReturnedState.Error, "connection is disposed or cancellRequsted");
@@ -281,6 +282,7 @@ namespace ServerHub.Dal
                             connection.cancellationToken);
                         line = 23;
                         partitions = partitions?.Where(x => !totalPartitions.Contains(x))?.ToList();
+                        totalPartitions.AddRange(partitions ?? new List<short>());
                         line = 24;
                     }
                 }
@@ -311,7 +313,8 @@ namespace ServerHub.Dal
             {
                 // A null or empty list counts as success.
                 if ((partitions?.Count ?? 0) <= 0) return true;
-                List<Task> tasklist = new List<Task>();
+                List<Task<ReturnedSaveFuncInfo>> tasklist = new List<Task<ReturnedSaveFuncInfo>>();
+                bool ok = true;
                 foreach (short partition in partitions)
                 {
                     tasklist.Add(syncPartitionAsync(partition, connection));
@@ -323,13 +326,14 @@ namespace ServerHub.Dal
                     {
                         var fl = tasklist;
                         var t = await Task.WhenAny(tasklist);
+                        if ((await t)?.HasError != false) ok = false;
                         fl.Remove(t);
                     }
                 }
                 // Waits for the remaining tasks. An OperationCanceledException from any task
                 // reaches the caller.
-                await Task.WhenAll(tasklist);
-                return true;
+                var results = await Task.WhenAll(tasklist);
+                return ok && results.All(r => r?.HasError == false);
             }
             catch (OperationCanceledException) { throw; }
             catch (Exception ex)
