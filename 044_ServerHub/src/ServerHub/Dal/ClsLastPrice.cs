@@ -83,7 +83,7 @@ namespace ServerHub.Dal
                                     // Null, disposed and pre-version-8 connections are skipped.
                                     if (clsConnectionData == null || clsConnectionData.IsDisposed ||
                                         clsConnectionData.ClientVersion < 8 ||
-                                        e.ConnectionUniqueId == e.Connection.Guid) continue;
+                                        e.ConnectionUniqueId == clsConnectionData.Guid) continue;
                                     // Access is checked per receiving connection, since it depends
                                     // on that connection.
                                     IEnumerable<WebLastPrice> items =
