@@ -187,8 +187,8 @@ namespace ServerHub.Dal
         }
 
         /// <summary>
-        /// Pushes every syncable partition to the client, then queries again. Partitions from the
-        /// first query are dropped, so only those that appeared later are synced again.
+        /// Pushes every syncable partition to the client, then queries again. Partitions from any
+        /// earlier query are dropped, so only those that appeared later are synced again.
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> Sync2Client(ClsConnectionData connection, string ConnectionUniqueId, StringBuilder sb, short maxParalel = 10)
         {
@@ -252,6 +252,8 @@ namespace ServerHub.Dal
                     lstSyncable = Initializer.Dal.Moein.GetPartitions(connection.DepId, connection!.HashId, connection.cancellationToken);
                     line = 23;
                     lstSyncable = lstSyncable?.Where(x => !totalPartitions.Contains(x)).ToList();
+                    if (lstSyncable?.Any() ?? false)
+                        totalPartitions.AddRange(lstSyncable);
                     line = 24;
                 }
             }
