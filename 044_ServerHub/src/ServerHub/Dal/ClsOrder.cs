@@ -94,10 +94,12 @@ namespace ServerHub.Dal
                             item.TafsilGuid = connection.CustomerTafsilGuid;
                             item.UserAccGuid = userAcc?.Guid ?? Guid.Empty;
 
+                            bool saved = false;
                             try
                             {
                                 Initializer.Dal.Order.SaveTemp(e.Connection, e.Connection.CustomerTafsilGuid, item);
                                 requests.Add(item);
+                                saved = true;
                             }
                             catch (Exception p)
                             {
@@ -110,7 +112,7 @@ namespace ServerHub.Dal
                                 ReferencedId = item.ReferencedId,
                                 Guid = item.Guid,
                                 Message = item.DeliveryMessage,
-                                SaveResultStatus = true,
+                                SaveResultStatus = saved,
                                 Shortmessage = item.DeliveryShortMessage
                             };
                             responses.Add(response);
@@ -217,19 +219,19 @@ namespace ServerHub.Dal
                                     }
                                     catch (Exception ex)
                                     {
-                                        responses = e.ConnectionData.Select(p => new PacketParser.EventArgs.SaveResponse
+                                        responses.Add(new PacketParser.EventArgs.SaveResponse
                                         {
-                                            Guid = p.Guid,
+                                            Guid = item.Guid,
                                             Date = DateTime.Now,
                                             HostRefrenced = "",
                                             Message = ex.Message,
                                             PartitionId = 0,
                                             ReferencedId = 0,
                                             RequestPart = 0,
-                                            RequestRefrencedId = p.Guid,
+                                            RequestRefrencedId = item.Guid,
                                             SaveResultStatus = false,
                                             Shortmessage = ex.Message
-                                        })?.ToList();
+                                        });
                                         WebErrorLog.ErrorLogInstance.StartLog(ex);
                                     }
                                 }
