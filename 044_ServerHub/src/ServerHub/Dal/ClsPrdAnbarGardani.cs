@@ -148,7 +148,7 @@ namespace ServerHub.Dal
 				InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, false);
 
 				var connection = ConnectionManager.GetConnection(e.ConnectionUniqueId);
-				if (connection != null) await connection.SendPacketAsync(WebCus.GenerateSaveResponse(ret), Priority.Normal, 0, default);
+				if (connection != null) await connection.SendPacketAsync(WebPrdAnbarGardani.GenerateSaveResponse(ret), Priority.Normal, 0, default);
 				// partNumber shows how far the handler got before the exception, which locates the
 				// failing step in the log.
 				WebErrorLog.ErrorLogInstance.StartLog(ex, $"Line:{partNumber}");
