@@ -181,9 +181,10 @@ namespace Server.Core.Connection.Dal
                         foreach (var connection in lstConnections)
                         {
                             // ApplyAccessAsync returns null for a connection outside the
-                            // accounting family, so such a connection is sent a read response
-                            // built from null.
+                            // accounting family, so such a connection is skipped.
                             var result = await ApplyAccessAsync(tobeSent, connection);
+                            if (result == null)
+                                continue;
 
                             connection.SendPacketAsync(
                                 WebProductAttribute.GenerateReadResponse(result, false, e.PartitionId));
@@ -358,6 +359,8 @@ namespace Server.Core.Connection.Dal
                         
                         line = 23;
                         partitions = partitions?.Where(x => !totalPartitions.Contains(x))?.ToList();
+                        if (partitions != null)
+                            totalPartitions.AddRange(partitions);
                         
                         line = 24;
                     }
