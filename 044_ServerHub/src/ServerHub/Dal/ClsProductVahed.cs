@@ -156,7 +156,7 @@ namespace ServerHub.Dal
                                     if (lst != null)
                                         foreach (var Connection in lst)
                                             if (Connection != null && !Connection.IsDisposed
-                                                && e.ConnectionUniqueId != e.Connection.Guid)
+                                                && e.ConnectionUniqueId != Connection.Guid)
                                                 Task.Run(async () =>
                                                 {
                                                     // Each target is filtered by its own access rules;
