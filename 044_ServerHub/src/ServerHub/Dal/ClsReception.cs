@@ -157,11 +157,10 @@ namespace ServerHub.Dal
                         if (saveResult2.HasError)
                         {
 
-                            // On a save error the whole response list is replaced with one failure
-                            // entry per incoming receipt, all carrying this item's Guid. Earlier
-                            // responses are dropped, and the success-shaped entry below is still
+                            // On a save error one failure entry carrying this item's Guid is
+                            // added, and the success-shaped entry below is still
                             // appended.
-                            lstSaveResponse = e.ConnectionData?.Select(x => new SaveResponse()
+                            lstSaveResponse.Add(new SaveResponse()
                             {
                                 Date = DateTime.Now,
                                 ReferencedId = 0,
@@ -170,7 +169,7 @@ namespace ServerHub.Dal
                                 Message = saveResult2.ErrorMessage,
                                 SaveResultStatus = false,
                                 Shortmessage = saveResult2.ErrorMessage
-                            })?.ToList();
+                            });
                         }
                         else
                             lstSenToAccounting.Add(item);
@@ -192,9 +191,8 @@ namespace ServerHub.Dal
                     }
                     catch (Exception ex)
                     {
-                        // An exception also replaces every response gathered so far with failure
-                        // entries for all incoming receipts.
-                        lstSaveResponse = e.ConnectionData?.Select(x => new SaveResponse()
+                        // An exception adds one failure entry for this receipt.
+                        lstSaveResponse.Add(new SaveResponse()
                         {
                             Date = DateTime.Now,
                             ReferencedId = 0,
@@ -203,7 +201,7 @@ namespace ServerHub.Dal
                             Message = ex.Message,
                             SaveResultStatus = false,
                             Shortmessage = ex.Message
-                        })?.ToList();
+                        });
 
                         WebErrorLog.ErrorLogInstance.StartLog(ex);
                     }
