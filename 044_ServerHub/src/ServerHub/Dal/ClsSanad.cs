@@ -107,7 +107,7 @@ namespace ServerHub.Dal
                             ReturnedSaveFuncInfo saveResult = await Initializer.Dal.Sanad.SaveAsync(e.Connection.DepId, e.Connection.UserId,
                                 e.Connection.HashId, e.Connection.Source, item, 10);
                             if (saveResult.HasError)
-                                lstSaveResponse = e?.ConnectionData?.Select(x => new SaveResponse
+                                lstSaveResponse.Add(new SaveResponse
                                 {
                                     Date = DateTime.Now,
                                     ReferencedId = 0,
@@ -116,23 +116,25 @@ namespace ServerHub.Dal
                                     Message = saveResult.ErrorMessage,
                                     SaveResultStatus = false,
                                     Shortmessage = saveResult.ErrorMessage
-                                })?.ToList();
+                                });
                             else
-                                accountingLstSanad.Add(item);
-                            lstSaveResponse.Add(new SaveResponse
                             {
-                                Date = DateTime.Now,
-                                ReferencedId = item.ReferencedId,
-                                HostRefrenced = item.HostRefrenced,
-                                Guid = item.Guid,
-                                Message = item.DeliveryMessage,
-                                SaveResultStatus = item.DeliveryStatus.GetValueOrDefault(),
-                                Shortmessage = item.DeliveryShortMessage
-                            });
+                                accountingLstSanad.Add(item);
+                                lstSaveResponse.Add(new SaveResponse
+                                {
+                                    Date = DateTime.Now,
+                                    ReferencedId = item.ReferencedId,
+                                    HostRefrenced = item.HostRefrenced,
+                                    Guid = item.Guid,
+                                    Message = item.DeliveryMessage,
+                                    SaveResultStatus = item.DeliveryStatus.GetValueOrDefault(),
+                                    Shortmessage = item.DeliveryShortMessage
+                                });
+                            }
                         }
                         catch (Exception ex)
                         {
-                            lstSaveResponse = e?.ConnectionData?.Select(x => new SaveResponse
+                            lstSaveResponse.Add(new SaveResponse
                             {
                                 Date = DateTime.Now,
                                 ReferencedId = 0,
@@ -141,7 +143,7 @@ namespace ServerHub.Dal
                                 Message = ex.Message,
                                 SaveResultStatus = false,
                                 Shortmessage = ex.Message
-                            })?.ToList();
+                            });
                             WebErrorLog.ErrorLogInstance.StartLog(ex);
                         }
 
