@@ -153,7 +153,7 @@ namespace ServerHub.Dal
                                     var acc_Ct = ServerHub.Connection.ConnectionManager.GetAccountingConnection(e.Connection.DepId);
                                     if (acc_Ct?.ClientVersion >= 10)
                                         acc_Ct?.SendPacketAsync(WebTafsil.GenerateSaveRequest
-                                            (e.ConnectionData), PacketParser.Entities.Priority._2Normal);
+                                            (lstTafsl.ToList()), PacketParser.Entities.Priority._2Normal);
                                     acc_Ct = null;
                                 }
                             }
@@ -353,8 +353,10 @@ namespace ServerHub.Dal
                         return ret;
                     partitions = Initializer.Dal.Tafsil.GetPartitions(connection.DepId, connection.HashId, connection.cancellationToken);
                     line = 23;
-                    // totalPartitions is not extended with this round's partitions.
+                    // totalPartitions is extended with this round's new partitions.
                     partitions = partitions?.Where(x => !totalPartitions.Contains(x))?.ToList();
+                    if (partitions != null)
+                        totalPartitions.AddRange(partitions);
                     line = 24;
                 }
                 return ret;
