@@ -137,12 +137,13 @@ namespace ServerHub.Dal
                                 {
                                     if (connection == null)
                                         continue;
-                                    if (connection.IsDisposed || e.ConnectionUniqueId == e.Connection.Guid)
+                                    if (connection.IsDisposed || e.ConnectionUniqueId == connection.Guid)
                                         continue;
                                     // ApplyAccessAsync returns null for clients outside the
-                                    // accounting family, so such a client receives a read response
-                                    // built from null.
+                                    // accounting family, so such a client is skipped.
                                     var onlyValid = await ApplyAccessAsync(truSavedInRet, connection);
+                                    if (onlyValid == null)
+                                        continue;
                                     connection.SendPacketAsync(WebTafsilGroup.GenerateReadResponse(onlyValid, false));
                                 }
                         }
