@@ -134,7 +134,7 @@ namespace Server.Core.Connection.Dal
                             foreach (var Connection in connections)
                             {
                                 line = 131;
-                                if (Connection != null && !Connection.IsDisposed && e.ConnectionUniqueId != e.Connection.Guid)
+                                if (Connection != null && !Connection.IsDisposed && e.ConnectionUniqueId != Connection.Guid)
                                 {
                                     var dataForSend = await ApplyAccessAsync(e.ConnectionData, Connection);
                                     line = 132;
@@ -227,6 +227,8 @@ namespace Server.Core.Connection.Dal
                         // call. This keeps the loop finite: it stops once a fresh query yields no
                         // partition that has not been tried.
                         partitions = partitions?.Where(x => totalPartitions != null && !totalPartitions.Contains(x))?.ToList();
+                        if (partitions != null)
+                            totalPartitions.AddRange(partitions);
                     }
                 }
             }
@@ -319,7 +321,7 @@ namespace Server.Core.Connection.Dal
                 // list.
                 var deletedLst = lst;
                 lst = await ApplyAccessAsync(lst, connection);
-                deletedLst = deletedLst?.Except(lst)?.ToList();
+                deletedLst = lst is null ? null : deletedLst?.Except(lst)?.ToList();
                 if (deletedLst?.Count() > 0)
                 {
                     // Only records whose ResetTime is later than the client's last ViewCheckM sync
