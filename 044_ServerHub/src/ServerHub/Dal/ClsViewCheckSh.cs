@@ -163,7 +163,7 @@ namespace Server.Core.Connection.Dal
                         if (connections != null)
                             foreach (var Connection in connections)
                             {
-                                if (Connection != null && !Connection.IsDisposed && e.ConnectionUniqueId != e.Connection.Guid)
+                                if (Connection != null && !Connection.IsDisposed && e.ConnectionUniqueId != Connection.Guid)
                                 {
                                     // Access is applied per receiving connection, so each target
                                     // gets only what its own user may see. An empty or null result
@@ -250,8 +250,7 @@ namespace Server.Core.Connection.Dal
                     var @bool = await Initializer.Dal.Sync.SetSyncDoneAsync(connection.DepId, connection.HashId, EntityPart.ViewCheckSh, connection.cancellationToken);
                 }
                 
-                // totalPartitions holds the partitions handled in the previous round only. It is
-                // rebuilt after every round, not accumulated.
+                // totalPartitions holds every partition handled so far, accumulated round by round.
                 var totalPartitions = new List<short>();
                 List<short> partitions = Initializer.Dal.ViewCheckSh.GetPartitions(connection.DepId, connection.HashId, connection.cancellationToken);
                 totalPartitions.AddRange(partitions ?? new List<short>()); // بخاطر اینکه نتیجه دریافت مقدار نال گردد
@@ -269,11 +268,10 @@ namespace Server.Core.Connection.Dal
                         }
                         await SyncPartitionsAsync(partitions, connection, ConnectionUniqueId, maxParalel);
                         // Partitions are queried again after each round because records may have
-                        // been saved while syncing. Only partitions absent from the previous round
+                        // been saved while syncing. Only partitions absent from every earlier round
                         // are synced next, and the loop ends when none are left.
                         partitions = Initializer.Dal.ViewCheckSh.GetPartitions(connection.DepId, connection.HashId, connection.cancellationToken);
                         partitions = partitions?.Where(x => x != null && !totalPartitions.Contains(x))?.ToList();
-                        totalPartitions = new List<short>();
                         totalPartitions.AddRange(partitions ?? new List<short>());
                     } while (partitions != null && partitions.Any());
                 }
