@@ -122,9 +122,9 @@ namespace ServerHub.Dal
                             Priority.Guarante);
                     }
 
-                    // The empty-Guid check runs after the save and the response, so such records
-                    // are already stored. Throwing here skips the forwarding and sends a failure
-                    // response through the catch below.
+                    // The save gives a record without a Guid a new one, so this check finds such a
+                    // record only when the save stopped before reaching it. Throwing here skips the
+                    // forwarding and sends a failure response through the catch below.
                     var lstNoGuid = e.ConnectionData.Where(prd => prd.Guid == Guid.Empty);
 
                     if (lstNoGuid?.Count() > 0)
@@ -149,6 +149,8 @@ namespace ServerHub.Dal
                             foreach (var con in ClientsConnectionData.Where(p => p.Source != ENSource.Accounting))
                             {
                                 var lst = await ApplyAccessAsync(e.ConnectionData, con);
+                                if (lst == null)
+                                    continue;
                                 con.SendPacketAsync(PacketParser.Entities.WebVisit.GenerateReadResponse(lst,
                                     partitionId: 0, extraData: false), Priority.MidleAndForward);
                             }
