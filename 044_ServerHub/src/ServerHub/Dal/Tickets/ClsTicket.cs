@@ -135,6 +135,12 @@ namespace ServerHub.Dal.Tickets
                     ticket.DescSecondSide = ticket.Destination;
                 }
 
+                // Throwing here lands in the general catch below. That catch logs the error, marks
+                // the packet part as failed and sends the sender a single failed SaveResponse.
+                // The save and the forwarding to other connections are then skipped.
+                if (e.ConnectionData.Where(prd => prd.Guid == Guid.Empty)?.Count() > 0)
+                    throw new Exception("تیکت دریافتی حاوی شناسه صفر یا منفی میباشد");
+
                 var payload_ret = await Initializer.Dal.Ticket.Save(e.Connection.DepId, e.Connection.HashId, e.ConnectionData, e.Connection.Source,
                     ServerHub.Connection.ConnectionManager.GetConnection(e.ConnectionUniqueId).cancellationToken);
 
@@ -152,12 +158,6 @@ namespace ServerHub.Dal.Tickets
                 {
                     _ = Task.Run(() => ServerHub.Connection.ConnectionManager.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebTicket.GenerateSaveResponse(ret), Priority.High));
                 }
-
-                // Throwing here lands in the general catch below. That catch logs the error, marks
-                // the packet part as failed and sends the sender a single failed SaveResponse.
-                // Forwarding to other connections is then skipped.
-                if (e.ConnectionData.Where(prd => prd.Guid == Guid.Empty)?.Count() > 0)
-                    throw new Exception("تیکت دریافتی حاوی شناسه صفر یا منفی میباشد");
 
                 if (e.ConnectionData?.Count > 0)
                 {
