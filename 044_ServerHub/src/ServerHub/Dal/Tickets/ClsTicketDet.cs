@@ -163,6 +163,9 @@ namespace ServerHub.Dal.Tickets
                     }
                 }
 
+                if (e.ConnectionData.Where(prd => prd.Guid == Guid.Empty).Count() > 0)
+                    throw new Exception("تیکت پارت دریافتی حاوی شناسه صفر یا منفی میباشد");
+
                 var result = await Initializer.Dal.TicketDet.Save(e.Connection.DepId, e.Connection.HashId, e.ConnectionData,
                     e.Connection.Source,
                     ConnectionManager.GetConnection(e.ConnectionUniqueId).cancellationToken);
@@ -177,9 +180,6 @@ namespace ServerHub.Dal.Tickets
                         ?.SendPacketAsync(WebTicketDet.GenerateSaveResponse(result), Priority.ONE);
                     sb.AppendLine("نتیجه ذخیره سازی به درخواست کننده اعلام شد");
                 }
-
-                if (e.ConnectionData.Where(prd => prd.Guid == Guid.Empty).Count() > 0)
-                    throw new Exception("تیکت پارت دریافتی حاوی شناسه صفر یا منفی میباشد");
 
                 // اگر لیست اتصالاتی که باید بروز شوند خالی نباشد
                 if (e.ConnectionData?.Count > 0)
@@ -216,6 +216,8 @@ namespace ServerHub.Dal.Tickets
         /// <returns></returns>
         private async void SendToOthers(List<WebTicketDet> ticketDets, short depId, long hashId,StringBuilder sb=null)
         {
+            try
+            {
             var connectionsToSendToThem = ConnectionManager.GetConnectionsData(depId)?.Where(p => null != p && !p.IsDisposed && p.HashId != hashId).ToList();
             if (connectionsToSendToThem != null)
                 foreach (var prd in connectionsToSendToThem)
@@ -282,6 +284,14 @@ namespace ServerHub.Dal.Tickets
                         }
                     }
                 }
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (Exception e)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(e);
+            }
         }
 
         /// <summary>
