@@ -235,7 +235,7 @@ namespace ServerHub.Dal.Tickets
                     {
                         foreach (var conn in connections)
                         {
-                            if (conn != null && !conn.IsDisposed && e.ConnectionUniqueId != e.Connection.Guid)
+                            if (conn != null && !conn.IsDisposed && e.ConnectionUniqueId != conn.Guid)
                             {
                                 line = 232;
                                 // A null or empty result means this connection has no access (not
