@@ -70,7 +70,7 @@ namespace ServerHub.Mapping
             try
             {
                 var tafsil = await Dal.Initializer.Dal.Tafsil.GetAsync(tafsilGuid,_depId, false);
-                destination.CustomerFullName = tafsil?.Name ?? "نامعلوم";
+                destination.CustomerFullName = tafsil?.Name;
                 if (string.IsNullOrEmpty(destination.CustomerFullName))
                     destination.CustomerFullName =
                         Dal.Initializer.Dal.HesabTree.LoadData(_depId, tafsilGuid)?.Name ?? "نامعلوم";
