@@ -112,10 +112,6 @@ namespace ServerHub
                     rsf.AddReturnedValue(await ClsTafsilGroup.TafsilGroupInstance.Sync2Client(Connection, ConnectionUniqueId, sb));
 
                 line = 5;
-                // These two are started without being awaited, so their results and exceptions
-                // never reach rsf, and the method continues while they run.
-                Task.Run(() => ClsCusGroup.CusGroupInstance.Sync2Client(Connection, ConnectionUniqueId, sb));
-                Task.Run(() => ClsCusTitle.CusTitleInstance.Sync2Client(Connection, ConnectionUniqueId, sb));
 
                 // Kol, moein and tafsil are sent one after another, in this order, only to
                 // non-Telegram clients at version 10 or above.
