@@ -124,13 +124,14 @@ namespace SharedWpApi.ChangeProcess
                 }
                 sb.AppendLine($"wordPress productType:{wooPrd.type}");
                 line = 10010;
-                // An empty status always becomes "publish", even when the accounting product is
-                // inactive, because this test runs before the demotion branches below. A
-                // non-published shop status is promoted only when prd.Status is true.
+                // An empty status always becomes "publish" (or "pending" without shop access),
+                // even when the accounting product is inactive, because this test runs before the
+                // demotion branches below. A non-published shop status is changed only when
+                // prd.Status is true, and is published only when the shop has access.
                 if (string.IsNullOrEmpty(wooPrd.status) || (wooPrd.status?.ToLower() != "publish" && prd.Status))
                 {
                     line = 1002;
-                    wooPrd.status = "publish";
+                    wooPrd.status = wpHasAccessToThisProduct ? "publish" : "pending";
                 }
                 else if (wooPrd.status.ToLower() == "publish" && !prd.Status)
                 {
