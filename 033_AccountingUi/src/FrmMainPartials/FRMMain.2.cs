@@ -324,9 +324,9 @@ namespace AccountingUi.FrmMainPartials
                     {
                         try
                         {
-                            // The same filter is passed so the form lists the same drafts found
-                            // above.
-                            Report.Recover.FRMRecovery frmrec = new Report.Recover.FRMRecovery(ContextGuid, filter, Access);
+                            // The drafts found above are passed on: reading them cleared every
+                            // draft's status, so the same filter would now find none.
+                            Report.Recover.FRMRecovery frmrec = new Report.Recover.FRMRecovery(ContextGuid, lst, filter, Access);
                             frmrec.Show();
                             frmrec.TopMost = true;
                         }
