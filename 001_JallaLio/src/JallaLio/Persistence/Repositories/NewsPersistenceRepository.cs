@@ -40,7 +40,7 @@ namespace JallaLio.Persistence.Repositories
             {
                 try
                 {
-                    var result = await context.News.Where(w => w.Type == type).Take(top).ToListAsync(token).ConfigureAwait(false);
+                    var result = await context.News.Where(w => w.Type == type).OrderByDescending(p => p.DateM).Take(top).ToListAsync(token).ConfigureAwait(false);
                     return await MapFromDatabase.MapListAsync(ContextGuid, result, null, tranName, token).ConfigureAwait(false);
                 }
                 catch (OperationCanceledException)
