@@ -159,9 +159,10 @@ namespace JallaLio.Persistence.Repositories
         public override async Task<ReturnedSaveFuncInfo> UpdateSanadAffectiveAsync(bool value, CancellationToken token, string tranName = "")
         {
             var res = new ReturnedSaveFuncInfo();
+            BaseModelContext context = null;
             try
             {
-                var context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+                context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
                 // This statement has no WHERE clause, so it overwrites SanadAffective and
                 // KardexAffective on every Acc_Order row with the same value.
                 var sql = "update Acc_Order set SanadAffective=@Value , KardexAffective=@Value";
@@ -170,9 +171,7 @@ namespace JallaLio.Persistence.Repositories
                     new SqlParameter("@Value", value)
                 };
                 // Failures and cancellation are recorded on the returned ReturnedSaveFuncInfo and
-                // never thrown, so callers must inspect it. The context is not disposed here, so
-                // when tranName is empty, disposal depends on GetContextAsync and
-                // ExecuteNoneQueryAsync.
+                // never thrown, so callers must inspect it.
                 res.AddReturnedValue(await context.ExecuteNoneQueryAsync(sql, par, tranName, token, "", CommandType.Text).ConfigureAwait(false));
             }
             catch (OperationCanceledException)
@@ -183,6 +182,13 @@ namespace JallaLio.Persistence.Repositories
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && context != null)
+                {
+                    await context.DisposeAsync().ConfigureAwait(false);
+                }
             }
             return res;
         }
