@@ -443,7 +443,8 @@ namespace JallaLio.Persistence.Repositories
                 line = 3;
                 // Children are cascaded only when the flag changes from false to true. Clearing
                 // the flag or keeping it true leaves subgroups untouched.
-                if (old != null && old.Special == false && item.Special == true)
+                var current = await dbcontext.Products_group.AsNoTracking().FirstOrDefaultAsync(x => x.Guid == item.Guid, token).ConfigureAwait(false);
+                if (current != null && current.Special == false && item.Special == true)
                 {
                     line = 4;
                     await SetSubGroupSpecialAsync(item.Guid, dbcontext, token).ConfigureAwait(false);
