@@ -87,8 +87,7 @@ namespace JallaLio.Persistence.Repositories.Report
         }
 
         /// <summary>
-        /// A null date1 or date2 is sent as a parameter with no value. Because SqlClient omits such
-        /// parameters, the procedure's own default is used instead of a SQL NULL.
+        /// A null date1 or date2 is sent to the procedure as a SQL NULL.
         /// </summary>
         public override async Task<List<TafsilCurrencyGardeshModel>> GetAllTafsilCurrencyAsync(Guid tafsilGuid, DateTime? date1, DateTime? date2, CancellationToken token, string tranName)
         {
@@ -100,8 +99,8 @@ namespace JallaLio.Persistence.Repositories.Report
                 List<SqlParameter> param = new()
                 {
                     new SqlParameter("@TafsilGuid", tafsilGuid),
-                    new SqlParameter("@Date1", date1),
-                    new SqlParameter("@Date2", date2)
+                    new SqlParameter("@Date1", (object)date1 ?? DBNull.Value),
+                    new SqlParameter("@Date2", (object)date2 ?? DBNull.Value)
                 };
 
                 using DbDataReader dr = await dbContext.ExecuteReaderAsync("sp_Acc_Customer_GardeshArzi", param, tranName, token, CommandType.StoredProcedure).ConfigureAwait(false);
