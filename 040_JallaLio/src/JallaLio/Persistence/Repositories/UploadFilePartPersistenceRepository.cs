@@ -263,10 +263,10 @@ internal class UploadFilePartPersistenceRepository
 		{
 			var dbContext = await this.dbContext.GetContextAsync(tranName);
 			var db = (Global_ModelContext) dbContext;
-			// Only the first matching part is removed despite the method name; the removal is
-			// staged on the named transaction's context and nothing is saved here.
-			var file = await db.UploadFilePart.FirstOrDefaultAsync(w => w.FileId == fileid, token);
-			db.UploadFilePart.Remove(file);
+			// Every part of the file is removed; the removal is staged on the named transaction's
+			// context and nothing is saved here.
+			var file = await db.UploadFilePart.Where(w => w.FileId == fileid).ToListAsync(token);
+			db.UploadFilePart.RemoveRange(file);
 		}
 		catch (Exception exception)
 		{
@@ -301,10 +301,9 @@ internal class UploadFilePartPersistenceRepository
 		var ret = new ReturnedSaveFuncInfo();
 		try
 		{
-			// The lookup matches FileId against the part id passed in, so it finds a part of the
-			// file whose id equals that value; a miss throws on the null row, which is logged and
-			// returned in the result, not retried.
-			var file = await db.UploadFilePart.FirstOrDefaultAsync(w => w.FileId == filePart, token);
+			// The lookup matches the part's Guid against the part id passed in; a miss throws on
+			// the null row, which is logged and returned in the result, not retried.
+			var file = await db.UploadFilePart.FirstOrDefaultAsync(w => w.Guid == filePart, token);
 			file.IsSent = true;
 			db.Update(file);
 		}
