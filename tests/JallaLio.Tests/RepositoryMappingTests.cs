@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Crm;
 using EntityCache.Core;
+using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
 using JallaLio.Entities.Accounting.Crm;
 using JallaLio.Persistence.Aggregator;
@@ -51,6 +53,19 @@ namespace JallaLio.Tests
             var read = await Mapper<IItemAsyncMapper<DecimalUpdates, DecimalUpdatesBusiness>>(aggregator.DecimalUpdatesRepository, "MapFromDatabase")
                 .MapAsync(context, updateRow);
             Assert.False(read.Status);
+        }
+
+        [Fact]
+        public async Task Saving_a_stored_user_keeps_its_password_and_writes_its_data()
+        {
+            var user = new UserInformationBusiness("test") { UserName = "u" };
+            var stored = new UserInformation { Username = "u", Password = "p", UserData = "" };
+
+            var row = await Mapper<IItemAsyncMapper<UserInformationBusiness, UserInformation>>(Aggregator().IUserInformation, "MapToDatabase")
+                .MapAsync("test", user, stored);
+
+            Assert.Equal("p", row.Password);
+            Assert.Equal(user.ToString(false), row.UserData);
         }
     }
 }
