@@ -114,6 +114,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                 WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await dataContext.DisposeAsync().ConfigureAwait(false);
+                }
+            }
 
             return await PardakhtCheckShMapper.Instance.MapListAsync(ContextGuid,
                 listRet, null, tranName, default(CancellationToken)).ConfigureAwait(false);
