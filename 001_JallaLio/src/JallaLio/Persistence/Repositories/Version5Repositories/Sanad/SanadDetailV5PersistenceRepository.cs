@@ -205,7 +205,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
                         String.Format("creditMoeinGuid:{0}\r\n", CreditMoeinGuid) +
                         String.Format("creditTafsilGuid:{0}\r\n", CreditTafsilGuid) +
                         "SanadDet:" + Json.ToStringJson(sanadDet, true);
-                        sanadDet.Description += log;
+                        _ = WebErrorLog.Instance.Warning(log);
                     }
                 }
 
@@ -253,7 +253,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
                         String.Format("creditMoeinGuid:{0}\r\n", CreditMoeinGuid) +
                         String.Format("creditTafsilGuid:{0}\r\n", CreditTafsilGuid) +
                         "SanadDet:" + Json.ToStringJson(sanadDet, true);
-                        sanadDet.Description += log;
+                        _ = WebErrorLog.Instance.Warning(log);
                     }
                 }
 
