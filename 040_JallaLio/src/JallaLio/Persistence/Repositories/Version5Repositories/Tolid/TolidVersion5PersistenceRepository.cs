@@ -96,8 +96,8 @@ internal class TolidVersion5PersistenceRepository : ITolidRepository
     /// <returns></returns>
     public async Task<ReturnedSaveFuncInfo> SaveAsync(TolidBusiness item, short tryCount, CancellationToken token, string tranName)
     {
-        // Takes the context for the given transaction name. Unlike the readers below, this method
-        // never disposes it.
+        // Takes the context for the given transaction name. Like the readers below, this method
+        // disposes it when no transaction name was given.
         BaseModelContext c = await dbContext.GetContextAsync(tranName); // 13970308
         ReturnedSaveFuncInfo r = new();
         try
@@ -201,6 +201,11 @@ internal class TolidVersion5PersistenceRepository : ITolidRepository
         {
             Log.Error(ex, "");
             r.AddReturnedValue(ex);
+        }
+        finally
+        {
+            if (string.IsNullOrEmpty(tranName))
+                await c.DisposeAsync();
         }
 
         return r;
@@ -520,8 +525,7 @@ internal class TolidVersion5PersistenceRepository : ITolidRepository
         BaseModelContext c = await dbContext.GetContextAsync(tranName); // 13970308
         try
         {
-            // d1 and d2 are not sent to the procedure, so every voucher is returned. The context
-            // is also never disposed here, even when there is no transaction name.
+            // d1 and d2 are not sent to the procedure, so every voucher is returned.
             using (DbDataReader dr = await c.ExecuteReaderAsync(spName: "sp_Tolid_SelectAll", paramList: null, tranName: tranName, token: token))
             {
                 while (await dr.ReadAsync())
@@ -533,6 +537,11 @@ internal class TolidVersion5PersistenceRepository : ITolidRepository
         {
             Log.Error(ex, "");
             throw;
+        }
+        finally
+        {
+            if (string.IsNullOrEmpty(tranName))
+                await c.DisposeAsync();
         }
         return lst;
     }
