@@ -212,6 +212,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                 }
             }
             catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); res.AddReturnedValue(ex); }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await dbconnection.DisposeAsync().ConfigureAwait(false);
+            }
             return res;
         }
 
