@@ -300,6 +300,10 @@ namespace JallaLio.Persistence.Repository.Accounting
                         // only the other fields change.
                         if (!updateAccount)
                             newMoein.Account = entity.Account;
+                        // Accounts read through this repository carry no GardeshHesab, so a
+                        // missing value keeps the stored one.
+                        if (newMoein.GardeshHesab == null)
+                            newMoein.GardeshHesab = entity.GardeshHesab;
 
                         // SetValues copies every mapped scalar, GardeshHesab included, onto the
                         // tracked entity. Update then marks the whole entity as modified.
