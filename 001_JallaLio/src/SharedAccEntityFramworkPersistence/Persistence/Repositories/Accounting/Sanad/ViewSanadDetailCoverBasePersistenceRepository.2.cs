@@ -84,8 +84,6 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 					// equals the first assignment.
 					destination.Modified = source.Modified	;
 					destination.Status = source.Status	;
-					// AsTypeDocument is copied only toward the stored record; the reverse mapping
-					// never sets it on the business object.
 					destination.AsTypeDocument = source.AsTypeDocument;					
 					destination.TafsilGuid2 = source.TafsilGuid2	;
 					destination.TafsilGuid3 = source.TafsilGuid3	;
@@ -164,6 +162,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 					destination.DetailGuid = source.DetailGuid	;
 					destination.Modified = source.Modified	;
 					destination.Status = source.Status	;
+					destination.AsTypeDocument = source.AsTypeDocument	;
 					destination.TafsilGuid2 = source.TafsilGuid2	;
 					destination.TafsilGuid3 = source.TafsilGuid3	;
 					destination.TafsilGuid4 = source.TafsilGuid4	;
