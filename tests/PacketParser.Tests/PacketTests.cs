@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.Entities;
+using PacketParser.Entities.Attendance;
 using PacketParser.EventArgs;
 using Xunit;
 
@@ -86,6 +87,21 @@ namespace PacketParser.Tests
             Assert.Null(isSync ? read : synced);
             Assert.Equal(new[] { "first", "second" }, got.ConnectionData.Select(n => n.Title));
             Assert.Equal(news[0].Guid, got.ConnectionData[0].Guid);
+        }
+
+        [Fact]
+        public async Task UnsyncedLeaveReadResponseReachesReadResponse()
+        {
+            var (context, connection) = NewContext();
+            ConnectionEventArgs<WebAttPersonLeave> read = null;
+            context.AttPersonLeave.OnReadResponse += (sender, e) => { read = e; return Task.CompletedTask; };
+            var leave = new WebAttPersonLeave { Guid = Guid.NewGuid(), PersonName = "Sara" };
+
+            foreach (var packet in WebAttPersonLeave.GenerateReadResponse(new[] { leave }, false))
+                await Packet.ParsePacket(context, packet.ToBytes(), "c", connection, new StringBuilder());
+
+            Assert.NotNull(read);
+            Assert.Equal(leave.Guid, read.ConnectionData.Single().Guid);
         }
     }
 }
