@@ -38,5 +38,14 @@ namespace PacketParser.Tests
             Assert.Equal(new System.DateTime(2023, 10, 23), Calendar.ShamsiToMiladi("10/23/2023"));
             Assert.Equal(new System.DateTime(2025, 6, 28), Calendar.ShamsiToMiladi("28/06/2025"));
         }
+
+        [Fact]
+        public void EnglishFebruaryEndsOnTheLastDayItHas()
+        {
+            var calendar = new PacketParser.Assistance.MultiLingual.EnglishCalendar(System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid() + ".csv"));
+
+            Assert.Equal(28, calendar.EndDayOfMonthInt(2, 2025));
+            Assert.Equal(29, calendar.EndDayOfMonthInt(2, 2024));
+        }
     }
 }
