@@ -103,5 +103,19 @@ namespace PacketParser.Tests
             Assert.NotNull(read);
             Assert.Equal(leave.Guid, read.ConnectionData.Single().Guid);
         }
+
+        [Fact]
+        public async Task TaxReadResponseNotFlaggedAsSyncReachesReadResponse()
+        {
+            var (context, connection) = NewContext();
+            ConnectionEventArgs<WebTax> read = null;
+            context.Tax.OnReadResponse += (sender, e) => { read = e; return Task.CompletedTask; };
+
+            foreach (var packet in WebTax.GenerateReadResponse(new[] { new WebTax { Name = "VAT" } }, false, 0))
+                await Packet.ParsePacket(context, packet.ToBytes(), "c", connection, new StringBuilder());
+
+            Assert.NotNull(read);
+            Assert.Equal("VAT", read.ConnectionData.Single().Name);
+        }
     }
 }
