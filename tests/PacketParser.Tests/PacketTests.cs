@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -116,6 +117,20 @@ namespace PacketParser.Tests
 
             Assert.NotNull(read);
             Assert.Equal("VAT", read.ConnectionData.Single().Name);
+        }
+
+        [Fact]
+        public async Task ProductReadRequestCarriesTheProductsAsked()
+        {
+            var (context, connection) = NewContext();
+            ConnectionEventArgs<ProductReadEventArgs> received = null;
+            context.WebProduct.OnReadRequest += (sender, e) => { received = e; return Task.CompletedTask; };
+            var product = Guid.NewGuid();
+
+            var bytes = WebProduct.GenerateReadRequest(new List<Guid> { product }).ToBytes();
+            await Packet.ParsePacket(context, bytes, "c", connection, new StringBuilder());
+
+            Assert.Equal(new[] { product }, received.ConnectionData.Single().ProductGuids);
         }
     }
 }
