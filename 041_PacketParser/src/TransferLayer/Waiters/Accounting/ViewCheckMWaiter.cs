@@ -79,6 +79,7 @@ namespace PacketParser.TransferLayer.Waiters.Accounting
             {
                 WebErrorLog.Instance.StartLog(exception);
             }
+            base.Dispose(disposing);
         }
 
         public bool IsDisposed => _isDisposed;
