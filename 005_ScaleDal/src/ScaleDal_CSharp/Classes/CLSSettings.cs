@@ -279,14 +279,12 @@ public class CLSSettings : ISettingRepo, IHasContext
                 res.AddReturnedValue(ret);
                 string? val = ret.value;
                 // A missing row gives 1; otherwise the stored text is parsed with
-                // ParseToDouble(val, 1, 3) and cast to decimal, and the result is then clamped
-                // below.
+                // ParseToDouble(val, 1, 3) and cast to decimal.
                 _zaribRial = val is null ? 1 : (decimal)val.ParseToDouble(1, 3);
             }
 
-            // Only 0.1 survives; any other stored value, including 0, 10 or a parse result like
-            // 0.5, is cached and returned as 1, so the multiplier is always 1 or 0.1.
-            if (_zaribRial != 0.1M)
+            // A stored 0 is cached and returned as 1.
+            if (_zaribRial == 0M)
                 _zaribRial = defZarib;
             res.value = _zaribRial.Value;
             return res;
