@@ -239,7 +239,7 @@ namespace ScaleDal_CSharp.Classes
             catch (Exception ex)
             {
                 retunedInfo.AddReturnedValue(ex);
-                WebErrorLog.ErrorLogInstance.StartLog(ex, "this is from scale//name:" + (name ?? "null!!") + "//connectionString:" + (connectionString ?? "Null"));
+                WebErrorLog.ErrorLogInstance.StartLog(ex, "this is from scale//name:" + (name ?? "null!!"));
             }
             return retunedInfo;
 
