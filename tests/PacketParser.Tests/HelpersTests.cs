@@ -47,5 +47,16 @@ namespace PacketParser.Tests
             Assert.Equal(28, calendar.EndDayOfMonthInt(2, 2025));
             Assert.Equal(29, calendar.EndDayOfMonthInt(2, 2024));
         }
+
+        [Fact]
+        public void CustomerWindowLeftOutOfFullScreenStaysSoAfterSaving()
+        {
+            var settings = new PacketParser.Settings.Accounting.AccGlobalSettings();
+            settings.Customers.IsFullScreen = false;
+
+            var saved = PacketParser.Settings.Accounting.AccGlobalSettings.FromString(settings.ToString());
+
+            Assert.False(saved.Customers.IsFullScreen);
+        }
     }
 }
