@@ -34,6 +34,24 @@ namespace PacketParser.Tests
         }
 
         [Fact]
+        public async Task TaxSaveResponseForTheRecordEndsTheWaitInABatch()
+        {
+            var context = WebContextHolder.GetWebContextHolder(Guid.NewGuid().ToString());
+            var connection = new ConnectionData(CancellationToken.None, context);
+            var record = Guid.NewGuid();
+            using var waiter = new TaxWaiter(context, record, CancellationToken.None, 5000);
+            var wait = waiter.WaitForSaveResponse("tax");
+
+            var responses = new[] { new SaveResponse(0, Guid.NewGuid(), DateTime.Now, true), new SaveResponse(0, record, DateTime.Now, true, "ok") };
+            foreach (var packet in WebTax.GenerateSaveResponse(responses))
+                await Packet.ParsePacket(context, packet.ToBytes(), "c", connection, new StringBuilder());
+
+            var result = await wait;
+            Assert.False(result.HasError);
+            Assert.Equal(record, result.value.Guid);
+        }
+
+        [Fact]
         public async Task DisposedWaiterStopsWaitingAtOnce()
         {
             var context = WebContextHolder.GetWebContextHolder(Guid.NewGuid().ToString());
