@@ -15,6 +15,7 @@ namespace Server.Core.Connection
     {
         ConcurrentDictionary<ENSource, List<ClsConnectionData>> source2Connection = new ConcurrentDictionary<ENSource, List<ClsConnectionData>>();
         ConcurrentDictionary<long, ClsConnectionData> Hash2Connection = new ConcurrentDictionary<long, ClsConnectionData>();
+        private readonly object sourceLock = new object();
 
 
 
@@ -41,25 +42,28 @@ namespace Server.Core.Connection
                 Linenumber = 2;
 
                 Linenumber = 3;
-                source2Connection.TryGetValue(connection.Source, out connectionsBySource);
-                Linenumber = 400;
-                if(connectionsBySource == null || !connectionsBySource.Any())
+                lock (sourceLock)
                 {
-                    Linenumber = 41;
-                    connectionsBySource = new List<ClsConnectionData> { connection };
-                    Linenumber = 6;
-                    // The entry is removed before the new list is added because TryAdd does not
-                    // overwrite. A stale empty list left under the key would otherwise block the
-                    // new one.
-                    source2Connection.TryRemove(connection.Source, out _);
-                    Linenumber = 7;
-                    source2Connection.TryAdd(connection.Source, connectionsBySource);
-                    Linenumber = 8;
-                }
-                else
-                {
-                    Linenumber = 50;
-                    connectionsBySource.Add(connection);
+                    source2Connection.TryGetValue(connection.Source, out connectionsBySource);
+                    Linenumber = 400;
+                    if(connectionsBySource == null || !connectionsBySource.Any())
+                    {
+                        Linenumber = 41;
+                        connectionsBySource = new List<ClsConnectionData> { connection };
+                        Linenumber = 6;
+                        // The entry is removed before the new list is added because TryAdd does not
+                        // overwrite. A stale empty list left under the key would otherwise block the
+                        // new one.
+                        source2Connection.TryRemove(connection.Source, out _);
+                        Linenumber = 7;
+                        source2Connection.TryAdd(connection.Source, connectionsBySource);
+                        Linenumber = 8;
+                    }
+                    else
+                    {
+                        Linenumber = 50;
+                        connectionsBySource.Add(connection);
+                    }
                 }
 
 
@@ -94,13 +98,16 @@ namespace Server.Core.Connection
         public List<string> GetConnections(ENSource source)
         {
             var ReturnedList = new List<string>();
-            source2Connection.TryGetValue(source, out var connectionsBySource);
-
-            if (connectionsBySource != null)
+            lock (sourceLock)
             {
-                foreach (var connection in connectionsBySource)
+                source2Connection.TryGetValue(source, out var connectionsBySource);
+
+                if (connectionsBySource != null)
                 {
-                    ReturnedList.Add(connection.Guid);
+                    foreach (var connection in connectionsBySource)
+                    {
+                        ReturnedList.Add(connection.Guid);
+                    }
                 }
             }
             return ReturnedList;
@@ -139,16 +146,19 @@ namespace Server.Core.Connection
 
         public List<string> GetGuids(ENSource Source)
         {
-            source2Connection.TryGetValue(Source, out var connections);
-            // Returns null when the source has no entry, whereas GetConnections returns an empty
-            // list in the same case.
-            if (connections == null) return null;
-            List<string> retruned = new List<string>();
-            foreach (var connection in connections)
+            lock (sourceLock)
             {
-                retruned.Add(connection.Guid);
+                source2Connection.TryGetValue(Source, out var connections);
+                // Returns null when the source has no entry, whereas GetConnections returns an empty
+                // list in the same case.
+                if (connections == null) return null;
+                List<string> retruned = new List<string>();
+                foreach (var connection in connections)
+                {
+                    retruned.Add(connection.Guid);
+                }
+                return retruned;
             }
-            return retruned;
         }
 
         /// <summary>
@@ -228,12 +238,15 @@ namespace Server.Core.Connection
                 try
                 {
                     List<ClsConnectionData> temp = null;
-                    source2Connection?.TryRemove(connection.Source, out temp);
-                    temp?.Remove(connection);
-
-                    if (temp?.Count > 0)
+                    lock (sourceLock)
                     {
-                        source2Connection.TryAdd(connection.Source, temp);
+                        source2Connection?.TryRemove(connection.Source, out temp);
+                        temp?.Remove(connection);
+
+                        if (temp?.Count > 0)
+                        {
+                            source2Connection.TryAdd(connection.Source, temp);
+                        }
                     }
 
                     Hash2Connection.TryRemove(connection.HashId, out var res);
