@@ -281,14 +281,11 @@ namespace Server.Core.Connection
                 connection.Context = WebContextHolder.GetWebContextHolder(connection.Context.Guid);
 
                 DepId2ConnectionInfo.TryGetValue(connection.DepId, out ConnectionDataAggregator conAgg);
-                // Creates the department aggregator on first use. Two concurrent registrations can
-                // each create one, and then the later TryAdd fails and its aggregator is not
-                // stored.
+                // Creates the department aggregator on first use; concurrent registrations all get
+                // the one stored under the key.
                 if (conAgg == null)
                 {
-                    conAgg = new ConnectionDataAggregator();
-                    DepId2ConnectionInfo.TryRemove(connection.DepId, out ConnectionDataAggregator conAggDel);
-                    DepId2ConnectionInfo.TryAdd(connection.DepId, conAgg);
+                    conAgg = DepId2ConnectionInfo.GetOrAdd(connection.DepId, _ => new ConnectionDataAggregator());
                 }
                 // The aggregator is filled before the id map. A lookup by id that succeeds
                 // therefore finds a connection that is already in its department.
@@ -326,12 +323,12 @@ namespace Server.Core.Connection
                             if (connection?.Context == null)
                             {
                                 WebErrorLog.Instance.StartLog("context is null!!");
+                                continue;
                             }
 
                             line = 13;
                             // Only the first non-null context is resolved. A null Context is
-                            // logged just above, and then this dereference throws and ends the
-                            // whole batch.
+                            // logged just above and the item is skipped.
                             context = context ?? WebContextHolder.GetWebContextHolder(connection.Context.Guid);
 
                             line = 15;
@@ -589,11 +586,7 @@ namespace Server.Core.Connection
                 if (depConnections == null)
                 {
                     line = 14;
-                    depConnections = new ConnectionDataAggregator();
-                    line = 15;
-                    DepId2ConnectionInfo.TryRemove(DepId, out ConnectionDataAggregator _);
-                    line = 16;
-                    DepId2ConnectionInfo.TryAdd(DepId, depConnections);
+                    depConnections = DepId2ConnectionInfo.GetOrAdd(DepId, _ => new ConnectionDataAggregator());
                     line = 17;
                 }
                 line = 18;
