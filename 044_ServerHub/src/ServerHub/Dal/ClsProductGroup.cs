@@ -204,7 +204,7 @@ namespace ServerHub.Dal
                             {
                                 foreach (var connection in connections)
                                 {
-                                    if (connection != null && !connection.IsDisposed && e.ConnectionUniqueId != e.Connection.Guid)
+                                    if (connection != null && !connection.IsDisposed && e.ConnectionUniqueId != connection.Guid)
                                     {
                                         IEnumerable<WebPrdGroup> data = truSavedInRet;
                                         // Clients below version 10 that are not WebAPI get only
