@@ -373,7 +373,7 @@ namespace Server.Core.Connection.Dal
                     var deletedLst = lstDefaultValue;
                     lst = await ApplyAccessAsync(lst, connection);
                     //یافتن رکوردهای حذف شده
-                    deletedLst = deletedLst?.Except(lst).ToList();
+                    deletedLst = lst == null ? null : deletedLst?.Except(lst).ToList();
                     if (deletedLst?.Count() > 0)
                     {
                         // Only records the access filter dropped, whose ResetTime is newer than
