@@ -180,11 +180,12 @@ namespace Server.Core.Connection.Dal
                     {
                         line = 151;
                         // Groups the client had before filtering but may no longer see are the
-                        // ones to delete; if access filtering returned null, the whole unfiltered
-                        // list stays as the delete candidates.
+                        // ones to delete; if access filtering returned null, nothing is deleted.
                         deletedLst = deletedLst.Except(lst);
                         line = 152;
                     }
+                    else
+                        deletedLst = null;
 
                     line = 153;
                     if (connection.ClientVersion < 10)
