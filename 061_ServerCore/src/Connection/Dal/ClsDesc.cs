@@ -198,7 +198,7 @@ namespace Server.Core.Connection.Dal
                         Exception ex = e1;
                         // ret still holds any per-item results from a successful save. The failure
                         // entry is appended to them rather than replacing them.
-                        ret = ret.Append(new SaveResponse() { SaveResultStatus=false});
+                        ret = (ret ?? Enumerable.Empty<SaveResponse>()).Append(new SaveResponse() { SaveResultStatus=false});
                         // Reports the part as failed so that packet tracking does not wait for it
                         // to succeed.
                         PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, false);
