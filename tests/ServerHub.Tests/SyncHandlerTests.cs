@@ -44,6 +44,27 @@ namespace ServerHub.Tests
             Assert.Same(handled, await Task.WhenAny(handled, Task.Delay(5000)));
         }
 
+        [Fact]
+        public async Task InstallmentSyncOfAClientOutsideTheAccountingFamilyEndsWithoutError()
+        {
+            // The access filter gives a ticketing client nothing: its partition has nothing to send or delete.
+            var ctor = typeof(AggregateDal).GetConstructors().Single();
+            Server.Core.Assistance.Initializer.Init((AggregateDal)ctor.Invoke(ctor.GetParameters()
+                .Select(p => p.Name == "aghsatShakhsi" ? new Installments() : p.Name == "sync" ? (object)new SyncRows() : null).ToArray()));
+            try
+            {
+                var ticketing = new ClsConnectionData(new WebUser { Id = 5 }, null) { DepId = 1, HashId = 7, Source = ENSource.Ticketing, ClientVersion = 21 };
+
+                var ret = await ClsAghsatShakhsi.AghsatShakhsiInstance.Sync2ClientAsync(ticketing, "", new System.Text.StringBuilder());
+
+                Assert.False(ret.HasError, ret.ErrorMessage);
+            }
+            finally
+            {
+                Server.Core.Assistance.Initializer.Init(null);
+            }
+        }
+
         /// <summary>The data layer with these installment groups; the rest is not reached.</summary>
         private static AggregateDal DataLayer(IDalAghsatMGroup groups)
         {
@@ -69,6 +90,34 @@ namespace ServerHub.Tests
                 => Task.FromResult(new List<WebAghsatMGroup> { new WebAghsatMGroup { Guid = Guid.NewGuid() } });
             public Task<List<SaveResponse>> SaveAsync(short depId, long hashId, List<WebAghsatMGroup> lst, ENSource source, CancellationToken token) => throw new NotSupportedException();
             public Task<WebAghsatMGroup> GetAsync(Guid guid, short depId) => throw new NotSupportedException();
+        }
+
+        private class Installments : IDalAghsatShakhsi
+        {
+            public Task<List<short>> GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult(new List<short> { 1 });
+            public Task<List<WebAghsatShakhsi>> GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken)
+                => Task.FromResult(new List<WebAghsatShakhsi> { new WebAghsatShakhsi { Guid = Guid.NewGuid() } });
+            public Task<List<SaveResponse>> SaveAsync(short DepId, long hashId, List<WebAghsatShakhsi> lst, ENSource Source, CancellationToken token) => throw new NotSupportedException();
+            public Task<List<WebAghsatShakhsi>> GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<List<WebAghsatShakhsi>> GetAllAsync(short DepId, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<List<WebAghsatShakhsi>> GetallFromClients_ListForServerAsync(short DepId, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<WebAghsatShakhsi> GetAsync(Guid guid, short depId) => throw new NotSupportedException();
+        }
+
+        /// <summary>A device hash whose sync row asks for no reset.</summary>
+        private class SyncRows : IDalSync
+        {
+            public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<Sync>> LoadDataAsync(long HashId, CancellationToken token)
+                => Task.FromResult(new PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<Sync> { value = new Sync() });
+            public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<Sync>> LoadDataAsync(Guid HashGuid, CancellationToken token) => throw new NotSupportedException();
+            public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SaveSyncedAsync(int PartitionId, EntityPart SyncPart, DateTime Modified, IClsConnectionData connection) => throw new NotSupportedException();
+            public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> ResetSyncsAsync(short DepId, List<PacketParser.Access.UserAccessChanges> result, CancellationToken token) => throw new NotSupportedException();
+            public Task<int> GetHashIdAsync(byte[] hashData, CancellationToken token) => throw new NotSupportedException();
+            public Task<int> InsertHashAsync(byte[] hashData, CancellationToken token) => throw new NotSupportedException();
+            public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> InsertFisrtSyncAsync(long HashId, short depId, int userId, short userAcc, long lkSerial, long androidIme, Guid dbGuid, CancellationToken token) => throw new NotSupportedException();
+            public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SetSyncDoneAsync(short depId, long hashId, EntityPart part, CancellationToken token) => throw new NotSupportedException();
+            public Task UpdateLastSyncAsync(int hashId, DateTime minSync, CancellationToken token) => throw new NotSupportedException();
+            public Task<DateTime> GetLastSyncTime(long hashId, EntityPart part, int partitionId, CancellationToken token) => throw new NotSupportedException();
         }
     }
 
