@@ -19,7 +19,7 @@ namespace Server.Core.Connection.Dal
             IClsConnectionData connection)
         {
             // Connections outside the accounting family get null rather than an empty list.
-            // Callers pass that result on to GenerateReadResponse unchanged.
+            // Callers send them nothing.
             if (!connection.IsAccountingFamily)
                 return null;
 
@@ -159,6 +159,8 @@ namespace Server.Core.Connection.Dal
                                             continue;
 
                                         var tafsilGroups = await ApplyAccessAsync(truSavedInRet, item);
+                                        if (tafsilGroups == null)
+                                            continue;
 
                                         _ = item.SendPacketAsync(WebTafsilGroup.GenerateReadResponse(tafsilGroups, false), Priority.Low);
                                     }
