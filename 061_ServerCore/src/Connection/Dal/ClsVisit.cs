@@ -38,7 +38,7 @@ namespace Server.Core.Connection.Dal
             try
             {
                 // Only accounting-family connections receive visits; any other connection gets
-                // null, so non-accounting clients are sent a read response built from a null list.
+                // null, and is sent nothing.
                 if (!connection.IsAccountingFamily)
                 {
                     return Task.FromResult((List<WebVisit>)null);
@@ -131,6 +131,8 @@ namespace Server.Core.Connection.Dal
                                                 foreach (var lstConnection in lstTemp.Where(p => p.Source != ENSource.Accounting))
                                                 {
                                                     var visits = await ApplyAccessAsync(e.ConnectionData, lstConnection);
+                                                    if (visits == null)
+                                                        continue;
                                                     lstConnection.SendPacketAsync(WebVisit.GenerateReadResponse(
                                                         visits,
                                                         0,
