@@ -36,7 +36,6 @@ namespace AccountingUi.Report.Recover
         protected override async Task LoadReportAsync()
         {
             var list = _list ?? await SaveTempBusiness.GetAllAsync(ContextGuid, _filter);
-            _list = null;
             if (IsDisposed)
                 return;
             DGrid.DataSource = (list ?? Enumerable.Empty<SaveTempViewModel>())
@@ -55,6 +54,8 @@ namespace AccountingUi.Report.Recover
             var ret = await SaveTempBusiness.RemoveRangeAsync(ContextGuid, row.Item.AsGuid, row.Item.AsType);
             if (ret.HasError)
                 MessageBox.Show(this, ret.ErrorMessage, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            else
+                _list = _list?.Where(q => q.AsGuid != row.Item.AsGuid || q.AsType != row.Item.AsType).ToList();
             await ReloadAsync();
         }
 
