@@ -347,9 +347,10 @@ namespace Server.Core.Connection.Dal
                 var deletedLst = lst;
                 lst = (await ApplyAccessAsync(lst, connection))?.ToList();
                 // After this line, deletedLst holds the stored records the access filter took out
-                // for this client. Except compares items by their own equality, so it depends on
-                // ApplyAccessAsync returning the same instances.
-                deletedLst = deletedLst?.Except(lst)?.ToList();
+                // for this client; a null filter result (nothing sent) leaves nothing. Except compares
+                // items by their own equality, so it depends on ApplyAccessAsync returning the same
+                // instances.
+                deletedLst = lst == null ? null : deletedLst?.Except(lst)?.ToList();
                 if (deletedLst?.Count() > 0)
                 {
                     // Only records dropped by the access filter and reset after this client's last
