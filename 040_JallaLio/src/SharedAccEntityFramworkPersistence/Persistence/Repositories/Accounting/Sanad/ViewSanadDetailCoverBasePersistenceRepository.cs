@@ -235,8 +235,6 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 					destination.DetailGuid = source.DetailGuid;
 					destination.Modified = source.Modified;
 					destination.Status = source.Status;
-					// AsTypeDocument is copied in this direction too, so a read-back business
-					// object keeps the stored value.
 					destination.AsTypeDocument = source.AsTypeDocument;
 					destination.TafsilGuid2 = source.TafsilGuid2;
 					destination.TafsilGuid3 = source.TafsilGuid3;
