@@ -85,8 +85,6 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
         public async Task<List<PardakhtCheckShBusiness>> GetAllAsync(System.Guid guid, string number, string tranName)
         {
             List<WebPardakhtCheckSh> res = new List<WebPardakhtCheckSh>();
-            // When tranName is empty the context obtained here is disposed in the finally block,
-            // like the other readers.
             var cntx = await this.DbContext.GetContextAsync(tranName);
             try
             {
