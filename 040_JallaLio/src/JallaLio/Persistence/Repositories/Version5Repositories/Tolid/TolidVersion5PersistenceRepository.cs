@@ -96,8 +96,7 @@ internal class TolidVersion5PersistenceRepository : ITolidRepository
     /// <returns></returns>
     public async Task<ReturnedSaveFuncInfo> SaveAsync(TolidBusiness item, short tryCount, CancellationToken token, string tranName)
     {
-        // Takes the context for the given transaction name. Like the readers below, this method
-        // disposes it when no transaction name was given.
+        // Takes the context for the given transaction name.
         BaseModelContext c = await dbContext.GetContextAsync(tranName); // 13970308
         ReturnedSaveFuncInfo r = new();
         try
