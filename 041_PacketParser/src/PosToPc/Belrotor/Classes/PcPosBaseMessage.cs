@@ -18,8 +18,6 @@ namespace PacketParser.PosToPc.Belrotor.Classes
 
         private List<MessageBuilder> items = new List<MessageBuilder>();
 
-        private MessageBuilder versionItem;
-
         #region *** Constructor ***
         public PcPosBaseMessage()
         {
@@ -132,10 +130,8 @@ namespace PacketParser.PosToPc.Belrotor.Classes
         internal PcPosBaseMessage SetVersion(EnBelrotorFrameVersion version)
         {
             Version = version;
-            if (versionItem != null)
-                items.Remove(versionItem);
-            versionItem = new StringMessageBuilder("Message Version", 2, ((int)Version).ToString("d"), FramePduLen.Version, Encoding.ASCII, false, '0');
-            items.Add(versionItem);
+            items.RemoveAll(mb => mb.Order == 2);
+            items.Add(new StringMessageBuilder("Message Version", 2, ((int)Version).ToString("d"), FramePduLen.Version, Encoding.ASCII, false, '0'));
 
             return this;
         }
