@@ -135,15 +135,7 @@ namespace PacketParser.PosToPc.Belrotor.Classes
                 var serverStream = this.Connection.GetStream();
                 serverStream.ReadTimeout = Timeout;
 
-                var received = new MemoryStream();
-                int count;
-                do
-                {
-                    count = serverStream.Read(data, 0, 2048);
-                    received.Write(data, 0, count);
-                } while (count > 0 && serverStream.DataAvailable);
-
-                return received.ToArray();
+                return ReadAvailable(serverStream, data);
             }
             catch (IOException e)
             {
@@ -177,15 +169,7 @@ namespace PacketParser.PosToPc.Belrotor.Classes
                 // is left unchanged.
                 serverStream.ReadTimeout = timeout;
 
-                var received = new MemoryStream();
-                int count;
-                do
-                {
-                    count = serverStream.Read(data, 0, 2048);
-                    received.Write(data, 0, count);
-                } while (count > 0 && serverStream.DataAvailable);
-
-                return received.ToArray();
+                return ReadAvailable(serverStream, data);
             }
             catch (IOException e)
             {
@@ -193,6 +177,18 @@ namespace PacketParser.PosToPc.Belrotor.Classes
                 HasTimeoutError = true;
                 return new byte[] { };
             }
+        }
+
+        private static byte[] ReadAvailable(NetworkStream serverStream, byte[] data)
+        {
+            var received = new MemoryStream();
+            int count;
+            do
+            {
+                count = serverStream.Read(data, 0, 2048);
+                received.Write(data, 0, count);
+            } while (count > 0 && serverStream.DataAvailable);
+            return received.ToArray();
         }
 
         /// <summary>
