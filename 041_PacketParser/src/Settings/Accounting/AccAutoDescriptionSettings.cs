@@ -15,8 +15,7 @@ namespace PacketParser.Settings.Accounting
         /// </summary>
         string _sellDescription = "فاکتور فروش شماره : ([شماره]) [شرح فاکتور]";
         /// <summary>
-        /// Sales row template for a product line. Like the service line below, this default closes
-        /// every token with its bracket, so code that replaces those tokens matches them as written.
+        /// Sales row template for a product line.
         /// </summary>
         string _sellDetailProductDescription = "فروش شماره : ([شماره]) ([نام کالا] - [کد کالا]) [شرح فاکتور] [شرح سطر]";
         /// <summary>
