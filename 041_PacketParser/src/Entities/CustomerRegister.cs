@@ -66,8 +66,6 @@ namespace PacketParser.Entities
                     destination = new CustomerRegister {};
                 }
 
-                // Ip is copied along with the other fields, so a mapped destination takes the
-                // source Ip.
                 destination.Guid = source.Guid;
                 destination.UserName = source.UserName;
                 destination.Email = source.Email;
