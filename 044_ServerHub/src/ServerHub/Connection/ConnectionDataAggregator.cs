@@ -237,9 +237,6 @@ namespace ServerHub.Connection
                         $"**UnHandleConnection**_connection //HasdhId:{connection?.HashId}//DepId:{connection?.DepId}//DepName:{connection?.DepName}//User:{connection?.Username}",
                         default, 10));
                 connection?.Dispose($"{nameof(ConnectionDataAggregator)}.{nameof(UnHandleConnection)}_Reason:{reason}");
-                // A non-null connection is removed from the HashId index after being disposed.
-                if (connection != null)
-                    Hash2Connection.TryRemove(connection.HashId, out var temp1);
             }
             catch (Exception ex)
             {
