@@ -24,7 +24,7 @@ namespace ServerHub.Tests
             var views = new ChequeViews(new short[] { 1 }, new short[] { 1, 2 });
             var ctor = typeof(AggregateDal).GetConstructors().Single();
             Server.Core.Assistance.Initializer.Init((AggregateDal)ctor.Invoke(ctor.GetParameters().Select(p =>
-                p.Name is "dalViewCheckM" or "dalViewCheckSh" ? views : p.Name == "sync" ? (object)new SyncRows() : null).ToArray()));
+                p.Name is "dalViewCheckM" or "dalViewCheckSh" ? views : p.Name == "sync" ? (object)new SyncHandlerTests.SyncRows() : null).ToArray()));
             try
             {
                 var desktop = new ClsConnectionData(new WebUser { Id = 5 }, null) { DepId = 1, HashId = 7, Source = ENSource.Windows, ClientVersion = 21 };
@@ -67,23 +67,6 @@ namespace ServerHub.Tests
             Task<List<WebViewCheckSh>> IDalViewCheckSh.GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken) => throw new NotSupportedException();
             List<WebViewCheckSh> IDalViewCheckSh.GetAll(short DepId, CancellationToken cancellationToken) => throw new NotSupportedException();
             public Task<List<short>> GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => throw new NotSupportedException();
-        }
-
-        /// <summary>The device's sync row (no reset asked) and the partitions it records as synced.</summary>
-        private class SyncRows : IDalSync
-        {
-            public Task<ReturnedSaveFuncInfoWithValue<Sync>> LoadDataAsync(long HashId, CancellationToken token)
-                => Task.FromResult(new ReturnedSaveFuncInfoWithValue<Sync> { value = new Sync() });
-            public Task<ReturnedSaveFuncInfo> SaveSyncedAsync(int PartitionId, EntityPart SyncPart, DateTime Modified, IClsConnectionData connection)
-                => Task.FromResult(new ReturnedSaveFuncInfo());
-            public Task<ReturnedSaveFuncInfoWithValue<Sync>> LoadDataAsync(Guid HashGuid, CancellationToken token) => throw new NotSupportedException();
-            public Task<ReturnedSaveFuncInfo> ResetSyncsAsync(short DepId, List<PacketParser.Access.UserAccessChanges> result, CancellationToken token) => throw new NotSupportedException();
-            public Task<int> GetHashIdAsync(byte[] hashData, CancellationToken token) => throw new NotSupportedException();
-            public Task<int> InsertHashAsync(byte[] hashData, CancellationToken token) => throw new NotSupportedException();
-            public Task<ReturnedSaveFuncInfo> InsertFisrtSyncAsync(long HashId, short depId, int userId, short userAcc, long lkSerial, long androidIme, Guid dbGuid, CancellationToken token) => throw new NotSupportedException();
-            public Task<ReturnedSaveFuncInfo> SetSyncDoneAsync(short depId, long hashId, EntityPart part, CancellationToken token) => throw new NotSupportedException();
-            public Task UpdateLastSyncAsync(int hashId, DateTime minSync, CancellationToken token) => throw new NotSupportedException();
-            public Task<DateTime> GetLastSyncTime(long hashId, EntityPart part, int partitionId, CancellationToken token) => throw new NotSupportedException();
         }
     }
 }

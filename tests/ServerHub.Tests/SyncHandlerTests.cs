@@ -104,13 +104,14 @@ namespace ServerHub.Tests
             public Task<WebAghsatShakhsi> GetAsync(Guid guid, short depId) => throw new NotSupportedException();
         }
 
-        /// <summary>A device hash whose sync row asks for no reset.</summary>
-        private class SyncRows : IDalSync
+        /// <summary>A device hash whose sync row asks for no reset, and the partitions it records as synced.</summary>
+        internal class SyncRows : IDalSync
         {
             public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<Sync>> LoadDataAsync(long HashId, CancellationToken token)
                 => Task.FromResult(new PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<Sync> { value = new Sync() });
             public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<Sync>> LoadDataAsync(Guid HashGuid, CancellationToken token) => throw new NotSupportedException();
-            public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SaveSyncedAsync(int PartitionId, EntityPart SyncPart, DateTime Modified, IClsConnectionData connection) => throw new NotSupportedException();
+            public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SaveSyncedAsync(int PartitionId, EntityPart SyncPart, DateTime Modified, IClsConnectionData connection)
+                => Task.FromResult(new PacketParser.BusinessLayer.ReturnedSaveFuncInfo());
             public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> ResetSyncsAsync(short DepId, List<PacketParser.Access.UserAccessChanges> result, CancellationToken token) => throw new NotSupportedException();
             public Task<int> GetHashIdAsync(byte[] hashData, CancellationToken token) => throw new NotSupportedException();
             public Task<int> InsertHashAsync(byte[] hashData, CancellationToken token) => throw new NotSupportedException();
