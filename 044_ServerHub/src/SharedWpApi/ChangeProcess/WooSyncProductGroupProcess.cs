@@ -88,7 +88,7 @@ namespace SharedWpApi.ChangeProcess
                         line = 3;
                         token.ThrowIfCancellationRequested();
                         line = 4;
-                        var newSlug = Text.WordPressFixSlugOrSku(newtCategory.slug, addedPrefix);
+                        var newSlug = Text.WordPressFixSlugOrSku(Prdgroup.Slug, addedPrefix);
                         line = 5;
                         var getCategoryBySku = await WooInstance.Instance().Category_GetAll(WooInstance, newSlug, "", token);
                         line = 6;
