@@ -117,6 +117,7 @@ namespace SharedWpApi
                 Debug.WriteLine($"wordPress Product_Variation_GetAll//depId:{depId}");
                 if (tryCount > 0)
                     return await Product_Variations_GetAll(wooInstance, parentId, token, dic, --tryCount);
+                returnValue.AddReturnedValue(ex);
                 await returnValue.LogExceptionAsync(wooInstance, depId, nameof(Product_Variations_GetAll), parentId, dic);
                 // A disposed connection still goes through LogExceptionAsync, but the Serilog
                 // error entry is skipped.
