@@ -254,7 +254,7 @@ namespace SharedWpApi
 
                                 var addResult = new WooResult<Product>()
                                 {
-                                    IsSuccess = true,
+                                    IsSuccess = product != null,
                                     Result = product
                                 };
 
@@ -304,7 +304,7 @@ namespace SharedWpApi
 
                         return new WooResult<Product>()
                         {
-                            IsSuccess = true
+                            IsSuccess = false
                         };
                     }
                     if (ex.Message.ToLower().StartsWith(("You are sending too many requests" + ".").ToLower()))
@@ -450,7 +450,7 @@ namespace SharedWpApi
                     {
                         return new WooResult<Product>()
                         {
-                            IsSuccess = true
+                            IsSuccess = false
                         };
                     }
 
@@ -548,10 +548,11 @@ namespace SharedWpApi
                         if (await SendLogger.SendLoggerAsync(ex, sbLogger, wooInstance.connection).ConfigureAwait(false) == false)
                         {
                             WebErrorLog.ErrorLogInstance.StartLog(ex, $"{sbLogger}", "Product_Variations_GetAll");
-                            await SendLogAsync(
-                                    "CustomWCObject/Product_Variations_GetAll",
-                                    LogEventLevel.Information, wooInstance.DepId, (WooException)ex)
-                                .ConfigureAwait(false);
+                            if (ex is WooException wooException)
+                                await SendLogAsync(
+                                        "CustomWCObject/Product_Variations_GetAll",
+                                        LogEventLevel.Information, wooInstance.DepId, wooException)
+                                    .ConfigureAwait(false);
                         }
 
                         int timeOut = 27000;
