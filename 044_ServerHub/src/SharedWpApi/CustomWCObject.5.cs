@@ -73,8 +73,8 @@ namespace SharedWpApi
                 if (!string.IsNullOrEmpty(slug) || !string.IsNullOrEmpty(search))
                 {
                     qs = new NameValueCollection();
-                    // Only the search term is sent as a filter; a non-empty slug alone produces an
-                    // empty query, which still counts as a non-null filter set.
+                    // The slug and the search term are each sent as a filter when non-empty.
+                    if (!string.IsNullOrEmpty(slug)) qs.Add("slug", slug);
                     if (!string.IsNullOrEmpty(search)) qs.Add("search", search);
                 }
                 Dictionary<string, string>? dic = null;
