@@ -112,12 +112,11 @@ namespace SharedWpApi
                 // each customer carry over.
                 ret.value?.Select((p) => FixCustomer(p, false)).ToList();
                 line = 4;
-                if (ret?.value?.Any() == false && (cusGuid ?? Guid.Empty) != Guid.Empty)
+                if (ret?.value?.Any() == true && (cusGuid ?? Guid.Empty) != Guid.Empty)
                 {
-                    // Runs only when the search came back empty, so SingleOrDefault over that
-                    // empty list yields null and the result becomes a one-element list holding
-                    // null; a non-null list may still contain a null entry.
-                    ret.value = new List<Customer> { ret?.value?.SingleOrDefault((x) => new Guid(x.username) == cusGuid) };
+                    // Runs only when the search returned customers; the result is narrowed to
+                    // those whose username matches the given guid.
+                    ret.value = ret.value.Where((x) => Guid.TryParse(x.username, out var g) && g == cusGuid).ToList();
                 }
                 dic = null;
             }
@@ -170,9 +169,6 @@ namespace SharedWpApi
                     return ret;
                 }
                 line = 5;
-                // The local mapping record is removed before the remote delete is attempted, so it
-                // is already gone if the call below fails, is cancelled or reports a busy server.
-                await wooInstance.Dal.WooMapping.DeleteAsync(WooEntityType.Customer, wooInstance.DepId, id);
                 line = 6;
                 token.ThrowIfCancellationRequested();
                 //2022-03-13 add ty to Guard to know who called it//
@@ -195,6 +191,8 @@ namespace SharedWpApi
                 {
                     semaphoreReturned?.Dispose();
                 }
+                // The local mapping record is removed only after the remote delete has succeeded.
+                await wooInstance.Dal.WooMapping.DeleteAsync(WooEntityType.Customer, wooInstance.DepId, id);
                 clone = null;
             }
             catch (OperationCanceledException)
@@ -218,7 +216,11 @@ namespace SharedWpApi
                     if (ret.HasError)
                         Log.Error(ex, $"Line:{line}//DepId:{depId}//id:{id}");
                     else
+                    {
                         Log.Warning(ex, $"Line:{line}//DepId:{depId}//id:{id}");
+                        // The shop holds no such customer, so its local mapping goes too.
+                        await wooInstance.Dal.WooMapping.DeleteAsync(WooEntityType.Customer, wooInstance.DepId, id);
+                    }
                 }
             }
             return ret;
