@@ -91,8 +91,10 @@ namespace SharedWpApi
                         if (prdAttrib == null)
                             dic.Remove(itemId);
                         else
-                            pAttrib = prdAttrib;
+                            dic[itemId] = prdAttrib;
                     }
+                    else
+                        dic[itemId] = prdAttrib;
 
 
                 }
@@ -394,13 +396,13 @@ namespace SharedWpApi
                             else
                                 finalList = list;
 
-                            // The cache is keyed by connection HashId. What is stored is the list
-                            // as returned here, already narrowed to the given name when one was
-                            // passed. A later cache read with no name returns that stored list.
+                            // The cache is keyed by connection HashId. What is stored is the full
+                            // list as returned by the server, before any narrowing by name. A later
+                            // cache read with no name returns that stored list.
                             if (finalList == null)
                                 dic_attributes.TryRemove(wooInstance.connection.HashId, out var rem);
                             else
-                                dic_attributes.AddOrUpdate(wooInstance.connection.HashId, finalList, (k, oldValue) => finalList);
+                                dic_attributes.AddOrUpdate(wooInstance.connection.HashId, list, (k, oldValue) => list);
 
                             return new WooResult<List<ProductAttribute>>(wooInstance, finalList, null);
                         }
@@ -433,7 +435,7 @@ namespace SharedWpApi
         #region Get
         /// <summary>
         /// Categories are requested with the slug filter and 100 per page. A further page is
-        /// fetched while the accumulated list holds exactly 100 entries, and each further page is
+        /// fetched while the last page fetched held exactly 100 entries, and each further page is
         /// appended to the first list.
         /// </summary>
         internal async Task<WooResult<List<ProductCategory>>> Category_GetAll(WooInstance wooInstance, string slug, string search, CancellationToken token)
@@ -467,7 +469,8 @@ namespace SharedWpApi
 
                         token.ThrowIfCancellationRequested();
                         var list = await instance.ProductCategory.GetAll(parameterToLookFor);
-                        while (list.Count == 100)
+                        var lastPageCount = list.Count;
+                        while (lastPageCount == 100)
                         {
                             count += list.Count;
                             token.ThrowIfCancellationRequested();
@@ -476,6 +479,7 @@ namespace SharedWpApi
                             parameterToLookFor["page"] = page.ToString();
 
                             var list2 = await instance.ProductCategory.GetAll(parameterToLookFor);
+                            lastPageCount = list2.Count;
                             list.AddRange(list2);
                         }
 
