@@ -746,6 +746,7 @@ namespace SharedWpApi
             {
                 sb.AppendLine($"ArgumentException:{e.Message}");
                 WebErrorLog.ErrorLogInstance.StartLog(e, $"Line:{line}//خطا در لایه بالاتر هندل شده است");
+                ret.AddReturnedValue(e);
             }
             catch (Exception e)
             {
@@ -758,6 +759,7 @@ namespace SharedWpApi
                 }
 
                 WebErrorLog.ErrorLogInstance.StartLog(e, $"SaveSingle/Line:{line}//depId:{depId}//cus:{item.ToStringJson()}");
+                ret.AddReturnedValue(e);
             }
             finally
             {
