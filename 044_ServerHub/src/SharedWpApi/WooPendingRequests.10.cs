@@ -213,7 +213,7 @@ namespace SharedWpApi
                                             $"{validationResult.ErrorMessage}\r\n" +
                                             $"Time:{DateTime.Now:O}"
                                     });
-                                    return returnedArray;
+                                    return returnedArray.AddError(validationResult.ErrorMessage);
                                 }
 
 
@@ -332,7 +332,7 @@ namespace SharedWpApi
                                         waiterResult.ErrorMessage + "\r\n" +
                                         $"Time:{DateTime.Now:O}"
                                     });
-                                    return returnedArray;
+                                    return returnedArray.AddError(returnResult);
                                 }
 
                                 sb.AppendLine($"💚Success!");
