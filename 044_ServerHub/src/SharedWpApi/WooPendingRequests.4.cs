@@ -148,7 +148,7 @@ namespace SharedWpApi
                 if (order.TafsilGuid == Guid.Empty)
                 {
                     order.Description += $"\r\nطرف حساب فاکتور یافت نشد طرف حساب بصورت تصادفی مقدار دهی شد ";
-                    order.TafsilGuid = userAcc.CusGuid ?? Guid.Empty;
+                    order.TafsilGuid = userAcc?.CusGuid ?? Guid.Empty;
 
                     if (order.TafsilGuid == Guid.Empty)
                     {
@@ -224,12 +224,12 @@ namespace SharedWpApi
                     {
                         var map = wooInstance.Dal.WooMapping.Get(WooEntityType.Variation,
                             (int)item.variation_id.Value, wooInstance.DepId);
-                        var newMeta = Serializable<WooVariationMap>.FromString(map.MetaData);
+                        var newMeta = map != null ? Serializable<WooVariationMap>.FromString(map.MetaData) : null;
                         order.Description += "\r\nفروش از تنوع کالایی";
-                        vahedGuid = newMeta.VahedGuid ?? Guid.Empty;
+                        vahedGuid = newMeta?.VahedGuid ?? Guid.Empty;
                         WebErrorLog.ErrorLogInstance.StartLog($"DepId:{wooInstance.DepId}//item.variation_id:{item
                             .variation_id}// this log for multi vahed wordpressFactor.vahed guid is:{vahedGuid}//item:{Json.ToStringJson(item, false)}");
-                        prdGuid = newMeta.PrdGuid;
+                        prdGuid = newMeta?.PrdGuid ?? Guid.Empty;
                     }
                     else
                     {
