@@ -37,7 +37,7 @@ namespace SharedWpApi
             var connection = instance.connection;
             // Read before the try block, so a failure here escapes the method without notes or
             // error logging; cfg is also used inside the catch block.
-            var cfg = await instance.connection.GetUserAsync();
+            var cfg = connection == default || connection.IsDisposed ? default : await connection.GetUserAsync();
             ReturnedSaveFuncInfoWithValue<Guid> ret = new ReturnedSaveFuncInfoWithValue<Guid>();
             var sp = Stopwatch.StartNew();
             try
@@ -498,7 +498,7 @@ namespace SharedWpApi
                 // to check ret.HasError.
                 sb.AppendLine($"❌ExceptionOnImportCustomer:{e.Message}");
                 ret.AddReturnedValue(e);
-                _ = PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(e, "#username_" + cfg.Name + "\r\n" +
+                _ = PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(e, "#username_" + cfg?.Name + "\r\n" +
                     $"#line_{p}\r\n" +
                     $"#Id_{id}\r\n" + $"➡️sb:{sb}\r\n" +
                     "ret.Errors=>" + ret.ErrorMessage +
