@@ -146,8 +146,9 @@ namespace SharedWpApi
                 var accGlobal = await GetAccGlobalAsync(wooInstance);
                 var innerSb = new StringBuilder();
                 // The shop's "search" parameter matches text loosely, so several products can come
-                // back. The link step picks among them.
-                var wooProducts = await wooInstance.WooClient.Product.GetAll(new Dictionary<string, string>() { { "search", $"{item.sku}" } }, token);
+                // back. Only exact SKU matches are kept, and the link step picks among them.
+                var wooProducts = (await wooInstance.WooClient.Product.GetAll(new Dictionary<string, string>() { { "search", $"{item.sku}" } }, token))
+                    ?.Where(p => p?.sku == item.sku).ToList();
                 var accountingProduct = await wooInstance.Dal.Product.GetAsync(wooInstance.DepId, innerSb, item);
                 if (accountingProduct != null)
                 {
@@ -157,6 +158,7 @@ namespace SharedWpApi
                     // innerSb gathers lookup details only. The link step writes to the caller's
                     // sb.
                     var wooProductResult = await wooInstance.LinkAccountingProductToWpAsync(wooProducts, accountingProduct, sb);
+                    ret.AddReturnedValue(wooProductResult);
                     if (wooProductResult.value == null)
                     {
                         sb.AppendLine("wooProductResult has no value thus new mapping will be created calling InitSaveOneWebProduct ");
