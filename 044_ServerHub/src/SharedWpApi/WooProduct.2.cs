@@ -111,13 +111,13 @@ namespace SharedWpApi
                 // The price result is merged into the returned info even if it failed, and
                 // building continues with whatever the product received.
                 rslt.AddReturnedValue(setRslt);
-                // Prices are scaled by the unit quantity truncated to int; with vahedQt 2.5 and
-                // price 100 the variation price is 200, and a quantity below 1 gives 0.
-                variation.price = wprd.price * (decimal)(int)vahedQt;
-                variation.regular_price = wprd.regular_price * (decimal)(int)vahedQt;
+                // Prices are scaled by the exact unit quantity; with vahedQt 2.5 and
+                // price 100 the variation price is 250.
+                variation.price = wprd.price * (decimal)vahedQt;
+                variation.regular_price = wprd.regular_price * (decimal)vahedQt;
                 // A missing or zero sale price falls back to the scaled regular price, so the
                 // variation always carries a sale price equal to or below it.
-                variation.sale_price = wprd.sale_price.HasValue && wprd.sale_price.GetValueOrDefault() != 0M ? wprd.sale_price * (decimal)(int)vahedQt : variation.regular_price;
+                variation.sale_price = wprd.sale_price.HasValue && wprd.sale_price.GetValueOrDefault() != 0M ? wprd.sale_price * (decimal)vahedQt : variation.regular_price;
                 variation.date_on_sale_from = wprd.date_on_sale_from;
                 variation.date_on_sale_to = wprd.date_on_sale_to;
 
