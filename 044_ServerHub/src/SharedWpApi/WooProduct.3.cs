@@ -66,7 +66,7 @@ namespace SharedWpApi
                 // Starts at -1 so the first candidate is built with index 0.
                 cnt = -1;
                 line = 6;
-                while (string.IsNullOrEmpty(prd.Sku))
+                while (true)
                 {
                     line = 7;
                     cnt = cnt + 1;
@@ -133,8 +133,7 @@ namespace SharedWpApi
 
                             line = 16;
                             // Another product owns this code remotely, so the code is moved to
-                            // that product locally. prd.Sku stays empty, so the loop tries the
-                            // next index.
+                            // that product locally and the loop tries the next index.
                             if (wooPrd != null && resultG != Guid.Empty && resultG != prd.Guid)
                             {
                                 line = 17;
@@ -149,8 +148,8 @@ namespace SharedWpApi
                                 line = 20;
                                 sb.AppendLine("Sku(" + prd?.Sku + ")=>(" + prdSku + ")");
                                 line = 21;
-                                // Setting the code ends the loop condition. The product is then
-                                // saved and the method returns.
+                                // The product is then saved with the new code and the method
+                                // returns.
                                 prd.Sku = prdSku;
                                 line = 22;
                                 await wooInstance.Dal.Product.SaveAsync(wooInstance.DepId, wooInstance.connection.HashId,
@@ -185,6 +184,7 @@ namespace SharedWpApi
                 // Errors are logged with the step marker and not rethrown, so the caller gets
                 // retFunc back.
                 Log.Error(e, $"#Line_{line}");
+                retFunc.AddError(e.Message);
                 retFunc.AddReturnedValue(retFunc);
             }
 
