@@ -88,6 +88,7 @@ namespace SharedWpApi
                         sb.AppendLine($"دستور تعریف دسته بندی را برای ورد پرس ارسال کردم.");
                         sb.AppendLine($"گروه ذخیره شده:{createCategoryResult.value?.name}\r\nId:{createCategoryResult.value?.id}");
                         lineNumber = 25;
+                        mappingCategory = wooInstance.Dal.WooMapping.Get(WooEntityType.ProductCategory, prd.GuidGroup, (int)wooInstance.DepId);
 
 
                     }
