@@ -43,10 +43,11 @@ namespace SharedWpApi
                                 {
                                     // On Add or Edit the batch is split by Status: active items
                                     // are saved and inactive ones are deleted. Saving runs first,
-                                    // and the delete still runs even if the save reported an
+                                    // and the delete runs only if the save reported no
                                     // error.
-                                    await SaveAsync(items.Where(w => w.Status).ToList(), wooInstance, packet.PartitionId, token, 5);
-                                    await DeleteAsync(items.Where(w => w.Status == false).ToList(), wooInstance, packet.PartitionId, token, 5);
+                                    var saveResult = await SaveAsync(items.Where(w => w.Status).ToList(), wooInstance, packet.PartitionId, token, 5);
+                                    if (!saveResult.HasError)
+                                        await DeleteAsync(items.Where(w => w.Status == false).ToList(), wooInstance, packet.PartitionId, token, 5);
                                 }
                                 break;
                             case WebProductAttributeActions.Delete:
