@@ -87,8 +87,8 @@ public class SMS
             var ret = Send(new[] {message}, new[] {number}, mode);
             step = 2;
             // A null reply is reported as -1000, distinct from the -1 used when an exception is
-            // caught; an empty reply gives 0 from FirstOrDefault.
-            SendId = ret == null ? -1000 : ret.FirstOrDefault();
+            // caught or the reply is empty.
+            SendId = ret == null ? -1000 : ret.Length == 0 ? -1 : ret.FirstOrDefault();
             step = 3;
             // The result is also kept in the static SendId, shared by every instance, so
             // concurrent sends overwrite each other's value.
@@ -434,8 +434,8 @@ public class SMS
     {
         try
         {
-            // The lineNumber argument is not sent; this returns unread messages for all lines.
-            var allSMS = Galtemex.GetRecivedSms(_userName, _password, _domain, galtemex.ReceiveType.UnRead, null, "", "");
+            // Returns unread messages for the given line only.
+            var allSMS = Galtemex.GetRecivedSmsWithNumber(_userName, _password, _domain, galtemex.ReceiveType.UnRead, lineNumber, null, "", "");
             return ToRecivedSMS(allSMS);
         }
         catch (Exception e)
