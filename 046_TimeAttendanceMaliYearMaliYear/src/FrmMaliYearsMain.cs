@@ -519,6 +519,7 @@ namespace TimeAttendance.MaliYear.MaliYear
                             {
                                 // Index 1 is NameColumn, because the columns were added as Id,
                                 // then Name.
+                                DGrid.CurrentCell = row.Cells[1];
                                 row.Cells[1].Selected = true;
                                 _NotshowUi = true;
                                 RefreshDb();
