@@ -14,12 +14,12 @@ namespace TimeAttendance.ValidatorAttribute.DALNENORGharardad
     public class CopyGharardadCheckValidation
     {
         /// <summary>
-        /// Unlike the other checkers, a clean result leaves the answer at No, so callers get No
-        /// both when nothing is wrong and on failure.
+        /// Like the other checkers, a clean result leaves the answer at Yes, so callers get No
+        /// only on failure.
         /// </summary>
         public static async Task<DialogResult> CheckValidationAsync(string contextGuid,ClsCopyGharardad pObj,CancellationToken token)
         {
-            DialogResult dialogResult = DialogResult.No;
+            DialogResult dialogResult = DialogResult.Yes;
             try
             {
                 CopyGharardadValidator validator = new CopyGharardadValidator(contextGuid,pObj);
