@@ -34,8 +34,8 @@ public class PersonValidator : IHasContext
         catch (Exception ex)
         {
             Log.Error(ex, "");
-            // Rethrown so that ValidateAsync logs it and returns whatever entries were collected
-            // before the failure.
+            // Rethrown so that ValidateAsync logs it and returns the entries collected before the
+            // failure together with an error entry.
             throw;
         }
     }
@@ -82,6 +82,9 @@ public class PersonValidator : IHasContext
         catch (Exception ex)
         {
             WebErrorLog.ErrorLogInstance.StartLog(ex);
+            retValue.AddReturnedValue(ReturnedState.Error, ex.Message, "", "ValidateAsync",
+                "D:\\Projects\\IXRIVAN\\WebService_Team\\TimeAttendance\\TimeAttendance.ValidatorAttribute\\DALNENORPerson\\PersonValidator.cs",
+                0);
         }
 
         return retValue;
