@@ -49,8 +49,7 @@ namespace TimeAttendance.ValidatorAttribute.Payamak
                     errorsInfo.AddReturnedValue(ReturnedState.Forbidden, "بااینکه گزینه پیامک خروج کارکنان / والدین فعال است. ولی متن آن خالی است.");
                 }
 
-                // Trim is called on each text, so a null text throws; the exception is logged and
-                // the check counts as failed.
+                // Each text is trimmed before the check, and a null text counts as empty.
                 if (!CheckContent(_obj))
                 {
                     errorsInfo.AddReturnedValue(ReturnedState.Forbidden, "متن پیامک برای تمامی گزینه ها خالی است.");
@@ -97,12 +96,12 @@ namespace TimeAttendance.ValidatorAttribute.Payamak
             {
                 // Text made only of spaces counts as empty here, but the per-option checks accept
                 // it because they do not trim.
-                return !string.IsNullOrEmpty(payamak.PayamakManageVorod.Trim()) ||
-                       !string.IsNullOrEmpty(payamak.PayamakManageKhoroj.Trim()) ||
-                       !string.IsNullOrEmpty(payamak.PayamakValedVorod.Trim()) ||
-                       !string.IsNullOrEmpty(payamak.PayamakValedKhoroj.Trim()) ||
-                       !string.IsNullOrEmpty(payamak.SmsAbsentManager.Trim()) ||
-                       !string.IsNullOrEmpty(payamak.SmsAbsentPerson.Trim());
+                return !string.IsNullOrEmpty(payamak.PayamakManageVorod?.Trim()) ||
+                       !string.IsNullOrEmpty(payamak.PayamakManageKhoroj?.Trim()) ||
+                       !string.IsNullOrEmpty(payamak.PayamakValedVorod?.Trim()) ||
+                       !string.IsNullOrEmpty(payamak.PayamakValedKhoroj?.Trim()) ||
+                       !string.IsNullOrEmpty(payamak.SmsAbsentManager?.Trim()) ||
+                       !string.IsNullOrEmpty(payamak.SmsAbsentPerson?.Trim());
             }
             catch (Exception e)
             {
