@@ -66,7 +66,7 @@ internal class AgreedDeductionValidator : IHasContext
                     40);
 
             // This check hits the data layer; if it throws, the date check below is skipped and
-            // only the earlier errors are returned.
+            // the earlier errors are returned together with the failure.
             if (_obj is not null)
                 if (await CheckFishNoAsync(_obj, token) == false)
                     retValue.AddReturnedValue(ReturnedState.Error,
@@ -84,6 +84,9 @@ internal class AgreedDeductionValidator : IHasContext
         catch (Exception ex)
         {
             PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(ex);
+            retValue.AddReturnedValue(ReturnedState.Error, ex.Message, "", "ValidateAsync",
+                "D:\\Projects\\IXRIVAN\\WebService_Team\\TimeAttendance\\TimeAttendance.ValidatorAttribute\\Salary\\AgreedDeductionValidator.cs",
+                46);
         }
 
         return retValue;
