@@ -31,15 +31,15 @@ namespace TimeAttendance.ValidatorAttribute.Salary.DALNENORShift
             {
                 if(_obj != null)
                 {
-                    // A null name or code skips these checks, so only an empty string is reported.
-                    if (_obj?.Name != null)
+                    // A null or empty name or code is reported as missing.
+                    if (_obj != null)
                     {
                         if (string.IsNullOrEmpty(_obj.Name))
                         {
                             errorsInfo.AddReturnedValue(ReturnedState.Error, "لطفا نام شیفت را وارد کنید.");
                         }
                     }
-                    if (_obj?.Code != null)
+                    if (_obj != null)
                         {
                         if (string.IsNullOrEmpty(_obj.Code))
                         {
@@ -54,7 +54,7 @@ namespace TimeAttendance.ValidatorAttribute.Salary.DALNENORShift
                     }
 
                     // Each detail row's findings are merged into the shift's result. A null detail
-                    // list throws, and the exception is logged and swallowed here.
+                    // list throws, and the exception is logged and reported as an error here.
                     foreach (var objShiftDet in _obj.LstShiftDet)
                     {
                         ShiftDetValidator objlogValidator = new ShiftDetValidator(objShiftDet);
@@ -63,10 +63,14 @@ namespace TimeAttendance.ValidatorAttribute.Salary.DALNENORShift
                     }
                 }
             }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
-                
+                errorsInfo.AddReturnedValue(ReturnedState.Error, ex.Message);
             }
             return errorsInfo;
         }
@@ -81,6 +85,10 @@ namespace TimeAttendance.ValidatorAttribute.Salary.DALNENORShift
             {
                 int Id = await Shifts.UniqeCodeAsync(ContextGuid, objFish.Code,token);
                 return Id == 0 || Id == objFish.Id;
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
             }
             catch (Exception ex)
             {
