@@ -51,7 +51,7 @@ namespace TimeAttendance.ValidatorAttribute.Salary
             catch (Exception ex)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
-
+                errorsInfo.AddReturnedValue(ReturnedState.Error, ex.Message);
             }
             return errorsInfo;
         }
