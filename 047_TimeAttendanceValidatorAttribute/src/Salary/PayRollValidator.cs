@@ -29,8 +29,8 @@ namespace TimeAttendance.ValidatorAttribute.Salary
         }
 
         /// <summary>
-        /// A null slip yields an empty result. Any exception is logged and swallowed, so the caller
-        /// receives only the findings gathered before the failure.
+        /// A null slip yields an empty result. Any exception is logged and added to the result as an
+        /// error, so the caller never treats an incomplete check as a pass.
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> ValidateAsync(CancellationToken token)
         {
@@ -160,7 +160,7 @@ namespace TimeAttendance.ValidatorAttribute.Salary
             catch (Exception ex)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
-
+                returnedInfo.AddReturnedValue(ReturnedState.Error, ex.Message);
             }
             return returnedInfo;
         }
