@@ -9,8 +9,8 @@ using System.Threading.Tasks;
 namespace TimeAttendance.ValidatorAttribute.Sanad
 {
     /// <summary>
-    /// Checks the voucher as a whole and every line in it; exceptions are logged and whatever was
-    /// collected up to that point is returned.
+    /// Checks the voucher as a whole and every line in it; exceptions are logged and returned as a
+    /// Forbidden entry together with whatever was collected up to that point.
     /// </summary>
     class AttSanadValidator
     {
@@ -26,7 +26,7 @@ namespace TimeAttendance.ValidatorAttribute.Sanad
             try
             {
                 // A null voucher makes the awaited task null, which throws, is logged and returns
-                // an empty result.
+                // a Forbidden entry.
                 var detList = await _obj?.GetLstSanadDetsAsync(token);
                 if (detList.Count <= 0)
                 {
@@ -58,6 +58,7 @@ namespace TimeAttendance.ValidatorAttribute.Sanad
             catch (Exception e)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(e);
+                errorsInfo.AddReturnedValue(ReturnedState.Forbidden, e.Message);
             }
 
             return errorsInfo;
