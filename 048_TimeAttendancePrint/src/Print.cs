@@ -261,6 +261,7 @@ namespace TimeAttendancePrint
                 // The two Persian names are the data source names the report templates bind to, so
                 // they must stay exactly as written.
                 st.RegData((string)"لیست داده ها", list);
+                if (ds != null) { st.RegData(ds.DataSetName, ds); }
                 // list2 is registered even when null here, unlike PrintPreview which skips it.
                 st.RegData("DataList", list2);
                 st.RegData((string)("منبع داده ها"), (await TimeAttendanceSettings.GeTimeAttendanceSettingsAsync(ContextGuid, token)).SaleKari);
@@ -294,6 +295,7 @@ namespace TimeAttendancePrint
                 st.Dictionary.Variables.Add("ExtraVar", extraVar);
                 st.Dictionary.Variables.Add("Time", Time.IntToTime(DateTime.Now.Hour * 60 + DateTime.Now.Minute));
                 st.RegData((string)"لیست داده ها", list);
+                if (ds != null) { st.RegData(ds.DataSetName, ds); }
                 // Only registered when present, so reports without a second list keep whatever
                 // DataList source the template defines.
                 if (list2 != null) { st.RegData("DataList", list2); }
@@ -330,6 +332,7 @@ namespace TimeAttendancePrint
                 st.Dictionary.Variables.Add("ExtraVar", extraVar);
                 st.Dictionary.Variables.Add("Time", Time.IntToTime(DateTime.Now.Hour * 60 + DateTime.Now.Minute));
                 st.RegData((string)"لیست داده ها", list);
+                if (ds != null) { st.RegData(ds.DataSetName, ds); }
                 st.RegData("DataList", list2);
                 st.RegData((string)("منبع داده ها"), (await TimeAttendanceSettings.GeTimeAttendanceSettingsAsync(ContextGuid, token)).SaleKari);
                 // Designer errors are discarded entirely, not even logged.
