@@ -123,7 +123,6 @@ namespace TimeAttendanceUI.AttPersonLeave
                         case EnPersonLeaveQuiddity.HourlyMission:
                             var rendMamoriat = await ATT_TaradodDet.GetAsync(ContextGuid, person.Id, leaveInfo.DateFrom);
                             rendMamoriat.MissionDesc = desc;
-                            rendMamoriat.EKDesc = desc;
                             rendMamoriat.MissionStart = leaveInfo.DateFrom;
                             rendMamoriat.MissionEnd = leaveInfo.DateTo;
                             rendMamoriat.MissionTime = (int)Math.Round(temp.TotalMinutes);
