@@ -16,6 +16,7 @@ namespace TimeAttendanceUI.AttPersonLeave
     {
         CancellationTokenSource _loadToken;
         private bool _isDisposed;
+        private bool _isLoaded;
         public AttPersonLeaveBusiness Item { get; private set; }
 
         public bool IsDisposed => _isDisposed || base.IsDisposed;
@@ -143,6 +144,8 @@ namespace TimeAttendanceUI.AttPersonLeave
                             default:
                                 rbnEstehghaghi.Checked = true; break;
                         }
+
+                        _isLoaded = true;
                     }
                     catch (Exception ex)
                     {
@@ -213,6 +216,8 @@ namespace TimeAttendanceUI.AttPersonLeave
 
         private async void BtnAccept_Click(object sender, EventArgs e)
         {
+            if (!_isLoaded)
+                return;
 
             var res = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
 
