@@ -120,6 +120,7 @@ namespace TimeAttendanceUI.Components
                 if (disposing)
                     Timer?.Dispose();
                 Timer = null;
+                base.Dispose(disposing);
             }
             catch (Exception exception)
             {
