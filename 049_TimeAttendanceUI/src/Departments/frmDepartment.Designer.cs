@@ -47,6 +47,7 @@ namespace TimeAttendanceUI.Departments
             this.TxtsSmsManageV = new System.Windows.Forms.TextBox();
             this.labelX9 = new DevComponents.DotNetBar.LabelX();
             this.TxtAdminMobs = new DevComponents.DotNetBar.Controls.TextBoxX();
+            this.ChbSmsVManage = new DevComponents.DotNetBar.Controls.CheckBoxX();
             this.ChbSmsKHManage = new DevComponents.DotNetBar.Controls.CheckBoxX();
             this.labelX15 = new DevComponents.DotNetBar.LabelX();
             this.TxtsSmsManageKH = new System.Windows.Forms.TextBox();
@@ -260,6 +261,7 @@ namespace TimeAttendanceUI.Departments
             this.groupPanel2.Controls.Add(this.TxtsSmsManageV);
             this.groupPanel2.Controls.Add(this.labelX9);
             this.groupPanel2.Controls.Add(this.TxtAdminMobs);
+            this.groupPanel2.Controls.Add(this.ChbSmsVManage);
             this.groupPanel2.Controls.Add(this.ChbSmsKHManage);
             this.groupPanel2.Controls.Add(this.labelX15);
             this.groupPanel2.Controls.Add(this.TxtsSmsManageKH);
@@ -729,6 +731,20 @@ namespace TimeAttendanceUI.Departments
             this.TxtAdminMobs.Size = new System.Drawing.Size(268, 27);
             this.TxtAdminMobs.TabIndex = 7;
             // 
+            // ChbSmsVManage
+            // 
+            this.ChbSmsVManage.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.ChbSmsVManage.BackColor = System.Drawing.Color.Transparent;
+            this.ChbSmsVManage.BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
+            this.ChbSmsVManage.Location = new System.Drawing.Point(746, 89);
+            this.ChbSmsVManage.Name = "ChbSmsVManage";
+            this.ChbSmsVManage.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
+            this.ChbSmsVManage.Size = new System.Drawing.Size(216, 23);
+            this.ChbSmsVManage.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
+            this.ChbSmsVManage.TabIndex = 12;
+            this.ChbSmsVManage.Text = "ارسال پیامک ورود";
+            this.ChbSmsVManage.CheckedChanged += new System.EventHandler(this.ChbSmsVManage_CheckedChanged);
+            // 
             // ChbSmsKHManage
             // 
             this.ChbSmsKHManage.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
@@ -793,7 +809,6 @@ namespace TimeAttendanceUI.Departments
             this.ChbAutomateAccept.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.ChbAutomateAccept.TabIndex = 12;
             this.ChbAutomateAccept.Text = "تایید اتومات درخواست بعد از زمان مشخص شده";
-            this.ChbAutomateAccept.CheckedChanged += new System.EventHandler(this.ChbSmsVManage_CheckedChanged);
             // 
             // frmDepartment
             // 
@@ -862,6 +877,7 @@ namespace TimeAttendanceUI.Departments
         internal DevComponents.DotNetBar.LabelX labelX9;
         internal DevComponents.DotNetBar.Controls.CheckBoxX ChbAutomateAccept;
         private DevComponents.DotNetBar.Controls.TextBoxX TxtAdminMobs;
+        internal DevComponents.DotNetBar.Controls.CheckBoxX ChbSmsVManage;
         internal DevComponents.DotNetBar.Controls.CheckBoxX ChbSmsKHManage;
         internal DevComponents.DotNetBar.LabelX labelX15;
         internal System.Windows.Forms.TextBox TxtsSmsManageKH;

@@ -97,9 +97,9 @@ namespace TimeAttendanceUI.Departments
                             NumSendAbsentSmsMinMinutesAfterShift.Value =
                                 CurrentObject.MetaData.AdminSms.SendAbsentSmsMinMinutesAfterShift;
                             TxtAdminMobs.Text = CurrentObject.MetaData.AdminSms.PayamakManageAdminMobs;
-                            ChbAutomateAccept.Checked = CurrentObject.MetaData.AdminSms.SendVorodManage;
+                            ChbSmsVManage.Checked = CurrentObject.MetaData.AdminSms.SendVorodManage;
                             TxtsSmsManageV.Text = CurrentObject.MetaData.AdminSms.PayamakManageVorod;
-                            TxtsSmsManageV.Enabled = ChbAutomateAccept.Checked;
+                            TxtsSmsManageV.Enabled = ChbSmsVManage.Checked;
                             ChbSmsKHManage.Checked = CurrentObject.MetaData.AdminSms.SendKhorojManage;
                             TxtsSmsManageKH.Text = CurrentObject.MetaData.AdminSms.PayamakManageKhoroj;
                             TxtsSmsManageKH.Enabled = ChbSmsKHManage.Checked;
@@ -243,7 +243,7 @@ namespace TimeAttendanceUI.Departments
                 CurrentObject.MetaData.AdminSms.SendAbsentSmsMinMinutesAfterShift =
                     NumSendAbsentSmsMinMinutesAfterShift.Value;
                 CurrentObject.MetaData.AdminSms.PayamakManageAdminMobs = TxtAdminMobs.Text;
-                CurrentObject.MetaData.AdminSms.SendVorodManage = ChbAutomateAccept.Checked;
+                CurrentObject.MetaData.AdminSms.SendVorodManage = ChbSmsVManage.Checked;
                 CurrentObject.MetaData.AdminSms.PayamakManageVorod = TxtsSmsManageV.Text;
                 CurrentObject.MetaData.AdminSms.SendKhorojManage = ChbSmsKHManage.Checked;
                 CurrentObject.MetaData.AdminSms.PayamakManageKhoroj = TxtsSmsManageKH.Text;
@@ -351,7 +351,7 @@ namespace TimeAttendanceUI.Departments
 
         private void ChbSmsVManage_CheckedChanged(object sender, EventArgs e)
         {
-            TxtsSmsManageV.Enabled = ChbAutomateAccept.Checked;
+            TxtsSmsManageV.Enabled = ChbSmsVManage.Checked;
         }
 
         private void ChbSmsKHManage_CheckedChanged(object sender, EventArgs e)
