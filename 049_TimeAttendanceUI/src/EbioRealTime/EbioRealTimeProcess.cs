@@ -166,11 +166,9 @@ namespace TimeAttendanceUI.EbioRealTime
                         DateTimeLogM =serverTime
                     }
                 };
-                // Every save cancels the token of the previous save, so overlapping events share
-                // this one source and a save still in flight can be cancelled by the next log.
-                TokenSourceCalcTaradods?.Cancel();
-                TokenSourceCalcTaradods = new CancellationTokenSource();
-                var cToken = TokenSourceCalcTaradods.Token;
+                // Overlapping saves share this one source, which is cancelled only by Dispose,
+                // so a save still in flight is not cancelled by the next log.
+                var cToken = (TokenSourceCalcTaradods ?? (TokenSourceCalcTaradods = new CancellationTokenSource())).Token;
                 savedLogInfo = await LogOnPersonel.SaveTaradodsNewAsync(ContextGuid, "EbioRealTimeProcess.OnTimeLogAsync", EnSystem.WebAdmin, sb, model, cToken, device);              
             }
             catch (Exception exception)
