@@ -414,6 +414,7 @@ namespace TimeAttendanceUI
                         // before the window goes to the background.
                         FRMExitAutoBackup frm = new FRMExitAutoBackup(ContextGuid, ContextGuid.GetSqlConnectionString(), ENSource.Attendance, backupDir, BackUpMethod.Replace);
                         
+                        e.Cancel = true;
                         await frm.ShowAsync(this);
                         frm.Dispose();
                     }
