@@ -257,7 +257,8 @@ namespace TimeAttendanceUI
                     _questionBackupAsked = true;
                     Dispose();
                     FrmMain main = new FrmMain(ContextGuid, false);
-                    await main.ShowAsync(this);
+                    main.Show();
+                    return;
                 }
                 // The grid menu check marks are synced from the user's saved settings once the
                 // dialog has closed.
