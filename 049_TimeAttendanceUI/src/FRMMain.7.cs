@@ -124,7 +124,7 @@ namespace TimeAttendanceUI
                         // passed on depends on what was actually stored, not on what was
                         // requested.
                         var currentLanguage = Utility.GetLanguage();
-                        if (currentLanguage != LanguageTypes.Farsi)
+                        if (currentLanguage == LanguageTypes.Farsi)
                             LanguageAndCalendar.Instance.ChangeLanguage(currentLanguage,
                                 WeltaTix.TextResourceManagement.TextLanguageFarsiTimeAttendance);
                         else
@@ -164,7 +164,7 @@ namespace TimeAttendanceUI
             // A fresh main window is built so every control picks up the new language. The current
             // instance is already disposed at this point.
             var f = new FrmMain(ContextGuid, false);
-            await f.ShowAsync(this);
+            f.Show();
         }
 
         private async void MonthCalendarX1_SelectedDateChanged(DateTime selectedDateTime, BehComponents.PersianDateTime selectedPersianDateTime)
