@@ -102,6 +102,8 @@ namespace TimeAttendanceUI.Forms.Bimeh
             _frmText = "[مشاهده لاگ عملکرد کاربران ( قفط خواندنی ) اطلاعات شرکت]";
             InitializeComponent();
             _clsCompany = pCompany;
+            Text = _frmText.GetTranslate();
+            FillForm();
             BtnAccept.Enabled = false;
             txtWorkShopNo.Focus();
         }
@@ -111,8 +113,8 @@ namespace TimeAttendanceUI.Forms.Bimeh
         #region --------------------------------------------------------------------------------------------------- Load Data
 
         /// <summary>
-        /// Only the edit constructor calls this, so only that path sets the window title from
-        /// _frmText. A cancelled load ends quietly, and any other failure is only logged.
+        /// Only the edit constructor calls this; the read-only constructor sets the window title
+        /// from _frmText itself. A cancelled load ends quietly, and any other failure is only logged.
         /// </summary>
         private async Task LoadDataAsync(short companyId, CancellationToken token)
         {
