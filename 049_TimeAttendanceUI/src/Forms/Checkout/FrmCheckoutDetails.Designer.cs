@@ -657,7 +657,6 @@ namespace TimeAttendanceUI.Forms.Checkout
             this.BtnAccept2.Location = new System.Drawing.Point(271, 524);
             this.BtnAccept2.Name = "BtnAccept2";
             this.BtnAccept2.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
-            this.BtnAccept2.Shortcuts.Add(DevComponents.DotNetBar.eShortcut.F5);
             this.BtnAccept2.Size = new System.Drawing.Size(114, 34);
             this.BtnAccept2.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.BtnAccept2.TabIndex = 1;
