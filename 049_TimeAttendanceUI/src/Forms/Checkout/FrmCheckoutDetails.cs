@@ -78,11 +78,12 @@ namespace TimeAttendanceUI.Forms.Checkout
                 _checkoutDet = checkoutDets.First(p => p.ContractId == _gharardadId);
             }
 
-            if (_checkoutDet.Contract.ID <= 0)
+            if (_checkoutDet == null || _checkoutDet.Contract.ID <= 0)
             {
                 Utility.MessageBoxShowByNotif(true, NotificationEnum.DidNotSelectAnyOne, "[شخص مورد نظر در این تاریخ قراردادی ندارد و نمیتوان مانده مرخصی را محاسبه نمود]");
 
                 Close();
+                return;
             }
 
             base.OnLoad(e);
