@@ -406,11 +406,11 @@ namespace TimeAttendanceUI.Forms.Device
                 _clsDeviceInfo.SerialNumberStr = TbxSerial.Text.Trim();
                 _clsDeviceInfo.DeviceColor = PbColorTaradod.BackColor.Name;
 
-                // اگر رنگ انتخاب شده یک کد رنگی HTML باشد که حاوی عدد است، باید آن را مجدداً به فرمت مناسب تبدیل کنیم
-                if (_clsDeviceInfo.DeviceColor.Any(char.IsDigit))
+                // اگر رنگ انتخاب شده یک کد رنگی HTML باشد، باید آن را مجدداً به فرمت مناسب تبدیل کنیم
+                if (!PbColorTaradod.BackColor.IsNamedColor)
                 {
                     // Color.Name gives a known name such as "Red" for named colours and bare hex
-                    // digits (alpha first) for custom ones, so only the digit-bearing form gets
+                    // digits (alpha first) for custom ones, so only the unnamed hex form gets
                     // the leading '#' that FillForm's ColorTranslator.FromHtml expects back.
                     _clsDeviceInfo.DeviceColor = "#" + _clsDeviceInfo.DeviceColor;
                 }
@@ -437,7 +437,7 @@ namespace TimeAttendanceUI.Forms.Device
                     _clsDeviceInfo.TransferMode = TypeConnection.Lan;
                     _clsDeviceInfo.Ip = TxtIP.Text;
                     // These parses assume numeric port and count text; a non-numeric value throws
-                    // and the catch below leaves the record partly filled.
+                    // and the catch below logs it and passes it on to the caller.
                     _clsDeviceInfo.TcpPort = int.Parse(TxtPort.Text);
                     _clsDeviceInfo.PortRealtime = int.Parse(TbxPortRealTime.Text);
                     _clsDeviceInfo.CommunicationPass = chBxPassword.Checked ? TxtPass.Text : "0";
@@ -532,17 +532,18 @@ namespace TimeAttendanceUI.Forms.Device
             catch (Exception ex)
             {
                 PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(ex);
+                throw;
             }
         }
 
         private async void BtnAccept_Click(object sender, EventArgs e)
         {
+            // Guards the F5 shortcut, which calls PerformClick even while a save is running or
+            // the button is disabled in detail mode.
+            if (!(BtnAccept.Enabled && BtnAccept.Visible)) return;
+
             try
             {
-                // Guards the F5 shortcut, which calls PerformClick even while a save is running or
-                // the button is disabled in detail mode.
-                if (!(BtnAccept.Enabled && BtnAccept.Visible)) return;
-
                 BtnAccept.Enabled = false;
                 // Any earlier save still in flight is cancelled so only the latest click's token
                 // is live.
@@ -1083,9 +1084,12 @@ namespace TimeAttendanceUI.Forms.Device
         {
             try
             {
-                // The enrolment form always connects with an empty password, regardless of the
-                // stored CommunicationPass.
-                VisibleLightLanSDK manageDevice = new VisibleLightLanSDK(_clsDeviceInfo.Ip, "");
+                // The enrolment form connects with the stored CommunicationPass; a blank or "0"
+                // pass means no password and is sent as an empty string.
+                string password = "";
+                if (!string.IsNullOrWhiteSpace(_clsDeviceInfo.CommunicationPass) && _clsDeviceInfo.CommunicationPass != "0")
+                    password = _clsDeviceInfo.CommunicationPass;
+                VisibleLightLanSDK manageDevice = new VisibleLightLanSDK(_clsDeviceInfo.Ip, password);
                 FrmDeviceEnrollInfo frmEnrollInfo = new FrmDeviceEnrollInfo(ContextGuid, manageDevice);
                 frmEnrollInfo.Show();
             }
