@@ -337,7 +337,6 @@ namespace TimeAttendanceUI.Forms.Device
                             cmd.Parameters.AddWithValue("@CardSN", user.cardSN ?? (object)DBNull.Value);
 
                             // تبدیل تاریخ‌های شمسی به میلادی (فرمت yyyy-MM-dd HH:mm:ss)
-                            var orgValidStart = Calendar.ShamsiToMiladi(user.validStart);
                             object validStartDbValue = DBNull.Value;
                             // A null, blank, or all-zero date is stored as DBNull and is never
                             // passed to the calendar conversion. Any other string is treated as a
@@ -379,9 +378,9 @@ namespace TimeAttendanceUI.Forms.Device
             }
             catch (Exception ex)
             {
-                // Errors are only logged, never rethrown, so callers cannot tell whether saving
-                // succeeded.
+                // Errors are logged and rethrown, so callers can tell that saving failed.
                 Log.Error(ex, "");
+                throw;
             }
         }
 
@@ -498,11 +497,6 @@ namespace TimeAttendanceUI.Forms.Device
                         users.Add(user);
                     }
                 }
-                // The database is written before _allUsers and the grid are replaced.
-                // SaveUsersToDatabase logs its own errors and does not throw, so the grid shows
-                // the records and the success message appears even if some upserts failed.
-                SaveUsersToDatabase(users);
-
                 // ذخیره لیست کامل برای فیلتر
                 _allUsers = users;
 
@@ -511,6 +505,11 @@ namespace TimeAttendanceUI.Forms.Device
 
                 // بایند بر اساس فیلتر فعلی
                 ApplyCurrentFilter();
+
+                // The grid shows the users read before the database is written.
+                // SaveUsersToDatabase logs its own errors and rethrows them, so a failed upsert
+                // skips the success message, and the error is shown instead.
+                SaveUsersToDatabase(users);
 
                 MessageBox.Show("اطلاعات کاربران از دستگاه خوانده شد و در دیتابیس ذخیره گردید.");
             }
