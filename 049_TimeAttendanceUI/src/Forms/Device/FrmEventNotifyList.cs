@@ -560,11 +560,11 @@ public class FrmEventNotifyList : FrmExtList
             foreach (var i in SelectedListEventNotifies)
             {
                 i.StatusNotify = EventNotifyEnumType.ReadNote;
-                // Each save gets a fresh token and cancels the previous one. Dispose cancels the
-                // current token.
+                // Each save replaces the load token and cancels the previous one. The save itself
+                // runs without a token, so Dispose does not stop it.
                 _loadDataToken?.Cancel();
                 _loadDataToken = new CancellationTokenSource();
-                var token = _loadDataToken.Token;
+                var token = CancellationToken.None;
                 await i.SaveAsync(token);
             }
         }
