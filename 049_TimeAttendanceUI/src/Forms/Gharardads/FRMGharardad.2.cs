@@ -95,7 +95,6 @@ public partial class FrmGharardad : FormExtention
             
             if (isNew)
             {
-                LoadPersonData();
 
 
                 if (_clsGharardad.PersonId != 0) _clsPerson = await ClsPerson.LoadPersonByIdAsync(ContextGuid, _clsGharardad.PersonId, null, token);
@@ -131,6 +130,7 @@ public partial class FrmGharardad : FormExtention
             await LoadDataPlaceAsync(token);
             await LoadDataPartAsync(token);
             await LoadDataBankTypeAsync(token);
+            if (isNew) LoadPersonData();
 
             TXTDateRegister.Text = PacketParser.Utilities.MiladiToCalendar(_clsGharardad.DateM);
             ChbMaskan.Checked = _clsGharardad.IsWorker;
