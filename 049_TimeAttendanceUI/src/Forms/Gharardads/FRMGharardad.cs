@@ -440,10 +440,9 @@ namespace TimeAttendanceUI.Forms.Gharardads
 
                         // Salary types are loaded with an empty label for the no-selection entry.
                         // When nothing is selected, the second item becomes the default. That
-                        // needs at least two items; with fewer, the exception goes to the inner
-                        // catch and the remaining steps are skipped.
+                        // needs at least two items; with fewer, no default is set.
                         CmbSalaryType.DataSource = await Per_SalaryType.SelectAllAsync(ContextGuid, "", token);
-                        if (CmbSalaryType.SelectedValue == null)
+                        if (CmbSalaryType.SelectedValue == null && CmbSalaryType.Items.Count > 1)
                         { CmbSalaryType.SelectedIndex = 1; }
                         await LoadDataGroupSanavatAsync(token);
                         // The recruitment tab and the allowances/deductions tab follow the current
