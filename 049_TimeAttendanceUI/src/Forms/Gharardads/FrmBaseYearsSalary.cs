@@ -117,7 +117,7 @@ namespace TimeAttendanceUI.Forms.Gharardads
         #region Private Methods
 
         /// <summary>
-        /// Fills CmbGroup from every GroupSanavat row and leaves no group selected. Errors,
+        /// Fills CmbGroup from every GroupSanavat row and selects the record's current group. Errors,
         /// including cancellation, are logged and leave the previous list in place.
         /// </summary>
         private async Task LoadDataAsync(CancellationToken token)
@@ -127,7 +127,7 @@ namespace TimeAttendanceUI.Forms.Gharardads
                 CmbGroup.DataSource = await GroupSanavat.SelectAllAsync(ContextGuid, "", token);
                 CmbGroup.DisplayMember = "Name";
                 CmbGroup.ValueMember = "Id";
-                CmbGroup.SelectedValue = 0;
+                CmbGroup.SelectedValue = _BaseYearsSalary.GroupId;
             }
             catch (Exception ex)
             {
@@ -147,7 +147,7 @@ namespace TimeAttendanceUI.Forms.Gharardads
                 OK_Click += BtnAccept_Click;
                 statusStrip1.BackColor = panelEx1.BackColor;
                 // Selects the group again once the form loads. The load started in the constructor
-                // sets SelectedValue to 0, which can overwrite the group chosen in the edit
+                // replaces the data source, which can clear the group chosen in the edit
                 // constructor.
                 CmbGroup.SelectedValue = _BaseYearsSalary.GroupId;
             }
@@ -172,7 +172,7 @@ namespace TimeAttendanceUI.Forms.Gharardads
                 
                 // Validate گروه
                 _BaseYearsSalary.GroupId = Convert.ToInt16(CmbGroup.SelectedValue);
-                // A GroupId of 0 means no group is chosen. LoadDataAsync sets SelectedValue to 0,
+                // A GroupId of 0 means no group is chosen. LoadDataAsync selects 0 for a new record,
                 // and Convert.ToInt16 of a null SelectedValue also gives 0.
                 if (_BaseYearsSalary.GroupId == 0)
                 {
@@ -258,7 +258,9 @@ namespace TimeAttendanceUI.Forms.Gharardads
                 _loadDataToken = new CancellationTokenSource();
                 var token = _loadDataToken.Token;
 
-                var waiter = new Waiter("بارگذاری داده", this, LoadDataAsync(token));
+                var loadTask = LoadDataAsync(token);
+                var waiter = new Waiter("بارگذاری داده", this, loadTask);
+                await loadTask;
                 CmbGroup.SelectedValue = frm.ID;
             }
             catch (Exception ex)
