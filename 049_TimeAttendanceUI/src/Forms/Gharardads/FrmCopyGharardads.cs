@@ -188,6 +188,7 @@ namespace TimeAttendanceUI.Forms.Gharardads
             catch (Exception exc)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(exc);
+                valid = false;
             }
             return valid;
         }
