@@ -425,7 +425,7 @@ namespace TimeAttendanceUI.Forms.Gharardads
                         // against FullName only.
                         foreach (var person in filteredListData)
                         {
-                            if (person.FullName.Contains(search))
+                            if (person.FullName.Contains(search) && !result.Contains(person))
                                 result.Add(person);
                         }
                     }
