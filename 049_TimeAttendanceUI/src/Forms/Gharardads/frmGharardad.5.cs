@@ -39,36 +39,44 @@ namespace TimeAttendanceUI.Forms.Gharardads
                 _changeToken?.Cancel();
                 _changeToken = new CancellationTokenSource();
                 CancellationToken ct = _changeToken.Token;
-                var shiftProgrammableDets =
-                await ShiftProgrammableDet.SelectRowByGharardadIDAsync(base.ContextGuid, _clsGharardad.ID, ct);
-
-                // The null-conditional check covers both a null result and an empty list, and no
-                // question is asked in either case.
-                if (shiftProgrammableDets?.Count > 0)
+                try
                 {
-                    string msg1 = "آیا اطلاعات قبلی شیفت برنامه ریزی شده این قرارداد حذف شود؟";
-                    // The translation key is the Persian text wrapped in brackets. The Persian
-                    // text stays in use when no translation is found.
-                    if (trDictionary.TryGetValue("[آیا اطلاعات قبلی شیفت برنامه ریزی شده این قرارداد حذف شود؟]",
-                            out string retMsg1))
-                    {
-                        msg1 = retMsg1;
-                    }
-                    
-                    string caption = "توجه";
-                    if (trDictionary.TryGetValue("[توجه]",
-                            out string retCaption))
-                    {
-                        caption = retCaption;
-                    }
-                    
-                    // Button2 is the default, so pressing Enter answers No and nothing is deleted.
-                    if(FMessageBox.Show(msg1, caption, FMessageBox.FMessageBoxButtons.YesNo, FMessageBox.FMessageBoxIcon.Question, FMessageBox.FMessageBoxDefaultButton.Button2) != DialogResult.Yes)
-                        return;
+                    var shiftProgrammableDets =
+                    await ShiftProgrammableDet.SelectRowByGharardadIDAsync(base.ContextGuid, _clsGharardad.ID, ct);
 
-                    // Deletion runs only after an explicit Yes. No or closing the box keeps the
-                    // earlier details.
-                    await ShiftProgrammableDet.DeleteByGharardadAsync(base.ContextGuid, _clsGharardad.ID, ct);
+                    // The null-conditional check covers both a null result and an empty list, and no
+                    // question is asked in either case.
+                    if (shiftProgrammableDets?.Count > 0)
+                    {
+                        string msg1 = "آیا اطلاعات قبلی شیفت برنامه ریزی شده این قرارداد حذف شود؟";
+                        // The translation key is the Persian text wrapped in brackets. The Persian
+                        // text stays in use when no translation is found.
+                        if (trDictionary.TryGetValue("[آیا اطلاعات قبلی شیفت برنامه ریزی شده این قرارداد حذف شود؟]",
+                                out string retMsg1))
+                        {
+                            msg1 = retMsg1;
+                        }
+                        
+                        string caption = "توجه";
+                        if (trDictionary.TryGetValue("[توجه]",
+                                out string retCaption))
+                        {
+                            caption = retCaption;
+                        }
+                        
+                        // Button2 is the default, so pressing Enter answers No and nothing is deleted.
+                        if(FMessageBox.Show(msg1, caption, FMessageBox.FMessageBoxButtons.YesNo, FMessageBox.FMessageBoxIcon.Question, FMessageBox.FMessageBoxDefaultButton.Button2) != DialogResult.Yes)
+                            return;
+
+                        // Deletion runs only after an explicit Yes. No or closing the box keeps the
+                        // earlier details.
+                        await ShiftProgrammableDet.DeleteByGharardadAsync(base.ContextGuid, _clsGharardad.ID, ct);
+                    }
+                }
+                catch (Exception) when (ct.IsCancellationRequested)
+                {
+                    // A newer switch or closing the form cancelled this work (SqlClient reports a
+                    // cancel during a command as SqlException); nothing more to do.
                 }
             }
         }
