@@ -172,14 +172,15 @@ namespace TimeAttendanceUI.Forms.HardwareCode
                 // ReSharper disable once MethodSupportsCancellation
                 _searchToken?.Cancel();
                 _searchToken = new CancellationTokenSource();
+                var token = _searchToken.Token;
                 // 200 ms debounce: each keystroke cancels the previous token, so only the last
                 // pause in typing runs a search. The Task.Delay itself is never cancelled, only
                 // its result is ignored.
                 await Task.Delay(200);
-                if (_searchToken.IsCancellationRequested)
+                if (token.IsCancellationRequested)
                     return;
                 // ReSharper disable once MethodSupportsCancellation
-                await Task.Run(() => SearchAsync(_searchToken.Token));
+                await Task.Run(() => SearchAsync(token));
             }
             catch (Exception exception)
             {
@@ -203,7 +204,7 @@ namespace TimeAttendanceUI.Forms.HardwareCode
                     return;
                 // Each search starts again from a copy of the full list, so clearing a word or a
                 // tick box brings rows back. Filtering _dGridLists in place would lose them.
-                _dGridListsForDisplay = _dGridLists?.ToList()!;
+                IEnumerable<HardwareCodeCUSView> display = _dGridLists?.ToList()!;
                 List<string?> checkedDeviceType = [];
                 checkedDeviceType.AddRange(from CheckBox? control in flowLayoutPanel1.Controls
                                            where control is { Checked: true }
@@ -220,7 +221,7 @@ namespace TimeAttendanceUI.Forms.HardwareCode
                         // word may match any one of device name, holder name or card code.
                         // Example: "12 Ali" keeps rows where "12" and "Ali" each appear in one of
                         // those fields.
-                        _dGridListsForDisplay = _dGridListsForDisplay
+                        display = display
                             ?.Where(p => p.DeviceName?.Contains(word) == true ||
                                         p.FullName?.Contains(word) == true ||
                                         p.HardwareCode?.Contains(word) == true)!;
@@ -234,16 +235,16 @@ namespace TimeAttendanceUI.Forms.HardwareCode
                     // Checked tick boxes are combined with OR: a row stays if its device name
                     // equals the text of any checked box. With no box checked, this step is
                     // skipped and all devices stay.
-                    lstDevice.AddRange(from HardwareCodeCUSView codeCUSView in _dGridListsForDisplay
+                    lstDevice.AddRange(from HardwareCodeCUSView codeCUSView in display
                                        where codeCUSView.DeviceName != null && checkedDeviceType.Contains(codeCUSView.DeviceName)
                                        select codeCUSView);
-                    _dGridListsForDisplay = lstDevice;
+                    display = lstDevice;
                 }
                 if (IsDisposed || token.IsCancellationRequested)
                     return;
                 // Codes are sorted as strings, not numbers, so "9" comes before "10" in descending
                 // order.
-                _dGridListsForDisplay = _dGridListsForDisplay?.OrderByDescending(x => x.HardwareCode)!;
+                display = display?.OrderByDescending(x => x.HardwareCode)!;
                 // Invoke needs a window handle. Until the handle exists, this polls every 100 ms,
                 // giving up if the form is disposed or the token is cancelled.
                 while (!IsHandleCreated)
@@ -260,6 +261,7 @@ namespace TimeAttendanceUI.Forms.HardwareCode
                         return;
                     try
                     {
+                        _dGridListsForDisplay = display;
                         HardwareCodesBindingSource.DataSource = _dGridListsForDisplay?.ToSortableBindingList();
                         LblCount.Text = _dGridListsForDisplay?.Count().ToString("N0") ?? "";
                     }
