@@ -634,7 +634,8 @@ namespace TimeAttendanceUI.Forms.Other
             {
                 BtnAccept.Enabled = true;
             }
-            DialogResult = DialogResult.Cancel;
+            if (DialogResult != DialogResult.OK)
+                DialogResult = DialogResult.Cancel;
             Close();
         }
     }
