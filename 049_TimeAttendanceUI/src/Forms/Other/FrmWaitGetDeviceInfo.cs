@@ -75,6 +75,9 @@ namespace TimeAttendanceUI.Forms.Other
             catch (Exception e)
             {
                 e.StartLog();
+                MessageBox.Show(this, e.Message);
+                DialogResult = DialogResult.Cancel;
+                Close();
             }
         }
 
@@ -83,8 +86,8 @@ namespace TimeAttendanceUI.Forms.Other
             // Stopped first so the 500 ms timer fires only once and the transfer is not started
             // twice.
             timer1.Stop();
-            // The task is not awaited; any exception is caught and logged inside ReceiveDate, so a
-            // failed transfer leaves the window open with no message.
+            // The task is not awaited; any exception is caught and logged inside ReceiveDate, which
+            // shows its message and closes the window with Cancel.
             ReceiveDate();
         }
 
