@@ -295,7 +295,10 @@ namespace TimeAttendanceUI.Forms.Person.Eisar
                 DGrid.Focus();
                 var frmT = new FRMEisar(ContextGuid);
                 if ((await frmT.ShowAsync(this)) == DialogResult.OK)
+                {
+                    _listData = null;
                     Search();
+                }
             }
             catch (Exception exception)
             {
@@ -326,7 +329,8 @@ namespace TimeAttendanceUI.Forms.Person.Eisar
                 _cls = await Per_Eisar.GetAsync(ContextGuid, ID, token);
                 _cls.ST = false;
                 await _cls.SaveAsync(token);
-                // Refreshes the view from the cached list.
+                // Reloads the list and refreshes the view.
+                _listData = null;
                 Search();
             }
             catch (Exception exception)
@@ -345,7 +349,10 @@ namespace TimeAttendanceUI.Forms.Person.Eisar
                     return;
                 var frmT = new FRMEisar(ContextGuid, ID);
                 if ((await frmT.ShowAsync(this)) == DialogResult.OK)
+                {
+                    _listData = null;
                     Search();
+                }
             }
             catch (Exception exception)
             {
