@@ -394,6 +394,7 @@ namespace TimeAttendanceUI.Forms.Person
             {
                 FDFace.Multiselect = false;
                 FDFace.Filter = "*.JPG;*.GIF;*.PNG|*.JPG;*.GIF;*.PNG";
+                var previousFileName = FDFace.FileName;
                 if (FDFace.ShowDialog(this) != DialogResult.OK)
                 {
                     return;
@@ -405,10 +406,14 @@ namespace TimeAttendanceUI.Forms.Person
                 if (fn.Length > 1000000)
                 {
                     Utility.MessageBoxShowError("[اندازه فایل بیش از حد است.]", ContextGuid);
+                    FDFace.FileName = previousFileName;
                     return;
                 }
 
-                LoadPicture(FDFace.FileName);
+                if (!LoadPicture(FDFace.FileName))
+                {
+                    FDFace.FileName = previousFileName;
+                }
             }
             catch (Exception exception)
             {
@@ -464,14 +469,14 @@ namespace TimeAttendanceUI.Forms.Person
             {
                 CMBTitle.Focus();
                 var frm = new FRMPersonTitleMain(ContextGuid, true, FontFrm);
-                // With no title selected, the method returns and the lookup dialog never opens.
-                if (CMBTitle.SelectedValue == null)
+                // With no title selected, -1 stands for "no title" until the dialog returns one.
+                short id = -1;
+                if (CMBTitle.SelectedValue != null)
                 {
-                    return;
+                    // short.Parse throws on a non-numeric value; the catch below logs it.
+                    id = short.Parse(CMBTitle.SelectedValue.ToString() ?? string.Empty);
                 }
 
-                // short.Parse throws on a non-numeric value; the catch below logs it.
-                short id = short.Parse(CMBTitle.SelectedValue.ToString() ?? string.Empty);
                 if (await frm.ShowAsync(this) == DialogResult.OK)
                 {
                     // SelectedRow replaces the previous title only after OK.
