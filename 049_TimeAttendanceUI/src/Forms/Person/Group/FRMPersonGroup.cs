@@ -106,6 +106,7 @@ namespace TimeAttendanceUI.Forms.Person.Group
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                BtnRegister.Enabled = false;
             }
         }
 
