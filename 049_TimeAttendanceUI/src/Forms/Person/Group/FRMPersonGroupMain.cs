@@ -298,7 +298,8 @@ namespace TimeAttendanceUI.Forms.Person.Group
             {
                 DGrid.Focus();
 
-                if (ID <= 0) return;
+                short id = ID;
+                if (id <= 0) return;
 
                 // The grid holds one row, so at least one group must remain; this counts visible
                 // rows, so a filtered list showing a single row also blocks the delete.
@@ -313,7 +314,7 @@ namespace TimeAttendanceUI.Forms.Person.Group
                 _loadDataToken = new CancellationTokenSource();
                 var token = _loadDataToken.Token;
 
-                int count = await PersonGroup.CountGroupIDAsync(ContextGuid, ID, token);
+                int count = await PersonGroup.CountGroupIDAsync(ContextGuid, id, token);
 
                 // A group that still has people assigned cannot be removed; the user has to move
                 // them to another group first.
@@ -328,7 +329,7 @@ namespace TimeAttendanceUI.Forms.Person.Group
                         FMessageBox.FMessageBoxButtons.YesNo, FMessageBox.FMessageBoxIcon.Question,
                         FMessageBox.FMessageBoxDefaultButton.Button2) == DialogResult.No) return;
 
-                _cls = await PersonGroup.GetAsync(ContextGuid, ID, token);
+                _cls = await PersonGroup.GetAsync(ContextGuid, id, token);
                 // Deletion is a soft delete: the record is fetched again and saved with St set to
                 // false rather than removed.
                 _cls.St = false;
