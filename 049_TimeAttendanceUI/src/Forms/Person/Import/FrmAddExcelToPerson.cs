@@ -162,7 +162,7 @@ namespace TimeAttendanceUI.Forms.Person.Import
                 }
                 // The progress maximum is the last row index, so 5 rows give 4.
                 var frm = new FRMProgress(ContextGuid, DGrid.RowCount - 1);
-                await frm.ShowAsync(this);
+                frm.Show(this);
                 // Rows are saved one after another in grid order, so a group or title that an
                 // earlier row creates is saved before the rows that follow it.
                 for (int i = 0; i <= DGrid.RowCount - 1; i++)
@@ -260,6 +260,7 @@ namespace TimeAttendanceUI.Forms.Person.Import
                             var tmpGrp = new PersonGroup(ContextGuid) { Name = input };
                             await tmpGrp.SaveAsync();
                             gid = tmpGrp.Id;
+                            LstPrsnGroup.Add(tmpGrp);
                         }
                     }
                 }
@@ -297,6 +298,7 @@ namespace TimeAttendanceUI.Forms.Person.Import
                     var tmp = new PersonTitle(ContextGuid) { Name = input };
                     await tmp.SaveAsync(token);
                     tid = tmp.Id;
+                    LstPersonTitles.Add(tmp);
                 }
             }
             catch (Exception ex)
