@@ -87,8 +87,9 @@ public class FRMKhST : CacheBaseForm, IHasContext
             _loadDataToken?.Cancel();
             _loadDataToken = new CancellationTokenSource();
             var token = _loadDataToken.Token;
-            new Waiter("بارگذاری داده", this, LoadDataAsync(ID, token), false);
-            FillForm();
+            var loadTask = LoadDataAsync(ID, token);
+            new Waiter("بارگذاری داده", this, loadTask, false);
+            loadTask.ContinueWith(_ => FillForm(), token, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
             Text = @"ویرایش وضعیت خدمت";
         }
         catch (Exception ex)
