@@ -132,7 +132,7 @@ namespace TimeAttendanceUI.Forms.Person.KhedmatPlace
         /// <summary>
         /// Runs off the UI thread inside the waiter. The full list is loaded only on the first
         /// call, and every later search filters that same cached list. After an add, edit or
-        /// delete, Search is called, but the list is not reloaded here.
+        /// delete, the cache is cleared before Search is called, so the list is reloaded.
         /// </summary>
         private async Task SearchAsync(CancellationToken token)
         {
@@ -217,7 +217,10 @@ namespace TimeAttendanceUI.Forms.Person.KhedmatPlace
                 DGrid.Focus();
                 var frm = new FrmKhedmatP(ContextGuid);
                 if (await frm.ShowAsync(this) == DialogResult.OK)
+                {
+                    _listData = null;
                     Search();
+                }
             }
             catch (Exception exception)
             {
@@ -235,7 +238,10 @@ namespace TimeAttendanceUI.Forms.Person.KhedmatPlace
                     return;
                 var frm = new FrmKhedmatP(ContextGuid, SelectedRow);
                 if (await frm.ShowAsync(this) == DialogResult.OK)
+                {
+                    _listData = null;
                     Search();
+                }
             }
             catch (Exception exception)
             {
@@ -280,6 +286,7 @@ namespace TimeAttendanceUI.Forms.Person.KhedmatPlace
                 _cls = await TimeAttendanceDAL.Dal.DALNENORPerson.Per_KhedmatPlace.GetAsync(this.ContextGuid, SelectedRow.ID);
                 _cls.ST = false;
                 await _cls.DeleteAsync(token);
+                _listData = null;
                 Search();
             }
             catch (Exception exception)
