@@ -328,8 +328,8 @@ namespace TimeAttendanceUI.Forms.Person.Part
                 var result = await shom821.ShowAsync(this);
                 if (result == DialogResult.OK)
                 {
-                    // Refreshes only after OK; Search filters the cached list and does not reload
-                    // it.
+                    // Refreshes only after OK; the cache is cleared so Search reloads the list.
+                    _listData = null;
                     Search();
                 }
             }
@@ -387,8 +387,8 @@ namespace TimeAttendanceUI.Forms.Person.Part
                     return;
                 }
 
-                // Deleting only marks the row inactive (ST = false) and saves it; the record stays
-                // in the cached list.
+                // Deleting only marks the row inactive (ST = false) and saves it; the cached list
+                // is then reloaded.
                 SelectedRow.ST = false;
 
                 // Replaces the load token so the save runs on a fresh token that Dispose can still
@@ -397,6 +397,7 @@ namespace TimeAttendanceUI.Forms.Person.Part
                 _loadDataToken = new CancellationTokenSource();
                 var token = _loadDataToken.Token;
                 await SelectedRow.SaveAsync(token);
+                _listData = null;
                 Search();
             }
             catch (Exception ex)
