@@ -292,7 +292,8 @@ namespace TimeAttendanceUI.Forms.Person.TypeEstekhdam
                 CancellationToken token = _loadDataToken.Token;
 
                 await SelectedRow.SaveAsync(token);
-                // Search refilters _listData, which is not reloaded from storage here.
+                // Clearing _listData makes SearchAsync reload it from storage.
+                _listData = null;
                 Search();
             }
             catch (Exception ex)
@@ -338,7 +339,10 @@ namespace TimeAttendanceUI.Forms.Person.TypeEstekhdam
                 DGrid.Focus();
                 FRMTypeE frmTypeE = new FRMTypeE(ContextGuid);
                 if (await frmTypeE.ShowAsync(this) == DialogResult.OK)
+                {
+                    _listData = null;
                     Search();
+                }
             }
             catch (Exception ex)
             {
