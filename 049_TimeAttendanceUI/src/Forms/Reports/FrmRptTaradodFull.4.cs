@@ -677,7 +677,7 @@ namespace TimeAttendanceUI.Forms.Reports
                 var start = Calendar.MiladiToCalture(_date1);
                 start = Calendar.AddMonth(start, -1);
                 _date1 = LanguageAndCalendar.Instance.CaltureCalender.StartDayOfMonth(start, "00:00:00");
-                _date2 = LanguageAndCalendar.Instance.CaltureCalender.EndDayOfMonth(start, "23:59:59");
+                _date2 = LanguageAndCalendar.Instance.CaltureCalender.EndDayOfMonth(start, "00:00:00");
                 _date2 = _date2.AddDays(1).AddSeconds(-1);
 
 
