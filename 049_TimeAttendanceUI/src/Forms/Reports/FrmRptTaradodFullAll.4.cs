@@ -703,20 +703,21 @@ namespace TimeAttendanceUI.Forms.Reports
                         {
                             // The new record is a hand-entered Regular entry on the report date at
                             // the chosen time. Device and traffic fields are copied from the row's
-                            // first entry of the day, so CoupleTaradodCurrentDay must have at
-                            // least one item.
+                            // first entry of the day, and left at their defaults when the day has
+                            // no entry.
+                            var first = f.CoupleTaradodCurrentDay.FirstOrDefault()?.Vtaradod;
                             var logon = new LogOnPersonel(ContextGuid)
                             {
                                 DateTimeLogM = _date.Date.Add(TimeSpan.Parse(frmEditTaradodGrouply.NewTime)),
-                                DeviceId_ = f.CoupleTaradodCurrentDay[0].Vtaradod.DeviceId_,
+                                DeviceId_ = first?.DeviceId_ ?? default,
                                 PersonId = f.PersonInfo?.Id ?? 0,
                                 IsVirtual = SavedTaradodEnumType.HandEnter,
                                 TypeTaradodVacationOrMission = TypeTaradodEnumType.Regular,
                                 TypeTaradod = TypeTaradodEnumType.Regular,
-                                DeviceSerial_ = f.CoupleTaradodCurrentDay[0].Vtaradod.DeviceSerial_,
-                                DeviceNo = f.CoupleTaradodCurrentDay[0].Vtaradod.DeviceNo,
-                                TrafficId = f.CoupleTaradodCurrentDay[0].Vtaradod.TrafficId,
-                                PersonNo = f.CoupleTaradodCurrentDay[0].Vtaradod.PersonNo
+                                DeviceSerial_ = first?.DeviceSerial_ ?? default,
+                                DeviceNo = first?.DeviceNo ?? default,
+                                TrafficId = first?.TrafficId ?? default,
+                                PersonNo = first?.PersonNo ?? default
                             };
                             await logon.SaveAsync(ContextGuid, token);
                         }
