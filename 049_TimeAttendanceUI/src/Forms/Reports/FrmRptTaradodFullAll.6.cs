@@ -56,7 +56,7 @@ namespace TimeAttendanceUI.Forms.Reports
                 // halves to a slot index; 0..7 gives eight slots, e.g. an offset of 5 is slot 2,
                 // out side.
                 int index1 = (columnIndex - this.DG_V1Time.Index) / 2;
-                if (index1 >= 0 && index1 <= 7)
+                if (columnIndex >= this.DG_V1Time.Index && index1 <= 7)
                 {
                     // An even offset is the in cell of the pair and an odd offset is the out cell.
                     if ((columnIndex - DG_V1Time.Index) % 2 == 0)
