@@ -135,12 +135,12 @@ namespace TimeAttendanceUI.Forms.Taradod
             try
             {
                 var data = await Morakhasidaily.CalcLeaveBalanceAsync(ContextGuid, _xclsGharardad, token);
-                // The contract returned by the calculation replaces the one passed in. Every later
-                // field on this form reads from the returned contract.
-                _xclsGharardad = data.Item4;
+                // The contract returned by the calculation, when there is one, replaces the one passed
+                // in. Every later field on this form reads from the returned contract.
+                _xclsGharardad = data.Item4 ?? _xclsGharardad;
                 // Nothing is filled in when no contract comes back, so the labels keep their
                 // earlier or designer values.
-                if (_xclsGharardad == null)
+                if (data.Item4 == null)
                 {
                     Utility.MessageBoxShow("قرارداد شخص پیدا نشد", ContextGuid);
                     WebErrorLog.Instance.StartLog("قرارداد شخص شناسایی نشد . علت بررسی شود \r\n " +
