@@ -193,6 +193,7 @@ namespace TimeAttendanceUI.Forms.User
 			// F5 reaches here through PerformClick, so this guard stops a save while the button is
 			// hidden or disabled.
 			if (BtnAccept.Enabled == false || BtnAccept.Visible == false) return;
+			BtnAccept.Enabled = false;
 			try
 			{
 				if (!GetData()) return;
@@ -233,6 +234,10 @@ namespace TimeAttendanceUI.Forms.User
 			catch (Exception ex)
 			{
 				WebErrorLog.ErrorLogInstance.StartLog(ex);
+			}
+			finally
+			{
+				if (!IsDisposed) BtnAccept.Enabled = true;
 			}
 		}
 		private async void FRMUsers_KeyDown(object sender, KeyEventArgs e)
