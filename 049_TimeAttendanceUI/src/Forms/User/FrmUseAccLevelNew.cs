@@ -243,12 +243,19 @@ namespace TimeAttendanceUI.Forms.User
         }
         private async void BtnAccept_Click(object sender, EventArgs e)
         {
-            await _userAttendance.SaveAsync();
-            // The changed flag is cleared before Close, so the form is not treated as holding
-            // unsaved edits while it closes.
-            IsFormContentsChanged = false;
-            DialogResult = DialogResult.OK;
-            Close();
+            try
+            {
+                await _userAttendance.SaveAsync();
+                // The changed flag is cleared before Close, so the form is not treated as holding
+                // unsaved edits while it closes.
+                IsFormContentsChanged = false;
+                DialogResult = DialogResult.OK;
+                Close();
+            }
+            catch (Exception ex)
+            {
+                ex.StartLog();
+            }
         }
 
         private void DGridDet_CellClick(object sender, DataGridViewCellEventArgs e)
