@@ -123,6 +123,7 @@ public class FrmHesabList : BaseForm
             // only exist once the binding has taken effect.
             if (active >= 0 && active < DGrid.Rows.Count)
             {
+                fishHesabBindingSource.Position = active;
                 DGrid.Rows[active].Selected = true;
             }
         }
