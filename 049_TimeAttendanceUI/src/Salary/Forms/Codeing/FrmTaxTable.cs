@@ -81,13 +81,13 @@ namespace TimeAttendanceUI.Salary.Forms.Codeing
             var token = _loadDataToken.Token;
             var waiter = new FormCustom.Waiting.Waiter("بارگذاری داده", this, LoadDataAsync(id, token));
 
-            FillForm();
             Frm_Text = "[ویرایش میزان مالیات بر درآمد حقوق ماهانه]";
         }
 
         /// <summary>
-        /// Runs inside the Waiter started by the id constructor. A non-positive id gives a fresh
-        /// unsaved entry. A cancelled load leaves _clsTaxTable as it was.
+        /// Runs inside the Waiter started by the id constructor. A non-positive id or a failed load
+        /// gives a fresh unsaved entry; the form is filled once the entry is set. A cancelled load
+        /// leaves _clsTaxTable and the form as they were.
         /// </summary>
         private async Task LoadDataAsync(int taxTableId, CancellationToken token)
         {
@@ -106,11 +106,14 @@ namespace TimeAttendanceUI.Salary.Forms.Codeing
             catch (OperationCanceledException)
             {
                 //task cancelled we dont care about it
+                return;
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                _clsTaxTable = new TaxTable(ContextGuid);
             }
+            FillForm();
         }
 
         /// <summary>
