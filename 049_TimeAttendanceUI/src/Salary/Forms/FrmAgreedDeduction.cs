@@ -34,7 +34,7 @@ namespace TimeAttendanceUI.Salary.Forms
                 _clsAgreedDeduction = item;
                 // An Id of zero or less means a new entry, so the title reads "add". Otherwise it
                 // reads "edit".
-                if (item.Id <= 0)
+                if (item == null || item.Id <= 0)
                     Frm_Text = "[افزودن کسورات توافقی]";
                 else
                     Frm_Text = "[ویرایش کسورات توافقی ]";
