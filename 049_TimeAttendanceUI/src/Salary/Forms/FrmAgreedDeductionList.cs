@@ -161,7 +161,7 @@ namespace TimeAttendanceUI.Salary.Forms
                 {
                     foreach (AgreedDeduction agreedDeduction in _dGridLists)
                     {
-                        if (agreedDeduction.PersonName.Contains(s) || agreedDeduction.HesabTitle.Contains(s))
+                        if ((agreedDeduction.PersonName.Contains(s) || agreedDeduction.HesabTitle.Contains(s)) && !_dGridListsForDisplay.Contains(agreedDeduction))
                         {
                             _dGridListsForDisplay.Add(agreedDeduction);
                         }
