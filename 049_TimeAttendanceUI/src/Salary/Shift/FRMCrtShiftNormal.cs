@@ -640,12 +640,17 @@ public class FrmCrtShiftNormal : BaseForm
             _clsShiftDet.Wed = ChbWed.Checked;
             _clsShiftDet.Tur = ChbThr.Checked;
 
-            // Fri is only ever set to true here, never cleared. When the optional-without-work
-            // button is chosen, Fri keeps whatever value the loaded shift detail already had.
+            // Fri is set to true for the buttons that treat Friday as a work day and cleared when
+            // the optional-without-work button is chosen. With no button chosen, Fri keeps
+            // whatever value the loaded shift detail already had.
             if (this.RbOptionalKarkerd.Checked || this.RbMustWork.Checked)
             {
                 _clsShiftDet.Fri = true;
 
+            }
+            else if (this.RbOptionalNotKarkerd.Checked)
+            {
+                _clsShiftDet.Fri = false;
             }
             if (this.RbOptionalKarkerd.Checked)
             {
