@@ -211,8 +211,8 @@ namespace TimeAttendanceUI.Salary.Shift
                 ClsShiftDet.Tur = ChbThr.Checked;
 
                 // Fri is set true for the first and third Friday options, where attendance counts
-                // or is required. With the "optional and not counted" option this line leaves Fri
-                // as it was.
+                // or is required. With the "optional and not counted" option Fri stays false.
+                ClsShiftDet.Fri = false;
                 if (RbOptionalKarkerd.Checked || RbMustWork.Checked)
                     ClsShiftDet.Fri = true;
 
@@ -314,9 +314,9 @@ namespace TimeAttendanceUI.Salary.Shift
 
                         LblStartTime.Text = text_ShenavarStr3;
                         groupPanelTaradod.Text = text_shiftShenavar;
-                        // This panel shows the exit time of the coding, formatted as hours and
-                        // minutes, while the initial load shows H2 and M2.
-                        LblValStartTime.Text = ClsShiftDet.ShiftCodeing.Khoroj.ToString("HH:mm");
+                        // This panel shows the presence duration of the coding, H2 and M2, as the
+                        // initial load does.
+                        LblValStartTime.Text = $"{ClsShiftDet.ShiftCodeing.H2:00} : {ClsShiftDet.ShiftCodeing.M2:00}";
                     }
                     catch (OperationCanceledException) { }
                     catch (Exception e){ Log.Error(e, "");}
@@ -339,6 +339,7 @@ namespace TimeAttendanceUI.Salary.Shift
                 // The list is reloaded first so that a coding just created or edited in the dialog
                 // is in the data source before it is selected.
                 await CmbShiftCodingTypes_load();
+                await Task.Yield();
 
                 TxtSelectTaradod.SelectedValue = frm.SelectedRow.Id;
                 await FillPanelTaradodAsync(frm.SelectedRow.Id);
