@@ -33,6 +33,7 @@ namespace TimeAttendanceUI.Salary.Shift
         /// in flight.
         /// </summary>
         private CancellationTokenSource _loadDataToken;
+        private bool _detailsNotLoaded;
 
         public bool IsDisposed => _isDisposed || base.IsDisposed;
         public ShiftDet SelectedShiftDet { get; private set; }
@@ -134,6 +135,7 @@ namespace TimeAttendanceUI.Salary.Shift
                     _loadDataToken?.Cancel();
                     _loadDataToken = new CancellationTokenSource();
                     var token = _loadDataToken.Token;
+                    _detailsNotLoaded = true;
                     // The Waiter shows progress while the task runs; the task calls FillForm when
                     // it finishes.
                     _ = new Waiter("بارگذاری داده", this, LoadListShiftDetAsync(token));
@@ -159,6 +161,7 @@ namespace TimeAttendanceUI.Salary.Shift
                 // Replaces the detail list on the shared shift so later add, edit, split and
                 // delete work on the loaded rows.
                 _clsShift.LstShiftDet = list;
+                _detailsNotLoaded = false;
                 FillForm();
 
             }
@@ -207,7 +210,7 @@ namespace TimeAttendanceUI.Salary.Shift
             {
                 // Also guards the F5 shortcut, which calls PerformClick without checking the
                 // button state.
-                if (!BtnAccept.Enabled || !BtnAccept.Visible)
+                if (!BtnAccept.Enabled || !BtnAccept.Visible || _detailsNotLoaded)
                     return;
 
                 // A new token replaces any load still running, so the save cannot race the initial
