@@ -146,7 +146,7 @@ namespace TimeAttendanceUI.Salary.Shift
                 if (_clsShiftCodeing.TypeShift != TypeShiftEnumType.Surcease)
                 {
                     Hour1.Value = _clsShiftCodeing.H1;
-                    Hour2.Value = _clsShiftCodeing.H2;
+                    Hour2.Value = Math.Min(_clsShiftCodeing.H2, Hour2.Maximum);
                     Min1.Value = _clsShiftCodeing.M1;
                     Min2.Value = _clsShiftCodeing.M2;
                     //نمایش زمانی که پرسنل تا آن ساعت مجاز به خروج است
