@@ -382,7 +382,7 @@ namespace TimeAttendanceUI.Salary.Shift
 
         /// <summary>
         /// This copies every control back into _clsShiftCodeing. An exception stops the copy at
-        /// that point, and the later fields keep their previous values.
+        /// that point and is passed on, so a partly copied entity is not saved.
         /// </summary>
         private void GetData()
         {
@@ -404,9 +404,9 @@ namespace TimeAttendanceUI.Salary.Shift
                 _clsShiftCodeing.CalcEnteghalInSrcDate = ChkCalcEnteghalInSrcDate.Checked;
                 _clsShiftCodeing.HasTashvighiInShift = ChkTashvighShift.Checked;
                 _clsShiftCodeing.HasTashvighIfNotKKInBeforeShift = ChkAdamKasreKar.Checked;
-                // int.Parse needs the label to hold a number, such as the MazayaIdForTashvigh text
-                // set when editing. Otherwise it throws and the assignments after it are skipped.
-                _clsShiftCodeing.MazayaIdForTashvigh = int.Parse(LblTashvighType.Text);
+                // The label holds the MazayaIdForTashvigh text set when editing; a new coding keeps
+                // the designer text, which reads as 0.
+                _clsShiftCodeing.MazayaIdForTashvigh = Utilities.ParseToInt(LblTashvighType.Text);
                 _clsShiftCodeing.TypeTaradodInShift = (TypeTaradodInShiftEnum)(short)CmbTypeTaradodInShift.SelectedIndex;
 
                 // For a next-day shift ending before noon, the allowed exit hour is raised past
@@ -439,6 +439,7 @@ namespace TimeAttendanceUI.Salary.Shift
             catch (Exception ex)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
+                throw;
             }
         }
 
