@@ -79,7 +79,7 @@ namespace TimeAttendanceUI.SportClub
                 _loadDataToken?.Cancel();
                 _loadDataToken = new CancellationTokenSource();
                 var token = _loadDataToken.Token;
-                Task waitTask = new Task(async () =>
+                Task waitTask = Task.Run(async () =>
                 {
                     var re = await Person.GetByPersonIdAsync(contextGuid, personId, token);
                     _clsPerson = re;
@@ -87,7 +87,7 @@ namespace TimeAttendanceUI.SportClub
                 });
                 const string msg = "بارگذاری اطلاعات شخص";
                 var waitDataLoad = new Waiter(msg, this, waitTask);
-                var waitDataLoadfori = new Waiter("بارگذاری داده", this, LoadDataAsync(token));
+                var waitDataLoadfori = new Waiter("بارگذاری داده", this, LoadDataAfterAsync(waitTask, token));
 
 
             }
@@ -95,6 +95,27 @@ namespace TimeAttendanceUI.SportClub
             {
 
                 WebErrorLog.ErrorLogInstance.StartLog(exception);
+            }
+        }
+
+        private async Task LoadDataAfterAsync(Task personTask, CancellationToken token)
+        {
+            await personTask;
+            await LoadDataAsync(token);
+        }
+
+        private void SelectRowOfDate()
+        {
+            if (_rowSelected == null)
+                return;
+            var key = _rowSelected.Value.ToString("yyyy/MM/dd");
+            foreach (DataGridViewRow row in DGrid.Rows)
+            {
+                if (row.Cells[DGDateM.Index].Value?.ToString() == key)
+                {
+                    DGrid.CurrentCell = row.Cells[0];
+                    return;
+                }
             }
         }
 
@@ -179,11 +200,14 @@ namespace TimeAttendanceUI.SportClub
                     DGrid.Rows.Clear();
                     foreach (var item in _clsSportClub.ListSportClubDets)
                     {
+                        if (token.IsCancellationRequested)
+                            return;
                         DGrid.Rows.Add();
 
                         await SetRowinfoAsync(i, item, token);
                         i += 1;
                     }
+                    SelectRowOfDate();
 
                 }));
 
@@ -218,11 +242,8 @@ namespace TimeAttendanceUI.SportClub
                 // With no day passed in, the cursor starts on the first date of the range.
                 if (_rowSelected == null)
                     _rowSelected = _date1;
-                var miladicurrent = PacketParser.LanguageAndCalendar.Instance.CaltureCalender.MiladiToCalendar(_rowSelected!.Value);
-                // The row is picked by day of month minus one, so this assumes row 0 is the first
-                // day of the month in the active calendar. For day 12 the current cell goes to row
-                // 11.
-                DGrid.CurrentCell = DGrid.Rows[PacketParser.LanguageAndCalendar.Instance.CaltureCalender.GetDayOfDate(miladicurrent) - 1].Cells[0];
+                // The row is picked by matching its hidden DGDateM cell with the selected date.
+                SelectRowOfDate();
                 DGrid.Focus();
 
 
@@ -288,7 +309,7 @@ namespace TimeAttendanceUI.SportClub
                 // = 2 as well.
                 var idx = ((columnIndex - _lstDgv[0].Index) / 2);
 
-                if (columnIndex % 2 == 0)
+                if ((columnIndex - _lstDgv[0].Index) % 2 == 0)
                 {
                     // A time of 00:00:00 is treated as an empty slot. Only real times go into the
                     // before/after text of the audit log.
