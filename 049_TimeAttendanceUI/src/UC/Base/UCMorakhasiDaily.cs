@@ -104,10 +104,9 @@ namespace TimeAttendanceUI.UC.Base
             try
             {
                 var chk = (CheckBox)sender;
-                // Once the last type is unchecked the set is empty and is never refilled here, so
-                // rechecking boxes leaves the type filter off until LoadDataTypeAsync rebuilds the
-                // set.
-                if (_selectedTypesName?.Any() == true)
+                // Checking a box adds its type to the set and unchecking removes it, even after
+                // the set has been emptied.
+                if (_selectedTypesName != null)
                 {
                     if (chk.Checked)
                     {
