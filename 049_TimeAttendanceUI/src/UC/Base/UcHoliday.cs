@@ -326,7 +326,7 @@ public partial class UcHoliday : UserControl, IHasContext
     {
         try
         {
-            if (!BtnEdit.Enabled || !BtnEdit.Visible)
+            if (!BtnAdd.Enabled || !BtnAdd.Visible)
             {
                 return;
             }
@@ -745,13 +745,17 @@ private async Task UpdateTaghvimAsync(CancellationToken token)
         var lst = retV.value;
         if (lst != null && lst.Count > 0)
         {
+            var dateTo = LanguageAndCalendar.Instance.CaltureCalender.CalendarToMiladi(
+                (string)Invoke(new Func<string>(() => TxtDate2.Text)));
+            var dateFrom = LanguageAndCalendar.Instance.CaltureCalender.CalendarToMiladi(
+                (string)Invoke(new Func<string>(() => TxtDate1.Text)));
             foreach (var p in lst)
             {
                 // Only entries inside the inclusive range of the date boxes are saved. Null
                 // entries and entries outside the range are skipped.
                 if(p == null
-                   || p.DateM > LanguageAndCalendar.Instance.CaltureCalender.CalendarToMiladi(TxtDate2.Text)
-                   || p.DateM < LanguageAndCalendar.Instance.CaltureCalender.CalendarToMiladi(TxtDate1.Text))
+                   || p.DateM > dateTo
+                   || p.DateM < dateFrom)
                     continue;
                 var hh = new Holiday(ContextGuid)
                 {
