@@ -94,6 +94,7 @@ namespace TimeAttendanceUI.UC.payamak
                 }
 
                 _isDispose = true;
+                ClientHub.AccountingHubs.PayamakClientHubInstances.OnHubChanged -= PayamakClientHubInstances_OnHubChanged;
                 // Stops any pending icon delay before its source is disposed and set to null.
                 // Handlers that run later use the null-conditional cancel and create a new source.
                 _tokenSourceReconnect?.Cancel();
@@ -119,8 +120,9 @@ namespace TimeAttendanceUI.UC.payamak
                 // ContextGuid should be set before Owner, because assigning Owner is what starts
                 // this call.
                 await PayamakUi.Classes.PayamakServiceContainter.InitializeServiceAsync(ContextGuid, Owner);
-                // This subscribes again each time InitService runs, and each Owner assignment runs
-                // it again. Nothing shown unsubscribes, so every subscription handles each event.
+                // Any earlier subscription is removed first, so repeated Owner assignments keep a
+                // single subscription. Dispose removes it.
+                ClientHub.AccountingHubs.PayamakClientHubInstances.OnHubChanged -= PayamakClientHubInstances_OnHubChanged;
                 ClientHub.AccountingHubs.PayamakClientHubInstances.OnHubChanged += PayamakClientHubInstances_OnHubChanged;
                 Utility.MessageBoxShowByNotif(false, PacketParser.Entities.NotificationEnum.Success, "تنظیمات جدید سرویس پیامک اعمال شد", "", 3);
             }
