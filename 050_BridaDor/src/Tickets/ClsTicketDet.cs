@@ -198,7 +198,7 @@ namespace BridaDor.Tickets
                         }
                         else
                         {
-                            cmd.Parameters.AddWithValue("@NextDateM", null);
+                            cmd.Parameters.AddWithValue("@NextDateM", DBNull.Value);
                             cmd.Parameters.AddWithValue("@NextDateSh", "");
                         }
                         cmd.Parameters.AddWithValue("@SourceName", item.SourceName ?? "");
