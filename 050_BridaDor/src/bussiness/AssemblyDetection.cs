@@ -65,6 +65,6 @@ namespace BridaDor.bussiness
             }
         }
 
-        private static string _regexAssebly = @"assembly\s*(?<AssemblyName>[\w.'""]+)[\s\w,.]*Version\s*=\s*(?<Version>[0-9.\s'""]+)[\s.,]*";
+        private static string _regexAssebly = @"assembly\s*['""]?(?<AssemblyName>[\w.]+)['""]?[\s\w,.]*Version\s*=\s*(?<Version>[0-9.\s'""]+)[\s.,]*";
     }
 }
