@@ -151,9 +151,8 @@ namespace BridaDor.bussiness.Attendance
                 a.Modified = ((DateTime)dr["Modified"]);
                 a.IpAddress = dr["IpAddress"].ToString();
 
-                // A new entity's DepId is read before any value is assigned to it, so this branch
-                // runs only if the constructor sets DepId.
-                if (a.DepId != null)
+                // DepID is read only when the column holds a value.
+                if (dr["DepID"] != DBNull.Value)
                     a.DepId = ((Int16)dr["DepID"]);
 
                 a.DeviceGuid = ((Guid)dr["DeviceGuid"]);
