@@ -102,8 +102,8 @@ namespace BridaDor.bussiness
         }
 
         /// <summary>
-        /// Cache of the raw AccGlobalSettings text per department; a null value is cached too, so a
-        /// department without the row is not queried again until a save clears it.
+        /// Cache of the raw AccGlobalSettings text per department; a null value is not cached, so a
+        /// department without the row is queried again on the next read.
         /// </summary>
         private static ConcurrentDictionary<short, string> _dicAccGlobalSettings = new ConcurrentDictionary<short, string>();
 
@@ -224,7 +224,8 @@ namespace BridaDor.bussiness
                 var res = await LoadDataAsync(depId, "AccGlobalSettings");
                 temp = res?.Val;
                 // TryAdd keeps whichever value a concurrent caller stored first.
-                _dicAccGlobalSettings.TryAdd(depId, temp);
+                if (res != null)
+                    _dicAccGlobalSettings.TryAdd(depId, temp);
                 return AccGlobalSettings.FromString(temp);
             }
             catch (Exception ex)
@@ -294,8 +295,8 @@ namespace BridaDor.bussiness
                 if (lst == null)
                     return false;
                 string temp;
-                // The cache entry is dropped before writing, so a read during the save reloads
-                // from the database.
+                // The cache entry is dropped before writing and again after commit, so a value
+                // cached by a read during the save is not kept.
                 _dicAccGlobalSettings.TryRemove(DepId, out temp);
                 using (SqlConnection cn = new SqlConnection(ClsConnection.ConnectionString))
                 {
@@ -310,6 +311,7 @@ namespace BridaDor.bussiness
                         await SaveAsync(item, DepId, tr);
                     }
                     tr.Commit();
+                    _dicAccGlobalSettings.TryRemove(DepId, out temp);
                     cn.Close();
 
                     return true;
