@@ -81,7 +81,7 @@ namespace BridaDor.bussiness
                 {
                     string tmp = dr["SerializedCo"].ToString();
                     if (!string.IsNullOrEmpty(tmp))
-                        ret.Extension = Json.FromJson<WebCallingLine>(tmp);
+                        ret.Co = Json.FromJson<WebCallingLine>(tmp);
                 }
                 return ret;
             }
