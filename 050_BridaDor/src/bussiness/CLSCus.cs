@@ -877,7 +877,7 @@ namespace BridaDor.bussiness
                 catch (Exception ex)
                 {
                     WebErrorLog.ErrorLogInstance.StartLog(ex, "");
-                    return CusTmpCmtRsp.NoError;
+                    throw;
                 }
             }
         }
