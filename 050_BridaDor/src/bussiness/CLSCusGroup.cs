@@ -44,9 +44,9 @@ namespace BridaDor.bussiness
                     // the fallback used when it is missing, fails to deserialize or has no name.
                     if (dr["SerializedData"] != DBNull.Value && !string.IsNullOrEmpty(dr["SerializedData"].ToString()))
                     {
-                        // If deserialization yields null, ret becomes null and the fallback below
-                        // throws on it; that is logged and rethrown.
-                        ret = Serializable<WebCusGroup>.FromString(dr["SerializedData"].ToString());
+                        // If deserialization yields null, a fresh group is used and the fallback
+                        // below fills it from the columns.
+                        ret = Serializable<WebCusGroup>.FromString(dr["SerializedData"].ToString()) ?? new WebCusGroup();
                         if (ret != null)
                         {
                             if (dr["ResetTime"] != DBNull.Value)
