@@ -26,7 +26,7 @@ namespace BridaDor.bussiness
                 {
                     if (dr["SerializedData"] != DBNull.Value && !string.IsNullOrEmpty(dr["SerializedData"].ToString()))
                     {
-                        ret = WebCusTitle.FromString(dr["SerializedData"].ToString());
+                        ret = WebCusTitle.FromString(dr["SerializedData"].ToString()) ?? new WebCusTitle();
                         if (ret != null)
                         {
                             // Serialized data may carry no id (zero or negative). The row's ID
@@ -369,11 +369,11 @@ namespace BridaDor.bussiness
 
                             // Get modified customer titles
                             List<WebCusTitle> newItems = await GetAll(DepartmentId, data.CustomerTitle, new CancellationToken());
-                            // A null or empty change list returns at once, so any connections
-                            // after this one receive nothing in this call.
+                            // A null or empty change list skips this connection, so the
+                            // remaining connections still receive their changes.
                             if (newItems == null || newItems?.Count <= 0)
                             {
-                                return retunedData.AddError("Error In DataBase");
+                                continue;
                             }
 
                             await connection?.SendPacketAsync(WebCusTitle.GenerateReadResponse(newItems, false), Priority.Highest);
