@@ -335,7 +335,7 @@ namespace BridaDor.bussiness
 
                     using (var cn = new SqlConnection(ClsConnection.ConnectionString))
                     {
-                        var cmd = new SqlCommand("sp_Web_Reception_SelectAll_ByIDS", cn) {CommandType = CommandType.StoredProcedure};
+                        var cmd = new SqlCommand("sp_Web_DepEnteghal_SelectAll_ByIDS", cn) {CommandType = CommandType.StoredProcedure};
                         cmd.Parameters.AddWithValue("@RefrencedIDS", IDS);
                         cn.Open();
                         using (var dr = cmd.ExecuteReader())
@@ -369,7 +369,7 @@ namespace BridaDor.bussiness
             try
             {
                 using (var cn = new SqlConnection(ClsConnection.ConnectionString))
-                using (var cmd = new SqlCommand("delete from Web_Reception where DepID=@DepId", cn) {CommandType = CommandType.Text})
+                using (var cmd = new SqlCommand("delete from Web_DepEnteghal where DepID=@DepId", cn) {CommandType = CommandType.Text})
                 {
                     cmd.Parameters.AddWithValue("@DepId", DepID);
                     await cn.OpenAsync();
