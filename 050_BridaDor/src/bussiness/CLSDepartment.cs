@@ -893,8 +893,8 @@ namespace BridaDor.bussiness
 				try{
 					if (user != AdminUser || pass != AdminPass)
 						return Task.FromResult(retVal.AddError("The User Nmae Or Password Invalid"));
-					if (!CLSCus.DeleteByDepID(depId))
-						retVal.AddError("CLSCus Delete Error");
+					if (!CLSCusGroup.DeleteByDepID(depId))
+						retVal.AddError("CLSCusGroup Delete Error");
 				} catch (Exception exception)
 				{
 					WebErrorLog.ErrorLogInstance.StartLog(exception, "");
