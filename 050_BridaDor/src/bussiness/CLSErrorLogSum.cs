@@ -372,7 +372,7 @@ namespace BridaDor.bussiness
                     if (className == "Utilities".ToLower() &&
                         funcName == "GetTimeFormat".ToLower() &&
                         CheckString("مقداری که باعث شده خطا ایجاد شود", exceptionMesg) &&
-                        !exceptionMesg.Contains("V:6.4.8"))
+                        !CheckString("V:6.4.8", exceptionMesg))
                         return false;
 
                     if (className == "Utilities".ToLower() &&
