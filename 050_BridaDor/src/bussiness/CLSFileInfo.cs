@@ -455,6 +455,8 @@ namespace BridaDor.bussiness
 
 
                 var LocalFullPath = await Negasht.WindowsPathAsync(FileInfo.Part, FileInfo.DepId);
+                if (!String.IsNullOrEmpty(FileInfo.SubDirectory))
+                    LocalFullPath = Path.Combine(LocalFullPath, FileInfo.SubDirectory);
                 var PathWithFile = Path.Combine(LocalFullPath, FileInfo.FileName);
                 if (File.Exists(PathWithFile))
                     File.Delete(PathWithFile);
@@ -515,6 +517,8 @@ namespace BridaDor.bussiness
                 }
 
                 var LocalFullPath = await Negasht.WindowsPathAsync(fileinfo.Part, fileinfo.DepId);
+                if (!String.IsNullOrEmpty(fileinfo.SubDirectory))
+                    LocalFullPath = Path.Combine(LocalFullPath, fileinfo.SubDirectory);
                 var PathWithFile = Path.Combine(LocalFullPath, fileinfo.FileName);
                 if (File.Exists(PathWithFile))
                     File.Delete(PathWithFile);
@@ -559,7 +563,7 @@ namespace BridaDor.bussiness
 
                             if (removedNotExists)
                             {
-                                var LocalFullPath = Path.Combine((await Negasht.WindowsPathAsync(temp.Part, depId)), temp.FileName);
+                                var LocalFullPath = Path.Combine((await Negasht.WindowsPathAsync(temp.Part, depId)), temp.SubDirectory ?? "", temp.FileName);
                                 if (!File.Exists(LocalFullPath))
                                 {
                                     await DeleteAsync(temp);
@@ -1197,7 +1201,7 @@ namespace BridaDor.bussiness
             try
             {
                 fileName = await Negasht.GetUrlAsync(Part, depId, fileName);
-                if (!File.Exists(fileName))
+                if (!File.Exists(await Negasht.WindowsPathAsync(fileName)))
                     return null;
 
                 var path = await Negasht.WindowsPathAsync(fileName);
