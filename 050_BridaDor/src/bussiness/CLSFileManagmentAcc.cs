@@ -75,12 +75,13 @@ namespace BridaDor.bussiness
                         item.Description = dr["description"].ToString();
 
                     // When the checksum is missing, the whole record is rewritten through Save.
-                    // When loadDescription is false, Description has not been set here, and
-                    // passing it to Save can fail or overwrite the stored text, depending on that
-                    // property's default and the procedure. A failure here turns the row into
-                    // null.
+                    // When loadDescription is false, Description has not been set here, so the
+                    // row is reloaded by Id with its description and repaired there. A failure
+                    // here turns the row into null.
                     if (item.CRC <= 0)
                     {
+                        if (!loadDescription)
+                            return LoadData(item.Id) ?? item;
                         item.CRC = CalcCRC(item.FullURL);
                         Save(item);
                     }
