@@ -259,7 +259,7 @@ namespace BridaDor.bussiness
         {
             foreach (var hyperlink in lst)
             {
-                Save(hyperlink, DepId);
+                Save(hyperlink, DepId).GetAwaiter().GetResult();
             }
         }
 
