@@ -166,6 +166,7 @@ namespace BridaDor.bussiness
                 // serialized while saves of different accounts can run side by side. The semaphore
                 // is released in finally on every path.
                 var semaphore = await _databaseSemaphore.GetSemaphoreAsync(item.Guid.ToString());
+                var retry = false;
                 try
                 {
                     await semaphore.WaitAsync();
@@ -252,14 +253,12 @@ namespace BridaDor.bussiness
 
                     // A failed save is retried up to tryCount more times, one second apart, on the
                     // same connection. Called with 10, that is at most 11 attempts and about 10
-                    // seconds of delay. The retry starts while this call still holds the per-Guid
-                    // semaphore and only releases it in finally. Cancellation and thread aborts
+                    // seconds of delay. The retry starts only after this call has released the
+                    // per-Guid semaphore in finally. Cancellation and thread aborts
                     // are rethrown and are never retried.
                     if (tryCount>0)
                     {
-                        await Task.Delay(1000);
-                        return await SaveAsync(cn, item, Depid, hashid,source ,token, --tryCount);
-
+                        retry = true;
                     }
                     else
                     {
@@ -275,6 +274,12 @@ namespace BridaDor.bussiness
                 finally
                 {
                     semaphore.Release();
+                }
+
+                if (retry)
+                {
+                    await Task.Delay(1000);
+                    return await SaveAsync(cn, item, Depid, hashid,source ,token, --tryCount);
                 }
 
                 return ret;
