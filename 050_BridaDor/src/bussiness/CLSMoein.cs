@@ -39,14 +39,18 @@ namespace BridaDor.bussiness
 					retMoein = new WebMoein();
 	                #region Check Serialize 
 				    // When SerializedData holds an object with a non-empty Name, that object is
-				    // returned as is and the columns below are ignored. GardeshHesab is never part
-				    // of that JSON, so loadGardeshHesab has no effect on this path.
+				    // returned and the columns below are ignored apart from GardeshHesab. GardeshHesab
+				    // is never part of that JSON, so it is read from its own column when loadGardeshHesab is set.
 				    if (dr["SerializedData"] != DBNull.Value && !String.IsNullOrEmpty(dr["SerializedData"].ToString()))
 	                {
 	                    var tempMoein = PacketParser.Entities.Serializable<WebMoein>.FromString(dr["SerializedData"].ToString());
 	                    if (tempMoein != null)
 	                        if (!String.IsNullOrEmpty(tempMoein.Name))
+	                        {
+	                            if (loadGardeshHesab && dr["GardeshHesab"] != DBNull.Value)
+	                                tempMoein.GardeshHesab = (byte[])dr["GardeshHesab"];
 	                            return tempMoein;
+	                        }
 	                }
 				    #endregion
 				    #region Read Fields
