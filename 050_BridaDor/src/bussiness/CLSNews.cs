@@ -51,6 +51,8 @@ namespace BridaDor.bussiness
                         }
                     }
 
+                    if (ret == null)
+                        ret = new WebNews();
                     object obj = null;
                     // Column fallback: these fields overwrite whatever the serialized data set, so
                     // a partly filled item is not mixed with stale serialized values.
