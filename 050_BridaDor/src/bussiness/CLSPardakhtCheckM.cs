@@ -61,10 +61,10 @@ namespace BridaDor.bussiness
                 try
                 {
 
-                    // Only the check id and description are sent; the voucher id IdSanad is taken
-                    // in but never passed to the procedure.
+                    // The voucher id, check id and description are passed to the procedure.
                     SqlCommand cmditem = new SqlCommand("sp_web_PardakhtCheckM_Insert", tr.Connection, tr);
                     cmditem.CommandType = CommandType.StoredProcedure;
+                    cmditem.Parameters.AddWithValue("IdSanad", IdSanad);
                     cmditem.Parameters.AddWithValue("IDCheck", item.IdCheck);
                     cmditem.Parameters.AddWithValue("DESCRIPTION", item.Description);
 
