@@ -121,13 +121,13 @@ namespace BridaDor.bussiness
                     {
                         // Each item is saved with hashId 0 and an empty user-account guid, so the
                         // delivery-status row records sender hash 0.
+                        tr.Save("item");
                         var SaveResult = await SaveAsync(source, 0, Guid.Empty, DepId, item, tr);
                         if (SaveResult.HasError)
                         {
-                            // After a rollback the loop still goes on with the same transaction,
-                            // and the Commit below then runs on a transaction that is already
-                            // rolled back.
-                            tr.Rollback();
+                            // Only this item's work is rolled back to its savepoint; the loop
+                            // goes on with the same transaction.
+                            tr.Rollback("item");
                             ret.Add(new SaveResponse(0, Guid.Empty, DateTime.Now, false, SaveResult.ErrorMessage, ""));
                         }
                         else
@@ -173,10 +173,10 @@ namespace BridaDor.bussiness
                 SqlCommand cmd = new SqlCommand("[sp_Web_PrdAnbarGardani_SaveSerializedData]", tr.Connection, tr) { CommandType = CommandType.StoredProcedure };
                 if (item == null)
                     throw new Exception("Item is null");
-                // The user guid is replaced only when one is already set; the lookup uses
-                // userAccGuid, not item.UserGuid, and falls back to Guid.Empty when no account is
-                // found.
-                if (item.UserGuid != Guid.Empty)
+                // The user guid is replaced only when one is already set and userAccGuid is given;
+                // the lookup uses userAccGuid, not item.UserGuid, and falls back to Guid.Empty when
+                // no account is found.
+                if (item.UserGuid != Guid.Empty && userAccGuid != Guid.Empty)
                     item.UserGuid = (await CLSUserACC.UserAccInstance.LoadDataAsync(depId, userAccGuid))?.Guid ?? Guid.Empty;
                
                 cmd.Parameters.AddWithValue("Guid", item.Guid);
