@@ -401,11 +401,15 @@ namespace BridaDor.bussiness
         return ret1.Where(e => e.Id > 0).ToList();
 
       }
+      catch (OperationCanceledException)
+      {
+        throw;
+      }
       catch (Exception ex)
       {
 
-        // The retry catch also catches cancellation thrown by the async reader, so a cancelled
-        // call is retried until the count runs out.
+        // Cancellation thrown by the async open or reader is rethrown above, so only other
+        // failures are retried until the count runs out.
         if (tryCount > 0)
         {
           await Task.Delay(1000);
