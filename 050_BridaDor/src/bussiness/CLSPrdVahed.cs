@@ -39,7 +39,7 @@ namespace BridaDor.bussiness
         #endregion
         #region Add/Update/Delete
         /// <summary>
-        /// Deletion keeps the row. The stored unit is loaded by Guid, Status is set to true, and it
+        /// Deletion keeps the row. The stored unit is loaded by Guid, Status is set to false, and it
         /// is saved again with sender hash 0. An unknown Guid returns a failed response and writes
         /// nothing.
         /// </summary>
@@ -59,7 +59,7 @@ namespace BridaDor.bussiness
                         WebPrdVahed existsItem = LoadData(DepId, groupGuid);
                         if (existsItem != null)
                         {
-                            existsItem.Status = true;
+                            existsItem.Status = false;
                             // Because this overload retries, a failing save can take about ten
                             // seconds before it returns a failed response.
                             ret = await SaveAsync(cn, DepId, 0, source, existsItem, cancellationToken);
@@ -171,6 +171,7 @@ namespace BridaDor.bussiness
 
                 // The fallback path overwrites the fields from the columns. When deserialization
                 // produced an item without a Name, that item's other properties stay as they were.
+                if (item == null) item = new WebPrdVahed();
                 item.Id = (short)dr["ID"];
                 item.Name = dr["name"].ToString();
                 item.Description = dr["description"].ToString();
