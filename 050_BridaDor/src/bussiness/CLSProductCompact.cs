@@ -77,16 +77,13 @@ namespace BridaDor.bussiness
                     IdProduct = dr["ID"] == DBNull.Value ? "" : dr["ID"].ToString(),
                     Name = dr["name"].ToString(),
                 };
-                // Sell1 is set from the Sell1 column first. When Amount is not null, it is then
-                // overwritten with Amount.
+                // Sell1 is set from the Sell1 column.
                 if (dr["Sell1"] != DBNull.Value)
                     ret.Sell1 = Utilities.ParseToDecimal(dr["Sell1"].ToString());
                 ret.Code = Utilities.ParseToLong(dr["ID"].ToString());
                 // Guid.Parse throws on a null or malformed Guid column, which makes the whole row
                 // return null.
                 ret.Guid = Guid.Parse(dr["Guid"].ToString());
-                if (dr["Amount"] != DBNull.Value)
-                    ret.Sell1 = Utilities.ParseToDecimal(dr["Amount"].ToString());
                 if (dr["Discount_Percent"] != DBNull.Value)
                     ret.DiscountPercent = (decimal)(double)dr["Discount_Percent"];
                 if (dr["Special"] != DBNull.Value)
