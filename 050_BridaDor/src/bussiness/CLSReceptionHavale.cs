@@ -69,13 +69,13 @@ namespace BridaDor.bussiness
                 SqlCommand cmd = new SqlCommand("sp_web_ReceptionHavale_Insert", tr.Connection, tr);
                 cmd.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("IDSanad", IdSanad);
-                // Unlike the cheque save, Number and Description are passed without replacing
-                // null, so a null value leaves the parameter with no value.
-                cmd.Parameters.AddWithValue("Number", item.Number);
+                // A null Number or Description is passed as an empty string, so the parameter
+                // always has a value.
+                cmd.Parameters.AddWithValue("Number", item.Number ?? "");
                 cmd.Parameters.AddWithValue("IDBank", item.IdBank);
                 cmd.Parameters.AddWithValue("Price", item.Price);
                 cmd.Parameters.AddWithValue("Date", item.Date);
-                cmd.Parameters.AddWithValue("DESCRIPTION", item.Description);
+                cmd.Parameters.AddWithValue("DESCRIPTION", item.Description ?? "");
                 cmd.Parameters.AddWithValue("DepId", DepId);
 
                 cmd.ExecuteNonQuery();
