@@ -69,8 +69,8 @@ namespace BridaDor.bussiness
                         //آخرین تاریخ ارسال اجرا
                         string SendSettings = "sms_Send_Department_Soon_" +
                             DateTime.Now.Year.ToString() +
-                            DateTime.Now.Month.ToString() +
-                            DateTime.Now.Day.ToString();
+                            DateTime.Now.Month.ToString("00") +
+                            DateTime.Now.Day.ToString("00");
 
                         //بررسی تاریخ ارسال
                         CLSSettings sett = new CLSSettings(SendSettings);
@@ -166,8 +166,8 @@ namespace BridaDor.bussiness
                         //آخرین تاریخ ارسال اجرا
                         string SendSettings = "sms_Send_Department_Today" +
                             DateTime.Now.Year.ToString() +
-                            DateTime.Now.Month.ToString() +
-                            DateTime.Now.Day.ToString();
+                            DateTime.Now.Month.ToString("00") +
+                            DateTime.Now.Day.ToString("00");
 
                         line = 3;
                         //بررسی تاریخ ارسال
@@ -256,7 +256,7 @@ namespace BridaDor.bussiness
                     if (DateTime.Now.Hour >= 9)
                     {
                         //آخرین تاریخ ارسال اجرا
-                        string SendSettings = nameof(SendExpireSMS_Lk_Soon) + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString();
+                        string SendSettings = nameof(SendExpireSMS_Lk_Soon) + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00");
 
                         //بررسی تاریخ ارسال
                         CLSSettings sett = new CLSSettings(SendSettings);
@@ -342,8 +342,8 @@ namespace BridaDor.bussiness
                         //آخرین تاریخ ارسال اجرا
                         string SendSettings = "SendExpireSMS_User_Soon_" +
                             DateTime.Now.Year.ToString() +
-                            DateTime.Now.Month.ToString() +
-                            DateTime.Now.Day.ToString();
+                            DateTime.Now.Month.ToString("00") +
+                            DateTime.Now.Day.ToString("00");
                         //بررسی تاریخ ارسال
                         CLSSettings sett = new CLSSettings(SendSettings);
 
@@ -408,8 +408,8 @@ namespace BridaDor.bussiness
                         //آخرین تاریخ ارسال اجرا
                         string SendSettings = "SendExpireSMS_User_today_" +
                             DateTime.Now.Year.ToString() +
-                            DateTime.Now.Month.ToString() +
-                            DateTime.Now.Day.ToString();
+                            DateTime.Now.Month.ToString("00") +
+                            DateTime.Now.Day.ToString("00");
 
                         // This sets 1 again, so a failure before line 2 is logged as line 1
                         // whether it happened in building the key or in reading the setting.
