@@ -94,10 +94,10 @@ namespace BridaDor.bussiness
                         }
                 }
 
-                // The object deserialized from SerializedData above is always replaced here, so
-                // every returned voucher is rebuilt from the individual columns alone and the
-                // serialized copy has no effect on the result.
-                ret = new WebSanad();
+                // The object deserialized from SerializedData above is kept when present, and the
+                // individual columns below are applied on top of it.
+                if (ret == null)
+                    ret = new WebSanad();
                 object obj = null;
                 ret.Id = (int)dr["ID"];
                 obj = dr["ID2"];
@@ -192,6 +192,8 @@ namespace BridaDor.bussiness
                     if (retFunc.HasError)
                     {
                         tr.Rollback();
+                        rv(retFunc.ErrorMessage, retFunc.InformationMessage);
+                        return retFunc;
                     }
                     tr.Commit();
                     cn.Close();
@@ -215,8 +217,8 @@ namespace BridaDor.bussiness
                     catch
                     {
                     }
-                    // Any exception, including one thrown by Rollback after a failed inner save or
-                    // by Commit, triggers up to tryCount further attempts spaced one second apart.
+                    // Any exception, including one thrown by Rollback or by Commit, triggers up to
+                    // tryCount further attempts spaced one second apart.
                     // The default of 10 gives at most 11 attempts in total. Each attempt opens a
                     // new connection and transaction.
                     if (tryCount > 0)
