@@ -37,6 +37,8 @@ namespace BridaDor.bussiness
                         SqlCon.Open();
                         SQLCmd.ExecuteNonQuery();
                         SqlCon.Close();
+                        UserId2DepId.TryRemove(UserId, out _);
+                        Buffer_UDep.Remove(UserId);
 
                     }
 
@@ -44,7 +46,7 @@ namespace BridaDor.bussiness
                 catch (Exception ex)
                 {
                     // Errors are logged and swallowed, so callers get no sign that the save
-                    // failed. No cache is updated here.
+                    // failed. Caches are cleared only after a successful save.
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
                 }
             }
