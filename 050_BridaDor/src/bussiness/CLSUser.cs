@@ -607,6 +607,8 @@ namespace BridaDor.bussiness
                 catch (Exception ex)
                 {
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
+                    ret.AddReturnedValue(ex);
+                    return ret;
                 }
 
                 try
@@ -666,7 +668,7 @@ namespace BridaDor.bussiness
                         cmd.Parameters.AddWithValue("IsTest", item?.IsTest ?? false);
                         cmd.Parameters.AddWithValue("DBGuid", item?.DBGuid ?? Guid.Empty);
                         if (item?.ListMetaData?.Any() == true)
-                            cmd.Parameters.AddWithValue("ListMetaData]", item.ListMetaData.ToString());
+                            cmd.Parameters.AddWithValue("ListMetaData", item.ListMetaData.ToStringJson());
 
                         await cn.OpenAsync();
 
