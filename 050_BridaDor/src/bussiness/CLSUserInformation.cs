@@ -240,6 +240,7 @@ namespace BridaDor.bussiness
             {
                 Log.Error(e, "Line:{@Line}\nUser:{@Username}\ndbGuid:{@DbGuid}", line, UserName,
                     DbGuid.ToString());
+                throw;
             }
 
             return ret;
