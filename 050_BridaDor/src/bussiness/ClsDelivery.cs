@@ -67,6 +67,7 @@ namespace BridaDor.bussiness
                     }
                 }
 
+                dlv.Guid = (Guid)dr["GUID"];
                 dlv.ShortMessage = dr["ShortMessage"].ToString();
                 dlv.Message = dr["Message"].ToString();
                 dlv.DeliveryDate = (DateTime)dr["DeliveryDate"];
@@ -340,13 +341,13 @@ namespace BridaDor.bussiness
                     cmd.Parameters.Clear();
                     cmd.Parameters.AddWithValue("Guid", item.Guid);
                     cmd.Parameters.AddWithValue("DepId", connection.DepId);
-                    cmd.Parameters.AddWithValue("ShortMessage", item.ShortMessage);
-                    cmd.Parameters.AddWithValue("Message", item.Message);
+                    cmd.Parameters.AddWithValue("ShortMessage", item.ShortMessage ?? "");
+                    cmd.Parameters.AddWithValue("Message", item.Message ?? "");
                     cmd.Parameters.AddWithValue("DeliveryDate", item.DeliveryDate);
                     cmd.Parameters.AddWithValue("DeliveryID", item.DeliveryId);
                     cmd.Parameters.AddWithValue("DeliveryStatus", item.DeliveryStatus);
                     // Unlike SaveDeliveryAsync, this uses the item's parameterless ToString for
-                    // the serialized form and passes ShortMessage and Message through unchanged.
+                    // the serialized form. Null texts are stored as empty strings.
                     cmd.Parameters.AddWithValue("SerializedData", item.ToString());
                     cmd.ExecuteNonQuery();
                 }
@@ -362,12 +363,13 @@ namespace BridaDor.bussiness
             catch (Exception ex)
             {
                 // Retries restart the whole list, up to tryCount more attempts, one second apart.
-                // The final failure is only logged, not added to the result.
+                // The final failure is added to the result and logged.
                 if (tryCount > 0)
                 {
                     await Task.Delay(1000);
                     return await SaveAsync(connection, lst, --tryCount);
                 }
+                res.AddReturnedValue(ex);
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
 
@@ -441,6 +443,7 @@ namespace BridaDor.bussiness
                     await Task.Delay(1000);
                     return await RemoveAsync(connection, guid, --tryCount);
                 }
+                res.AddReturnedValue(ex);
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
             return res;
