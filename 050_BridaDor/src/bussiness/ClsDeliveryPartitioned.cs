@@ -69,9 +69,8 @@ namespace BridaDor.bussiness
 
                 deliver.ShortMessage = dr["ShortMessage"].ToString();
                 deliver.Message = dr["Message"].ToString();
-                // This cast throws on a DBNull DeliveryDate, so such a row ends in the catch below
-                // and returns null.
-                deliver.DeliveryDate = (DateTime?)dr["DeliveryDate"];
+                // A DBNull DeliveryDate is read as null.
+                deliver.DeliveryDate = dr["DeliveryDate"] == DBNull.Value ? (DateTime?)null : (DateTime)dr["DeliveryDate"];
                 deliver.DeliveryId = (int)dr["DeliveryId"];
                 deliver.DeliveryStatus = (bool)dr["DeliveryStatus"];
             }
@@ -278,8 +277,7 @@ namespace BridaDor.bussiness
         
         /// <summary>
         /// Deletion is retried the same way as saves, up to tryCount + 1 attempts one second apart.
-        /// After the last failure the error is only logged, and the returned object carries no
-        /// error.
+        /// After the last failure the error is logged and reported in the returned object.
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> RemoveAsync(ConnectionData connection, Guid guid, CancellationToken token, short tryCount = 10)
         {
@@ -311,6 +309,7 @@ namespace BridaDor.bussiness
                     await Task.Delay(1000);
                     return await RemoveAsync(connection, guid, token,(short)(tryCount-1));
                 }
+                ret.AddReturnedValue(ex);
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
 
             }
