@@ -318,7 +318,7 @@ namespace BridaDor.bussiness
                         // any stored change.
                         List<WebDepot> lstRtn = GetAll(departmentId, syncInfo?.Depot ?? new DateTime(1900, 1, 1), default(CancellationToken));
 
-                        if (lstRtn == null || lstRtn.Count <= 0) return;
+                        if (lstRtn == null || lstRtn.Count <= 0) continue;
 
                         conn.SendPacketAsync(WebDepot.GenerateReadResponse(lstRtn, false));
                     }
