@@ -126,6 +126,7 @@ namespace BridaDor.bussiness
             catch (Exception ex)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
+                throw;
             }
 
             return ret;
