@@ -193,9 +193,10 @@ namespace BridaDor.bussiness
                     using (SqlConnection con = new SqlConnection(ClsConnection.ConnectionString))
                     {
 
-                        // No parameters are added, so item does not reach the procedure.
+                        // Only the item's id is passed to the procedure.
                         SqlCommand cmd = new SqlCommand("sp_Web_ErrorState_Delete", con);
                         cmd.CommandType = CommandType.StoredProcedure;
+                        cmd.Parameters.AddWithValue("@Id", item.Id);
                         con.Open();
                         var affected = cmd.ExecuteNonQuery();
                         con.Close();
