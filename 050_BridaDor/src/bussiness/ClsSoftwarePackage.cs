@@ -37,7 +37,7 @@ namespace BridaDor.bussiness
                             ret.value = await LoadData(dr);
                         }
                         else
-                            return null;
+                            return ret;
                     }
 
 
