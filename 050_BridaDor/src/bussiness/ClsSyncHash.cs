@@ -12,10 +12,9 @@ namespace BridaDor.bussiness
     public static class ClsSyncHash
     {
         /// <summary>
-        /// Array keys compare by reference, so a cache hit needs the same byte[] instance that was
-        /// stored; equal content in a new array misses.
+        /// Keyed by the hash's content (as Base64), so a new byte[] with equal content hits the cache.
         /// </summary>
-        static ConcurrentDictionary<byte[], int> HashToId = new ConcurrentDictionary<byte[], int>();
+        static ConcurrentDictionary<string, int> HashToId = new ConcurrentDictionary<string, int>();
 
         public static async Task<int> InsertHashAsync(byte[] HashData, CancellationToken token, short tryCount = 10)
         {
@@ -28,7 +27,7 @@ namespace BridaDor.bussiness
                     token.ThrowIfCancellationRequested();
                     // A miss leaves ret at 0, and 0 is treated as "not cached", so a cached 0 also
                     // falls through to the database.
-                    HashToId.TryGetValue(HashData, out ret);
+                    HashToId.TryGetValue(Convert.ToBase64String(HashData), out ret);
                     if (ret > 0)
                         return ret;
                     token.ThrowIfCancellationRequested();
@@ -52,7 +51,7 @@ namespace BridaDor.bussiness
                     token.ThrowIfCancellationRequested();
                     // This runs only after the reader has returned an ID. TryAdd keeps the first
                     // value if another caller added this key in the meantime.
-                    HashToId.TryAdd(HashData, ret);
+                    HashToId.TryAdd(Convert.ToBase64String(HashData), ret);
                 }
                 catch (OperationCanceledException)
                 {
@@ -86,7 +85,7 @@ namespace BridaDor.bussiness
                 try
                 {
                     token.ThrowIfCancellationRequested();
-                    HashToId.TryGetValue(HashData, out ret);
+                    HashToId.TryGetValue(Convert.ToBase64String(HashData), out ret);
                     if (ret > 0)
                         return ret;
 
@@ -112,7 +111,7 @@ namespace BridaDor.bussiness
                     }
                     // A 0 stored here is still a miss on the next lookup, so an unknown hash is
                     // queried again each time.
-                    HashToId.TryAdd(HashData, ret);
+                    HashToId.TryAdd(Convert.ToBase64String(HashData), ret);
                 }
                 catch (OperationCanceledException)
                 {
