@@ -185,7 +185,9 @@ namespace BridaDor.bussiness
                                     cn.Close();
                                     return null;
                                 }
-                                list.Add(LoadData(dr));
+                                WebCashierLog row = LoadData(dr);
+                                if (row.Modified >= modified)
+                                    list.Add(row);
                             }
 
                             dr.Close();
