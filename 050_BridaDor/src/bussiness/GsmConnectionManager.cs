@@ -29,10 +29,11 @@ namespace BridaDor.bussiness
                 if (hashSetRefrenceId == null) hashSetRefrenceId = new HashSet<long>();
 
                 i = 5;
-                // TryAdd does nothing if the key already exists, so the set read above keeps being
-                // used. HashSet isn't thread-safe, so concurrent calls for one key can corrupt it.
-                _dic.TryAdd(lst[0].ApiKey, hashSetRefrenceId);
+                // GetOrAdd returns the set already stored for the key, if any, so every call uses
+                // the same set. HashSet isn't thread-safe, so adds to it are made under a lock.
+                hashSetRefrenceId = _dic.GetOrAdd(lst[0].ApiKey, hashSetRefrenceId);
                 i = 6;
+                lock (hashSetRefrenceId)
                 foreach (var item in lst)
                 {
                     i = 7;
