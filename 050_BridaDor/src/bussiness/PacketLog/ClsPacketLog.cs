@@ -68,6 +68,7 @@ namespace BridaDor.bussiness.PacketLog
 
             while (true)
             {
+                bool failed = false;
                 try
                 {
                    
@@ -94,7 +95,10 @@ namespace BridaDor.bussiness.PacketLog
                             // requeued; the batch stops and the loop pauses before opening a new
                             // connection.
                             if (res.HasError)
+                            {
+                                failed = true;
                                 break;
+                            }
                             pckt = null;
                             res = null;
                             if (_databaseSaveQueue.Count <= 0)
@@ -105,13 +109,15 @@ namespace BridaDor.bussiness.PacketLog
                 }
                 catch (Exception ex)
                 {
+                    failed = true;
                     WebErrorLog.Instance.StartLog(ex);
                 }
                 finally
                 {
-                    // Runs after every batch, including failed ones, so a database outage produces
+                    // Pauses only after a failed batch, so a database outage produces
                     // at most one attempt every five seconds.
-                    await Task.Delay(5000);
+                    if (failed)
+                        await Task.Delay(5000);
                 }
             }
         }
