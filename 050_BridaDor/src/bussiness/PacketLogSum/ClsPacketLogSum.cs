@@ -239,10 +239,13 @@ namespace BridaDor.bussiness.PacketLogSum
                 if (cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                // A query error ends the method here with an empty result, without that error
-                // being copied across.
+                // A query error ends the method here with an empty result, and that error is
+                // copied across.
                 if (items.HasError)
+                {
+                    ret.AddReturnedValue(items);
                     return ret;
+                }
 
                 var users = CLSUser.UserInstance.GetAll(department.Id);
 
@@ -260,6 +263,7 @@ namespace BridaDor.bussiness.PacketLogSum
             catch (Exception ex)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex,$"line: {line}");
+                ret.AddReturnedValue(ex);
             }
 
             return ret;
