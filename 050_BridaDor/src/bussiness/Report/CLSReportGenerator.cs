@@ -91,6 +91,7 @@ namespace BridaDor.bussiness.Report
                 // One lock object per template Guid, so concurrent saves of the same template run
                 // one at a time while different templates can proceed together.
                 var semaphore = await _databaseSemaphore.GetSemaphoreAsync(item.Guid.ToString());
+                var released = false;
             try
             {
                 await semaphore.WaitAsync();
@@ -130,11 +131,13 @@ namespace BridaDor.bussiness.Report
             {
                 if (tryCount > 0)
                 {
+                    semaphore.Release();
+                    released = true;
                     await Task.Delay(1000);
                     // Each failure retries after one second with tryCount reduced by one, so a
                     // call with tryCount 2 makes at most three attempts; a negative or zero count
-                    // makes a single attempt. The nested call takes the same Guid's lock again
-                    // while this call still holds it.
+                    // makes a single attempt. This call hands back the Guid's lock before the
+                    // nested call takes it again.
                     return await SaveAsync(item, source, token, --tryCount);
                 }
                 else
@@ -150,8 +153,8 @@ namespace BridaDor.bussiness.Report
             finally
             {
                 // Runs on every path, including cancellation and the retry return, so the lock
-                // taken at the start is always handed back.
-                semaphore.Release();
+                // taken at the start is always handed back, unless the retry already released it.
+                if (!released) semaphore.Release();
                 if (cn.State == ConnectionState.Open) cn.Close();
             }
             return ret;
