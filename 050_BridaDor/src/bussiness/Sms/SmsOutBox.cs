@@ -313,9 +313,10 @@ namespace BridaDor.bussiness.Sms
                 }
                 catch (Exception ex)
                 {
-                    // Exceptions are logged and not rethrown, so the caller cannot tell that a
-                    // bulk save failed.
+                    // Exceptions are logged and rethrown, so the caller can tell that a bulk
+                    // save failed.
                     WebErrorLog.ErrorLogInstance.StartLog(ex, $"Line:{line}");
+                    throw;
                 }
             }
         }
