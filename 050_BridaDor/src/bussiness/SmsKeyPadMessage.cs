@@ -166,10 +166,10 @@ namespace BridaDor.bussiness
                     // is recomputed here, not read from any stored column.
                     _dateSh = Calendar.MiladiToShamsi(DateM);
                     _message = reader["Message"].ToString();
-                    // Convert.ToInt64 throws on DBNull. The catch then logs it and leaves this
-                    // field and the rest of the row at their defaults.
-                    _referencesId = Convert.ToInt64(reader["ReferencesId"]);
-                    _deliveryId = Convert.ToInt16(reader["DeliveryId"]);
+                    // A DBNull reference or delivery id (not yet sent) is read as 0 so the rest of the
+                    // row still loads.
+                    _referencesId = reader["ReferencesId"] == DBNull.Value ? 0 : Convert.ToInt64(reader["ReferencesId"]);
+                    _deliveryId = reader["DeliveryId"] == DBNull.Value ? (short)0 : Convert.ToInt16(reader["DeliveryId"]);
                     _phone = reader["Phone"].ToString();
                 }
                 catch (Exception ex)
