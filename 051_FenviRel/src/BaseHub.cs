@@ -264,7 +264,7 @@ public class BaseHub<T> : Hub where T : BaseConnectionInfo, new()
         case EnServerMessageInstruction.setting:
           line = 40;
           Connection.ClientConnectionSettings recSetting = Json.FromJson<Connection.ClientConnectionSettings>(data);
-          var outConnection = await GetConnectionInfoAsync(connectionUniqueId);
+          _connections.TryGetValue(connectionUniqueId, out var outConnection);
           if (outConnection is null)
           {
             throw new InvalidOperationException("connection is null!!");
