@@ -46,7 +46,7 @@ public class SessionInfoBusiness
             }
             catch (Exception e)
             {
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(e,"Could not open database connection. Check the connection string. " + connectionString);
+                PacketParser.Entities.WebErrorLog.Instance.StartLog(e,"Could not open database connection. Check the connection string. Server: " + cn.DataSource + ", Database: " + cn.Database);
                 returned.AddReturnedValue(e);
             }
         }
