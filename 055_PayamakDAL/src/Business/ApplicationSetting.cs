@@ -52,9 +52,9 @@ namespace PayamakDAL.Business
         {
             try
             {
-                // An empty name takes the insert path, and any other name updates the row with
-                // that name.
-                if (name == "")
+                // A setting that was not loaded takes the insert path, and a loaded one updates
+                // the row with the given name.
+                if (Name == "")
                 {
                     DAL.SMS_ApplicationSetting.InsertRow(PacketParser.Text.FixString(name), PacketParser.Text.FixString(Val), UserId);
                 }
