@@ -115,6 +115,10 @@ namespace PayamakDAL.Business
                     Description = dssms.BlackList[0].Description;
                     if (!dssms.BlackList[0].IsRSTR1Null())
                     { RSTR1 = dssms.BlackList[0].RSTR1; }
+                    if (!dssms.BlackList[0].IsNull("RSTR2"))
+                    { RSTR2 = dssms.BlackList[0]["RSTR2"].ToString(); }
+                    if (!dssms.BlackList[0].IsNull("RSTR3"))
+                    { RSTR3 = dssms.BlackList[0]["RSTR3"].ToString(); }
                 }
                 else
                 {
