@@ -164,18 +164,25 @@ namespace PayamakDAL.Business
                 }
 
                 SqlConnection cn = new SqlConnection(ClsConnection.ConnectionString);
-                // ExecuteScalar below reads only the first column of the first row, so just one
-                // number from the groups is used.
+                // Every distinct number from the groups is read below and inserted into the batch.
                 SqlCommand cmd = new SqlCommand("select distinct [Mob1] from PhoneBook inner join PhoneBook_Group on PhoneBook_Group.ID=PhoneBook.GroupID where PhoneBook.GroupID in (" + tmpID + ")", cn);
 
  var source = new CancellationTokenSource(60000);
                 await cn.OpenAsync(source.Token);
-                // With no matching row ExecuteScalar returns null, and ToString throws; this is
-                // logged and false is returned.
-                string number = cmd.ExecuteScalar().ToString();
-                SqlCommand cmdResult = new SqlCommand("insert into BulkSentDetails_GSM Values (" + BulkID + " ,@Number ,0,0)", cn);
-                cmdResult.Parameters.AddWithValue("@Number", number);
-                cmdResult.ExecuteNonQuery();
+                List<string> numbers = new List<string>();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        numbers.Add(reader[0].ToString());
+                    }
+                }
+                foreach (string number in numbers)
+                {
+                    SqlCommand cmdResult = new SqlCommand("insert into BulkSentDetails_GSM Values (" + BulkID + " ,@Number ,0,0)", cn);
+                    cmdResult.Parameters.AddWithValue("@Number", number);
+                    cmdResult.ExecuteNonQuery();
+                }
                 cn.Close();
                 return true;
             }
