@@ -12,6 +12,8 @@ namespace PayamakDAL.Business
     {
         public string Mob { get; private set; } = "";
 
+        private string _requestedMob = "";
+
         public MobStatuse()
         {
         }
@@ -33,6 +35,7 @@ namespace PayamakDAL.Business
         {
             try
             {
+                _requestedMob = mob ?? "";
                 DSSMS ds = DAL.MobStatuse.SelectRow(mob);
                 // Only the first row is used if more than one comes back.
                 if (ds.MobStatuse.Rows.Count >= 1)
@@ -43,8 +46,6 @@ namespace PayamakDAL.Business
                     Success = ds.MobStatuse[0].Success;
                     Unknown = ds.MobStatuse[0].UnKnown;
                 }
-
-                Mob = "";
             }
             catch (Exception ex)
             {
@@ -61,7 +62,8 @@ namespace PayamakDAL.Business
             {
                 if (Mob == "")
                 {
-                    DAL.MobStatuse.InsertRow(Mob, Count, Failed, Success, Unknown);
+                    DAL.MobStatuse.InsertRow(_requestedMob, Count, Failed, Success, Unknown);
+                    Mob = _requestedMob;
                 }
                 else
                 {
