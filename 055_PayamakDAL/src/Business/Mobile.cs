@@ -8,7 +8,7 @@ namespace PayamakDAL.Business
     {
 
         /// <summary>
-        /// Set only by the 10- and 11-digit mobile branches. It gates the operator lookup at the
+        /// Set only by the 10-, 11- and 12-digit mobile branches. It gates the operator lookup at the
         /// end of the constructor.
         /// </summary>
         private bool _IsMob;
@@ -298,8 +298,8 @@ namespace PayamakDAL.Business
                 {
                     Correct = true;
                     _IsMob = false;
-                    NumTeh = true;
-                    Panel = true;
+                    NumTeh = Number.Substring(0, 3) == "021";
+                    Panel = !NumTeh;
                     Mob = Number;
                 }
                 else if (Number.Length == 12 &
@@ -307,6 +307,7 @@ namespace PayamakDAL.Business
                 {
                     Correct = true;
                     Mob = "0" + Number.Substring(2, 10);
+                    _IsMob = true;
                 }
                 else if (Number.Length == 12 &
                         (Number.Substring(0, 4) == "1000" ||
