@@ -333,6 +333,7 @@ namespace PayamakDAL.Business
             }
             catch (Exception ex)
             {
+                Url = "";
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
         }
