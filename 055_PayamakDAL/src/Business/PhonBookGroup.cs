@@ -161,15 +161,13 @@ namespace PayamakDAL.Business
             var Rs = new PhonBookGroup();
             try
             {
-                // These casts require the columns to be smallint, bit, int, smallint and int. A
-                // type mismatch makes this row return null and be dropped.
+                // These casts require the columns to be smallint, bit, int, smallint, smallint and
+                // int. A type mismatch makes this row return null and be dropped.
                 Rs.ID = (short)dr["ID"];
                 Rs.Name = dr["Name"].ToString();
                 Rs.ST = (bool)dr["ST"];
                 if (dr["ParentID"] != DBNull.Value) Rs.ParentID = (int)dr["ParentID"];
-                // Level is assigned to itself here, so groups loaded through GetAllAsync always
-                // keep Level 0.
-                Rs.Level = Rs.Level;
+                Rs.Level = (short)dr["Level"];
                 Rs.Subgroup = (short)dr["SubGroups"];
                 Rs.Subphonbook = (int)dr["SubPhooneBooks"];
                 Rs.Code = dr["Code"].ToString();
@@ -190,10 +188,10 @@ namespace PayamakDAL.Business
         {
             try
             {
-                // The result of the name lookup is not used. LoadData is called with the current
-                // ID, which is 0 here, so a name constructor ends up with ID 0.
+                // The group found by the name lookup is loaded; if no row matches, ID stays 0.
                 var dt = DAL._PhoneBook_Group.SelectRowByName(Name);
-                LoadData(ID);
+                if (dt.PhoneBook_Group.Rows.Count > 0)
+                    LoadData(dt.PhoneBook_Group[0].ID);
             }
             catch (Exception Exception)
             {
@@ -220,9 +218,9 @@ namespace PayamakDAL.Business
                 }
                 var fG = new PhonBookGroup("کلیه گروه ها");
                 fG.Save();
-                // fG.ID is still 0 after Save, so on this path the cache stays 0 and the next call
-                // runs the lookup or insert again.
-                _firstId = fG.ID;
+                // fG.ID is still 0 after Save, so the new group's ID is read back from the database.
+                ret = await GetAllAsync(CancellationToken.None);
+                _firstId = ret.value?.FirstOrDefault()?.ID ?? 0;
                 return _firstId;
             }
             catch (Exception e)
