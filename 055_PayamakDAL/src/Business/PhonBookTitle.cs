@@ -161,9 +161,11 @@ namespace PayamakDAL.Business
         {
             try
             {
-                // The name lookup's result is discarded. LoadData then runs with Id still 0, which
-                // leaves this object unloaded.
-                PhoneBook_Title.SelectRowByName(name);
+                // The name lookup supplies the Id, and LoadData then loads the row. An unknown
+                // name leaves Id at 0, which leaves this object unloaded.
+                var dt = PhoneBook_Title.SelectRowByName(name);
+                if (dt.PhoneBook_Title.Rows.Count > 0)
+                    Id = dt.PhoneBook_Title[0].ID;
                 LoadData(Id);
             }
             catch (Exception Exception)
