@@ -460,13 +460,13 @@ namespace PayamakDAL.Business
                 // returns "".
                 if (Reader["BirthDayDateM"] != DBNull.Value) obj.BirthDayDateM = (DateTime)Reader["BirthDayDateM"];
                 else obj.BirthDayDateM = null;
-                if (Reader["DateM_1"] != DBNull.Value) obj.DateM1 = (DateTime)Reader["DateM1"];
+                if (Reader["DateM_1"] != DBNull.Value) obj.DateM1 = (DateTime)Reader["DateM_1"];
                 else obj.DateM1 = null;
-                if (Reader["DateM_2"] != DBNull.Value) obj.DateM2 = (DateTime)Reader["DateM2"];
+                if (Reader["DateM_2"] != DBNull.Value) obj.DateM2 = (DateTime)Reader["DateM_2"];
                 else obj.DateM2 = null;
-                if (Reader["DateM_3"] != DBNull.Value) obj.DateM3 = (DateTime)Reader["DateM3"];
+                if (Reader["DateM_3"] != DBNull.Value) obj.DateM3 = (DateTime)Reader["DateM_3"];
                 else obj.DateM3 = null;
-                if (Reader["DateM_4"] != DBNull.Value) obj.DateM4 = (DateTime)Reader["DateM4"];
+                if (Reader["DateM_4"] != DBNull.Value) obj.DateM4 = (DateTime)Reader["DateM_4"];
                 else obj.DateM4 = null;
             }
             catch (Exception ex) { WebErrorLog.ErrorLogInstance.StartLog(ex); obj = null; }
@@ -531,13 +531,13 @@ namespace PayamakDAL.Business
 
                 if (Reader["BirthDayDateM"] != DBNull.Value) obj.BirthDayDateM = (DateTime)Reader["BirthDayDateM"];
                 else obj.BirthDayDateM = null;
-                if (Reader["DateM_1"] != DBNull.Value) obj.DateM1 = (DateTime)Reader["DateM1"];
+                if (Reader["DateM_1"] != DBNull.Value) obj.DateM1 = (DateTime)Reader["DateM_1"];
                 else obj.DateM1 = null;
-                if (Reader["DateM_2"] != DBNull.Value) obj.DateM2 = (DateTime)Reader["DateM2"];
+                if (Reader["DateM_2"] != DBNull.Value) obj.DateM2 = (DateTime)Reader["DateM_2"];
                 else obj.DateM2 = null;
-                if (Reader["DateM_3"] != DBNull.Value) obj.DateM3 = (DateTime)Reader["DateM3"];
+                if (Reader["DateM_3"] != DBNull.Value) obj.DateM3 = (DateTime)Reader["DateM_3"];
                 else obj.DateM3 = null;
-                if (Reader["DateM_4"] != DBNull.Value) obj.DateM4 = (DateTime)Reader["DateM4"];
+                if (Reader["DateM_4"] != DBNull.Value) obj.DateM4 = (DateTime)Reader["DateM_4"];
                 else obj.DateM4 = null;
                 return obj;
             }
@@ -651,12 +651,14 @@ namespace PayamakDAL.Business
         {
             try
             {
-                SqlConnection cn = new SqlConnection(ClsConnection.ConnectionString);
+                using (SqlConnection cn = new SqlConnection(ClsConnection.ConnectionString))
+                {
                 SqlCommand cmd = new SqlCommand("select count(*) from PhoneBook where ST='True' and GroupID=@GroupID", cn);
                 cmd.Parameters.AddWithValue("@GroupID", groupId);
                 await cn.OpenAsync(new CancellationTokenSource(60000).Token);
                 int count = (int)cmd.ExecuteScalar();
                 return count;
+                }
             }
             catch (Exception ex) { WebErrorLog.ErrorLogInstance.StartLog(ex); return 0; }
         }
@@ -675,7 +677,8 @@ namespace PayamakDAL.Business
                 {
                     return 0;
                 }
-                SqlConnection cn = new SqlConnection(ClsConnection.ConnectionString);
+                using (SqlConnection cn = new SqlConnection(ClsConnection.ConnectionString))
+                {
                 SqlCommand cmd = new SqlCommand("sp_PhoneBook_SelectRowByMobile", cn)
                 { CommandType = CommandType.StoredProcedure };
                 cmd.Parameters.AddWithValue("@Number", num ?? "");
@@ -685,6 +688,7 @@ namespace PayamakDAL.Business
                 // way as a missing input.
                 if (result != null) return (int)result;
                 return 0;
+                }
             }
             catch (Exception ex) { WebErrorLog.ErrorLogInstance.StartLog(ex); return 0; }
         }
