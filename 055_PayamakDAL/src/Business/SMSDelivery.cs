@@ -187,7 +187,7 @@ namespace PayamakDAL.Business
         {
             try
             {
-                _SMSSent dt = new _SMSSent();
+                _DeliveryReport dt = new _DeliveryReport();
                 dt.DeleteRow(Id);
                 return true;
             }
