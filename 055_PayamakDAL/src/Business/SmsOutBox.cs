@@ -280,6 +280,7 @@ namespace PayamakDAL.Business
                     // Non-digit characters are removed with ";" kept, so a semicolon is what marks
                     // the input as a list of recipients rather than a single number.
                     Number = Text.RemoveNoNumbers(Text.FixString(Number), ";");
+                    Number = Number.TrimEnd(';');
 
                     // With more than one recipient, one row is inserted per valid number and ID
                     // stays 0, because no single row represents this object.
