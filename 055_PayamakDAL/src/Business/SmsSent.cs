@@ -294,7 +294,7 @@ namespace PayamakDAL.Business
         /// <summary>
         /// Runs the text query built by SqlQuery. Every parameter is always added even when its
         /// filter is absent, because SQL Server ignores unused parameters. A null date is passed as
-        /// null; the date filter is only emitted when both dates are set.
+        /// DBNull; the date filter is only emitted when both dates are set.
         /// </summary>
         public static async Task<List<SmsSent>> GetAllAsync(string connectionString, string number, DeliveryStatus deliverySt, string message, string senderNumber, DateTime? date1, DateTime? date2)
         {
@@ -309,12 +309,12 @@ namespace PayamakDAL.Business
                     var token = new CancellationTokenSource(60000);
                     await cn.OpenAsync(token.Token);
                     SqlCommand cmd = new SqlCommand(SqlQuery(number, deliverySt, message, senderNumber, date1, date2), cn) { CommandType = CommandType.Text };
-                    cmd.Parameters.AddWithValue("@Date1", date1);
-                    cmd.Parameters.AddWithValue("@Date2", date2);
+                    cmd.Parameters.AddWithValue("@Date1", (object)date1 ?? DBNull.Value);
+                    cmd.Parameters.AddWithValue("@Date2", (object)date2 ?? DBNull.Value);
                     cmd.Parameters.AddWithValue("@DeliveryST", (short)deliverySt);
                     cmd.Parameters.AddWithValue("@Message", message);
                     cmd.Parameters.AddWithValue("@Number", number);
-                    cmd.Parameters.AddWithValue("@RStr2", senderNumber);
+                    cmd.Parameters.AddWithValue("@RStr2", (object)senderNumber ?? DBNull.Value);
                     SqlDataReader dr = await cmd.ExecuteReaderAsync();
 
                     res = new List<SmsSent>();
