@@ -126,13 +126,17 @@ namespace PayamakDAL
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
             {
-                // A failing string is still written to the registry below; only the cached value
-                // is left unchanged.
+                // A failing string is neither cached nor written to the registry; the failure is
+                // returned to the caller.
                 var isconn = await TestConnecttionStringAsync(sqlConnection);
-                if (isconn)
-                    _connectionString = sqlConnection;
-                // The upgrade runs against the cached string, which is the new one only when the
-                // test passed.
+                if (!isconn)
+                {
+                    ret.AddReturnedValue(new ArgumentException("The connection string could not be verified."), "");
+                    return ret;
+                }
+                _connectionString = sqlConnection;
+                // The upgrade runs against the cached string, which is the new one once the
+                // test has passed.
                 ret.AddReturnedValue(await CLSBazsazi.BazsaziAsync(contextGuid, true), ReturnedState.Success);
                 Registry.SetValue(@"HKEY_CURRENT_USER\Software\Telvebex\Payamak", "SQLCN", sqlConnection);
                 ret.AddReturnedValue(await CLSBazsazi.BazsaziAsync(contextGuid, true), ReturnedState.Success);
