@@ -50,13 +50,14 @@ namespace PayamakDAL
 			var ReturnValue = new ReturnedSaveFuncInfo();
             try
             {
-                new ApplicationSetting(key).Save(value);
+                // Save takes the setting's name; the value goes in Val.
+                if (!new ApplicationSetting(key) { Val = value }.Save(key))
+                    ReturnValue.AddError("The setting was not saved.", key);
             }
             catch (Exception ex)
             {
-                // Failures are only logged, so callers receive an empty result even when the save
-                // failed.
                 Log.Error(ex, "");
+                ReturnValue.AddReturnedValue(ex);
             }
             return ReturnValue;
         }
