@@ -146,8 +146,7 @@ namespace PayamakSettings.DalnenorSettings
                     cn.Open();
                     cmd.ExecuteNonQuery();
                     cn.Close();
-                    DSSet ds1 = new DSSet();
-                    ds1.SMS_ApplicationSetting.Clear();
+                    ds.SMS_ApplicationSetting.Clear();
                     return true;
                 }
                 return false;
