@@ -19,6 +19,7 @@ namespace PayamakWeb
             try
             {
                 int i = 0;
+                Thread sendNextThread = null;
                 while (true)
                 {
                     for (int j = 0; j < 100; j++)
@@ -28,9 +29,10 @@ namespace PayamakWeb
                         Application.DoEvents(); Thread.Sleep(200); Application.DoEvents();
                     }
                     i++;
-                    // Each pass runs on its own thread and is never joined, so a pass slower than
-                    // 20 seconds overlaps the next one and both read the same queue.
-                    Thread sendNextThread = new Thread(new ThreadStart(SendNext));
+                    // Each pass runs on its own thread; a new pass starts only once the previous one
+                    // has finished, so two passes never read the same queue at once.
+                    if (sendNextThread != null && sendNextThread.IsAlive) { continue; }
+                    sendNextThread = new Thread(new ThreadStart(SendNext));
                     sendNextThread.Start();
                 }
             }
