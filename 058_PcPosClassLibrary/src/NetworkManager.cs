@@ -134,6 +134,7 @@ namespace PcPosClassLibrary
                     DataRecieved = DataRecieved1;
                     client = new TcpClient();
                     client.Connect(posIp, posPort);
+                    lanHasError = false;
                     needToClose = true;
                 }
                 else
@@ -151,6 +152,7 @@ namespace PcPosClassLibrary
             try
             {
                 Control.CheckForIllegalCrossThreadCalls = false;
+                isLan = false;
                 if (sp == null || !sp.IsOpen)
                 {
                     sp = new SerialPort(portName);
@@ -287,6 +289,10 @@ namespace PcPosClassLibrary
                 do
                 {
                     int count = ns.Read(chunk, 0, Math.Min(chunk.Length, frameLen - totalReadDataCount));
+                    if (count == 0)
+                    {
+                        throw new IOException("Connection closed by the remote host.");
+                    }
                     frame.Write(chunk, 0, count);
                     totalReadDataCount += count;
                     TimeSpan TS3 = DateTime.Now - T1;
@@ -310,7 +316,7 @@ namespace PcPosClassLibrary
                 byte[] charArray = null;
 
                 int totalReadDataCount = 0;
-                NetworkStream ns = client.GetStream();
+                NetworkStream ns = null;
 
                 if (client.Connected)
                 {
@@ -319,6 +325,7 @@ namespace PcPosClassLibrary
                     try
                     {
                         DateTime T1 = DateTime.Now;
+                        ns = client.GetStream();
                         ns.ReadTimeout = 5 * 60 * 1000;
 
                         do
@@ -326,7 +333,13 @@ namespace PcPosClassLibrary
                             try
                             {
 
-                                totalReadDataCount += ns.Read(header, 0, 16 - totalReadDataCount);
+                                int readCount = ns.Read(header, 0, 16 - totalReadDataCount);
+                                if (readCount == 0)
+                                {
+                                    isConnectionClosed = true;
+                                    break;
+                                }
+                                totalReadDataCount += readCount;
 
                                 TimeSpan TS = DateTime.Now - T1;
                                 double ts = TS.TotalSeconds;
@@ -446,7 +459,7 @@ namespace PcPosClassLibrary
                 RecievedData[] rdInq;
                 byte[] charArray = null;
                 int totalReadDataCount = 0;
-                NetworkStream ns = client.GetStream();
+                NetworkStream ns = null;
 
                 if (client.Connected)
                 {
@@ -455,12 +468,19 @@ namespace PcPosClassLibrary
                     try
                     {
                         DateTime T1 = DateTime.Now;
+                        ns = client.GetStream();
                         ns.ReadTimeout = 5 * 60 * 1000;
                         do
                         {
                             try
                             {
-                                totalReadDataCount += ns.Read(header, 0, 16 - totalReadDataCount);
+                                int readCount = ns.Read(header, 0, 16 - totalReadDataCount);
+                                if (readCount == 0)
+                                {
+                                    isConnectionClosed = true;
+                                    break;
+                                }
+                                totalReadDataCount += readCount;
                                 TimeSpan TS = DateTime.Now - T1;
                                 double ts = TS.TotalSeconds;
                                 if (ts > 300)
