@@ -159,11 +159,11 @@ namespace ScaleService.BackgroundServices
                         {
                             logger.Debug("Adding radin connection. ip: " + scale.IpSerialPortName);
                             IPAddress.TryParse(scale.IpSerialPortName, out var address);
-                            DummyScaleConnection connectionium = DummyScaleConnection.Initialize(messageAggregator, address, settings, logger, ConnectionType.RadinSerialScale);
+                            DummyScaleConnection connectionium = DummyScaleConnection.Initialize(messageAggregator, address ?? IPAddress.None, settings, logger, ConnectionType.RadinSerialScale);
 
                             MicroScaleInfo microScaleInfo = new MicroScaleInfo
                             {
-                                Ip = address.ToString(),
+                                Ip = address?.ToString() ?? scale.IpSerialPortName,
                                 Port = scale.IpPortSerialSpeed,
                                 Id = scale.Id,
                                 Type = ConnectionType.RadinSerialScale,
