@@ -39,8 +39,8 @@ public class CalbevanCommandProvider : BaseCommandProvider, ICalbevanCommandProv
 
     private Task _packetParser_MessageForUser(object sender, ShowMessageEventArgs e)
     {
-        // The title is passed for both title and message arguments.
-        return this.receiver.ShowMessageForUser(e.Level, e.Title, e.Title);
+        // The title and message are passed through to the receiver.
+        return this.receiver.ShowMessageForUser(e.Level, e.Title, e.Message);
     }
 
     public bool IsDisposed => _isDisposed || base.IsDisposed;
