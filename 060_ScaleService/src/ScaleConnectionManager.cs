@@ -293,10 +293,11 @@ namespace ScaleService
                     providers.Add(item.Key,
                         new Radin_Label_Printer_CommandProvider(item.Value, conStrV1.value, messageAggregator, item.Key, logger, _connectionSring));
                     break;
-                // Unsupported types throw after the connection was stored and its old provider
-                // disposed.
+                // Unsupported types drop the stored connection and throw; the old provider is
+                // already disposed.
                 case ConnectionType.KarimInHighBalance:
                 default:
+                    connections.Remove(item.Key);
                     throw new NotSupportedException();
             }
             try
