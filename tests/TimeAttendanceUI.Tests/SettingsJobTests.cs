@@ -400,6 +400,29 @@ namespace TimeAttendanceUI.Tests
             Assert.True(Find<Control>(frm, "TxtsSmsManageKH").Enabled);
         }
 
+        /// <summary>A department's automatic acceptance is shown and saved from its own box, apart from the entry SMS.</summary>
+        [Fact]
+        public void ADepartmentKeepsItsAutomaticAcceptanceApartFromItsEntrySms()
+        {
+            var department = new EntityCache.Business.Attendance.AttDepartmentBusiness(Ctx)
+            {
+                Name = "انبار",
+                MetaData = new PacketParser.Entities.MetaData.Attendance.AttDepartmentMetaData
+                {
+                    AdminSetting = new PacketParser.BusinessLayer.Models.Attendance.AttDepartmentAdminSetting { AcceptAutomate = true },
+                    AdminSms = new PacketParser.BusinessLayer.Models.Attendance.AttDepartmentAdminSms { SendTaradodSmsMaxMinutes = 10, SendVorodManage = false }
+                }
+            };
+            using var frm = new TimeAttendanceUI.Departments.frmDepartment(Ctx, department);
+            frm.Show();
+            Pump(() => Find<Control>(frm, "TxtName").Text == "انبار");
+            Assert.True(Find<DevComponents.DotNetBar.Controls.CheckBoxX>(frm, "ChbAutomateAccept").Checked);
+
+            Answering(() => Find<Button>(frm, "BtnAccept").PerformClick());
+            Assert.True(department.MetaData.AdminSetting.AcceptAutomate);
+            Assert.False(department.MetaData.AdminSms.SendVorodManage);
+        }
+
         /// <summary>The special management's Sybenix button opens the Sybenix terminals' check window.</summary>
         [Fact]
         public void TheSpecialManagementsSybenixButtonOpensTheTerminalCheckWindow()
