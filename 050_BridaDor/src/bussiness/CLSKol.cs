@@ -54,10 +54,10 @@ namespace BridaDor.bussiness
                 {
                     ret = new WebKol();
                     // A non-empty SerializedData snapshot whose Name is set wins over every
-                    // column. Because the snapshot is written without GardeshHesab, an account
-                    // returned this way never gets GardeshHesab, even when loadGardeshHesab is
-                    // true. The column values are read only when the snapshot is missing, empty,
-                    // fails to give an object, or has no Name.
+                    // column but GardeshHesab. The snapshot is written without GardeshHesab, so it
+                    // is read from its own column when loadGardeshHesab is true. The column values
+                    // are read only when the snapshot is missing, empty, fails to give an object,
+                    // or has no Name.
                     if (dr["SerializedData"] != DBNull.Value && !string.IsNullOrEmpty( dr["SerializedData"].ToString()))
                     {
                         var temp = Serializable<WebKol>.FromString(dr["SerializedData"].ToString());
@@ -65,6 +65,7 @@ namespace BridaDor.bussiness
                         {
                             if (!string.IsNullOrEmpty(temp.Name))
                             {
+                                if (loadGardeshHesab && dr["GardeshHesab"] != DBNull.Value) temp.GardeshHesab = (byte[])dr["GardeshHesab"];
                                 return temp;
                             }
                         }
