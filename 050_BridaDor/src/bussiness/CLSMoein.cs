@@ -243,6 +243,7 @@ namespace BridaDor.bussiness
 	            // on each other while saves of different records run side by side.
 	            var semaphore = await _databaseSemaphore.GetSemaphoreAsync(item.Guid.ToString());
 				var ret = new SaveResponse();
+				var released = false;
 				
 				try
 				{
@@ -331,12 +332,13 @@ namespace BridaDor.bussiness
 					// reach the retry path.
 					if (tryCount > 0)
 					{ 
+						semaphore.Release();
+						released = true;
 						await Task.Delay(1000);
 						// Each failure waits one second and calls this method again with one less
 						// try. With the default of 10, a record can be attempted 11 times, about
-						// 10 seconds of waiting, before the failure is logged. The retry takes its
-						// own semaphore for the same Guid while this call still holds one, and
-						// this one is released only when the retry returns.
+						// 10 seconds of waiting, before the failure is logged. This call hands
+						// back the Guid's semaphore before the retry takes it again.
 						return await SaveAsync(cn, item, Depid, hashid, source, token, (short)(tryCount - 1));
 					}
 					// Once the retries run out the failure is reported in the response rather than
@@ -351,7 +353,7 @@ namespace BridaDor.bussiness
 		    }
 	            finally
 	            {
-					semaphore.Release();
+					if (!released) semaphore.Release();
 				}
 				return ret;
 		    }
