@@ -112,9 +112,10 @@ namespace BridaDor.bussiness
 
                 var semaphoreLock = await Locks.LocksInstance.GetSemaphoreAsync(item.Guid.ToString());
                 // Saves for the same Guid are serialized through a per-Guid semaphore; different
-                // Guids run concurrently. The semaphore is released in finally, so the retry below
-                // runs after re-entry rather than while holding it.
+                // Guids run concurrently. The retry below releases it before it runs, and finally
+                // releases it on every other path.
                 await semaphoreLock.WaitAsync();
+                var released = false;
 
                 try
                 {
@@ -169,14 +170,13 @@ namespace BridaDor.bussiness
                 {
                     if (tryCount > 0)
                     {
+                        semaphoreLock.Release();
+                        released = true;
                         await Task.Delay(1000);
                         // Each failure waits one second and recurses with one fewer try, so the
                         // default of 10 gives up to 11 attempts and about 10 seconds of delay
                         // before giving up. The recursive call takes the same Guid semaphore
-                        // again, which works only because the outer finally has not yet released
-                        // it if the semaphore allows re-entry; with a count of one, this await
-                        // blocks until the outer call's finally, which runs only after this
-                        // returns.
+                        // again, which this call has released above.
                         return await SaveAsync(item, cn, DepId, source, --tryCount);
                     }
                     else
@@ -197,7 +197,7 @@ namespace BridaDor.bussiness
                 }
                 finally
                 {
-                    semaphoreLock.Release();
+                    if (!released) semaphoreLock.Release();
                 }
             }
         }
