@@ -168,10 +168,11 @@ namespace BridaDor.bussiness
 			using (JaegerMonitor monitor=new JaegerMonitor())
 			{
 				// The lock is keyed by the order Guid, so two saves of the same order run one
-				// after the other while saves of different orders run in parallel. It is always
-				// released in the finally below, including on the early returns and the retry
-				// path.
+				// after the other while saves of different orders run in parallel. The retry
+				// path releases it before retrying; the finally below releases it on every other
+				// path, including the early returns.
 				SemaphoreSlim semaphore = await Locks.LocksInstance.GetSemaphoreAsync(item.Guid.ToString());
+				var released = false;
 				try
 				{
 					try
@@ -303,10 +304,12 @@ namespace BridaDor.bussiness
 						// On any failure the whole save is retried up to tryCount more times after
 						// a random pause of 200 to 4999 ms. The default of 10 allows at most 11
 						// attempts. The random pause spreads out callers that collided on the same
-						// rows. The retry runs while this call still holds the order lock, and the
-						// lock is taken again inside the recursive call.
+						// rows. This call releases the order lock before the retry, which takes
+						// it again inside the recursive call.
 						if (tryCount > 0)
 						{
+							semaphore.Release();
+							released = true;
 							await Task.Delay(new Random().Next(200, 5000));
 							return await SaveAsync(context, depId, hashId, userDptId, userAccGuid, source, item, DeleteTempOrder, --tryCount);
 						}
@@ -321,7 +324,7 @@ namespace BridaDor.bussiness
 				}
 				finally
 				{
-					semaphore.Release();
+					if (!released) semaphore.Release();
 				}
 				return ret;
 			}
