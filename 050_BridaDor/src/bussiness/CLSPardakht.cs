@@ -161,6 +161,8 @@ namespace BridaDor.bussiness
                 }
 
                 line = 20;
+                if (item == null)
+                    item = new WebPardakht();
 
                 object tmp = null;
                 item.Id = (int)dr["ID"];
