@@ -492,7 +492,7 @@ namespace BridaDor.bussiness
 						cmd.Parameters.AddWithValue("@IsHaveTicketting", (object) item.IsHaveTicketting);
 						cmd.Parameters.AddWithValue("@SyncsKolMoeinTafsil", item.SyncsKolMoeinTafsil);
 						if (item.ListMetaData?.Any()??false)
-							cmd.Parameters.AddWithValue("ListMetaData]", item.ListMetaData.ToString());
+							cmd.Parameters.AddWithValue("@ListMetaData", PacketParser.Json.ToStringJson(item.ListMetaData));
 						cn.Open();
 						if (item.Id > 0)
 						{
