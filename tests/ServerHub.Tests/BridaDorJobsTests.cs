@@ -68,5 +68,15 @@ namespace ServerHub.Tests
             var punch = new PacketParser.Entities.Attendance.WebAttLogOnPerson { Guid = Guid.NewGuid(), PersonNo = 12, DeviceId = 3, DateTimeLogM = DateTime.Now };
             Assert.True((await punches.SaveAsync("ctx", punch, default)).HasError);
         }
+
+        [Fact]
+        public void TimeFormatErrorIsReportedOnlyWhenItsMessageNamesTheMarkedVersion()
+        {
+            var error = new CLSErrorLogSum { Source = ENSource.Accounting, Version = "6.4.8", ClassName = "Utilities", FuncName = "GetTimeFormat",
+                ExceptionMessage = "مقداری که باعث شده خطا ایجاد شود: 1403/13/01 V:6.4.8" };
+            Assert.True(error.CanSend2Telegram());
+            error.ExceptionMessage = "مقداری که باعث شده خطا ایجاد شود: 1403/13/01";
+            Assert.False(error.CanSend2Telegram());
+        }
     }
 }
