@@ -78,5 +78,13 @@ namespace ServerHub.Tests
             error.ExceptionMessage = "مقداری که باعث شده خطا ایجاد شود: 1403/13/01";
             Assert.False(error.CanSend2Telegram());
         }
+
+        [Fact]
+        public void HyperLinkSaveFailureReachesTheCaller()
+        {
+            // The save handler answers each entry by whether this call throws; with no database it must not report success.
+            Server.Core.IDalHyperLink links = CLSHyperLink.HyperLinkInstance;
+            Assert.Throws<InvalidOperationException>(() => links.Save(1, new[] { new WebHyperLink { Title = "Home", Url = "/" } }));
+        }
     }
 }
