@@ -70,7 +70,7 @@ namespace BridaDor.bussiness
                 dlv.Guid = (Guid)dr["GUID"];
                 dlv.ShortMessage = dr["ShortMessage"].ToString();
                 dlv.Message = dr["Message"].ToString();
-                dlv.DeliveryDate = (DateTime)dr["DeliveryDate"];
+                dlv.DeliveryDate = dr["DeliveryDate"] == DBNull.Value ? (DateTime?)null : (DateTime)dr["DeliveryDate"];
                 dlv.DeliveryId = (int)dr["DeliveryId"];
                 dlv.DeliveryStatus = (bool)dr["DeliveryStatus"];
 
