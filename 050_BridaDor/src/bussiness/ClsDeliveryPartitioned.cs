@@ -67,6 +67,7 @@ namespace BridaDor.bussiness
                     }
                 }
 
+                deliver.Guid = (Guid)dr["GUID"];
                 deliver.ShortMessage = dr["ShortMessage"].ToString();
                 deliver.Message = dr["Message"].ToString();
                 // A DBNull DeliveryDate is read as null.
