@@ -74,7 +74,7 @@ namespace BridaDor.bussiness
                 cmd.Parameters.AddWithValue("IDSanad", IdSanad);
                 cmd.Parameters.AddWithValue("IDSandogh", item.IdSandogh);
                 cmd.Parameters.AddWithValue("Price", item.Price);
-                cmd.Parameters.AddWithValue("DESCRIPTION", item.Description);
+                cmd.Parameters.AddWithValue("DESCRIPTION", item.Description ?? "");
                 cmd.Parameters.AddWithValue("DateM", item.DateM);
                 // Both a DateM and a DateSH value are saved, while LoadData reads back only DateM.
                 cmd.Parameters.AddWithValue("DateSH", item.DateSh);
