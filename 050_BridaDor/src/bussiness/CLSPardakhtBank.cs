@@ -66,9 +66,9 @@ namespace BridaDor.bussiness
                     cmditem.Parameters.AddWithValue("Price", item.Price);
                     cmditem.Parameters.AddWithValue("DateM", item.DateM);
                     cmditem.Parameters.AddWithValue("DateSH", item.DateSh);
-                    cmditem.Parameters.AddWithValue("Number", item.Number);
+                    cmditem.Parameters.AddWithValue("Number", item.Number ?? "");
                     cmditem.Parameters.AddWithValue("DepID", DepId);
-                    cmditem.Parameters.AddWithValue("Desc", item.Description);
+                    cmditem.Parameters.AddWithValue("Desc", item.Description ?? "");
 
                     cmditem.ExecuteNonQuery();
                     return true;
