@@ -66,7 +66,7 @@ namespace BridaDor.bussiness
                     cmditem.CommandType = CommandType.StoredProcedure;
                     cmditem.Parameters.AddWithValue("IdSanad", IdSanad);
                     cmditem.Parameters.AddWithValue("IDCheck", item.IdCheck);
-                    cmditem.Parameters.AddWithValue("DESCRIPTION", item.Description);
+                    cmditem.Parameters.AddWithValue("DESCRIPTION", item.Description ?? "");
 
                     cmditem.ExecuteNonQuery();
                     return true;
