@@ -63,5 +63,18 @@ namespace ServerHub.Tests
             Assert.False(saved[0].SaveResultStatus);
             Assert.True((await ClsProducts.ProductsInstance.DeleteAsync(1)).HasError);
         }
+
+        [Fact]
+        public async Task WritesThatCannotReachTheDatabaseReportTheirFailure()
+        {
+            // No database here: the last failure of a save or delete comes back in its result, or is thrown, never as success.
+            var connection = new ConnectionData { DepId = 1 };
+            Server.Core.IDalDelivery delivery = ClsDelivery.DeliveryInstance;
+            Server.Core.IDalDeliveryPartitioned partitioned = ClsDeliveryPartitioned.DeliveryInstance;
+            Assert.True((await delivery.RemoveAsync(connection, Guid.NewGuid(), 0)).HasError);
+            Assert.True((await partitioned.RemoveAsync(connection, Guid.NewGuid(), default, 0)).HasError);
+            Server.Core.IDalDesc desc = ClsDesc.DescInstance;
+            await Assert.ThrowsAnyAsync<Exception>(() => desc.SaveAsync(1, 7, new[] { new WebDesc { Description = "note" } }, ENSource.Accounting, default));
+        }
     }
 }
