@@ -76,5 +76,14 @@ namespace ServerHub.Tests
             Server.Core.IDalDesc desc = ClsDesc.DescInstance;
             await Assert.ThrowsAnyAsync<Exception>(() => desc.SaveAsync(1, 7, new[] { new WebDesc { Description = "note" } }, ENSource.Accounting, default));
         }
+
+        [Fact]
+        public async Task ReportTemplateSaveRetriesAndEndsWithItsFailure()
+        {
+            // The retry takes the template's lock again: it ends with a failed response instead of waiting on itself.
+            var save = new BridaDor.bussiness.Report.CLSReportGenerator().SaveAsync(new WebReportGenerator { Title = "sales" }, ENSource.Accounting, default, 1);
+            Assert.Same(save, await Task.WhenAny(save, Task.Delay(15000)));
+            Assert.False((await save).SaveResultStatus);
+        }
     }
 }
