@@ -249,7 +249,7 @@ namespace Server.Core.Connection
                         }
                     }
 
-                    Hash2Connection.TryRemove(connection.HashId, out var res);
+                    Hash2Connection.TryRemove(new KeyValuePair<long, ClsConnectionData>(connection.HashId, connection));
 
                     if (Initializer.Dal.ServerLog != null)
                     {
