@@ -231,7 +231,7 @@ namespace ServerHub.Connection
                         source2Connection.TryAdd(connection.Source, sourceCnList);
                 }
 
-                Hash2Connection.TryRemove(connection.HashId, out var temp);
+                Hash2Connection.TryRemove(new KeyValuePair<long, ClsConnectionData>(connection.HashId, connection));
                 Task.Run(() =>
                     Initializer.Dal.ServerLog.InsertLogAsync(connection?.Ip ?? "", 0, 1,
                         $"**UnHandleConnection**_connection //HasdhId:{connection?.HashId}//DepId:{connection?.DepId}//DepName:{connection?.DepName}//User:{connection?.Username}",
