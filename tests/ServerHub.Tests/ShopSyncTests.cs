@@ -76,6 +76,36 @@ namespace ServerHub.Tests
         }
 
         [Fact]
+        public async Task ChangedGroupSlugIsSentAndAClashInTheShopGetsANumber()
+        {
+            // The test plays the shop on loopback: the category slug "new-group" is taken, any other is free.
+            var port = FreePort();
+            using var shop = new HttpListener();
+            shop.Prefixes.Add($"http://127.0.0.1:{port}/");
+            shop.Start();
+            _ = Task.Run(async () =>
+            {
+                while (shop.IsListening)
+                {
+                    var ctx = await shop.GetContextAsync();
+                    var taken = ctx.Request.Url.AbsolutePath.EndsWith("/products/categories") && ctx.Request.QueryString["slug"] == "new-group";
+                    await ctx.Response.OutputStream.WriteAsync(Encoding.UTF8.GetBytes(taken ? "[{\"id\":3,\"slug\":\"new-group\"}]" : "[]"));
+                    ctx.Response.Close();
+                }
+            });
+            var link = Link(port, depId: 13, hashId: 4545);
+            var group = new WebPrdGroup { Guid = Guid.NewGuid(), Name = "Group", Slug = "new-group" };
+            var process = new SharedWpApi.ChangeProcess.WooSyncProductGroupProcess(link, group, 0, 0, new WooSyncProductGroupSettings());
+
+            var category = new WooCommerceNET.WooCommerce.v3.ProductCategory { id = 9, name = "Group", slug = "old-group" };
+            var processed = await process.ProcessAsync(new StringBuilder(), category, null, null, default);
+
+            Assert.False(processed.HasError);
+            Assert.Equal("new-group-1", processed.value.slug);
+            link.Dispose();
+        }
+
+        [Fact]
         public async Task CustomerImportFromAnUnreachableShopReportsTheShopsErrorAndGoesNoFurther()
         {
             // The pending activation of a shop customer (WooPendingRequests.ImportCustomerFromWordPress): the shop's
