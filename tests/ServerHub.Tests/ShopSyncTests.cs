@@ -106,6 +106,33 @@ namespace ServerHub.Tests
         }
 
         [Fact]
+        public async Task VariationListTheShopRefusesOnEveryTryIsReportedAsAnError()
+        {
+            // The test plays the shop on loopback: it answers every request with its "invalid id" error.
+            var port = FreePort();
+            using var shop = new HttpListener();
+            shop.Prefixes.Add($"http://127.0.0.1:{port}/");
+            shop.Start();
+            _ = Task.Run(async () =>
+            {
+                while (shop.IsListening)
+                {
+                    var ctx = await shop.GetContextAsync();
+                    ctx.Response.StatusCode = 404;
+                    await ctx.Response.OutputStream.WriteAsync(Encoding.UTF8.GetBytes("{\"code\":\"woocommerce_rest_product_invalid_id\",\"message\":\"Invalid ID.\",\"data\":{\"status\":404}}"));
+                    ctx.Response.Close();
+                }
+            });
+            var link = Link(port, depId: 14, hashId: 4646);
+
+            var variations = await link.Instance().Product_Variations_GetAll(link, 31, default);
+
+            Assert.True(variations.HasError);
+            Assert.Null(variations.value);
+            link.Dispose();
+        }
+
+        [Fact]
         public async Task CustomerImportFromAnUnreachableShopReportsTheShopsErrorAndGoesNoFurther()
         {
             // The pending activation of a shop customer (WooPendingRequests.ImportCustomerFromWordPress): the shop's
