@@ -66,7 +66,7 @@ namespace PayamakDAL.DAL
         }
         /// <summary>
         /// Maps one reader row to a PhonBookGroup. The direct casts need the exact column types: ID
-        /// smallint, ST bit, ParentID int, SubGroups smallint, SubPhooneBooks int.
+        /// smallint, ST bit, ParentID int, Level smallint, SubGroups smallint, SubPhooneBooks int.
         /// </summary>
         private static PhonBookGroup LoadData(DbDataReader dr)
         {
@@ -83,7 +83,7 @@ namespace PayamakDAL.DAL
                 // keeps its default ParentID.
                 if ((bool)dr["IsParentIDNull"] == false)
                     o.ParentID = (int)dr["ParentID"];
-                o.Level = o.Level;
+                o.Level = (short)dr["Level"];
                 // Subgroup and Subphonbook hold the per-group counts of child groups and contacts
                 // that sp_PhoneBook_Group_SelectAll returns.
                 o.Subgroup = (short)dr["SubGroups"];
