@@ -218,7 +218,7 @@ namespace PayamakDalCore.Business
                         // SqlQuery calls Trim on them.
                         cmd.Parameters.AddWithValue("@Message", message);
                         cmd.Parameters.AddWithValue("@Number", number);
-                        cmd.Parameters.AddWithValue("@RStr2", senderNumber);
+                        cmd.Parameters.AddWithValue("@RStr2", (object)senderNumber ?? DBNull.Value);
                         using (SqlDataReader dr = await cmd.ExecuteReaderAsync(token))
                         {
                             List<PacketParser.Payamak.Entities.BaseSmsSent> res = new List<PacketParser.Payamak.Entities.BaseSmsSent>();
