@@ -62,6 +62,23 @@ namespace PayamakUi.Tests
         }
     }
 
+    public class PhoneBookListTests
+    {
+        [Fact]
+        public void Numbers_pasted_with_the_country_code_are_counted_by_their_operator()
+        {
+            using (var frm = new PayamakUi.Forms.FRMPhoneBook.FRMPhoneBook_AddList(""))
+            {
+                frm.Controls.Find("TXTMob", true).Single().Text = "989121234567\r\n989351234567\r\n981234567890";
+                Assert.Equal(3, frm.Number_Total);
+                Assert.Equal(2, frm.Number_Currect);
+                Assert.Equal(1, frm.Number_InCorrect);
+                Assert.Equal(1, frm.Number_HamraheAval);
+                Assert.Equal(1, frm.Number_IranCell);
+            }
+        }
+    }
+
     public class MainWindowTests
     {
         /// <summary>Runs the window messages until the condition holds or ten seconds pass.</summary>
