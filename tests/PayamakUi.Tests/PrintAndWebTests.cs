@@ -72,5 +72,18 @@ namespace PayamakUi.Tests
                 listener.Stop();
             }
         }
+
+        [Fact]
+        public void A_send_the_provider_does_not_answer_returns_minus_one()
+        {
+            // A loopback port that was just freed: nothing answers there, so the provider's call fails.
+            var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var sms = new SMSWeb.SMS("user", "pass", "30001234", "Provider.IR");
+            sms.Galtemex.Url = $"http://127.0.0.1:{port}/galtemex";
+            Assert.Equal(-1, sms.Send("hello", "09121234567", PacketParser.Entities.SendType.StaticText, PacketParser.Entities.Mode.SaveInPhone));
+        }
     }
 }
