@@ -23,8 +23,8 @@ namespace TimeAttendance.ValidatorAttribute.DALNENORGharardad
         /// <summary>
         /// Checks the starting number against the next stored contract number, then the open
         /// contracts' end dates, then the new period's length. Date problems are errors, the
-        /// numbering problem a warning. Any exception is logged and returns whatever has been
-        /// collected so far.
+        /// numbering problem a warning. Any exception is logged and returned as an error together
+        /// with whatever has been collected so far.
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> ValidateAsync(CancellationToken token = default)
         {
@@ -65,6 +65,7 @@ namespace TimeAttendance.ValidatorAttribute.DALNENORGharardad
             catch (Exception exception)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(exception);
+                errorsInfo.AddReturnedValue(ReturnedState.Error, exception.Message);
             }
             
             return errorsInfo;
