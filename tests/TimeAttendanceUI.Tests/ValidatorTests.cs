@@ -21,6 +21,7 @@ using TimeAttendanceDAL.Dal.DALNENORSanad;
 using TimeAttendanceDAL.Dal.DALNENORShift;
 using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Dal.Taradod;
+using TimeAttendanceDAL.View.Gharardad;
 using Xunit;
 using InsuranceRow = TimeAttendanceDAL.View.Salary.Insurance;
 
@@ -192,6 +193,19 @@ namespace TimeAttendanceUI.Tests
             const string msg = "وارد کردن شماره فیش الزامی است.";
             Refuses(new PayRollValidator(NoContext, new Fish(NoContext) { FishNo = 0 }).ValidateAsync(CancellationToken.None).Result, msg);
             Takes(new PayRollValidator(NoContext, new Fish(NoContext) { FishNo = 12 }).ValidateAsync(CancellationToken.None).Result, msg);
+        }
+
+        [Fact]
+        public void ACheckWhoseDatabaseLookupFailsIsNoPass()
+        {
+            // No SQL Server: each check's duplicate, contract-number or settings lookup fails, and the check reports it.
+            Assert.True(new PersonValidator(NoContext, new Person(NoContext) { Family = "Karimi", CodeMoein = 1101, CodeTafsil = 20001 })
+                .ValidateAsync(CancellationToken.None).Result.HasError);
+            Assert.True(new PayRollValidator(NoContext, new Fish(NoContext) { FishNo = 12 }).ValidateAsync(CancellationToken.None).Result.HasError);
+            Assert.True(new ListFishValidator(NoContext, new List<Fish> { new Fish(NoContext) { PersonId = 1, DateM = new DateTime(2024, 4, 25) } })
+                .ValidateAsync(CancellationToken.None).Result.HasError);
+            Assert.True(new CopyGharardadValidator(NoContext, new ClsCopyGharardad { No = 50, DateStartM = new DateTime(2027, 3, 21),
+                DateFinishM = new DateTime(2028, 3, 19), LstGharardads = new List<GharardadNew>() }).ValidateAsync(CancellationToken.None).Result.HasError);
         }
 
         [Fact]
