@@ -86,12 +86,23 @@ namespace TimeAttendanceUI.Salary.Shift
                 _loadDataToken = new CancellationTokenSource();
                 CancellationToken token = _loadDataToken.Token;
 
-                // The field reads below require _clsShiftCodeing to have already been assigned by
-                // LoadDataAsync. Any exception they raise lands in the catch, and the remaining
-                // controls keep their designer values.
-                new Waiter("بارگذاری داده", this, LoadDataAsync(pId, token), false);
+                // The field reads in FillForm run once LoadDataAsync has assigned _clsShiftCodeing.
+                // Any exception they raise lands in its catch, and the remaining controls keep
+                // their designer values.
+                var loadTask = LoadDataAsync(pId, token);
+                new Waiter("بارگذاری داده", this, loadTask, false);
+                loadTask.ContinueWith(_ => FillForm(), token, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+            }
+        }
 
-
+        private void FillForm()
+        {
+            try
+            {
                 Hour1.Value = _clsShiftCodeing.H1;
                 Hour2.Value = _clsShiftCodeing.H2;
                 Min1.Value = _clsShiftCodeing.M1;
@@ -119,11 +130,11 @@ namespace TimeAttendanceUI.Salary.Shift
                 // The carry-over source-date option only makes sense for shifts carried from the
                 // previous day, so it follows ChbNextDay. ChbNextDay_CheckedChanged keeps this in
                 // step afterwards.
-                ChkCalcEnteghalInSrcDate.Enabled = ChbNextDay.Checked;
+                ChkCalcEnteghalInSrcDate.Enabled = ChbNextDay.Enabled && ChbNextDay.Checked;
 
-                // OnLoad runs after the constructor, so its access checks can still disable these
-                // two again.
-                ChkTashvighShift.Enabled = ChkAdamKasreKar.Enabled = true;
+                // The load can end after OnLoad, so these follow ChbNextDay, which OnLoad's access
+                // checks disable together with them.
+                ChkTashvighShift.Enabled = ChkAdamKasreKar.Enabled = ChbNextDay.Enabled;
 
                 ChBxShiftSeparation.Checked = 
                     _clsShiftCodeing.ShiftSeparation == ShiftSeparationEnumType.ApplyMergeInCalcParsing;
