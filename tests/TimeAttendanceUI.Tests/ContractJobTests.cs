@@ -249,6 +249,28 @@ namespace TimeAttendanceUI.Tests
         }
 
         [Fact]
+        public void ANewShiftCodingIsSavedWithEveryChoiceOfItsWindow()
+        {
+            using var frm = new FrmShiftCodeingNormal(Ctx);
+            frm.Show();
+            Pump(() => Field<TimeAttendanceDAL.Dal.DALNENORShift.ShiftCodeing>(frm, "_clsShiftCodeing") != null);
+            var coding = Field<TimeAttendanceDAL.Dal.DALNENORShift.ShiftCodeing>(frm, "_clsShiftCodeing");
+            // A validation message, if any, is answered with its close box.
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != frm && f.Visible).ToList().ForEach(f => f.Close());
+            timer.Start();
+            Field<NumericUpDown>(frm, "Hour1").Value = 7;
+            Field<NumericUpDown>(frm, "Hour2").Value = 16;
+            Field<DevComponents.DotNetBar.Controls.CheckBoxX>(frm, "ChBxShiftSeparation").Checked = true;
+            Field<DevComponents.DotNetBar.ButtonX>(frm, "BtnAccept").PerformClick();
+            Pump(() => coding.ShiftSeparation == PacketParser.Entities.Attendance.ShiftSeparationEnumType.ApplyMergeInCalcParsing, 2000);
+            timer.Stop();
+            Assert.Equal(PacketParser.Entities.Attendance.ShiftSeparationEnumType.ApplyMergeInCalcParsing, coding.ShiftSeparation);
+            Assert.Equal(PacketParser.Entities.Attendance.TypeShiftEnumType.Normal, coding.TypeShift);
+            frm.Close();
+        }
+
+        [Fact]
         public void TheShiftKindChosenShowsOnlyItsPanels()
         {
             using var frm = new FrmShiftCodeing(Ctx);
