@@ -168,7 +168,7 @@ namespace TimeAttendanceUI.EbioRealTime
                 };
                 // Overlapping saves share this one source, which is cancelled only by Dispose,
                 // so a save still in flight is not cancelled by the next log.
-                var cToken = (TokenSourceCalcTaradods ?? (TokenSourceCalcTaradods = new CancellationTokenSource())).Token;
+                var cToken = (TokenSourceCalcTaradods ??= new CancellationTokenSource()).Token;
                 savedLogInfo = await LogOnPersonel.SaveTaradodsNewAsync(ContextGuid, "EbioRealTimeProcess.OnTimeLogAsync", EnSystem.WebAdmin, sb, model, cToken, device);              
             }
             catch (Exception exception)
