@@ -714,7 +714,7 @@ namespace TimeAttendanceUI.Forms.Reports
                                 IsVirtual = SavedTaradodEnumType.HandEnter,
                                 TypeTaradodVacationOrMission = TypeTaradodEnumType.Regular,
                                 TypeTaradod = TypeTaradodEnumType.Regular,
-                                DeviceSerial_ = first?.DeviceSerial_ ?? default,
+                                DeviceSerial_ = first?.DeviceSerial_,
                                 DeviceNo = first?.DeviceNo ?? default,
                                 TrafficId = first?.TrafficId ?? default,
                                 PersonNo = first?.PersonNo ?? default
