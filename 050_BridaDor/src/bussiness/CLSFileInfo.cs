@@ -1201,10 +1201,10 @@ namespace BridaDor.bussiness
             try
             {
                 fileName = await Negasht.GetUrlAsync(Part, depId, fileName);
-                if (!File.Exists(await Negasht.WindowsPathAsync(fileName)))
+                var path = await Negasht.WindowsPathAsync(fileName);
+                if (!File.Exists(path))
                     return null;
 
-                var path = await Negasht.WindowsPathAsync(fileName);
                 var newPath = await Negasht.WindowsPathAsync(FileManagement_Parts.Temp, depId);
                 if (!Directory.Exists(newPath))
                     Directory.CreateDirectory(newPath);
