@@ -224,7 +224,7 @@ namespace SharedWpApi
                     {
                         var map = wooInstance.Dal.WooMapping.Get(WooEntityType.Variation,
                             (int)item.variation_id.Value, wooInstance.DepId);
-                        var newMeta = map != null ? Serializable<WooVariationMap>.FromString(map.MetaData) : null;
+                        var newMeta = Serializable<WooVariationMap>.FromString(map?.MetaData);
                         order.Description += "\r\nفروش از تنوع کالایی";
                         vahedGuid = newMeta?.VahedGuid ?? Guid.Empty;
                         WebErrorLog.ErrorLogInstance.StartLog($"DepId:{wooInstance.DepId}//item.variation_id:{item
