@@ -130,10 +130,7 @@ namespace PayamakDAL
                 // returned to the caller.
                 var isconn = await TestConnecttionStringAsync(sqlConnection);
                 if (!isconn)
-                {
-                    ret.AddReturnedValue(new ArgumentException("The connection string could not be verified."), "");
-                    return ret;
-                }
+                    return ret.AddError("The connection string could not be verified.");
                 _connectionString = sqlConnection;
                 // The upgrade runs against the cached string, which is the new one once the
                 // test has passed.
