@@ -144,7 +144,7 @@ namespace TimeAttendanceDevices.Raltenix
             return returnedStateInner;
         }
 
-#if OTHER_VERSION // another version's system information (Global.ReadIniBool and SystemInfo counts no part holds); GetSystemData (ClsRaltenix.5.cs) is built
+#if OTHER_VERSION // another version's system information (Global.ReadIniBool and SystemInfo counts no part holds); GetSystemData (ClsRaltenix.SystemData.cs) is built
         /// <summary>
         /// Opens the device, then fills one SystemInfo with a series of independent property reads,
         /// then closes it. Each read assigns its field only when it reports success. Fields whose

@@ -163,7 +163,7 @@ namespace TimeAttendanceDevices.Raltenix
 
         #region GetAllUserData
 
-#if OTHER_VERSION // repeats GetAllUserDataAsync of ClsRaltenix.3.cs (063)
+#if OTHER_VERSION // repeats GetAllUserDataAsync of ClsRaltenix.AllUsers.cs (063)
         /// <summary>
         /// Opens the device, stamps the current time as its start date, refreshes, toggles enable
         /// off and then on, and drains enrolled users through the message and enroll-user property

@@ -76,7 +76,7 @@ public partial class FrmGharardad : FormExtention
         }
     }
 
-#if OTHER_VERSION // another version's fill (ClsGharardad, ClsPerson, controls the designer lacks); FRMGharardad.8.cs's fills from GharardadNew and Person
+#if OTHER_VERSION // another version's fill (ClsGharardad, ClsPerson, controls the designer lacks); FRMGharardad.DefaultVoucher.cs's fills from GharardadNew and Person
     async Task FillFormAsync(CancellationToken token)
     {
         _shiftBasedOnSalaryType = 0;

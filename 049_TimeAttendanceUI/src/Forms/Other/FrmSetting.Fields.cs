@@ -4,7 +4,7 @@ using FormCustom.CurrencyTextBox;
 namespace TimeAttendanceUI.Forms.Other
 {
     /// <summary>
-    /// The settings window's controls: the fields that its InitializeComponent pieces (Designer, .2 to .5, .Comp)
+    /// The settings window's controls: the fields that its InitializeComponent pieces (Designer, .Sms.Designer, .CompanyAndWebService.Designer, .ProgramOptions.Designer, .Accounts.Designer, .Comp)
     /// create, which no piece declares.
     /// </summary>
     public partial class FrmSetting

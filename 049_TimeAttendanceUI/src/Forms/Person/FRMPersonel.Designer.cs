@@ -8,9 +8,9 @@ namespace TimeAttendanceUI.Forms.Person
 {
     /// <summary>
     /// The person window's layout (no designer file of it is in the tree; its fields stand in FRMPersonel.cs and its
-    /// handlers in FRMPersonel.2.cs): the person's main details and device codes, then the identity, dates, web login
+    /// handlers in FRMPersonel.Handlers.cs): the person's main details and device codes, then the identity, dates, web login
     /// and picture; the older identity tab, whose boxes nothing reads, stays hidden, and so does the new-code button,
-    /// whose handler is another version's (FRMPersonel.3.cs: FrmDefinitionNewCode, which no part holds).
+    /// whose handler is another version's (FRMPersonel.HardwareCodes.cs: FrmDefinitionNewCode, which no part holds).
     /// </summary>
     public partial class FrmPersonel
     {

@@ -7,7 +7,7 @@ namespace TimeAttendanceUI.Forms.Reports
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-#if OTHER_VERSION // repeats the Dispose of FrmRptTaradodFull.6.cs, the fuller one (built)
+#if OTHER_VERSION // repeats the Dispose of FrmRptTaradodFull.TypeMenuAndClosing.cs, the fuller one (built)
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>

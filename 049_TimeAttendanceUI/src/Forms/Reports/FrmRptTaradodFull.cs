@@ -425,7 +425,7 @@ public partial class FrmRptTaradodFull : BaseForm
     }
 
 
-#if OTHER_VERSION // another version's Load; .7's FrmRptTaradodFull_Load is built
+#if OTHER_VERSION // another version's Load; .Load's FrmRptTaradodFull_Load is built
     /// <summary>
     /// async void because this is a WinForms event handler. Any exception after an await is caught
     /// and logged here, so it never reaches the caller.

@@ -13,7 +13,7 @@ namespace TimeAttendanceUI.Forms.Reports
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-#if OTHER_VERSION // repeats the Dispose of FrmRptTaradodFullAll.5.cs, the fuller one (built)
+#if OTHER_VERSION // repeats the Dispose of FrmRptTaradodFullAll.MenuItemsAndSearch.cs, the fuller one (built)
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>

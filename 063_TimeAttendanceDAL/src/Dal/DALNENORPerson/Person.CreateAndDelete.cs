@@ -21,11 +21,11 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
     [DoNotPruneType]
     public partial class Person : PersonBase
     {
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
         private static SemaphoreSlim _semaphoreCalcPersonId = new SemaphoreSlim(1, 1);
 #endif
 
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
         private static async Task CalculateVacationsAsync(string contextGuid, WebAttPerson person, CancellationToken token)
         {
             try

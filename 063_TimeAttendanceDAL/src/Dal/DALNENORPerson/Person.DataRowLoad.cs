@@ -18,7 +18,7 @@ using TimeAttendanceDAL.Settings;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson;
 
-// [Serializable] is on Person.11.cs
+// [Serializable] is on Person.LoadSaveEnroll.cs
 [DoNotPruneType]
 public partial class Person(Guid contextGuid) : PersonBase(contextGuid)
 {
@@ -48,7 +48,7 @@ public partial class Person(Guid contextGuid) : PersonBase(contextGuid)
         }
     }
 
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
     public async Task<string> GetEnrollDataAsync(CancellationToken token = default)
     {
         try
@@ -70,7 +70,7 @@ public partial class Person(Guid contextGuid) : PersonBase(contextGuid)
     }
 #endif
 
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
     public async Task<string> LoadEnrollDataAsync(CancellationToken token = default)
     {
         try

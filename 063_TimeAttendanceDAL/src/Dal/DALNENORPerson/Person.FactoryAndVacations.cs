@@ -28,7 +28,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson;
 /// <summary>
 ///     اطلاعات فردی پرسنل
 /// </summary>
-// [Serializable] is on Person.11.cs
+// [Serializable] is on Person.LoadSaveEnroll.cs
 [DoNotPruneType]
 public partial class Person : PersonBase
 {
@@ -225,7 +225,7 @@ public partial class Person : PersonBase
 
     #region برنامه جانبی پرسنلیاب
 
-#if OTHER_VERSION // repeats Person.11.cs's GenerateUrlQueryStringAsync (the same link, for a user of another version)
+#if OTHER_VERSION // repeats Person.LoadSaveEnroll.cs's GenerateUrlQueryStringAsync (the same link, for a user of another version)
     /// <summary>
     ///     آدرس پنل پرسنلیاب
     /// </summary>

@@ -59,7 +59,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             catch (OperationCanceledException) { throw; }
             catch (Exception exc) { Log.Error(exc, ""); throw; }
         }
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
         /// <summary>
         /// Reads the enrolment blob by Id using the cached context's connection rather than this
         /// instance's ContextGuid.
@@ -102,7 +102,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             catch (Exception exc) { Log.Error(exc, ""); throw; }
         }
 #endif
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
         public async Task<string> GetGroupNameAsync(CancellationToken token)
         {
             try

@@ -15,7 +15,7 @@ using TimeAttendanceDAL.Dal.Device;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    // [Serializable] is on Person.11.cs
+    // [Serializable] is on Person.LoadSaveEnroll.cs
     [DoNotPruneType]
     public partial class Person : PersonBase
     {

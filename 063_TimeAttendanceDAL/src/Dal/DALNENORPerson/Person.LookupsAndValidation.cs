@@ -21,7 +21,7 @@ using static PacketParser.Entities.WebErrorLog;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    // [Serializable] is on Person.11.cs
+    // [Serializable] is on Person.LoadSaveEnroll.cs
     [DoNotPruneType]
     public partial class Person : PersonBase
     {

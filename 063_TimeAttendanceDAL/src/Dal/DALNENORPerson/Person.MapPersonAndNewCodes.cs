@@ -20,7 +20,7 @@ using TimeAttendanceDevices;
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
     [DoNotPruneType]
-    // [Serializable] is on Person.11.cs
+    // [Serializable] is on Person.LoadSaveEnroll.cs
     public partial class Person : PersonBase
     {
         /// <summary>
@@ -249,7 +249,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
         }
 
 
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
         /// <summary>
         /// Writes this person's enrollment records to the enrollment store for the current cached
         /// context.

@@ -18,7 +18,7 @@ using TimeAttendanceDevices;
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
     #region Person
-    // [Serializable] is on Person.11.cs
+    // [Serializable] is on Person.LoadSaveEnroll.cs
     [DoNotPruneType()]
     public partial class Person : PacketParser.Attendance.Entities.PersonBase
     {

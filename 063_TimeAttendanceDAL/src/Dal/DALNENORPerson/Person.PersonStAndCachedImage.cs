@@ -136,7 +136,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             }
         }
 
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
         public new async Task<List<EnrollData>> GetEnrollDataObjAsync(CancellationToken token)
         {
             try
@@ -247,7 +247,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             }
         }
 
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
         public async Task<string> GetGroupNameAsync(CancellationToken token)
         {
             try
@@ -279,7 +279,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
         }
 #endif
 
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
         public async Task<string> GetStrEnrollDatasAsync(CancellationToken token)
         {
             try

@@ -18,7 +18,7 @@ using TimeAttendanceDevices;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    // [Serializable] is on Person.11.cs
+    // [Serializable] is on Person.LoadSaveEnroll.cs
     [DoNotPruneType]
     public partial class Person : PersonBase
     {
@@ -240,7 +240,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             }
         }
 
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
         /// <summary>
         /// The enrolment data comes from the cache instance's context, not from a context passed by
         /// the caller.

@@ -27,11 +27,11 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson;
 
 
 
-// [Serializable] is on Person.11.cs
+// [Serializable] is on Person.LoadSaveEnroll.cs
 [SmartAssembly.Attributes.DoNotPruneType]
 public partial class Person : PersonBase
 {
-#if OTHER_VERSION // LoadData repeats Person.11.cs's, line for line
+#if OTHER_VERSION // LoadData repeats Person.LoadSaveEnroll.cs's, line for line
     #region Private Method
     static Person LoadData(string contextGuid, SqlDataReader dr)
     {

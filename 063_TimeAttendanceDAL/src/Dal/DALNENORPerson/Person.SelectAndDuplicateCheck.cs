@@ -29,7 +29,7 @@ using System.Text.Json;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    // [Serializable] is on Person.11.cs
+    // [Serializable] is on Person.LoadSaveEnroll.cs
     [DoNotPruneType]
     public partial class Person : PersonBase
     {

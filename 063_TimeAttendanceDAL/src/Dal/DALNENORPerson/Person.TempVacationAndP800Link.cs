@@ -13,7 +13,7 @@ using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Dal.User;
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 { 
-	// [Serializable] is on Person.11.cs
+	// [Serializable] is on Person.LoadSaveEnroll.cs
 	[SmartAssembly.Attributes.DoNotPruneType]
 	public partial class Person : PersonBase
 	{ 

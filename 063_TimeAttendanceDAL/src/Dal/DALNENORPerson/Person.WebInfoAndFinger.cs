@@ -22,7 +22,7 @@ using TimeAttendanceDAL.Settings;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    // [Serializable] is on Person.11.cs
+    // [Serializable] is on Person.LoadSaveEnroll.cs
     [DoNotPruneType]
     public partial class Person : PersonBase
     {
@@ -131,7 +131,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
 
         #region شماره تخصیصی شخص
         private string _groupName;
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
         [Browsable(false)]
         [ComVisible(false)]
         public async Task<string> LoadGroupNameAsync(CancellationToken token)
@@ -271,7 +271,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
 
         #region بارگذاری اثر انگشت
 
-#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.LoadSaveEnroll.cs, Person.Repo.cs, Person.FactoryAndVacations.cs)
         /// <summary>
         /// بارگذاری اثر انگشت شخص
         /// </summary>

@@ -111,7 +111,7 @@ namespace TimeAttendanceDevices.Raltenix
             return result;
         }
 
-#if OTHER_VERSION // another version's SetUserAsync (a user record with userId and userPrivilege, indexed properties, TimeEzer no part holds); SetUserDataAsync (ClsRaltenix.8.cs) is built
+#if OTHER_VERSION // another version's SetUserAsync (a user record with userId and userPrivilege, indexed properties, TimeEzer no part holds); SetUserDataAsync (ClsRaltenix.SetUserData.cs) is built
         /// <summary>
         /// Does nothing and returns an empty result when userInfo is null or has no userId.
         /// </summary>

@@ -325,7 +325,7 @@ namespace TimeAttendanceDevices.Raltenix
 
         #region Property
 
-#if OTHER_VERSION // another version of GetUserDataAsync (a user record of other members: Disable, CardEntry, UserValidate); ClsRaltenix.6.cs is built
+#if OTHER_VERSION // another version of GetUserDataAsync (a user record of other members: Disable, CardEntry, UserValidate); ClsRaltenix.UserDataAndInit.cs is built
         /// <summary>
         /// 取得User的資料(包含指紋)
         /// </summary>
@@ -443,7 +443,7 @@ namespace TimeAttendanceDevices.Raltenix
 #endif
 
 
-#if OTHER_VERSION // another version of SetUserDataAsync (a user record of other members: CardEntry, CardUsageType, UserValidate); ClsRaltenix.8.cs is built
+#if OTHER_VERSION // another version of SetUserDataAsync (a user record of other members: CardEntry, CardUsageType, UserValidate); ClsRaltenix.SetUserData.cs is built
         /// <summary>
         /// 設定User資料(包含指紋)
         /// </summary>
