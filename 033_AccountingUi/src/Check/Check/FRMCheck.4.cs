@@ -1,5 +1,0 @@
-namespace AccountingUi.Check.Check;
-
-partial class FRMCheck
-{
-}
