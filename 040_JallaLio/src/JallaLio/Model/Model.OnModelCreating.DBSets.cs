@@ -14,7 +14,7 @@ namespace JallaLio.Model;
 
 public partial class Acc_ModelContext : BaseModelContext
 {
-#if false // ServiceReceiptDetailRelation, PardakhtChequeEntezami and ReceptionChequeEntezami's DbSet: 001 declares them (Acc_ModelContext.22.cs and others), that copy is built
+#if false // ServiceReceiptDetailRelation, PardakhtChequeEntezami and ReceptionChequeEntezami's DbSet: 001 declares them (Acc_ModelContext.HotelAndEntezamiCheques.cs and others), that copy is built
     public void OnModelCreatingServiceReceiptDetailRelation(ModelBuilder modelBuilder)
     {
         try

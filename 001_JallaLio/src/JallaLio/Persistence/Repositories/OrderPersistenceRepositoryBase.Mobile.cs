@@ -11,7 +11,7 @@ using PacketParser.Entities;
 namespace JallaLio.Persistence.Repositories
 {
     /// <summary>
-    /// The two lookups GetAllQueryAsync (OrderPersistenceRepositoryBase.4.cs) makes for the
+    /// The two lookups GetAllQueryAsync (OrderPersistenceRepositoryBase.AllQuery.cs) makes for the
     /// customer-mobile criterion of the order list.
     /// </summary>
     internal abstract partial class OrderPersistenceRepositoryBase

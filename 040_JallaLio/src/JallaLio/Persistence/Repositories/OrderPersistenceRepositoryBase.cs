@@ -316,10 +316,10 @@ internal abstract partial class OrderPersistenceRepositoryBase : IOrderRepositor
         GetAsync(guid, token, tranName);
 
     // The interface form (IOrder.SaveAsync(order, tryCount, ...)) saves through the SaveAsync of
-    // OrderPersistenceRepositoryBase.8.cs; tryCount is not used there.
+    // OrderPersistenceRepositoryBase.Save.cs; tryCount is not used there.
     public Task<ReturnedSaveFuncInfo> SaveAsync(OrderBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, tranName, token);
 
-#if OLD_ORDER_SAVE // Another version's SaveAsync and SaveRemovedLastPriceAsync (the latter repeats OrderPersistenceRepositoryBase.10.cs); not built.
+#if OLD_ORDER_SAVE // Another version's SaveAsync and SaveRemovedLastPriceAsync (the latter repeats OrderPersistenceRepositoryBase.LastPriceAndTaxService.cs); not built.
     /// <summary>
     /// Saves an order with its lines, accounting entries and last prices, all within the named
     /// transaction. Failures come back as a failed result, not an exception, and they also mark the
@@ -653,7 +653,7 @@ internal abstract partial class OrderPersistenceRepositoryBase : IOrderRepositor
     /// PageNumber starts at 1. For example, page 3 with 20 per page skips 40 rows. The results go
     /// into a bag, so their order is not kept.
     /// </summary>
-#if OLD_ORDER_SAVE // Another version's list (an OrderFilter with CustomFilter and paging); the interface form runs the filter query of OrderPersistenceRepositoryBase.6.cs.
+#if OLD_ORDER_SAVE // Another version's list (an OrderFilter with CustomFilter and paging); the interface form runs the filter query of OrderPersistenceRepositoryBase.GetAllByFilter.cs.
     public virtual async Task<IEnumerable<OrderReportBusiness>> GetAllAsync(OrderFilter filter, CancellationToken token, string tranName)
     {
         var ret = new ConcurrentBag<OrderReportBusiness>();
