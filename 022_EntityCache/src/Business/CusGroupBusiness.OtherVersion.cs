@@ -1,349 +1,325 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
+using EntityCache.Business.Mapping;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
+using EntityCache.Extentions;
 using EntityCache.Interfaces.Sync;
-using EntityCache.Mapping.BusinessMappers.Customer;
+using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
+using PacketParser.Kernel.Extensions;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
+using static PacketParser.Utilities;
 using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using EntityCache.Mapping.BusinessMappers.Customer;
+using EntityCache.Models;
 
 namespace EntityCache.Business
 {
-
-    public class CusGroupBusiness : BaseBusiness<CusGroupBusiness>, ICusGroup, IDeliverableEntity, IHasGuid
+    public class CusGroupBusiness : BaseBusiness<CusGroupBusiness>, ICusGroup
     {
+        /// <summary>
+        /// This is static, so every group instance in the process shares one gate for SaveAsync and
+        /// SaveRangeForHesabyarAsync. RemoveAsync and SetSaveResultAsync do not take it.
+        /// </summary>
+        private static readonly SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
+        private readonly SemaphoreSlim _sendToServerSemaphore = new SemaphoreSlim(1, 1);
+        private CancellationTokenSource _sendToken = new CancellationTokenSource();
+        /// <summary>
+        /// This is filled by the first GetCustomers call. Later calls return it regardless of their
+        /// contextGuid, system or status.
+        /// </summary>
         private IEnumerable<CusCompactBusiness> customers;
+
         public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).AccDatabaseManager;
 
         public override string ContextGuid { get; set; }
 
         public Guid Guid { get; set; }
+
         public string Description { get; set; }
+
         public string Name { get; set; }
+
         public bool Special { get; set; }
+
         public bool Status { get; set; }
+
+        private Guid _defaultMoeinGuid = Guid.Empty;
 
         public Guid MoeinDefaultGuid
         {
             get
             {
-                // Guid.Empty stands for "not set": it is replaced by the default moein on read, so
-                // this property never returns Guid.Empty.
+                // A stored Guid.Empty always reads back as the default, so the default cannot be
+                // cleared.
                 if (_defaultMoeinGuid == Guid.Empty)
                 {
-                    _defaultMoeinGuid = PacketParser.DefaultsCoding.ParentDefaults.MoeinCoding.CLSMoein9;
+                    _defaultMoeinGuid = ParentDefaults.MoeinCoding.CLSMoein9;
                 }
                 return _defaultMoeinGuid;
             }
-            set { _defaultMoeinGuid = value; }
+
+            set => _defaultMoeinGuid = value;
         }
 
-        ///<summary>
-        ///<para>گروه تفصیلی اشخاص</para>
-        ///</summary>
-        public EnCustomerGroupType Type { get; set; }
         public Guid TafsilGroupGuid { get; set; }
 
+        public static Guid DefaultTafsilLevelGuid { get => Guid.Parse("6db9aa94-1a33-4a0a-dfd8-8f30a23fb3ff"); }
+
+        /// <summary>
+        /// Defaults to local construction time.
+        /// </summary>
         public DateTime Modified { get; set; } = DateTime.Now;
 
-        public static Guid DefaultTafsilLevelGuid => Guid.Parse("6db9aa94-1a33-4a0a-dfd8-8f30a23fb3ff");
-
         public ServerStatusForClient ServerStatus { get; set; }
+
         public DateTime? DeliveryDate { get; set; }
+
         public int DeliveryId { get; set; }
+
         public string DeliveryMessage { get; set; }
+
         public string DeliveryShortMessage { get; set; }
+
         public string HostRefrenced { get; set; }
-        [Newtonsoft.Json.JsonIgnore]
+
+        [JsonIgnore]
         public bool IsChecked { get; set; }
 
-        private readonly SemaphoreSlim _sendToServerSemaphore = new SemaphoreSlim(1, 1);
-
-        public CusGroupBusiness(string contextGuid) => ContextGuid = contextGuid;
-
-        private CancellationTokenSource _sendToken = new CancellationTokenSource();
-
-        public async Task<TafsilGroupBusiness> GetTafsilGroupAsync(CancellationToken token = new CancellationToken(), string tranName = "")
+        public CusGroupBusiness(string contextGuid)
         {
-            return await TafsilGroupBusiness.GetAsync(ContextGuid, TafsilGroupGuid, token, tranName);
+            ContextGuid = contextGuid;
         }
 
-        public TafsilGroupBusiness GetTafsilGroup(CancellationToken token = new CancellationToken(), string tranName = "")
+        public Task<TafsilGroupBusiness> GetTafsilGroupAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+        {
+            return TafsilGroupBusiness.GetAsync(ContextGuid, TafsilGroupGuid, system, token, tranName);
+        }
+
+        public TafsilGroupBusiness GetTafsilGroup(CancellationToken token = default, string tranName = "")
         {
             return TafsilGroupBusiness.Get(ContextGuid, TafsilGroupGuid, token, tranName);
         }
 
-        private Guid _defaultMoeinGuid = Guid.Empty;
-
         public async Task<IEnumerable<CusCompactBusiness>> GetCustomers(string contextGuid, EnSystem system, bool? status, CancellationToken token)
         {
-            // The result is cached on this instance after the first call, so later calls ignore
-            // their contextGuid, system and status arguments. The filter is lazy and runs again on
-            // each enumeration.
-            return customers ??= (await CusCompactBusiness.GetAllAsync(contextGuid, system, token, null, null, status))?.Where(w => w.GroupGuid == Guid);
+            return customers ?? (customers = (await CusCompactBusiness.GetAllAsync(contextGuid, system, token, status: status))?.Where(w => w.GroupGuid == Guid));
         }
 
-        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, short autoFixValidationErrorsCount, CancellationToken token = new CancellationToken(), string tranName = "")
+        //#########################################################################################################################################################
+        //#########################################################################################################################################################
+        //#########################################################################################################################################################
+        ///<param name="autoFixValidationErrorsCount">
+        /// تلاش برای اصلاح خطاها در صورت امکان
+        /// </param>
+
+        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, short autoFixValidationErrorsCount, CancellationToken token = default, string tranName = "")
         {
             var ret = new ReturnedSaveFuncInfo();
+
             try
             {
-                if (string.IsNullOrEmpty(Name))
-                {
-                    ret.AddError(system, "وارد کردن عنوان گروه الزامی است", nameof(Name));
-                }
-
-                if (TafsilGroupGuid == Guid.Empty && (autoFixValidationErrorsCount <= 0 || system == EnSystem.Mobile))
-                {
-                    ret.AddError(system, "لطفا گروه تفصیلی را انتخاب نمایید", nameof(TafsilGroupGuid));
-                }
-
-                // Runs even when TafsilGroupGuid is empty, so an empty guid that is not fixed
-                // reports both the "select a group" error and the "not valid" error.
+                if (string.IsNullOrEmpty(Name)) ret.AddError(system, "وارد کردن عنوان گروه الزامی است", nameof(Name));
+                if (TafsilGroupGuid == Guid.Empty && (autoFixValidationErrorsCount <= 0 || system == EnSystem.Sepidar)) ret.AddError(system, "لطفا گروه تفصیلی را انتخاب نمایید", nameof(TafsilGroupGuid));
                 if (GetTafsilGroup(token, tranName) == null)
                 {
-                    // Auto-fix replaces a missing tafsil group with the persons-and-company level
-                    // and validates again with one fewer attempt. For example, a count of 2 allows
-                    // this fix and then one more fix of either kind. Mobile never gets this fix.
-                    if (autoFixValidationErrorsCount > 0 && system != EnSystem.Mobile)
+                    // Sepidar never has its tafsil group replaced. It always gets an error here
+                    // instead.
+                    if (autoFixValidationErrorsCount > 0 && system != EnSystem.Sepidar)
                     {
-                        var currentTafsilGroupGuid = TafsilGroupGuid;
-                        TafsilGroupGuid = PacketParser.DefaultsCoding.ParentDefaults.TafsilLevelGuids.PersonsAndCompany;
-                        ret.AddInformation($@"گروه تفصیلی در دیتابیس موجود نیست
-CurrentTafsilGroupGuid:{currentTafsilGroupGuid}
-UpdatedGroupGuid:{TafsilGroupGuid}");
-                        // The recursive result is merged and returned at once, so the
-                        // name-duplicate check below runs only inside the recursive call.
-                        ret.AddReturnedValue(await CheckValidationAsync(system, (short)(autoFixValidationErrorsCount - 1), token, tranName));
+                        var oldGuid = TafsilGroupGuid;
+                        TafsilGroupGuid = ParentDefaults.TafsilLevelGuids.PersonsAndCompany;
+                        ret.AddInformation("گروه تفصیلی در دیتابیس موجود نیست\r\n" +
+                            $"CurrentTafsilGroupGuid:{oldGuid}\r\n" +
+                            $"UpdatedGroupGuid:{TafsilGroupGuid}");
+                        // The pre-decrement shares one fix budget across the whole recursion. A
+                        // count of 2 allows at most two fixes in total, whether tafsil or name
+                        // fixes. Errors recorded above this point stay in ret.
+                        ret.AddReturnedValue(await CheckValidationAsync(system, --autoFixValidationErrorsCount, token, tranName));
                         return ret;
                     }
-
-                    ret.AddError(system, $@"گروه تفصیلی معتبر نیست
-{TafsilGroupGuid}", "");
+                    else ret.AddError(system, $"گروه تفصیلی معتبر نیست\r\n" +
+                        $"{TafsilGroupGuid}");
                 }
 
-                var obj = await GetAsync(ContextGuid, Name, token);
-                // A group with the same name is a duplicate only when it is a different record, so
-                // re-saving the same group keeps its name.
-                if (obj != null && obj.Guid != Guid)
+                var duplicate = await GetAsync(ContextGuid, Name, token);
+                // A match on this group's own Guid is the row being updated, not a duplicate.
+                if (duplicate != null && duplicate.Guid != Guid)
                 {
                     if (autoFixValidationErrorsCount > 0)
                     {
-                        // The suffix is the remaining count, not a sequence number. With a count
-                        // of 3, "Retail" first becomes "Retail_3"; if that is also taken, the next
-                        // pass makes "Retail_3_2". When the count reaches 0, the duplicate is
-                        // reported as an error.
-                        Name = $@"{Name}_{autoFixValidationErrorsCount}";
-                        ret.AddReturnedValue(await CheckValidationAsync(system, (short)(autoFixValidationErrorsCount - 1), token, tranName));
+                        // This mutates Name on this instance. For example, "Retail" with a count
+                        // of 3 becomes "Retail_3"; if that is also taken, the next pass makes it
+                        // "Retail_3_2".
+                        Name = $"{Name}_{autoFixValidationErrorsCount}";
+                        ret.AddReturnedValue(await CheckValidationAsync(system, --autoFixValidationErrorsCount, token, tranName));
                         return ret;
                     }
-                    ret.AddError(system, "گروه " + Name + " تکراری می باشد", "dup");
+                    else
+                        ret.AddError(system, $"گروه {Name} تکراری می باشد", "dup");
                 }
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
-                ret.AddReturnedValue(e);
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
             }
             finally
             {
-                // Validation errors are logged for every system except Mobile.
-                if (ret.HasError && system != EnSystem.Mobile)
+                // Validation errors for Sepidar are left unlogged here.
+                if (ret.HasError && system != EnSystem.Sepidar)
                 {
-                    Log.Error($@"CusGroup Validation Has Error:" + ret.GetErrorMessage());
+                    Log.Error($"CusGroup Validation Has Error:" + ret.GetErrorMessage());
                 }
             }
+
             return ret;
         }
 
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool send2Server,
-            short autoFixValidationErrorsCount, Priority priority = Priority.Urgent,
-            bool awaitOnSemaphore = true, bool await4Send = false, short tryCount = 10, string tranName = "",
-            CancellationToken token = new CancellationToken())
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool send2Server, short autoFixValidationErrorsCount, Priority priority = Priority.Primary, bool awaitOnSemaphore = true, bool await4Send = false, short tryCount = 10, string tranName = "", CancellationToken token = default)
         {
-            bool autoTran = string.IsNullOrEmpty(tranName);
-            if (autoTran)
-            {
-                tranName = Guid.NewGuid().ToString();
-            }
-
+            // When the caller passes tranName, the caller owns the transaction and its commit or
+            // rollback. This method only begins and finishes a transaction it named itself.
+            var autoTran = string.IsNullOrEmpty(tranName);
+            if (autoTran) tranName = Guid.NewGuid().ToString();
             var ret = new ReturnedSaveFuncInfo();
             var transactionHasBeenCreated = false;
 
             try
             {
                 send2Server = send2Server && ClsCache.GetCache(ContextGuid).BufferEnable;
+                using (var semaphoreUtil = await _databaseSemaphore.GaurdAsync(awaitOnSemaphore, "CusGroupBusiness/SaveAsync", tokens: token))
                 {
-                    // All database writes through this class share the one static semaphore, so
-                    // SaveAsync, SaveRangeForHesabyarAsync and any other caller of
-                    // _databaseSemaphore run one at a time across every instance and context. The
-                    // guard waits up to 60000 ms; awaitOnSemaphore is passed through to decide
-                    // whether to wait for it.
-                    using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $@"CusGroupBusiness/SaveAsync", 60000, token))
+                    if (semaphoreUtil.Token.IsCancellationRequested)
                     {
-                        if (dis.Token.IsCancellationRequested)
-                        {
-                            return ret.AddErrorTokenIsCancelled();
-                        }
+                        return ret.AddErrorTokenIsCancelled();
+                    }
 
-                        if (autoTran)
-                        {
-                            ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid)
-                                .AccDatabaseManager.BeginTransactionAsync(tranName));
-                        }
-                        // Set even when a caller-supplied transaction is used, but the finally
-                        // block only settles the transaction when autoTran is true, so a
-                        // caller-owned transaction is never committed or rolled back here.
-                        transactionHasBeenCreated = true;
-                        ret.AddReturnedValue(await CheckValidationAsync(system, autoFixValidationErrorsCount, token, tranName));
+                    if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                    // Stays false if BeginTransactionAsync throws or the wait is cancelled, so
+                    // finally does not settle a transaction that was never opened.
+                    transactionHasBeenCreated = true;
+                    ret.AddReturnedValue(await CheckValidationAsync(system, autoFixValidationErrorsCount, token, tranName));
 
-                        // On every system except Mobile a validation error becomes an exception,
-                        // caught below and logged with the system name. Mobile instead gets the
-                        // errors back in the result without an exception.
-                        if (system != EnSystem.Mobile)
-                        {
-                            ret.throwExceptionIfError();
-                        }
+                    // For systems other than Sepidar, errors are thrown so they are logged and
+                    // rolled back by the catch and finally below. Sepidar returns its errors
+                    // quietly.
+                    if (system != EnSystem.Sepidar)
+                    {
+                        ret.throwExceptionIfError();
+                    }
 
-                        if (ret.HasError)
-                        {
-                            return ret;
-                        }
+                    if (ret.HasError)
+                    {
+                        return ret;
+                    }
 
-                        ret.AddReturnedValue(
-                            await ClsCache.GetCache(ContextGuid).CacheRepository.ICustomerGroup.SaveAsync(this, tryCount,
-                                token, tranName));
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ICustomerGroup.SaveAsync(this, tryCount, token, tranName));
+
+                    if (system == EnSystem.Sepidar && !ret.HasError && ClsCache.GetCache(ContextGuid).Source == ENSource.OperatorPlus)
+                    {
+                        ret.AddReturnedValue(await CusBusiness.UpdateSpecialAsync(ContextGuid, Guid, Special, token, tranName));
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, $@"system:{system}");
-                ret.AddReturnedValue(e);
+                Log.Error(ex, $"system:{system}");
+                ret.AddReturnedValue(ex);
             }
             finally
             {
-                // The transaction is closed before any send to the server starts, so the send
-                // always reads committed data. Swapping this block with the send below would let
-                // Send2ServerAsync run while the row is still uncommitted.
-                if (autoTran && transactionHasBeenCreated)
-                {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true));
-                }
+                // The transaction is settled before any send, so Send2ServerAsync reads committed
+                // data.
+                if (autoTran & transactionHasBeenCreated) ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
 
-
-                // send2Server was already cleared above when the cache buffer is disabled, so
-                // nothing is sent in that case. A failed save never triggers a send.
-                if (!ret.HasError && send2Server)
+                if (!ret.HasError & send2Server)
                 {
                     if (await4Send)
-                    {
                         ret.AddReturnedValue(await Send2ServerAsync(token, system, priority));
-                    }
                     else
-                    {
-                        // Fire-and-forget: the result of this send is never added to ret, and its
-                        // errors surface only through Send2ServerAsync's own logging.
                         Task.Run(() => Send2ServerAsync(token, system, priority));
-                    }
                 }
             }
+
             return ret;
         }
 
-        public async Task<ReturnedSaveFuncInfo> RemoveAsync(short tryCount = 10,
-            CancellationToken token = new CancellationToken(), string tranName = "")
+        public async Task<ReturnedSaveFuncInfo> RemoveAsync(short tryCount = 10, CancellationToken token = default, string tranName = "")
         {
-            bool autoTran = string.IsNullOrEmpty(tranName);
-            if (autoTran)
-            {
-                tranName = Guid.NewGuid().ToString();
-            }
-
+            var autoTran = string.IsNullOrEmpty(tranName);
+            if (autoTran) tranName = Guid.NewGuid().ToString();
             var ret = new ReturnedSaveFuncInfo();
+
             try
             {
-                if (autoTran)
-                {
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid)
-                        .AccDatabaseManager.BeginTransactionAsync(tranName));
-                }
-
-                ret.AddReturnedValue(
-                    await ClsCache.GetCache(ContextGuid).CacheRepository.ICustomerGroup.RemoveAsync(Guid, tryCount,
-                        token, tranName));
+                if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ICustomerGroup.RemoveAsync(Guid, tryCount, token, tranName));
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
-                ret.AddReturnedValue(e);
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
             }
             finally
             {
-                if (autoTran)
-                {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true));
-                }
+                if (autoTran) ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
             }
+
             return ret;
         }
 
-        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system,
-            IEnumerable<CusGroupBusiness> lst, short autoFixValidationErrorsCount, bool send2Server,
-            Priority priority = Priority.Urgent, short tryCount = 10, string tranName = "",
-            CancellationToken token = new CancellationToken(), Action<PercenteCompletedEventArgs> percentCompleted = null)
+        //#########################################################################################################################################################
+        //#########################################################################################################################################################
+        //#########################################################################################################################################################
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, IEnumerable<CusGroupBusiness> lst, short autoFixValidationErrorsCount, bool send2Server,
+            Priority priority = Priority.Primary, short tryCount = 10, string tranName = "", CancellationToken token = default, Action<PercenteCompletedEventArgs> percentCompleted = null)
         {
             var ret = new ReturnedSaveFuncInfo();
             var invokeToken = new CancellationTokenSource();
             try
             {
+                // For a null or empty list, finally still posts a 0-of-0 progress report.
+                if (!(lst?.Any() ?? false)) return ret;
+                var current = 0;
+                foreach (var item in lst)
                 {
-                    if ((!(lst?.Any() ?? false)))
+                    current++;
+                    if (token.IsCancellationRequested)
                     {
-                        return ret;
+                        return ret.AddErrorTokenIsCancelled();
                     }
-                    var current = 0;
-                    foreach (var item in lst)
+
+                    // Items share the caller's tranName, or each opens its own transaction when
+                    // tranName is empty. A failing item does not stop the loop; errors accumulate
+                    // in ret.
+                    ret.AddReturnedValue(await item.SaveAsync(system, send2Server, autoFixValidationErrorsCount, priority, tryCount: tryCount, tranName: tranName, token: token));
+                    if (percentCompleted != null)
                     {
-                        current++;
-                        if (token.IsCancellationRequested)
-                        {
-                            return ret.AddErrorTokenIsCancelled();
-                        }
-
-                        // The same tranName is passed to every item. When it is non-empty, all
-                        // saves join that transaction and none of them commits it.
-                        ret.AddReturnedValue(await item.SaveAsync(system, send2Server, autoFixValidationErrorsCount, priority, tryCount: tryCount, token: token, tranName: tranName));
-
-                        if (percentCompleted != null)
-                        {
-                            // Each progress report gets a fresh 60-second token and cancels the
-                            // token of the report before it, so a slow handler can tell it has
-                            // been superseded.
-                            invokeToken?.Cancel();
-                            invokeToken = new CancellationTokenSource(60000);
-                            var invokeTkn = invokeToken.Token;
-
-                            percentCompleted(new PercenteCompletedEventArgs(lst.Count(), current, item.Name, invokeTkn));
-                        }
+                        // Each progress report cancels the previous report's token. Every token
+                        // also expires after 60000 ms.
+                        invokeToken?.Cancel();
+                        invokeToken = new CancellationTokenSource(60000);
+                        var invokeTkn = invokeToken.Token;
+                        percentCompleted(new PercenteCompletedEventArgs(lst.Count(), current, item.Name, invokeTkn));
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
-                ret.AddReturnedValue(e);
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
             }
             finally
             {
@@ -352,397 +328,373 @@ UpdatedGroupGuid:{TafsilGroupGuid}");
                     invokeToken?.Cancel();
                     invokeToken = new CancellationTokenSource(60000);
                     var invokeTkn = invokeToken.Token;
-
-                    // The final 100% report is always raised, even after an error or cancellation,
-                    // and on a separate task so the caller is not blocked by the handler.
-                    Task.Run(() =>
-                        percentCompleted(new PercenteCompletedEventArgs(lst?.Count() ?? 0, lst?.Count() ?? 0, "",
-                            invokeTkn)));
+                    // The final report has current equal to total, and it is sent even after an
+                    // error or cancellation. Task.Run keeps the callback from delaying the return.
+                    _ = Task.Run(() => percentCompleted(new PercenteCompletedEventArgs(lst?.Count() ?? 0, lst?.Count() ?? 0, "", invokeTkn)));
                 }
             }
             return ret;
         }
 
-        public static async Task<ReturnedSaveFuncInfoWithValue<IEnumerable<CusGroupBusiness>>> GetAllAsync(string contextGuid, EnSystem system,
-            string search, bool? status = true, string tranName = "", CancellationToken token = new CancellationToken())
+        public static async Task<ReturnedSaveFuncInfoWithValue<IEnumerable<CusGroupBusiness>>> GetAllAsync(string contextGuid, EnSystem system, string search, bool? status = true, string tranName = "", CancellationToken token = default)
         {
             using var monitor = new JaegerMonitor();
             var ret = new ReturnedSaveFuncInfoWithValue<IEnumerable<CusGroupBusiness>>();
-
             var line = 0;
             try
             {
-                if (string.IsNullOrEmpty(search))
+                if (string.IsNullOrEmpty(search)) search = "";
+                line = 1; ret.value = await GetAllAsync(contextGuid, system, status, true, token, tranName);
+                // Every term must appear in Name, so matching is AND. For example, "Retail-North"
+                // keeps only names containing both "Retail" and "North". FixString is applied to
+                // the terms, not to Name.
+                line = 2; var lst = Text.SplitString(search, " /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:")?.ToList();
+                line = 3; if (lst?.Count > 0)
                 {
-                    search = "";
-                }
-                line = 1;
-                {
-                    ret.value = await GetAllAsync(contextGuid, system, status, token: token, tranName: tranName);
-                }
-                line = 2;
-                {
-                    var searchSplited = search?.SplitString(" /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:")?.ToList();
-                    line = 3;
-                    if (searchSplited?.Count > 0)
+                    line = 4; foreach (var item in lst)
                     {
-                        line = 4;
-                        foreach (var item in searchSplited)
+                        line = 5; if (!string.IsNullOrEmpty(item) && item.Trim() != "")
                         {
-                            line = 5;
-                            if (!string.IsNullOrEmpty(item) && item.Trim() != "")
-                            {
-                                line = 6;
-                                // Every word must appear in the name (AND search). Each word is
-                                // normalized with FixString, but the name is not. The filter is
-                                // lazy, so it runs when the result is enumerated.
-                                ret.value = ret.value.Where(x => x.Name.Contains(item.FixString()));
-                            }
+                            // The filter is deferred. It runs when the caller enumerates
+                            // ret.value, outside this try.
+                            line = 6; ret.value = ret.value.Where(x => x.Name.Contains(item.FixString()));
                         }
                     }
                 }
             }
             catch (OperationCanceledException)
             {
-                // On cancellation the whole result is null, not an object with an error.
+                // On cancellation, null is returned instead of ret, so callers must check for
+                // null.
                 ret = null;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, $@"#Line_{line}");
-                ret.AddReturnedValue(e);
+                Log.Error(ex, $"#Line_{line}");
+                ret.AddReturnedValue(ex);
             }
             return ret;
         }
 
-        public static async Task<IEnumerable<CusGroupBusiness>> GetAllAsync(string contextGuid, EnSystem system, bool? status = true, bool isLoadWithGuidEmpty = true, CancellationToken token = new CancellationToken(), string tranName = "")
+        public static async Task<IEnumerable<CusGroupBusiness>> GetAllAsync(string contextGuid, EnSystem system, bool? status = true, bool isLoadWithGuidEmpty = true, CancellationToken token = default, string tranName = "")
         {
             using var monitor = new JaegerMonitor();
+
             var line = 0;
             try
             {
-                if (string.IsNullOrEmpty(contextGuid))
-                {
-                    return null;
-                }
-
+                // An empty contextGuid returns null, not an empty list.
+                if (string.IsNullOrEmpty(contextGuid)) return null;
                 IEnumerable<CusGroupBusiness> ret = new List<CusGroupBusiness>();
                 line = 1;
+                // The placeholder "all groups" entry has Guid.Empty and Status true. It is added
+                // before the sorted rows so it stays first. A status of false filters it out.
                 if (isLoadWithGuidEmpty)
                 {
                     ((List<CusGroupBusiness>)ret).Add(new CusGroupBusiness(contextGuid) { Name = "[کلیه گروه ها]", Description = "تمام گروه ها", Status = true });
                 }
-                line = 2;
+                line = 2; var list = (await ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.GetAllAsync(token, tranName))?.OrderBy(p => p.Name)?.ToList();
+                line = 3; if (list != null && list.Any())
                 {
-                    var list = (await ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.GetAllAsync(token, tranName))?.OrderBy(p => p.Name).ToList();
-                    line = 3;
-                    if (list != null && list.Any())
-                    {
-                        ((List<CusGroupBusiness>)ret).AddRange(list);
-                    }
+                    ((List<CusGroupBusiness>)ret).AddRange(list);
                 }
-                line = 4;
-                if (status != null)
+                line = 4; if (status != null)
                 {
-                    // The placeholder has Status true, so a status of false removes it as well.
-                    ret = ret?.Where(p => p.Status == status.Value);
+
+                    ret = ret?.Where(p => p.Status == status);
                 }
-                line = 5;
-                return await ApplyAccessAsync(contextGuid, system, ret, token, tranName);
+                line = 5; return await ApplyAccessAsync(contextGuid, system, ret, token, tranName);
             }
             catch (OperationCanceledException)
             {
+                // Cancellation yields null. Any other failure, including one rethrown by
+                // ApplyAccessAsync, yields an empty list.
                 return null;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, $@"1_ #Line_{line}");
-                // A failure returns an empty list, while a cancellation or an empty contextGuid
-                // returns null; callers have to handle both.
+                Log.Error(ex, $"1_ #Line_{line}");
                 return new List<CusGroupBusiness>();
             }
         }
 
-        public static Task<CusGroupBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid, CancellationToken token = new CancellationToken(), string tranName = "")
-        {
-            // An empty guid returns null at once without touching the repository.
-            return guid != Guid.Empty ? ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.GetFromDatabaseAsync(guid, token, tranName) : Task.FromResult<CusGroupBusiness>(null);
-        }
-
-        public static Task<CusGroupBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = new CancellationToken(), string tranName = "")
+        public static Task<CusGroupBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.GetAsync(guid, token, tranName);
         }
 
-        public static Task<int> DbCountAsync(string contextGuid, bool? status = null, CancellationToken token = new CancellationToken(),
-            string tranName = "")
+        public static Task<int> DbCountAsync(string contextGuid, bool? status = default, CancellationToken token = default, string tranName = "")
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.DbCountAsync(status, token, tranName);
         }
 
-        public static CusGroupBusiness Get(string contextGuid, Guid guid, CancellationToken token = new CancellationToken(), string tranName = "")
+        public static CusGroupBusiness Get(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
         {
-            return guid != Guid.Empty ? ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.Get(guid, token, tranName) : null;
+            // Guid.Empty returns null without a query. GetAsync by Guid does not short-circuit
+            // this way.
+            return guid == Guid.Empty ? null : ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.Get(guid, token, tranName);
         }
 
-        public static Task<CusGroupBusiness> GetAsync(string contextGuid, string Name, CancellationToken token = new CancellationToken(), string tranName = "")
+        public static Task<CusGroupBusiness> GetAsync(string contextGuid, string Name, CancellationToken token = default, string tranName = "")
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.GetAsync(Name, token, tranName);
         }
 
-        public static Task<int> CountInGroupActiveAsync(string contextGuid, Guid selectedGroupGuid, CancellationToken token = new CancellationToken(), string tranName = "")
+        public static Task<int> CountInGroupActiveAsync(string contextGuid, Guid selectedGroupGuid, CancellationToken token = default, string tranName = "")
         {
-            // An empty group guid counts as 0 without a query.
-            return selectedGroupGuid != Guid.Empty ? ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.CountInGroupActiveAsync(selectedGroupGuid, token, tranName) : Task.FromResult(0);
+            // Guid.Empty counts as 0 without a query.
+            return selectedGroupGuid == Guid.Empty ? Task.FromResult(0) : ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.CountInGroupActiveAsync(selectedGroupGuid, token, tranName);
         }
+
+        //#########################################################################################################################################################
+        //#########################################################################################################################################################
+        //#########################################################################################################################################################
 
         public override IEditableDelivery GetRepository()
         {
             return ClsCache.GetCache(ContextGuid).CacheRepository.ICustomerGroup;
         }
 
-        public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token = new CancellationToken(), short tryCount = 10, string tranName = "")
+        public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token = default, short tryCount = 10, string tranName = "")
         {
-            bool autoTran = string.IsNullOrEmpty(tranName);
-            if (autoTran)
-            {
-                tranName = Guid.NewGuid().ToString();
-            }
-
+            var autoTran = string.IsNullOrEmpty(tranName);
+            if (autoTran) tranName = Guid.NewGuid().ToString();
             var ret = new ReturnedSaveFuncInfo();
 
             try
             {
-                if (autoTran)
-                {
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
-                }
+                if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ICustomerGroup.SetSaveResult(item, token, tryCount, tranName));
             }
             catch (OperationCanceledException ex)
             {
                 ret.AddReturnedValue(ex);
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
-                ret.AddReturnedValue(e);
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
             }
             finally
             {
-                if (autoTran)
-                {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true));
-                }
+                if (autoTran) ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
             }
+
             return ret;
         }
 
+        //#########################################################################################################################################################
+        //#########################################################################################################################################################
+        //#########################################################################################################################################################
+
         public async Task<ReturnedSaveFuncInfo> ResendNotSents(string contextGuid, CancellationToken token, string tranName, short maxParalelTask = 5)
         {
+            // Uses the passed contextGuid, not this instance's.
             return await ResendNotSentsAsync(contextGuid, token, tranName, maxParalelTask);
+        }
+
+        public static Task<CusGroupBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+        {
+            return guid == Guid.Empty ? Task.FromResult<CusGroupBusiness>(null) : ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.GetFromDatabaseAsync(guid, token, tranName);
         }
 
         public static async Task<ReturnedSaveFuncInfo> ResendNotSentsAsync(string contextGuid, CancellationToken token, string tranName, short maxParalelTask = 5)
         {
             using var monitor = new JaegerMonitor();
-            short line = 0;
+
+            var line = 0;
             var ret = new ReturnedSaveFuncInfo();
-            ISendData2Server client = ClsCache.GetCache(contextGuid)?.SendData2ServerInstance?.CustomerGroup;
+            ISendData2Server iCustomerGroup = null;
+
             try
             {
-                if (client != null)
+                line = 1; iCustomerGroup = ClsCache.GetCache(contextGuid)?.SendData2ServerInstance?.CustomerGroup as ISendData2Server;
+                line = 2; if (iCustomerGroup != null)
                 {
-                    client.ShortMessage = "در حال ارسال گروه اشخاص";
-                    client.Status = SyncStatus.Syncing;
-                    // The client holds a reference to ret itself, so it sees messages added later
-                    // and the final pass or fail status set in finally.
-                    client.FinalStatus = ret;
-                    client.Group = SyncPart.Person;
+                    iCustomerGroup.ShortMessage = "در حال ارسال گروه اشخاص";
+                    iCustomerGroup.Status = SyncStatus.StartToSend;
+                    // FinalStatus refers to this same ret, so it reflects everything added later,
+                    // including the outcome set in finally.
+                    iCustomerGroup.FinalStatus = ret;
+                    iCustomerGroup.Group = SyncPart.Customer;
                 }
 
-                if (token.IsCancellationRequested)
+                line = 3; if (token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();
                 }
 
-                // A null buffer token is taken to mean the cache is not online; nothing is sent
-                // then.
-                if (ClsCache.GetCache(contextGuid)?.BufferCancellationToken == null)
+                // A null buffer token is treated as the cache being offline.
+                line = 4; if (ClsCache.GetCache(contextGuid)?.BufferCancellationToken == null)
                 {
-                    return ret.AddError(EnSystem.WareHouseWeb, "کش آنلاین نیست!!!!", "");
+                    return ret.AddError(EnSystem.Hesabyar, "کش آنلاین نیست!!!!");
                 }
-                line = 5;
-                if (token.IsCancellationRequested)
-                {
-                    return ret.AddErrorTokenIsCancelled();
-                }
-                if (ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup == null)
-                {
-                    throw new NullReferenceException("ClsCache.GetCache(contextGuid) .CacheRepository.ICustomerGroup is null");
-                }
-                // When the repository returns null, an empty list is used, which gives the
-                // "already in sync" information result below.
-                var notSents = await ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.GetAllNotSentAsync(token, tranName) ?? new List<Guid>();
-                if (client != null)
-                {
-                    client.TotalCount = notSents?.Count ?? 0;
-                }
-                line = 6;
-                if (token.IsCancellationRequested)
-                {
-                    return ret.AddErrorTokenIsCancelled();
-                }
-                if ((!(notSents?.Any() ?? false)))
-                {
-                    return ret.AddInformation($@"گروه اشخاص سینک هستند. تعداد گروه اشخاص سینک شده:{notSents?.Count ?? 0}");
-                }
-                if (token.IsCancellationRequested)
-                {
-                    return ret.AddErrorTokenIsCancelled();
-                }
-                IList<Task<ReturnedSaveFuncInfo>> tasks = new List<Task<ReturnedSaveFuncInfo>>();
 
+                line = 5; if (token.IsCancellationRequested)
+                {
+                    return ret.AddErrorTokenIsCancelled();
+                }
+                // A missing repository throws, so the catch below logs it.
+                var allGuids = ((ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup == null) ? throw new NullReferenceException("ClsCache.GetCache(contextGuid)?.CacheRepository.ICustomerGroup is null") : await ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.GetAllNotSentAsync(token, tranName)) ?? new List<Guid>();
+                line = 6; if (iCustomerGroup != null) iCustomerGroup.TotalCount = allGuids?.Count ?? 0;
+
+                line = 7; if (token.IsCancellationRequested)
+                {
+                    return ret.AddErrorTokenIsCancelled();
+                }
+
+                // Having nothing to send is reported as information, so finally marks the run
+                // successful.
+                line = 8; if (!(allGuids?.Any() ?? false))
+                {
+                    return ret.AddInformation($"گروه اشخاص سینک هستند. تعداد گروه اشخاص سینک شده:{allGuids?.Count ?? 0}");
+                }
+
+                line = 9; if (token.IsCancellationRequested)
+                {
+                    return ret.AddErrorTokenIsCancelled();
+                }
+
+                line = 10;
+                var waiters = new List<Task<ReturnedSaveFuncInfo>>();
                 var current = 0;
 
-                if (notSents != null && notSents.Any())
-                {
-                    foreach (var guid in notSents)
+                if (allGuids != null && allGuids.Any())
+                    foreach (var guid in allGuids)
                     {
-                        if (token.IsCancellationRequested)
+                        line = 11; if (token.IsCancellationRequested)
                         {
                             return ret.AddErrorTokenIsCancelled();
                         }
-                        current++;
-                        if (token.IsCancellationRequested)
+
+                        line = 12; current++; line = 13; if (token.IsCancellationRequested)
                         {
                             return ret.AddErrorTokenIsCancelled();
                         }
-                        var obj = await CusGroupBusiness.GetFromDatabaseAsync(contextGuid, guid: guid, token: token, tranName: tranName);
-                        if (client != null)
+                        line = 14; var dbItem = await GetFromDatabaseAsync(contextGuid, guid, token, tranName);
+                        line = 16; if (iCustomerGroup != null)
                         {
-                            client.ShortMessage = $"گروه اشخاص جاری:{obj?.Name}";
-                            client.Count = current;
+                            iCustomerGroup.ShortMessage = "گروه اشخاص جاری:" + dbItem?.Name;
+                            iCustomerGroup.Count = current;
                         }
-                        if (obj == null)
+                        if (dbItem == null)
                         {
                             continue;
                         }
-                        // Re-checks the stored status, because a row may have been delivered after
-                        // the not-sent list was read. This skips groups already delivered or
-                        // marked Validation.
-                        if (obj.ServerStatus == ServerStatusForClient.Delivered ||
-                            obj.ServerStatus == ServerStatusForClient.Validation)
+
+                        line = 17; var status = dbItem.ServerStatus;
+                        // Rows already Accepted or Overwrited are skipped as delivered and do not
+                        // count as errors.
+                        if (status == ServerStatusForClient.Accepted || status == ServerStatusForClient.Overwrited)
                         {
-                            ret.AddInformation($@"current status on database is delivered!
-EntityType: CusGroup 
-EntityGuid:{obj?.Guid ?? Guid.Empty}
-EntityName:{obj?.Name}");
+                            ret.AddInformation("current status on database is delivered!\r\n" +
+                                $"EntityType: CusGroup \r\n" +
+                                $"EntityGuid:{dbItem?.Guid ?? Guid.Empty}\r\n" +
+                                $"EntityName:" + dbItem?.Name);
                             continue;
                         }
-                        if (token.IsCancellationRequested)
+
+                        line = 24; if (token.IsCancellationRequested)
                         {
                             return ret.AddErrorTokenIsCancelled();
                         }
-                        // At most maxParalelTask sends are in flight. Once the limit is reached,
-                        // one finished send is collected before the next is queued. With 5 and 12
-                        // groups, sends 6 to 12 each wait for a free slot, and the last ones are
-                        // awaited together below.
-                        tasks.Add(Task.Run(() => obj.Send2ServerAsync(token, EnSystem.WareHouseWeb), token));
-                        if (tasks.Count >= maxParalelTask)
+                        // If the token is already cancelled, the task never starts, and awaiting
+                        // it throws OperationCanceledException, which the catch below records.
+                        waiters.Add(Task.Run(() => dbItem.Send2ServerAsync(token, EnSystem.Hesabyar), token));
+
+                        // This is a sliding window. With maxParalelTask 5, the sixth send waits
+                        // until any one of the first five finishes. A value of 0 or less waits
+                        // after every add, which means one send at a time. Each dbItem is a
+                        // separate instance, so the per-instance send semaphore does not serialize
+                        // them.
+                        line = 25; if (waiters.Count >= maxParalelTask)
                         {
-                            var finishedTask = await Task.WhenAny(tasks);
-                            var result = await finishedTask;
-                            ret.AddReturnedValue(result);
-                            tasks.Remove(finishedTask);
+                            line = 26;
+                            var first = await Task.WhenAny(waiters);
+                            line = 27; ret.AddReturnedValue(await first);
+                            line = 28; waiters.Remove(first);
                         }
                     }
-                }
-                // Any sends still running are awaited here. An early return for cancellation above
-                // leaves the queued tasks running without awaiting them.
-                ret.AddReturnedValue(await Task.WhenAll(tasks));
-                if (token.IsCancellationRequested)
+                line = 32; ret.AddReturnedValue(await Task.WhenAll(waiters));
+
+                line = 36; if (token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();
                 }
-                tasks = null;
+                waiters = null;
             }
             catch (OperationCanceledException ex)
             {
                 ret.AddReturnedValue(ex);
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, $"Line:{line}");
-                ret.AddReturnedValue(e);
+                Log.Error(ex, $"Line:{line}");
+                ret.AddReturnedValue(ex);
             }
             finally
             {
-                if (client != null)
+                line = 37; if (iCustomerGroup != null)
                 {
                     if (ret.HasError)
                     {
-                        client.ShortMessage = "با شکست مواجه شد";
-                        client.Status = SyncStatus.Failed;
+                        iCustomerGroup.ShortMessage = "با شکست مواجه شد";
+                        iCustomerGroup.Status = SyncStatus.Failed;
                     }
                     else
                     {
-                        client.ShortMessage = "با موفقیت انجام شد.";
-                        client.Status = SyncStatus.Success;
+                        iCustomerGroup.ShortMessage = "با موفقیت انجام شد.";
+                        iCustomerGroup.Status = SyncStatus.Seccessfull;
                     }
                 }
             }
             return ret;
         }
 
-        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system,
-            Priority priority = Priority.Urgent)
+        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.Primary)
         {
             using var monitor = new JaegerMonitor();
+
             var ret = new ReturnedSaveFuncInfo();
+
             try
             {
+                // A new send from this same instance cancels any earlier send still waiting on or
+                // holding the semaphore, so only the latest state is awaited.
+                _sendToken?.Cancel();
+                _sendToken = new CancellationTokenSource();
+                var invokeTkn = _sendToken.Token;
+
+                using (var semaphoreUtil = await _sendToServerSemaphore.GaurdAsync(true, "CusGroupBusiness/Send2ServerAsync", tokens: new[] { token, invokeTkn }))
                 {
-                    // Each new send cancels the token of the send before it on this instance. An
-                    // older send still waiting on the semaphore or the server then stops, and only
-                    // the latest state of the group is delivered.
-                    _sendToken?.Cancel();
-                    _sendToken = new CancellationTokenSource();
-                    var customCancelToke = _sendToken.Token;
-                    using (var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true,
-                               $@"CusGroupBusiness/Send2ServerAsync", 60000, token, customCancelToke))
+                    if (semaphoreUtil.Token.IsCancellationRequested)
                     {
-                        if (dis.Token.IsCancellationRequested)
-                        {
-                            return ret.AddErrorTokenIsCancelled();
-                        }
+                        return ret.AddErrorTokenIsCancelled();
+                    }
+                    var paks = new List<Packet>();
+                    var items = new List<WebCusGroup>();
+                    items.Add(await CusGroupMapper.Instance.MapAsync(ContextGuid, this, new WebCusGroup(),token:token));
+                    // The batch holds only this group, always with Version 0.
+                    paks = WebCusGroup.GenerateSaveRequest(items, Version: 0);
 
-                        // The group is mapped inside the guard, so the request carries the field
-                        // values that exist when this send gets its turn.
-                        var paks = WebCusGroup.GenerateSaveRequest(new List<WebCusGroup>
-                        {
-                            await CusGroupMapper.Instance.MapAsync(ContextGuid, this, new WebCusGroup(), token: token)
-                        });
-                        if (dis.Token.IsCancellationRequested)
-                        {
-                            return ret.AddErrorTokenIsCancelled();
-                        }
-
-                        // The waiter is created before the send is queued, so a fast server reply
-                        // cannot come before anyone is listening. It waits up to 300000 ms for the
-                        // reply matching this Guid.
-                        using var waiter = new CusGroupWaiter(WebContextHolder.GetWebContextHolder(ContextGuid), Guid, dis.Token, 300000);
-                        Task.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority), token);
-                        var result = await waiter.WaitForSaveResponse("CusGroupBusinessWaiter");
-                        ret.AddReturnedValue(result);
+                    if (semaphoreUtil.Token.IsCancellationRequested)
+                    {
+                        return ret.AddErrorTokenIsCancelled();
+                    }
+                    // The waiter is registered for this Guid before the packets go out, so a fast
+                    // response cannot arrive before anyone is listening.
+                    using (var waiter = new CusGroupWaiter(WebContextHolder.GetWebContextHolder(ContextGuid), Guid, semaphoreUtil.Token, 300000))
+                    {
+                        // Send failures are not observed here. The waiter then ends by timeout or
+                        // cancellation instead.
+                        _ = Task.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority), token);
+                        var thisCall = await waiter.WaitForSaveResponse("CusGroupBusinessWaiter");
+                        ret.AddReturnedValue(thisCall);
                         if (!ret.HasError)
                         {
-                            if (result?.value != null)
-                            {
-                                // The server reply is saved in its own auto transaction; only a
-                                // successful, non-null reply is recorded.
-                                ret.AddReturnedValue(await SetSaveResultAsync(result.value, token));
-                            }
+                            // The server's answer is stored in a transaction of its own, because
+                            // no tranName is passed.
+                            if (thisCall?.value != null) ret.AddReturnedValue(await SetSaveResultAsync(thisCall.value, token));
                         }
                     }
                 }
@@ -751,49 +703,47 @@ EntityName:{obj?.Name}");
             {
                 ret.AddReturnedValue(ex);
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
-                ret.AddReturnedValue(e);
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
             }
+
             return ret;
         }
+
+
 
         private static async Task<IEnumerable<CusGroupBusiness>> ApplyAccessAsync(string contextGuid, EnSystem system, IEnumerable<CusGroupBusiness> ret, CancellationToken token, string tranName)
         {
             try
             {
-                // Access limits apply only to Mobile. Other systems, and any time there is no
-                // current cashier, see every group.
-                if (system != EnSystem.Mobile)
-                {
-                    return ret;
-                }
+                // Only Sepidar applies cashier access. Other systems, or having no current
+                // cashier, get the list unfiltered.
+                if (system != EnSystem.Sepidar) return ret;
                 var currentCashier = await CashierBusiness.GetCurrentCashierAsync(contextGuid, token);
-                if (currentCashier == null)
-                {
-                    return ret;
-                }
+                if (currentCashier == null) return ret;
                 var user = await currentCashier?.GetUserAsync(token, tranName);
-                if (user.UserAccess.TafsilGroupGuid?.Any() ?? false)
+
+                // An empty tafsil access list means no restriction. The Guid.Empty placeholder is
+                // always kept.
+                if (user.UserAccess.TafsilGroupGuid?.Any() == true)
                 {
-                    // An empty guid always passes, so the placeholder row stays visible under
-                    // tafsil restrictions.
                     ret = ret?.Where(p => user.UserAccess.TafsilGroupGuid.Contains(p.TafsilGroupGuid) || p.Guid == Guid.Empty);
                 }
-
+                // Special groups are hidden unless the user has access to special persons. The
+                // placeholder is never Special.
                 if (!user.UserAccess.Customers.Customer_DastrasiBeAshkhaseKhas)
                 {
                     ret = ret?.Where(p => !p.Special);
                 }
-
-                // Materialized so the filters run once here, while user is known, rather than on
-                // each enumeration later.
+                // Materializing here runs the filters inside this try rather than later in the
+                // caller.
                 ret = ret?.ToList();
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e,"");
+                Log.Error(ex, "");
                 throw;
             }
             return ret;
@@ -801,47 +751,71 @@ EntityName:{obj?.Name}");
 
         internal static async Task<ReturnedSaveFuncInfo> SaveRangeForHesabyarAsync(string contextGuid, IEnumerable<WebCusGroup> items, CancellationToken token)
         {
+            // Always opens its own transaction. The caller cannot supply one.
             var tranName = Guid.NewGuid().ToString();
-
             var ret = new ReturnedSaveFuncInfo();
             try
             {
-                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, $@"CusGroupBusiness/SaveRangeForHesabyarAsync", 60000, token))
+                using (var semaphoreUtil = await _databaseSemaphore.GaurdAsync(true, "CusGroupBusiness/SaveRangeForHesabyarAsync", tokens: token))
                 {
-                    if (dis.Token.IsCancellationRequested)
+                    if (semaphoreUtil.Token.IsCancellationRequested)
                     {
                         return ret.AddErrorTokenIsCancelled();
                     }
 
                     ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
-
                     if (ret.HasError)
                     {
                         return ret;
                     }
-
                     ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ICustomerGroup.SaveRangeAsync(items, token, tranName));
                 }
-
             }
             catch (OperationCanceledException ex)
             {
                 ret.AddReturnedValue(ex);
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
-                ret.AddReturnedValue(e);
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
             }
             finally
             {
-                // The transaction created above is always settled here: it rolls back when any
-                // error was recorded, including one from BeginTransactionAsync itself.
-                ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError, true));
+                ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError));
+
+                // When the batch fails, it is split in half and each half is retried on its own,
+                // down to single items. For example, 10 items with one bad entry become 5 + 5; the
+                // clean half commits, and the other splits into 2 + 3, and so on, until the bad
+                // item is saved alone through full validation. An odd count of 7 splits 3 + 4. The
+                // recursion runs only after the using block has released _databaseSemaphore, so
+                // the nested calls can take it again without deadlock.
+                if (ret.HasError && items.Count() == 1)
+                {
+                    // A lone item goes through SaveAsync with up to 10 auto-fixes and no send to
+                    // the server. Its result replaces ret, so the batch error is dropped. It is
+                    // passed the default token, so cancelling the import does not stop this last
+                    // attempt.
+                    ret = await (await CusGroupMapper.Instance.MapAsync(contextGuid, items.Single())).SaveAsync(EnSystem.Hesabyar, false, 10, token: default);
+                }
+                else if (ret.HasError && items.Count() > 1 && !token.IsCancellationRequested)
+                {
+                    ret = new ReturnedSaveFuncInfo();
+                    var tasks = new List<Task<ReturnedSaveFuncInfo>>();
+                    var list = new List<WebCusGroup>();
+                    foreach (var item in items.ToArray().Take(items.Count() / 2))
+                    {
+                        list.Add(item);
+                    }
+                    tasks.Add(SaveRangeForHesabyarAsync(contextGuid, list, token));
+                    // Both halves start at once, but the static semaphore still makes their
+                    // transactions run one after the other.
+                    tasks.Add(SaveRangeForHesabyarAsync(contextGuid, items.Except(list), token));
+                    ret.AddReturnedValue(await Task.WhenAll(tasks));
+                }
             }
+
             return ret;
         }
-
-        private static readonly SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
     }
 }

@@ -1,541 +1,552 @@
-using EntityCache.Baskets;
-using EntityCache.Backgrounds;
-using EntityCache.Cache;
-using EntityCache.Core;
-using EntityCache.Core.Repository;
-using EntityCache.Interfaces;
-using EntityCache.Interfaces.Sync;
-using EntityCache.Mapping.BusinessMappers.Customer;
-using EntityCache.Systema.BackgroundAssignUtil;
-using EntityCache.Systema.BackgroundAssignUtil.ActionManager;
-using EntityCache.Systema.ChangeNotifier;
-using EntityCache.Systema.Dependency;
-using EntityCache.Systema.Dependency.Node;
-using EntityCache.Systema.Dependency.Tracker;
-using EntityCache.Systema.RelationModify;
-using EntityCache.Systema.Tracker;
-using PacketParser.BusinessLayer;
-using PacketParser.Entities;
-using PacketParser.Entities.Interfaces;
-using PacketParser.EventArgs;
-using PacketParser.Logger;
-using PacketParser.Models.BaseInfos;
-using PacketParser.Models.TafsiliModels;
-using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Linq;
-using System.Text.Json.Serialization;
 using System.Threading;
+using EntityCache.Core;
+using PacketParser;
+using PacketParser.Entities;
+using System.Runtime.CompilerServices;
+using System.ComponentModel;
 using System.Threading.Tasks;
-using static PacketParser.Entities.CheqPack;
-using IDatabaseManager = EntityCache.Core.IDatabaseManager;
+using Newtonsoft.Json;
+using EntityCache.Business.Core;
+using System.Linq;
+using PacketParser.Entities.Interfaces;
+using EntityCache.Interfaces.Sync;
+using EntityCache.Mapping.BusinessMappers.Customer;
+using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
+using Serilog;
+using PacketParser.BusinessLayer;
+using PacketParser.EventArgs;
 
 namespace EntityCache.Business
 {
     /// <summary>
-    /// Business entity for a customer title. A title's name must be non-empty and unique by its
-    /// normalized form, and validation can auto-correct both faults. Saves run in a transaction,
-    /// and on a client the title is then pushed to the server and its save result recorded.
+    /// A customer title kept in the local cache. It validates and saves itself in a transaction,
+    /// and then sends itself to the server and stores the server's reply.
     /// </summary>
-    public class CusTitleBusiness : EntityCache.Business.Core.BaseBusiness<CusTitleBusiness>, ICusTitle, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, ISyncFromClient2Server<CusTitleBusiness>, IDeliverableEntity, IEditableDelivery
+    public class CusTitleBusiness : BaseBusiness<CusTitleBusiness>, ICusTitle, ISyncFromClient2Server<CusTitleBusiness>, IEditableDelivery, IHasGuid
     {
-        public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).AccDatabaseManager;
-
-        public override string ContextGuid { get; set; }
-        public static Guid Default
-           => Guid.Parse("6db9aa94-1a33-4a0a-dfd8-8f30a23fb3ff");
+        #region properties
         /// <summary>
-        /// Static, so saves of every title instance in every context run one at a time, and a
-        /// duplicate-name check cannot race another save.
+        /// Static so that saves of every instance are serialised through one gate.
         /// </summary>
         private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
-        #region Ctor
+        /// <summary>
+        /// Per instance: sends of different titles can run in parallel, while sends of the same
+        /// title run one at a time.
+        /// </summary>
+        private SemaphoreSlim _sendToServerSemaphore = new SemaphoreSlim(1, 1);
+        private CancellationTokenSource _sendToken = new CancellationTokenSource();
+        public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).AccDatabaseManager;
+        public override string ContextGuid { get; set; }
+        public static Guid Default => Guid.Parse("6db9aa94-1a33-4a0a-dfd8-8f30a23fb3ff");
+
+        #endregion
+
+        #region ctor
         public CusTitleBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
         }
         #endregion
-        #region Properties
-        public Guid Guid { get; set; }
-        public string Name { get; set; }
-        public ServerStatusForClient ServerStatus { get; set; } = ServerStatusForClient.NotSent;       
-        [DefaultValue(true)]
-        public bool Status { get; set; } = true;       
-        public DateTime? DeliveryDate { get; set; } = null;      
-        public int DeliveryId { get; set; } = 0;     
-        public string? DeliveryMessage { get; set; } = null;     
-        public string? DeliveryShortMessage { get; set; } = null;      
-        public string? HostRefrenced { get; set; } = null;      
-        public DateTime Modified { get; set; } = DateTime.Now;
 
-
-        #endregion
-        #region Methods
-        /// <summary>
-        /// Per-instance, so two sends of the same title never overlap.
-        /// </summary>
-        private SemaphoreSlim _sendToServerSemaphore = new SemaphoreSlim(1, 1);
-        /// <summary>
-        /// Replaced on each send, and cancelling the old source aborts an earlier send of this
-        /// instance that is still waiting, so only the newest one goes through.
-        /// </summary>
-        private CancellationTokenSource _sendToken = new CancellationTokenSource();
-        /// <summary>
-        /// Returns null when disposed. An empty tranName means this call opens and finishes its own
-        /// transaction; otherwise it joins the caller's, and the caller decides commit or rollback.
-        /// </summary>
-        public new async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, short autoFixValidationCount, bool sendToServer, Priority priority = Priority.Normal, bool awaitOnSemaphore = true, bool await4Send = false, short tryCount = 10, string tranName = "", CancellationToken token = default)
+        #region Save
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, short autoFixValidationCount, bool sendToServer, Priority priority = Priority.Low, bool awaitOnSemaphore = true, bool await4Send = false, short tryCount = 10, string tranName = "", CancellationToken token = default)
         {
-            if (IsDisposed)
-                return null;
-            bool autoTran = string.IsNullOrEmpty(tranName);
+            if (IsDisposed) return null;
+            var autoTran = string.IsNullOrEmpty(tranName);
             if (autoTran)
                 tranName = Guid.NewGuid().ToString();
 
-            ReturnedSaveFuncInfo ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+            var ret = new ReturnedSaveFuncInfo();
             bool transactionHasBeenCreated = false;
             try
             {
-                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CusTitleBusiness/SaveAsync", 60000, token);
-                // Sending is dropped when the cache buffer is off, even if the caller asked for
-                // it.
+                // The database semaphore is static, so saves of every CusTitleBusiness instance
+                // run one at a time across all contexts. The wait is limited to 60 000 ms.
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CusTitleBusiness/SaveAsync", 60_000, token);
+                // The sendToServer request is honoured only while the cache buffer is enabled;
+                // otherwise the title is saved locally and not sent.
                 sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable;
                 if (dis.Token.IsCancellationRequested)
-                    return ret.AddErrorTokenIsCancelled();
+                    return ret.AddErrorTokenIsCancelled(nameof(CusTitleBusiness));
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
-                // Set even when joining a caller's transaction; the finally only uses it together
-                // with autoTran.
+                    ret.AddReturnedValue(
+                            await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                 transactionHasBeenCreated = true;
 
-                // Validation may rename the title, so it must run before the repository save
-                // writes Name.
                 ret.AddReturnedValue(await CheckValidationAsync(system, autoFixValidationCount));
-                // Throws into the catch below, so a failed validation ends the owned transaction
-                // with HasError set.
                 ret.throwExceptionIfError();
+                //------------------------------
+                if (ClsCache.GetCache(ContextGuid).Source == ENSource.Accounting)
+                {
+                    // Set to Pending before the row is written, so the stored copy already marks
+                    // the title as waiting for the server when the send starts after the commit.
+                    ServerStatus = ServerStatusForClient.Pending;//چون قبل از ثبت کردمش و بعد به سرور می فرستم باید پندینگ باشه
+                }
 
-                // On a client, each save marks the title unsent again, so the resend pass retries
-                // it until SetSaveResultAsync stores the server's answer.
-                if (ClsCache.GetCache(ContextGuid).Source == ENSource.Client)
-                    ServerStatus = ServerStatusForClient.NotSent;//Status Should be Modify , until set server Result.
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ICustomerTitle.SaveAsync(this, tryCount, token, tranName));
             }
-            catch (OperationCanceledException opex)
+            catch (OperationCanceledException exp)
             {
-                ret.AddReturnedValue(opex);
+                ret.AddReturnedValue(exp);
             }
-            catch (Exception ex)
+            catch (Exception exp)
             {
-                Serilog.Log.Error(ex, "");
-                ret.AddReturnedValue(ex);
+                Log.Error(exp, "");
+                ret.AddReturnedValue(exp);
             }
             finally
             {
-                // The owned transaction is finished before any send starts, so the server push
-                // reads the saved state.
-                if (autoTran & transactionHasBeenCreated)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
-
-                // Under a caller-supplied tranName nothing is sent here; the title stays for the
-                // resend pass.
+                // The transaction is closed only when this call opened it and got past Begin. A
+                // caller-supplied tranName leaves commit or rollback to the caller, and
+                // ret.HasError decides which one TransactionDestiny takes.
+                if (autoTran && transactionHasBeenCreated)
+                    ret.AddReturnedValue(
+                        await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
+                // Sending runs in finally, after the transaction is settled, so the server only
+                // ever receives a title whose save was committed. A failed validation or save sets
+                // HasError, and then nothing is sent. Under a caller-supplied tranName nothing is
+                // sent here; the title stays for the resend pass.
                 if (!ret.HasError && sendToServer && autoTran)
                 {
-                    // Without await4Send the send runs detached, and its result and errors never
-                    // reach ret.
                     if (await4Send)
                         ret.AddReturnedValue(await Send2ServerAsync(token, system, priority));
                     else
-                        Task.Run(() => Send2ServerAsync(token, system, priority));
+                        _ = Task.Run(() => Send2ServerAsync(token, system, priority));
                 }
             }
+
             return ret;
         }
-        /// <summary>
-        /// Each auto-fix appends one character and re-checks with the count lowered by one. With
-        /// count 2 and "A" taken by another Guid, it tries "A_", then "A__", and fails only if that
-        /// is also taken once the count is 0.
-        /// </summary>
-        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, short autoFixValidationCount, CancellationToken token = default)
+        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(
+            EnSystem system,
+            short autoFixValidationCount, CancellationToken token = default)
         {
-            using JaegerMonitor monitor = new JaegerMonitor();
+            using var monitor = new JaegerMonitor(nameof(CheckValidationAsync));
             var ret = new ReturnedSaveFuncInfo();
-            // Records the step reached, for the error log in the catch.
-            int item = 0;
-            if (IsDisposed)
-                return null;
+            var line = 0;
+            if (IsDisposed) return null;
             try
             {
-                #region Null Check
                 if (string.IsNullOrEmpty(Name))
                 {
                     if (autoFixValidationCount > 0)
                     {
-                        item = 1;
-                        // A null name also becomes "-", since appending to null gives the suffix
-                        // alone.
-                        Name += "-";
+                        line = 1;
+                        // An empty name becomes "-" (null + "-" also gives "-"). The check then
+                        // runs again with one fewer fix left, so the new name is also checked for
+                        // duplicates.
+                        Name = Name + "-";
                         ret.AddInformation($"autoFix({autoFixValidationCount})=>set name=>name+'-'");
-                        item = 5;
-                        return ret.AddReturnedValue(await CheckValidationAsync(system, (short)(autoFixValidationCount - 1), token));
+                        line = 5;
+                        // The recursion always ends because the count drops by one on each call,
+                        // and at zero the error branch is taken instead.
+                        return ret.AddReturnedValue(await CheckValidationAsync(system, --autoFixValidationCount, token));
                     }
-                    else
-                        ret.AddError(system, "وارد کردن عنوان الزامی است");
-                }
-                #endregion
-                item = 10;
-                // On the server an inactive title skips the uniqueness check.
-                if (system == EnSystem.Server && !Status)
-                    return ret;
-                // The lookup goes through the name overload, which normalizes the name with
-                // FixString before searching.
-                var lServerEntity = await GetAsync(ContextGuid, Name, token);
-                item = 11;
+                    ret.AddError(system, "وارد کردن عنوان الزامی است");
 
-                // A match with the same Guid is this record itself, not a duplicate.
-                if (lServerEntity != null && lServerEntity.Guid != Guid)
+                }
+                line = 10;
+                // On the client an inactive title skips the duplicate check, so only active titles
+                // must have unique names there.
+                if (system == EnSystem.Client && !Status)
+                    return ret;
+
+                var item = await GetAsync(ContextGuid, Name, token);
+                line = 11;
+                // Finding the same Guid is the title matching itself, which is not a duplicate.
+                if (item != null && item.Guid != Guid)
                 {
                     if (autoFixValidationCount > 0)
                     {
-                        var lstName = Name;
-                        item = 15;
-                        Name += "_";
-                        ret.AddInformation($"CusTitleBusiness=> autoFix({autoFixValidationCount})=>set {lstName}=>{Name}");
+                        var lastTitle = Name;
+                        line = 15;
+                        // Each retry appends one "_". With autoFixValidationCount = 3, "A" can
+                        // become "A_", "A__" and then "A___" before the duplicate is reported as
+                        // an error.
+                        Name = Name + "_";
+                        ret.AddInformation($"CusTitleBusiness=> autoFix({autoFixValidationCount})=>set {lastTitle}=>{Name}");
                         ret.AddInformation($"autoFix({autoFixValidationCount})=>set name=>name+'_'");
-                        item = 20;
-                        return ret.AddReturnedValue(await CheckValidationAsync(system, (short)(autoFixValidationCount - 1), token));
+                        line = 20;
+                        return ret.AddReturnedValue(await CheckValidationAsync(system, --autoFixValidationCount, token));
                     }
-                    else
-                        ret.AddError(system, $"عنوان {Name} تکراری می باشد \r\nGuid:{lServerEntity.Guid}");
+                    ret.AddError(system, $"عنوان {Name} تکراری می باشد \r\nGuid:{item.Guid}");
                 }
+
             }
-            catch (Exception e)
+            catch (Exception exp)
             {
-                Serilog.Log.Error(e, $"Line:{item}/data:{Json.ToStringJson(this, false)}");
-                ret.AddReturnedValue(e);
+                Log.Error(exp, $"Line:{line}/data:{Json.ToStringJson(this)}");
+                ret.AddReturnedValue(exp);
             }
             finally
             {
-                if (ret.HasError && system != EnSystem.Server)
-                    Serilog.Log.Error("CusTitle Validation Has Error:" + ret.GetErrorMessage());
+                // Client-side validation errors are returned but not logged.
+                if (ret.HasError && system != EnSystem.Client)
+                    Log.Error("CusTitle Validation Has Error:" + ret.GetErrorMessage());
             }
+
             return ret;
         }
-        /// <summary>
-        /// Each item goes through its own SaveAsync, so an empty tranName gives every item its own
-        /// transaction. A failed item is recorded in ret and the loop goes on; only cancellation
-        /// stops it early.
-        /// </summary>
-        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, IEnumerable<CusTitleBusiness> lst, short autoFixValidationCount, bool send2Server, Priority priority = Priority.None, bool awit4Send = false, short tryCount = 10, string tranName = "", CancellationToken token = default, Action<PercenteCompletedEventArgs> percentCompleted = null)
-        {
-            ReturnedSaveFuncInfo ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
-            var invokeToken = new CancellationTokenSource();
 
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, IEnumerable<CusTitleBusiness> lst, short autoFixValidationCount, bool send2Server, Priority priority = Priority.High, bool awit4Send = false, short tryCount = 10, string tranName = "", CancellationToken token = default, Action<PercenteCompletedEventArgs> percentCompleted = null)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            CancellationTokenSource invokeToken = new CancellationTokenSource();
             try
             {
-                if (!(lst?.Any() ?? false))
-                    return ret;
+                // A null or empty list returns an empty result without raising progress events.
+                if (lst?.Any() != true) return ret;
                 var current = 0;
                 foreach (var item in lst)
                 {
                     current++;
                     if (token.IsCancellationRequested)
-                        return ret.AddErrorTokenIsCancelled();
+                        return ret.AddErrorTokenIsCancelled(nameof(CusTitleBusiness));
+                    // Every item is saved through SaveAsync with awaitOnSemaphore true and the
+                    // same tranName, so a caller-supplied transaction covers the whole range.
                     ret.AddReturnedValue(await item.SaveAsync(system, autoFixValidationCount, send2Server, priority, true, awit4Send, tryCount, tranName, token));
-
                     if (percentCompleted != null)
                     {
-                        // Cancels the token handed with the previous progress report before
-                        // creating a new one. Each token also expires after one minute.
+                        // Cancelling the previous source ends the token handed to the previous
+                        // progress event, so only the newest event holds a live token. Each token
+                        // expires on its own after 60 000 ms.
                         invokeToken?.Cancel();
-                        invokeToken = new CancellationTokenSource(TimeSpan.FromMinutes(1));
+                        invokeToken = new CancellationTokenSource(60000);
                         var invokeTkn = invokeToken.Token;
-                        // Count() runs on every item, so the list is enumerated again for each
-                        // report.
-                        percentCompleted(new PercenteCompletedEventArgs(lst.Count(), current, item.Name, invokeTkn));
+                        percentCompleted?.Invoke(new PercenteCompletedEventArgs(lst.Count(), current, item.Name, invokeTkn));
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception exp)
             {
-                Serilog.Log.Error(ex, "");
-                ret.AddReturnedValue(ex);
+                Log.Error(exp, "");
+                ret.AddReturnedValue(exp);
             }
             finally
             {
-                // A final report with current equal to the total and an empty name is always
-                // raised, even after an error or cancellation. It runs on the thread pool and is
-                // not awaited.
                 if (percentCompleted != null)
                 {
                     invokeToken?.Cancel();
-                    invokeToken = new CancellationTokenSource(TimeSpan.FromMinutes(1));
-                    CancellationToken invokeTkn = invokeToken.Token;
-#pragma warning disable CS4014
-                    Task.Run(() => percentCompleted(new PercenteCompletedEventArgs(lst?.Count() ?? 0, lst?.Count() ?? 0, "", invokeTkn)));
-#pragma warning restore CS4014
+                    invokeToken = new CancellationTokenSource(60000);
+                    var invokeTkn = invokeToken.Token;
+
+                    // The final 100% event is always raised, even after an error or cancellation,
+                    // and it is raised on a pool thread.
+                    _ = Task.Run(() => percentCompleted?.Invoke(new PercenteCompletedEventArgs(lst?.Count() ?? 0, lst?.Count() ?? 0, "", invokeTkn)));
                 }
             }
+
             return ret;
-        }       
-        /// <summary>
-        /// Sorted by name. Null when the repository returns null.
-        /// </summary>
-        public static async Task<IEnumerable<CusTitleBusiness>> GetAllAsync(string contextGuid,bool? status = true, CancellationToken token = default, string tranName = "")
-            => (await ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle.GetAllAsync(status, token, tranName))?.OrderBy(p => p.Name)?.ToList();
-        public static Task<CusTitleBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
-            => ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle.GetAsync(guid, token, tranName);
-        public static Task<int> DbCountAsync(string contextGuid, bool? status = null, CancellationToken token = default, string tranName = "")
-            => ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle.DbCountAsync(status, token, tranName);
-        /// <summary>
-        /// Guid.Empty gives null without a repository call.
-        /// </summary>
-        public static CusTitleBusiness Get(string contextGuid,Guid guid, CancellationToken token = default, string tranName = "")
-            => guid == Guid.Empty ? null : ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle.Get(guid, token, tranName);
-        public static Task<CusTitleBusiness> GetAsync(string contextGuid, string name, CancellationToken token = default, string tranName = "")
-             => ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle.GetAsync(name.FixString(), token, tranName);
+        }
         #endregion
-        #region Syncer
-        public override IEditableDelivery GetRepository() => ClsCache.GetCache(ContextGuid).CacheRepository.ICustomerTitle;
-        /// <summary>
-        /// Stores the server's save response. Transaction ownership follows the same tranName rule
-        /// as SaveAsync.
-        /// </summary>
+
+        #region properties
+
+
+        public Guid Guid { get; set; }
+        public string Name { get; set; }
+
+        [DefaultValue(true)]
+        public bool Status { get; set; } = true;
+        public DateTime Modified { get; set; } = DateTime.Now;
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        public string HostRefrenced { get; set; }
+        #endregion
+
+        #region getter
+        public static async Task<IEnumerable<CusTitleBusiness>> GetAllAsync(string contextGuid, bool? status = true, CancellationToken token = default, string tranName = "")
+        {
+            // Results are sorted by Name. The default status true returns only active titles, and
+            // null returns all.
+            return (await ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle.GetAllAsync(status, token, tranName))
+                ?.OrderBy(p => p.Name).ToList();
+        }
+
+        public static Task<CusTitleBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+        {
+            return ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle.GetAsync(guid, token, tranName);
+        }
+        public static Task<int> DbCountAsync(string contextGuid, bool? status = default, CancellationToken token = default, string tranName = "")
+        {
+            return ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle.DbCountAsync(status, token, tranName);
+        }
+        public static CusTitleBusiness Get(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+        {
+            // An empty Guid returns null without querying the repository.
+            if (guid == Guid.Empty) return null;
+            return ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle.Get(guid, token, tranName);
+        }
+
+        public static Task<CusTitleBusiness> GetAsync(string contextGuid, string name, CancellationToken token = default, string tranName = "")
+        {
+            // The name is passed through FixString before the lookup, so matching uses the same
+            // normalised form.
+            return ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle.GetAsync(name.FixString(), token, tranName);
+        }
+
+        public override IEditableDelivery GetRepository()
+        {
+            return ClsCache.GetCache(ContextGuid).CacheRepository.ICustomerTitle;
+        }
+        #endregion
+
+        #region PacketHandler
+
         public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token = default, short tryCount = 10, string tranName = "")
         {
-            if (IsDisposed)
-                return null;
-
-            bool autoTran = string.IsNullOrEmpty(tranName);
+            if (IsDisposed) return null;
+            var autoTran = string.IsNullOrEmpty(tranName);
             if (autoTran)
                 tranName = Guid.NewGuid().ToString();
 
-            ReturnedSaveFuncInfo ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+            var ret = new ReturnedSaveFuncInfo();
             try
             {
+                // As in SaveAsync, a transaction is opened here only when the caller gave no
+                // tranName. The finally block then commits or rolls it back according to HasError.
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
-                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ICustomerTitle.SetSaveResult(item, token,tryCount,tranName));
+                    ret.AddReturnedValue(
+                                await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ICustomerTitle.SetSaveResult(item, token, tryCount, tranName));
             }
-            catch (OperationCanceledException opex)
+            catch (OperationCanceledException exp)
             {
-                ret.AddReturnedValue(opex);
+                ret.AddReturnedValue(exp);
             }
-            catch (Exception ex)
+            catch (Exception exp)
             {
-                Serilog.Log.Error(ex, "");
-                ret.AddReturnedValue(ex);
+                Log.Error(exp, "");
+                ret.AddReturnedValue(exp);
             }
             finally
             {
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
+                    ret.AddReturnedValue(
+                        await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
             }
             return ret;
         }
-        /// <summary>
-        /// The instance is not used. All work is done for the given contextGuid.
-        /// </summary>
+        #endregion
+
+        #region ResendNotSents
         public Task<ReturnedSaveFuncInfo> ResendNotSents(string contextGuid, CancellationToken token, string tranName, short maxParalelTask = 20)
         {
             return ResendNotSentsAsync(contextGuid, token, tranName, maxParalelTask);
         }
-        public static Task<CusTitleBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid,CancellationToken token = default, string tranName = "")
-             => guid == Guid.Empty ? Task.FromResult((CusTitleBusiness)null) : ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle.GetFromDatabaseAsync(guid, token, tranName);
         public static async Task<ReturnedSaveFuncInfo> ResendNotSentsAsync(string contextGuid, CancellationToken token, string tranName, short maxParalelTask = 20)
         {
-            using JaegerMonitor monitor = new JaegerMonitor();
-            int item = 0;
+            using var monitor = new JaegerMonitor(nameof(ResendNotSentsAsync));
+            var line = 0;
             var ret = new ReturnedSaveFuncInfo();
-            var invoker = ClsCache.GetCache(contextGuid)?.SendData2ServerInstance?.CustomerTitle;
+            var send2ServerModel = ClsCache.GetCache(contextGuid)?.SendData2ServerInstance?.CustomerTitle;
+            if (send2ServerModel != null)
+            {
+                send2ServerModel.ShortMessage = "در حال ارسال عناوین اشخاص";
+                send2ServerModel.Status = SyncStatus.Syncing;
+                // FinalStatus refers to the same ret that is filled in below, so watchers can see
+                // partial results while the work is still running.
+                send2ServerModel.FinalStatus = ret;
+                send2ServerModel.Group = SyncPart.Customer;
+            }
             try
             {
-                if (invoker != null)
-                {
-                    invoker.ShortMessage = "در حال ارسال عناوین اشخاص";
-                    invoker.Status = SyncStatus.InProgress;
-                    // FinalStatus gets the same ret object that is filled below, so observers
-                    // watch it accumulate.
-                    invoker.FinalStatus = ret;
-                    invoker.Group = SyncPart.Tafsilis;
-                }
                 if (token.IsCancellationRequested)
-                    return ret.AddErrorTokenIsCancelled();
-                // A missing buffer cancellation token is taken as the cache being offline.
-                if (ClsCache.GetCache(contextGuid)?.BufferCancellationToken == null)
-                    return ret.AddError(EnSystem.Client, "کش آنلاین نیست");
-                item = 5;
+                    return ret.AddErrorTokenIsCancelled(nameof(ResendNotSentsAsync));
+                // A default BufferCancellationToken is taken to mean that the cache is not online,
+                // and nothing is sent.
+                if (ClsCache.GetCache(contextGuid)?.BufferCancellationToken == default)
+                    return ret.AddError(EnSystem.Server, "کش آنلاین نیست");
+                line = 5;
+
                 if (token.IsCancellationRequested)
-                    return ret.AddErrorTokenIsCancelled();
+                    return ret.AddErrorTokenIsCancelled(nameof(ResendNotSentsAsync));
                 if (ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle == null)
                     throw new NullReferenceException("ClsCache.GetCache(contextGuid) .CacheRepository.ICustomerTitle is null");
-                var lst = await (ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle as ISyncRepository<CusTitleBusiness>).GetAllNotSentAsync(token, tranName) ?? new List<Guid>();
-                if (invoker != null)
-                    invoker.TotalCount = (int)(lst?.Count ?? 0);
-                item = 61;
-                if (!(lst?.Any() ?? false))
-                    return ret.AddInformation($"عناوین اشخاص سینک هستند. تعداد عنوان سینک شده:{(lst?.Count ?? 0)}");
+                var all = await ClsCache.GetCache(contextGuid).CacheRepository
+                    .ICustomerTitle.GetAllNotSentAsync(token, tranName) ?? new List<Guid>();
+
+                if (send2ServerModel != null)
+                    send2ServerModel.TotalCount = all?.Count ?? 0;
+                line = 61;
+
+                if (all?.Any() != true)
+                    return ret.AddInformation($"عناوین اشخاص سینک هستند. تعداد عنوان سینک شده:{all?.Count ?? 0}");
                 if (token.IsCancellationRequested)
-                    return ret.AddErrorTokenIsCancelled();
-                item = 62;
-                var lstTasks = new List<Task<ReturnedSaveFuncInfo>>();
-                item = 63;
-                var current = 0;
-                item = 64;
-                decimal lstCount = (decimal)(lst?.Count ?? 0);
-                item = 65;
-                if (lst != null && lst.Any())
-                    foreach (var guid in lst)
+                    return ret.AddErrorTokenIsCancelled(nameof(ResendNotSentsAsync));
+                line = 62;
+                var tasks = new List<Task<ReturnedSaveFuncInfo>>();
+                line = 63;
+                var index = 0;
+                line = 64;
+
+                line = 65;
+                if (all?.Any() == true)
+                    foreach (var item in all)
                     {
-                        item = 68;
+                        line = 68;
+
                         if (token.IsCancellationRequested)
-                            return ret.AddErrorTokenIsCancelled();
-                        item = 69;
-                        current++;
-                        item = 71;
+                            return ret.AddErrorTokenIsCancelled(nameof(ResendNotSentsAsync));
+                        line = 69;
+
+                        index++;
+
+                        line = 71;
                         if (token.IsCancellationRequested)
-                            return ret.AddErrorTokenIsCancelled();
-                        item = 72;
-                        var obj = await GetFromDatabaseAsync(contextGuid,guid,token,tranName);
-                        item = 73;
-                        if (invoker != null)
+                            return ret.AddErrorTokenIsCancelled(nameof(ResendNotSentsAsync));
+                        line = 72;
+
+                        // Each title is read from the database again, not from the cache, so the
+                        // status checked below is the stored one.
+                        var obj = await GetFromDatabaseAsync(contextGuid, item, token, tranName);
+                        line = 73;
+                        if (send2ServerModel != null)
                         {
-                            invoker.ShortMessage = "عنوان جاری:" + obj?.Name;
-                            invoker.Count = current;
+                            send2ServerModel.ShortMessage = "عنوان جاری:" + obj?.Name;
+                            send2ServerModel.Count = index;
                         }
                         if (obj == null)
                             continue;
-                       
-                        // Received or NotSaved means the server has already answered for this
-                        // title, so it is skipped rather than re-sent.
-                        if (obj.ServerStatus == ServerStatusForClient.Received || obj.ServerStatus == ServerStatusForClient.NotSaved)
+
+                        // The not-sent list can include rows whose stored status is already
+                        // Delivered or Canceled. These are only noted and skipped, and they still
+                        // count toward index.
+                        if (obj.ServerStatus == ServerStatusForClient.Delivered || obj.ServerStatus == ServerStatusForClient.Canceled)
                         {
-                            item = 76;
-                            ret.AddInformation("current status on database is delivered!\r\nEntityType: CusTitle \r\n"
-                           + $"EntityGuid:{obj?.Guid ?? Guid.Empty}\r\n"
-                                + "EntityName:" + obj?.Name);
-                            item = 77;
+                            line = 76;
+                            ret.AddInformation(
+                                $"current status on database is delivered!\r\nEntityType: CusTitle \r\n" +
+                                $"EntityGuid:{obj?.Guid ?? Guid.Empty}\r\n" +
+                                $"EntityName:{obj?.Name}"
+                                );
+                            line = 77;
                             continue;
                         }
+                        line = 78;
+                        if (token.IsCancellationRequested)
+                            return ret.AddErrorTokenIsCancelled(nameof(ResendNotSentsAsync));
+                        line = 79;
+                        // Send2ServerAsync is called with its default priority, VeryHigh.
+                        tasks.Add(Task.Run(() => obj.Send2ServerAsync(token, EnSystem.Server), token));
+                        line = 80;
+                        // At most maxParalelTask sends are in flight at once. When the limit is
+                        // reached, one finished task is collected before the next is queued, so
+                        // its errors reach ret early.
+                        if (tasks.Count >= maxParalelTask)
                         {
-                            item = 78;
-                            if (token.IsCancellationRequested)
-                                return ret.AddErrorTokenIsCancelled();
-                            item = 79;
-                            // If the token is already cancelled, the task never starts. Awaiting
-                            // it then throws OperationCanceledException, which the catch records.
-                            lstTasks.Add(Task.Run(() => obj.Send2ServerAsync(token, EnSystem.Client, Priority.None), token));
+                            line = 81;
+                            var completed = await Task.WhenAny(tasks);
+                            line = 82;
+                            ret.AddReturnedValue(await completed);
+                            line = 83;
+                            tasks.Remove(completed);
+                            line = 84;
+                            completed = null;
                         }
-
-                        item = 80;
-                        // Caps the sends in flight at maxParalelTask. With 20 and 50 unsent
-                        // titles, adding the 20th waits for any one to finish and records its
-                        // result before the loop goes on.
-                        if (lstTasks.Count >= maxParalelTask)
-                        {
-                            item = 81;
-                            Task<ReturnedSaveFuncInfo> fid = await Task.WhenAny(lstTasks);
-                            item = 82;
-                            ret.AddReturnedValue(await fid);
-                            item = 83;
-                            lstTasks.Remove(fid);
-                            item = 84;
-                            fid = null;
-                        }
-                        item = 85;
+                        line = 85;
                     }
-                item = 86;
-                // Collects the sends still in flight after the loop.
-                ret.AddReturnedValue(await Task.WhenAll(lstTasks));
-                lstTasks = null;
+
+                line = 86;
+                // Collects the rest of the in-flight sends. An empty list completes at once.
+                ret.AddReturnedValue(await Task.WhenAll(tasks));
             }
-            catch (OperationCanceledException opex)
+            catch (OperationCanceledException exp)
             {
-                ret.AddReturnedValue(opex);
+                ret.AddReturnedValue(exp);
             }
-            catch (Exception ex)
+            catch (Exception exp)
             {
-                Serilog.Log.Error(ex, $"Line:{item}");
-                ret.AddReturnedValue(ex);
+                Log.Error(exp, $"Line:{line}");
+                ret.AddReturnedValue(exp);
             }
             finally
             {
-                // Status reflects the whole pass. One failed send marks the group Failed.
-                if (invoker != null)
+                // The progress model ends as either Fail or Success depending only on whether ret
+                // has any error, including cancellation.
+                if (send2ServerModel != null)
+                {
+
                     if (ret.HasError)
                     {
-                        invoker.ShortMessage = "با شکست مواجه شد";
-                        invoker.Status = SyncStatus.Failed;
+                        send2ServerModel.ShortMessage = "با شکست مواجه شد";
+                        send2ServerModel.Status = SyncStatus.Fail;
                     }
                     else
                     {
-                        invoker.ShortMessage = "با موفقیت انجام شد.";
-                        invoker.Status = SyncStatus.Success;
+                        send2ServerModel.ShortMessage = "با موفقیت انجام شد.";
+                        send2ServerModel.Status = SyncStatus.Success;
                     }
-                if (invoker != null)
-                    invoker.FinalStatus = ret;
+
+                    send2ServerModel.FinalStatus = ret;
+                }
             }
+
             return ret;
         }
         #endregion
-        #region Send Async
-        /// <summary>
-        /// In Client=>send data to sarver(send function)
-        /// </summary>
-        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.None)
+
+        #region GetFromDatabaseAsync
+        public static Task<CusTitleBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
         {
-            ReturnedSaveFuncInfo ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
-            using JaegerMonitor monitor = new JaegerMonitor();
+            // An empty Guid gives a completed null task without touching the repository.
+            return guid == Guid.Empty ? Task.FromResult<CusTitleBusiness>(null) : ClsCache.GetCache(contextGuid).CacheRepository.ICustomerTitle.GetFromDatabaseAsync(guid, token, tranName);
+        }
+        #endregion
+
+        #region Send2Server
+        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.High)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            using var monitor = new JaegerMonitor(nameof(Send2ServerAsync));
+            if (IsDisposed) return null;
             try
             {
-                if (IsDisposed)
-                    return null;
-
-                // Supersedes any earlier send of this instance (see _sendToken).
+                // Cancelling the earlier source stops a send of this same instance that is still
+                // waiting on the semaphore or the server, so only the latest send goes ahead.
                 _sendToken?.Cancel();
                 _sendToken = new CancellationTokenSource();
-                CancellationToken sendTkn = _sendToken.Token;
-                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "CusTitelBusiness/Send2ServerAsync", 60000, token, sendTkn);
-
+                var sendTkn = _sendToken.Token;
+                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "CusTitelBusiness/Send2ServerAsync", 60_000, token, sendTkn);
                 if (dis.Token.IsCancellationRequested)
-                    return ret.AddErrorTokenIsCancelled();
+                    return ret.AddErrorTokenIsCancelled(nameof(CusTitleBusiness));
                 var lst = new List<WebCusTitle>();
                 lst.Add(await CusTitleMapper.Instance.MapAsync(ContextGuid, this, new WebCusTitle(), "", token));
-                var paks = WebCusTitle.GenerateSaveRequest(lst);
+                // All titles in lst go into one save request; here lst always holds just this
+                // instance.
+                var paks = WebCusTitle.GenerateSaveRequest(lst, 0);
                 if (dis.Token.IsCancellationRequested)
-                    return ret.AddErrorTokenIsCancelled();
-                // The waiter is created before the packets go out, so a fast server response is
-                // not missed. It is keyed by this title's Guid.
-                using (CusTitleWaiter waiter = new CusTitleWaiter(WebContextHolder.GetWebContextHolder(ContextGuid),Guid, dis.Token))
-                {
-                    //---Send
-                    _ = Task.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority), token);
+                    return ret.AddErrorTokenIsCancelled(nameof(CusTitleBusiness));
+                // The waiter is created before SendData runs, so a fast reply cannot arrive before
+                // anything is listening. It waits up to 300 000 ms.
+                using var waiter = new CusTitleWaiter(WebContextHolder.GetWebContextHolder(ContextGuid), Guid, dis.Token, 300_000);
+                // SendData is started without being awaited; the outcome is taken only from the
+                // waiter's response.
+                _ = Task.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority), token);
+                var res = await waiter.WaitForSaveResponse("CusTitleBusinessWaiter");
+                ret.AddReturnedValue(res);
+                // The server result is written back to the database only when the response has a
+                // value and no error has been recorded.
+                if (!ret.HasError && res?.value != null)
+                    ret.AddReturnedValue(await SetSaveResultAsync(res.value, token));
+            }
+            catch (OperationCanceledException exp)
+            {
+                ret.AddReturnedValue(exp);
+            }
+            catch (Exception exp)
+            {
+                Log.Error(exp, "");
+                ret.AddReturnedValue(exp);
+            }
 
-                    //---wait for server response for 5 minute
-                    var res = await waiter.WaitForSaveResponse("CusTitleBusinessWaiter");
-                    ret.AddReturnedValue(res);
-                    // The save result is stored only when the wait succeeded and a response value
-                    // came back, so on timeout or error the title stays unsent for the resend
-                    // pass.
-                    if (!ret.HasError)
-                        if (res?.value != null)
-                            ret.AddReturnedValue(await SetSaveResultAsync(res.value, token));
-                }
-            }
-            catch (OperationCanceledException opex)
-            {
-                ret.AddReturnedValue(opex);
-            }
-            catch (Exception ex)
-            {
-                Serilog.Log.Error(ex, "");
-                ret.AddReturnedValue(ex);
-            }
             return ret;
         }
-     
         #endregion
     }
 }

@@ -1,536 +1,600 @@
+using EntityCache.Core;
+using EntityCache.Core.Repository;
+using EntityCache.Mapping.BusinessMappers;
+using Newtonsoft.Json;
+using PacketParser;
+using PacketParser.BusinessLayer;
+using PacketParser.EventArgs;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
+using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
+using System.Net.Mime;
+using System.Text.Json;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-
-using EntityCache.Core;
-using EntityCache.Core.Repository;
-using EntityCache.HelperClasses;
+using EntityCache.Business.Core;
 using EntityCache.Interfaces.Sync;
-using EntityCache.Mapping.BusinessMappers;
-
-using PacketParser;
-using PacketParser.BusinessLayer;
-using PacketParser.Entities;
-using PacketParser.Entities.Interfaces;
-using PacketParser.EventArgs;
-using PacketParser.Jobber;
-using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
-using PacketParser.Utilities.Hashing.Faster.Checksum;
-
-using Serilog;
+using SyncStatusEnum = PacketParser.Entities.SyncStatus;
 
 namespace EntityCache.Business
 {
-	public class DescBusiness : Core.BaseBusiness<DescBusiness>, IDesc
-	{
-		#region properties
-		public static int DbCount => 0;
-		/// <summary>
-		/// This is static, so saves and save results from every instance in the process run one at
-		/// a time.
-		/// </summary>
-		private static SemaphoreSlim _databaseSemaphore = new(1, 1);
-		public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).GlobalDatabaseManager;
-		public string Description { get; set; } = "";
-		public override string ContextGuid { get; set; }
-		public ServerStatusForClient ServerStatus { get; set; } 
-		public string Source { get; set; } = "";
-        public string Destination { get; set; } = "";
-        public bool Status { get; set; } = true;
-		public Guid Guid { get; set; }
-		public DateTime? DeliveryDate { get; set; }
-		public int DeliveryId { get; set; }
-		public string DeliveryMessage { get; set; }
-		public string DeliveryShortMessage { get; set; }
-		public string HostRefrenced { get; set; }
-		public bool Checked { get; set; }
-		/// <summary>
-		/// This is computed on every read from ServerStatus, HostRefrenced and DeliveryId.
-		/// </summary>
-		public string SendToServerStatus => ServerSt();
-		public DescSection Section { get; set; } 
-		public TicketTargetEnum SourceType { get; set; } 
-        public TicketTargetEnum DestinationType { get; set; } 
+    public class DescBusiness : BaseBusiness<DescBusiness>, IDesc, IHasGuid, IHasModified, IHasStatus, IHasJustGuid,
+        ISyncFromClient2Server<DescBusiness>, IDeliverableEntity, IEditableDelivery
+    {
+        private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
+        public static int DbCount { get; }
+        public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).GlobalDatabaseManager as IDatabaseManager;
+        public override string ContextGuid { get; set; }
+
+        #region Interfaces
+        public ServerStatusForClient ServerStatus { get; set; } = ServerStatusForClient.NotSent;
+
+
+
+
+        public Guid Guid { get; set; }
+
+        public DateTime? DeliveryDate { get; set; }
+
+        public int DeliveryId { get; set; }
+
+        public string DeliveryMessage { get; set; }
+
+        public string DeliveryShortMessage { get; set; }
+
+        public string HostRefrenced { get; set; }
+        public bool Checked { get; set; }
+        public string SendToServerStatus
+        {
+            get
+            {
+                return ServerSt();
+            }
+        }
+
+
+
+        public DescSection @Section { get; set; }
+        public TicketTargetEnum SourceType { get; set; }
+        public TicketTargetEnum DestinationType { get; set; }
         public DateTime Modified { get; set; }
-		#endregion properties
-
-        private SemaphoreSlim _sendToServerSemaphore = new(1, 1);
-        private CancellationTokenSource _sendToken = new();
-		#region ctor
-
-		public DescBusiness(string contextGuid)
-		{
+        #endregion
+       
+        private SemaphoreSlim _sendToServerSemaphore = new SemaphoreSlim(1, 1);
+        private CancellationTokenSource _sendToken = new CancellationTokenSource();
+        #region constructors
+        public DescBusiness(string contextGuid)
+        {
             ContextGuid = contextGuid;
         }
-		#endregion ctor
+        #endregion
+        #region local properties
 
-		#region methods
+        public string Destination { get; set; } = "";
 
-		/// <summary>
-		/// Sent and SentAndConfirmed show HostRefrenced in parentheses, and Delivered shows
-		/// DeliveryId. An unmatched value falls to the default text with the status appended.
-		/// </summary>
-		public string ServerSt()
-		{
-			switch (ServerStatus)
-			{
-				case ServerStatusForClient.NotSentYet: return "در حال ارسال..";
+        public string Description { get; set; } = "";
+        public string Source { get; set; } = "";
+        public bool Status { get; set; } = true;
+        #endregion
 
-				case ServerStatusForClient.Sent:
-					return PacketParser.Utilities.GetDisplay(ServerStatus) + "(" + HostRefrenced + ")";
-
-				case ServerStatusForClient.SentAndConfirmed:
-					return PacketParser.Utilities.GetDisplay(ServerStatus) + "(" + HostRefrenced + ")";
-
-				case ServerStatusForClient.Ordered:
-					return PacketParser.Utilities.GetDisplay(ServerStatus);
-
-				case ServerStatusForClient.SendFailed:
-					return PacketParser.Utilities.GetDisplay(ServerStatus);
-
-				case ServerStatusForClient.Delivered:
-					return $"{PacketParser.Utilities.GetDisplay(ServerStatus)}({DeliveryId})";
-				
-				default: return $"خطا در تشخیص{ServerStatus}";
-			}
-		}
-
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool sendToServer, Priority priority = Priority.Normal, bool awaitOnSemaphore = true, bool await4send = false, short tryCount = 10
-            , string tranName = "", CancellationToken token = default)
-		{
-			// An empty tranName means this method owns the transaction, under a fresh Guid name.
-			// Otherwise the caller's transaction is used and is left for the caller to end.
-			var autoTran = string.IsNullOrEmpty(tranName);
-			if (autoTran) tranName = Guid.NewGuid().ToString();
-			var ret = new ReturnedSaveFuncInfo();
-			var transactionHasBeenCreated = false;
-			try
-			{
-				// Sending is dropped when the buffer is disabled, whatever the caller asked for.
-				sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable;
-				using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "DescBusinesss/SaveAsync", 60000, token))
-				{
-					if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
-					if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
-					// The flag keeps finally from ending a transaction that was never begun. That
-					// happens when the guard throws or the token was already cancelled.
-					transactionHasBeenCreated = true;
-					ret.AddReturnedValue(CheckValidation(system));
-					if (ret.HasError) return ret;
-					ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IDesc.SaveAsync(this, tryCount, token, tranName));
-				}
-			}
-			catch (OperationCanceledException ex)
-			{ ret.AddReturnedValue(ex); }
-			catch (Exception e)
-			{
-				Log.Error(e, "");
-				ret.AddReturnedValue(e);
-			}
-			finally
-			{
-                // The transaction's outcome is decided by whether any step added an error.
-                if (autoTran & transactionHasBeenCreated)
-					ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
-				// This runs in finally, after the owned transaction has been ended. It only sends
-				// when nothing failed, the buffer is enabled and the client is logged in. Without
-				// await4send the send is fire-and-forget, so its result never reaches ret.
-				if (!ret.HasError && sendToServer && ClsCache.GetCache(ContextGuid).BufferLoginState.Status == EnLoginResult.LoggedIn)
-				{
-					if (await4send)
-						ret.AddReturnedValue(await Send2ServerAsync(token, system, priority));
-					else
-						_ = Task.Run(() => Send2ServerAsync(token, system, priority));
-				}
-			}
-			return ret;
-		}
-
-        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.Normal)
-		{
-			using JaegerMonitor monitor = new (nameof(Send2ServerAsync));
-            ReturnedSaveFuncInfo ret=new();
-			try
-			{
-				// Cancelling the previous token means a newer send from this same instance
-				// supersedes an older one that is still waiting. The wait at the semaphore watches
-				// both the caller's token and this one.
-				_sendToken?.Cancel();
-				_sendToken = new CancellationTokenSource();
-                var sendTkn = _sendToken.Token;
-				using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "DescBusiness/Send2ServerAsync", 60000, token, sendTkn);
-
-                if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
-                var items = new List<WebDesc> { await ToWebItemAsync() };
-				var lst = WebDesc.GenerateSaveRequest(items);
-				if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
-
-				// The waiter is created before SendData so that a fast reply for this Guid is not
-				// missed. It gives up after 300000 ms, which is five minutes.
-				using var waiter = new DescWaiter(WebContextHolder.GetWebContextHolder(ContextGuid), Guid, dis.Token, 300000);
-				ClsCache.GetCache(ContextGuid).SendData(lst, priority);
-				ret.AddReturnedValue(await waiter.WaitForSaveResponse("DescBusinessWaiter"));
-			}
-			catch (OperationCanceledException ex)
-			{ ret.AddReturnedValue(ex); }
-			catch (Exception e)
-			{
-				Log.Error(e, "");
-				ret.AddReturnedValue(e);
-			}
-			return ret;
-		}
-
-        public async Task<ReturnedSaveFuncInfo> DeleteAsync(short tryCount = 10, CancellationToken token = default, string tranName = "")
-		{
-			var autoTran = string.IsNullOrEmpty(tranName);
-			if (autoTran) tranName = Guid.NewGuid().ToString();
-			var ret = new ReturnedSaveFuncInfo();
-			try
-			{
-				if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
-				ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IDesc.RemoveAsync(Guid, tryCount, token, tranName));
-			}
-			catch (Exception e)
-			{
-				Log.Error(e, "");
-				ret.AddReturnedValue(e);
-			}
-			finally
-			{
-				if (autoTran)
-					ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
-			}
-			return ret;
-		}
-
-		/// <summary>
-		/// This instance wrapper defaults to 20 parallel sends, while the static method defaults to
-		/// 5.
-		/// </summary>
-		public async Task<ReturnedSaveFuncInfo> ResendNotSents(string contextGuid, CancellationToken token, string tranName = "", short maxParalelTask = 20)
-		{
-			return await ResendNotSentsAsync(contextGuid, token, tranName, maxParalelTask);
-		}
-
-		public static Task<DescBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
-		{
-			// An empty Guid returns null without touching the repository.
-			if (guid == Guid.Empty) return Task.FromResult((DescBusiness)null);
-			return ClsCache.GetCache(contextGuid).CacheRepository.IDesc.GetFromDatabaseAsync(guid, token, tranName);
-		}
-
-		/// <summary>
-		/// At most maxParalelTask sends are in flight. With 5 and 12 unsent entries, the sixth
-		/// waits until one of the first five finishes, and its result is merged before the next one
-		/// is queued.
-		/// </summary>
-		public static async Task<ReturnedSaveFuncInfo> ResendNotSentsAsync(string contextGuid, CancellationToken token, string tranName = "", short maxParalelTask = 5)
-		{
-			using var monitor = new JaegerMonitor(nameof(ResendNotSentsAsync));
-			// This records the last step reached, so the error log in catch shows where the
-			// failure happened.
-			var line = 0;
-			var ret = new ReturnedSaveFuncInfo();
-			var sync = ClsCache.GetCache(contextGuid)?.SendData2ServerInstance?.Desc;
-			try
-			{
-				if (sync != null)
-				{
-					line = 990;
-					sync.ShortMessage = "در حال ارسال شرح های آماده";
-					line = 991;
-					sync.Status = SyncStatus.Syncing;
-					line = 992;
-					sync.FinalStatus = ret;
-					line = 993;
-					sync.Group = SyncPart.Description;
-					line = 994;
-				}
-				line = 998;
-				if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
-				line = 999;
-				// A missing buffer cancellation token is treated as having no server connection.
-				if (ClsCache.GetCache(contextGuid)?.BufferCancellationToken == null) return ret.AddError(EnSystem.Client, "ارتباط با سرور برقرار نیست!");
-				line = 1000;
-				if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
-				line = 1001;
-				if (ClsCache.GetCache(contextGuid).CacheRepository.IDesc == null)
-				{
-					_ = ClsCache.GetCache(contextGuid).CacheRepository.IDesc;
-					throw new NullReferenceException("descRepo");
-				}
-				line = 2;
-				var notsentGuids = await ClsCache.GetCache(contextGuid).CacheRepository.IDesc.GetAllNotSentAsync(token, tranName) ?? new List<Guid>();
-				if (sync != null)
-					sync.TotalCount = notsentGuids?.Count ?? 0;
-				line = 3;
-				if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
-				if (!notsentGuids.Any())
-				{
-					ret.AddInformation($"شرح های آماده سینک هستند تعداد شرح سینک شده:{notsentGuids?.Count ?? 0}");
-					return ret;
-				}
-                if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
-
-                var tasks = new List<Task<ReturnedSaveFuncInfo>>();
-				var c = 0;
-				_ = (decimal)(notsentGuids?.Count ?? 0);
-				if (notsentGuids.Any())
-				{
-					foreach (var guid in notsentGuids)
+        #region Conflict Manager And Syncronization
+        public string ServerSt()
+        {
+            switch (this.ServerStatus)
+            {
+                case ServerStatusForClient.NotSent:
                     {
-						if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
+                        return "در حال ارسال..";
+                    }
+                case ServerStatusForClient.Received:
+                    {
+                        return $"{this.ServerStatus.GetDisplay()}({this.HostRefrenced})";
+                    }
+                case ServerStatusForClient.Viewed:
+                    {
+                        return $"{this.ServerStatus.GetDisplay()}({this.HostRefrenced})";
+                    }
+                case ServerStatusForClient.Finally:
+                    {
+                        return this.ServerStatus.GetDisplay();
+                    }
 
-						c++;
-						var obj = await GetFromDatabaseAsync(contextGuid, guid, token, tranName);
-						if (sync != null)
-						{
-							sync.ShortMessage = $"شرح جاری:{obj.Description}";
-							sync.Count = c;
-						}
-						if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
-						// Entries already confirmed or delivered when read are reported as
-						// information, not as errors, and are not sent again.
-						if (obj.ServerStatus == ServerStatusForClient.SentAndConfirmed||obj.ServerStatus==ServerStatusForClient.Delivered)
-						{
-							ret.AddInformation("current status on database is delivered!\r\n" +
-											   "EntityType: Desc \r\n" +
-											   $"EntityGuid:{obj?.Guid ?? Guid.Empty}\r\n" +
-											   "EntityDesc:" + obj?.Destination);
-							continue;
-						}
-						if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
-						tasks.Add(Task.Run(() => obj.Send2ServerAsync(token, EnSystem.Client)));
-						if (tasks.Count >= maxParalelTask)
-						{
-							var compeletedTask = await Task.WhenAny(tasks);
-							ret.AddReturnedValue(await compeletedTask);
-							tasks.Remove(compeletedTask);
-						}
-					}
+                case ServerStatusForClient.Faild:
+                    {
+                        return this.ServerStatus.GetDisplay();
+                    }
+
+                case ServerStatusForClient.Delivered:
+                    {
+                        return $"{this.ServerStatus.GetDisplay()}({this.DeliveryId})";
+                    }
+                default:
+                    {
+                        return $"خطا در تشخیص{this.ServerStatus}";
+                    }
+            }
+        }
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool sendToServer, Priority priority = Priority.Normal, bool awaitOnSemaphore = true, bool await4send = false, short tryCount = 10, string tranName = "", CancellationToken token = default)
+        {
+            // An empty tranName means this call owns the transaction: it opens one under a fresh
+            // Guid name and commits or rolls it back itself. A non-empty name means the caller
+            // owns the transaction and this method only works inside it.
+            bool autoTran = string.IsNullOrEmpty(tranName) ; if (autoTran) { tranName = Guid.NewGuid().ToString(); }
+            var ret = new ReturnedSaveFuncInfo();
+            bool transactionHasBeenCreated = false;
+            try
+            {
+                // Sending is skipped entirely when the cache buffer is disabled, whatever the
+                // caller asked for.
+                sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable;
+                // _databaseSemaphore is static, so saves of every DescBusiness in every context
+                // run one at a time. SetSaveResultAsync takes the same lock.
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"DescBusinesss/{nameof(SaveAsync)}", tokens: new CancellationToken[] { token }))
+                {
+                    if (dis.Token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
+                    if (autoTran) { ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName)); }
+                    transactionHasBeenCreated = true;
+                    ret.AddReturnedValue(CheckValidation(system));
+                    if (ret.HasError) { return ret; }
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IDesc.SaveAsync(this, tryCount: tryCount, token: token, tranName: tranName));
                 }
-                // This collects whatever is still running once the loop ends. If nothing is left,
-                // it completes at once.
+            }
+            catch (OperationCanceledException v)
+            {
+                ret.AddReturnedValue(v);
+            }
+            catch (System.Exception v)
+            {
+                Log.Error(v, "");
+                ret.AddReturnedValue(v);
+            }
+            finally
+            {
+                // The outcome is decided only when this call opened the transaction and got past
+                // the semaphore; if the wait was cancelled first, no transaction exists and
+                // nothing is committed or rolled back.
+                if (autoTran & transactionHasBeenCreated) { ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true)); }
+                // Sending happens after the transaction is settled, so the server only sees rows
+                // that are already committed. It also requires no errors and a successful login.
+                if (!ret.HasError && sendToServer && ClsCache.GetCache(ContextGuid).BufferLoginState.Status == EnLoginResult.Success)
+                {
+                    if (await4send) { ret.AddReturnedValue(await Send2ServerAsync(token, system, priority)); }
+                    else
+                    {
+                        // Fire-and-forget: the result of this send is discarded and errors only
+                        // reach the log inside Send2ServerAsync. A later ResendNotSentsAsync picks
+                        // up texts the server did not confirm.
+                        var _ = Task.Run(() => Send2ServerAsync(token, system, priority));
+                    }
+                }
+            }
+            return ret;
+        }
+        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.Normal)
+        {
+            using var monitor = new JaegerMonitor(nameof(Send2ServerAsync));
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                // A new send for this instance cancels any send still running or waiting for the
+                // same instance, so only the latest state is delivered.
+                _sendToken?.Cancel();
+                _sendToken = new CancellationTokenSource();
+                var delToken = _sendToken.Token;
+                // The wait is cancelled by either the caller's token or a newer send on this
+                // instance.
+                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, $"{nameof(DescBusiness)}/{nameof(Send2ServerAsync)}", tokens: new CancellationToken[] { token,delToken});
+                {
+                    if (dis.Token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
+                    var context = new List<WebDesc>();
+                    context.Add(await this.ToWebItemAsync());
+                    var contextPackets = WebDesc.GenerateSaveRequest(context);
+                    if (dis.Token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
+
+                    // The waiter is created before SendData so a fast response matching this Guid
+                    // cannot arrive before anyone is listening.
+                    using (var waiter = new DescWaiter(WebContextHolder.GetWebContextHolder(ContextGuid), guid: this.Guid, token: dis.Token))
+                    {
+                        ClsCache.GetCache(ContextGuid).SendData(contextPackets, priority);
+                        ret.AddReturnedValue(await waiter.WaitForSaveResponse("DescBusinessWaiter"));
+                    }
+                }
+
+
+            }
+            catch (OperationCanceledException v)
+            {
+                ret.AddReturnedValue(v);
+            }
+            catch (System.Exception v)
+            {
+                Log.Error(v, "");
+                ret.AddReturnedValue(v);
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// Unlike SaveAsync, deletion takes no semaphore, runs no validation and sends nothing to
+        /// the server.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> DeleteAsync(short tryCount = 10, CancellationToken token = default, string tranName = "")
+        {
+            bool autoTran = string.IsNullOrEmpty(tranName); if (autoTran) { tranName = Guid.NewGuid().ToString(); }
+            var ret = new ReturnedSaveFuncInfo();
+
+            try
+            {
+                if (autoTran) { ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName)); }
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IDesc.RemoveAsync(Guid, tryCount: tryCount, token: token, tranName: tranName));
+            }
+            catch (System.Exception v)
+            {
+                Log.Error(v, "");
+                ret.AddReturnedValue(v);
+            }
+            finally
+            {
+                if (autoTran) { ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true)); }
+            }
+            return ret;
+        }
+        #endregion
+        #region get
+
+        public static Task<DescBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+        {
+            // An empty Guid returns null without querying the repository, so callers must handle a
+            // null result.
+            if (guid == Guid.Empty) { return Task.FromResult((DescBusiness) null); }
+            return ClsCache.GetCache(contextGuid).CacheRepository.IDesc.GetFromDatabaseAsync(guid, token: token, tranName: tranName);
+        }
+
+        /// <summary>
+        /// The instance wrapper defaults to 20 parallel sends, while the static method defaults to
+        /// 5.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> ResendNotSents(string contextGuid, CancellationToken token, string tranName = "", short maxParalelTask = 20)
+        {
+            return await ResendNotSentsAsync(contextGuid, token, tranName, maxParalelTask);
+        }
+        /// <summary>
+        /// Resends every text the repository lists as not sent, keeping at most maxParalelTask
+        /// sends in flight. Progress is reported through the context's Desc sender when one exists.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> ResendNotSentsAsync(string contextGuid, CancellationToken token, string tranName = "", short maxParalelTask = 5)
+        {
+            using var monitor = new JaegerMonitor(nameof(ResendNotSentsAsync));
+            var ret = new ReturnedSaveFuncInfo();
+            IDescRepository descRepo = null;
+            // line records the last step reached, so the error log in the catch block shows where
+            // the failure happened.
+            var line = 0;
+            try
+            {
+                var sender = ClsCache.GetCache(contextGuid)?.SendData2ServerInstance?.Desc;
+                if (sender != null)
+                {
+                    line = 990;
+                    sender.ShortMessage = "در حال ارسال شرح های آماده";
+                    line = 991;
+                    sender.Status = SyncStatusEnum.Syncing;
+                    line = 992;
+                    sender.FinalStatus = ret;
+                    line = 993;
+                    sender.Group = SyncPart.Essentials3;
+                    line = 994;
+                }
+                line = 998;
+                if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
+                line = 999;
+                // A null buffer cancellation token is treated as having no server connection, and
+                // the method stops before touching the repository.
+                if (ClsCache.GetCache(contextGuid)?.BufferCancellationToken == null)
+                {
+                    return ret.AddError(EnSystem.OutPut, "ارتباط با سرور برقرار نیست!");
+                }
+                line = 1000;
+                if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
+                line = 1001;
+                if (ClsCache.GetCache(contextGuid).CacheRepository.IDesc == null)
+                {
+                    descRepo = ClsCache.GetCache(contextGuid).CacheRepository.IDesc;
+                    var _ = descRepo ?? throw new NullReferenceException(nameof(descRepo));
+                }
+                line = 2;
+                // A null result becomes an empty list, so the empty check below ends the run with
+                // an informational message and no errors.
+                var notsents = await ((ISyncRepository<DescBusiness>)ClsCache.GetCache(contextGuid).CacheRepository.IDesc).GetAllNotSentAsync(token, tranName) ?? new List<Guid>();
+                if (sender != null)
+                {
+                    sender.TotalCount = notsents?.Count ?? 0;
+                }
+                line = 3;
+                if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
+                if (notsents == null || !notsents.Any()) { return ret.AddInformation($"شرح های آماده سینک هستند تعداد شرح سینک شده:{notsents?.Count ?? 0}"); }
+                if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
+                var tasks = new List<Task<ReturnedSaveFuncInfo>>();
+                var count = 0;
+                line = 5;
+                if (notsents != null && notsents.Any())
+                {
+                    foreach (var item in notsents)
+                    {
+                        if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
+                        count++;
+                        // obj can be null if the row disappeared after listing. Its Description is
+                        // read right away, and the catch block turns the resulting exception into
+                        // a failed run.
+                        var obj = (await GetFromDatabaseAsync(contextGuid, item, token: token, tranName: tranName));
+                        if (sender != null)
+                        {
+                            sender.ShortMessage = $"شرح جاری:{obj.Description}";
+                            sender.Count = count;
+                        }
+                        if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
+                        // Texts already Viewed or Delivered are skipped with only a note, because
+                        // the server has already confirmed them.
+                        if (obj.ServerStatus == ServerStatusForClient.Viewed || obj.ServerStatus == ServerStatusForClient.Delivered)
+                        {
+                            ret.AddInformation(
+                                  "current status on database is delivered!\r\n" +
+                                  "EntityType: Desc \r\n" +
+                                  $"EntityGuid:{obj?.Guid ?? Guid.Empty}\r\n" +
+                                  $"EntityDesc:{obj?.Destination}");
+                            continue;
+                        }
+                        if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
+                        tasks.Add(Task.Run(() => obj.Send2ServerAsync(token, EnSystem.OutPut)));
+                        // Throttling: once the limit is reached, the loop waits for any one send
+                        // to finish, collects its result and frees its slot. For example, with
+                        // limit 5 and 12 items, the sixth item waits until one of the first five
+                        // completes.
+                        if (tasks.Count >= maxParalelTask)
+                        {
+                            var item2 = await Task.WhenAny(tasks);
+                            ret.AddReturnedValue(await item2);
+                            tasks.Remove(item2);
+                        }
+                    }
+                }
+                // Collects the sends still in flight after the loop; an empty list completes at
+                // once.
                 ret.AddReturnedValue(await Task.WhenAll(tasks));
                 line = 7;
-                if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
-				line = 8;
-				tasks = null;
-			}
-            catch (Exception ex)
+                if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
+                line = 8;
+                tasks = null;
+            }
+            catch (System.Exception v)
             {
-				Log.Error(ex, $"line:{line}");
-				ret.AddReturnedValue(ex);
-			}
-			finally
-			{
-				// Sync status follows the final ret, so early returns and exceptions also end in a
-				// finished state.
-				if (sync != null)
-				{
-					if (ret.HasError)
-					{
-						sync.ShortMessage = "با شکست مواجه شد";
-						sync.Status = SyncStatus.SyncFailed;	
-					}
-					else 
-					{
-						sync.ShortMessage = "با موفقیت انجام شد.";
-                        sync.Status = SyncStatus.SyncSucceed;
+                Log.Error(v, $"line:{line}");
+                ret.AddReturnedValue(v);
+            }
+            finally
+            {
+                // The final status reflects any error in ret, including a failure on a single
+                // item, so one failed send marks the whole sync as failed.
+                if (ClsCache.GetCache(contextGuid)?.SendData2ServerInstance?.Desc != null)
+                {
+                    if (ret.HasError)
+                    {
+                        ClsCache.GetCache(contextGuid).SendData2ServerInstance.Desc.ShortMessage = "با شکست مواجه شد";
+                        ClsCache.GetCache(contextGuid).SendData2ServerInstance.Desc.Status = SyncStatusEnum.Failed;
                     }
-				}
-			}
-			return ret;
-		}
+                    else
+                    {
+                        ClsCache.GetCache(contextGuid).SendData2ServerInstance.Desc.ShortMessage = $"با موفقیت انجام شد.";
+                        ClsCache.GetCache(contextGuid).SendData2ServerInstance.Desc.Status = SyncStatusEnum.Success;
+                    }
+                }
+            }
+            return ret;
+        }
 
         public override IEditableDelivery GetRepository()
         {
             return ClsCache.GetCache(ContextGuid).CacheRepository.IDesc;
         }
 
-		public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount = 10, string tranName = "")
-		{
-			var ret = new ReturnedSaveFuncInfo();
-			var autoTran = string.IsNullOrEmpty(tranName);
-			if (autoTran) tranName = Guid.NewGuid().ToString();
-			try
-			{
-				// Modified takes local time before the save result is written.
-				Modified = DateTime.Now;
-				using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "Desc/SetSaveResultAsync", 60000, token))
-				{
-					if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
-					ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IDesc.SetSaveResult(item, token, tryCount, tranName));
-				}
-			}
-			catch (OperationCanceledException ex)
-			{ ret.AddReturnedValue(ex); }
-			catch (Exception e)
-			{
-				Log.Error(e, "");
-				ret.AddReturnedValue(e);
-			}
-			finally
-			{
-				if (autoTran)
-					ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
-			}
-			return ret;
-		}
-
-
-		/// <summary>
-		/// An empty search keeps every entry. Each word left after splitting on the separators must
-		/// appear in Description, using a case-sensitive Contains. For "rent office", only
-		/// descriptions containing both words survive. The result is ordered by Description, and
-		/// null is returned if cancelled.
-		/// </summary>
-		public static async Task<List<DescBusiness>> GetAllAsync(string contextGuid,string search, DescSection section, CancellationToken token, bool? status = true)
-		{
-			using var monitor = new JaegerMonitor(nameof(GetAllAsync));
-			try
-			{
-				if (string.IsNullOrEmpty(search)) search = "";
-				var res = (await GetAllAsync(contextGuid, status, token)).AsEnumerable();
-				// DescSection.ALL skips the section filter.
-				if (section != DescSection.ALL)
-					res = res?.Where(p => p.Section == section);
-				var tempWords = PacketParser.Text.SplitString(search, " /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:");
-				if (tempWords?.Count > 0)
-				{
-					foreach (var item in tempWords)
-					{
-						if (string.IsNullOrEmpty(item) || item.Trim() == string.Empty)
-							continue;
-						res = res?.Where(x => x.Description.Contains(item));
-					}
-				}
-				res = res?.OrderBy(o => o.Description)?.ToList();
-				return token.IsCancellationRequested ? null : res?.ToList();
-			}
-			catch (OperationCanceledException)
-			{ throw; }
-			catch (Exception e)
-			{
-				Log.Error(e, "");
-				throw;
-			}
-		}
-
-		#region static methods
-		public static Task<IEnumerable<DescBusiness>> GetAllAsync(string contextGuid, bool? status = true, CancellationToken token = default, string tranName = "")
-		{
-			return ClsCache.GetCache(contextGuid).CacheRepository.IDesc.GetAllAsync(status, token, tranName);
-		}
-
-		public static Task<DescBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
-		{
-			return ClsCache.GetCache(contextGuid).CacheRepository.IDesc.GetAsync(guid, token, tranName);
-		}
-
-        public static Task<IEnumerable<DescBusiness>> GetAllAsync(string contextGuid, DescSection section, bool? status = true, CancellationToken token = default, string tranName = "")
+        public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount = 10, string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.IDesc.GetAllAsync(section, status, token, tranName);
-        }
-        #endregion static methods
-
-        public async Task<WebDesc> ToWebItemAsync(CancellationToken token = default)
-		{
-			using var monitor = new JaegerMonitor();
-			try
-			{
-				return await DescMapper.Instance.MapAsync(ContextGuid, this, new WebDesc(), "", token);
-			}
-			catch (Exception e)
-			{
-				Log.Error(e, "");
-				throw;
-			}
-		}
-
-		#region Validation
-		private ReturnedSaveFuncInfo CheckValidation(EnSystem system)
-		{
-			var ret = new ReturnedSaveFuncInfo();
-			try
-			{
-				if (string.IsNullOrEmpty(Description))
-					ret.AddError(system, "شرح تکمیل نشده است", nameof(Description));
-			}
-			catch (Exception e)
-			{
-				Log.Error(e, "");
-				ret.AddReturnedValue(e);
-			}
-
-			return ret;
-		}
-		#endregion Validation
-
-		/// <summary>
-		/// Items are saved one by one, each in its own SaveAsync call, with sending never awaited.
-		/// Each progress report gets a new token that times out after 60 seconds, and the previous
-		/// one is cancelled, so a handler can tell it has been superseded.
-		/// </summary>
-		public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(
-			EnSystem system
-			, IEnumerable<DescBusiness> list
-			, bool send2Server
-			, Priority priority = Priority.Normal
-			, bool awaitOnSemaphore = true
-			, short tryCount = 10
-			, string tranName = ""
-			, CancellationToken token = default
-			, Action<PercenteCompletedEventArgs> percentCompleted = null)
-		{
-			var ret = new ReturnedSaveFuncInfo();
-			var invokeToken = new CancellationTokenSource();
-			CancellationToken invokeTkn;
+            var ret = new ReturnedSaveFuncInfo();
+            bool autoTran = string.IsNullOrEmpty(tranName); if (autoTran) { tranName = Guid.NewGuid().ToString(); }
             try
-			{
-				// Returning here still runs finally, so a null or empty list reports 0 of 0 as
-				// complete.
-				if (!(list?.Any() ?? false)) return ret;
-                var current = 0;
+            {
+                Modified = DateTime.Now;
+                // The same static lock as SaveAsync keeps a server confirmation from interleaving
+                // with a local save.
+                using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, $"Desc/{nameof(SetSaveResultAsync)}", tokens: new CancellationToken[] { token }))
+                {
+                    // A transaction is begun only when the caller passed no tranName; a caller's
+                    // transaction is left for the caller to settle.
+                    if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IDesc.SetSaveResult(item,
+                                                                                       token, tryCount: tryCount,
+                                                                                       tranName: tranName));
+                }
+            }
+            catch (OperationCanceledException v)
+            {
+                ret.AddReturnedValue(v);
+            }
+            catch (Exception v)
+            {
+                Log.Error(v, "");
+                ret.AddReturnedValue(v);
+            }
+            finally
+            {
+                if (autoTran) { ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true)); }
+            }
+            return ret;
+        }
+        #endregion
+        public static async Task<IEnumerable<DescBusiness>> GetAllAsync(string contextGuid, bool? status = true, CancellationToken token = default, string tranName = "")
+        {
+            return await ClsCache.GetCache(contextGuid).CacheRepository.IDesc.GetAllAsync(status, token, tranName);
+        }
 
-				foreach (var item in list)
-				{
-					current++;
-					if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
-					ret.AddReturnedValue(await item.SaveAsync(system, send2Server, priority, true, false, tryCount, tranName, token));
+        public static async Task<DescBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+        {
+            return await ClsCache.GetCache(contextGuid).CacheRepository.IDesc.GetAsync(guid, token, tranName);
+        }
+        public static async Task<IEnumerable<DescBusiness>> GetAllAsync(string contextGuid, DescSection section, bool? status = true, CancellationToken token = default, string tranName = "")
+        {
+            return await ClsCache.GetCache(contextGuid).CacheRepository.IDesc.GetAllAsync(section, status, token, tranName);
+        }
+
+        /// <summary>
+        /// Keeps texts of the given section (Unknown means every section) whose Description
+        /// contains every word of search, sorted by Description. A null or empty search applies no
+        /// word filter.
+        /// </summary>
+        public static async Task<List<DescBusiness>> GetAllAsync(string contextGuid, string search, DescSection section, CancellationToken token, bool? status = true)
+        {
+            var monitor = new JaegerMonitor(nameof(GetAllAsync));
+            try
+            {
+                if (string.IsNullOrEmpty(search)) { search = ""; }
+                var notsaveds = await GetAllAsync(contextGuid, status: status, token: token, tranName: "");
+                if (section != DescSection.None)
+                {
+                    notsaveds = notsaveds?.Where(p => p.Section == section);
+                }
+                List<string> searchs = search.SplitString();
+                if (searchs?.Count > 0)
+                {
+                    foreach (var item in searchs)
+                    {
+                        // Blank words are ignored so they do not narrow the result.
+                        if (string.IsNullOrEmpty(item) || item.Trim() == "") continue;
+
+                        // Contains uses ordinal, case-sensitive matching, and a null Description
+                        // here would throw.
+                        notsaveds = notsaveds?.Where(x => x.Description.Contains(item));
+                    }
+                }
+                notsaveds = notsaveds?.OrderBy(o => o.Description).ToList();
+                // A cancelled search returns null instead of throwing, so callers must check for
+                // null.
+                if (token.IsCancellationRequested) { return null; }
+                return notsaveds?.ToList();
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception v)
+            {
+                Log.Error(v, "");
+                throw;
+            }
+            finally
+            {
+                if ((object)monitor != null)
+                {
+                    monitor.Dispose();
+                }
+            }
+        }
+
+        #region save
+        public async Task<WebDesc> ToWebItemAsync(CancellationToken token = default)
+        {
+            using var monitor = new JaegerMonitor(nameof(ToWebItemAsync));
+            try
+            {
+                return await DescMapper.Instance.MapAsync(ContextGuid, this, new WebDesc(), "", token);
+            }
+            catch (System.Exception v)
+            {
+                Log.Error(v, "");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The only rule checked is that Description is not empty; whitespace-only text passes.
+        /// </summary>
+        private ReturnedSaveFuncInfo CheckValidation(EnSystem system)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                if (string.IsNullOrEmpty(this.Description))
+                {
+                    ret.AddError(system, "شرح تکمیل نشده است", nameof(this.Description));
+                }
+            }
+            catch (System.Exception v)
+            {
+                Log.Error(v, "");
+                ret.AddReturnedValue(v);
+            }
+            return ret;
+        }
+        #endregion
+
+        /// <summary>
+        /// Saves items one by one, each through SaveAsync with the shared semaphore always awaited,
+        /// and reports progress after each. An empty or null list returns without reporting.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, IEnumerable<DescBusiness> list, bool send2Server, Priority priority = Priority.Normal, bool awaitOnSemaphore = true, short tryCount = 10, string tranName = "", CancellationToken token = default, Action<PercenteCompletedEventArgs> percentCompleted = null)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            var invokeToken = new CancellationTokenSource();
+            try
+            {
+                #region Null Control
+                if (list?.Any() != true) { return ret; }
+                #endregion
+                var current = 0;
+                foreach (var item in list)
+                {
+                    current++;
+                    if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
+                    // With an empty tranName, each item gets its own transaction, so earlier items
+                    // stay saved when a later one fails.
+                    ret.AddReturnedValue(await item.SaveAsync(system, send2Server, priority: priority, true, tryCount: tryCount, tranName: tranName, token: token));
                     if (percentCompleted != null)
                     {
+                        // Each progress event gets a token that expires after 60000 ms, and
+                        // issuing a new event cancels the previous event's token.
                         invokeToken?.Cancel();
                         invokeToken = new CancellationTokenSource(60000);
-                        var t = invokeToken.Token;
-                        percentCompleted.Invoke(new PercenteCompletedEventArgs(list.Count(), current, item.Description, t));
-                    } 
+                        // list.Count() walks the sequence again on every item, so it should be a
+                        // materialised collection.
+                        percentCompleted.Invoke(new PercenteCompletedEventArgs(list.Count(), current, item.Description, invokeToken.Token));
+                    }
                 }
-			}
-			catch (Exception e)
-			{
-				Log.Error(e, "");
-				ret.AddReturnedValue(e);
-			}
-			finally
+            }
+            catch (Exception v)
             {
-                // The final report is always count of count. It is posted on the thread pool even
-                // when saving failed partway.
+                Log.Error(v, "");
+                ret.AddReturnedValue(v);
+            }
+            finally
+            {
+                // A final progress event with current equal to the total is raised on a background
+                // thread even after an error or cancellation. It is not raised when the list was
+                // null or empty, because that path returns before the try-finally state changes...
+                // this call still runs in finally, so a null list reports 0 of 0.
                 if (percentCompleted != null)
                 {
                     invokeToken?.Cancel();
                     invokeToken = new CancellationTokenSource(60000);
-                    invokeTkn = invokeToken.Token;
-                    Task.Run(() => percentCompleted.Invoke(new PercenteCompletedEventArgs(list?.Count() ?? 0, list?.Count() ?? 0, "" ,invokeTkn)));
+                    var invokeTkn = invokeToken.Token;
+                    Task.Run(() => percentCompleted.Invoke(new PacketParser.EventArgs.PercenteCompletedEventArgs(list?.Count() ?? 0, list?.Count() ?? 0, "", invokeTkn)));
                 }
             }
-
-			return ret;
-		}
-		#endregion methods
-	}
-
+            return ret;
+        }
+    }
 }

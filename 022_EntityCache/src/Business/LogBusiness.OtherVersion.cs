@@ -1,341 +1,331 @@
-using EntityCache.Interfaces;
-using Newtonsoft.Json;
-using Ninject;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace EntityCache.Business
+namespace EntityCache.Business;
+
+/// <summary>
+/// Log entry that also drives batching. SaveAsync queues entries into the watcher held by the
+/// cache's aggregator instance, and that watcher raises DataReady with a list of queued entries.
+/// </summary>
+public class LogBusiness : EntityCache.Interfaces.IObserver, IDisposable, ILog, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IHasContext
 {
-    using System.Linq;
-    using Core;
-    using Mapping.BusinessMappers;
+    #region Properties
 
-    public class LogBusiness : IObserver,IDisposable, ILog, IHasContext
+    public static int DbCount { get; }
+    #endregion
+    #region dispose
+
+    public LogBusiness(string contextGuid)
     {
-        /// <summary>
-        /// Shared batch buffer, created lazily by ConfigWatcher. Only the cache's aggregator
-        /// instance holds one; SaveAsync_ always queues onto that instance, never onto the instance
-        /// being saved.
-        /// </summary>
-        internal CollectionWatcher<Guid, LogBusiness> _watcher = null;
+        ContextGuid = contextGuid;
+        // Subscribes only when a cache exists for contextGuid. Otherwise the instance is built but
+        // not subscribed.
+        ClsCache.GetCache(contextGuid)?.Subscribe(this);
+    }
 
-        public static int DbCount { get; }
-
-        public DateTime DateM { get; set; } = DateTime.Now;
-        public Guid Guid { get; set; } = Guid.NewGuid();
-        public DateTime Modified { get; set; } = DateTime.Now;
-        public bool Status { get; set; } = true;
-
-        public LogBusiness(string contextGuid)
+    public bool IsDisposd { get; set; }
+    public void Dispose()
+    {
+        try
         {
-            ContextGuid = contextGuid;
-            // Subscribes only when a cache exists for this context; with an unknown context the
-            // entry is still built but is not observed.
-            ClsCache.GetCache(contextGuid)?.Subscribe(this);
-        }
-
-        public bool IsDisposd { get; set; } 
-        public void Dispose()
-        {
-            try
+            // Repeat calls return here, so only the first call touches the watcher.
+            if (IsDisposd)
+                return;
+            IsDisposd = true;
+            if (_watcher != null)
             {
-                // Repeat calls return here, so the handler is unhooked and the watcher disposed at
-                // most once.
-                if (IsDisposd)
-                    return;
-                IsDisposd = true;
-
-                if (_watcher != null)
-                {
-                    // Detach before disposing so a flush that is already under way cannot call
-                    // back into a disposed owner.
-                    _watcher.DataReady -= _watcher_DataReady;
-                    _watcher.Dispose();
-                }
-                _watcher = null;
+                // The handler is unhooked before disposing, so the watcher keeps no reference to
+                // this instance afterwards.
+                _watcher.DataReady -= _watcher_DataReady;
+                _watcher.Dispose();
             }
-            catch (Exception exc)
-            {
-                Serilog.Log.Error(exc, "");
-                throw;
-            }
+            _watcher = null;
         }
-
-
-        public string Message { get; set; }
-        public string UserDescription { get; set; }
-        public LogPartEnum LogPart { get; set; }
-
-        public string ContextGuid { get; set; }
-
-
-        internal void ConfigWatcher(string contextGuid)
+        catch (Exception ex)
         {
-            try
-            {
-                if (_watcher == null)
-                {
-                    // Queued entries are handed on every 30000 ms tick, with a 100 ms wait inside
-                    // the tick before DataReady is raised.
-                    _watcher = new CollectionWatcher<Guid, LogBusiness>(tickTime: 30000, waitInTickToCallDataReady: 100, mapper: LogMapper.Instance);
-                    _watcher.DataReady += _watcher_DataReady;
-                }
-            }
-            catch (Exception exc)
-            {
-                Serilog.Log.Error(exc, "");
-                throw;
-            }
-        }
-
-        private async Task _watcher_DataReady(object sender, List<LogBusiness> e)
-        {
-            var line = 1;
-            using (var monitor = new JaegerMonitor())
-                try
-                {
-                    line = 2;
-
-
-                    // An empty or null batch is dropped without touching the cache.
-                    if (e == null || !e.Any())
-                        return;
-
-                    line = 6;
-                    // The whole batch is routed by the first entry's context; if that cache or its
-                    // repository is gone, the batch is dropped, not kept for later.
-                    if (ClsCache.GetCache(e.FirstOrDefault()?.ContextGuid)?.CacheRepository == null)
-                        return;
-                    line = 7;
-                    // Each entry goes through SaveAsync again, which queues it on the watcher; it
-                    // is not written to the database here.
-                    await LogBusiness.SaveRangeAsync(e);
-                    return;
-                }
-                catch (Exception exc)
-                {
-                    Serilog.Log.Error(exc, $"Error in Line {line}");
-                    throw;
-                }
-        }
-        public ReturnedSaveFuncInfo CheckValidation()
-        {
-            try
-            {
-                var ret = new ReturnedSaveFuncInfo();
-
-                // Dates before PacketParser.Utilities.MinValidDateTime and an empty message are collected as
-                // errors, then throwExceptionIfError raises them together.
-                if (DateM < PacketParser.Utilities.MinValidDateTime)
-                    ret.AddReturnedValue(ReturnedState.Error, "تاریخ نامعتبر است", "");
-                if (string.IsNullOrEmpty(Message))
-                    ret.AddReturnedValue(ReturnedState.Error, "پیغام نمیتواند خالی باشد", "");
-
-                ret.throwExceptionIfError();
-                return ret;
-            }
-            catch (Exception exc)
-            {
-                Serilog.Log.Error(exc, "");
-                throw;
-            }
-        }
-
-        public Task<ReturnedSaveFuncInfo> SaveAsync()
-        {
-            // Runs on the thread pool so the caller does not wait on validation or the watcher
-            // queue.
-            return Task.Run(() => SaveAsync_());
-        }
-
-        private async Task<ReturnedSaveFuncInfo> SaveAsync_()
-        {
-            // CheckValidation throws on error before the try below, so an invalid entry surfaces
-            // as a faulted task rather than an error result; the HasError check further down only
-            // sees results that did not throw.
-            var result = CheckValidation();
-            using (var monitor = new JaegerMonitor())
-            {
-                int line = 0;
-                try
-                {
-                    line = 1;
-                    // An empty key is replaced so the entry can be stored in the watcher, which is
-                    // keyed by Guid.
-                    if (Guid == Guid.Empty)
-                        Guid = Guid.NewGuid();
-
-                    line = 2;
-
-                    if (result.HasError)
-                        return result;
-
-                    line = 3;
-
-                    var c = ClsCache.GetCache(ContextGuid);
-                    if (c == null)
-                        return result.AddErrorTokenIsCancelled();
-
-                    // Makes sure the shared watcher exists before Add; ConfigWatcher creates it
-                    // only once.
-                    c.BusinessAggregator.LogBusiness.ConfigWatcher(ContextGuid);
-                    line = 4;
-                    await c.BusinessAggregator.LogBusiness._watcher.Add(Guid, this);
-                }
-                catch (Exception exc)
-                {
-                    // Reports whether the cache was missing or disposed when the failure happened,
-                    // since that is the usual reason the save stopped.
-                    Serilog.Log.Error(exc, $"Line:{line}//ClsCache.GetCache(ContextGuid) is null:{ClsCache.GetCache(ContextGuid) == null}//ClsCache.GetCache(ContextGuid) is disposed:{ClsCache.GetCache(ContextGuid)?.IsDisposed ?? true}");
-                    result.AddReturnedValue(exc, "", "SaveAsync_");
-                }
-            }
-
-            return result;
-        }
-
-        /// <summary>
-        /// Entries are saved one at a time and their results merged. tryCount and tranName are
-        /// accepted but not passed on.
-        /// </summary>
-        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(List<LogBusiness> list, Int16 tryCount = 5, string tranName = "")
-        {
-            var ret = new ReturnedSaveFuncInfo();
-            try
-            {
-                foreach (var item in list)
-                    ret.AddReturnedValue(await item.SaveAsync());
-            }
-            catch (Exception exc)
-            {
-                Serilog.Log.Error(exc, "");
-                ret.AddReturnedValue(exc, "");
-            }
-            return ret;
-        }
-
-        public static Task<IEnumerable<LogBusiness>> GetAllAsync(string contextGuid, bool? status = true, CancellationToken token = default, string tranName = "")
-        {
-            return ClsCache.GetCache(contextGuid).CacheRepository.ILog.GetAllAsync(status, token, tranName);
-        }
-
-        public static Task<LogBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
-        {
-            return ClsCache.GetCache(contextGuid).CacheRepository.ILog.GetAsync(guid, token, tranName);
-        }
-
-        public static void CreateLog(string contextGuid, string message, string userDescription, LogPartEnum Part)
-        {
-            // Only an empty context is rejected; an unknown one leads to an error that is logged
-            // and swallowed on the background task.
-            if (string.IsNullOrEmpty(contextGuid))
-                throw new NullReferenceException(nameof(contextGuid));
-              
-            // Fire and forget; the caller gets no result and no exception from the save.
-            Task.Run(() => CreateLogAndSave_(contextGuid, message, userDescription, Part));
-        }
-
-        static async Task<bool> CreateLogAndSave_(string contextGuid, string message, string UserDescription, LogPartEnum Part)
-        {
-            using (var monitor = new JaegerMonitor())
-            {
-                var line = 0;
-                try
-                {
-                    var item = new LogBusiness(contextGuid);
-                    item.Guid = Guid.NewGuid();
-                    item.DateM = DateTime.Now;
-                    item.LogPart = Part;
-                    item.Message = message;
-                    item.UserDescription = UserDescription;
-
-                    line = 2;
-                    var result = await item.SaveAsync();
-                    line = 3;              
-                    // Returns true when the save reported errors, and false both on success and
-                    // after a logged exception.
-                    return result.HasError;
-                }
-                catch (ThreadAbortException)
-                {
-                    // Rethrown so thread aborts are not logged and swallowed like other failures.
-                    throw;
-
-                }
-                catch (Exception exc)
-                {
-                    Serilog.Log.Error(exc, $"Line:{line}//ContexGuid:{contextGuid??"Null!!"}");
-                    return false;
-                }
-            }
-        }
-
-        static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
-
-        public static async Task<ReturnedSaveFuncInfo> RemoveAllByDateAsync(string contextGuid, DateTime Date, Int16 tryCount = 10, CancellationToken token = default, string tranName = "")
-        {
-            // With no transaction name given, the method opens its own and settles it in finally;
-            // a supplied name leaves commit or rollback to the caller.
-            bool autoTran = string.IsNullOrEmpty(tranName);
-            if (autoTran == true)
-                tranName = System.Guid.NewGuid().ToString();
-
-            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
-
-            try
-            {
-                if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
-
-                ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ILog.RemoveAllByDateAsync(Date, tryCount, token, tranName));
-
-            }
-            catch (Exception exc)
-            {
-                Serilog.Log.Error(exc, "");
-                ret.AddReturnedValue(exc, "");
-            }
-            finally
-            {
-                if (autoTran == true)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, isRollBack: ret.HasError, true));
-            }
-            return ret;
-        }
-
-        public static Task<IEnumerable<LogBusiness>> GetAllWithOutCatchAsync(string contextGuid, bool? status = true, CancellationToken token = default, string tranName = "")
-        {
-            return ClsCache.GetCache(contextGuid).CacheRepository.ILog.GetAllWithOutCacheAsync(status, token, tranName);
-        }
-
-        public static async Task<bool> ClearLogs(string contextGuid, CancellationToken token = default)
-        {
-            using (var monitor = new JaegerMonitor())
-                try
-                {
-                    // Passing the current time clears every log entry dated up to now. The
-                    // returned result is discarded, so this returns true even when removal
-                    // reported errors.
-                    await RemoveAllByDateAsync(contextGuid, DateTime.Now, token: token);
-                    return true;
-
-                }
-                catch (Exception exc)
-                {
-                    Serilog.Log.Error(exc, "");
-                    throw;
-                }
-        }
-
-        public static async Task<IEnumerable<LogBusiness>> GetAllAsync(string contextGuid, LogPartEnum part, bool? status = true, CancellationToken token = default, string tranName = "")
-        {
-            return await ClsCache.GetCache(contextGuid).CacheRepository.ILog.GetAllAsync(part, status, token, tranName);
+            Serilog.Log.Error(ex, "");
+            throw;
         }
     }
+    #endregion
+
+
+    #region DateM hasModified Stuff
+
+
+
+    public DateTime DateM { get; set; } = DateTime.Now;
+
+    public System.Guid Guid { get; set; } = System.Guid.NewGuid();
+
+    public DateTime Modified { get; set; } = DateTime.Now;
+
+    public bool Status { get; set; } = true;
+
+    #endregion
+
+    public string Message { get; set; }
+    public string UserDescription { get; set; }
+    public LogPartEnum LogPart { get; set; }
+
+    public string ContextGuid { get; set; }
+
+    internal PacketParser.CollectionWatcher<System.Guid, LogBusiness> _watcher;
+
+    private static SemaphoreSlim _databaseSemaphore = new(1, 1);
+
+    internal void ConfigWatcher(string contextGuid)
+    {
+        try
+        {
+            // Only the first call creates the watcher and attaches the handler. Later calls reuse
+            // it, so DataReady is not subscribed twice.
+            if (this._watcher == null)
+            {
+                this._watcher = new CollectionWatcher<Guid, LogBusiness>(30000, 100, EntityCache.Mapping.BusinessMappers.LogMapper.Instance);
+                _watcher.DataReady += _watcher_DataReady;
+            }
+        }
+        catch (Exception ex)
+        {
+            Serilog.Log.Error(ex, "");
+            throw;
+        }
+    }
+
+    private async Task _watcher_DataReady(object sender, List<LogBusiness> e)
+    {
+        // Line records the last step reached, so the error log shows where the failure happened.
+        int Line = 1;
+        using var monito = new PacketParser.Entities.JaegerMonitor();
+        try
+        {
+            Line = 2;
+            if (e == null || e.Any() == false)
+                return;
+            Line = 6;
+            // The whole batch is routed by the first entry's ContextGuid. When that context has no
+            // cache or repository, the batch is dropped without saving.
+            if (ClsCache.GetCache(e.FirstOrDefault()?.ContextGuid)?.CacheRepository == null)
+                return;
+            Line = 7;
+            await LogBusiness.SaveRangeAsync(e);
+        }
+        catch (Exception ex)
+        {
+            Serilog.Log.Error(ex, $"Error in Line {Line}");
+            throw;
+        }
+    }
+    public PacketParser.BusinessLayer.ReturnedSaveFuncInfo CheckValidation()
+    {
+        try
+        {
+            PacketParser.BusinessLayer.ReturnedSaveFuncInfo ret = new();
+            if (this.DateM < PacketParser.Utilities.MinValidDateTime)
+                ret.AddReturnedValue(PacketParser.Entities.ReturnedState.Warning, "تاریخ نامعتبر است");
+            if (string.IsNullOrEmpty(this.Message))
+                ret.AddReturnedValue(PacketParser.Entities.ReturnedState.Warning, "پیغام نمیتواند خالی باشد");
+
+            ret.throwExceptionIfError();
+            return ret;
+        }
+        catch (Exception ex)
+        {
+
+            Serilog.Log.Error(ex, "");
+            throw;
+        }
+
+    }
+
+    #region task
+
+    public Task<ReturnedSaveFuncInfo> SaveAsync() =>
+        Task.Run(SaveAsync_);
+
+    private async Task<ReturnedSaveFuncInfo> SaveAsync_()
+    {
+        // Validation runs before the try, so an exception from throwExceptionIfError reaches the
+        // caller of SaveAsync instead of being added to ret.
+        PacketParser.BusinessLayer.ReturnedSaveFuncInfo ret = CheckValidation();
+        using var monito = new PacketParser.Entities.JaegerMonitor();
+        int line = 0;
+        try
+        {
+            line = 1;
+            // Guid is the watcher key and is assigned before the error check, so no entry is
+            // queued under Guid.Empty.
+            if (this.Guid == Guid.Empty)
+                this.Guid = System.Guid.NewGuid();
+            line = 2;
+            if (ret.HasError)
+                return ret;
+            line = 3;
+            if (ClsCache.GetCache(this.ContextGuid) == null)
+            {
+                return ret.AddErrorTokenIsCancelled();
+            }
+            line = 3;
+            // Entries go into the aggregator's shared LogBusiness watcher, not this instance's.
+            // ConfigWatcher creates that watcher on first use.
+            ClsCache.GetCache(this.ContextGuid).BusinessAggregator.LogBusiness.ConfigWatcher(this.ContextGuid);
+            line = 4;
+            await ClsCache.GetCache(this.ContextGuid).BusinessAggregator.LogBusiness._watcher.Add(this.Guid, this);
+        }
+        catch (Exception ex)
+        {
+            Serilog.Log.Error(ex, $"Line:{line}//ClsCache.GetCache(ContextGuid) is null:{ClsCache.GetCache(this.ContextGuid) == null}//ClsCache.GetCache(ContextGuid) is disposed:{ClsCache.GetCache(this.ContextGuid)?.IsDisposed ?? true}");
+            ret.AddReturnedValue(ex);
+        }
+        return ret;
+    }
+
+
+    public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(List<LogBusiness> list, short tryCount = 5, string tranName = "")
+    {
+        PacketParser.BusinessLayer.ReturnedSaveFuncInfo ret = new();
+        try
+        {
+
+            // Saves run one at a time in list order. An exception stops the loop, but the results
+            // of earlier items stay in ret.
+            foreach (var item in list)
+                ret.AddReturnedValue(await item.SaveAsync());
+
+        }
+        catch (Exception ex)
+        {
+            Serilog.Log.Error(ex, "");
+            ret.AddReturnedValue(ex);
+        }
+        return ret;
+    }
+    #endregion
+
+    #region InterFase
+
+    /// <summary>
+    /// Requires a cache registered for contextGuid, because GetCache's result is used without a
+    /// null check.
+    /// </summary>
+    public static Task<IEnumerable<LogBusiness>> GetAllAsync(string contextGuid, bool? status = true, CancellationToken token = default, string tranName = "") =>
+        ClsCache.GetCache(contextGuid).CacheRepository.ILog.GetAllAsync(status, token, tranName);
+
+    public static Task<LogBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "") =>
+         ClsCache.GetCache(contextGuid).CacheRepository.ILog.GetAsync(guid, token, tranName);
+
+    public static void CreateLog(string contextGuid, string message, string userDescription, LogPartEnum Part)
+    {
+        // The check runs synchronously, so a missing context fails at the call site rather than
+        // inside the background task.
+        if (string.IsNullOrEmpty(contextGuid))
+            throw new NullReferenceException(nameof(contextGuid));
+        // The task is neither awaited nor returned, so the caller never sees whether the save
+        // failed.
+        Task.Run(() =>
+        {
+            return CreateLogAndSave_(contextGuid, message, userDescription, Part);
+        });
+
+    }
+    private async static Task<bool> CreateLogAndSave_(string contextGuid, string message, string UserDescription, LogPartEnum Part)
+    {
+        using var monito = new PacketParser.Entities.JaegerMonitor();
+        int line = 0;
+        try
+        {
+            var log = new LogBusiness(contextGuid);
+            log.Guid = Guid.NewGuid();
+            log.DateM = DateTime.Now;
+            log.LogPart = Part;
+            log.Message = message;
+            log.UserDescription = UserDescription;
+            line = 2;
+            var ret = await log.SaveAsync();
+            line = 3;
+            // Returns true when the save reported an error. An exception is logged instead and
+            // yields false.
+            return ret.HasError;
+        }
+        catch (ThreadAbortException)
+        {
+            throw;
+        }
+        catch (Exception ex)
+        {
+            Serilog.Log.Error(ex, $"Line:{line}//ContexGuid:{contextGuid ?? "Null!!"}");
+        }
+        return false;
+    }
+
+    public static async Task<ReturnedSaveFuncInfo> RemoveAllByDateAsync(string contextGuid, DateTime Date, short tryCount = 10, CancellationToken token = default, string tranName = "")
+    {
+        // With no tranName, this method opens a transaction under a fresh Guid name and ends it in
+        // finally. With a caller's tranName, the caller begins and ends it.
+        bool autoTran = string.IsNullOrEmpty(tranName);
+        if (autoTran)
+            tranName = System.Guid.NewGuid().ToString();
+        PacketParser.BusinessLayer.ReturnedSaveFuncInfo ret = new();
+        try
+        {
+            if (autoTran)
+                ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
+            ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ILog.RemoveAllByDateAsync(Date, tryCount, token, tranName));
+
+        }
+        catch (Exception ex)
+        {
+            Serilog.Log.Error(ex, "");
+            ret.AddReturnedValue(ex);
+        }
+        finally
+        {
+            if (autoTran)
+                ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError, true));
+        }
+        return ret;
+    }
+
+
+
+
+    public static Task<IEnumerable<LogBusiness>> GetAllWithOutCatchAsync(string contextGuid, bool? status = true, CancellationToken token = default, string tranName = "") =>
+        ClsCache.GetCache(contextGuid).CacheRepository.ILog.GetAllWithOutCacheAsync(status, token, tranName);
+
+
+
+    public async static Task<bool> ClearLogs(string contextGuid, CancellationToken token = default)
+    {
+        using var monito = new PacketParser.Entities.JaegerMonitor();
+        try
+        {
+            // Removes entries by the current time. The returned info is not inspected, so true
+            // only means no exception escaped.
+            await LogBusiness.RemoveAllByDateAsync(contextGuid, DateTime.Now, 10, token);
+            return true;
+        }
+        catch (Exception ex)
+        {
+            Serilog.Log.Error(ex, "");
+            throw;
+        }
+    }
+
+
+
+    public async static Task<IEnumerable<LogBusiness>> GetAllAsync(string contextGuid, LogPartEnum part, bool? status = true, CancellationToken token = default, string tranName = "") =>
+        await (ClsCache.GetCache(contextGuid).CacheRepository.ILog.GetAllAsync(part, status, token, tranName));
+
+
+
+    #endregion
+
 }

@@ -1,33 +1,25 @@
-using System;
-using System.Threading;
-using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
-using IDisposable = System.IDisposable;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Accounting.Khazane;
 using PacketParser.Entities.MetaData;
 using Serilog;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Xml.Serialization;
 
 namespace EntityCache.Business
 {
-    /// <summary>
-    /// One payment from a bank account within a treasury document; the bank is the detail account
-    /// TafsilGuid.
-    /// </summary>
-    public class PardakhtBankBusiness: BaseKhazaneDetail, IPardakhtBank, IParDarDet, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IHasWage
+    public class PardakhtBankBusiness : BaseKhazaneDetail, IPardakhtBank
     {
-        public new decimal Price { get => base.Price; set => SetPrice(EnSystem.None, value); }
-        public string Description { get => RowDesc; set => RowDesc = value; }
-        public string ShortDescription => Description;
         private string _number;
         private Guid moeinGuid;
         private Guid? decimalGuid;
-        public override KhazaneType Type { get => KhazaneType.Bank; }
+
+        public override KhazaneType Type => KhazaneType.PardakhtBank;
 
         public string DateSh => Calendar.MiladiToCalture(DateM);
 
@@ -35,166 +27,119 @@ namespace EntityCache.Business
         {
             get
             {
-                var res = $"بانک: {BankInfo?.Name??""}  شماره: {Number} در تاریخ: {DateM.Hour}:{DateM.Minute} {DateSh}";
+                // BankInfo runs a fresh lookup on each read; a missing account shows an empty
+                // name.
+                string s = $"بانک: {BankInfo?.Name ?? ""}  شماره: {Number} در تاریخ: {DateM.Hour}:{DateM.Minute} {DateSh}";
                 if (!string.IsNullOrEmpty(RowDesc))
+                    s += $"شرح سطر : {RowDesc}"; 
+                // The fee is shown only when nonzero; N0 rounds to whole units with group
+                // separators, e.g. 12500.4 shows as 12,500.
+                if (this.WagePrice != decimal.Zero)
                 {
-                    res += "شرح سطر : " + RowDesc;
+                    s = $"{s} (مبلغ کارمزد: {WagePrice:N0})";
                 }
-
-                // The fee is shown only when nonzero; N0 formats 1500000 as "1,500,000" in an
-                // invariant-style culture.
-                if (WagePrice != 0)
-                {
-                    res += $" (مبلغ کارمزد: {WagePrice:N0})";
-                }
-                return res;
+                return s;
             }
+        }
 
-        }
         public string RowDesc { get; set; }
-        public string Number
-        {
-            get => _number;
-            // Null becomes an empty string, so Number is never null once it has been assigned.
-            set => _number = value?.FixString()??"";
-        }
+        /// <summary>
+        /// Never null: a null assignment is stored as an empty string.
+        /// </summary>
+        public string Number { get => _number; set => _number = value?.FixString() ?? ""; }
         public Guid TafsilGuid { get; set; }
 
-        public Guid MoeinGuid
-        {
-            get
-            {
-                // An empty Guid means no general-ledger account was set, so the default from
-                // ParentDefaults is read and stored on first access; later reads return the stored
-                // value.
-                if (moeinGuid == Guid.Empty)
-                {
-                    moeinGuid = ParentDefaults.MoeinCoding.CLSMoein4;
-                }
-                return moeinGuid;
-            }
-            set => moeinGuid = value;
-        }
-        public Guid? DecimalGuid
-        {
-            get
-            {
-                return decimalGuid;
-            }
-            set
-            {
-                // Guid.Empty and null are treated alike and both stored as null, so callers only
-                // ever see null for "no account".
-                var a = value ?? Guid.Empty;
-                if (a == Guid.Empty)
-                {
-                    decimalGuid = null;
-                    return;
-                }
-                decimalGuid = value;
-            }
-        }
-
-        [JsonIgnore, System.Xml.Serialization.XmlIgnore]
-        public TafsilBusiness BankInfo
-        {
-            // Looked up on every read rather than cached, and kept out of JSON and XML because it
-            // is derived from TafsilGuid.
-            get { return TafsilBusiness.Get(ContextGuid, TafsilGuid); }
-        }
+        /// <summary>
+        /// Reading while the stored value is Guid.Empty replaces it with the default CLSMoein4
+        /// account and keeps that value, so assigning Guid.Empty makes later reads return the
+        /// default again.
+        /// </summary>
+        public Guid MoeinGuid { get => moeinGuid == Guid.Empty ? moeinGuid = PacketParser.DefaultsCoding.ParentDefaults.MoeinCoding.CLSMoein4 : moeinGuid; set => moeinGuid = value; }
+        /// <summary>
+        /// Guid.Empty is stored as null, so callers only need to test for null.
+        /// </summary>
+        public Guid? DecimalGuid { get => decimalGuid; set => decimalGuid = value == Guid.Empty ? null : value; }
         [JsonIgnore]
-        public string PriceString
-        {
-            get
-            {
-                return Price.ToString("N0");
-            }
-        }
+        [XmlIgnore]
+
+        public TafsilBusiness BankInfo => TafsilBusiness.Get(contextGuid: ContextGuid, tafsilGuid: this.TafsilGuid);
+        [JsonIgnore]
+        public string PriceString => Price.ToString("N0");
 
         public PardakhtHavaleMetaData MetaData { get; set; }
-
         public decimal? BankRealAccount { get; set; }
-
         public Guid? WageGuid { get; set; }
         public Guid? WageMoeinGuid { get; set; }
         public Guid? WageTafsilGuid { get; set; }
         public decimal WagePrice { get; set; }
-        public override FileManagement_Parts Part { get; }
+
+        public override FileManagement_Parts Part => FileManagement_Parts.PardakhtBank;
+
         public Guid MasterGuid { get; set; }
+        /// <summary>
+        /// تاریخ و زمان تغییرات این جلسه
+        /// </summary>
         public DateTime Modified { get; set; } = DateTime.Now;
+
+        /// <summary>
+        /// این ویژگی نمایانگر در دسترس بودن یک موجودیت در سطح اپلیکیشن میباشد
+        /// </summary>
         public bool Status { get; set; } = true;
 
-        public PardakhtBankBusiness(string contextGuid)
-        {
-            ContextGuid = contextGuid;
-        }
+        public PardakhtBankBusiness(string contextGuid) { ContextGuid = contextGuid; }
 
         public async Task<ReturnedSaveFuncInfo> CheckValidation(EnSystem system, CancellationToken token, string tranName)
         {
-
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
             try
             {
-                // The account must exist and be of bank type; a non-bank account fails even if it
-                // is found.
-                var info = await GetBankInfoAsync(system, token, tranName);
-                if (info == null || info.HType != HesabType.Bank)
-                {
-                    res.AddError(system, "حساب بانک وارد شده معتبر نمیباشد.", "");
-                }
-                // Zero counts as invalid as well as negative amounts.
+                var bankInfo = await GetBankInfoAsync(system, token, tranName);
+                // Both checks run, so an invalid account and an invalid amount are reported
+                // together.
+                if (bankInfo == null || bankInfo.HType != HesabType.CLSBNK)
+                    res.AddError(system, "حساب بانک وارد شده معتبر نمیباشد.");
+                // Zero counts as invalid along with negative amounts.
                 if (Price <= 0)
-                {
-                    res.AddError(system, "مبلغ وارد شده جهت پرداخت از بانک معتبر نمیباشد.", "");
-                }
+                    res.AddError(system, "مبلغ وارد شده جهت پرداخت از بانک معتبر نمیباشد.");
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                // Exceptions are logged and returned in the result instead of being thrown, so
-                // callers must inspect the result.
-                Log.Error(e, "");
-                res.AddReturnedValue(e, "");
+                Log.Error(ex, "");
+                // Failures come back inside the result instead of being thrown, so callers must
+                // inspect it.
+                res.AddReturnedValue(ex);
             }
             return res;
         }
 
-        public async Task<string> GetAndroidPrintTextAsync(EnSystem system, CancellationToken token = new CancellationToken(), string tranName = "")
+        public async Task<string> GetAndroidPrintTextAsync(EnSystem system, CancellationToken token = default, string tranName = "")
         {
             try
             {
-                // If no account is found, bank is null and the member access throws; the exception
-                // is logged and rethrown.
-                var bank = await GetBankInfoAsync(system, token, tranName);
-
-                return "حواله " + bank.Name;
+                var bankInfo = await GetBankInfoAsync(system, token, tranName);
+                return $"حواله {bankInfo.Name}";
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
+                Log.Error(ex, "");
                 throw;
             }
         }
 
-        public override async Task<string> GetShortDescriptionAsync(EnSystem system, CancellationToken token = new CancellationToken(), string tranName = "")
+        public override async Task<string> GetShortDescriptionAsync(EnSystem system, CancellationToken token = default, string tranName = "")
         {
             try
             {
-
-                // The short description is the same text as the Android print text.
+                // The short description is the same text as the print text.
                 return await GetAndroidPrintTextAsync(system, token, tranName);
             }
-            catch (Exception e)
+            catch(Exception ex)
             {
-                Log.Error(e, "");
+                Log.Error(ex, "");
                 throw;
             }
-
         }
 
-
-        public Task<TafsilBusiness> GetBankInfoAsync(EnSystem system, CancellationToken token = new CancellationToken(), string tranName = "")
-        {
-            return TafsilBusiness.GetAsync(ContextGuid, system, TafsilGuid, tranName, token);
-        }
+        public Task<TafsilBusiness> GetBankInfoAsync(EnSystem system, CancellationToken token = default, string tranName = "") => TafsilBusiness.GetAsync(ContextGuid, system, TafsilGuid, tranName, token: token);
     }
 }

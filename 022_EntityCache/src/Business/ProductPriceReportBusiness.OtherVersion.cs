@@ -1,57 +1,37 @@
+using EntityCache.Business.Accounting;
+using EntityCache.Business.Products;
+using EntityCache.Models.Accounting.Prd;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
+using PacketParser.BusinessLayer.Models.Product;
+using PacketParser.Common;
 using PacketParser.Entities;
+using PacketParser.Filters.Configs;
+using PacketParser.Interfaces;
 using Serilog;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-
-#nullable disable
+using System.ComponentModel;
+using static PacketParser.Text;
 namespace EntityCache.Business
 {
     /// <summary>
-    /// این کلاس مبلغ کسر و اضافه بهای کالا را در خود ذخیره میکند
+    /// One row of the price report: a product with up to eight price levels. Each level has a
+    /// price, quantity, rounding step and profit percentage, all stored on its PriceRelationModel
+    /// slot. Price, profit, percentage and step are linked through the setters, and each change is
+    /// announced through INotifyPropertyChanged on the UI thread.
     /// </summary>
-    public partial class ProductPriceReportBusiness : System.ComponentModel.INotifyPropertyChanged
+    public class ProductPriceReportBusiness : INotifyPropertyChanged
     {
+        #region vars
+
         /// <summary>
-        /// These backing fields exist only for the notifying properties. Each of the eight price
-        /// levels has one field per kind: price, saved percent, Kasr, Sood, percent and
-        /// per-small-unit price.
+        /// Snapshots of each level's profit percentage, taken once in the constructor. Later edits
+        /// to price, profit or step do not refresh them.
         /// </summary>
-        private decimal _sell1;
-        private decimal _sell2;
-        private decimal _sell3;
-        private decimal _sell4;
-        private decimal _sell5;
-        private decimal _sell6;
-        private decimal _sell7;
-        private decimal _sell8;
-        private decimal _sell1PercentSaved;
-        private decimal _sell2PercentSaved;
-        private decimal _sell3PercentSaved;
-        private decimal _sell4PercentSaved;
-        private decimal _sell5PercentSaved;
-        private decimal _sell6PercentSaved;
-        private decimal _sell7PercentSaved;
-        private decimal _sell8PercentSaved;
-        private decimal _sell1Kasr;
-        private decimal _sell2Kasr;
-        private decimal _sell3Kasr;
-        private decimal _sell4Kasr;
-        private decimal _sell5Kasr;
-        private decimal _sell6Kasr;
-        private decimal _sell7Kasr;
-        private decimal _sell8Kasr;
-        private decimal _sell1Sood;
-        private decimal _sell2Sood;
-        private decimal _sell3Sood;
-        private decimal _sell4Sood;
-        private decimal _sell5Sood;
-        private decimal _sell6Sood;
-        private decimal _sell7Sood;
-        private decimal _sell8Sood;
         private decimal _sell1Percent;
         private decimal _sell2Percent;
         private decimal _sell3Percent;
@@ -60,1529 +40,1469 @@ namespace EntityCache.Business
         private decimal _sell6Percent;
         private decimal _sell7Percent;
         private decimal _sell8Percent;
-        private decimal _sell1Qt;
-        private decimal _sell2Qt;
-        private decimal _sell3Qt;
-        private decimal _sell4Qt;
-        private decimal _sell5Qt;
-        private decimal _sell6Qt;
-        private decimal _sell7Qt;
-        private decimal _sell8Qt;
-
+        public ProductPriceReportConfig Config { get; }
+        public PriceRelationModel PriceRelationList1 { get; private set; }
+        public PriceRelationModel PriceRelationList2 { get; private set; }
+        public PriceRelationModel PriceRelationList3 { get; private set; }
+        public PriceRelationModel PriceRelationList4 { get; private set; }
+        public PriceRelationModel PriceRelationList5 { get; private set; }
+        public PriceRelationModel PriceRelationList6 { get; private set; }
+        public PriceRelationModel PriceRelationList7 { get; private set; }
+        public PriceRelationModel PriceRelationList8 { get; private set; }
+        public Guid Guid { get; private set; }
+        public string IdProduct { get; private set; }
+        public string Name { get; private set; }
+        public string Description { get; private set; }
+        public Guid GuidVahed { get; private set; }
+        public string VahedName { get; private set; }
+        public decimal DiscountPercent { get; private set; }
+        public decimal DiscountPrice { get; set; }
         /// <summary>
-        /// Handlers run through UiInvokerHolder on the UI thread, not on the thread that set the
-        /// value.
-        /// </summary>
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
-
-        /// <summary>
-        /// ردیف در جدول کالا
-        /// </summary>
-        public Guid Guid { get; set; }
-        /// <summary>
-        /// کد کالا
-        /// </summary>
-        public string IdProduct { get; set; }
-        /// <summary>
-        /// نام کالا
-        /// </summary>
-        public string Name { get; set; }
-        /// <summary>
-        /// توضیح کالا
-        /// </summary>
-        public string Description { get; set; }
-        /// <summary>
-        /// گروه کالا
-        /// </summary>
-        public Guid GuidGroup { get; set; }
-        /// <summary>
-        /// واحد کالا
-        /// </summary>
-        public Guid GuidVahed { get; set; }
-        /// <summary>
-        /// نام واحد درشت
-        /// </summary>
-        public string VahedName { get; set; }
-        /// <summary>
-        /// بهای کالا بر مبنای واحد درشت
+        /// The cost used by every profit calculation. Changing it shifts each SellNSood on its next
+        /// read. It raises no notification and changes no price or stored percentage.
         /// </summary>
         public decimal KardexPrice { get; set; }
         /// <summary>
-        /// مبلغ قیمت فروش 1
+        /// Sale price of level 1, stored on PriceRelationList1. A missing slot reads as 0 and
+        /// ignores writes. Sell2 to Sell8 follow the same rules for their own slots.
         /// </summary>
         public decimal Sell1
         {
-            // Every Sell*, Sell*Qt, Sell*Percent, Sell*Sood, Sell*PercentSaved and Sell*Kasr
-            // property below follows this same pattern. The value is stored first, and then a
-            // change notice for the property's own name is queued to the UI thread.
-            get => _sell1;
+            get => PriceRelationList1?.Price ?? 0;
             set
             {
-                // The field is written before the notice is queued, so a handler reading the
-                // property sees the new value.
-                _sell1 = value;
-                // Only the field changes unless someone is listening and a UI invoker exists.
-                // Without a UI invoker the change is stored but no notification is raised. There
-                // is no equality check, so assigning the same value raises the event again.
+                if (PriceRelationList1 == null)
+                    return;
+                PriceRelationList1.Price = value;
+
+                // The notification is raised only when a UI invoker is registered. Without one,
+                // the value is still stored but listeners are never told. The call is marshalled
+                // to the UI thread, tagged with the property name.
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
-                            // A handler that throws on the UI thread is logged here instead of
-                            // escaping the UI callback. The setter has already stored the value by
-                            // then.
+                            // The handler can be removed before the queued callback runs, so the
+                            // event is null-checked again here. Handler exceptions are logged and
+                            // never reach the caller of the setter.
                             try
                             {
-                                // The event is read again inside the callback because subscribers
-                                // may have detached between the setter and the UI thread run.
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell1)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell1)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell1));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 2
-        /// </summary>
         public decimal Sell2
         {
-            get => _sell2;
+            get => PriceRelationList2?.Price ?? 0;
             set
             {
-                _sell2 = value;
+                if (PriceRelationList2 == null)
+                    return;
+                PriceRelationList2.Price = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell2)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell2)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
                         }, nameof(Sell2));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 3
-        /// </summary>
         public decimal Sell3
         {
-            get => _sell3;
+            get => PriceRelationList3?.Price ?? 0;
             set
             {
-                _sell3 = value;
+                if (PriceRelationList3 == null)
+                    return;
+                PriceRelationList3.Price = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell3)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell3)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell3));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 4
-        /// </summary>
         public decimal Sell4
         {
-            get => _sell4;
+            get => PriceRelationList4?.Price ?? 0;
             set
             {
-                _sell4 = value;
+                if (PriceRelationList4 == null)
+                    return;
+                PriceRelationList4.Price = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell4)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell4)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell4));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 5
-        /// </summary>
         public decimal Sell5
         {
-            get => _sell5;
+            get => PriceRelationList5?.Price ?? 0;
             set
             {
-                _sell5 = value;
+                if (PriceRelationList5 == null)
+                    return;
+                PriceRelationList5.Price = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell5)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell5)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell5));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 6
-        /// </summary>
         public decimal Sell6
         {
-            get => _sell6;
+            get => PriceRelationList6?.Price ?? 0;
             set
             {
-                _sell6 = value;
+                if (PriceRelationList6 == null)
+                    return;
+                PriceRelationList6.Price = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell6)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell6)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell6));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 7
-        /// </summary>
         public decimal Sell7
         {
-            get => _sell7;
+            get => PriceRelationList7?.Price ?? 0;
             set
             {
-                _sell7 = value;
+                if (PriceRelationList7 == null)
+                    return;
+                PriceRelationList7.Price = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell7)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell7)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell7));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 8
-        /// </summary>
         public decimal Sell8
         {
-            get => _sell8;
+            get => PriceRelationList8?.Price ?? 0;
             set
             {
-                _sell8 = value;
+                if (PriceRelationList8 == null)
+                    return;
+                PriceRelationList8.Price = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell8)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell8)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell8));
             }
         }
         /// <summary>
-        /// مبلغ قیمت فروش 1 به واحد ریز
+        /// The quantity is stored raw but read back through FixDecimal with 18 and 3, so a read can
+        /// differ from the value written.
         /// </summary>
         public decimal Sell1Qt
         {
-            get => _sell1Qt;
+            get => FixDecimal(PriceRelationList1?.Quantity ?? 0, 18, 3);
             set
             {
-                _sell1Qt = value;
-                // A change here notifies the UI only, with no other property updated. The
-                // per-small-unit price is never derived from Sell1 in this class, and both are
-                // saved as given.
+                if (PriceRelationList1 == null)
+                    return;
+                PriceRelationList1.Quantity = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell1Qt)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell1Qt)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell1Qt));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 2 به واحد ریز
-        /// </summary>
         public decimal Sell2Qt
         {
-            get => _sell2Qt;
+            get => FixDecimal(PriceRelationList2?.Quantity ?? 0, 18, 3);
             set
             {
-                _sell2Qt = value;
+                if (PriceRelationList2 == null)
+                    return;
+                PriceRelationList2.Quantity = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell2Qt)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell2Qt)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell2Qt));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 3 به واحد ریز
-        /// </summary>
         public decimal Sell3Qt
         {
-            get => _sell3Qt;
+            get => FixDecimal(PriceRelationList3?.Quantity ?? 0, 18, 3);
             set
             {
-                _sell3Qt = value;
+                if (PriceRelationList3 == null)
+                    return;
+                PriceRelationList3.Quantity = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell3Qt)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell3Qt)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell3Qt));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 4 به واحد ریز
-        /// </summary>
         public decimal Sell4Qt
         {
-            get => _sell4Qt;
+            get => FixDecimal(PriceRelationList4?.Quantity ?? 0, 18, 3);
             set
             {
-                _sell4Qt = value;
+                if (PriceRelationList4 == null)
+                    return;
+                PriceRelationList4.Quantity = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell4Qt)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell4Qt)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell4Qt));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 5 به واحد ریز
-        /// </summary>
         public decimal Sell5Qt
         {
-            get => _sell5Qt;
+            get => FixDecimal(PriceRelationList5?.Quantity ?? 0, 18, 3);
             set
             {
-                _sell5Qt = value;
+                if (PriceRelationList5 == null)
+                    return;
+                PriceRelationList5.Quantity = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell5Qt)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell5Qt)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell5Qt));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 6 به واحد ریز
-        /// </summary>
         public decimal Sell6Qt
         {
-            get => _sell6Qt;
+            get => FixDecimal(PriceRelationList6?.Quantity ?? 0, 18, 3);
             set
             {
-                _sell6Qt = value;
+                if (PriceRelationList6 == null)
+                    return;
+                PriceRelationList6.Quantity = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell6Qt)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell6Qt)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell6Qt));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 7 به واحد ریز
-        /// </summary>
         public decimal Sell7Qt
         {
-            get => _sell7Qt;
+            get => FixDecimal(PriceRelationList7?.Quantity ?? 0, 18, 3);
             set
             {
-                _sell7Qt = value;
+                if (PriceRelationList7 == null)
+                    return;
+                PriceRelationList7.Quantity = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell7Qt)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell7Qt)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell7Qt));
             }
         }
-        /// <summary>
-        /// مبلغ قیمت فروش 8 به واحد ریز
-        /// </summary>
         public decimal Sell8Qt
         {
-            get => _sell8Qt;
+            get => FixDecimal(PriceRelationList8?.Quantity ?? 0, 18, 3);
             set
             {
-                _sell8Qt = value;
+                if (PriceRelationList8 == null)
+                    return;
+                PriceRelationList8.Quantity = value;
+
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell8Qt)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell8Qt)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell8Qt));
             }
         }
         /// <summary>
-        /// درصد سود فروش پنجم
+        /// Exposed read-only and never raises PropertyChanged.
         /// </summary>
-        public decimal BPercent1 { get; set; }
+        public decimal Sell1Percent => _sell1Percent;
+        public decimal Sell2Percent => _sell2Percent;
+        public decimal Sell3Percent => _sell3Percent;
+        public decimal Sell4Percent => _sell4Percent;
+        public decimal Sell5Percent => _sell5Percent;
+        public decimal Sell6Percent => _sell6Percent;
+        public decimal Sell7Percent => _sell7Percent;
+        public decimal Sell8Percent => _sell8Percent;
         /// <summary>
-        /// درصد سود فروش ششم
-        /// </summary>
-        public decimal BPercent2 { get; set; }
-        /// <summary>
-        /// درصد سود فروش هفتم
-        /// </summary>
-        public decimal BPercent3 { get; set; }
-        /// <summary>
-        /// درصد سود فروش هشتم
-        /// </summary>
-        public decimal BPercent4 { get; set; }
-        /// <summary>
-        /// درصد تخفیف پیش فرض
-        /// </summary>
-        public decimal DiscountPercent { get; set; }
-        /// <summary>
-        /// مبلغ تخفیف پیش فرض
-        /// </summary>
-        public decimal DiscountPrice { get; set; }
-
-        /// <summary>
-        /// مقدار درصد سود و زیان قیمت نسبسبت به قیتی
-        /// که کالا ضرر کرده باشد منفی و درصد سود را هم مثبت ذخیره میکند
-        /// میرود
-        /// </summary>
-        public decimal Sell1PercentKardex { get; set; }
-        /// <summary>
-        /// These Kardex percents are plain properties and raise no change notice, so a bound view
-        /// does not refresh when they change. They are also not written back by SaveRangeAsync.
-        /// </summary>
-        public decimal Sell2PercentKardex { get; set; }
-        public decimal Sell3PercentKardex { get; set; }
-        public decimal Sell4PercentKardex { get; set; }
-        public decimal Sell5PercentKardex { get; set; }
-        public decimal Sell6PercentKardex { get; set; }
-        public decimal Sell7PercentKardex { get; set; }
-        public decimal Sell8PercentKardex { get; set; }
-
-        /// <summary>
-        /// محاسبه درصد سود بر اساس قیمت همین فایل
-        /// این قیمت محاسبه نمی شود
-        /// </summary>
-        public decimal Sell1Percent
-        {
-            get => _sell1Percent;
-            set
-            {
-                _sell1Percent = value;
-                // A value above zero here takes priority over Sell1Sood when the row is saved.
-                if (PropertyChanged != null)
-                    if (UiInvokerHolder.Instance != null)
-                        UiInvokerHolder.Instance.RunOnUiThread(() =>
-                        {
-                            try
-                            {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell1Percent)));
-                            }
-                            catch (Exception er)
-                            {
-                                Log.Error(er, "");
-                            }
-
-                        }, nameof(Sell1Percent));
-            }
-        }
-
-        /// <summary>
-        /// محاسبه درصد سود بر اساس قیمت همین فایل
-        /// این قیمت محاسبه نمی شود
-        /// </summary>
-        public decimal Sell2Percent
-        {
-            get => _sell2Percent;
-            set
-            {
-                _sell2Percent = value;
-                if (PropertyChanged != null)
-                    if (UiInvokerHolder.Instance != null)
-                        UiInvokerHolder.Instance.RunOnUiThread(() =>
-                        {
-                            try
-                            {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell2Percent)));
-                            }
-                            catch (Exception er)
-                            {
-                                Log.Error(er, "");
-                            }
-
-                        }, nameof(Sell2Percent));
-            }
-        }
-
-        /// <summary>
-        /// محاسبه درصد سود بر اساس قیمت همین فایل
-        /// این قیمت محاسبه نمی شود
-        /// </summary>
-        public decimal Sell3Percent
-        {
-            get => _sell3Percent;
-            set
-            {
-                _sell3Percent = value;
-                if (PropertyChanged != null)
-                    if (UiInvokerHolder.Instance != null)
-                        UiInvokerHolder.Instance.RunOnUiThread(() =>
-                        {
-                            try
-                            {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell3Percent)));
-                            }
-                            catch (Exception er)
-                            {
-                                Log.Error(er, "");
-                            }
-
-                        }, nameof(Sell3Percent));
-            }
-        }
-
-        /// <summary>
-        /// محاسبه درصد سود بر اساس قیمت همین فایل
-        /// این قیمت محاسبه نمی شود
-        /// </summary>
-        public decimal Sell4Percent
-        {
-            get => _sell4Percent;
-            set
-            {
-                _sell4Percent = value;
-                if (PropertyChanged != null)
-                    if (UiInvokerHolder.Instance != null)
-
-                        UiInvokerHolder.Instance.RunOnUiThread(() =>
-                        {
-                            try
-                            {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell4Percent)));
-                            }
-                            catch (Exception er)
-                            {
-                                Log.Error(er, "");
-                            }
-
-                        }, nameof(Sell4Percent));
-            }
-        }
-
-        /// <summary>
-        /// محاسبه درصد سود بر اساس قیمت همین فایل
-        /// این قیمت محاسبه نمی شود
-        /// </summary>
-        public decimal Sell5Percent
-        {
-            get => _sell5Percent;
-            set
-            {
-                _sell5Percent = value;
-                if (PropertyChanged != null)
-                    if (UiInvokerHolder.Instance != null)
-
-                        UiInvokerHolder.Instance.RunOnUiThread(() =>
-                        {
-                            try
-                            {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell5Percent)));
-                            }
-                            catch (Exception er)
-                            {
-                                Log.Error(er, "");
-                            }
-
-                        }, nameof(Sell5Percent));
-            }
-        }
-
-        /// <summary>
-        /// محاسبه درصد سود بر اساس قیمت همین فایل
-        /// این قیمت محاسبه نمی شود
-        /// </summary>
-        public decimal Sell6Percent
-        {
-            get => _sell6Percent;
-            set
-            {
-                _sell6Percent = value;
-                if (PropertyChanged != null)
-                    if (UiInvokerHolder.Instance != null)
-
-                        UiInvokerHolder.Instance.RunOnUiThread(() =>
-                        {
-                            try
-                            {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell6Percent)));
-                            }
-                            catch (Exception er)
-                            {
-                                Log.Error(er, "");
-                            }
-
-                        }, nameof(Sell6Percent));
-            }
-        }
-
-        /// <summary>
-        /// محاسبه درصد سود بر اساس قیمت همین فایل
-        /// این قیمت محاسبه نمی شود
-        /// </summary>
-        public decimal Sell7Percent
-        {
-            get => _sell7Percent;
-            set
-            {
-                _sell7Percent = value;
-                if (PropertyChanged != null)
-                    if (UiInvokerHolder.Instance != null)
-
-                        UiInvokerHolder.Instance.RunOnUiThread(() =>
-                        {
-                            try
-                            {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell7Percent)));
-                            }
-                            catch (Exception er)
-                            {
-                                Log.Error(er, "");
-                            }
-
-                        }, nameof(Sell7Percent));
-            }
-        }
-
-        /// <summary>
-        /// محاسبه درصد سود بر اساس قیمت همین فایل
-        /// این قیمت محاسبه نمی شود
-        /// </summary>
-        public decimal Sell8Percent { 
-            get =>  _sell8Percent;
-            set {
-                _sell8Percent = value;
-                if (PropertyChanged != null)
-
-                    if (UiInvokerHolder.Instance != null)
-                        UiInvokerHolder.Instance.RunOnUiThread(() =>
-                        {
-                            try
-                            {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell8Percent)));
-                            }
-                            catch (Exception er)
-                            {
-                                Log.Error(er, "");
-                            }
-
-                        }, nameof(Sell8Percent));
-            }
-        }
-
-        /// <summary>
-        /// جمع سود و زیان
-        /// مبلغ فروش منهای مبلغ خرید
-        /// میباشد
+        /// Profit in money for level 1, always derived as Sell1 - KardexPrice. Setting it moves
+        /// Sell1 by the difference, so Sell1 becomes KardexPrice + value with no step rounding. For
+        /// example, Sell1 1200 over kardex 1000, set to 300: diff is 100 and Sell1 becomes 1300.
         /// </summary>
         public decimal Sell1Sood
         {
-            get => _sell1Sood;
+            get => Sell1 - KardexPrice;
             set
             {
-                _sell1Sood = value;
-                // This is used on save only when Sell1Percent is not above zero, and only if it is
-                // itself above zero.
+                var currentSet = Sell1 - KardexPrice;
+                var diff = value - currentSet;
+                // An unchanged profit returns early, so no Sell1 or Sell1Sood notification is
+                // raised.
+                if (diff == 0)
+                    return;
+                // Going through the Sell1 setter means a missing slot leaves the price at 0. The
+                // Sell1Sood notification below is still raised.
+                Sell1 += diff;
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell1Sood)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell1Sood)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell1Sood));
             }
         }
-
         /// <summary>
-        /// جمع سود و زیان
-        /// مبلغ فروش منهای مبلغ خرید
-        /// میباشد
+        /// Same as Sell1Sood, for level 2.
         /// </summary>
         public decimal Sell2Sood
         {
-            get => _sell2Sood;
+            get => Sell2 - KardexPrice;
             set
             {
-                _sell2Sood = value;
+                var currentSet = Sell2 - KardexPrice;
+                var diff = value - currentSet;
+                if (diff == 0)
+                    return;
+                Sell2 += diff;
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell2Sood)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell2Sood)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell2Sood));
             }
         }
-
         /// <summary>
-        /// جمع سود و زیان
-        /// مبلغ فروش منهای مبلغ خرید
-        /// میباشد
+        /// Same as Sell1Sood, for level 3.
         /// </summary>
         public decimal Sell3Sood
         {
-            get => _sell3Sood;
+            get => Sell3 - KardexPrice;
             set
             {
-                _sell3Sood = value;
+                var currentSet = Sell3 - KardexPrice;
+                var diff = value - currentSet;
+                if (diff == 0)
+                    return;
+                Sell3 += diff;
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell3Sood)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell3Sood)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell3Sood));
             }
         }
-
         /// <summary>
-        /// جمع سود و زیان
-        /// مبلغ فروش منهای مبلغ خرید
-        /// میباشد
+        /// Same as Sell1Sood, for level 4.
         /// </summary>
         public decimal Sell4Sood
         {
-            get => _sell4Sood;
+            get => Sell4 - KardexPrice;
             set
             {
-                _sell4Sood = value;
+                var currentSet = Sell4 - KardexPrice;
+                var diff = value - currentSet;
+                if (diff == 0)
+                    return;
+                Sell4 += diff;
                 if (PropertyChanged != null)
-
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell4Sood)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell4Sood)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell4Sood));
             }
         }
-
         /// <summary>
-        /// جمع سود و زیان
-        /// مبلغ فروش منهای مبلغ خرید
-        /// میباشد
+        /// Same as Sell1Sood, for level 5.
         /// </summary>
         public decimal Sell5Sood
         {
-            get => _sell5Sood;
+            get => Sell5 - KardexPrice;
             set
             {
-                _sell5Sood = value;
+                var currentSet = Sell5 - KardexPrice;
+                var diff = value - currentSet;
+                if (diff == 0)
+                    return;
+                Sell5 += diff;
                 if (PropertyChanged != null)
-
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell5Sood)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell5Sood)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell5Sood));
             }
         }
-
         /// <summary>
-        /// جمع سود و زیان
-        /// مبلغ فروش منهای مبلغ خرید
-        /// میباشد
+        /// Same as Sell1Sood, for level 6.
         /// </summary>
         public decimal Sell6Sood
         {
-            get => _sell6Sood;
+            get => Sell6 - KardexPrice;
             set
             {
-                _sell6Sood = value;
+                var currentSet = Sell6 - KardexPrice;
+                var diff = value - currentSet;
+                if (diff == 0)
+                    return;
+                Sell6 += diff;
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell6Sood)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell6Sood)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell6Sood));
             }
         }
-
         /// <summary>
-        /// جمع سود و زیان
-        /// مبلغ فروش منهای مبلغ خرید
-        /// میباشد
+        /// Same as Sell1Sood, for level 7.
         /// </summary>
         public decimal Sell7Sood
         {
-            get => _sell7Sood;
+            get => Sell7 - KardexPrice;
             set
             {
-                _sell7Sood = value;
+                var currentSet = Sell7 - KardexPrice;
+                var diff = value - currentSet;
+                if (diff == 0)
+                    return;
+                Sell7 += diff;
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell7Sood)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell7Sood)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell7Sood));
             }
         }
-
         /// <summary>
-        /// جمع سود و زیان
-        /// مبلغ فروش منهای مبلغ خرید
-        /// میباشد
+        /// Same as Sell1Sood, for level 8.
         /// </summary>
         public decimal Sell8Sood
         {
-            get => _sell8Sood;
+            get => Sell8 - KardexPrice;
             set
             {
-                _sell8Sood = value;
+                var currentSet = Sell8 - KardexPrice;
+                var diff = value - currentSet;
+                if (diff == 0)
+                    return;
+                Sell8 += diff;
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell8Sood)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell8Sood)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell8Sood));
             }
         }
-
         /// <summary>
-        /// این قیمت از جدول کالا برداشته شده است
-        /// درصد سود بین قیمت فروش من و قیمت فروش کالا در جدول کالا 
+        /// Editing the profit percentage rebuilds the price from cost. The order is: store the
+        /// percentage, set the profit from it (which moves Sell1 to KardexPrice + profit), then
+        /// round Sell1 down to the Sell1Kasr step. The stored percentage is kept even when rounding
+        /// lowers the real margin. For example, kardex 1000, percent 23, step 50 in markup mode:
+        /// profit is 230, Sell1 becomes 1230, and it is rounded to 1200. The profit is then 200,
+        /// but Sell1PercentSaved stays 23.
         /// </summary>
         public decimal Sell1PercentSaved
         {
-            get => _sell1PercentSaved;
+            get => FixDecimal(PriceRelationList1?.Profit ?? 0, 18, 3);
             set
             {
-                _sell1PercentSaved = value;
-                // This value is shown and notified but is never written back by SaveRangeAsync.
+                if (PriceRelationList1 == null)
+                    return;
+                PriceRelationList1.Profit = value;
+                // Sood reads the percentage back through the getter, so it uses the value
+                // FixDecimal returns rather than the raw value just assigned.
+                Sell1Sood = Sood(KardexPrice, Sell1PercentSaved);
+                // After the previous line, Sell1Sood + KardexPrice equals Sell1, so this rounds
+                // the price the Sood setter has just written.
+                var calcSell1 = SetKasr(Sell1Sood + KardexPrice, Sell1Kasr);
+                // When rounding changes nothing, the method returns before the Sell1PercentSaved
+                // notification. Only the Sell1 and Sell1Sood notifications from the previous steps
+                // have gone out.
+                if (Sell1 == calcSell1)
+                    return;
+                Sell1 = calcSell1;
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell1PercentSaved)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell1PercentSaved)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell1PercentSaved));
             }
         }
-
-
         /// <summary>
-        /// این قیمت از جدول کالا برداشته شده است
-        /// درصد سود بین قیمت فروش من و قیمت فروش کالا در جدول کالا 
+        /// Same sequence as Sell1PercentSaved, for level 2.
         /// </summary>
         public decimal Sell2PercentSaved
         {
-            get => _sell2PercentSaved;
+            get => FixDecimal(PriceRelationList2?.Profit ?? 0, 18, 3);
             set
             {
-                _sell2PercentSaved = value;
+                if (PriceRelationList2 == null)
+                    return;
+                PriceRelationList2.Profit = value;
+                Sell2Sood = Sood(KardexPrice, Sell2PercentSaved);
+                var calcSell2 = SetKasr(Sell2Sood + KardexPrice, Sell2Kasr);
+                if (Sell2 == calcSell2)
+                    return;
+                Sell2 = calcSell2;
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell2PercentSaved)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell2PercentSaved)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell2PercentSaved));
             }
         }
-
         /// <summary>
-        /// این قیمت از جدول کالا برداشته شده است
-        /// درصد سود بین قیمت فروش من و قیمت فروش کالا در جدول کالا 
+        /// Same sequence as Sell1PercentSaved, for level 3.
         /// </summary>
         public decimal Sell3PercentSaved
         {
-            get => _sell3PercentSaved;
+            get => FixDecimal(PriceRelationList3?.Profit ?? 0, 18, 3);
             set
             {
-                _sell3PercentSaved = value;
+                if (PriceRelationList3 == null)
+                    return;
+                PriceRelationList3.Profit = value;
+                Sell3Sood = Sood(KardexPrice, Sell3PercentSaved);
+                var calcSell3 = SetKasr(Sell3Sood + KardexPrice, Sell3Kasr);
+                if (Sell3 == calcSell3)
+                    return;
+                Sell3 = calcSell3;
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell3PercentSaved)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell3PercentSaved)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell3PercentSaved));
             }
         }
-
         /// <summary>
-        /// این قیمت از جدول کالا برداشته شده است
-        /// درصد سود بین قیمت فروش من و قیمت فروش کالا در جدول کالا 
+        /// Same sequence as Sell1PercentSaved, for level 4.
         /// </summary>
         public decimal Sell4PercentSaved
         {
-            get => _sell4PercentSaved;
+            get => FixDecimal(PriceRelationList4?.Profit ?? 0, 18, 3);
             set
             {
-                _sell4PercentSaved = value;
+                if (PriceRelationList4 == null)
+                    return;
+                PriceRelationList4.Profit = value;
+                Sell4Sood = Sood(KardexPrice, Sell4PercentSaved);
+                var calcSell4 = SetKasr(Sell4Sood + KardexPrice, Sell4Kasr);
+                if (Sell4 == calcSell4)
+                    return;
+                Sell4 = calcSell4;
                 if (PropertyChanged != null)
-
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell4PercentSaved)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell4PercentSaved)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell4PercentSaved));
             }
         }
-
         /// <summary>
-        /// این قیمت از جدول کالا برداشته شده است
-        /// درصد سود بین قیمت فروش من و قیمت فروش کالا در جدول کالا 
+        /// Same sequence as Sell1PercentSaved, for level 5.
         /// </summary>
         public decimal Sell5PercentSaved
         {
-            get => _sell5PercentSaved;
+            get => FixDecimal(PriceRelationList5?.Profit ?? 0, 18, 3);
             set
             {
-                _sell5PercentSaved = value;
+                if (PriceRelationList5 == null)
+                    return;
+                PriceRelationList5.Profit = value;
+                Sell5Sood = Sood(KardexPrice, Sell5PercentSaved);
+                var calcSell5 = SetKasr(Sell5Sood + KardexPrice, Sell5Kasr);
+                if (Sell5 == calcSell5)
+                    return;
+                Sell5 = calcSell5;
                 if (PropertyChanged != null)
-
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell5PercentSaved)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell5PercentSaved)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell5PercentSaved));
             }
         }
-
         /// <summary>
-        /// این قیمت از جدول کالا برداشته شده است
-        /// درصد سود بین قیمت فروش من و قیمت فروش کالا در جدول کالا 
+        /// Same sequence as Sell1PercentSaved, for level 6.
         /// </summary>
         public decimal Sell6PercentSaved
         {
-            get => _sell6PercentSaved;
+            get => FixDecimal(PriceRelationList6?.Profit ?? 0, 18, 3);
             set
             {
-                _sell6PercentSaved = value;
-                if (PropertyChanged != null)
+                if (PriceRelationList6 == null)
+                    return;
+                PriceRelationList6.Profit = value;
+                Sell6Sood = Sood(KardexPrice, Sell6PercentSaved);
+                var calcSell6 = SetKasr(Sell6Sood + KardexPrice, Sell6Kasr);
+                if (Sell6 == calcSell6)
+                    return;
+                Sell6 = calcSell6;
 
+                if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell6PercentSaved)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell6PercentSaved)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell6PercentSaved));
             }
         }
-
         /// <summary>
-        /// این قیمت از جدول کالا برداشته شده است
-        /// درصد سود بین قیمت فروش من و قیمت فروش کالا در جدول کالا 
+        /// Same sequence as Sell1PercentSaved, for level 7.
         /// </summary>
         public decimal Sell7PercentSaved
         {
-            get => _sell7PercentSaved;
+            get => FixDecimal(PriceRelationList7?.Profit ?? 0, 18, 3);
             set
             {
-                _sell7PercentSaved = value;
+                if (PriceRelationList7 == null)
+                    return;
+                PriceRelationList7.Profit = value;
+                Sell7Sood = Sood(KardexPrice, Sell7PercentSaved);
+                var calcSell7 = SetKasr(Sell7Sood + KardexPrice, Sell7Kasr);
+                if (Sell7 == calcSell7)
+                    return;
+                Sell7 = calcSell7;
                 if (PropertyChanged != null)
-
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell7PercentSaved)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell7PercentSaved)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell7PercentSaved));
             }
         }
-
         /// <summary>
-        /// این قیمت از جدول کالا برداشته شده است
-        /// درصد سود بین قیمت فروش من و قیمت فروش کالا در جدول کالا 
+        /// Same sequence as Sell1PercentSaved, for level 8.
         /// </summary>
         public decimal Sell8PercentSaved
         {
-            get => _sell8PercentSaved;
+            get => FixDecimal(PriceRelationList8?.Profit ?? 0, 18, 3);
             set
             {
-                _sell8PercentSaved = value;
+                if (PriceRelationList8 == null)
+                    return;
+                PriceRelationList8.Profit = value;
+                Sell8Sood = Sood(KardexPrice, Sell8PercentSaved);
+                var calcSell8 = SetKasr(Sell8Sood + KardexPrice, Sell8Kasr);
+                if (Sell8 == calcSell8)
+                    return;
+                Sell8 = calcSell8;
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke( this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell8PercentSaved)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell8PercentSaved)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell8PercentSaved));
             }
         }
-
         /// <summary>
-        /// NDP مبلغ عدد اضافه یا کسر شده از قیمت فروش
-        /// در جدول کد کالای
+        /// Rounding step for level 1. Setting it stores the step and at once rounds the current
+        /// Sell1 down to it. The profit percentage is not recomputed. The rounding only lowers the
+        /// price: setting a smaller step afterwards does not bring the dropped amount back.
         /// </summary>
         public decimal Sell1Kasr
         {
-            get => _sell1Kasr;
+            get => PriceRelationList1?.KasrRial ?? 0;
             set
             {
-                _sell1Kasr = value;
-                // This is copied to the stored product unconditionally on save, including zero.
+                if (PriceRelationList1 == null)
+                    return;
+                PriceRelationList1.KasrRial = value;
+                // A step of 0 or below leaves Sell1 as it is, because SetKasr returns the price
+                // unchanged.
+                Sell1 = SetKasr(Sell1, value);
                 if (PropertyChanged != null)
-
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell1Kasr)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell1Kasr)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell1Kasr));
             }
         }
-
         /// <summary>
-        /// NDP مبلغ عدد اضافه یا کسر شده از قیمت فروش
-        /// در جدول کد کالای
+        /// Same as Sell1Kasr, for level 2.
         /// </summary>
         public decimal Sell2Kasr
         {
-            get => _sell2Kasr;
+            get => PriceRelationList2?.KasrRial ?? 0;
             set
             {
-                _sell2Kasr = value;
+                if (PriceRelationList2 == null)
+                    return;
+                PriceRelationList2.KasrRial = value;
+                Sell2 = SetKasr(Sell2, value);
                 if (PropertyChanged != null)
-
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell2Kasr)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell2Kasr)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell2Kasr));
             }
         }
-
         /// <summary>
-        /// NDP مبلغ عدد اضافه یا کسر شده از قیمت فروش
-        /// در جدول کد کالای
+        /// Same as Sell1Kasr, for level 3.
         /// </summary>
         public decimal Sell3Kasr
         {
-            get => _sell3Kasr;
+            get => PriceRelationList3?.KasrRial ?? 0;
             set
             {
-                _sell3Kasr = value;
+                if (PriceRelationList3 == null)
+                    return;
+                PriceRelationList3.KasrRial = value;
+                Sell3 = SetKasr(Sell3, value);
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
-
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell3Kasr)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell3Kasr)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell3Kasr));
             }
         }
-
         /// <summary>
-        /// NDP مبلغ عدد اضافه یا کسر شده از قیمت فروش
-        /// در جدول کد کالای
+        /// Same as Sell1Kasr, for level 4.
         /// </summary>
         public decimal Sell4Kasr
         {
-            get => _sell4Kasr;
+            get => PriceRelationList4?.KasrRial ?? 0;
             set
             {
-                _sell4Kasr = value;
+                if (PriceRelationList4 == null)
+                    return;
+                PriceRelationList4.KasrRial = value;
+                Sell4 = SetKasr(Sell4, value);
                 if (PropertyChanged != null)
-
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell4Kasr)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell4Kasr)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell4Kasr));
             }
         }
-
         /// <summary>
-        /// NDP مبلغ عدد اضافه یا کسر شده از قیمت فروش
-        /// در جدول کد کالای
+        /// Same as Sell1Kasr, for level 5.
         /// </summary>
         public decimal Sell5Kasr
         {
-            get => _sell5Kasr;
+            get => PriceRelationList5?.KasrRial ?? 0;
             set
             {
-                _sell5Kasr = value;
+                if (PriceRelationList5 == null)
+                    return;
+                PriceRelationList5.KasrRial = value;
+                Sell5 = SetKasr(Sell5, value);
                 if (PropertyChanged != null)
-
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell5Kasr)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell5Kasr)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell5Kasr));
             }
         }
-
         /// <summary>
-        /// NDP مبلغ عدد اضافه یا کسر شده از قیمت فروش
-        /// در جدول کد کالای
+        /// Same as Sell1Kasr, for level 6.
         /// </summary>
         public decimal Sell6Kasr
         {
-            get => _sell6Kasr;
+            get => PriceRelationList6?.KasrRial ?? 0;
             set
             {
-                _sell6Kasr = value;
-                if (PropertyChanged != null)
+                if (PriceRelationList6 == null)
+                    return;
+                PriceRelationList6.KasrRial = value;
+                Sell6 = SetKasr(Sell6, value);
 
+
+                if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell6Kasr)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell6Kasr)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell6Kasr));
             }
         }
-
         /// <summary>
-        /// NDP مبلغ عدد اضافه یا کسر شده از قیمت فروش
-        /// در جدول کد کالای
+        /// Same as Sell1Kasr, for level 7.
         /// </summary>
         public decimal Sell7Kasr
         {
-            get => _sell7Kasr;
+            get => PriceRelationList7?.KasrRial ?? 0;
             set
             {
-                _sell7Kasr = value;
+                if (PriceRelationList7 == null)
+                    return;
+                PriceRelationList7.KasrRial = value;
+                Sell7 = SetKasr(Sell7, value);
                 if (PropertyChanged != null)
-
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell7Kasr)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell7Kasr)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell7Kasr));
             }
         }
-
         /// <summary>
-        /// NDP مبلغ عدد اضافه یا کسر شده از قیمت فروش
-        /// در جدول کد کالای
+        /// Same as Sell1Kasr, for level 8.
         /// </summary>
         public decimal Sell8Kasr
         {
-            get => _sell8Kasr;
+            get => PriceRelationList8?.KasrRial ?? 0;
             set
             {
-                _sell8Kasr = value;
+                if (PriceRelationList8 == null)
+                    return;
+
+                PriceRelationList8.KasrRial = value;
+                Sell8 = SetKasr(Sell8, value);
                 if (PropertyChanged != null)
                     if (UiInvokerHolder.Instance != null)
                         UiInvokerHolder.Instance.RunOnUiThread(() =>
                         {
                             try
                             {
-                                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(Sell8Kasr)));
+                                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Sell8Kasr)));
                             }
-                            catch (Exception er)
+                            catch (Exception e)
                             {
-                                Log.Error(er, "");
+                                Log.Error(e, "");
                             }
-
                         }, nameof(Sell8Kasr));
             }
         }
+        public event PropertyChangedEventHandler PropertyChanged;
+        #endregion
+
 
         /// <summary>
-        /// از اینجا کلاس های تولک شده برای قیمت گذاری
-        /// در خالت دسته ای شروع شده است
+        /// Loads one product row. Identity fields come from container.Product, and price levels
+        /// come from container.PriceRelationList. A null container or product leaves the defaults
+        /// in place, but Config is still set. Any exception is logged and swallowed, so the object
+        /// may be only partly filled. Slots already assigned keep their values, and later slots
+        /// stay null.
         /// </summary>
-        /// <param name="items">آیتم های ورودی برای ذخیره در سامانه</param>
-        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(string contextGuid
-                                                                   , System.Collections.Generic.IEnumerable<ProductPriceReportBusiness> items
-                                                                   , CancellationToken token = default
-                                                                   , EnSystem system = EnSystem.SharedEntityCache /*برای رمز عبور این مورد در کد گیرنده درخواست مهم است*/)
+        public ProductPriceReportBusiness(ProductPriceReportContainer container, ProductPriceReportConfig config)
         {
-            // The result collects one entry per saved product, or the exception that stopped the
-            // batch. The caller must inspect it rather than expect an exception.
-            ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
             try
             {
-                // A null or empty batch returns an empty result without loading or saving
-                // anything. The sequence is enumerated twice, once by Any and once by the loop, so
-                // it must be safe to enumerate again.
-                if (items == null || items.Any() == false)
-                    return res;
-                // Rows are handled one after another, each load and save awaited in turn.
-                // Concurrent or partial updates within one row therefore do not occur.
-                foreach (var item in items)
+                Config = config;
+
+                if (container?.Product != null)
                 {
-                    // The stored product is loaded fresh for every row, so fields this row does
-                    // not carry keep their stored values. The row's Guid must match a stored
-                    // product.
-                    var savedItem = await ProductBusiness.GetAsync(contextGuid, item.Guid, token);
-                    // The eight level prices and the eight small-unit prices overwrite the stored
-                    // ones as they are, including zero.
-                    savedItem.Sell1 =        item.Sell1;
-                    savedItem.Sell2 =        item.Sell2;
-                    savedItem.Sell3 =        item.Sell3;
-                    savedItem.Sell4 =        item.Sell4;
-                    savedItem.Sell5 =        item.Sell5;
-                    savedItem.Sell6 =        item.Sell6;
-                    savedItem.Sell7 =        item.Sell7;
-                    savedItem.Sell8 =        item.Sell8;
-                    savedItem.Sell1Qt =      item.Sell1Qt;
-                    savedItem.Sell2Qt =      item.Sell2Qt;
-                    savedItem.Sell3Qt =      item.Sell3Qt;
-                    savedItem.Sell4Qt =      item.Sell4Qt;
-                    savedItem.Sell5Qt =      item.Sell5Qt;
-                    savedItem.Sell6Qt =      item.Sell6Qt;
-                    savedItem.Sell7Qt =      item.Sell7Qt;
-                    savedItem.Sell8Qt =      item.Sell8Qt;
-                    // The percent wins over the amount for the same level, and only a value above
-                    // zero is written. For example, Percent 12 with Sood 5000 stores 12, and
-                    // Percent 0 with Sood 5000 stores 5000. If both are zero or negative, the
-                    // stored SellSood1 keeps whatever was loaded.
-                    if (item.Sell1Percent > 0)
-                        savedItem.SellSood1 = item.Sell1Percent;
-                    else if (item.Sell1Sood > 0)
-                        savedItem.SellSood1 =    item.Sell1Sood;
-                    if (item.Sell2Percent > 0)
-                        savedItem.SellSood2 = item.Sell2Percent;
-                    else if (item.Sell2Sood > 0)
-                        savedItem.SellSood2 =    item.Sell2Sood;
-                    if (item.Sell3Percent > 0)
-                        savedItem.SellSood3 = item.Sell3Percent;
-                    else if (item.Sell3Sood > 0)
-                        savedItem.SellSood3 =    item.Sell3Sood;
-                    if (item.Sell4Percent > 0)
-                        savedItem.SellSood4 = item.Sell4Percent;
-                    else if (item.Sell4Sood > 0)
-                        savedItem.SellSood4 =    item.Sell4Sood;
-                    if (item.Sell5Percent > 0)
-                        savedItem.SellSood5 = item.Sell5Percent;
-                    else if (item.Sell5Sood > 0)
-                        savedItem.SellSood5 =    item.Sell5Sood;
-                    if (item.Sell6Percent > 0)
-                        savedItem.SellSood6 = item.Sell6Percent;
-                    else if (item.Sell6Sood > 0)
-                        savedItem.SellSood6 =    item.Sell6Sood;
-                    if (item.Sell7Percent > 0)
-                        savedItem.SellSood7 = item.Sell7Percent;
-                    else if (item.Sell7Sood > 0)
-                        savedItem.SellSood7 =    item.Sell7Sood;
-                    if (item.Sell8Percent > 0)
-                        savedItem.SellSood8 = item.Sell8Percent;
-                    else if (item.Sell8Sood > 0)
-                        savedItem.SellSood8 =    item.Sell8Sood;
-                    // The Kasr values are copied even when they are zero or negative, unlike the
-                    // profit values above. A zero here overwrites the stored amount.
-                    savedItem.SellKasr1 =    item.Sell1Kasr;
-                    savedItem.SellKasr2 =    item.Sell2Kasr;
-                    savedItem.SellKasr3 =    item.Sell3Kasr;
-                    savedItem.SellKasr4 =    item.Sell4Kasr;
-                    savedItem.SellKasr5 =    item.Sell5Kasr;
-                    savedItem.SellKasr6 =    item.Sell6Kasr;
-                    savedItem.SellKasr7 =    item.Sell7Kasr;
-                    savedItem.SellKasr8 =    item.Sell8Kasr;
-                    // Each product is saved on its own as soon as its fields are copied, and each
-                    // result is added to res with ReturnedState.Send. Products saved before a
-                    // later failure stay saved.
-                    res.AddReturnedValue(
-                             await savedItem.SaveAsync(true, "", "", 60000, token, system, true),
-                             ReturnedState.Send);
+                    Guid = container.Product.Guid;
+                    IdProduct = container.Product.IdProduct;
+                    Name = container.Product.Name;
+                    Description = container.Product.Description;
+                    GuidVahed = container.Product.GuidVahed;
+                    VahedName = container.Product.VahedName;
+                    DiscountPercent = container.Product.DiscountPercent;
+                }
+                if (container?.PriceRelationList?.Any() ?? false)
+                {
+                    // The cost comes from the first entry only. Costs on the other entries are
+                    // ignored.
+                    KardexPrice = container.PriceRelationList.FirstOrDefault().KardexPrice;
+                    // The index only limits how many slots are filled. Slot k is filled when some
+                    // entry has an Ordinal of at least k, and it is filled from the entry whose Ordinal
+                    // is k, not from position k. With two entries of ordinals 1 and 5, slots 1 and 5
+                    // are set and slots 2 to 4 are null. Ordinals past the eighth are ignored.
+                    for (var i = 0; i < container.PriceRelationList.Max(q => q.Ordinal); i++)
+                    {
+                        if (i == 0)
+                        {
+                            // SingleOrDefault throws when two entries share an ordinal. The catch
+                            // logs it, and this slot and the later ones stay null. No matching
+                            // ordinal gives null, and that level then reads as 0 and ignores
+                            // writes.
+                            PriceRelationList1 = container.PriceRelationList.SingleOrDefault(q => q.Ordinal == 1);
+                            // Each percentage snapshot is taken right after its slot is assigned,
+                            // in the mode Config has at construction time.
+                            _sell1Percent = CalcSoodPercent(Sell1, KardexPrice);
+                        }
+
+                        if (i == 1)
+                        {
+                            PriceRelationList2 = container.PriceRelationList.SingleOrDefault(q => q.Ordinal == 2);
+                            _sell2Percent = CalcSoodPercent(Sell2, KardexPrice);
+                        }
+
+                        if (i == 2)
+                        {
+                            PriceRelationList3 = container.PriceRelationList.SingleOrDefault(q => q.Ordinal == 3);
+                            _sell3Percent = CalcSoodPercent(Sell3, KardexPrice);
+                        }
+
+                        if (i == 3)
+                        {
+                            PriceRelationList4 = container.PriceRelationList.SingleOrDefault(q => q.Ordinal == 4);
+                            _sell4Percent = CalcSoodPercent(Sell4, KardexPrice);
+                        }
+
+                        if (i == 4)
+                        {
+                            PriceRelationList5 = container.PriceRelationList.SingleOrDefault(q => q.Ordinal == 5);
+                            _sell5Percent = CalcSoodPercent(Sell5, KardexPrice);
+                        }
+
+                        if (i == 5)
+                        {
+                            PriceRelationList6 = container.PriceRelationList.SingleOrDefault(q => q.Ordinal == 6);
+                            _sell6Percent = CalcSoodPercent(Sell6, KardexPrice);
+                        }
+
+                        if (i == 6)
+                        {
+                            PriceRelationList7 = container.PriceRelationList.SingleOrDefault(q => q.Ordinal == 7);
+                            _sell7Percent = CalcSoodPercent(Sell7, KardexPrice);
+                        }
+
+                        if (i == 7)
+                        {
+                            PriceRelationList8 = container.PriceRelationList.SingleOrDefault(q => q.Ordinal == 8);
+                            _sell8Percent = CalcSoodPercent(Sell8, KardexPrice);
+                        }
+                    }
                 }
             }
             catch (Exception e)
             {
                 Log.Error(e, "");
-                res.AddReturnedValue(e);
             }
-            return res;
+        }
+        /// <summary>
+        /// Rounds a price down to a whole multiple of the step kasr. For example, p 12345 with kasr
+        /// 100 gives 12300, and with kasr 50 gives 12300. For a negative p, decimal % keeps the
+        /// sign of p, so the result moves toward zero: -125 with kasr 100 gives -100.
+        /// </summary>
+        private decimal SetKasr(decimal p, decimal kasr)
+        {
+            try
+            {
+                // A step of 0 or below means no rounding, and the price is returned unchanged.
+                if (kasr <= 0)
+                    return p;
+                return p - (p % kasr);
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+            }
+            return 0;
+        }
+        /// <summary>
+        /// Converts a profit percentage into an absolute profit over the given cost. There are two
+        /// modes, chosen by Config.SoodUp2Down. Any exception is logged and 0 is returned.
+        /// </summary>
+        private decimal Sood(decimal price, decimal percent)
+        {
+            try
+            {
+                // Markup mode: the percentage is taken over cost with no rounding. For example,
+                // price 1000 at 20 gives 200.
+                if (!Config.SoodUp2Down)
+                    return price * (percent / 100);
+                // Margin mode: the percentage is a share of the final sale price, so 100 or more
+                // has no finite answer. Profit is then 0, which leaves the price at cost.
+                if (percent >= 100)
+                    return 0;
+                if ((1 - percent / 100) <= 0)
+                    return 0;
+                // Margin mode profit is price * (1 / (1 - p/100) - 1), rounded to a whole number
+                // using decimal's default midpoint rounding (to even). For example, 1000 at 20
+                // gives 1000 * 0.25 = 250, so the sale price is 1250. 1000 at 33 gives 492.537…,
+                // which rounds to 493. Because of that rounding the round trip does not return
+                // exactly 33: CalcSoodPercent(1493, 1000) gives 33.021.
+                var id = Math.Round(price * (1 / (1 - (percent / 100)) - 1), 0);
+                return id;
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+                return 0;
+            }
+        }
+        /// <summary>
+        /// Inverse of Sood: derives the profit percentage from a sale price and a cost in the same
+        /// mode, rounded to 3 decimals. A non-positive divisor gives 0 instead of a division error.
+        /// Exceptions are logged and also give 0.
+        /// </summary>
+        private decimal CalcSoodPercent(decimal sell, decimal kardex)
+        {
+            try
+            {
+                if (Config.SoodUp2Down)
+                {
+                    if (sell <= 0)
+                        return 0;
+                    // Margin mode divides by the sale price. For example, sell 1250 over kardex
+                    // 1000 gives 100 * 250 / 1250 = 20.
+                    return Math.Round(100 * (sell - kardex) / sell, 3);
+                }
+                else
+                {
+                    if (kardex <= 0)
+                        return 0;
+                    // Markup mode divides by cost. For example, sell 1200 over kardex 1000 gives
+                    // 100 * 200 / 1000 = 20. A sale price of 0 with a positive cost gives -100.
+                    return Math.Round(100 * (sell - kardex) / kardex, 3);
+                }
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+            }
+            return 0;
+
+        }
+        /// <summary>
+        /// Writes the edited levels of each row back to its stored product and saves the products
+        /// one at a time, in order. A null or empty sequence returns an empty result without
+        /// touching storage. An exception stops the loop: products already saved stay saved, and
+        /// the exception is added to the result.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(string contextGuid, IEnumerable<ProductPriceReportBusiness> items, CancellationToken token = default, EnSystem system = EnSystem.SynotoAccounting)
+        {
+            var result = new ReturnedSaveFuncInfo();
+
+            try
+            {
+                if (!items?.Any() ?? true)
+                    return result;
+
+                foreach (var item in items)
+                {
+                    // A missing product raises an exception that ends the whole batch.
+                    var prd = await ProductBusiness.GetAsync(contextGuid, item.Guid, token);
+
+                    // Only levels with a positive price are passed to the product. A positive
+                    // Sell1 also means PriceRelationList1 is non-null, because a missing slot
+                    // reads as 0.
+                    if (item.Sell1 > 0)
+                        prd.AddToPriceList(new ProductPriceRelationBusiness(contextGuid)
+                        {
+                            Price = item.PriceRelationList1.Price,
+                            Quantity = item.PriceRelationList1.Quantity,
+                            KasrRial = item.PriceRelationList1.KasrRial,
+                            Profit = item.PriceRelationList1.Profit,
+                            PriceLevelGuid = item.PriceRelationList1.PriceLevelGuid
+                        });
+
+                    if (item.Sell2 > 0)
+                        prd.AddToPriceList(new ProductPriceRelationBusiness(contextGuid)
+                        {
+                            Price = item.PriceRelationList2.Price,
+                            Quantity = item.PriceRelationList2.Quantity,
+                            KasrRial = item.PriceRelationList2.KasrRial,
+                            Profit = item.PriceRelationList2.Profit,
+                            PriceLevelGuid = item.PriceRelationList2.PriceLevelGuid
+                        });
+
+                    if (item.Sell3 > 0)
+                        prd.AddToPriceList(new ProductPriceRelationBusiness(contextGuid)
+                        {
+                            Price = item.PriceRelationList3.Price,
+                            Quantity = item.PriceRelationList3.Quantity,
+                            KasrRial = item.PriceRelationList3.KasrRial,
+                            Profit = item.PriceRelationList3.Profit,
+                            PriceLevelGuid = item.PriceRelationList3.PriceLevelGuid
+                        });
+
+                    if (item.Sell4 > 0)
+                        prd.AddToPriceList(new ProductPriceRelationBusiness(contextGuid)
+                        {
+                            Price = item.PriceRelationList4.Price,
+                            Quantity = item.PriceRelationList4.Quantity,
+                            KasrRial = item.PriceRelationList4.KasrRial,
+                            Profit = item.PriceRelationList4.Profit,
+                            PriceLevelGuid = item.PriceRelationList4.PriceLevelGuid
+                        });
+
+                    if (item.Sell5 > 0)
+                        prd.AddToPriceList(new ProductPriceRelationBusiness(contextGuid)
+                        {
+                            Price = item.PriceRelationList5.Price,
+                            Quantity = item.PriceRelationList5.Quantity,
+                            KasrRial = item.PriceRelationList5.KasrRial,
+                            Profit = item.PriceRelationList5.Profit,
+                            PriceLevelGuid = item.PriceRelationList5.PriceLevelGuid
+                        });
+
+                    if (item.Sell6 > 0)
+                        prd.AddToPriceList(new ProductPriceRelationBusiness(contextGuid)
+                        {
+                            Price = item.PriceRelationList6.Price,
+                            Quantity = item.PriceRelationList6.Quantity,
+                            KasrRial = item.PriceRelationList6.KasrRial,
+                            Profit = item.PriceRelationList6.Profit,
+                            PriceLevelGuid = item.PriceRelationList6.PriceLevelGuid
+                        });
+
+                    if (item.Sell7 > 0)
+                        prd.AddToPriceList(new ProductPriceRelationBusiness(contextGuid)
+                        {
+                            Price = item.PriceRelationList7.Price,
+                            Quantity = item.PriceRelationList7.Quantity,
+                            KasrRial = item.PriceRelationList7.KasrRial,
+                            Profit = item.PriceRelationList7.Profit,
+                            PriceLevelGuid = item.PriceRelationList7.PriceLevelGuid
+                        });
+
+                    if (item.Sell8 > 0)
+                        prd.AddToPriceList(new ProductPriceRelationBusiness(contextGuid)
+                        {
+                            Price = item.PriceRelationList8.Price,
+                            Quantity = item.PriceRelationList8.Quantity,
+                            KasrRial = item.PriceRelationList8.KasrRial,
+                            Profit = item.PriceRelationList8.Profit,
+                            PriceLevelGuid = item.PriceRelationList8.PriceLevelGuid
+                        });
+                    // The technical list and barcodes are fetched fresh for each product and
+                    // passed to SaveAsync as single-entry dictionaries keyed by the product's
+                    // Guid.
+                    var prdTechnical = await prd.GetPrdTechnicalListAsync(system, token);
+
+                    // When there is no technical list, the key still exists and maps to null.
+                    Dictionary<Guid, List<PrdTechnicalBusiness>> technicalDic = new Dictionary<Guid, List<PrdTechnicalBusiness>>{
+                        { prd.Guid, prdTechnical != null ? prdTechnical.ToList() : null! }
+                    };
+
+                    var barcodes = await BarcodeBusiness.GetByPrdGuidAsync(contextGuid, new List<Guid> { prd.Guid }, token);
+
+                    var barcodesDic = new Dictionary<Guid, List<BarcodeBusiness>>() {
+                        { prd.Guid,barcodes }
+                    }; 
+
+                    // The product is marked modified before the save, so the save carries the new
+                    // time and status.
+                    prd.Modified = DateTime.Now;
+                    prd.ServerStatus = ServerStatusForClient.Modified;
+                    // Each product's save outcome is collected into the shared result, so one call
+                    // reports on the whole batch.
+                    result.AddReturnedValue(await prd.SaveAsync(true, 0, token, system, true, technicalDictionary: technicalDic, barcodeDictionary: barcodesDic));
+
+                }
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+                result.AddReturnedValue(e);
+            }
+            return result;
         }
     }
 }

@@ -4,6 +4,7 @@ using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
 using PacketParser.Filters;
+using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -12,137 +13,176 @@ using System.Threading.Tasks;
 namespace EntityCache.Business
 {
     /// <summary>
-    /// One received cheque in the accounting cache. The Sh properties recompute their
-    /// Persian-calendar text from the Miladi dates on every read.
+    /// Report row for a received cheque, with Persian status texts for display.
     /// </summary>
     public class ReceptionCheckReportBusiness : BaseKhazaneDetail
     {
-        private string _tafsilName = "";
-        private Guid? a2re_PardazandeTafsilGuid;
-        private Guid? a2re_PardazandeMoeinGuid;
-
         public decimal Price { get; set; }
 
-        public override KhazaneType Type => KhazaneType.ChequeDaryafty;
-
+        public override KhazaneType Type => KhazaneType.ChequeSh;
         public string BankName { get; set; }
         public DateTime Date { get; set; }
-        public string DateSh => Calendar.MiladiToShamsi(Date);
-
+        public string DateSh
+        {
+            get
+            {
+                // Shown in the Shamsi calendar; the nullable dates below are passed to the same
+                // conversion as they are.
+                return Calendar.MiladiToShamsi(Date);
+            }
+        }
         public DateTime? ReceptionDate { get; set; }
-        public string ReceptionMasterDateSh => Calendar.MiladiToShamsi(ReceptionDate);
+        public string ReceptionMasterDateSh
+        {
+            get
+            {
+                return Calendar.MiladiToShamsi(ReceptionDate);
+            }
+        }
         public DateTime? DateBargashtOrVosol { get; set; }
-        public string DateBargashtOrVosolSh => Calendar.MiladiToShamsi(DateBargashtOrVosol);
-        /// <summary>
-        /// Defaults to local time when the object is created, not when it is saved.
-        /// </summary>
+        public string DateBargashtOrVosolSh
+        {
+            get
+            {
+                return Calendar.MiladiToShamsi(DateBargashtOrVosol);
+            }
+        }
         public DateTime Modified { get; set; } = DateTime.Now;
+        public Guid? UserGuid { get; set; } = null;
         public Guid? VisitorGuid { get; set; }
         public ENUMCheck Status { get; set; }
-        public string StatusForDisplay => Status.GetDisplay();
+        public string StatusForDisplay => PacketParser.Utilities.GetDisplay(Status);
         public bool IsEnteghali { get; set; }
-
-        public Guid? UserGuid { get; set; }
-
+        private Guid? a2re_PardazandeTafsilGuid;
+        public Guid? A2re_PardazandeTafsilGuid
+        {
+            get
+            {
+                return a2re_PardazandeTafsilGuid;
+            }
+            set
+            {
+                // Null and Guid.Empty are both kept as null, so only a null check is needed.
+                a2re_PardazandeTafsilGuid = (value ?? Guid.Empty) == Guid.Empty ? null : value;
+            }
+        }
         /// <summary>
-        /// Guid.Empty is stored as null, so readers only ever get null or a real payer account id.
+        /// Same rule as the tafsil account: an empty Guid is stored as null.
         /// </summary>
-        public Guid? A2re_PardazandeTafsilGuid { get => a2re_PardazandeTafsilGuid; set => a2re_PardazandeTafsilGuid = (value == Guid.Empty ? null : value); }
-        public Guid? A2re_PardazandeMoeinGuid { get => a2re_PardazandeMoeinGuid; set => a2re_PardazandeMoeinGuid = (value == Guid.Empty ? null : value); }
+        private Guid? a2re_PardazandeMoeinGuid;
+        public Guid? A2re_PardazandeMoeinGuid
+        {
+            get
+            {
+                return a2re_PardazandeMoeinGuid;
+            }
+            set
+            {
+                a2re_PardazandeMoeinGuid = (value ?? Guid.Empty) == Guid.Empty ? null : value;
+            }
+        }
         public DateTime? A2re_ReceptionDate { get; set; }
         public bool Aval2re { get; set; }
         public string Description { get; set; }
+        private string _tafsilName = "";
         public string HesabNum { get; set; }
         public string Number { get; set; }
         public bool Personal { get; set; }
-        public string ChequeTypeForDisplay => Personal ? "چک شخصی" : "چک اشخاص";
         public long PoshtNomreh { get; set; }
         public Guid DebitMoeinGuid { get; set; }
         public Guid? DebitTafsilGuid { get; set; }
+
         public string TafsilName
         {
             get
             {
-                // The combined check must come before the plain Aval2re check. Otherwise the
-                // transfer suffix would never be returned.
+
+                // Unlike the paid cheque row, no branch check here: the suffix is always added for
+                // opening-period rows.
                 if (Aval2re && IsEnteghali)
                     return _tafsilName + " (ابتدای دوره انتقالی)";
-                if (Aval2re)
+                else if (Aval2re)
                     return _tafsilName + " (ابتدای دوره)";
-                return _tafsilName;
+                else
+                    return _tafsilName;
             }
-            // The suffix is added on read but not removed on write. Writing back a value that was
-            // read stores the suffix in the name, and the next read appends it again.
             set
             {
                 _tafsilName = value;
             }
         }
-
         public Guid? TafsilGuid { get; set; }
         public Guid? CreditA2reMoeinGuid { get; set; }
         public Guid? CreditA2reTafsilGuid { get; set; }
         public bool IsChecked { get; set; }
+        public static Task<IEnumerable<BedehiTalabModel>> GetAllReportAsync(string contextGuid, BedehiTalabReportFilter filter, CancellationToken token = default, string tranName = "")
+        {
+            return ClsCache.GetCache(contextGuid).CacheRepository.IReceptionCheckRepository.GetAllReportAsync(filter: filter, token: token, tranName);
+        }
+
         public string Place { get; set; }
         public Guid? PlaceGuid { get; set; }
+        internal short StatusOrdinal() => (short)Status;
         public DateTime? DateToPlace { get; set; }
-        public string DateToPlaceSh => Calendar.MiladiToShamsi(DateToPlace);
+        public string DateToPlaceSh
+        {
+            get
+            {
+                return Calendar.MiladiToShamsi(DateToPlace);
+            }
+        }
         public int? SanadNo { get; set; }
         public string SayadiNationalCode { get; set; }
         public string SayadiIdentity { get; set; }
         public string SayadiName { get; set; }
-        public ReceptionChequeMetaData MetaData { get; set; }
+
+        public ReceptionChequeMetaData MetaData { set; get; }
         /// <summary>
-        /// Falls back to NOTSET when no metadata is attached.
+        /// With no MetaData the type is reported as Unknown instead of failing.
         /// </summary>
-        public EnChequeType ChequeType => MetaData?.ChequeType ?? EnChequeType.NOTSET;
+        public EnChequeType ChequeType => MetaData?.ChequeType ?? EnChequeType.Unknown;
         public override string DescriptionForUi => Description;
-        public bool SayadiRegistered { get; set; }
-
-        public override FileManagement_Parts Part => FileManagement_Parts.CHEQUE_M;
-
-        public static Task<IEnumerable<BedehiTalabModel>> GetAllReportAsync(string contextGuid, BedehiTalabReportFilter filter, CancellationToken token = default, string tranName = "")
-        {
-            // Looks up the cache for contextGuid and passes the filter, token and transaction name
-            // straight to the repository.
-            return ClsCache.GetCache(contextGuid).CacheRepository.IReceptionCheckRepository.GetAllReportAsync(filter, token, tranName);
-        }
-
-        #region Descriptions
         /// <summary>
-        /// Returns an already completed task. Description is added on a new line only when it is
-        /// not null or empty, and a null Place adds nothing to the text.
+        /// Returns a completed task; states that carry a destination include Place, so an empty
+        /// Place leaves the text ending at the preposition.
         /// </summary>
         internal Task<string> GetUiDescriptionAsync()
         {
             switch (Status)
             {
-                case ENUMCheck.MowjoodeInSanadGhabz:
-                    return Task.FromResult("چک دریافتنی موجود در صندوق" + (String.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.Bargashty:
-                    return Task.FromResult("چک دریافتنی برگشتی" + (String.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.KharjShodeBe:
-                    return Task.FromResult("خرج شده به " + Place + (String.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.VagozarShodeBe:
-                    return Task.FromResult("واگذار شده به " + Place + (String.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.NaghdShodeBe:
-                    return Task.FromResult("نقد شده به " + Place + (String.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.Baténeshodeh:
-                    return Task.FromResult("باطل شده" + (String.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.Vosoolshodeh:
-                    return Task.FromResult("وصول شده به " + Place + (String.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.Enteghaly:
-                    return Task.FromResult("چک انتظامی " + Place + (String.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.EnteghalyBack:
-                    return Task.FromResult("چک انتظامی عودت شده " + Place + (String.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                // Every ENUMCheck value needs its own case here. A status with no case throws
-                // instead of returning a default text.
+                case ENUMCheck.Mojod:
+                    return Task.FromResult($"چک دریافتنی موجود در صندوق" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
+                case ENUMCheck.bargashti:
+                    return Task.FromResult($"چک دریافتنی برگشتی" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
+                case ENUMCheck.kharjshode:
+                    return Task.FromResult($"خرج شده به {Place}" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
+                case ENUMCheck.vagozarshode:
+                    return Task.FromResult($"واگذار شده به {Place}" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
+                case ENUMCheck.naghdshode:
+                    return Task.FromResult($"نقد شده به {Place}" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
+                case ENUMCheck.batelshode:
+                    return Task.FromResult($"باطل شده" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
+                case ENUMCheck.vosolshode:
+                    return Task.FromResult($"وصول شده به {Place}" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
+                case ENUMCheck.AvalPeriodMojoodi:
+                    return Task.FromResult($"چک انتظامی {Place}" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
+                case ENUMCheck.AvalPeriodEudat:
+                    return Task.FromResult($"چک انتظامی عودت شده {Place}" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
                 default:
-                    throw new NotImplementedException(String.Format("ChequeM status is not valid. {0}", Status));
+                    // Any status not listed here throws, so a new ENUMCheck value needs its own
+                    // case.
+                    throw new NotImplementedException($"ChequeM status is not valid. {Status}");
             }
-
-
         }
-        #endregion
+
+        public bool SayadiRegistered { set; get; }
+
+        public override Task<string> GetShortDescriptionAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+        {
+            throw new NotImplementedException();
+        }
+
+        public override FileManagement_Parts Part => FileManagement_Parts.AccountingCheque;
+
     }
 }

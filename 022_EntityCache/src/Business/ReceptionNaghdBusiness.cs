@@ -1,158 +1,169 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using EntityCache.Business.Accounting;
+using Newtonsoft.Json;
 using PacketParser;
-using PacketParser.DefaultsCoding;
 using PacketParser.BusinessLayer;
+using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
-using PacketParser.Inheritance;
+using PacketParser.Entities.Interfaces;
 using Serilog;
 
 namespace EntityCache.Business
 {
-    public class ReceptionNaghdBusiness : Accounting.BaseKhazaneDetail, IReceptionNaghd
+    /// <summary>
+    /// Receipt line for cash received into a till; the target account is TafsilGuid and must be a
+    /// till-type account.
+    /// </summary>
+    public class ReceptionNaghdBusiness : BaseKhazaneDetail, IReceptionNaghd
     {
-        #region Vaziat 
-        #region سفت کاری
-        private string _description;
-
-
-        private Guid moeinGuid;
-        private Guid? decimalGuid;
-        
-        #endregion
-
-        /// <summary>
-        /// فقط برای سیستم حسابداری تهیه شود
-        /// </summary>
-        /// <param name="token"></param>
-        /// <param name="tranName"></param>
-        /// <returns></returns>
-        public Accounting.TafsilBusiness GetSandoughInfo(CancellationToken token = default, string tranName = "")
+        public new decimal Price { get => base.Price; set => SetPrice(EnSystem.None, value); }
+        public string ShortDescription => Description;
+        public override KhazaneType Type
         {
-            return Accounting.TafsilBusiness.Get(ContextGuid, TafsilGuid, token, tranName);
+            get => KhazaneType.Naghd;
         }
 
-
-        /// <summary>
-        /// فقط برای سیستم حسابداری تهیه شود
-        /// </summary>
-        /// <param name="system"></param>
-        /// <param name="token"></param>
-        /// <param name="tranName"></param>
-        /// <returns></returns>
-        public Task<Accounting.TafsilBusiness> GetSandoughInfoAsync(EnSystem system, CancellationToken token,string tranName="")
-        {
-         return Accounting.TafsilBusiness.GetAsync(ContextGuid, system, TafsilGuid,tranName,token);
-        }
-
-
-        public override KhazaneType Type => KhazaneType.Naghd;
-
-        /// <summary>
-        /// Formatted from DateM on each read using the calendar helper.
-        /// </summary>
         public string DateSh => Calendar.MiladiToCalture(DateM);
 
-        public string Description
+        private String _description;
+        public String Description
         {
             get => _description;
-            set => _description = value.FixString();
+            // Every assigned value is passed through Text.FixString before storage.
+            set => _description = Text.FixString(value);
         }
-
-        /// <summary>
-        /// آی دی حساب صندوق
-        /// </summary>
         public Guid TafsilGuid { get; set; }
+        private Guid moeinGuid = Guid.Empty;
 
-        /// <summary>
-        /// نام حساب صندوق
-        /// </summary>
-        public Guid MoeinGuid
+        public async Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system,
+            CancellationToken token, string tranName)
         {
-            get
-            {
-                // An unset account falls back to CLSMoein7 on first read, and the default is then
-                // stored.
-                if (moeinGuid == Guid.Empty) moeinGuid = ParentDefaults.MoeinCoding.CLSMoein7;
-                return moeinGuid;
-            }
-            set => moeinGuid = value;
-        }
+            ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
 
-        public Guid? DecimalGuid
-        {
-            get => decimalGuid;
-            // Guid.Empty is normalized to null, as in the bank-transfer receipt.
-            set => decimalGuid = value == Guid.Empty ? null : value;
-        }
-
-        [Newtonsoft.Json.JsonIgnore]
-        public string PriceString => Price.ToString("N0");
-        #endregion
-        public override string DescriptionForUi
-        {
-            get
-            {
-                // The text is cached in _desc once it is non-empty. Later changes to TafsilGuid or
-                // Description will not show until a new instance is created. If both the cash-box
-                // name and Description are empty, it is recomputed on every read.
-                if (!string.IsNullOrEmpty(_desc)) return _desc;
-                if (string.IsNullOrEmpty(_desc)) _desc = (SandoghInfo?.Name ?? "");
-                if (!string.IsNullOrEmpty(Description)) _desc += " شرح سطر : " + Description;
-                return _desc;
-            }
-        }
-
-        [Newtonsoft.Json.JsonIgnore]
-        public Accounting.TafsilBusiness SandoghInfo => Accounting.TafsilBusiness.Get(ContextGuid, TafsilGuid);
-
-        /// <summary>
-        /// Get-only with no initializer and never assigned in this class, so it always holds the
-        /// enum's default value.
-        /// </summary>
-        public override FileManagement_Parts Part { get; } 
-        private string _desc="";
-        public Guid MasterGuid { get; set; }
-
-
-        public DateTime Modified { get; set; } = DateTime.Now;
-        public bool Status { get; set; } = true;
-
-        public ReceptionNaghdBusiness(string contextGuid)
-        {
-            ContextGuid = contextGuid;
-        }
-
-        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, CancellationToken token, string tranName)
-        {
-            var res = new ReturnedSaveFuncInfo();
             try
             {
-                var taf= await GetSandoughInfoAsync(system, token, tranName);
-                // Unlike the bank check, the account must be found and must be of type Sandogh. An
-                // empty TafsilGuid also fails.
-                if (TafsilGuid == Guid.Empty || (taf == null || taf.HType != HesabType.Sandogh))
+                var sandoghInfo = await GetSandoughInfoAsync(system, token, tranName);
+
+
+                // Unlike the bank receipt, an account that cannot be found also fails validation.
+                if (TafsilGuid == Guid.Empty || sandoghInfo == null ||
+                    sandoghInfo.HType != HesabType.Sandogh)
+                {
                     res.AddError(system, "حساب وارد شده جهت صندوق معتبر نمیباشد.");
-                // Non-positive amounts pass only for MoshtaryAndroid.
-                if (Price <= 0 && system != EnSystem.MoshtaryAndroid)
+                }
+
+                // Under ManageWorkFlow a zero or negative amount is allowed; every other system
+                // rejects it.
+                if (Price <= 0 && system != EnSystem.ManageWorkFlow)
+                {
                     res.AddError(system, "مبلغ وارد شده جهت واریز به صندوق معتبر نمیباشد.");
+                }
             }
             catch (Exception e)
             {
                 Log.Error(e, "");
                 res.AddReturnedValue(e);
             }
+
             return res;
         }
 
-        public async Task<string> GetAndroidPrintTextAsync(EnSystem system, CancellationToken token,string tranName)
+        /// <summary>
+        /// An empty value is replaced on first read by the default CLSMoein7 and cached.
+        /// </summary>
+        public Guid MoeinGuid
+        {
+            get
+            {
+                if (moeinGuid == Guid.Empty)
+                {
+                    moeinGuid = ParentDefaults.MoeinCoding.CLSMoein7;
+                }
+
+                return moeinGuid;
+            }
+            set => moeinGuid = value;
+        }
+
+        private Guid? decimalGuid;
+
+        /// <summary>
+        /// Guid.Empty is stored as null, so callers only ever see null or a real key.
+        /// </summary>
+        public Nullable<Guid> DecimalGuid
+        {
+            get => decimalGuid;
+            set
+            {
+                if ((value ?? Guid.Empty) == Guid.Empty)
+                {
+                    decimalGuid = null;
+                }
+                else
+                {
+                    decimalGuid = value;
+                }
+            }
+        }
+
+        public TafsilBusiness GetSandoughInfo(CancellationToken token = default,
+            string tranName = "")
+        {
+            return TafsilBusiness.Get(ContextGuid, TafsilGuid, token, tranName);
+        }
+
+        public Task<TafsilBusiness> GetSandoughInfoAsync(EnSystem system, CancellationToken token,
+            string tranName = "")
+        {
+            return TafsilBusiness.GetAsync(ContextGuid, system, TafsilGuid, tranName, token);
+        }
+
+        [JsonIgnore]
+        public string PriceString => Price.ToString("N0");
+
+        private string _desc = "";
+
+        /// <summary>
+        /// The text is built once and cached in _desc; later changes to Description or TafsilGuid
+        /// do not show until _desc is empty again, which happens only when the till name and
+        /// Description were both empty.
+        /// </summary>
+        public override string DescriptionForUi
+        {
+            get
+            {
+                if (!String.IsNullOrEmpty(_desc))
+                {
+                    return _desc;
+                }
+
+                if (String.IsNullOrEmpty(_desc))
+                {
+                    _desc = SandoghInfo?.Name ?? "";
+                }
+
+                if (!String.IsNullOrEmpty(Description))
+                {
+                    // When no till name is found the result begins with the leading space of this
+                    // suffix.
+                    _desc = _desc + $" شرح سطر : {Description}";
+                }
+
+                return _desc;
+            }
+        }
+
+        [JsonIgnore]
+        public TafsilBusiness SandoghInfo => TafsilBusiness.Get(ContextGuid, TafsilGuid);
+
+        public async Task<String> GetAndroidPrintTextAsync(EnSystem system, CancellationToken token, string tranName)
         {
             try
             {
-                var sandogh = await GetSandoughInfoAsync(system, token, tranName);
-                // If the cash box is not found, the text is just the label and a comma.
-                return "نقدی, " + (sandogh?.Name);
+                var sandoghInfo = await GetSandoughInfoAsync(system, token, tranName);
+                return $"نقدی, {sandoghInfo?.Name}";
             }
             catch (Exception e)
             {
@@ -161,13 +172,24 @@ namespace EntityCache.Business
             }
         }
 
+        public ReceptionNaghdBusiness(String contextGuid)
+        {
+            ContextGuid = contextGuid;
+        }
+
+        public override PacketParser.Entities.FileManagement_Parts Part { get; }
+        public Guid MasterGuid { get; set; }
 
         /// <summary>
-        /// No try/catch is needed here, because the callee already logs and rethrows.
+        /// Returns the print text directly, so exceptions reach the caller already logged.
         /// </summary>
-        public override Task<string> GetShortDescriptionAsync(EnSystem system, CancellationToken token = default,string tranName="")
+        public override Task<string> GetShortDescriptionAsync(EnSystem system,
+            CancellationToken token = default, string tranName = "")
         {
-            return GetAndroidPrintTextAsync(system, token,tranName);
+            return GetAndroidPrintTextAsync(system, token, tranName);
         }
+
+        public DateTime Modified { get; set; } = DateTime.Now;
+        public bool Status { get; set; } = true;
     }
 }

@@ -3,19 +3,23 @@ using System;
 
 namespace EntityCache.EventArguments
 {
-    public class BedehiTalabEventArgs
+    /// <summary>
+    /// Carries the document number, date and, optionally, the account party and type of a ledger
+    /// change.
+    /// </summary>
+    public class BedehiTalabEventArgs 
     {
-
         /// <summary>
-        /// Values are fixed once built; tafsilGuid and htype may be left out and then stay null.
+        /// Party guid and account type are optional and stay null when not given.
         /// </summary>
-        public BedehiTalabEventArgs(int sanadNo, DateTime date, Guid? tafsilGuid = null, HesabType? htype = null)
+        public BedehiTalabEventArgs(int sanadNo,DateTime date, Guid? tafsilGuid = null, HesabType? htype = null)
         {
             SanadNo = sanadNo;
             DateM = date;
             TafsilGuid = tafsilGuid;
             HesabType = htype;
         }
+
         public int SanadNo { get; private set; }
         public DateTime DateM { get; private set; }
         public Guid? TafsilGuid { get; private set; }

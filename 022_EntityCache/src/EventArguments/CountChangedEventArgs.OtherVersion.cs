@@ -2,16 +2,15 @@ using System;
 
 namespace EntityCache.EventArguments
 {
-    /// <summary>
-    /// Reports a new count to event handlers.
-    /// </summary>
     public class CountChangedEventArgs : EventArgs
     {
+        /// <summary>
+        /// Unlike the other event data here, NewCount can change after creation.
+        /// </summary>
         public int NewCount { get; set; }
-
         public CountChangedEventArgs(int newCount)
         {
-            NewCount = newCount;
+            this.NewCount = newCount;
         }
     }
 }

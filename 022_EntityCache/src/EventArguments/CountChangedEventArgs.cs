@@ -2,15 +2,16 @@ using System;
 
 namespace EntityCache.EventArguments
 {
+    /// <summary>
+    /// Reports a new count to event handlers.
+    /// </summary>
     public class CountChangedEventArgs : EventArgs
     {
-        /// <summary>
-        /// Unlike the other event data here, NewCount can change after creation.
-        /// </summary>
         public int NewCount { get; set; }
+
         public CountChangedEventArgs(int newCount)
         {
-            this.NewCount = newCount;
+            NewCount = newCount;
         }
     }
 }

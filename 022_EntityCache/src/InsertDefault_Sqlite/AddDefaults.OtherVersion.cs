@@ -1,54 +1,53 @@
-using System;
-using System.Threading.Tasks;
-using EntityCache.Business.Accounting;
-using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
-
+using Serilog;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using static EntityCache.Business.Accounting.HesabGroupBusiness;
+using static EntityCache.Business.Accounting.HesabTypeBusiness;
+//--------------------------------------
 namespace EntityCache.InsertDefault_Sqlite
 {
+    //--------------------------
+    //---------------------------------
     public class AddDefaults
     {
-        /// <summary>
-        /// Seeds account types first, then account groups; groups refer to type guids, so the order
-        /// matters. Returns the collected result instead of throwing.
-        /// </summary>
+        //-------------------------------
         public static async Task<ReturnedSaveFuncInfo> InsertDefaultDataAsync(string contextGuid, EnSystem system)
         {
-            var token = new System.Threading.CancellationToken();
-            ReturnedSaveFuncInfo ret = new();
+            CancellationToken token = new CancellationToken();
+            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
             {
-                // Both checks turn a missing cache into an error recorded in the returned result
-                // rather than a crash.
+                // Stops before any save when no cache or repository exists for contextGuid; the
+                // exception lands in ret instead of escaping.
                 var cache = ClsCache.GetCache(contextGuid) ?? throw new NullReferenceException("Cache is null!!");
                 if (cache.CacheRepository == null)
                     throw new NullReferenceException("cache.CacheRepository is null!!");
-                // If the seed list comes back empty after its own logged failure, an empty range
-                // is handed to the save call.
-                var deflist = DefualtHesabTypeObjs.ListAllHesabTypeDefault(contextGuid);
-                var ret1 = await HesabTypeBusiness.SaveRangeAsync(token, deflist);
-                ret.AddReturnedValue(ret1);
-                // Stops before saving groups when saving types failed, so no group is stored
-                // without its type.
+                //------------------
+                var hesabTypes = DefualtHesabTypeObjs.ListAllHesabTypeDefault(contextGuid);
+                // Types are saved before groups, since every group's TypeGuid is one of these type
+                // Guids.
+                ret.AddReturnedValue(await SaveRangeAsync(token, hesabTypes));
+                // Throwing jumps to the catch below, so a failed type save means no groups are
+                // saved.
                 if (ret.HasError)
                     ret.throwExceptionIfError();
-                var deflistGroup = DefualtHesabGroupObjs.ListAllHesabGroup(contextGuid);
-                var result1 = await HesabGroupBusiness.SaveRangeAsync(system,token, deflistGroup);
-                ret.AddReturnedValue(result1);
+                //------------------
+                var hesabGroups = DefualtHesabGroupObjs.ListAllHesabGroup(contextGuid);
+                ret.AddReturnedValue(await SaveRangeAsync(system, token, hesabGroups));
                 if (ret.HasError)
                     ret.throwExceptionIfError();
+                //------------------
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-                // Any failure, including ones rethrown above, ends up in the returned result and
-                // the log.
-                ret.AddReturnedValue(exp);
-                Serilog.Log.Error(exp, "");
+                ret.AddReturnedValue(ex);
+                Log.Error(ex, "");
             }
             return ret;
         }
-
     }
+    //---------------------------------
 }

@@ -1,60 +1,57 @@
+using PacketParser.DefaultsCoding;
+using PacketParser.Entities;
+using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EntityCache.Business.Accounting;
-using PacketParser;
-using static PacketParser.DefaultsCoding.ParentDefaults;
-
+using static PacketParser.Text;
+//------------------------
 namespace EntityCache.InsertDefault_Sqlite
 {
+    //---------------------------
+    //---------------------------
     public class DefualtHesabTypeObjs
     {
-        /// <summary>
-        /// Builds the five default account types with fixed guids, which the group defaults refer
-        /// to through TypeGuid.
-        /// </summary>
-        public static List<HesabTypeBusiness> ListAllHesabTypeDefault(string contextGuid)
+        //---------------------------------
+        public static List<Business.Accounting.HesabTypeBusiness> ListAllHesabTypeDefault(string contextGuid)
         {
             try
             {
-                // Null entries from a failed CreateObject are dropped, so the list can be shorter
-                // than five.
-                return (new List<HesabTypeBusiness>() {
-                   CreateObject(HesabTypeGuids.Darayi,"دارایی".FixString(),contextGuid),
-                        CreateObject(HesabTypeGuids.Bedehi,"بدهی".FixString(),contextGuid),
-                        CreateObject(HesabTypeGuids.Sarmaye,"سرمایه".FixString(),contextGuid),
-                        CreateObject(HesabTypeGuids.HesabhayeSoodoZiani,"حساب های سود و زیان".FixString(),contextGuid),
-                        CreateObject(HesabTypeGuids.HesabHayeEntezami,"حساب های انتظامی".FixString(),contextGuid),
-                }).Where(p => p != null).ToList();
+                // Guids come from ParentDefaults.HesabTypeGuids, the same values the default
+                // groups use as TypeGuid. Nulls from a failed CreateObject are dropped, so a
+                // failure shortens the list instead of adding null.
+                return new List<Business.Accounting.HesabTypeBusiness>
+                {
+                    CreateObject(ParentDefaults.HesabTypeGuids.Darayi,FixString("دارایی"),contextGuid) , CreateObject(ParentDefaults.HesabTypeGuids.Bedehi,FixString("بدهی"),contextGuid),
+                    CreateObject(ParentDefaults.HesabTypeGuids.Sarmaye,FixString("سرمایه"),contextGuid), CreateObject(ParentDefaults.HesabTypeGuids.HesabhayeSoodoZiani,FixString("حساب های سود و زیان"),contextGuid),
+                    CreateObject(ParentDefaults.HesabTypeGuids.HesabHayeEntezami,FixString("حساب های انتظامی"),contextGuid)
+                }.Where(p => p != null).ToList();
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-                // On failure the caller gets an empty list, not an exception.
-                Serilog.Log.Error(exp, "");
-                return new List<HesabTypeBusiness>();
+                Log.Error(ex, "");
+                // Empty, never null.
+                return new List<Business.Accounting.HesabTypeBusiness>();
             }
         }
-
-        /// <summary>
-        /// Returns null on failure; the caller filters it out.
-        /// </summary>
-        private static HesabTypeBusiness CreateObject(Guid guid,string Name,string contextGuid)
+        //---------------------------
+        private static Business.Accounting.HesabTypeBusiness CreateObject(Guid guid, string Name, string contextGuid)
         {
             try
             {
-
-                return new HesabTypeBusiness(contextGuid)
-                {
-                    Guid = guid,
-                    Name = Name
-                };
-
+                // Only Guid and Name are set; other fields keep whatever the constructor gives
+                // them.
+                var obj = new Business.Accounting.HesabTypeBusiness(contextGuid);
+                obj.Guid = guid;
+                obj.Name = Name;
+                return obj;
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-                Serilog.Log.Error(exp, "");
+                Log.Error(ex, "");
                 return null;
             }
         }
+        //---------------------------------
     }
 }

@@ -1,19 +1,10 @@
-using EntityCache.Core;
-using EntityCache.Entities.Model;
-using EntityCache.Enums;
-using EntityCache.Interface;
-
-
-using Newtonsoft.Json;
-using PacketParser;
-using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using EntityCache.Core;
+using PacketParser.BusinessLayer;
 using PacketParser.Entities.Interfaces;
-
-
+using PacketParser.Entities.Interfaces.Accounting;
 using Serilog;
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -21,81 +12,97 @@ using System.Threading.Tasks;
 namespace EntityCache.Business.Accounting
 {
     /// <summary>
-    /// An account pair credited for freight charges. Tafsil and Moein are fetched again on every
-    /// access to their properties.
+    /// Links a freight-order credit entry to one detail (Tafsil) account and one subsidiary (Moein)
+    /// account.
     /// </summary>
-    public class FareOrderCreditBusiness : IHasGuid, IHasModified, IHasStatus
+    public class FareOrderCreditBusiness : IHasGuid, IHasContext
     {
-        /// <summary>
-        /// Static with a count of 1, so saves from every instance and every context in the process
-        /// run one at a time.
-        /// </summary>
-        private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
-
-        public Guid Guid { get; set; }
-        public Guid TafsilGuid { get; set; }
-        public Guid MoeinGuid { get; set; }
-        public bool Status { get; set; }
-
-        public int ViewOrder { get; set; }
-
-
-        public TafsilBusiness Tafsil => TafsilBusiness.Get(ContextGuid, TafsilGuid);
-        public MoeinBusiness Moein => MoeinBusiness.Get(ContextGuid, MoeinGuid);
-
-        public string TafsilName => Tafsil?.Name ?? "";
-        public long TafsilCode => Tafsil?.Code ?? 0;
-
-        public string MoeinName => Moein?.Name ?? "";
-        public string ContextGuid { get; set; }
-        public DateTime Modified { get; set; } = DateTime.Now;
-
+        #region construction part
         public FareOrderCreditBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
         }
 
-        public static Task<IEnumerable<FareOrderCreditBusiness>> GetAllAsync(string contextGuid, bool? status = true, CancellationToken token = default, string tranName = "")
+        public Guid Guid { get; set; }
+        public Guid TafsilGuid { get; set; }
+        public Guid MoeinGuid { get; set; }
+        public bool Status { get; set; }
+        public int ViewOrder { get; set; }
+        /// <summary>
+        /// Each access does a fresh cache lookup; a missing account gives an empty name and a code
+        /// of zero rather than null.
+        /// </summary>
+        public TafsilBusiness Tafsil => TafsilBusiness.Get(ContextGuid, TafsilGuid);
+        public MoeinBusiness Moein => MoeinBusiness.Get(ContextGuid, MoeinGuid);
+        public string TafsilName => Tafsil?.Name ?? "";
+        public long TafsilCode => Tafsil?.Code ?? 0;
+        public string MoeinName => Moein?.Name ?? "";
+        #endregion construction part
+        #region Database part
+        #region Property
+        public string ContextGuid { get; set; }
+        public DateTime Modified { get; set; } = DateTime.Now;
+        private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
+
+        #endregion Property
+
+        #region Methods
+        public static Task<IEnumerable<FareOrderCreditBusiness>> GetAllAsync(string contextGuid, bool? status = true,
+            CancellationToken token = new CancellationToken(),
+            string tranName = "")
         {
-            return ((IRepository<FareOrderCreditBusiness>)ClsCache.GetCache(contextGuid).CacheRepository.IFareOrderCredit).GetAllAsync(status, token: token, tranName: tranName);
+            return ((IRepository<FareOrderCreditBusiness>)ClsCache.GetCache(contextGuid).CacheRepository.IFareOrderCredit).GetAllAsync(status, token, tranName);
         }
 
-        public static Task<FareOrderCreditBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+        public static Task<FareOrderCreditBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = new CancellationToken(), string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.IFareOrderCredit.GetAsync(guid, token: token, tranName: tranName);
+            return ClsCache.GetCache(contextGuid).CacheRepository.IFareOrderCredit.GetAsync(guid, token, tranName);
         }
 
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token, bool awaitOnSemaphore = true, short tryCount = 10, string tranName = "")
+        /// <summary>
+        /// With no transaction name, a private transaction is opened and committed or rolled back
+        /// here; with a name, the caller's transaction is used and left for the caller to finish.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token,
+            bool awaitOnSemaphore = true,
+            short tryCount = 10, string tranName = "")
         {
-            // With no tranName, the method opens its own transaction under a new Guid and settles
-            // it in finally. Otherwise the caller's transaction is used and the caller settles it.
-            bool autoTran = string.IsNullOrEmpty(tranName);
+            var autoTran = string.IsNullOrEmpty(tranName);
             if (autoTran)
+            {
                 tranName = Guid.NewGuid().ToString();
-            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+            }
+            var ret = new ReturnedSaveFuncInfo();
+            ReturnedSaveFuncInfo res;
             var transactionHasBeenCreated = false;
             try
             {
-                // Validation errors go into ret and stop the save before any transaction is
-                // opened.
-                ret.AddReturnedValue(await CheckValidationAsync(system, CancellationToken.None));
+                // Validation errors stop the save before any transaction is opened.
+                res = await this.CheckValidationAsync(system);
+                ret.AddReturnedValue(res);
                 if (ret.HasError)
+                {
                     return ret;
-
-                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "FaraOrderCreditBusiness" + "/" + nameof(SaveAsync), 60000, token))
+                }
+                // One static semaphore serializes saves of this type across all instances and
+                // contexts, with a 60000 ms wait limit.
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "FaraOrderCreditBusiness/SaveAsync", 60000, token))
                 {
                     var guardToken = dis.Token;
-
-                    // This happens before any transaction is opened, so transactionHasBeenCreated
-                    // is still false and finally does nothing.
                     if (guardToken.IsCancellationRequested)
+                    {
                         return ret.AddErrorTokenIsCancelled();
+                    }
                     if (autoTran)
-                        ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
-                    // This is also set when the caller owns the transaction, but finally acts on
-                    // it only when autoTran is true.
+                    {
+                        res = await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName);
+                        ret.AddReturnedValue(res);
+                    }
+                    // Set even when the caller's transaction is used; the finally block also
+                    // checks autoTran, so only a transaction opened here is ended there.
                     transactionHasBeenCreated = true;
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IFareOrderCredit.SaveAsync(this, tryCount, token: token, tranName: tranName));
+                    res = await ClsCache.GetCache(ContextGuid).CacheRepository.IFareOrderCredit.SaveAsync(this, tryCount, token, tranName);
+                    ret.AddReturnedValue(res);
                 }
             }
             catch (Exception ex)
@@ -105,27 +112,36 @@ namespace EntityCache.Business.Accounting
             }
             finally
             {
+                // Runs even after an exception or cancellation, so an opened transaction is never
+                // left pending; any error recorded so far makes it roll back.
                 if (autoTran & transactionHasBeenCreated)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
+                {
+                    res = await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError);
+                    ret.AddReturnedValue(res);
+                }
             }
             return ret;
         }
 
         /// <summary>
-        /// Items are saved one after another. With an empty tranName, each item commits or rolls
-        /// back in its own transaction, so items saved earlier stay saved if a later one fails or
-        /// the token is cancelled.
+        /// Each item runs its own SaveAsync; with an empty tranName every item gets its own
+        /// transaction, so earlier items stay saved if a later one fails.
         /// </summary>
-        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, CancellationToken token, IEnumerable<FareOrderCreditBusiness> items, short tryCount = 10, string tranName = "")
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, CancellationToken token, IEnumerable<FareOrderCreditBusiness> items,
+            short tryCount = 10, string tranName = "")
         {
-            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+            var ret = new ReturnedSaveFuncInfo();
             try
             {
                 foreach (var item in items)
                 {
+                    // Stops before the next item on cancellation; items already saved are kept.
                     if (token.IsCancellationRequested)
+                    {
                         return ret.AddErrorTokenIsCancelled();
-                    ret.AddReturnedValue(await item.SaveAsync(system, token, tryCount: tryCount, tranName: tranName));
+                    }
+                    var res = await item.SaveAsync(system, token, true, tryCount, tranName);
+                    ret.AddReturnedValue(res);
                 }
             }
             catch (Exception ex)
@@ -136,23 +152,31 @@ namespace EntityCache.Business.Accounting
             return ret;
         }
 
-        /// <summary>
-        /// Unlike SaveAsync, this does not wait on _databaseSemaphore.
-        /// </summary>
-        public static async Task<ReturnedSaveFuncInfo> RemoveAsync(string contextGuid, Guid guid, short tryCount = 10, CancellationToken token = default, string tranName = "")
+        public static async Task<ReturnedSaveFuncInfo> RemoveAsync(string contextGuid, Guid guid, short tryCount = 10,
+            CancellationToken token = new CancellationToken(), string tranName = "")
         {
-            bool autoTran = string.IsNullOrEmpty(tranName);
+            var autoTran = string.IsNullOrEmpty(tranName);
             if (autoTran)
+            {
                 tranName = Guid.NewGuid().ToString();
-            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+            }
+            var ret = new ReturnedSaveFuncInfo();
             try
             {
+                // Unlike SaveAsync, no semaphore is taken and no validation runs before the
+                // removal.
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                {
+                    var res = await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName);
+                    ret.AddReturnedValue(res);
+                }
 
-
-                ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IFareOrderCredit.RemoveAsync(guid, tryCount, token: token, tranName: tranName));
+                {
+                    var res = await ClsCache.GetCache(contextGuid).CacheRepository.IFareOrderCredit.RemoveAsync(guid, tryCount, token, tranName);
+                    ret.AddReturnedValue(res);
+                }
             }
+
             catch (Exception ex)
             {
                 Log.Error(ex, "");
@@ -160,25 +184,36 @@ namespace EntityCache.Business.Accounting
             }
             finally
             {
+                // A private transaction is always ended here, committed only when no error was
+                // recorded.
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError));
+                {
+                    var res = await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError);
+                    ret.AddReturnedValue(res);
+                }
             }
             return ret;
         }
 
         /// <summary>
-        /// Both lookups always run, so a bad Moein and a bad Tafsil are both reported. Each message
-        /// carries the Guid that failed.
+        /// Returns errors, not exceptions: one error for each of the Moein and Tafsil accounts that
+        /// cannot be found, so both can be reported together.
         /// </summary>
-        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, CancellationToken token = new CancellationToken(), string tranName = "")
         {
-            ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
+            var res = new ReturnedSaveFuncInfo();
             try
             {
-                if (await MoeinBusiness.GetAsync(ContextGuid, MoeinGuid, tranName, token) == null)
+                var mu = await MoeinBusiness.GetAsync(ContextGuid, MoeinGuid, tranName, token);
+                if (mu == null)
+                {
                     res.AddError($"حساب معین بستانکار کرایه معتبر نمی باشد \r\n {MoeinGuid}");
-                if (await TafsilBusiness.GetAsync(ContextGuid, system, TafsilGuid, tranName, token) == null)
+                }
+                var tu = await TafsilBusiness.GetAsync(ContextGuid, system, TafsilGuid, tranName, token);
+                if (tu == null)
+                {
                     res.AddError($"حساب تفصیلی بستانکار کرایه معتبر نمی باشد \r\n {TafsilGuid}");
+                }
             }
             catch (Exception ex)
             {
@@ -188,5 +223,8 @@ namespace EntityCache.Business.Accounting
             return res;
         }
 
+        #endregion Methods
+
+        #endregion Database part
     }
 }

@@ -1,12 +1,14 @@
+using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.SerializeData;
 using PacketParser.Filters;
 using Serilog;
+using SignalRClientNetCore;
+using SignalRClientNetCore.Clients;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace EntityCache.Business.Accounting
@@ -14,84 +16,75 @@ namespace EntityCache.Business.Accounting
     public class PossBarcodeBusiness
     {
         /// <summary>
-        /// Returns every non-empty barcode pattern from banks fetched with onlyWhitCashDesk set, in
-        /// bank order. Duplicates across banks are kept.
+        /// Returns null when no bank exists. Otherwise it returns a flat list, which may be empty.
+        /// Empty patterns are skipped, and duplicates across banks are kept.
         /// </summary>
-        public static async Task<List<string>> GetAllPatternsAsync(string contextGuid, EnSystem system, CancellationToken token = default)
+        public async static Task<List<string>> GetAllPatternsAsync(string contextGuid, EnSystem system, System.Threading.CancellationToken token = default)
         {
             try
             {
-                var bankList = await BankBusiness.GetAllAsync(contextGuid, system, token: token, onlyWhitCashDesk: true);
-                // With no banks this returns null, not an empty list. If banks exist but none has
-                // patterns, it returns an empty list, so callers must handle both.
-                if (bankList == null || !bankList.Any()) return null;
+                var data = await BankBusiness.GetAllAsync(contextGuid, system, "", token);
+                if (data == null || !data.Any())
+                    return null;
 
-                var result = new List<string>();
-                foreach (var bank in bankList.ToList())
+                List<string> result = new List<string>();
+                foreach (var bank in data?.ToList())
                 {
                     if (bank.BarcodeFormatList != null && bank.BarcodeFormatList.Count > 0)
                     {
-                        foreach (var possBarcode in bank.BarcodeFormatList)
+                        foreach (var format in bank.BarcodeFormatList)
                         {
-                            if (!string.IsNullOrEmpty(possBarcode))
+                            if (!string.IsNullOrEmpty(format))
                             {
-                                result.Add(possBarcode);
+                                result.Add(format);
                             }
                         }
                     }
                 }
-
                 return result;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, e.Message);
-                // The error is logged here and then rethrown with its original stack, so callers
-                // still see the failure.
+                // Errors are logged and rethrown, so callers still see the original exception.
+                Log.Error(ex,"");
                 throw;
             }
         }
 
         /// <summary>
-        /// Returns each bank-type account at most once when any of its stored patterns accepts the
-        /// scanned barcode.
+        /// Patterns here are read from each bank account's serialized BankData, not from the bank
+        /// records used by GetAllPatternsAsync. Null means no bank account exists; an empty list
+        /// means none matched.
         /// </summary>
-        public static async Task<List<TafsilBusiness>> CompareBarcodeAsync(string contextGuid, EnSystem system, string barcode, CancellationToken token = default)
+        public async static Task<List<TafsilBusiness>> CompareBarcodeAsync(string contextGuid, EnSystem system,  string barcode, System.Threading.CancellationToken token = default)
         {
             try
             {
-                var bankTafsils = await TafsilBusiness.GetAllAsync(contextGuid, system, new TafsilFilter
+                var data = await TafsilBusiness.GetAllAsync(contextGuid, system, new TafsilFilter() 
                 {
                     HesabType = HesabType.Bank
                 }, token);
 
-                // Returns null when there are no bank accounts, and an empty list when none match.
-                if (bankTafsils == null || !bankTafsils.Any()) return null;
+                if (data == null || !data.Any())
+                    return null;
 
-                var result = new List<TafsilBusiness>();
-                foreach (var bankTafsil in bankTafsils.ToList())
+                List<TafsilBusiness> result = new List<TafsilBusiness>();
+                foreach (var tafsil in data?.ToList())
                 {
-                    // Accounts with no serialized data, or data whose pattern list is null or
-                    // empty, are skipped silently.
-                    if (!string.IsNullOrEmpty(bankTafsil.SerializedData))
+                    // An account without serialized data cannot carry patterns, so it is skipped.
+                    if (!string.IsNullOrEmpty(tafsil.SerializedData))
                     {
-                        var bankData = bankTafsil.SerializedData.FromJson<BankData>();
-                        if (bankData != null && bankData.BarcodeFormatList != null && bankData.BarcodeFormatList.Count > 0)
+                        var tafsilData = tafsil.SerializedData.FromJson<BankData>();
+                        if (tafsilData != null && tafsilData.BarcodeFormatList != null && tafsilData.BarcodeFormatList.Count > 0)
                         {
-                            foreach (var possBarcode in bankData.BarcodeFormatList)
+                            foreach (var format in tafsilData.BarcodeFormatList)
                             {
-                                if (!string.IsNullOrEmpty(possBarcode))
+                                if (!string.IsNullOrEmpty(format) && new PossBarcodeSeprator(format, barcode).IsValid)
                                 {
-                                    // A pattern matches only when the separator built from that
-                                    // pattern and the barcode reports IsValid.
-                                    var result1 = new PossBarcodeSeprator(possBarcode, barcode);
-                                    if (result1.IsValid)
-                                    {
-                                        result.Add(bankTafsil);
-                                        // Stop at the first matching pattern so the same account
-                                        // is not added twice.
-                                        break;
-                                    }
+                                    result.Add(tafsil);
+                                    // One matching pattern is enough. Stopping here keeps each
+                                    // account in the result only once.
+                                    break;
                                 }
                             }
                         }
@@ -99,11 +92,12 @@ namespace EntityCache.Business.Accounting
                 }
                 return result;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, e.Message);
+                Log.Error(ex,"");
                 throw;
             }
+           
         }
     }
 }

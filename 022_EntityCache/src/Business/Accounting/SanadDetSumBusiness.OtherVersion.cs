@@ -1,14 +1,10 @@
-using PacketParser;
-using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Models;
-using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using Serilog;
+using PacketParser;
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
+using PacketParser.Entities;
 
 namespace EntityCache.Business.Accounting
 {
@@ -22,279 +18,251 @@ namespace EntityCache.Business.Accounting
         public DateTime StartDate { get; internal set; }
         public DateTime EndDate { get; internal set; }
         public string DateRange { get; internal set; }
-
-        public int Year
-        {
-            get
-            {
-                return Calendar.GetYearOfDateSh(this.StartDate);
-            }
-        }
-        public string YearForDisplay
-        {
-            get
-            {
-                if (this.SanadType == SanadType.Eftetahiye ||
-                        this.SanadType == SanadType.Ekhtetamiye ||
-                        this.SanadType == SanadType.Eslahiye)
-                {
-                    return "";
-                }
-                return this.Year.ToString();
-            }
-        }
-        public int Month
-        {
-            get
-            {
-                return Calendar.GetMonthOfDate(this.StartDate);
-            }
-        }
-        public string MonthForDisplay
-        {
-            get
-            {
-                if (this.SanadType == SanadType.Eftetahiye ||
-                        this.SanadType == SanadType.Ekhtetamiye ||
-                        this.SanadType == SanadType.Eslahiye)
-                {
-                    return this.SanadType.GetDisplay();
-                }
-                return PacketParser.Utilities.GetMonthName(this.Month);
-            }
-        }
-        public int Day
-        {
-            get
-            {
-                return Calendar.GetDayOfDateSh(this.StartDate);
-            }
-        }
-        public string DayForDisplay
-        {
-            get
-            {
-                if (this.SanadType == SanadType.Eftetahiye ||
-                    this.SanadType == SanadType.Ekhtetamiye ||
-                    this.SanadType == SanadType.Eslahiye)
-                {
-                    return "";
-                }
-                switch (TajmieeType)
-                {
-                    case EnDaftarRoznameReportType.Tarikh:
-                        return this.Day.ToString();
-                    case EnDaftarRoznameReportType.RoozeHafte:
-                    case EnDaftarRoznameReportType.RoozMah:
-                        return "";
-                    default:
-                        return this.Day.ToString();
-                }
-            }
-        }
-
         public EnDaftarRoznameReportType TajmieeType { get; internal set; }
-        public int Index { get; set; }
         public string ContextGuid { get; internal set; }
         public SanadType SanadType { get; set; }
         public string SumDescription { get; internal set; }
         public decimal SumDebit { get; internal set; }
         public decimal SumCredit { get; internal set; }
-
         /// <summary>
-        ///  فقط برای استفاده های بسیار خاص استفاده شود
+        /// Taken from StartDate, so a week or month bucket reports the solar year its first day
+        /// falls in.
         /// </summary>
+        public int Year => Calendar.GetYearOfDateSh(StartDate);
+        public string YearForDisplay
+        {
+            get
+            {
+                // These three document types are not tied to a period, so the year and day columns
+                // stay empty and the month column shows the type name.
+                if (SanadType == SanadType.Jame_Al || SanadType == SanadType.Ekhtetami || SanadType == SanadType.Etefaqi)
+                {
+                    return "";
+                }
+                return Year.ToString();
+            }
+        }
+        public int Month => Calendar.GetMonthOfDate(StartDate);
+        public string MonthForDisplay
+        {
+            get
+            {
+                if (SanadType == SanadType.Jame_Al || SanadType == SanadType.Ekhtetami || SanadType == SanadType.Etefaqi)
+                {
+                    return PacketParser.Utilities.GetDisplay(SanadType);
+                }
+                return PacketParser.Utilities.GetMonthName(Month);
+            }
+        }
+        public int Day => Calendar.GetDayOfDateSh(StartDate);
+        public string DayForDisplay
+        {
+            get
+            {
+                if (SanadType == SanadType.Jame_Al || SanadType == SanadType.Ekhtetami || SanadType == SanadType.Etefaqi)
+                {
+                    return "";
+                }
+                // A week or month total spans several days, so no single day is shown; an unknown
+                // grouping falls back to the day.
+                switch (TajmieeType)
+                {
+                    case EnDaftarRoznameReportType.Tajmiee_Days:
+                        return Day.ToString();
+                    case EnDaftarRoznameReportType.Week:
+                    case EnDaftarRoznameReportType.Tajmiee_Month:
+                        return "";
+                    default:
+                        return Day.ToString();
+                }
+            }
+        }
+        public int Index { get; set; }
+
         public SanadDetSumBusiness(string contextGuid)
         {
             this.ContextGuid = contextGuid;
         }
 
-        /// <summary>
-        /// Builds the summary rows. Throws on a null or empty list, before any work. Each input row
-        /// is merged into a row with the same period, general account and document type. Debit-side
-        /// and credit-side rows stay apart, so one account can yield two rows per period.
-        /// </summary>
         public static Task<List<SanadDetSumBusiness>> GenerateSumAsync(string contextGuid, List<SanadDetRoznameKolBusiness> listDet, EnDaftarRoznameReportType tajmieeType)
         {
+            // An empty list is treated like null and throws, so callers must not pass an empty
+            // selection expecting an empty result.
             if (listDet == null || !listDet.Any())
             {
-                throw new NullReferenceException(nameof(listDet));
+                throw new NullReferenceException("listDet");
             }
             try
             {
-                // Sorting by date, then account, only orders the merging. The result is sorted
-                // again before it is returned.
-                listDet = listDet.OrderBy(x => x.DateM).ThenBy(q => q.CodeKol).ToList();//برای بالا بودن سرعت
-                List<SanadDetSumBusiness> detListKey = new List<SanadDetSumBusiness>();
-                foreach (var item in listDet)
+                // Sorting by date then account fixes the order rows are created in; the caller's
+                // list is not reordered, but its items are changed below.
+                listDet = listDet.OrderBy(x => x.DateM).ThenBy(q => q.CodeKol).ToList();
+                List<SanadDetSumBusiness> listSum = new List<SanadDetSumBusiness>();
+                foreach (SanadDetRoznameKolBusiness det in listDet)
                 {
-                    // This is reset for every item, so the ordinal set here is always 1. The real
-                    // ordinals are assigned further down.
                     int ordinal = 0;
-                    // EslahiyeEkhtetami rows are merged as Adi. This changes the caller's item in
-                    // place, so the caller sees Adi afterwards.
-                    if (item.SanadType == SanadType.EslahiyeEkhtetami)
+                    // Mande lines are folded into Movaghat so both land in the same total; this
+                    // rewrites the caller's objects.
+                    if (det.SanadType == SanadType.Mande)
                     {
-                        item.SanadType = SanadType.Movaghat;
+                        det.SanadType = SanadType.Movaghat;
                     }
-                    var startDate = GetStartDate(item.DateM, tajmieeType);
-                    var endDate = GetEndDate(item.DateM, tajmieeType);
-                    // SingleOrDefault throws if two rows match. Merging keeps at most one row per
-                    // key and side, so this holds only while each item has just one of Debit or
-                    // Credit above zero. An item with both would match both rows.
-                    SanadDetSumBusiness det = detListKey.SingleOrDefault(q => q.StartDate == startDate && q.EndDate == endDate && q.CodeKol == item.CodeKol &&
-                    q.SanadType == item.SanadType && ((item.Debit > 0 && q.Debit > 0) || (item.Credit > 0 && q.Credit > 0)));
-                    if (det == null)
+
+                    DateTime startDate = GetStartDate(det.DateM, tajmieeType);
+                    DateTime endDate = GetEndDate(det.DateM, tajmieeType);
+                    // A line joins an existing total only for the same bucket, account and type,
+                    // and on the same side: debit lines merge with debit totals, credit with
+                    // credit. An account can therefore get two rows per bucket. A line with zero
+                    // debit and zero credit never matches and always starts its own row.
+                    var item = listSum.SingleOrDefault(q => q.StartDate == startDate && q.EndDate == endDate && q.CodeKol == det.CodeKol && q.SanadType == det.SanadType && ((det.Debit > 0 && q.Debit > 0) || (det.Credit > 0 && q.Credit > 0)));
+                    if (item == null)
                     {
-                        // DateRange, KolName and SanadType come from the first item that lands in
-                        // this row. Later items only add to Debit and Credit.
-                        var detItem = new SanadDetSumBusiness(contextGuid)
+                        // Ordinal is always 1 here; the real numbering is assigned after sorting.
+                        listSum.Add(new SanadDetSumBusiness(contextGuid)
                         {
-                            CodeKol = item.CodeKol,
+                            CodeKol = det.CodeKol,
                             ContextGuid = contextGuid,
-                            Credit = item.Credit,
-                            DateRange = GetDateRange(item.DateM, tajmieeType, item),
-                            Debit = item.Debit,
+                            Credit = det.Credit,
+                            DateRange = GetDateRange(det.DateM, tajmieeType, det),
+                            Debit = det.Debit,
                             EndDate = endDate,
-                            KolName = item.KolName,
+                            KolName = det.KolName,
                             StartDate = startDate,
                             TajmieeType = tajmieeType,
-                            SanadType = item.SanadType,
-                            Ordinal = ++ordinal,
-                        };
-                        detListKey.Add(detItem);
+                            SanadType = det.SanadType,
+                            Ordinal = ++ordinal
+                        });
                     }
                     else
                     {
-                        det.Debit += item.Debit;
-                        det.Credit += item.Credit;
+                        item.Debit += det.Debit;
+                        item.Credit += det.Credit;
                     }
                 }
-                // One group per period and document type. Debit and credit rows of all accounts in
-                // that group are summed together.
-                var grouped = detListKey?.OrderBy(q => q.StartDate).ThenBy(q => q.SanadType).GroupBy(q => new { q.StartDate, q.EndDate, q.SanadType }).ToList();
-                int indexNumber = 0;
-                foreach (var item in grouped)
+
+                // Index numbers each bucket-and-type group from 1, in start date then type order.
+                var listGroupByDateAndType = listSum?.OrderBy(q => q.StartDate).ThenBy(q => q.SanadType).GroupBy(q => new { q.StartDate, q.EndDate, q.SanadType })?.ToList();
+                int index = 0;
+                foreach (var item in listGroupByDateAndType)
                 {
-                    // The index counts groups in date order, then type order, starting at 1. Every
-                    // row of a group gets the same index.
-                    indexNumber++;
-                    decimal debit = item.Sum(p => p.Debit);
-                    decimal credit = item.Sum(p => p.Credit);
-                    // This query gets back exactly the members of the current group. Each of them
-                    // receives the group totals and the same description.
-                    List<SanadDetSumBusiness> objectDbFinded = detListKey.Where(q => q.StartDate == item.Key.StartDate && q.EndDate == item.Key.EndDate && q.SanadType == item.Key.SanadType)?.ToList();
-                    foreach (SanadDetSumBusiness sumBusiness in objectDbFinded)
+                    index++;
+                    // Group totals cover all accounts in the group and are copied onto every row.
+                    // Two accounts debited 100 and 250 on the same day both get SumDebit 350.
+                    var sumDebit = item.Sum(p => p.Debit);
+                    var sumCredit = item.Sum(p => p.Credit);
+                    var add = listSum.Where(q => q.StartDate == item.Key.StartDate && q.EndDate == item.Key.EndDate && q.SanadType == item.Key.SanadType)?.ToList();
+                    foreach (var kol in add)
                     {
-                        sumBusiness.SumDebit = debit;
-                        sumBusiness.SumCredit = credit;
-                        sumBusiness.SumDescription = GetDescription(sumBusiness.StartDate, tajmieeType, sumBusiness);
-                        sumBusiness.Index = indexNumber;
+                        kol.SumDebit = sumDebit;
+                        kol.SumCredit = sumCredit;
+                        kol.SumDescription = GetDescription(kol.StartDate, tajmieeType, kol);
+                        kol.Index = index;
                     }
                 }
-                // Sorting by Credit > 0 places debit rows (false) before credit rows (true) inside
-                // each period and type, with accounts ascending. The ordinals below follow this
-                // order.
-                detListKey = detListKey?.OrderBy(q => q.StartDate).ThenBy(q => q.SanadType).ThenBy(q => q.Credit > 0).ThenBy(q => q.CodeKol).ToList();
-                //برای جابجایی پشت سر هم سند ها
-                var queryGroupBy = from r in detListKey
-                                   group r by new { r.DateRange, r.SanadType };
-                // Ordinals restart at 1 for each DateRange and SanadType pair. For example, three
-                // debit accounts and one credit account in one week give ordinals 1 to 4.
-                foreach (var group in queryGroupBy)
+
+                // false sorts before true, so debit rows come before credit rows within each date
+                // and type.
+                listSum = listSum?.OrderBy(q => q.StartDate).ThenBy(q => q.SanadType).ThenBy(q => q.Credit > 0).ThenBy(q => q.CodeKol).ToList();
+
+                // Ordinal restarts at 1 for each date label and type, following the order just
+                // set.
+                var listKolSum = listSum
+                    ?.GroupBy(q => new { q.DateRange, q.SanadType })?.ToList();
+                foreach (var key in listKolSum)
                 {
-                    var indexNumberOrdinal = 1;
-                    foreach (var row in group)
+                    var ind = 1;
+                    foreach (var kol in key)
                     {
-                        row.Ordinal = indexNumberOrdinal++;
+                        var ind2 = ind;
+                        ind = ind2 + 1;
+                        kol.Ordinal = ind2;
                     }
                 }
-                // The list comes back in the same order the ordinals were set in.
-                detListKey = detListKey.OrderBy(q => q.StartDate).ThenBy(q => q.SanadType).ThenBy(q => q.Credit > 0).ThenBy(q => q.CodeKol).ToList();
-                return Task.FromResult(detListKey);
+                listSum = listSum?.OrderBy(q => q.StartDate).ThenBy(q => q.SanadType).ThenBy(q => q.Credit > 0).ThenBy(q => q.CodeKol).ToList();
+                return Task.FromResult(listSum);
             }
             catch (Exception ex)
             {
-                // Logged and rethrown. The caller still gets the exception through the returned
-                // task.
-                Log.Error(ex, "");
+                // Logged and rethrown unchanged, so the caller still sees the original exception.
+                Serilog.Log.Error(ex, "");
                 throw;
             }
         }
 
         /// <summary>
-        /// Period start at 00:00:00, by day, week or Persian month. Any other report type throws
-        /// NotImplementedException.
+        /// Day buckets run from midnight to 23:59:59. Totals are matched on these exact bounds, so
+        /// both methods must return identical values for dates in the same bucket.
         /// </summary>
         static DateTime GetStartDate(DateTime dateM, EnDaftarRoznameReportType tajmieeType)
         {
             switch (tajmieeType)
             {
-                case EnDaftarRoznameReportType.Tarikh:
+                case EnDaftarRoznameReportType.Tajmiee_Days:
                     return new DateTime(dateM.Year, dateM.Month, dateM.Day, 0, 0, 0);
-                case EnDaftarRoznameReportType.RoozeHafte:
+                case EnDaftarRoznameReportType.Week:
                     return Calendar.GetFirstDayOfWeek(dateM, "00:00:00");
-                case EnDaftarRoznameReportType.RoozMah:
+                case EnDaftarRoznameReportType.Tajmiee_Month:
                     return Calendar.StartDayOfPersianMonth(dateM, "00:00:00");
+                default:
+                    throw new NotImplementedException();
             }
-            throw new NotImplementedException();
         }
-        /// <summary>
-        /// Period end at 23:59:59, so a timestamp in the last second's fraction falls past it. Rows
-        /// are keyed on this value together with the start.
-        /// </summary>
+
         static DateTime GetEndDate(DateTime dateM, EnDaftarRoznameReportType tajmieeType)
         {
             switch (tajmieeType)
             {
-                case EnDaftarRoznameReportType.Tarikh:
+                case EnDaftarRoznameReportType.Tajmiee_Days:
                     return new DateTime(dateM.Year, dateM.Month, dateM.Day, 23, 59, 59);
-                case EnDaftarRoznameReportType.RoozeHafte:
+                case EnDaftarRoznameReportType.Week:
                     return Calendar.GetEndDayOfWeek(dateM, "23:59:59");
-                case EnDaftarRoznameReportType.RoozMah:
+                case EnDaftarRoznameReportType.Tajmiee_Month:
                     return Calendar.EndDayOfPersianMonth(dateM, "23:59:59");
+                default:
+                    throw new NotImplementedException();
             }
-            throw new NotImplementedException();
         }
+
         static string GetDateRange(DateTime dateM, EnDaftarRoznameReportType tajmieeType, SanadDetRoznameKolBusiness item)
         {
-            // Opening documents always show their own Shamsi date, whatever the grouping.
-            if (item.SanadType == SanadType.Eftetahiye)
+            // A Jame_Al line is always labelled with its own date, whatever grouping was asked
+            // for.
+            if (item.SanadType == SanadType.Jame_Al)
             {
-                return Calendar.MiladiToShamsi(dateM);
+                return PacketParser.Calendar.MiladiToShamsi(dateM);
             }
             switch (tajmieeType)
             {
-                case EnDaftarRoznameReportType.Tarikh:
-                    return Calendar.MiladiToShamsi(dateM);
-                case EnDaftarRoznameReportType.RoozeHafte:
-                    // The week text is built from the week number (FirstFullWeek rule) followed by
-                    // the Shamsi year.
-                    return string.Format("هفته({0}){1}", Calendar.GetWeekNumber(dateM, System.Globalization.CalendarWeekRule.FirstFullWeek), Calendar.GetYearOfDateSh(Calendar.MiladiToShamsi(dateM)));
-                case EnDaftarRoznameReportType.RoozMah:
-                    // Month grouping shows the Shamsi date of the month's last day.
-                    return Calendar.MiladiToShamsi(Calendar.EndDayOfPersianMonth(dateM, "23:59:59"));
+                case EnDaftarRoznameReportType.Tajmiee_Days:
+                    return PacketParser.Calendar.MiladiToShamsi(dateM);
+                case EnDaftarRoznameReportType.Week:
+                    // The label joins the FirstFullWeek week number and the solar year of the
+                    // line's date.
+                    return $"هفته({Calendar.GetWeekNumber(dateM, System.Globalization.CalendarWeekRule.FirstFullWeek)}){Calendar.GetYearOfDateSh(Calendar.MiladiToShamsi(dateM))}";
+                case EnDaftarRoznameReportType.Tajmiee_Month:
+                    return PacketParser.Calendar.MiladiToShamsi(Calendar.EndDayOfPersianMonth(dateM, "23:59:59"));
+                default:
+                    throw new NotImplementedException();
             }
-            throw new NotImplementedException();
         }
+
         static string GetDescription(DateTime dateM, EnDaftarRoznameReportType tajmieeType, SanadDetSumBusiness item)
         {
-            // Opening, closing and correction documents are described by their type name, not by a
-            // period.
-            if (item.SanadType == SanadType.Eftetahiye || item.SanadType == SanadType.Ekhtetamiye || item.SanadType == SanadType.Eslahiye)
+            if (item.SanadType == SanadType.Jame_Al || item.SanadType == SanadType.Ekhtetami || item.SanadType == SanadType.Etefaqi)
             {
-                return "بابت سند " + item.SanadType.GetDisplay();
+                return "بابت سند " + PacketParser.Utilities.GetDisplay(item.SanadType);
             }
             switch (tajmieeType)
             {
-                case EnDaftarRoznameReportType.Tarikh:
-                    return "بابت سند روز " + Calendar.MiladiToShamsi(dateM);
-                case EnDaftarRoznameReportType.RoozeHafte:
-                    return string.Format("بابت سند هفته({0}){1}", Calendar.GetWeekNumber(dateM, System.Globalization.CalendarWeekRule.FirstFullWeek), Calendar.GetYearOfDateSh(Calendar.MiladiToShamsi(dateM)));
-                case EnDaftarRoznameReportType.RoozMah:
+                case EnDaftarRoznameReportType.Tajmiee_Days:
+                    return "بابت سند روز " + PacketParser.Calendar.MiladiToShamsi(dateM);
+                case EnDaftarRoznameReportType.Week:
+                    return $"بابت سند هفته({Calendar.GetWeekNumber(dateM, System.Globalization.CalendarWeekRule.FirstFullWeek)}){Calendar.GetYearOfDateSh(Calendar.MiladiToShamsi(dateM))}";
+                case EnDaftarRoznameReportType.Tajmiee_Month:
                     return "بابت سند ماه " + Calendar.GetMonthName(dateM);
+                default:
+                    throw new NotImplementedException();
             }
-            throw new NotImplementedException();
         }
     }
 }

@@ -1,74 +1,70 @@
-using System;
-using System.Collections;
-using System.Threading.Tasks;
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading;
+using EntityCache.BusinessLayer.CacheRepository.Atendance;
 using EntityCache.Business.Core;
 using EntityCache.Core;
-using EntityCache.Core.Repository;
-using EntityCache.Mapping.BusinessMappers.Attendance;
+using Microsoft.AspNetCore.SignalR.Client;
+using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
+using PacketParser.DataLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Attendance;
 using PacketParser.Entities.MetaData.Attendance;
+using PacketParser.Entities.MetaData.Service;
+using PacketParser.Entities.Service;
+using PacketParser.Enums;
 using PacketParser.EventArgs;
+using PacketParser.Exceptions;
+using PacketParser.Models.Networks.Responses;
+using PacketParser.Processing;
+using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using PacketParser.TransferLayer.Waiters.Attendance.AttpersonLeave;
-using PacketParser.Entities.Attendance;
+using PacketParser.TransferLayer.Waiters.BaseInfo;
+using Serilog;
+using System;
+using System.Collections.Generic;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace EntityCache.Business.Attendance
 {
-    public class AttDepartmentBusiness : BaseBusiness<AttDepartmentBusiness>, IAttDepartment, IDeliverableEntity, IEditableDelivery
+
+    /// <summary>
+    /// Client-side cache entity for one attendance department. Validates, saves in a local
+    /// transaction, then pushes the saved record to the server.
+    /// </summary>
+    public class AttDepartmentBusiness : BaseBusiness<AttDepartmentBusiness>, PacketParser.Entities.Interfaces.Attendance.IAttDepartment
     {
-        #region PropStrings
+        #region Property
         public Guid Guid { get; set; }
         public bool Status { get; set; }
         public string Name { get; set; }
-
         public DateTime Modified { get; set; }
-    public Guid? AdminGuid { get; set; }
-
+        public Guid? AdminGuid { get; set; }
         public DateTime CreatedDate { get; set; }
         public ServerStatusForClient ServerStatus { get; set; }
-        #endregion
-        #region SyncProps
         public DateTime? DeliveryDate { get; set; }
-        public Int32 DeliveryId { get; set; }
+        public int DeliveryId { get; set; }
         public string DeliveryMessage { get; set; }
-
         public string DeliveryShortMessage { get; set; }
         public string HostRefrenced { get; set; }
-
         public AttDepartmentMetaData MetaData { get; set; }
-        #endregion
-
         public override string ContextGuid { get; set; }
-        public override IDatabaseManager DatabaseManager { get { return ClsCache.GetCache(ContextGuid).AttDatabaseManager; } }
-
+        /// <summary>
+        /// Resolved on every access from the cache of ContextGuid. ContextGuid must therefore be
+        /// set before use.
+        /// </summary>
+        public override IDatabaseManager DatabaseManager
+        {
+            get { return ClsCache.GetCache(ContextGuid).AttDatabaseManager; }
+        }
         public bool IsChecked { get; set; }
-        private SemaphoreSlim _sendToServerSemaphore = new SemaphoreSlim(1, 1);
+
+        #endregion Property
+
         /// <summary>
-        /// This semaphore is static, so saves from every department instance run one at a time,
-        /// whatever context they belong to.
-        /// </summary>
-        private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
-        /// <summary>
-        /// Also static, so only one resend pass runs at a time across all contexts.
-        /// </summary>
-        private static SemaphoreSlim _resendToServerSemaphore = new SemaphoreSlim(1, 1);
-        private CancellationTokenSource _sendToken = new CancellationTokenSource();
-
-        #region NotDataBasePropertys
-
-
-        #endregion NotDataBasePropertys
-
-        #region ConstructorsMethods
-        /// <summary>
-        /// A new department starts as New, active, and stamped with the local time for both
-        /// Modified and CreatedDate.
+        /// A new instance is marked for insert, active, and stamped with the current local time.
         /// </summary>
         public AttDepartmentBusiness(string contextGuid)
         {
@@ -76,294 +72,23 @@ namespace EntityCache.Business.Attendance
             ChangeStatus = EntityChangeSt.New;
             Modified = DateTime.Now;
             Status = true;
-            CreatedDate = DateTime.Now;
+            CreatedDate=DateTime.Now;
         }
-        #endregion ConstructorsMethods
 
-        #region Methods
-
-        #region GetMethods
-        public static Task<IEnumerable<AttDepartmentBusiness>> GetAllAsync(string contextGuid, bool? status = true, CancellationToken token = default, string tranName = "")
+        public static Task<IEnumerable<AttDepartmentBusiness>> GetAllAsync(string contextGuid, bool? status = true, CancellationToken token = default(CancellationToken), string tranName = "")
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.AttDepartment.GetAllAsync(status, token, tranName);
         }
 
-        public static Task<AttDepartmentBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+        public static Task<AttDepartmentBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default(CancellationToken), string tranName = "")
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.AttDepartment.GetAsync(guid, token, tranName);
         }
-
-        public static Task<AttDepartmentBusiness> GetAsync(string contextGuid, string name, CancellationToken token = default, string tranName = "")
+        public static Task<AttDepartmentBusiness> GetAsync(string contextGuid, string name, CancellationToken token = default(CancellationToken), string tranName = "")
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.AttDepartment.GetAsync(name, token, tranName);
         }
-
-        #endregion GetMethods
-
-        #region SaveMethods
-        /// <summary>
-        /// SaveAsync validates the department, stores it in the cache repository, and then sends it
-        /// to the server if asked. Errors are gathered in the returned info rather than thrown.
-        /// </summary>
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool sendToServer, bool await4send = false, CancellationToken token = default, string tranName = "")
-        {
-            // With no transaction name given, the method opens its own transaction under a fresh
-            // Guid name and commits or rolls it back itself. With a name given, the caller keeps
-            // control of that transaction.
-            bool autoTran = string.IsNullOrEmpty(tranName);
-            if (autoTran)
-            {
-                tranName = Guid.NewGuid().ToString();
-            }
-
-            var ret = new ReturnedSaveFuncInfo();
-            bool transactionHasBeenCreated = false;
-            try
-            {
-                using (var dis = await _databaseSemaphore.GaurdAsync(true, nameof(AttDepartmentBusiness) +"/"+nameof(SaveAsync), 60000, token).ConfigureAwait(false))
-                {
-                    if (dis.Token.IsCancellationRequested)
-                    {
-                        return ret.AddErrorTokenIsCancelled();
-                    }
-
-                    if (autoTran)
-                    {
-                        ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AttDatabaseManager.BeginTransactionAsync(tranName, 60000).ConfigureAwait(false));
-                    }
-                    // This is set even when the caller owns the transaction. The finally block
-                    // still settles the transaction only when this method started it (autoTran).
-                    transactionHasBeenCreated = true;
-
-                    // Validation runs inside the same transaction and lock as the save, so the
-                    // name lookup sees the rows of that transaction.
-                    ret.AddReturnedValue(await CheckValidationAsync(token, tranName).ConfigureAwait(false));
-                    if (ret.HasError)
-                    {
-                        return ret;
-                    }
-
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.AttDepartment.SaveAsync(this, token, tranName).ConfigureAwait(false));
-                }
-            }
-            catch (OperationCanceledException ex)
-            {
-                ret.AddReturnedValue(ex);
-            }
-            catch (Exception ex)
-            {
-                WebErrorLog.Instance.StartLog(ex);
-                ret.AddReturnedValue(ex);
-            }
-            finally
-            {
-                if (autoTran && transactionHasBeenCreated)
-                {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true, nameof(SaveAsync)).ConfigureAwait(false));
-                }
-
-                // This runs in finally after this method has settled its own transaction, so a
-                // server send starts only when the save committed without error. With a
-                // caller-owned transaction nothing is sent here, as the caller has not committed.
-                // With await4send false, the send is started without waiting and its result is
-                // not added to ret.
-                if (!ret.HasError && sendToServer && autoTran)
-                {
-                    if (await4send)
-                        ret.AddReturnedValue(await Send2ServerAsync(token, system).ConfigureAwait(false));
-                    else
-                        PacketParser.SafeTask.Run(() => Send2ServerAsync(token, system));
-                }
-            }
-
-            return ret;
-        }
-
-        private async Task<ReturnedSaveFuncInfo> CheckValidationAsync(CancellationToken token = default, string tranName = "")
-        {
-            ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
-            try
-            {
-                // A missing name adds an error, but checking continues so that all errors are
-                // reported together.
-                if (string.IsNullOrEmpty(Name))
-                {
-                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("لطفا نام دپارتمان را وارد نمایید")).ConfigureAwait(false);
-                }
-
-                // An empty AdminGuid is stored as null, so "no admin" has only one stored form.
-                if (AdminGuid == Guid.Empty)
-                {
-                    AdminGuid = null;
-                }
-
-                if (!string.IsNullOrEmpty(Name))
-                {
-                    var dep = await GetAsync(ContextGuid, Name, token, tranName).ConfigureAwait(false);
-                    // A department found under the same name counts as a duplicate only when it is
-                    // a different record. Re-saving the record under its own name is allowed.
-                    if (dep != null && dep.Guid != Guid)
-                    {
-                        await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("عنوان") + " " + PacketParser.Utilities.GetTranslate(" " + Name) + " " + PacketParser.Utilities.GetTranslate(" تکراری می باشد")).ConfigureAwait(false);
-                    }
-                }
-
-                // The staff count is checked only when the department is being deactivated.
-                // Deactivation fails while any staff are still counted in it.
-                if (!Status)
-                {
-                    var cnt = await AttPersonBusiness.CountInDepartmentAsync(ContextGuid, Guid, token, tranName).ConfigureAwait(false);
-                    if (cnt > 0)
-                    {
-                        await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("دپارتمان") + "  " + Name + " " + PacketParser.Utilities.GetTranslate(" به دلیل داشتن") + " " + string.Format(" {0}", cnt) + " " + PacketParser.Utilities.GetTranslate(" پرسنل فعال، قادر به حذف نمی باشد")).ConfigureAwait(false);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                WebErrorLog.Instance.StartLog(ex);
-                res.AddReturnedValue(ex);
-            }
-
-            return res;
-        }
-        #endregion SaveMethods
-
-        #endregion Methods
-
-        #region ISynDatabase
-
-        #region ISyncDatabase
-        public override IEditableDelivery GetRepository()
-        {
-            return ClsCache.GetCache(ContextGuid).CacheRepository.AttDepartment;
-        }
-
-        public Task<ReturnedSaveFuncInfo> ResendNotSents(string contextGuid, CancellationToken token, string tranName, short maxparalelTask)
-        {
-            return ResendNotSentsAsync(contextGuid, token, tranName, maxparalelTask);
-        }
-
-        public async static Task<ReturnedSaveFuncInfo> ResendNotSentsAsync(string contextGuid, CancellationToken token = default, string tranName = "", short maxparalelTask = 5)
-        {
-            using var monitor = new JaegerMonitor();
-            var currentLine = 0;
-            var ret = new ReturnedSaveFuncInfo();
-            var transactionHasBeenCreated = false;
-            try
-            {
-                await _resendToServerSemaphore.WaitAsync(token).ConfigureAwait(false);
-                // This flag marks that the semaphore was acquired. The finally block releases it
-                // only then, so a wait that was cancelled does not release a slot it never took.
-                transactionHasBeenCreated = true;
-                if (token.IsCancellationRequested)
-                {
-                    return ret.AddErrorTokenIsCancelled();
-                }
-
-                // The check is written as != false so that a missing cache (null) and a cancelled
-                // buffer token both stop the resend.
-                if (ClsCache.GetCache(contextGuid)?.BufferCancellationToken.IsCancellationRequested != false)
-                {
-                    return ret.AddError(EnSystem.WebSite,$"کش آنلاین نیست!!!!");
-                }
-
-                // currentLine records how far the pass got, and it is written into the error log
-                // when an exception is caught.
-                currentLine = 50;
-                if (token.IsCancellationRequested)
-                {
-                    return ret.AddErrorTokenIsCancelled();
-                }
-
-                currentLine = 51;
-                if (ClsCache.GetCache(contextGuid).CacheRepository.AttDepartment == null)
-                    throw new NullReferenceException($"ClsCache.GetCache(contextGuid) .CacheRepository.AttDepartment is null");
-                
-                currentLine = 52;
-                var list = (await ClsCache.GetCache(contextGuid).CacheRepository.AttDepartment.GetAllNotSentAsync(token, tranName).ConfigureAwait(false))
-                    ?? new List<Guid>();
-
-                if (list != null && list.Any())
-                {
-                    if (token.IsCancellationRequested)
-                    {
-                        return ret.AddErrorTokenIsCancelled();
-                    }
-
-                    var tsks = new List<Task<ReturnedSaveFuncInfo>>();
-                    var cnt = 0;
-                    var total = (decimal?)list?.Count ?? 0;
-                    if (list != null && list.Any())
-                    foreach (var item in list)
-                    {
-                        if (token.IsCancellationRequested)
-                        {
-                            return ret.AddErrorTokenIsCancelled();
-                        }
-
-                        cnt++;
-                        if (token.IsCancellationRequested)
-                        {
-                            return ret.AddErrorTokenIsCancelled();
-                        }
-
-                        var entity = await GetFromDatabaseAsync(contextGuid, item, token, tranName).ConfigureAwait(false);
-                        // Entities already marked Sent or Delivered are skipped, so the same
-                        // packet is not pushed twice.
-                        if (entity.ServerStatus == ServerStatusForClient.Sent || entity.ServerStatus == ServerStatusForClient.Delivered)
-                        {
-                            continue;
-                        }
-                        if (token.IsCancellationRequested)
-                        {
-                            return ret.AddErrorTokenIsCancelled();
-                        }
-
-                        tsks.Add(entity.Send2ServerAsync(token, EnSystem.WebSite));
-                        // This caps sends in flight at maxparalelTask. With 5, the sixth queued
-                        // send first waits for any one of the five to finish, records its result
-                        // and drops it from the list, so no more than five ever run at once.
-                        if (tsks.Count >= maxparalelTask)
-                        {
-                            // Loop on ready
-                            var readyTsk = await Task.WhenAny(tsks).ConfigureAwait(false);
-                            var res = await readyTsk.ConfigureAwait(false);
-                            ret.AddReturnedValue(res);
-                            tsks.Remove(readyTsk);
-                        }
-                    }
-
-                    // This collects the sends that were still running when the loop ended.
-                    ret.AddReturnedValue(await Task.WhenAll(tsks).ConfigureAwait(false));
-                }
-            }
-            catch (OperationCanceledException ex)
-            {
-                ret.AddReturnedValue(ex);
-            }
-            catch (Exception ex)
-            {
-                WebErrorLog.Instance.StartLog(ex, $"#Line_{currentLine}\r\n" +
-                                                $"CacheIsNullOrdisposed:{ClsCache.GetCache(contextGuid)?.IsDisposed ?? true}\r\n" +
-                                                $"ContextxGuid:{contextGuid}");
-                ret.AddReturnedValue(ex);
-            }
-            finally
-            {
-                if (transactionHasBeenCreated)
-                {
-                    _resendToServerSemaphore?.Release();
-                }
-            }
-
-            return ret;
-        }
-
-        #endregion ISyncDatabase
-
-        #region ISyncRepository
-        public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token = default, string tranName = "")
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool sendToServer, bool await4send = false, CancellationToken token = default(CancellationToken), short tryCount = 10, string tranName = "")
         {
             var autoTran = string.IsNullOrEmpty(tranName);
             if (autoTran)
@@ -371,17 +96,33 @@ namespace EntityCache.Business.Attendance
                 tranName = Guid.NewGuid().ToString();
             }
 
+            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             bool transactionHasBeenCreated = false;
-            var ret = new ReturnedSaveFuncInfo();
+
             try
             {
-                if (autoTran)
+                // The semaphore is static, so saves of all departments in every context run one at
+                // a time. The guard waits up to 60000 ms.
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "AttDepartmentBusiness/SaveAsync", 60000,token))
                 {
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AttDatabaseManager.BeginTransactionAsync(tranName, 60000).ConfigureAwait(false));
-                }
+                    if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
+                    if (autoTran)
+                    {
+                        ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AttDatabaseManager.BeginTransactionAsync(tranName));
+                    }
+                    transactionHasBeenCreated = true;
+                    ret.AddReturnedValue(await CheckValidationAsync(token, tranName));
+                    if (ret.HasError)
+                    {
+                        return ret;
+                    }
 
-                transactionHasBeenCreated = true;
-                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.AttDepartment.SetSaveResult(item, token, 10, tranName).ConfigureAwait(false));
+
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.AttDepartment.SaveAsync(this,tryCount, token, tranName));
+
+
+
+                }
             }
             catch (OperationCanceledException ex)
             {
@@ -389,76 +130,126 @@ namespace EntityCache.Business.Attendance
             }
             catch (Exception ex)
             {
-                WebErrorLog.Instance.StartLog(ex);
+                Log.Error(ex,"");
+
                 ret.AddReturnedValue(ex);
             }
             finally
             {
+                // Commits when ret has no error and rolls back otherwise. This happens only for a
+                // transaction this call opened; when tranName is passed in, the caller owns the
+                // transaction and ends it.
                 if (autoTran && transactionHasBeenCreated)
                 {
-                    // The transaction is committed or rolled back according to whether any error
-                    // was gathered.
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true, nameof(SetSaveResultAsync)).ConfigureAwait(false));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
                 }
+
+
+                // Runs in finally, after the local transaction has been committed or rolled back,
+                // so only committed data is sent; with a caller-owned transaction nothing is sent
+                // here. With await4send false the send runs detached and its errors never reach ret.
+                if (!ret.HasError && sendToServer && autoTran)
+                {
+                    if (await4send)
+                    {
+                        ret.AddReturnedValue(await Send2ServerAsync(token,system));
+
+                    }
+                    else
+                        Task.Run(() => Send2ServerAsync(token, system) );
+                }
+
             }
 
             return ret;
         }
-
-        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = PacketParser.Entities.Priority.Normal)
+        /// <summary>
+        /// Collects every failed rule into one result instead of stopping at the first. An
+        /// exception is reported in the result rather than thrown.
+        /// </summary>
+        private async Task<ReturnedSaveFuncInfo> CheckValidationAsync(CancellationToken token = default(CancellationToken), string tranName = "")
         {
-            var ret = new ReturnedSaveFuncInfo();
-            using var monitor = new JaegerMonitor();
+            ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
             try
             {
-                // When the buffer is disabled, the method returns an empty result with no error
-                // and sends nothing.
-                if (!ClsCache.GetCache(ContextGuid).BufferEnable)
+                if (string.IsNullOrEmpty(Name))
                 {
-                    return ret;
+                    await res.AddErrorAsync("لطفا نام دپارتمان را وارد نمایید");
+                }
+                // An empty Guid is stored as null, so "no admin" has a single representation.
+                if ((AdminGuid ?? Guid.Empty) == Guid.Empty)
+                {
+                    AdminGuid = null;
                 }
 
-                // Cancelling the previous token stops an older send of this same instance that is
-                // still waiting on the semaphore or on a response. Only the newest state of the
-                // entity goes on to the server.
-                _sendToken?.Cancel();
-                _sendToken = new CancellationTokenSource();
-
-                var mergedToken = _sendToken.Token;
-
-                // The guard watches both the caller's token and this instance's send token, so
-                // either one ends the wait. The send semaphore belongs to the instance, so sends
-                // of different departments can overlap.
-                using var dis = await _sendToServerSemaphore.GaurdAsync(true, nameof(AttDepartmentBusiness) + "/" + nameof(Send2ServerAsync), 60000, token, mergedToken).ConfigureAwait(false);
-                if (dis.Token.IsCancellationRequested)
+                if (!string.IsNullOrEmpty(Name))
                 {
-                    return ret.AddErrorTokenIsCancelled();
-                }
-
-                var packet = await AttDepartmentMapper.Instance.MapAsync(ContextGuid, this, new WebAttDepartment(), "", token).ConfigureAwait(false);
-                var paks = WebAttDepartment.GenerateSaveRequest(new[] { packet });
-
-                if (dis.Token.IsCancellationRequested)
-                {
-                    return ret.AddErrorTokenIsCancelled();
-                }
-
-                using var waiter = new AttDepartmentWaiter(WebContextHolder.GetWebContextHolder(ContextGuid), Guid, dis.Token, 60000, nameof(AttDepartmentBusiness) + "." + nameof(Send2ServerAsync));
-                // The waiter is created before the packet goes out, so a save response that comes
-                // back quickly is not missed. Sending runs in the background, and the response is
-                // awaited only through the waiter.
-                SafeTask.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority), token);
-                var res = await waiter.WaitForSaveResponse(nameof(AttDepartmentWaiter)).ConfigureAwait(false);
-                ret.AddReturnedValue(res);
-                if (!ret.HasError)
-                {
-                    if (res?.value != null)
+                    AttDepartmentBusiness exist = await GetAsync(ContextGuid, Name, token, tranName);
+                    // A match on this record's own Guid is not a duplicate, so renaming or
+                    // re-saving the same department passes.
+                    if (exist != null && exist.Guid != Guid)
                     {
-                        // The server's save response is written back in its own automatic
-                        // transaction, because an empty tranName is passed.
-                        ret.AddReturnedValue(await SetSaveResultAsync(res.value, token, "").ConfigureAwait(false));
+                        await res.AddErrorAsync("عنوان " + Name + " تکراری می باشد");
                     }
                 }
+
+                // The active-staff check applies only when deactivating. Activating or editing an
+                // active department skips it.
+                if (!Status)
+                {
+                    int count = await AttPersonBusiness.CountInDepartmentAsync(ContextGuid, Guid, token, tranName);
+                    if (count > 0)
+                    {
+                        await res.AddErrorAsync($"دپارتمان {Name} به دلیل داشتن {count} پرسنل فعال، قادر به حذف نمی باشد");
+                    }
+                }
+
+
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                res.AddReturnedValue(ex);
+            }
+            return res;
+        }
+
+        public override IEditableDelivery GetRepository()
+        {
+            return ClsCache.GetCache(ContextGuid).CacheRepository.AttDepartment;
+        }
+        /// <summary>
+        /// Instance wrapper over the static resend. It uses the given contextGuid, not this
+        /// instance's ContextGuid.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> ResendNotSents(string contextGuid, CancellationToken token, string tranName, short maxparalelTask)
+        {
+            return ResendNotSentsAsync(contextGuid, token, tranName, maxparalelTask);
+        }
+        /// <summary>
+        /// Stores the server's save response for this department. Opens its own transaction unless
+        /// tranName is given.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token = default(CancellationToken), short tryCount = 10, string tranName = "")
+        {
+
+            var autoTran = string.IsNullOrEmpty(tranName);
+            if (autoTran)
+            {
+                tranName = Guid.NewGuid().ToString();
+            }
+            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                if (autoTran)
+                {
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AttDatabaseManager.BeginTransactionAsync(tranName));
+                }
+
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.AttDepartment.SetSaveResult(item, token,tryCount, tranName));
+            
+
+              
             }
             catch (OperationCanceledException ex)
             {
@@ -466,23 +257,193 @@ namespace EntityCache.Business.Attendance
             }
             catch (Exception ex)
             {
-                WebErrorLog.Instance.StartLog(ex);
+                Log.Error(ex, "");
+
                 ret.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (autoTran)
+                {
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
+                }
             }
 
             return ret;
         }
-        #endregion ISyncRepository
 
-        #region IGetSet
-
-        public static Task<AttDepartmentBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.Normal)
         {
-            // An empty Guid returns null without querying the repository.
-            return guid == Guid.Empty ? Task.FromResult<AttDepartmentBusiness>(null) : ClsCache.GetCache(contextGuid).CacheRepository.AttDepartment.GetFromDatabaseAsync(guid, token, tranName);
-        }
-        #endregion IGetSet
 
-        #endregion ISynDatabase
+            using (var monitor = new JaegerMonitor("Send2ServerAsync", 60000))
+            {
+                ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+                try
+                {
+                    // With buffering off, nothing is sent and an empty result without error is
+                    // returned.
+                    if (!ClsCache.GetCache(ContextGuid).BufferEnable) return ret;
+                    // Cancels any send this instance still has in flight, so the newest call wins.
+                    // The new token is passed to the guard, so an earlier send still waiting for
+                    // the semaphore also gives up.
+                    _sendToken?.Cancel();
+                    _sendToken = new CancellationTokenSource();
+                    var _token = _sendToken.Token;
+                    using (var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "AttDepartmentBusiness/Send2ServerAsync", 60000, token, _token))
+                    {
+                        if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
+                        #region webEntity
+
+                        List<PacketParser.Entities.Attendance.WebAttDepartment> list = new List<PacketParser.Entities.Attendance.WebAttDepartment>();
+                        list.Add(await EntityCache.Mapping.BusinessMappers.Attendance.AttDepartmentMapper.Instance.MapAsync(ContextGuid, this, new PacketParser.Entities.Attendance.WebAttDepartment(),"", token));
+                        var paks = PacketParser.Entities.Attendance.WebAttDepartment.GenerateSaveRequest(list);
+                        #endregion
+                        // Checked again because mapping the entity may take long enough for
+                        // cancellation to arrive.
+                        if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
+
+                        // The waiter is created before the packet goes out, so a fast save
+                        // response is not missed. It waits up to 60000 ms on the guard's token.
+                        using (AttDepartmentWaiter waiter = new AttDepartmentWaiter(WebContextHolder.GetWebContextHolder(ContextGuid), Guid, dis.Token, 60000, "AttDepartmentBusiness.Send2ServerAsync"))
+                        {
+
+                            Task.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority), token);
+                            var resut = await waiter.WaitForSaveResponse("AttDepartmentWaiter");
+                            ret.AddReturnedValue(resut);
+
+                            if (!ret.HasError)
+                            {
+                                if (resut?.value != null)
+                                {
+                                    // No tranName is passed, so the server's result is stored in
+                                    // its own transaction, separate from the one SaveAsync used.
+                                    ret.AddReturnedValue(await SetSaveResultAsync(resut?.value, token));
+                                }
+                            }
+                        }
+                    }
+                }
+                catch (OperationCanceledException ex)
+                {
+                    ret.AddReturnedValue(ex);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "");
+
+                    ret.AddReturnedValue(ex);
+                }
+                return ret;
+            }
+        }
+        private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
+        public static Task<AttDepartmentBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid, CancellationToken token = default(CancellationToken), string tranName = "")
+        {
+            // An empty Guid returns null without touching the repository.
+            return guid==Guid.Empty ? Task.FromResult((AttDepartmentBusiness)null): ClsCache.GetCache(contextGuid).CacheRepository.AttDepartment.GetFromDatabaseAsync(guid, token, tranName);
+        }
+        public static async Task<ReturnedSaveFuncInfo> ResendNotSentsAsync(string contextGuid, CancellationToken token= default(CancellationToken),string tranName="",short maxparalelTask=5)
+        {
+            using (var monitor = new JaegerMonitor("ResendNotSentsAsync", 60000))
+            {
+                // Breadcrumb written into the error log to show how far the pass got.
+                var line = 0;
+                ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+                var semaphoreTaken = false;
+
+                try
+                {
+                    // Static semaphore, so only one resend pass runs at a time across all
+                    // contexts.
+                    await _resendToServerSemaphore.WaitAsync(token);
+                    semaphoreTaken = true;
+
+                    if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
+                    if (ClsCache.GetCache(contextGuid)==null)
+                    {
+                        return ret.AddError(EnSystem.WebService,"کش آنلاین نیست!!!!");
+                    }
+
+                    line = 50;
+                    if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
+
+                    line = 51;
+                    if (ClsCache.GetCache(contextGuid).CacheRepository.AttDepartment == null)
+                    {
+                        throw new NullReferenceException("ClsCache.GetCache(contextGuid) .CacheRepository.AttDepartment is null");
+                    }
+
+                    line = 52;
+                    // A null result from the repository becomes an empty list, which ends the pass
+                    // with an empty result.
+                    var notsents = await ClsCache.GetCache(contextGuid).CacheRepository.AttDepartment.GetAllNotSentAsync(token, tranName) ?? new List<Guid>();
+                    if (notsents == null || !notsents.Any())
+                    {
+                        return ret;
+                    }
+
+                    if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
+                    List<Task<ReturnedSaveFuncInfo>> tasks = new List<Task<ReturnedSaveFuncInfo>>();
+
+
+                    if (notsents != null && notsents.Any())
+                        foreach (var guid in notsents)
+                        {
+                            if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
+
+                            if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
+                            var obj = await GetFromDatabaseAsync(contextGuid, guid, token, tranName);
+                            // Skips records that disappeared or that the server already confirmed
+                            // or saw after the not-sent list was read.
+                            if (obj == null || obj.ServerStatus == ServerStatusForClient.ConfirmedByServer || obj.ServerStatus == ServerStatusForClient.Seen) continue;
+                         
+                            if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
+                            tasks.Add(Task.Run(() => obj.Send2ServerAsync(token,EnSystem.WebService), token));
+                            // Throttles the resend. With maxparalelTask 5, the sixth record is
+                            // queued only after one of the first five completes. A value of 0 or
+                            // less makes every send wait for itself, one at a time.
+                            if (tasks.Count >= maxparalelTask)
+                            {
+                                var completetasks = await Task.WhenAny(tasks);
+                                var r=completetasks ;
+                                ret.AddReturnedValue(await r);
+                                tasks.Remove(completetasks);
+
+                            }
+                        }
+                    // Waits for the sends still running below the limit and adds all their
+                    // results.
+                    ret.AddReturnedValue(await Task.WhenAll(tasks));
+
+                }
+                catch (OperationCanceledException ex)
+                {
+                    ret.AddReturnedValue(ex);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, $"#Line_{line}\r\n" +
+                                  $"CacheIsNullOrdisposed:{ClsCache.GetCache(contextGuid)?.IsDisposed ?? true}\r\n" +
+                                  $"ContextxGuid:" + contextGuid);
+
+                    ret.AddReturnedValue(ex);
+                }
+                finally
+                {
+                    // WaitAsync can throw on cancellation before the semaphore is taken, and
+                    // releasing then would over-release it.
+                    if (semaphoreTaken)
+                    {
+                        _resendToServerSemaphore.Release();
+                    }
+                }
+
+                return ret;
+            }
+        }
+        private static SemaphoreSlim _resendToServerSemaphore = new SemaphoreSlim(1, 1);
+        private SemaphoreSlim _sendToServerSemaphore = new SemaphoreSlim(1, 1);
+        private CancellationTokenSource _sendToken = new CancellationTokenSource();
+
     }
 }

@@ -1,92 +1,93 @@
-using System;
-using System.Threading;
-using System.Threading.Tasks;
 using EntityCache.Core;
-using EntityCache.LinkSearch;
+using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using Serilog;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace EntityCache.Business.Core
 {
-    public abstract class BaseBusiness<T> : PacketParser.Entities.Serializable<T>, IHasContext, IEditableDelivery, IHasChangeStatus
+    /// <summary>
+    /// Base for cached entities that record their server delivery status through their own
+    /// repository.
+    /// </summary>
+    public abstract class BaseBusiness<T> : Serializable<T>, IHasContext, IEditableDelivery, IHasChangeStatus
     {
         /// <summary>
-        /// Static in a generic class, so each T has its own semaphore. The initial count of 1
-        /// admits one caller, and 20 only caps releases.
+        /// The initial count of 1 lets only one delivery update run at a time, across all entity
+        /// types that share this generic instance.
         /// </summary>
         private static SemaphoreSlim _semaphore = new SemaphoreSlim(1, 20);
-
-        public abstract string ContextGuid { get; set; }
-        public abstract IDatabaseManager DatabaseManager { get; }
-        public abstract IEditableDelivery GetRepository();
         public virtual EntityChangeSt ChangeStatus { get; set; }
-
         public virtual async Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount = 10, string tranName = "")
         {
             var autoTran = string.IsNullOrEmpty(tranName);
             if (autoTran)
-            {
                 tranName = Guid.NewGuid().ToString();
-            }
-
-            var ret = new ReturnedSaveFuncInfo { };
-            // Records the last step reached so a cancellation result names it.
-            var lin = 0;
-            var semaphoreHasBeenTaken = false;
-
+            var ret = new ReturnedSaveFuncInfo();
+            // Records how far the method got, so a cancellation result carries the step where it
+            // stopped.
+            int line = 0;
+            bool semaphoreHasBeenTaken = false;
             try
             {
-                // Not given the token, so this wait ignores cancellation.
+
                 await _semaphore.WaitAsync();
                 semaphoreHasBeenTaken = true;
 
+
                 var repo = GetRepository();
-                lin = 1;
-                if (repo is null)
-                {
+                line = 1;
+                if (repo == null)
                     throw new NullReferenceException("repo is null!!");
-                }
 
-                lin = 2;
-
+                line = 2;
                 if (autoTran)
                 {
-                    lin = 3;
-                    ret.AddReturnedValue(await DatabaseManager.BeginTransactionAsync(tranName, tag: $"BaseBusiness_{repo.GetType()}"));
-
+                    line = 3;
+                    ret.AddReturnedValue(await DatabaseManager.BeginTransactionAsync(tranName, memberName: $"BaseBusiness_{repo.GetType()}"));
                 }
-                lin = 4;
-
-                ret.AddReturnedValue(await GetRepository().SetDeliveryAsync(del, token, tryCount: tryCount, tranName: tranName));
 
 
+                line = 4;
+                ret.AddReturnedValue
+                (await GetRepository().SetDeliveryAsync(del, token, tryCount, tranName));
+
+                // The pardakht cache entry with the delivered Guid is cleared on every call,
+                // whatever T is. The cast requires IPardakht to be a PardakhtCacheRepository.
+                await ((EntityCache.Cache.Repository.PardakhtCacheRepository)ClsCache.GetCache(ContextGuid).CacheRepository.IPardakht).ClearCachedItemAsync(del.Guid, default, tranName);
             }
             catch (OperationCanceledException ex)
             {
-                ret.AddReturnedValue(ex, "#Line_" + lin);
+                ret.AddReturnedValue(ex, $"#Line_{line}");
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Serilog.Log.Error(e, "RepositoryType:" + GetRepository().GetType().ToString());
-                ret.AddReturnedValue(e);
+                Log.Error(ex, "RepositoryType:" + GetRepository()?.GetType().ToString());
+                ret.AddReturnedValue(ex);
             }
             finally
             {
-                // Settles the transaction by ret.HasError, then releases the semaphore only if
-                // this call took it.
+
+                // This also runs when the transaction failed to begin, because no flag records
+                // that it began.
                 if (autoTran)
-                {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true));
-                }
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName,
+                        ret.HasError));
 
                 if (semaphoreHasBeenTaken)
-                {
                     _semaphore.Release();
-                }
+
             }
 
             return ret;
         }
+        public abstract IEditableDelivery GetRepository();
+
+        public abstract string ContextGuid { get; set; }
+        public abstract IDatabaseManager DatabaseManager { get; }
     }
 }

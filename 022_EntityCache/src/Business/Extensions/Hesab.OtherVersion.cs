@@ -6,182 +6,145 @@ using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
 using Serilog;
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
 namespace EntityCache.Business.Extensions
 {
-    /// <summary>
-    /// Pre-save balance checks for accounting changes. Sign convention from the checks: negative
-    /// amounts are debit and positive amounts are credit, so a bank or cash box turning positive
-    /// means its balance goes below zero.
-    /// </summary>
     public static class Hesab
     {
-        /// <summary>
-        /// Runs both the parent-account nature check and the detail-account check for every change,
-        /// and merges all errors, warnings and exceptions into one result.
-        /// </summary>
-        public static async Task<ReturnedSaveFuncInfo> CheckAccountAsync(this IEnumerable<HesabChanges> lstChange,
-            EnSystem system, string contextGuid, CancellationToken token, string tranName, Document asType, bool isDeleteAction)
+        public static async Task<ReturnedSaveFuncInfo> CheckAccountAsync(this System.Collections.Generic.IEnumerable<HesabChanges> lstChange, EnSystem system, string contextGuid, CancellationToken token, string tranName, Document asType, bool isDeleteAction)
         {
             var res = new ReturnedSaveFuncInfo();
             try
             {
-                // Fin and Reservation changes are never checked here.
-                if (system == EnSystem.Fin || system == EnSystem.Reservation)
-                    return res;
-            
-                // A null or empty list passes with an empty result.
-                if (lstChange?.Any() != true)
-                    return res;
-
-                // Settings are loaded once per batch because every item needs ForceCreditLimit.
+                // These systems skip validation entirely and get an empty result.
+                if (system is EnSystem.Presentation or EnSystem.PacketParser_DesktopClient) return res;
+                // Null or empty change lists pass without loading settings.
+                if (lstChange?.Any() != true) return res;
                 var setting = await LocalSettingBusiness.GetSettingAsync(contextGuid, token, tranName);
+
+                // Each entry runs the kol check and then the tafsil check, and all messages are
+                // merged into one result.
                 foreach (var item in lstChange)
                 {
                     res.AddReturnedValue(await CheckMoeinAccountAsync(contextGuid, system, item, lstChange, tranName, token));
                     res.AddReturnedValue(await CheckTafsilAccountAsync(contextGuid, asType, system, item, lstChange, tranName, token, isDeleteAction, setting));
-
                 }
             }
             catch (Exception ex)
             {
-                // Exceptions are logged and added to the result rather than thrown, so the caller
-                // sees them as a failed check.
                 Log.Error(ex, "");
                 res.AddReturnedValue(ex);
             }
             return res;
         }
 
-        /// <summary>
-        /// Checks one change against its detail account. Persons get a credit-limit check, banks
-        /// get a check against going negative under moein CLSMoein4, and cash boxes get the same
-        /// check without a moein condition.
-        /// </summary>
-        private static async Task<ReturnedSaveFuncInfo> CheckTafsilAccountAsync(string contextGuid, Document asType, EnSystem system, HesabChanges item, IEnumerable<HesabChanges> lstChange, string tranName, CancellationToken token, bool isDeleteAction, AccGlobalSettings setting)
+        private static async Task<ReturnedSaveFuncInfo> CheckTafsilAccountAsync(string contextGuid, Document asType, EnSystem system, HesabChanges item, System.Collections.Generic.IEnumerable<HesabChanges> lstChange, string tranName, CancellationToken token, bool isDeleteAction, AccGlobalSettings setting)
         {
             var res = new ReturnedSaveFuncInfo();
             try
             {
-                // Deleting temporary factors skips every detail-account check.
-                if (asType == Document.TempFactors && isDeleteAction)
-                    return res;
-
-                if (item == null)
-                    throw new NullReferenceException(nameof(item));
+                // Deleting a sales invoice and these opening document types bypass all tafsil
+                // balance and credit checks.
+                if (asType == Document.Factorforoosh && isDeleteAction) return res;
+                if (asType is Document.SanadEfterazKharid or Document.SanadEftetahiTankhah) return res;
+                if (item == null) throw new NullReferenceException("item");
 
                 var moein = await MoeinBusiness.GetAsync(contextGuid, item.MoeinGuid, tranName, token);
+
                 var tafsil = await TafsilBusiness.GetAsync(contextGuid, system, item.TafsilGuid, tranName, token);
-                // A change with no matching detail account passes.
-                if (tafsil == null)
-                    return res;
+                // Entries without a known tafsil get only the kol check.
+                if (tafsil == null) return res;
 
-                // Sums every change in the batch that has the same detail account, so each item is
-                // judged on the batch's combined effect. Items that share a detail account repeat
-                // the same check and the same messages.
+                // Sums every change for this tafsil across all entries of the document. Every
+                // entry of the same tafsil is checked against that same total, so its messages can
+                // repeat once per entry.
                 var balanceChanges = lstChange.Where(p => p.TafsilGuid == item.TafsilGuid).Sum(p => p.Account);
-                var source = ClsCache.GetCache(contextGuid).Source;
-
-                if (tafsil.HType == HesabType.Customers)
+                // Documents whose source is TankhahPayeh skip the bank and cash checks below.
+                var sanadSource = ClsCache.GetCache(contextGuid).Source;
+                if (tafsil.HType == HesabType.Customer)
                 {
-                    // Stored balance for this moein and detail pair. The result is then the stored
-                    // balance plus the batch total.
-                    var account = await AccountBusiness.
-                        GetAccountSumAsync(contextGuid, item.MoeinGuid, tafsil.Guid, true, tranName, token);
+                    var account = await AccountBusiness.GetAccountSumAsync(contextGuid, item.MoeinGuid, tafsil.Guid, true, tranName, token);
 
                     var acc = lstChange.Where(p => p.TafsilGuid == item.TafsilGuid).Sum(p => p.Account);
                     acc += account;
 
-                    // Invoices, contracts and opening documents bypass the credit limit when they
-                    // are saved, and are checked only when they are deleted.
-                    if (asType == Document.Invoices
-                        || asType == Document.Contracts
-                        || asType == Document.BeginDoc)
+                    // For these document types the credit limit is checked only when deleting.
+                    if (asType is Document.Checkkharid or Document.Checkforosh or Document.Factorkharid)
                         if (!isDeleteAction)
                             return res;
 
-                    var cus = await CusBusiness.GetAsync(contextGuid, system, item.TafsilGuid, token, tranName);
-                    // A missing customer or a zero limit gives 0, which turns the credit check
-                    // off.
-                    var maxCashCredit = cus?.Etebar ?? 0;
-
-                    // Only a debit balance (acc < 0) can exceed the limit. Example: limit 1000,
-                    // stored -800, batch -300, so acc is -1100. The message then shows 200
-                    // remaining and 100 over.
-                    if (maxCashCredit > 0 && acc < 0 && Math.Abs(acc) > maxCashCredit)
+                    var cb = await CusBusiness.GetAsync(contextGuid, system, item.TafsilGuid, token, tranName);
+                    var cradit = cb?.Etebar ?? 0;
+                    // Amounts are signed with debit negative, so the limit applies only to a debit
+                    // balance. A zero credit, or no customer record, means no limit. Example:
+                    // credit 1,000,000, stored -600,000, changes -700,000 gives acc -1,300,000,
+                    // which is 300,000 over the limit.
+                    if (cradit > 0 && acc < 0 && Math.Abs(acc) > cradit)
                     {
-                        // ForceCreditLimit makes the overrun a blocking error. Otherwise it is
-                        // only a warning.
                         if (setting.Factors.ForceCreditLimit)
                         {
-                            res.AddError(system,
-                                $" حداکثر اعتبار تعیین شده نقدی {cus?.FullName} : {maxCashCredit:N0} \r\n " +
-                                $"میزان اعتبار باقی مانده   : {maxCashCredit - Math.Abs(account):N0} \r\n " +
-                                $"مبلغ تجاوز کرده از حداکثر اعتبار تعیین شده : {Math.Abs(acc) - maxCashCredit:N0}");
-
-                            res.AddError(system, "لطفا اعتبار حساب را افزایش دهید و یا مبلغ را اصلاح نمایید");
+                            // The remaining credit is taken from the stored balance alone. In the
+                            // example above it is 1,000,000 - 600,000 = 400,000.
+                            res.AddError(system, $" حداکثر اعتبار تعیین شده نقدی {cb?.FullName} : {cradit:N0} \r\n " +
+                                                $"میزان اعتبار باقی مانده   : {cradit - Math.Abs(account):N0} \r\n " +
+                                                $"مبلغ تجاوز کرده از حداکثر اعتبار تعیین شده : {Math.Abs(acc) - cradit:N0}");
+                            res.AddError(system, $"لطفا اعتبار حساب را افزایش دهید و یا مبلغ را اصلاح نمایید");
+                            return res;
                         }
-                        else
-                        {
-                            if (system != EnSystem.Reservation)
-                                res.AddWarning(
-                                $"با ثبت این سند، حد اعتبار حساب ({tafsil.Name} _ {maxCashCredit:N0}) به میزان ({Math.Abs(acc) - maxCashCredit:N0}) ریال عبور خواهد کرد");
-                        }
+                        if (system == EnSystem.Presentation) return res;
+                        else res.AddWarning($"با ثبت این سند، حد اعتبار حساب ({tafsil.Name} _ {cradit:N0}) به میزان ({Math.Abs(acc) - cradit:N0}) ریال عبور خواهد کرد");
                     }
                 }
-                else if (tafsil.HType == HesabType.Bank && asType != Document.Invoices && source != ENSource.RaahkaranPnl)
+                else
+                if (tafsil.HType == HesabType.Bank &&
+                    asType != Document.Checkkharid &&
+                    sanadSource != ENSource.TankhahPayeh &&
+                    moein.Guid == ParentDefaults.MoeinCoding.CLSMoein4)
                 {
-                    if (moein.Guid == ParentDefaults.MoeinCoding.CLSMoein4)
+                    // For banks, only changes posted under this same moein count toward the
+                    // balance. The Sandouq branch keeps the total from all moeins.
+                    balanceChanges = lstChange.Where(p => p.TafsilGuid == item.TafsilGuid && p.MoeinGuid == moein.Guid).Sum(p => p.Account);
+                    // A missing bank throws here. The exception ends up in the result rather than
+                    // being skipped.
+                    var bank = await BankBusiness.GetAsync(contextGuid, item.TafsilGuid, token, tranName) ?? throw new NullReferenceException("bank is null!");
+                    // A positive sum means a credit balance, which for a bank is a negative
+                    // balance.
+                    if (bank.Account + balanceChanges > 0)
                     {
-                        var bank = await BankBusiness.GetAsync(contextGuid, item.TafsilGuid, token, tranName);
-                        if (bank == null)
-                            throw new NullReferenceException("bank is null!");
-
-                        // Uses the bank's own stored Account, not the ledger sum used for persons.
-                        // A result above zero means an overdrawn bank.
-                        if (bank.Account + balanceChanges > 0)
+                        var qr = $"با ثبت این سند، موجودی بانک ({tafsil.Name} شعبه: {bank?.Shobe}) به میزان ({bank.Account + balanceChanges:N0}) ریال منفی خواهد شد";
+                        // NotAllowed stops with errors, WarningOnly only warns, and any other
+                        // state adds nothing.
+                        if (bank.NegativeAmount == ReturnedState.NotAllowed)
                         {
-                            var err = $"با ثبت این سند، موجودی بانک ({tafsil.Name} شعبه: {bank?.Shobe}) به میزان ({bank.Account + balanceChanges:N0}) ریال منفی خواهد شد";
-                            // Manfi allows a negative balance, so the overdraft becomes a warning
-                            // instead of an error.
-                            if (!bank.Manfi)
-                            {
-                                res.AddError(system, err);
-                                res.AddError(system, "لطفا قابلیت موجودی منفی را برای بانک فعال نموده و یا مبلغ را اصلاح نمایید");
-                            }
-                            else
-                            {
-                                if (system != EnSystem.Reservation)
-                                    res.AddWarning(err);
-                            }
+                            res.AddError(system, qr);
+                            res.AddError(system, $"لطفا قابلیت موجودی منفی را برای بانک فعال نموده و یا مبلغ را اصلاح نمایید");
+                            return res;
                         }
+
+                        if (system != EnSystem.Presentation && bank.NegativeAmount == ReturnedState.WarningOnly) res.AddWarning(qr);
                     }
                 }
-                else if (tafsil.HType == HesabType.Sandouq && asType != Document.Invoices && source != ENSource.RaahkaranPnl)
+                else
+                if (tafsil.HType == HesabType.Sandouq &&
+                    asType != Document.Checkkharid &&
+                    sanadSource != ENSource.TankhahPayeh &&
+                    moein.Guid == ParentDefaults.MoeinCoding.CLSMoein7)
                 {
-                    var sandouq = await SandoghBusiness.GetAsync(contextGuid, item.TafsilGuid, token, tranName);
-                    if (sandouq == null)
-                        throw new NullReferenceException("sandouq is null!");
-
-                    // Same rule as for banks: a cash box whose Account plus the batch total goes
-                    // above zero would be negative.
+                    var sandouq = await SandoghBusiness.GetAsync(contextGuid, item.TafsilGuid, token, tranName) ?? throw new NullReferenceException("sandouq is null!");
                     if (sandouq.Account + balanceChanges > 0)
                     {
-                        var err = $"با ثبت این سند، موجودی صندوق ({tafsil.Name}) به میزان ({sandouq.Account + balanceChanges:N0}) ریال منفی خواهد شد";
-                        if (!sandouq.Manfi)
+                        var qr = $"با ثبت این سند، موجودی صندوق ({tafsil.Name}) به میزان ({sandouq.Account + balanceChanges:N0}) ریال منفی خواهد شد";
+                        if (sandouq.NegativeAmount == ReturnedState.NotAllowed)
                         {
-                            res.AddError(system, err);
-                            res.AddError(system, "لطفا قابلیت موجودی منفی را برای صندوق فعال نموده و یا مبلغ را اصلاح نمایید");
+                            res.AddError(system, qr);
+                            res.AddError(system, $"لطفا قابلیت موجودی منفی را برای صندوق فعال نموده و یا مبلغ را اصلاح نمایید");
+                            return res;
                         }
-                        else
-                        {
-                            if (system != EnSystem.Reservation)
-                                res.AddWarning(err);
-                        }
+
+                        if (system != EnSystem.Presentation && sandouq.NegativeAmount == ReturnedState.WarningOnly) res.AddWarning(qr);
                     }
                 }
             }
@@ -190,28 +153,19 @@ namespace EntityCache.Business.Extensions
                 Log.Error(ex, "");
                 res.AddReturnedValue(ex);
             }
+
             return res;
         }
 
-        /// <summary>
-        /// Looks up the moein only to reach its parent kol, where the debit-only or credit-only
-        /// nature is enforced. A missing moein is reported as an exception in the result.
-        /// </summary>
-        private static async Task<ReturnedSaveFuncInfo> CheckMoeinAccountAsync(string contextGuid, 
-            EnSystem system, HesabChanges item, IEnumerable<HesabChanges> lstChange, string tranName, CancellationToken token)
+        private static async Task<ReturnedSaveFuncInfo> CheckMoeinAccountAsync(string contextGuid, EnSystem system, HesabChanges item, System.Collections.Generic.IEnumerable<HesabChanges> lstChange, string tranName, CancellationToken token)
         {
             var ret = new ReturnedSaveFuncInfo();
             try
             {
-                if (item == null)
-                    throw new NullReferenceException(nameof(item));
-
+                // Entries with no moein have no kol to check.
+                if ((item?.MoeinGuid ?? Guid.Empty) == Guid.Empty) return ret;
                 var moein = await MoeinBusiness.GetAsync(contextGuid, item.MoeinGuid, tranName, token);
-                if (moein == null)
-                    throw new NullReferenceException(nameof(moein));
-
                 ret.AddReturnedValue(await CheckKolAccountAsync(contextGuid, system, item, moein.KolGuid, lstChange, tranName, token));
-
             }
             catch (Exception ex)
             {
@@ -221,46 +175,40 @@ namespace EntityCache.Business.Extensions
             return ret;
         }
 
-        /// <summary>
-        /// Enforces the kol nature using every change of the batch under this kol plus the kol's
-        /// stored balance.
-        /// </summary>
-        private static async Task<ReturnedSaveFuncInfo> CheckKolAccountAsync(string contextGuid,
-            EnSystem system, HesabChanges item, Guid kolGuid, IEnumerable<HesabChanges> lstChange, string tranName, CancellationToken token)
+        private static async Task<ReturnedSaveFuncInfo> CheckKolAccountAsync(string contextGuid, EnSystem system, HesabChanges item, Guid kolGuid, System.Collections.Generic.IEnumerable<HesabChanges> lstChange, string tranName, CancellationToken token)
         {
             var res = new ReturnedSaveFuncInfo();
             try
             {
-                if (item == null)
-                    throw new NullReferenceException(nameof(item));
-
+                if (item == null) throw new NullReferenceException("item");
                 var kol = await KolBusiness.GetAsync(contextGuid, kolGuid, token, tranName);
-                // An unknown kol passes.
-                if (kol == null)
-                    return res;
-
-                decimal kolChanges = 0;
-                foreach (var p in lstChange)
+                if (kol != null)
                 {
-                    var m = p == null ? null : await MoeinBusiness.GetAsync(contextGuid, p.MoeinGuid, tranName, token);
-                    if (m != null && m.KolGuid == kolGuid) kolChanges += p.Account;
+                    // Every change of the document under this kol is added to the stored kol
+                    // balance. Example: Bes kol at 500 with changes totalling -800 gives -300, a
+                    // debit, so it is an error.
+                    decimal kolChanges = 0;
+                    foreach (var p in lstChange)
+                    {
+                        if ((p?.MoeinGuid ?? Guid.Empty) == Guid.Empty) continue;
+                        var m = await MoeinBusiness.GetAsync(contextGuid, p.MoeinGuid, tranName, token);
+                        if (m != null && m.KolGuid == kolGuid) kolChanges += p.Account;
+                    }
+                    var acc = kolChanges + kol.Account;
+                    // A Bes kol may never end up debit (below zero), and a Bed kol may never end
+                    // up credit (above zero). Any other nature is not checked.
+                    if (kol.Mahiat == ENMahiat.Bes)
+                    {
+                        if (acc < 0)
+                            res.AddError(system, $"حساب {kol.Name} به میزان {acc:N0} بدهکار خواهد در صورتیکه ماهیت این حساب فقط بستانکار است");
+                    }
+                    else
+                    if (kol.Mahiat == ENMahiat.Bed)
+                    {
+                        if (acc > 0)
+                            res.AddError(system, $"حساب {kol.Name} به میزان {acc:N0} بستانکار خواهد در صورتیکه ماهیت این حساب فقط بدهکار است");
+                    }
                 }
-                var acc = kolChanges + kol.Account;
-                // Bestankar (credit-only) fails when the result is negative, and Bedehkar
-                // (debit-only) fails when it is positive. Example: a credit-only kol at 500 with
-                // changes totalling -700 gives -200 and an error.
-                if (kol.Mahiat == ENMahiat.Bestankar)
-                {
-                    if (acc < 0)
-                        res.AddError(system, $"حساب {kol.Name} به میزان {acc:N0} بدهکار خواهد در صورتیکه ماهیت این حساب فقط بستانکار است");
-                }
-                else if (kol.Mahiat == ENMahiat.Bedehkar)
-                {
-                    if (acc > 0)
-                        res.AddError(system, $"حساب {kol.Name} به میزان {acc:N0} بستانکار خواهد در صورتیکه ماهیت این حساب فقط بدهکار است");
-                }
-
-
             }
             catch (Exception ex)
             {
@@ -270,126 +218,109 @@ namespace EntityCache.Business.Extensions
             return res;
         }
 
+
         /// <summary>
-        /// Checks a single change described by config. Unlike the batch overload, this one checks
-        /// only a Reservation system, and reads the system only from config. The system parameter
-        /// is not used.
+        /// Validates one proposed change in isolation, using the stored balances plus
+        /// config.Account.
         /// </summary>
-        public static async Task<ReturnedSaveFuncInfo> CheckAccountAsync(string contextGuid ,CheckAccountConfig config, EnSystem system, CancellationToken token, string tranName)
+        public static async Task<ReturnedSaveFuncInfo> CheckAccountAsync(string contextGuid, CheckAccountConfig config, EnSystem system, CancellationToken token, string tranName)
         {
             var res = new ReturnedSaveFuncInfo();
             try
             {
-                if (config.System == EnSystem.Reservation)
-                    return res;
-                 
+                // Skipping is decided by config.System. The same property controls the warnings
+                // below.
+                if (config.System == EnSystem.Presentation) return res;
+
                 var setting = await LocalSettingBusiness.GetSettingAsync(contextGuid, token, tranName);
 
                 var moein = await MoeinBusiness.GetAsync(contextGuid, config.MoeinGuid, tranName, token);
-                if (moein == null)
-                    return res;
+                // An unknown moein yields an empty result, with no kol or tafsil checks.
+                if (moein == null) return res;
 
-                // The kol nature check runs first. Its errors are kept even when the
-                // detail-account lookup below finds nothing.
                 var kol = await moein.GetKolAsync(token, tranName);
+                decimal acc;
                 if (kol != null)
                 {
-                    var acc = config.Account + kol.Account;
-                    if (kol.Mahiat == ENMahiat.Bestankar)
+                    acc = config.Account + kol.Account;
+                    if (kol.Mahiat == ENMahiat.Bes)
                     {
-                        if (acc < 0)
-                            res.AddError($"حساب {kol.Name} به میزان {acc:N0} بدهکار خواهد در صورتیکه ماهیت این حساب فقط بستانکار است");
+                        if (acc < 0) res.AddError($"حساب {kol.Name} به میزان {acc:N0} بدهکار خواهد در صورتیکه ماهیت این حساب فقط بستانکار است");
                     }
-                    else if (kol.Mahiat == ENMahiat.Bedehkar)
+                    else if (kol.Mahiat == ENMahiat.Bed)
                     {
-                        if (acc > 0)
-                            res.AddError($"حساب {kol.Name} به میزان {acc:N0} بستانکار خواهد در صورتیکه ماهیت این حساب فقط بدهکار است");
+                        if (acc > 0) res.AddError($"حساب {kol.Name} به میزان {acc:N0} بستانکار خواهد در صورتیکه ماهیت این حساب فقط بدهکار است");
                     }
                 }
-
-                // A null TafsilGuid is looked up as Guid.Empty.
+                
                 var tafsil = await TafsilBusiness.GetAsync(contextGuid, config.System, config.TafsilGuid ?? Guid.Empty, tranName, token);
-                if (tafsil == null)
-                    return res;
+                if (tafsil == null) return res;
 
-                if (tafsil.HType == HesabType.Bank || tafsil.HType == HesabType.Sandouq || tafsil.HType == HesabType.Customers)
+                if (tafsil.HType == HesabType.Bank || tafsil.HType == HesabType.Sandouq || tafsil.HType == HesabType.Customer)
                 {
-                    // Here banks and cash boxes are also measured by the ledger sum for the moein
-                    // and detail pair, not by their own stored Account.
                     var account = await AccountBusiness.GetAccountSumAsync(contextGuid, moein.Guid, tafsil.Guid, true, tranName, token);
-                    var acc = config.Account + account;
+                    // Overwrites the kol total with this tafsil's stored balance under the moein
+                    // plus the change.
+                    acc = config.Account + account;
 
                     if (acc > 0)
                     {
-                        if (tafsil.HType == HesabType.Bank || tafsil.HType == HesabType.Sandouq)
+                        if (tafsil.HType == HesabType.Bank && moein.Guid == ParentDefaults.MoeinCoding.CLSMoein4)
                         {
-                            // Banks are checked only under moein CLSMoein4, and cash boxes only
-                            // under CLSMoein7.
-                            if (tafsil.HType == HesabType.Bank && moein.Guid == ParentDefaults.MoeinCoding.CLSMoein4)
+                            var bank = await BankBusiness.GetAsync(contextGuid, config.TafsilGuid ?? Guid.Empty, token, tranName);
+                            // Unlike the list overload, a missing bank or sandouq ends the check
+                            // without an error.
+                            if (bank == null) return res;
+
+                            var qr = $"با ثبت این سند، موجودی بانک ({tafsil.Name} شعبه: {bank?.Shobe}) به میزان ({acc:N0}) ریال منفی خواهد شد";
+                            if (bank.NegativeAmount == ReturnedState.NotAllowed)
                             {
-                                var bank = await BankBusiness.GetAsync(contextGuid, config.TafsilGuid ?? Guid.Empty, token, tranName);
-                                // A missing bank or cash box passes silently here, whereas the
-                                // batch path throws.
-                                if (bank == null)
-                                    return res;
-
-                                var err = $"با ثبت این سند، موجودی بانک ({tafsil.Name} شعبه: {bank?.Shobe}) به میزان ({acc:N0}) ریال منفی خواهد شد";
-                                if (!bank.Manfi)
-                                {
-                                    res.AddError(err);
-                                    res.AddError("لطفا قابلیت موجودی منفی را برای بانک فعال نموده و یا مبلغ را اصلاح نمایید");
-                                }
-                                else if (config.System != EnSystem.Reservation)
-                                    res.AddWarning(err);
-
+                                res.AddError(qr);
+                                res.AddError($"لطفا قابلیت موجودی منفی را برای بانک فعال نموده و یا مبلغ را اصلاح نمایید");
+                                return res;
                             }
-                            else if (tafsil.HType == HesabType.Sandouq && moein.Guid == ParentDefaults.MoeinCoding.CLSMoein7)
+
+                            if (config.System != EnSystem.Presentation && bank.NegativeAmount == ReturnedState.WarningOnly) res.AddWarning(qr);
+                        }
+                        else if (tafsil.HType == HesabType.Sandouq && moein.Guid == ParentDefaults.MoeinCoding.CLSMoein7)
+                        {
+                            var sandouq = await SandoghBusiness.GetAsync(contextGuid, config.TafsilGuid ?? Guid.Empty, token, tranName);
+                            if (sandouq == null) return res;
+
+                            var qr = $"با ثبت این سند، موجودی صندوق ({tafsil.Name}) به میزان ({acc:N0}) ریال منفی خواهد شد";
+                            if (sandouq.NegativeAmount == ReturnedState.NotAllowed)
                             {
-                                var sandouq = await SandoghBusiness.GetAsync(contextGuid, config.TafsilGuid ?? Guid.Empty, token, tranName);
-                                if (sandouq == null)
-                                    return res;
-
-                                var err = $"با ثبت این سند، موجودی صندوق ({tafsil.Name}) به میزان ({acc:N0}) ریال منفی خواهد شد";
-                                if (!sandouq.Manfi)
-                                {
-                                    res.AddError(err);
-                                    res.AddError("لطفا قابلیت موجودی منفی را برای صندوق فعال نموده و یا مبلغ را اصلاح نمایید");
-                                }
-                                else if (config.System != EnSystem.Reservation)
-                                    res.AddWarning(err);
+                                res.AddError(qr);
+                                res.AddError($"لطفا قابلیت موجودی منفی را برای صندوق فعال نموده و یا مبلغ را اصلاح نمایید");
+                                return res;
                             }
+
+                            if (config.System != EnSystem.Presentation && sandouq.NegativeAmount == ReturnedState.WarningOnly) res.AddWarning(qr);
                         }
                     }
 
-                    if (tafsil.HType == HesabType.Customers)
+                    // Runs whether or not acc is positive, since the credit check does not depend
+                    // on the balance check above.
+                    if (tafsil.HType == HesabType.Customer)
                     {
-                        // Same exemption as the batch path: invoices, contracts and opening
-                        // documents skip the credit limit unless they are being deleted.
-                        if (config.AsType == Document.Invoices
-                            || config.AsType == Document.Contracts
-                            || config.AsType == Document.BeginDoc)
+                        if (config.AsType is Document.Checkkharid or Document.Checkforosh or Document.Factorkharid)
                             if (!config.IsDeleteAction)
                                 return res;
 
-                        var cus = await CusBusiness.GetAsync(contextGuid, config.System, config.TafsilGuid ?? Guid.Empty, token, tranName);
-                        var maxCashCredit = cus?.Etebar ?? 0;
-
+                        var cradit = (await CusBusiness.GetAsync(contextGuid, config.System, config.TafsilGuid ?? Guid.Empty, token, tranName))?.Etebar ?? 0;
                         // The limit applies only to a debit (negative) balance beyond the credit.
-                        if (maxCashCredit > 0 && acc < 0 && Math.Abs(acc) > maxCashCredit)
+                        if (cradit > 0 && acc < 0 && Math.Abs(acc) > cradit)
                         {
                             if (setting.Factors.ForceCreditLimit)
                             {
-                                res.AddError($"با ثبت این سند، حد اعتبار حساب ({tafsil.Name} _ {maxCashCredit:N0}) به میزان ({Math.Abs(acc) - maxCashCredit:N0}) ریال عبور خواهد کرد");
-                                res.AddError("لطفا اعتبار حساب را افزایش دهید و یا مبلغ را اصلاح نمایید");
+                                res.AddError($"با ثبت این سند، حد اعتبار حساب ({tafsil.Name} _ {cradit:N0}) به میزان ({Math.Abs(acc) - cradit:N0}) ریال عبور خواهد کرد");
+                                res.AddError($"لطفا اعتبار حساب را افزایش دهید و یا مبلغ را اصلاح نمایید");
+                                return res;
                             }
-                            else if (config.System != EnSystem.Reservation)
-                            {
-                                res.AddWarning(
-                                    $"با ثبت این سند، حد اعتبار حساب ({tafsil.Name} _ {maxCashCredit:N0}) به میزان ({Math.Abs(acc) - maxCashCredit:N0}) ریال عبور خواهد کرد");
-                            }
+                            else if (config.System != EnSystem.Presentation)
+                                res.AddWarning($"با ثبت این سند، حد اعتبار حساب ({tafsil.Name} _ {cradit:N0}) به میزان ({Math.Abs(acc) - cradit:N0}) ریال عبور خواهد کرد");
                         }
                     }
-
                 }
             }
             catch (Exception ex)
@@ -402,14 +333,17 @@ namespace EntityCache.Business.Extensions
     }
 
     /// <summary>
-    /// Input for the single-change CheckAccountAsync overload. Account uses the same sign
-    /// convention as the changes: negative is debit, positive is credit.
+    /// Describes one proposed entry for the single-entry CheckAccountAsync overload.
     /// </summary>
     public class CheckAccountConfig
     {
         public EnSystem System { get; set; }
         public Guid MoeinGuid { get; set; }
         public Guid? TafsilGuid { get; set; }
+        /// <summary>
+        /// Signed change amount, with credit positive and debit negative, the same convention the
+        /// balance checks use.
+        /// </summary>
         public decimal Account { get; set; }
         public Document AsType { get; set; }
         public bool IsDeleteAction { get; set; }

@@ -1,154 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
+using EntityCache.Business.Global.Setting;
 using PacketParser;
 using PacketParser.BusinessLayer.Models.Cheque;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Settings.Global;
-using System;
-using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
-using System.Text.RegularExpressions;
+using Serilog;
+using Text = PacketParser.Text;
 
-namespace EntityCache.Business.Global
+namespace EntityCache.Business.Global;
+
+public class ChequeQrParserBusiness : IHasContext
 {
-    /// <summary>
-    /// Parses a bank cheque QR string into a ChequeQrDetect model. The constructor only normalises
-    /// the text and detects the bank; CalculateAsync must be awaited before Model is set.
-    /// </summary>
-    public class ChequeQrParserBusiness : IHasContext
+    private const string _nationalCode = "NationalCode";
+    private const string _shabaNumber = "ShabaNumber";
+    private const string _branchCode = "BranchCode";
+    private const string _serial = "Serial";
+    private const string _sayadiIdentity = "SayadiIdentity";
+
+    public string OriginalQr { get; private set; }
+    public string ContextGuid { get; private set; }
+    public EnBank BankType { get; private set; }
+    public ChequeQrDetect Model { get; private set; }
+
+    public ChequeQrParserBusiness(string contextGuid, string qr)
     {
-        private const string _nationalCode = "NationalCode";
-        private const string _shabaNumber = "ShabaNumber";
-        private const string _branchCode = "BranchCode";
-        private const string _serial = "Serial";
-        private const string _sayadiIdentity = "SayadiIdentity";
-
-        public string OriginalQr { get; private set; }
-        public string ContextGuid { get; private set; }
-        public EnBank BankType { get; private set; }
-        public ChequeQrDetect Model { get; private set; }
-
-        public ChequeQrParserBusiness(string contextGuid, string qr)
+        try
         {
-            try
-            {
-                ContextGuid = contextGuid;
-
-                // Spaces are stripped and one blank line is collapsed, so later line splits and
-                // multiline regex anchors see one field per line.
-                OriginalQr = Text.FixString(qr.Replace(" ", "").Replace("\r\n\r\n", "\r\n")).Trim();
-
-                DetectBank();
-            }
-            catch (Exception ex)
-            {
-                // A failure here is logged, not thrown, so the instance may still exist with a
-                // null OriginalQr or an undetected bank.
-                WebErrorLog.Instance.StartLog(ex);
-            }
+            ContextGuid = contextGuid;
+            // Spaces are removed and doubled line breaks collapsed before parsing, so both the
+            // patterns and the positional fallback see compact lines.
+            OriginalQr = Text.FixString(qr.Replace(" ", "").Replace("\r\n\r\n", "\r\n")).Trim();
+            DetectBank();
         }
-
-        private void DetectBank()
+        catch (Exception e)
         {
-            try
-            {
-                if (string.IsNullOrEmpty(OriginalQr))
-                    return;
-
-                var split = Text.SplitString(OriginalQr, "\r\n")?.Where(q => !string.IsNullOrEmpty(q))?.ToList();
-
-                if (split == null || !split.Any())
-                    return;
-
-                // SingleOrDefault throws when two lines start with "ir"; the catch below then
-                // leaves BankType at its default.
-                var shaba = split.SingleOrDefault(q => q.ToLower().StartsWith("ir"));
-
-                if (string.IsNullOrEmpty(shaba))
-                    return;
-
-                // The bank is derived only from the line that starts with "ir"; with no such line
-                // BankType stays 0, and CalculateAsync gives up.
-                BankType = BankBusiness.DetecetBankByShabaNumber(shaba);
-            }
-            catch (Exception ex)
-            {
-                WebErrorLog.Instance.StartLog(ex);
-            }
+            Log.Error(e,"");
         }
+    }
 
-        public async Task CalculateAsync(CancellationToken token = default, string tranName = "")
+    private void DetectBank()
+    {
+        try
         {
-            try
+            if(string.IsNullOrEmpty(OriginalQr))
+                return;
+            
+            List<string> orginalQrList = Text.SplitString(OriginalQr, "\r\n")?.Where(q=>!string.IsNullOrEmpty(q)).ToList();
+            if (orginalQrList == null || !orginalQrList.Any())
+                return;
+
+            // The bank comes from the one line that starts with "ir" in any case. No such line
+            // leaves BankType Undefined. More than one makes SingleOrDefault throw; the catch logs
+            // it and BankType also stays Undefined.
+            string shaba = orginalQrList.SingleOrDefault(q => q.ToLower().StartsWith("ir"));
+            if(string.IsNullOrEmpty(shaba))
+                return;
+            
+            BankType = BankBusiness.DetecetBankByShabaNumber(shaba);
+        }
+        catch (Exception e)
+        {
+            Log.Error(e, "");
+        }
+    }
+
+    /// <summary>
+    /// Model stays null when the bank is unknown or when neither a pattern nor the fallback
+    /// produces one.
+    /// </summary>
+    public async Task CalculateAsync(CancellationToken token = default, string tranName = "")
+    {
+        try
+        {
+            if (BankType == EnBank.Undefined)
             {
-                // Zero means DetectBank found no bank, so there is no template to choose and Model
-                // stays null.
-                if (BankType == 0)
+                Log.Error($"Bank was Not Detected \r\n Qr is: \r\n {OriginalQr}");
+                return;
+            }
+
+            var localSetting = await LocalSettingBusiness.GetChequeQrListAsync(ContextGuid, true, token, tranName);
+            if (localSetting != null && localSetting.Templates != null && localSetting.Templates.Any())
+            {
+                // Each bank may have at most one template. Duplicates make SingleOrDefault throw,
+                // and the exception ends in the catch.
+                WebChequeQrParserTemplate wt = localSetting.Templates.SingleOrDefault(q => q.BankType == BankType);
+                if (wt != null && wt.RegexList != null && wt.RegexList.Any())
                 {
-                    WebErrorLog.Instance.StartLog("Bank was Not Detected " + "\r\n" + " Qr is: " + "\r\n " + OriginalQr);
-                    return;
-                }
-
-                var qrSettings = await LocalSettingBusiness.GetChequeQrListAsync(ContextGuid, true, token, tranName).ConfigureAwait(false);
-
-                if (qrSettings != null && qrSettings.Templates != null && qrSettings.Templates.Any())
-                {
-                    // SingleOrDefault throws if two templates share a bank type; that lands in the
-                    // catch and Model stays null.
-                    var bankTemplate = qrSettings.Templates.SingleOrDefault(q => q.BankType == BankType);
-
-                    if (bankTemplate != null && bankTemplate.RegexList != null && bankTemplate.RegexList.Any())
+                    // The first matching pattern wins. The named groups NationalCode, ShabaNumber,
+                    // BranchCode, Serial and SayadiIdentity fill the model; a group the pattern
+                    // lacks gives an empty string.
+                    foreach (string regex in wt.RegexList)
                     {
-                        foreach (var regexPattern in bankTemplate.RegexList)
+                        var match = System.Text.RegularExpressions.Regex.Match(OriginalQr, regex,
+                            System.Text.RegularExpressions.RegexOptions.Multiline);
+                        if (match.Success)
                         {
-                            // The first pattern that matches wins, so the order in RegexList is
-                            // the order of priority. Named groups that are missing give empty
-                            // strings, not errors.
-                            var m = Regex.Match(OriginalQr, regexPattern, RegexOptions.Multiline);
-
-                            if (m.Success)
+                            Model = new ChequeQrDetect()
                             {
-                                Model = new ChequeQrDetect()
-                                {
-                                    BranchCode = m.Groups[_branchCode].Value,
-                                    ChequeNumber = Text.WordPressFixName(m.Groups[_serial].Value).TrimEnd(),
-                                    NationalCode = Text.WordPressFixName(m.Groups[_nationalCode].Value).TrimEnd(),
-                                    SayadiNumber = Text.WordPressFixName(m.Groups[_sayadiIdentity].Value).TrimEnd(),
-                                    ShabaCode = m.Groups[_shabaNumber].Value,
-                                    BankType = BankType
-                                };
-                                return;
-                            }
+                                BranchCode = match.Groups[_branchCode].Value,
+                                ChequeNumber = Text
+                                    .WordPressFixName(match.Groups[_serial].Value)
+                                    .TrimEnd(),
+                                NationalCode = Text
+                                    .WordPressFixName(match.Groups[_nationalCode].Value)
+                                    .TrimEnd(),
+                                SayadiNumber = Text
+                                    .WordPressFixName(match.Groups[_sayadiIdentity].Value)
+                                    .TrimEnd(),
+                                ShabaCode = match.Groups[_shabaNumber].Value,
+                                BankType = BankType
+                            };
+                            return;
                         }
                     }
                 }
-
-                // Fallback when no template matched: fields are taken by line position, third line
-                // onward.
-                WebErrorLog.Instance.StartLog("Regex was Not Detected " + "\r\n" + " Qr is: " + "\r\n " + OriginalQr);
-
-                var split = Text.SplitString(OriginalQr, "\r\n")?.Where(q => !string.IsNullOrEmpty(q))?.ToList();
-
-                if (split != null && split.Any())
-                {
-                    // This needs at least seven non-empty lines; fewer throws an index error,
-                    // which is logged, and Model stays null.
-                    Model = new ChequeQrDetect()
-                    {
-                        NationalCode = split[2],
-                        ShabaCode = split[3],
-                        BranchCode = split[4],
-                        ChequeNumber = split[5],
-                        SayadiNumber = split[6],
-                        BankType = BankType
-                    };
-                }
             }
-            catch (Exception ex)
+            
+            Log.Error($"Regex was Not Detected \r\n Qr is: \r\n {OriginalQr}");
+            // The fallback reads fields by position among non-empty lines: 3rd national code, 4th
+            // shaba, 5th branch, 6th cheque number, 7th sayadi number. With fewer than seven lines
+            // the indexing throws and Model stays unset.
+            var lst = Text.SplitString(OriginalQr, "\r\n")?.Where(q=>!string.IsNullOrEmpty(q)).ToList();
+            if (lst != null && lst.Any())
             {
-                WebErrorLog.Instance.StartLog(ex);
+                Model = new ChequeQrDetect()
+                {
+                    NationalCode = lst[2],
+                    ShabaCode = lst[3],
+                    BranchCode = lst[4],
+                    ChequeNumber = lst[5],
+                    SayadiNumber = lst[6],
+                    BankType = BankType
+                };
             }
+        }
+        catch (Exception e)
+        {
+            Log.Error(e, "");
         }
     }
 }

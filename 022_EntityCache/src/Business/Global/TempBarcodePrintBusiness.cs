@@ -1,109 +1,113 @@
+using PacketParser;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces.Global;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser;
-using PacketParser.BusinessLayer;
-using PacketParser.Entities;
-using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Global;
-using PacketParser.Enums;
-using Serilog;
 
-namespace EntityCache.Business.Global;
-
-public class TempBarcodePrintBusiness : ITempBarcodePrint
+namespace EntityCache.Business.Global
 {
     /// <summary>
-    /// The semaphore is static, so saves from every instance and context run one at a time.
+    /// Temporary barcode print rows, saved as one set per master.
     /// </summary>
-    private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
-
-    public Guid Guid { get; set; }
-    public bool Status { get; set; }
-    public DateTime Modified { get; set; }
-    public Guid ProductGuid { get; set; }
-    public Guid TafsilGuid { get; set; }
-    public Guid MasterGuid { get; set; }
-    public Guid DetailGuid { get; set; }
-    public string Barcode { get; set; }
-    public string GuarantyCode { get; set; }
-    public Document AsType { get; set; }
-    public string MasterDescription { get; set; }
-    public string DetailDescription { get; set; }
-    public string TempDescription { get; set; }
-    public DateTime MasterDate { get; set; }
-    public DateTime? GuarantyStartDate { get; set; }
-    public DateTime? GuarantyEndDate { get; set; }
-    public string ContextGuid { get; set; }
-
-    public TempBarcodePrintBusiness(string contextGuid)
+    public class TempBarcodePrintBusiness : ITempBarcodePrint, PacketParser.Entities.Interfaces.IHasContext
     {
-        ContextGuid = contextGuid;
-    }
+        public Guid Guid { get; set; }
+        public bool Status { get; set; }
+        public DateTime Modified { get; set; }
+        public Guid ProductGuid { get; set; }
+        public Guid? TafsilGuid { get; set; }
+        public Guid MasterGuid { get; set; }
+        public Guid DetailGuid { get; set; }
+        public string Barcode { get; set; }
+        public string GuarantyCode { get; set; }
+        public Document AsType { get; set; }
+        public string MasterDescription { get; set; }
+        public string DetailDescription { get; set; }
+        public string TempDescription { get; set; }
+        public DateTime MasterDate { get; set; }
+        public DateTime? GuarantyStartDate { get; set; }
+        public DateTime? GuarantyEndDate { get; set; }
+        public string ContextGuid { get; set; }
 
-    /// <summary>
-    /// Deletes the temporary rows of the first item's MasterGuid, then saves the whole list. Old
-    /// rows of any other MasterGuid in the list are not removed. A null or empty list returns
-    /// success without locking.
-    /// </summary>
-    public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(string contextGuid,
-        IEnumerable<TempBarcodePrintBusiness> lst, CancellationToken token = default, string tranName = "")
-    {
-        using var monitor = new JaegerMonitor();
-        ReturnedSaveFuncInfoWithValue<int> res = new ReturnedSaveFuncInfoWithValue<int>();
-
-        if (lst?.Any() != true)
-            return res;
-
-        // A transaction is opened and closed here only when the caller passes no tranName.
-        // Otherwise the caller's transaction is used and the caller ends it.
-        bool autoTran = string.IsNullOrEmpty(tranName);
-        if (autoTran)
-            tranName = Guid.NewGuid().ToString();
-        bool transactionHasBeenCreated = false;
-        // Waits up to 60000 ms for the lock and holds it until the method returns.
-        using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true,
-            "TempBarcodePrintBusiness/SaveRangeAsync", 60000, token);
-        try
+        #region Constructor
+        public TempBarcodePrintBusiness(string contextGuid)
         {
-            if (autoTran)
+            ContextGuid = contextGuid;
+        }
+        #endregion
+
+        #region Save
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(string contextGuid, IEnumerable<TempBarcodePrintBusiness> lst, CancellationToken token = default, string tranName = "")
+        {
+            using (new JaegerMonitor())
             {
-                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager
-                    .BeginTransactionAsync(tranName, 60000));
+                ReturnedSaveFuncInfoWithValue<int> res = new ReturnedSaveFuncInfoWithValue<int>();
 
+                // Null or empty input returns success without touching the database.
+                if (lst?.Any() != true)
+                    return res;
+
+                bool autoTran = string.IsNullOrEmpty(tranName);
+
+                if (autoTran)
+                    tranName = Guid.NewGuid().ToString();
+
+                bool transactionHasBeenCreated = false;
+
+                // The semaphore is always awaited here, with no option to skip it, and it is held
+                // across the whole transaction.
+                using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, $"{nameof(TempBarcodePrintBusiness)}/{nameof(SaveRangeAsync)}", 60000, token).ConfigureAwait(false))
+                {
+                    try
+                    {
+                        if (autoTran)
+                            res.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName).ConfigureAwait(false), ReturnedState.Successfull);
+
+                        if (res.HasError)
+                            return res;
+
+                        // Set only after a successful begin, so a begin that fails is never
+                        // committed or rolled back here.
+                        transactionHasBeenCreated = true;
+
+                        // Replaces the set: every existing row for the first item's MasterGuid is
+                        // deleted before the insert. The list is therefore expected to share one
+                        // MasterGuid; rows of other masters are added without being cleared.
+                        res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.TempBarcode.RemoveRangeAsync(lst.First().MasterGuid, token, tranName).ConfigureAwait(false), ReturnedState.Successfull);
+                        if (res.HasError)
+                            return res;
+
+                        // Runs in the same transaction as the delete, so a failure rolls back the
+                        // delete as well.
+                        res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.TempBarcode.SaveRangeAsync(lst, token, tranName).ConfigureAwait(false), ReturnedState.Successfull);
+                    }
+                    catch (Exception ex)
+                    {
+                        WebErrorLog.Instance.StartLog(ex);
+                        res.AddReturnedValue(ex);
+                    }
+                    finally
+                    {
+                        if (autoTran && transactionHasBeenCreated)
+                            res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError).ConfigureAwait(false), ReturnedState.Successfull);
+                    }
+
+                    return res;
+                }
             }
-            if (res.HasError)
-                return res;
-            // This is set only after a successful begin, so a failed begin never reaches
-            // TransactionDestiny.
-            transactionHasBeenCreated = true;
-            res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.TempBarcode
-                .RemoveRangeAsync(lst.First().MasterGuid, token, tranName));
-
-            if (res.HasError)
-                return res;
-            res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.TempBarcode
-                .SaveRangeAsync(lst, 1, token, tranName));
         }
-        catch (Exception e)
-        {
-            Log.Error(e, "");
-            res.AddReturnedValue(e, "");
-        }
-        finally
-        {
-            if (autoTran && transactionHasBeenCreated)
-            {
-                // Closes this method's own transaction, passing the error state gathered from the
-                // removal and the save.
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName,
-                    res.HasError));
+        #endregion
 
-            }
-        }
-
-        return res;
+        #region Singletone DataBase Semaphore
+        /// <summary>
+        /// Static and shared across contexts, so saves of print lists run one at a time
+        /// process-wide.
+        /// </summary>
+        private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
+        #endregion
     }
 }

@@ -1,171 +1,167 @@
-using EntityCache.Utilities;
-using Newtonsoft.Json;
-using PacketParser;
-using PacketParser.BusinessLayer;
-using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Global;
-using PacketParser.EventArgs;
-using PacketParser.Filters.Khazane;
-using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Xml.Serialization;
+using Newtonsoft.Json;
+using PacketParser;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Global;
+using PacketParser.EventArgs;
+using PacketParser.Filters.Khazane;
+using Serilog;
 
 namespace EntityCache.Business.Global
 {
-    public class WageBusiness : IWage, PacketParser.Entities.Interfaces.IHasContext
+    /// <summary>
+    /// Fee rule for one kind of transfer. SaveAsync rejects it when its Min/Max transaction range
+    /// clashes with another rule of the same MasterType, Type and CalculationMethod.
+    /// </summary>
+    public class WageBusiness : IWage
     {
+        /// <summary>
+        /// Static, so it is shared by every instance and every context. With a count of 1, only one
+        /// SaveAsync at a time runs past the guard in the whole process.
+        /// </summary>
+        private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
         public Guid Guid { get; set; }
         public string Name { get; set; }
         public EnWageType Type { get; set; }
-        public string TypeForDispaly { get => Type.GetDisplay(); }
-        /// <summary>
-        /// Only Type is checked for None before saving; CalculationMethod decides how
-        /// PriceOrPercent is read, as a fixed amount or as a percent.
-        /// </summary>
+
+        public string TypeForDispaly => Type.GetDisplay<EnWageType>();
         public EnWageCalculationMethod CalculationMethod { get; set; }
-        public string CalcutationMethodForDisplay { get => CalculationMethod.GetDisplay(); }
+        public string CalcutationMethodForDisplay => CalculationMethod.GetDisplay<EnWageCalculationMethod>();
         public decimal PriceOrPercent { get; set; }
         public string PriceOrPercentForDisplay
         {
             get
             {
-                // A fixed amount is grouped with thousands separators and no decimals, so 12500
-                // shows as "12,500". Any other method keeps the decimal part and swaps the dot for
-                // a slash, so 2.5 shows as "2/5".
-                if (CalculationMethod == EnWageCalculationMethod.Price)
-                    return PriceOrPercent.ToString("N0");
-                return PriceOrPercent.ToString().Replace(".", "/");
+                // Percent values use the current culture's text, and any "." becomes "/". For
+                // example, 2.5 shows as "2/5" when the culture's separator is ".". Amounts use N0
+                // instead, which rounds away fractions (15000.4 gives "15,000" in an English
+                // culture).
+                if (this.CalculationMethod == EnWageCalculationMethod.percent) return ((double)this.PriceOrPercent).ToString().Replace(".", "/");
+                else return this.PriceOrPercent.ToString("N0");
             }
         }
         public decimal MinTransaction { get; set; }
         public decimal MaxTransaction { get; set; }
+
         /// <summary>
-        /// Set only by the constructor; every cache, repository and transaction lookup in this
-        /// class resolves through it.
+        /// Set to local time when the object is built, not when it is saved.
         /// </summary>
-        public string ContextGuid { get; private set; }
         public DateTime Modified { get; set; } = DateTime.Now;
+
+        public string ContextGuid { get; private set; }
         public bool Status { get; set; } = true;
         public EnKhazaneMaster MasterType { get; set; }
         [JsonIgnore]
-        [XmlIgnore]
+        [System.Xml.Serialization.XmlIgnore]
         public bool IsChecked { get; set; }
         public Guid? ServerGuid { get; set; }
-
+        #region --Constructor
         public WageBusiness(string contextGuid)
         {
-            ContextGuid = contextGuid;
+            this.ContextGuid = contextGuid;
         }
+        #endregion
 
-        public static Task<IEnumerable<WageBusiness>> GetAllAsync(string contextGuid, WageFilter filter, CancellationToken token = default, string tranName = "")
+        #region Method: GetAllAsync
+        public static Task<IEnumerable<WageBusiness>> GetAllAsync(string contextGuid, WageFilter filter, CancellationToken token = default(CancellationToken),
+            string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.Wage.GetAllAsync(filter, token, tranName);
+            return ClsCache.GetCache(contextGuid).CacheRepository.Wage.GetAllAsync(filter: filter, token: token, tranName: tranName);
         }
-
-        /// <summary>
-        /// Static, so one gate is shared by all instances and contexts: saves of any wage run one
-        /// at a time.
-        /// </summary>
-        private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system = EnSystem.Accounting, CancellationToken token = default, bool send2Server = false, Priority priority = Priority.Normal, bool awaitOnSemaphore = true, string tranName = "", bool awaitOnSend = false)
+        #endregion
+        #region --Method: 
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token, bool send2Server, Priority priority = Priority.Normal, bool awaitOnSemaphore = true, string tranName = "", bool awaitOnSend = false)
         {
-            // With no transaction name given, this call owns a fresh transaction and must finish
-            // it itself. A caller passing a name keeps ownership and decides its outcome.
-            var autoTran = string.IsNullOrEmpty(tranName);
+            // With no tranName, this method opens, owns and finishes its own transaction. With a
+            // tranName, the caller owns commit or rollback.
+            bool autoTran = string.IsNullOrEmpty(tranName);
             if (autoTran)
                 tranName = Guid.NewGuid().ToString();
+
             var ret = new ReturnedSaveFuncInfo();
             var transactionHasBeenCreated = false;
             try
             {
-                // Sending is forced off when the context's buffer is disabled, whatever the caller
-                // asked for.
                 send2Server = send2Server && ClsCache.GetCache(this.ContextGuid).BufferEnable;
-                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "WageBusiness/SaveAsync", 60000, token))
+                using (var dis = await _databaseSemaphore.GaurdAsync(awaitOnSemaphore, "WageBusiness/SaveAsync", 60000, new[] { token }))
                 {
+                    // Checked before any transaction is opened, so a cancelled wait leaves nothing
+                    // to finish.
                     if (dis.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
                     if (autoTran)
                         ret.AddReturnedValue(await ClsCache.GetCache(this.ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
-                    // Set even when the caller owns the transaction. The finally block also checks
-                    // autoTran, so only an owned transaction is committed or rolled back there.
+                    // Set only after BeginTransactionAsync returns. If opening the transaction
+                    // throws, the finally block skips TransactionDestiny.
                     transactionHasBeenCreated = true;
+                    // Validation runs under the same tranName, so the overlap query sees this
+                    // transaction's state.
                     ret.AddReturnedValue(await this.CheckValidationAsync(system, token, tranName));
-                    // A validation error returns before the repository save, and the finally block
-                    // then ends the owned transaction with the error flag set.
+                    // Returning here still runs the finally block, which passes HasError = true to
+                    // TransactionDestiny.
                     if (ret.HasError)
                         return ret;
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.Wage.SaveAsync(this, 1, token, tranName));
+                    ret.AddReturnedValue(await ClsCache.GetCache(this.ContextGuid).CacheRepository.Wage.SaveAsync(this, 1, token, tranName));
                 }
             }
-            catch (Exception exc)
+            catch (Exception ext)
             {
-                Log.Error(exc, "");
-                ret.AddReturnedValue(exc);
+                Log.Error(ext, "");
+                ret.AddReturnedValue(ext);
             }
             finally
             {
-                // Runs after the semaphore is released. The transaction is finished with
-                // ret.HasError, so any error gathered above, including a caught exception, decides
-                // its outcome.
-                if (autoTran & transactionHasBeenCreated)
-                {
+                // Only a transaction opened by this call is finished here. The outcome follows
+                // ret.HasError.
+                if (autoTran && transactionHasBeenCreated)
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny(this.ContextGuid, tranName, ret.HasError));
-                }
             }
             return ret;
         }
-
         /// <summary>
-        /// Collects errors instead of throwing, and an exception is also added to the result, so
-        /// callers only need to check HasError.
+        /// Tablet skips every check. An undefined Type adds an error but the overlap check still
+        /// runs, so both messages can be reported together.
         /// </summary>
         private async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, CancellationToken token, string tranName)
         {
-            ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
+            var res = new ReturnedSaveFuncInfo();
             try
             {
-                // Admin saves skip every check, including the missing-type and overlap rules.
-                if (system == EnSystem.Admin)
-                    return res;
-                if (this.Type == EnWageType.None)
-                    res.AddError("نوع عملیات مشخص نشده است");
-
-                var anyWageIsDup = await IsDuplicateCodeAsync(ContextGuid, MasterType, Type, MinTransaction, MaxTransaction, Guid, CalculationMethod, token, tranName);
-                res.AddReturnedValue(anyWageIsDup);
-                // The repository is given this Guid, but the filter here still drops this rule
-                // from its own matches, so editing a rule never clashes with itself. A null list
-                // counts as no overlap.
-                if (anyWageIsDup.value?.Any(p => p.Guid != Guid) == true)
+                if (system == EnSystem.Tablet) return res;
+                if (this.Type == EnWageType.undefined) res.AddError("نوع عملیات مشخص نشده است");
+                var checkRes = await IsDuplicateCodeAsync(this.ContextGuid, this.MasterType, this.Type, this.MinTransaction,
+                    this.MaxTransaction, Guid, CalculationMethod, token, tranName);
+                res.AddReturnedValue(checkRes);
+                // A match with this rule's own Guid is not a clash, so re-saving an existing rule
+                // passes. A null result adds no error.
+                if (checkRes.value?.Any(p => p.Guid != this.Guid) == true)
                 {
-                    res.AddError(system, $"مبلغ حداقل یا حداکثر تراکنش {Name} با کارمزد دیگری همپوشانی دارد \r\n" +
-                        $"حداقل تراکنش:{MinTransaction}\r\n" +
-                        $"حداکثر تراکنش:{MaxTransaction}");
-                    // One extra error line per clashing rule shows its Guid, name and range, for
-                    // example "(…)-(A)-(1,000=>50,000)".
-                    foreach (var item in anyWageIsDup.value)
+                    res.AddError(system, $"مبلغ حداقل یا حداکثر تراکنش {this.Name} با کارمزد دیگری همپوشانی دارد \r\nحداقل تراکنش:{this.MinTransaction}\r\nحداکثر تراکنش:{this.MaxTransaction}");
+                    foreach (var selCF in checkRes.value)
                     {
-                        if (item != null)
-                            res.AddError($"تداخل با کارمزد ({item.Guid})-({item.Name})-({item.MinTransaction.ToString("N0")}=>{item.MaxTransaction.ToString("N0")})");
+                        if (selCF != null)
+                            res.AddError($"تداخل با کارمزد ({selCF.Guid})-({selCF.Name})-({selCF.MinTransaction.ToString("N0")}=>{selCF.MaxTransaction.ToString("N0")})");
                     }
                 }
             }
-            catch (Exception exc)
+            catch (Exception ext)
             {
-                Log.Error(exc, "");
-                res.AddReturnedValue(exc);
+                Log.Error(ext, "");
+                res.AddReturnedValue(ext);
             }
+
             return res;
         }
-
-
         /// <summary>
-        /// Items are saved one by one, each in its own transaction. A failing item does not stop
-        /// the rest: errors pile up in ret and the loop goes on.
+        /// Each item is saved in its own transaction, so earlier items stay saved when a later one
+        /// fails or the token is cancelled. Errors are collected and the loop goes on. lst is
+        /// enumerated again by Count() on every report, so pass a materialized collection.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, CancellationToken token, IEnumerable<WageBusiness> lst, bool send2Server, Action<PercenteCompletedEventArgs> percentCompleted = null)
         {
@@ -173,8 +169,9 @@ namespace EntityCache.Business.Global
             var invokeToken = new CancellationTokenSource();
             try
             {
-                if (lst?.Any() != true)
-                    return ret;
+                // Null or empty input returns an empty result. The finally block still reports 0
+                // of 0 when a callback is given.
+                if (lst?.Any() != true) return ret;
                 var current = 0;
                 foreach (var item in lst)
                 {
@@ -184,54 +181,56 @@ namespace EntityCache.Business.Global
                     ret.AddReturnedValue(await item.SaveAsync(system, token, send2Server));
                     if (percentCompleted != null)
                     {
-                        // Each progress report gets a new token that ends after one minute, and
-                        // the previous token is cancelled first. Only the latest report stays
-                        // live.
+                        // Each report gets a fresh token with a 60 s limit, and the previous
+                        // report's token is cancelled.
                         invokeToken?.Cancel();
-                        invokeToken = new CancellationTokenSource(TimeSpan.FromMinutes(1));
+                        invokeToken = new CancellationTokenSource(60 * 1000);
                         var invokeTkn = invokeToken.Token;
-                        // lst is counted again on every report, so a lazy sequence is walked once
-                        // per item.
-                        percentCompleted.Invoke(new PercenteCompletedEventArgs(lst.Count(), current, item.Name, invokeTkn));
+                        percentCompleted(new PercenteCompletedEventArgs(lst.Count(), current, item.Name, invokeTkn));
                     }
                 }
             }
-            catch (Exception exc)
+            catch (Exception ext)
             {
-                Log.Error(exc, "");
-                ret.AddReturnedValue(exc);
+                Log.Error(ext, "");
+                ret.AddReturnedValue(ext);
             }
             finally
             {
                 if (percentCompleted != null)
                 {
                     invokeToken?.Cancel();
-                    invokeToken = new CancellationTokenSource(TimeSpan.FromMinutes(1));
+                    invokeToken = new CancellationTokenSource(60 * 1000);
                     var invokeTkn = invokeToken.Token;
-                    // The final 100% report is queued on the thread pool and is not awaited, so it
-                    // may arrive after this method has returned.
-                    Task.Run(() =>
-                    {
-                        percentCompleted.Invoke(new PercenteCompletedEventArgs(lst?.Count() ?? 0, lst?.Count() ?? 0, "", invokeTkn));
-                    });
+                    // The final report always fires, even after an error or cancellation. It runs
+                    // on a task that is not awaited, so it may arrive after this method returns.
+                    System.Threading.Tasks.Task.Run(() =>
+                        percentCompleted(new
+                            PercenteCompletedEventArgs(lst?.Count() ?? 0, lst?.Count() ?? 0, "", invokeTkn)));
                 }
             }
             return ret;
         }
 
-        public static Task<WageBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+        /// <summary>
+        /// CheckValidationAsync treats any returned rule with a different Guid as an overlapping
+        /// range.
+        /// </summary>
+        public static Task<ReturnedSaveFuncInfoWithValue<List<WageBusiness>>> IsDuplicateCodeAsync(string contextGuid, EnKhazaneMaster master, EnWageType typeEnteghal, decimal minPrice, decimal maxPrice
+            , Guid guid, EnWageCalculationMethod calcMethod, CancellationToken token = default(CancellationToken), string tranName = "")
+        {
+            return ClsCache.GetCache(contextGuid).CacheRepository.Wage.IsDuplicateCodeAsync(master, typeEnteghal, minPrice, maxPrice
+            , guid, calcMethod, token, tranName);
+        }
+
+        public static Task<WageBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = new CancellationToken(), string tranName = "")
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.Wage.GetAsync(guid, token, tranName);
         }
-
-        public static Task<WageBusiness> GetByServerGuidAsync(string contextGuid, Guid serverGuid, CancellationToken token = default, string tranName = "")
+        public static Task<WageBusiness> GetByServerGuidAsync(string contextGuid, Guid serverGuid, CancellationToken token = new CancellationToken(), string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.Wage.GetByServerGuidAsync(serverGuid, token, tranName);
+            return EntityCache.ClsCache.GetCache(contextGuid).CacheRepository.Wage.GetByServerGuidAsync(serverGuid, token, tranName);
         }
-
-        public static Task<ReturnedSaveFuncInfoWithValue<List<WageBusiness>>> IsDuplicateCodeAsync(string contextGuid, EnKhazaneMaster master, EnWageType typeEnteghal, decimal minPrice, decimal maxPrice, Guid guid, EnWageCalculationMethod calcMethod, CancellationToken token = default, string tranName = "")
-        {
-            return ClsCache.GetCache(contextGuid).CacheRepository.Wage.IsDuplicateCodeAsync(master, typeEnteghal, minPrice, maxPrice, guid, calcMethod, token, tranName);
-        }
+        #endregion
     }
 }

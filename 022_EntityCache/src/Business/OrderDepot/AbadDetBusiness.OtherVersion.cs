@@ -1,190 +1,184 @@
-using EntityCache.Cache;
-using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces;
 using Serilog;
 using System;
 
 namespace EntityCache.Business.OrderDepot
 {
-    /// <summary>
-    /// One dimension row of an order line; X, Y, Z and Count are raw inputs, and the perimeter and
-    /// area are derived per ShapeType.
-    /// </summary>
-    public class AbadDetBusiness : IAbadDet, IHasContext
+    public class AbadDetBusiness : PacketParser.Entities.Interfaces.IAbadDet
     {
         public Guid Guid { get; set; } = Guid.NewGuid();
         public Guid MasterGuid { get; set; }
         public DateTime Modified { get; set; } = DateTime.Now;
         public bool Status { get; set; } = true;
         public decimal X { get; set; }
-
         /// <summary>
-        /// The double round trip trims trailing zeros left by decimal rounding, e.g. 2.500 shows as
-        /// "2/5"; the decimal point is shown as a slash.
+        /// Rounds to 3 decimals, then goes through double, which drops trailing zeros. For example,
+        /// 2.50000 shows as "2/5" and 1.23456 as "1/235". The "/" swap assumes the current culture
+        /// writes "." as the decimal separator.
         /// </summary>
-        public string XForDisplay { get { return ((decimal)(double)Math.Round(X, 3)).ToString().Replace(".", "/"); } }
+        public string XForDisplay => ((decimal)(double)Math.Round(X, 3)).ToString().Replace(".", "/");
         public decimal Y { get; set; }
-
-        public string YForDisplay { get { return ((decimal)(double)Math.Round(Y, 3)).ToString().Replace(".", "/"); } }
+        public string YForDisplay => ((decimal)(double)Math.Round(Y, 3)).ToString().Replace(".", "/");
         public decimal Z { get; set; }
-
-        public string ZForDisplay { get { return ((decimal)(double)Math.Round(Z, 3)).ToString().Replace(".", "/"); } }
+        public string ZForDisplay => ((decimal)(double)Math.Round(Z, 3)).ToString().Replace(".", "/");
         public decimal Count { get; set; }
-
-        public string CountForDisplay { get { return ((decimal)(double)Math.Round(Count, 3)).ToString().Replace(".", "/"); } }
+        public string CountForDisplay => ((decimal)(double)Math.Round(Count, 3)).ToString().Replace(".", "/");
         public Shape ShapeType { get; set; }
         public ShapeInfo ShapeInformation { get; set; }
-
         [Obsolete]
         public int DetailID { get; set; }
 
         public string ContextGuid { get; set; }
-
-        #region instanse
-
-        /// <summary>
-        /// Triangle uses (X+Y)*2, so X=3, Y=4 gives 14; a circle treats X as the radius, so X=1
-        /// gives about 6.283. The solid branch returns the surface area, so 2,3,4 gives 52.
-        /// </summary>
         public decimal Mohit
         {
             get
             {
-                using (var j = new PacketParser.Entities.JaegerMonitor(methodName: nameof(Mohit)))
+                using (new JaegerMonitor())
                 {
                     try
                     {
+                        // A ShapeType not listed here yields 0.
                         switch (ShapeType)
                         {
-                            case Shape.Triangle:
-                                return (X + Y) * 2;
                             case Shape.Circle:
-                                return 2 * (3.14159265358979m * X);
-                            case Shape.RectangularSolid:
-                                return (X * Y * 2) + (X * Z * 2) + ((Y * Z * 2));
+                                // Circle uses X and Y, e.g. X=2, Y=3 gives 2*(2+3)=10.
+                                return 2 * (X + Y);
+                            case Shape.Triangle:
+                                // Triangle reads only X, and Y and Z are ignored.
+                                return 2 * ((decimal)Math.PI * X);
+                            case Shape.Cube:
+                                // Cube sums the three face pairs, e.g. 1×2×3 gives 2*(2+3+6)=22.
+                                return X * Y * 2 + X * Z * 2 + Y * Z * 2;
                         }
+
+                        return 0;
                     }
-                    catch (Exception ex)
+                    catch (Exception e)
                     {
-                        Log.Error(ex, "");
+                        Log.Error(e, "");
                         throw;
                     }
                 }
-                // Reached for any shape not listed, so unsupported shapes measure 0 instead of
-                // throwing.
-                return 0;
             }
         }
-
-        /// <summary>
-        /// Triangle returns X*Y, so 3 and 4 give 12; the solid returns the volume X*Y*Z, e.g. 24
-        /// for 2,3,4.
-        /// </summary>
         public decimal Masahat
         {
             get
             {
-
-                using (var j = new PacketParser.Entities.JaegerMonitor(methodName: nameof(Masahat)))
+                using (new JaegerMonitor())
                 {
                     try
                     {
                         switch (ShapeType)
                         {
-                            case Shape.Triangle:
-                                return (X * Y);
                             case Shape.Circle:
-                                return (3.14159265358979m * X * X);
-                            case Shape.RectangularSolid:
+                                return X * Y;
+                            case Shape.Triangle:
+                                // Triangle reads only X, e.g. X=1 gives about 3.1416.
+                                return (decimal)Math.PI * X * X;
+                            case Shape.Cube:
                                 return (X * Y * Z);
                         }
+
+                        return 0;
                     }
-                    catch (Exception ex)
+                    catch (Exception e)
                     {
-                        Log.Error(ex, "");
+                        Log.Error(e, "");
                         throw;
                     }
                 }
-                return 0;
             }
         }
 
-        /// <summary>
-        /// Both totals scale by Count, so a Count of 0 zeroes them.
-        /// </summary>
-        public decimal TotalMasahat { get { return Masahat * Count; } }
-        public decimal TotalMohit { get { return Mohit * Count; } }
-        #endregion
 
+
+        /// <summary>
+        /// Both totals scale by Count, so Count 0 gives 0.
+        /// </summary>
+        public decimal TotalMasahat => Masahat * Count;
+        public decimal TotalMohit => Mohit * Count;
+
+
+        /// <summary>
+        /// Guid, Modified and Status get defaults from the initializers, so only the context is
+        /// required here.
+        /// </summary>
         public AbadDetBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
+
         }
 
-        #region methods
-
+        /// <summary>
+        /// Parts are joined with " - ", and the count is always appended last. Dimensions are
+        /// written in reverse order (Z×Y×X for Cube). A ShapeInformation value other than the three
+        /// checked adds no measure part.
+        /// </summary>
         public string GetDescription()
         {
-            using (var j = new PacketParser.Entities.JaegerMonitor(methodName: nameof(GetDescription)))
+            using (new JaegerMonitor())
+            {
                 try
                 {
-                    string ret = "";
-
-                    switch (this.ShapeType)
+                    var sh = "";
+                    switch (ShapeType)
                     {
-                        case Shape.Triangle:
-                            // Dimensions are listed in reverse order, Y then X, joined by "×".
-                            ret = "ابعاد : " + Y.ToString().Replace(".", "/") + "×" + X.ToString().Replace(".", "/");
-                            break;
                         case Shape.Circle:
-                            ret = "شعاع : " + X.ToString().Replace(".", "/");
+                            sh = $@"ابعاد : {Y.ToString().Replace(".", "/")}×{X.ToString().Replace(".", "/")}";
                             break;
-                        case Shape.RectangularSolid:
-                            ret = "ابعاد : " + Z.ToString().Replace(".", "/") + "×" + Y.ToString().Replace(".", "/") + "×" + X.ToString().Replace(".", "/");
+                        case Shape.Triangle:
+
+                            sh = $@"شعاع : {X.ToString().Replace(".", "/")}";
+                            break;
+                        case Shape.Cube:
+                            sh = $@"ابعاد : {Z.ToString().Replace(".", "/")}×{Y.ToString().Replace(".", "/")}×{X.ToString().Replace(".", "/")}";
                             break;
                     }
 
-                    // Rounded to 3 places like the display properties; the solid's extra entry
-                    // below is not rounded.
-                    if (ShapeInformation == ShapeInfo.Mohit)
+                    if (ShapeInformation == ShapeInfo.OnOnlyMohit)
                     {
-                        ret += (ret.Trim() != "" ? " - " : "").ToString() + "محیط " + ((decimal)(double)Math.Round(Mohit, 3)).ToString().Replace(".", "/").Trim();
+                        // The separator is added only when earlier text exists, so an unknown
+                        // ShapeType starts directly with the measure.
+                        sh += $@"{((sh.Trim() != "") ? " - " : "")}" + $@"محیط {((decimal)(double)Math.Round(Mohit, 3)).ToString().Replace(".", "/").Trim()}";
                     }
-                    else if (ShapeInformation == ShapeInfo.Area)
+                    else if (ShapeInformation == ShapeInfo.OnOnlyMasale)
                     {
-                        ret += (ret.Trim() != "" ? " - " : "").ToString() + "مساحت " + ((decimal)(double)Math.Round(Masahat, 3)).ToString().Replace(".", "/").Trim();
+                        sh += $@"{((sh.Trim() != "") ? " - " : "")}" + $@"مساحت {((decimal)(double)Math.Round(Masahat, 3)).ToString().Replace(".", "/").Trim()}";
                     }
-                    else if (ShapeInformation == ShapeInfo.MohitAndArea)
+                    else if (ShapeInformation == ShapeInfo.All)
                     {
-                        ret += (ret.Trim() != "" ? " - " : "").ToString() + "محیط " + ((decimal)(double)Math.Round(Mohit, 3)).ToString().Replace(".", "/").Trim() + " مساحت " + ((decimal)(double)Math.Round(Masahat, 3)).ToString().Replace(".", "/").Trim();
-                    }
-
-                    // For a solid, MohitAndArea always takes the first branch, so the second
-                    // branch runs only for Area.
-                    if (this.ShapeType == Shape.RectangularSolid)
-                    {
-                        if (ShapeInformation == ShapeInfo.Mohit || ShapeInformation == ShapeInfo.MohitAndArea)
-                        {
-                            ret += (ret.Trim() != "" ? " - " : "").ToString() + "سطح " + Masahat.ToString().Replace(".", "/").Trim();
-                        }
-                        else if (ShapeInformation == ShapeInfo.Area || ShapeInformation == ShapeInfo.MohitAndArea)
-                        {
-                            ret += (ret.Trim() != "" ? " - " : "").ToString() + "مساحت " + Masahat.ToString().Replace(".", "/").Trim();
-                        }
+                        sh += $@"{((sh.Trim() != "") ? " - " : "")}" + $@"محیط {((decimal)(double)Math.Round(Mohit, 3)).ToString().Replace(".", "/").Trim()} مساحت {((decimal)(double)Math.Round(Masahat, 3)).ToString().Replace(".", "/").Trim()}";
                     }
 
-                    // Count is always appended, so even an unknown shape with no ShapeInformation
-                    // yields a non-empty description.
-                    ret += (ret.Trim() != "" ? " - " : "").ToString() + "تعداد " + Count.ToString().Replace(".", "/").Trim();
-                    return ret;
+                    // Cube adds Masahat again. Unlike the rounded values above, it is written
+                    // unrounded.
+                    if (ShapeType == Shape.Cube)
+                    {
+                        if (ShapeInformation == ShapeInfo.OnOnlyMohit ||
+                            ShapeInformation == ShapeInfo.All)
+                        {
+                            sh += $@"{((sh.Trim() != "") ? " - " : "")}" + $@"سطح {Masahat.ToString().Replace(".", "/").Trim()}";
+                        }
+                        else if (ShapeInformation == ShapeInfo.OnOnlyMasale ||
+                                 ShapeInformation == ShapeInfo.All)
+                        {
+                            sh += $@"{((sh.Trim() != "") ? " - " : "")}" + $@"مساحت {Masahat.ToString().Replace(".", "/").Trim()}";
+                        }
+                    }
+
+                    sh += $@"{((sh.Trim() != "") ? " - " : "")}" + $@"تعداد {Count.ToString().Replace(".", "/").Trim()}";
+
+
+                    return sh;
                 }
-                catch (Exception ex)
+                catch (Exception e)
                 {
-                    Log.Error(ex, "");
+                    Log.Error(e, "");
                     throw;
                 }
+            }
         }
-        #endregion
+
     }
 }

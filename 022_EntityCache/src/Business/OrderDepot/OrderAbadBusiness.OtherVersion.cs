@@ -1,5 +1,6 @@
-using Newtonsoft.Json;
-using PacketParser;
+using CacheRepository.Interface;
+using EntityCache.Business;
+using EntityCache.Business.OrderDepot;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
@@ -12,65 +13,54 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.OrderDepot
 {
-    /// <summary>
-    /// Order dimension record whose quantity is the summed area or perimeter of its details,
-    /// depending on ShapeInfo.
-    /// </summary>
     public class OrderAbadBusiness : IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IHasContext
     {
-        #region Props
         public Guid Guid { get; set; }
-
-        public ShapeInfo ShapeInfo { get; set; }
-        [Obsolete]
-        public int RefrencedID { get; set; }
+        public DateTime Modified { get; set; }
+        public bool Status { get; set; } = true;
         public Guid RefrencedGuid { get; set; }
         public Document OrderType { get; set; }
         public Guid DetailGuid { get; set; }
+        public ShapeInfo ShapeInfo { get; set; }
+
+        public string ContextGuid { get; set; }
+
+        [Obsolete]
+        public int RefrencedID { get; set; }
+        private List<AbadDetBusiness> _detList;
+
         public IReadOnlyList<AbadDetBusiness> ListAbad
         {
-            get
-            {
-                // Each read drops null entries and stores the filtered copy back, so a null
-                // backing list becomes an empty list and callers never get null.
-                return _detList = _detList?.Where(p => p != null)?.ToList() ?? new List<AbadDetBusiness>();
-            }
+            // Each read drops null entries and replaces the backing list with a fresh copy. The
+            // result is never null, and it is empty when nothing was added.
+            get => _detList = _detList?.Where(p => p != null).ToList() ?? new List<AbadDetBusiness>();
         }
-        public DateTime Modified { get; set; }
-        public bool Status { get; set; } = true;
-        public string ContextGuid { get; set; }
-        #endregion
+
         public OrderAbadBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
         }
+
         public string GetDescription()
         {
             using (new JaegerMonitor())
             {
                 try
                 {
-                    string desc = "";
-                    // With no details the description is an empty string rather than null.
-                    if (ListAbad?.Any() != true)
-                    {
-                        return desc;
-                    }
-
+                    var des = "";
+                    if (!ListAbad?.Any() ?? true)
+                        return des;
                     foreach (var item in ListAbad)
                     {
                         if (item != null)
-                        {
-                            // Each detail ends with CRLF, so a non-empty result always carries a
-                            // trailing line break.
-                            desc += $"{item.GetDescription()}\r\n";
-                        }
+                            des += item.GetDescription() + "\r\n";
                     }
-                    return desc;
+
+                    return des;
                 }
-                catch (Exception ex)
+                catch (Exception e)
                 {
-                    Log.Error(ex, "");
+                    Log.Error(e, "");
                     throw;
                 }
             }
@@ -82,83 +72,87 @@ namespace EntityCache.Business.OrderDepot
             {
                 try
                 {
-                    decimal qty = 0;
-                    if (ListAbad?.Any() != true)
-                    {
-                        return qty;
-                    }
+                    var ret = new decimal();
+                    if (!ListAbad?.Any() ?? true)
+                        return ret;
                     foreach (var item in ListAbad)
                     {
                         if (item != null)
-                        {
-                            // Area and MohitAndArea add area (TotalMasahat), Mohit adds perimeter
-                            // (TotalMohit), and any other value leaves the total at 0.
                             switch (ShapeInfo)
                             {
-                                case ShapeInfo.Area:
-                                case ShapeInfo.MohitAndArea:
-                                    qty += item.TotalMasahat;
+                                case ShapeInfo.OnOnlyMohit:
+                                    ret += item.TotalMohit;
                                     break;
-                                case ShapeInfo.Mohit:
-                                    qty += item.TotalMohit;
+                                case ShapeInfo.OnOnlyMasale:
+                                case ShapeInfo.All:
+                                    ret += item.TotalMasahat;
                                     break;
                             }
-                        }
                     }
-                    return qty;
+
+                    return ret;
                 }
-                catch (Exception ex)
+                catch (Exception e)
                 {
-                    Log.Error(ex, "");
+                    Log.Error(e, "");
                     throw;
                 }
             }
         }
 
-        public static Task<OrderAbadBusiness> GetAsync(string contextGuid, Guid DetailGuid, Document OrderType, CancellationToken token = default, string tranName = "")
-        {
-            var db = ClsCache.GetCache(contextGuid);
-            return db.CacheRepository.IOrderAbad.GetAsync(DetailGuid, OrderType, token, tranName);
-        }
 
+        public static Task<OrderAbadBusiness> GetAsync(string contextGuid, Guid DetailGuid, Document OrderType, CancellationToken token = default, string tranName = "") =>
+            ClsCache.GetCache(contextGuid).CacheRepository.IOrderAbad.GetAsync(DetailGuid, OrderType, token, tranName);
+
+        /// <summary>
+        /// With an empty tranName, this method opens its own transaction under a new Guid name and
+        /// ends it itself. When a name is passed, the caller owns commit or rollback. Exceptions
+        /// are logged and returned in ret, not rethrown.
+        /// </summary>
         public static async Task<ReturnedSaveFuncInfo> RemoveAsync(string contextGuid, Guid OrderGuid, short tryCount = 10, CancellationToken token = default, string tranName = "")
         {
-            // An empty tranName means this call owns the transaction: it creates one under a fresh
-            // Guid name and settles it itself; otherwise the caller's transaction is used and left
-            // open.
-            bool autoTran = string.IsNullOrEmpty(tranName);
+            var autoTran = string.IsNullOrEmpty(tranName);
             if (autoTran)
             {
                 tranName = Guid.NewGuid().ToString();
             }
+
             var ret = new ReturnedSaveFuncInfo();
             try
             {
-                var db = ClsCache.GetCache(contextGuid);
                 if (autoTran)
                 {
-                    ret.AddReturnedValue(await db.AccDatabaseManager.BeginTransactionAsync(tranName));
+                    ret.AddReturnedValue(
+                        await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                 }
-                ret.AddReturnedValue(await db.CacheRepository.IOrderAbad.RemoveAsync(OrderGuid, tryCount, token, tranName));
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                ret.AddReturnedValue(ex);
 
+                ret.AddReturnedValue(
+                    await ClsCache.GetCache(contextGuid).CacheRepository.IOrderAbad.RemoveAsync(OrderGuid, tryCount, token, tranName));
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+                ret.AddReturnedValue(e);
             }
             finally
             {
+                // Runs even after an exception, so a transaction opened here is ended with
+                // HasError deciding its outcome.
                 if (autoTran)
                 {
-                    // Commits or rolls back the owned transaction according to whether any step
-                    // recorded an error, including an exception caught above.
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError));
+                    ret.AddReturnedValue(await
+                        ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError));
                 }
             }
+
             return ret;
         }
 
+        /// <summary>
+        /// Only AbadDetBusiness items are added. Other types and nulls are skipped silently, and
+        /// duplicates are not checked. Each added item gets MasterGuid set from Guid, so Guid must
+        /// be set before calling. A null or empty list changes nothing.
+        /// </summary>
         public void AddRangeToDetList<T>(List<T> detList)
         {
             using (new JaegerMonitor())
@@ -166,33 +160,26 @@ namespace EntityCache.Business.OrderDepot
                 try
                 {
                     if (detList == null || !detList.Any())
-                    {
                         return;
-                    }
                     foreach (var item in detList)
                     {
-                        // Items that are not AbadDetBusiness are skipped silently; accepted ones
-                        // are re-parented to this order by setting MasterGuid.
-                        if (item is AbadDetBusiness business)
+                        if (item is AbadDetBusiness pic)
                         {
                             if (_detList == null)
-                            {
                                 _detList = new List<AbadDetBusiness>();
-                            }
-                            business.MasterGuid = Guid;
-                            _detList.Add(business);
+                            pic.MasterGuid = Guid;
+                            _detList.Add(pic);
                         }
                     }
-                }
-                catch (Exception ex)
-                {
 
-                    Log.Error(ex, "");
+                    return;
+                }
+                catch (Exception e)
+                {
+                    Log.Error(e, "");
                     throw;
                 }
             }
         }
-
-        private List<AbadDetBusiness> _detList;
     }
 }

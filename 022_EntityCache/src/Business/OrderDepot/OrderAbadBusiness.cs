@@ -1,6 +1,5 @@
-using CacheRepository.Interface;
-using EntityCache.Business;
-using EntityCache.Business.OrderDepot;
+using Newtonsoft.Json;
+using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
@@ -13,54 +12,65 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.OrderDepot
 {
+    /// <summary>
+    /// Order dimension record whose quantity is the summed area or perimeter of its details,
+    /// depending on ShapeInfo.
+    /// </summary>
     public class OrderAbadBusiness : IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IHasContext
     {
+        #region Props
         public Guid Guid { get; set; }
-        public DateTime Modified { get; set; }
-        public bool Status { get; set; } = true;
+
+        public ShapeInfo ShapeInfo { get; set; }
+        [Obsolete]
+        public int RefrencedID { get; set; }
         public Guid RefrencedGuid { get; set; }
         public Document OrderType { get; set; }
         public Guid DetailGuid { get; set; }
-        public ShapeInfo ShapeInfo { get; set; }
-
-        public string ContextGuid { get; set; }
-
-        [Obsolete]
-        public int RefrencedID { get; set; }
-        private List<AbadDetBusiness> _detList;
-
         public IReadOnlyList<AbadDetBusiness> ListAbad
         {
-            // Each read drops null entries and replaces the backing list with a fresh copy. The
-            // result is never null, and it is empty when nothing was added.
-            get => _detList = _detList?.Where(p => p != null).ToList() ?? new List<AbadDetBusiness>();
+            get
+            {
+                // Each read drops null entries and stores the filtered copy back, so a null
+                // backing list becomes an empty list and callers never get null.
+                return _detList = _detList?.Where(p => p != null)?.ToList() ?? new List<AbadDetBusiness>();
+            }
         }
-
+        public DateTime Modified { get; set; }
+        public bool Status { get; set; } = true;
+        public string ContextGuid { get; set; }
+        #endregion
         public OrderAbadBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
         }
-
         public string GetDescription()
         {
             using (new JaegerMonitor())
             {
                 try
                 {
-                    var des = "";
-                    if (!ListAbad?.Any() ?? true)
-                        return des;
+                    string desc = "";
+                    // With no details the description is an empty string rather than null.
+                    if (ListAbad?.Any() != true)
+                    {
+                        return desc;
+                    }
+
                     foreach (var item in ListAbad)
                     {
                         if (item != null)
-                            des += item.GetDescription() + "\r\n";
+                        {
+                            // Each detail ends with CRLF, so a non-empty result always carries a
+                            // trailing line break.
+                            desc += $"{item.GetDescription()}\r\n";
+                        }
                     }
-
-                    return des;
+                    return desc;
                 }
-                catch (Exception e)
+                catch (Exception ex)
                 {
-                    Log.Error(e, "");
+                    Log.Error(ex, "");
                     throw;
                 }
             }
@@ -72,87 +82,83 @@ namespace EntityCache.Business.OrderDepot
             {
                 try
                 {
-                    var ret = new decimal();
-                    if (!ListAbad?.Any() ?? true)
-                        return ret;
+                    decimal qty = 0;
+                    if (ListAbad?.Any() != true)
+                    {
+                        return qty;
+                    }
                     foreach (var item in ListAbad)
                     {
                         if (item != null)
+                        {
+                            // Area and MohitAndArea add area (TotalMasahat), Mohit adds perimeter
+                            // (TotalMohit), and any other value leaves the total at 0.
                             switch (ShapeInfo)
                             {
-                                case ShapeInfo.OnOnlyMohit:
-                                    ret += item.TotalMohit;
+                                case ShapeInfo.Area:
+                                case ShapeInfo.MohitAndArea:
+                                    qty += item.TotalMasahat;
                                     break;
-                                case ShapeInfo.OnOnlyMasale:
-                                case ShapeInfo.All:
-                                    ret += item.TotalMasahat;
+                                case ShapeInfo.Mohit:
+                                    qty += item.TotalMohit;
                                     break;
                             }
+                        }
                     }
-
-                    return ret;
+                    return qty;
                 }
-                catch (Exception e)
+                catch (Exception ex)
                 {
-                    Log.Error(e, "");
+                    Log.Error(ex, "");
                     throw;
                 }
             }
         }
 
+        public static Task<OrderAbadBusiness> GetAsync(string contextGuid, Guid DetailGuid, Document OrderType, CancellationToken token = default, string tranName = "")
+        {
+            var db = ClsCache.GetCache(contextGuid);
+            return db.CacheRepository.IOrderAbad.GetAsync(DetailGuid, OrderType, token, tranName);
+        }
 
-        public static Task<OrderAbadBusiness> GetAsync(string contextGuid, Guid DetailGuid, Document OrderType, CancellationToken token = default, string tranName = "") =>
-            ClsCache.GetCache(contextGuid).CacheRepository.IOrderAbad.GetAsync(DetailGuid, OrderType, token, tranName);
-
-        /// <summary>
-        /// With an empty tranName, this method opens its own transaction under a new Guid name and
-        /// ends it itself. When a name is passed, the caller owns commit or rollback. Exceptions
-        /// are logged and returned in ret, not rethrown.
-        /// </summary>
         public static async Task<ReturnedSaveFuncInfo> RemoveAsync(string contextGuid, Guid OrderGuid, short tryCount = 10, CancellationToken token = default, string tranName = "")
         {
-            var autoTran = string.IsNullOrEmpty(tranName);
+            // An empty tranName means this call owns the transaction: it creates one under a fresh
+            // Guid name and settles it itself; otherwise the caller's transaction is used and left
+            // open.
+            bool autoTran = string.IsNullOrEmpty(tranName);
             if (autoTran)
             {
                 tranName = Guid.NewGuid().ToString();
             }
-
             var ret = new ReturnedSaveFuncInfo();
             try
             {
+                var db = ClsCache.GetCache(contextGuid);
                 if (autoTran)
                 {
-                    ret.AddReturnedValue(
-                        await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                    ret.AddReturnedValue(await db.AccDatabaseManager.BeginTransactionAsync(tranName));
                 }
-
-                ret.AddReturnedValue(
-                    await ClsCache.GetCache(contextGuid).CacheRepository.IOrderAbad.RemoveAsync(OrderGuid, tryCount, token, tranName));
+                ret.AddReturnedValue(await db.CacheRepository.IOrderAbad.RemoveAsync(OrderGuid, tryCount, token, tranName));
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
-                ret.AddReturnedValue(e);
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
+
             }
             finally
             {
-                // Runs even after an exception, so a transaction opened here is ended with
-                // HasError deciding its outcome.
                 if (autoTran)
                 {
-                    ret.AddReturnedValue(await
-                        ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError));
+                    // Commits or rolls back the owned transaction according to whether any step
+                    // recorded an error, including an exception caught above.
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError));
                 }
             }
-
             return ret;
         }
 
-        /// <summary>
-        /// Only AbadDetBusiness items are added. Other types and nulls are skipped silently, and
-        /// duplicates are not checked. Each added item gets MasterGuid set from Guid, so Guid must
-        /// be set before calling. A null or empty list changes nothing.
-        /// </summary>
         public void AddRangeToDetList<T>(List<T> detList)
         {
             using (new JaegerMonitor())
@@ -160,26 +166,33 @@ namespace EntityCache.Business.OrderDepot
                 try
                 {
                     if (detList == null || !detList.Any())
+                    {
                         return;
+                    }
                     foreach (var item in detList)
                     {
-                        if (item is AbadDetBusiness pic)
+                        // Items that are not AbadDetBusiness are skipped silently; accepted ones
+                        // are re-parented to this order by setting MasterGuid.
+                        if (item is AbadDetBusiness business)
                         {
                             if (_detList == null)
+                            {
                                 _detList = new List<AbadDetBusiness>();
-                            pic.MasterGuid = Guid;
-                            _detList.Add(pic);
+                            }
+                            business.MasterGuid = Guid;
+                            _detList.Add(business);
                         }
                     }
-
-                    return;
                 }
-                catch (Exception e)
+                catch (Exception ex)
                 {
-                    Log.Error(e, "");
+
+                    Log.Error(ex, "");
                     throw;
                 }
             }
         }
+
+        private List<AbadDetBusiness> _detList;
     }
 }

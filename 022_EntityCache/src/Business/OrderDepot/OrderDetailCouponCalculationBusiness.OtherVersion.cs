@@ -1,136 +1,108 @@
-using EntityCache.Cache;
-using Newtonsoft.Json;
-using PacketParser;
-using PacketParser.BusinessLayer;
-using PacketParser.Entities;
-using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Accounting.Order;
-using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using PacketParser;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Accounting;
 using System.Threading;
 using System.Threading.Tasks;
+using PacketParser.BusinessLayer;
+using Serilog;
+using PacketParser.Critic;
+using PacketParser.Entities.Interfaces.Accounting.Order;
 
 namespace EntityCache.Business.OrderDepot
 {
-    /// <summary>
-    /// One order line's coupon calculation; rows saved together by SaveAsync share one RefrencedId
-    /// so they can be read back as a group.
-    /// </summary>
-    public class OrderDetailCouponCalculationBusiness : IOrderDetailCouponCalculation, IHasContext
+    public class OrderDetailCouponCalculationBusiness : IOrderDetailCouponCalculation
     {
-        #region instanse
-
         public Guid Guid { get; set; }
-
         public Guid ProductGuid { get; set; }
-
         public decimal Quantity { get; set; }
-
         public decimal Price { get; set; }
-
         public decimal Discount { get; set; }
-
         public decimal RowSum { get; set; }
-
         public Guid? DicountCouponDetailGuid { get; set; }
-
         public int RefrencedId { get; set; }
-
         public DateTime Modified { get; set; }
-
         public bool Status { get; set; }
-
         public string ContextGuid { get; set; }
-        #endregion
-
         public OrderDetailCouponCalculationBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
         }
-
-        #region Save
-
         /// <summary>
-        /// Single-slot gate so only one save at a time reads and consumes the next RefrencedId;
-        /// without it two concurrent saves could get the same number.
+        /// Gives every line in lst one new shared reference number and saves them all. The number
+        /// is returned in value.
         /// </summary>
-        private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
-
-        /// <summary>
-        /// Returns the RefrencedId assigned to the batch. An empty or null list still consumes an
-        /// id and returns it without writing rows. With a caller transaction name, committing or
-        /// rolling back is left to the caller.
-        /// </summary>
-        public async static Task<ReturnedSaveFuncInfoWithValue<int>> SaveAsync(string contextGuid, IEnumerable<OrderDetailCouponCalculationBusiness> lst, CancellationToken token = default, string tranName = "")
+        public static async Task<ReturnedSaveFuncInfoWithValue<int>> SaveAsync(string contextGuid, IEnumerable<OrderDetailCouponCalculationBusiness> lst, CancellationToken token = default, string tranName = "")
         {
-            using (var j = new PacketParser.Entities.JaegerMonitor(methodName: "SaveAsync"))
+            using JaegerMonitor monitor = new JaegerMonitor();
+            ReturnedSaveFuncInfoWithValue<int> ret = new ReturnedSaveFuncInfoWithValue<int>();
+            // An empty tranName means this call opens its own transaction and finishes it. A given
+            // name joins the caller's transaction, which the caller must finish.
+            bool autoTran = string.IsNullOrEmpty(tranName);
+            if (autoTran)
             {
-                var ret = new ReturnedSaveFuncInfoWithValue<int>();
-                bool autoTran = string.IsNullOrEmpty(tranName);
-                if (autoTran)
+                tranName = Guid.NewGuid().ToString();
+            }
+            bool transactionHasBeenCreated = false;
+            // The semaphore is static with one slot, so calls in this process read the next number
+            // and save one at a time. Two calls cannot take the same number in between.
+            using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "OrderDetailCouponCalculationBusiness/SaveAsync", 60000, token))
+            {
+                try
                 {
-                    tranName = Guid.NewGuid().ToString();
+                    if (autoTran)
+                    {
+                        ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                    }
+                    transactionHasBeenCreated = true;
+                    var newRefrenced = await GetNextRefrencedAsync(contextGuid, token, tranName);
+                    newRefrenced.throwExceptionIfError();
+                    // A zero or negative number is treated as failure. Throwing sends it to the
+                    // catch, so the transaction rolls back.
+                    if (newRefrenced.value <= 0)
+                    {
+                        throw new ArgumentException($"RefrenecdId from StimulQuery is {newRefrenced.value}");
+                    }
+                    ret.AddReturnedValue(newRefrenced);
+                    ret.value = newRefrenced.value;
+                    if (ret.HasError)
+                    {
+                        return ret;
+                    }
+                    foreach(var o in lst)
+                    {
+                        o.RefrencedId = newRefrenced.value;
+                    }
+                    // An empty list still commits and returns the newly drawn number.
+                    if (lst?.Any() != true)
+                    {
+                        return ret;
+                    }
+
+                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.OrderDetailCouponCalculation.SaveRangeAsync(lst, 10, token, tranName));
                 }
-                bool transactionHasBeenCreated = false;
-
-                #region Guard
-                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "OrderDetailCouponCalculationBusiness/SaveAsync", token: token))
-                #endregion
-
-                    try
-                    {
-                        if (autoTran)
-                            ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
-                        // Set only after the begin succeeds, so the finally block never ends a
-                        // transaction that was not opened.
-                        transactionHasBeenCreated = true;
-
-                        var tmpRefrencedId = await OrderDetailCouponCalculationBusiness.GetNextRefrencedAsync(contextGuid, token, tranName);
-                        tmpRefrencedId.throwExceptionIfError();
-                        // A zero or negative id would group rows under an invalid number, so it
-                        // aborts the save and the transaction rolls back.
-                        if (tmpRefrencedId.value <= 0)
-                            throw new ArgumentException($"RefrenecdId from StimulQuery is {tmpRefrencedId.value}");
-                        ret.AddReturnedValue(tmpRefrencedId);
-                        ret.value = tmpRefrencedId.value;
-
-                        if (ret.HasError)
-                            return ret;
-
-                        // Stamped before the emptiness check; the list is enumerated several
-                        // times, so a lazy sequence must yield the same items each time.
-                        foreach (var o in lst ?? Enumerable.Empty<OrderDetailCouponCalculationBusiness>())
-                            o.RefrencedId = tmpRefrencedId.value;
-
-                        if (!(lst?.Any() ?? false))
-                            return ret;
-
-                        // Saved in batches of 10 inside the same transaction that produced the id.
-                        ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.OrderDetailCouponCalculation.SaveRangeAsync(lst, 10, token, tranName));
-
-                    }
-                    catch (Exception ex)
-                    {
-                        Log.Error(ex, "");
-                        ret.AddReturnedValue(ex);
-                    }
-                    finally
-                    {
-                        // Commits when no error was recorded, otherwise rolls back, covering
-                        // errors returned as well as thrown.
-                        if (autoTran && transactionHasBeenCreated)
-                            ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError));
-                    }
+                catch (Exception e)
+                {
+                    // Errors are recorded in ret, not rethrown, so callers must check HasError.
+                    Log.Error(e,"");
+                    ret.AddReturnedValue(e);
+                }
+                finally
+                {
+                    // This runs on early returns too. It rolls back when ret has an error and
+                    // commits otherwise, but only for a transaction this call opened.
+                    if(autoTran & transactionHasBeenCreated) { ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid,tranName, ret.HasError, true)); }
+                }
                 return ret;
             }
         }
-        #endregion
-
-        private async static Task<ReturnedSaveFuncInfoWithValue<int>> GetNextRefrencedAsync(string contextGuid, CancellationToken token = default, string tranName = "")
+        private static async Task<ReturnedSaveFuncInfoWithValue<int>> GetNextRefrencedAsync(string contextGuid, CancellationToken token = default, string tranName = "")
         {
             return await ClsCache.GetCache(contextGuid).CacheRepository.OrderDetailCouponCalculation.GetNextRefrencedAsync(token, tranName);
         }
+        private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
     }
 }

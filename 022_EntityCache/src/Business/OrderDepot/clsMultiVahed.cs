@@ -1,6 +1,7 @@
-using PacketParser;
+using EntityCache.Cache;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Accounting.Order;
 using Serilog;
 using System;
 using System.Threading;
@@ -8,74 +9,95 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.OrderDepot
 {
+    /// <summary>
+    /// Resolves how many base units one unit of a product's alternate units stands for; Quantity
+    /// stays 0 when the unit matches none of the product's units.
+    /// </summary>
     public class clsMultiVahed : IHasContext
     {
         public Guid PrdGuid { get; set; }
-
         public string ContextGuid { get; set; }
 
-        public string VahedName => Vahed?.Name ?? "";
+        public string VahedName
+        {
+            get
+            {
+                return Vahed?.Name ?? "";
+            }
+        }
 
         public Guid VahedGuid { get; set; }
 
         public decimal Quantity { get; set; }
 
-        public PrdVahedBusiness Vahed => PrdVahedBusiness.Get(ContextGuid, VahedGuid);
+        public PrdVahedBusiness Vahed
+        {
+            get
+            {
+                // Looked up again on every read rather than cached.
+                return PrdVahedBusiness.Get(this.ContextGuid, VahedGuid);
+            }
+        }
 
-        /// <summary>
-        /// The constructor resolves only the primary unit (1) and the second unit (V2Qt). With a
-        /// null product or any other unit, Quantity stays 0 until SetVahedAsync runs.
-        /// </summary>
         private clsMultiVahed(string contextGuid, Guid vahedGuid, Guid prdGuid, ProductCompactBusiness product)
         {
             ContextGuid = contextGuid;
             VahedGuid = vahedGuid;
-            this.PrdGuid = prdGuid;
-            if (VahedGuid == product?.GuidVahed)
+            PrdGuid = prdGuid;
+
+            // The base unit counts as 1; checked before V2, so the base unit wins if both guids
+            // match.
+            if (this.VahedGuid == product?.GuidVahed)
             {
                 Quantity = 1;
+                return;
             }
-            else if (VahedGuid == product?.V2Guid)
+
+            if (this.VahedGuid == product?.V2Guid)
             {
+                // Only V1 and V2 are resolved here from the compact product; V3 and V4 need the
+                // full product and are resolved in SetVahedAsync.
                 Quantity = product?.V2Qt ?? 0;
+                return;
             }
         }
 
-        /// <summary>
-        /// Covers the third and fourth units from the full product. Errors are logged and
-        /// swallowed, so Quantity keeps the value the constructor set.
-        /// </summary>
         private async Task SetVahedAsync()
         {
             try
             {
+                // Any failure, including a missing product, is logged and swallowed, leaving
+                // Quantity as set by the constructor.
+                var prd = await ProductBusiness.GetAsync(ContextGuid, PrdGuid);
 
-                var product = await ProductBusiness.GetAsync(ContextGuid, PrdGuid);
-                if (VahedGuid == product.V3Guid)
+                // Runs even after the constructor matched V1 or V2, so a V3 or V4 match overwrites
+                // that value.
+                if (this.VahedGuid == prd.V3Guid)
                 {
-                    Quantity = product?.V3Qt ?? 0;
+                    Quantity = prd?.V3Qt ?? 0;
+                    return;
                 }
-                else if (VahedGuid == product.V4Guid)
+
+                if (this.VahedGuid == prd.V4Guid)
                 {
-                    Quantity = product?.V4Qt ?? 0;
+                    Quantity = prd?.V4Qt ?? 0;
+                    return;
                 }
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
+                Log.Error(ex, "");
             }
         }
 
         /// <summary>
-        /// Order matters: the compact product fills units 1 and 2 first, then SetVahedAsync may
-        /// overwrite for units 3 and 4. A unit matching none of them leaves Quantity at 0.
+        /// Building the instance requires both lookups, which is why construction goes through this
+        /// factory and the constructor is private.
         /// </summary>
-        public static async Task<clsMultiVahed> GetMiltiVahedInstanceAsync(string contextGuid, Guid vahedGuid, Guid prdGuid, EnSystem system, CancellationToken token = default)
+        public async static Task<clsMultiVahed> GetMiltiVahedInstanceAsync(string contextGuid, Guid vahedGuid, Guid prdGuid, EnSystem system, CancellationToken token = default)
         {
-            var product = await ProductCompactBusiness.GetAsync(contextGuid, prdGuid, system, null, "", token, true);
-
-            var ret = new clsMultiVahed(contextGuid, vahedGuid, prdGuid, product);
-
+            var prd = await ProductCompactBusiness.GetAsync(contextGuid, prdGuid, system, null, "", token, true);
+            var ret = new clsMultiVahed(contextGuid, vahedGuid, prdGuid, prd);
             await ret.SetVahedAsync();
             return ret;
         }

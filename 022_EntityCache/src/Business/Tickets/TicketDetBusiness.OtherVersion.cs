@@ -1,3 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
 using EntityCache.Business.Global.Tickets;
@@ -11,71 +17,54 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.MetaData;
+using PacketParser.Enums;
 using PacketParser.EventArgs;
 using PacketParser.Filters;
 using Serilog;
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Drawing;
-using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
+using Utilities = PacketParser.Utilities;
 
 namespace EntityCache.Business.Tickets
 {
-    /// <summary>
-    /// One message of a ticket. It is saved in the global database of the cache named by
-    /// ContextGuid, and it keeps its own pending attachment changes until SaveAsync writes them.
-    /// </summary>
-    public class TicketDetBusiness : BaseBusiness<TicketDetBusiness>, ITicketDet, ISyncFromClient2Server<TicketDetBusiness>, IFileAttachment
+    public class TicketDetBusiness : BaseBusiness<TicketDetBusiness>, ITicketDet, IFileAttachment
     {
-
-        #region Field
-
-        private CashierBusiness _cashier;
         /// <summary>
-        /// Attachments queued by AddFileAsync. They are written only when SaveAsync runs with
-        /// EnSystem.Main, and this class never clears them.
+        /// Static, so every message in the process waits on the same single slot; at most one save
+        /// runs at a time across all contexts.
         /// </summary>
-        readonly List<FileInfoBusiness> _addedFileList = [];
-        readonly List<FileInfoBusiness> _removedFileList = [];
-        #endregion
+        private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
 
-        #region Event
+        private List<FileInfoBusiness> _addedFileList = new List<FileInfoBusiness>();
+        private List<FileInfoBusiness> _removedFileList = new List<FileInfoBusiness>();
+        private CashierBusiness _cashier;
         public event Func<object, List<TicketDetBusiness>, Task> OnStatusChange;
-
-        #endregion
-
-
-        #region Properties
-
 
         public Guid MasterGuid { get; set; }
 
-
-        public Guid Guid { get; set; } = Guid.NewGuid();
         public override string ContextGuid { get; set; }
-
-
-        public DateTime Modified { get; set; } = DateTime.Now;
-        public bool Status { get; set; } = true;
-
 
         public bool IsSeen { get; set; }
 
-
-
-
         public TicketTargetEnum SourceType { get; set; }
+
         public Guid SourceGuid { get; set; }
+
         public string Description { get; set; }
+
         public Guid TargetGuid { get; set; }
+
         public DateTime DateM { get; set; }
-        public string DateSh { get { return Calendar.MiladiToShamsi(DateM); } }
+
+        public string DateSh => Calendar.MiladiToShamsi(DateM);
+
+        /// <summary>
+        /// A new message gets a fresh Guid. Attachments saved with it take this value as their
+        /// EntityGuid.
+        /// </summary>
+        public Guid Guid { get; set; } = Guid.NewGuid();
+
+        public DateTime Modified { get; set; } = DateTime.Now;
+
         public ServerStatusForClient ServerStatus { get; set; }
-
-
 
         public DateTime? DeliveryDate { get; set; }
 
@@ -86,24 +75,31 @@ namespace EntityCache.Business.Tickets
         public string DeliveryShortMessage { get; set; }
 
         public string HostRefrenced { get; set; }
-        public Guid? CashierGuid { get; set; }
 
+        public Guid? CashierGuid { get; set; }
 
         public TicketMetaData MetaData { get; set; }
 
+        public bool Status { get; set; } = true;
+
         [JsonIgnore]
         public string Time => Calendar.DateToFormatTime(DateM);
-
 
         [JsonIgnore]
         public Color BackColor { get; private set; }
 
         [JsonIgnore]
-
         public Color ForeColor { get; private set; }
 
+        public TicketDetBusiness(string contextGuid)
+        {
+            ContextGuid = contextGuid;
+        }
 
-        public FileManagement_Parts Part => FileManagement_Parts.Ticket;
+        /// <summary>
+        /// Attachments of messages are filed under the ticket part.
+        /// </summary>
+        public FileManagement_Parts Part => FileManagement_Parts.Tiket;
 
         public IReadOnlyCollection<FileInfoBusiness> AddedFiles => _addedFileList;
 
@@ -111,359 +107,254 @@ namespace EntityCache.Business.Tickets
 
         public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).GlobalDatabaseManager;
 
+        public Task StatusChanged(List<TicketDetBusiness> detBusiness) => PacketParser.Utilities.RaiseEvent(OnStatusChange, null, detBusiness);
 
-        #endregion
-
-        #region public Function
-        /// <summary>
-        /// The context guid picks the ClsCache entry, so it has to be set before any database call.
-        /// DatabaseManager and every repository lookup read it through ClsCache.GetCache.
-        /// </summary>
-        public TicketDetBusiness(string contextGuid)
-        {
-            ContextGuid = contextGuid;
-        }
-        public Task StatusChanged(List<TicketDetBusiness> detBusiness)
-        {
-            return PacketParser.Utilities.RaiseEvent(OnStatusChange, null, detBusiness);
-        }
-
-        #endregion
-
-        #region private Functions
-
-        /// <summary>
-        /// Every failed rule is added as its own error, so a message with no sender, description or
-        /// target reports all of them at once. An empty Description fails the check, but whitespace
-        /// passes.
-        /// </summary>
         internal Task<ReturnedSaveFuncInfo> CheckValidationAsync(CancellationToken token, string tranName)
         {
-            using var monitor = new JaegerMonitor();
-            var returnValue = new ReturnedSaveFuncInfo();
-            try
+            using (var mon = new JaegerMonitor())
             {
-                if (SourceType == TicketTargetEnum.None)
-                    returnValue.AddError("لطفا جنس ارسال کننده را مشخص نمایید");
-
-                if (string.IsNullOrEmpty(Description))
-                    returnValue.AddError("لطفا شرح درخواست را وارد نمایید");
-
-                if (SourceGuid == Guid.Empty)
-                    returnValue.AddError("لطفا فرستنده را مشخص نمایید");
-
-                if (TargetGuid == Guid.Empty)
-                    returnValue.AddError("لطفا دریافت کننده ها را مشخص نمایید");
-
-
+                var res = new ReturnedSaveFuncInfo();
+                try
+                {
+                    // Every check runs, so all missing fields are reported together instead of
+                    // stopping at the first.
+                    if (SourceType == TicketTargetEnum.NotDefined)
+                        res.AddError("لطفا جنس ارسال کننده را مشخص نمایید");
+                    if (string.IsNullOrEmpty(Description))
+                        res.AddError("لطفا شرح درخواست را وارد نمایید");
+                    if (SourceGuid == Guid.Empty)
+                        res.AddError("لطفا فرستنده را مشخص نمایید");
+                    if (TargetGuid == Guid.Empty)
+                        res.AddError("لطفا دریافت کننده ها را مشخص نمایید");
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "");
+                    res.AddReturnedValue(ex);
+                }
+                return Task.FromResult(res);
             }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                returnValue.AddReturnedValue(ex);
-            }
-            return Task.FromResult(returnValue);
-        }
-
-        /// <summary>The reply window's check (033 FrmTicketDet): the same rules as the save runs.</summary>
-        public Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, bool showMessage)
-            => CheckValidationAsync(CancellationToken.None, "");
-        #endregion
-
-        #region Save
-
-        /// <summary>
-        /// The reply window's save (033 FrmTicketDet): the message is filed under the ticket, saved with the
-        /// ticket's reopening (changeMaster), then queued for the server when send2server.
-        /// </summary>
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, Guid ticketGuid, bool send2server, CancellationToken token)
-        {
-            MasterGuid = ticketGuid;
-            var res = await SaveAsync(system, true, true, token);
-            if (!res.HasError && send2server)
-                res.AddReturnedValue(await Send2ServerAsync(token, system, Priority.Normal));
-            return res;
         }
 
         /// <summary>
-        /// When tranName is empty, this method opens its own transaction and commits or rolls it
-        /// back in finally, depending on HasError. When a name is passed in, the caller owns the
-        /// transaction and nothing is committed here.
+        /// Saves one message inside a transaction. With an empty tranName it opens and finishes its
+        /// own; with a given tranName the caller owns commit and rollback, and this method only
+        /// adds work to that transaction.
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool changeMaster, bool awaitOnSemaphore = true, CancellationToken token = default, string tranName = "")
         {
-            using var monitor = new JaegerMonitor();
-            var res = new ReturnedSaveFuncInfo();
-            var transactionHasBeenCreated = false;
-            var autoTran = string.IsNullOrEmpty(tranName);
-            if (autoTran)
+            using (var monitor = new JaegerMonitor())
             {
-                tranName = Guid.NewGuid().ToString();
-            }
-
-            try
-            {
-
-
-                // This is a static semaphore with a count of one, shared by all instances, so only
-                // one save runs at a time. A caller that already holds it passes awaitOnSemaphore
-                // false.
-                using var dis = await _databaseSemaphore.GaurdAsync(awaitOnSemaphore, "TiketDetBusiness/Send2ServerAsync", token: token);
-                if (dis.Token.IsCancellationRequested)
-                {
-                    return res.AddErrorTokenIsCancelled();
-                }
+                var res = new ReturnedSaveFuncInfo();
+                bool transactionHasBeenCreated = false;
+                var autoTran = string.IsNullOrEmpty(tranName);
                 if (autoTran)
-                    res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
-
-                // This flag is set even when the caller owns the transaction. The finally block
-                // also checks autoTran, so it only settles the transaction this method opened.
-                transactionHasBeenCreated = true;
-
-
-                res.AddReturnedValue(await CheckValidationAsync(token, tranName));
-                if (res.HasError)
+                    tranName = Guid.NewGuid().ToString();
+                try
                 {
-                    return res;
-                }
-
-                res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.TicketDet.SaveAsync(this, 1, token, tranName));
-                if (res.HasError)
-                {
-                    return res;
-                }
-                // Attachments are written only on the Main system. On any other system the queued
-                // files are left untouched, and the message row is saved without them.
-                if (AddedFiles?.Any() == true || RemovedFiles?.Any() == true)
-                {
-                    // Each file is stamped with this message's Guid before it is saved, so the
-                    // attachment rows point back to the message.
-                    if (system == EnSystem.Main)
+                    // The guard waits up to 60000 ms for the shared slot. The returned token is
+                    // checked next so a cancelled wait stops before any database work.
+                    using (var disp = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
+                        "TiketDetBusiness/Send2ServerAsync", 60000, token))
                     {
-                        if (AddedFiles?.Any() == true)
-                            foreach (var item in AddedFiles)
+                        if (disp.Token.IsCancellationRequested)
+                            return res.AddErrorTokenIsCancelled();
+                        if (autoTran)
+                        {
+                            res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
+                        }
+                        // Set even for a caller's transaction, but the finally block only finishes
+                        // the transaction when this method opened it.
+                        transactionHasBeenCreated = true;
+                        res.AddReturnedValue(await CheckValidationAsync(token, tranName));
+                        if (res.HasError)
+                            return res;
+                        res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.TicketDet.SaveAsync(this, 1, token, tranName));
+                        if (res.HasError)
+                            return res;
+                        if ((AddedFiles?.Any() ?? false) || (RemovedFiles?.Any() ?? false))
+                        {
+                            // Attachments are written only for the local system. For any other
+                            // system the added and removed lists are left untouched.
+                            if (system == EnSystem.Local)
                             {
-                                item.EntityGuid = Guid;
+                                // Both lists are stamped with this message's Guid so the file rows
+                                // point at it, including files being removed.
+                                if (AddedFiles?.Any() ?? false)
+                                    foreach (var item in AddedFiles)
+                                        item.EntityGuid = Guid;
+                                if (RemovedFiles?.Any() ?? false)
+                                    foreach (var item in RemovedFiles)
+                                        item.EntityGuid = Guid;
+                                res.AddReturnedValue(await BaseFileAttachmentBusiness.SaveAsync(ContextGuid, AddedFiles, RemovedFiles, token));
                             }
-
-                        if (RemovedFiles?.Any() == true)
-                            foreach (var item in RemovedFiles)
-                            {
-                                item.EntityGuid = Guid;
-                            }
-                        res.AddReturnedValue(await BaseFileAttachmentBusiness.SaveAsync(ContextGuid, AddedFiles, RemovedFiles, token));
+                        }
+                        if (res.HasError)
+                            return res;
+                        // Reopens the parent ticket: a reply to a ticket sitting at its part's end
+                        // status moves it back to the start status, inside the same transaction.
+                        if (changeMaster)
+                        {
+                            var master = await TicketBusiness.GetAsync(ContextGuid, MasterGuid, token, tranName);
+                            // A missing master or part is not an error. The message itself is
+                            // still committed.
+                            if (master == null)
+                                return res;
+                            var part = await master.GetPartAsync(token, tranName);
+                            if (part == null)
+                                return res;
+                            if (master.StatusId == part.EndStatusId)
+                                res.AddReturnedValue(await master.ChangeStatusAsync(part.StartStatusId, false, token, tranName));
+                        }
                     }
                 }
-
-                if (res.HasError)
+                catch (Exception ex)
                 {
-                    return res;
+                    Log.Error(ex, "");
+                    res.AddReturnedValue(ex);
                 }
-
-                // A new message on a closed ticket sets it back to the part's start status. If the
-                // master or the part is not found, the message stays saved and nothing is reported
-                // as an error.
-                if (changeMaster)
+                finally
                 {
-
-                    var master = await TicketBusiness.GetAsync(ContextGuid, MasterGuid, token, tranName);
-                    if (master == null)
-                        return res;
-                    var part = await master.GetPartAsync(token, tranName);
-                    if (part == null)
-                        return res;
-                    if (master.StatusId == part.EndStatusId)
-                    {
-                        // When this save did not wait on the semaphore, the caller already holds
-                        // it. The negated flag asks ChangeStatusAsync to wait, which keeps it from
-                        // acquiring the lock a second time.
-                        res.AddReturnedValue(await master.ChangeStatusAsync(part.StartStatusId, !awaitOnSemaphore, token, tranName));
-                    }
+                    // The transaction is finished here, after the semaphore is released, and
+                    // res.HasError decides its outcome. Any error recorded above, including a
+                    // caught exception, is passed on here.
+                    if (autoTran && transactionHasBeenCreated)
+                        res.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, res.HasError, true));
                 }
+                return res;
             }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                res.AddReturnedValue(ex);
-            }
-            finally
-            {
-                if (autoTran && transactionHasBeenCreated)
-                {
-                    res.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, res.HasError, true));
-
-                }
-            }
-            return res;
         }
-
-
-
-        #endregion
-
-        /// <summary>
-        /// Queues the record for the server on the company's own buffer; the answer comes back
-        /// through SetSaveResultAsync.
-        /// </summary>
-        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority)
-        {
-            var ret = new ReturnedSaveFuncInfo();
-            try
-            {
-                var cache = ClsCache.GetCache(ContextGuid);
-                if (cache == null || !cache.BufferEnable)
-                    return ret.AddError(system, "کش آنلاین نیست");
-                ret.AddReturnedValue(await cache.SendData(WebTicketDet.GenerateSaveRequest(new List<WebTicketDet> { await EntityCache.Mapping.BusinessMappers.Crm.Ticket.TicketDetMapper.Instance.MapAsync(ContextGuid, this, new WebTicketDet(), token: token) }), priority));
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                ret.AddReturnedValue(ex);
-            }
-            return ret;
-        }
-
-        #region Send to server
 
         public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(EnSystem system, string customerUserName, string customerPassword, int timeout, CancellationToken token)
         {
-            using var monitor = new JaegerMonitor();
-
-            var res = new ReturnedSaveFuncInfo();
-            try
+            using (var mon = new JaegerMonitor())
             {
+                var res = new ReturnedSaveFuncInfo();
+                try
+                {
+                    return res;
+                }
+                catch (OperationCanceledException cex)
+                {
+                    res.AddReturnedValue(cex);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "");
+                    res.AddReturnedValue(ex);
+                }
+                return res;
             }
-            catch (OperationCanceledException ex)
-            {
-                res.AddReturnedValue(ex);
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                res.AddReturnedValue(ex);
-            }
-            return res;
         }
+
         public Task<ReturnedSaveFuncInfo> ResendNotSents(string contextGuid, CancellationToken token, string tranName = "", short maxParalelTask = 20)
         {
+            // Uses the contextGuid argument, not this instance's ContextGuid.
             return ResendNotSentsAsync(contextGuid, token, tranName, maxParalelTask);
         }
-        #endregion
-
-        #region New Functions
-        /// <summary>
-        /// An empty guid returns null without touching the database.
-        /// </summary>
         public static Task<TicketDetBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
         {
+            // Guid.Empty short-circuits to null without touching the database.
             if (guid == Guid.Empty)
-            {
-                return Task.FromResult(default(TicketDetBusiness));
-            }
+                return Task.FromResult<TicketDetBusiness>(null);
             return ClsCache.GetCache(contextGuid).CacheRepository.TicketDet.GetFromDatabaseAsync(guid, token, tranName);
         }
-        static SemaphoreSlim _databaseSemaphore = new(1, 1);
-        /// <summary>
-        /// The status in finally is set from HasError. It reports Success whenever no error was
-        /// recorded.
-        /// </summary>
         public static async Task<ReturnedSaveFuncInfo> ResendNotSentsAsync(string contextGuid, CancellationToken token, string tranName = "", short maxParalelTask = 20)
         {
-            using var monitor = new JaegerMonitor();
-            var tryCount = 0;
-            var retFunc = new ReturnedSaveFuncInfo();
-
-            var sendData2ServerInstance = ClsCache.GetCache(contextGuid)?.SendData2ServerInstance?.TicketDet;
-            try
+            using (var mon = new JaegerMonitor())
             {
-                return retFunc;
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, $"The Line iS Error :{tryCount} ,ClsCache.GetCache(contextGuid) : {ClsCache.GetCache(contextGuid) == null}");
-                retFunc.AddReturnedValue(retFunc);
-            }
-            finally
-            {
-                if (sendData2ServerInstance != null)
+                var line = 0;
+                var res = new ReturnedSaveFuncInfo();
+                var consumerDet = ClsCache.GetCache(contextGuid)?.SendData2ServerInstance?.TicketDet;
+                try
                 {
-                    if (retFunc.HasError)
+                    return res;
+                }
+                catch (Exception b)
+                {
+                    Log.Error(b, $"The Line iS Error :{line} ,ClsCache.GetCache(contextGuid) : {ClsCache.GetCache(contextGuid) == null}");
+                    res.AddReturnedValue(res);
+                }
+                finally
+                {
+                    // The consumer is null when the cache or its sync instance is missing. In that
+                    // case no sync status is reported.
+                    if (consumerDet != null)
                     {
-                        sendData2ServerInstance.ShortMessage = "با شکست مواجه شد";
-                        sendData2ServerInstance.Status = SyncStatus.Fail;
-                    }
-                    else
-                    {
-                        sendData2ServerInstance.ShortMessage = "با موفقیت انجام شد.";
-                        sendData2ServerInstance.Status = SyncStatus.Success;
+                        // The sync status follows res.HasError: Failed when any error was
+                        // recorded, Successful otherwise.
+                        if (res.HasError)
+                        {
+                            consumerDet.ShortMessage = "با شکست مواجه شد";
+                            consumerDet.Status = SyncStatus.Failed;
+                        }
+                        else
+                        {
+                            consumerDet.ShortMessage = "با موفقیت انجام شد.";
+                            consumerDet.Status = SyncStatus.Successful;
+                        }
                     }
                 }
-
+                return res;
             }
-            return retFunc;
         }
+
         public override IEditableDelivery GetRepository()
         {
-            return ClsCache.GetCache(ContextGuid).CacheRepository.TicketDet;
+            return ClsCache.GetCache(ContextGuid).CacheRepository
+                .TicketDet;
         }
-        /// <summary>
-        /// Transaction handling follows the same rule as SaveAsync: a transaction is opened and
-        /// settled here only when tranName is empty.
-        /// </summary>
+
         public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount = 10, string tranName = "")
         {
-            var mon = new JaegerMonitor();
+            JaegerMonitor mon = new JaegerMonitor();
 
-            var autoTran = string.IsNullOrEmpty(tranName);
+            // Same ownership rule as SaveAsync: only a transaction opened here is finished here,
+            // with HasError choosing the outcome.
+            bool autoTran = string.IsNullOrEmpty(tranName);
             if (autoTran)
-            {
                 tranName = Guid.NewGuid().ToString();
-            }
+
             var ret = new ReturnedSaveFuncInfo();
             try
             {
                 if (autoTran)
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
-
-                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.TicketDet.SetSaveResult(item, token, tryCount, tranName));
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.TicketDet.
+                   SetSaveResult(item, token, tryCount, tranName));
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                Log.Error(ex, "");
-                ret.AddReturnedValue(ex);
-
+                Log.Error(e, "");
+                ret.AddReturnedValue(e);
             }
             finally
             {
-                // The monitor is disposed by hand here, because this method does not use a using
-                // declaration.
                 mon.Dispose();
                 if (autoTran)
                 {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true));
+                    ret.AddReturnedValue(await ClsCache.
+                        TransactionDestiny(ContextGuid, tranName, ret.HasError, true));
                 }
             }
             return ret;
         }
 
-        public static Task<TicketDetBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
-        {
-            return ClsCache.GetCache(contextGuid).CacheRepository.TicketDet.GetAsync(guid, token, tranName);
-        }
-        /// <summary>
-        /// Only Cashier and Tafsil senders are supported. Any other SourceType throws, and the
-        /// exception is logged and then rethrown to the caller. The result is null when the sender
-        /// record is not found.
-        /// </summary>
+        public static Task<TicketDetBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "") =>
+            ClsCache.GetCache(contextGuid).CacheRepository.TicketDet.GetAsync(guid, token, tranName);
+
         public async Task<string> GetSourceNameAsync(EnSystem system, CancellationToken token = default, string tranName = "")
         {
             try
             {
+                // Only Cashier and Cheque sources are resolved, Cheque through the tafsil records.
+                // Any other SourceType throws NotImplementedException, which is logged and
+                // rethrown.
                 switch (SourceType)
                 {
                     case TicketTargetEnum.Cashier:
                         return (await CashierBusiness.GetAsync(ContextGuid, SourceGuid, token, tranName))?.Name;
-                    case TicketTargetEnum.Tafsil:
+                    case TicketTargetEnum.Cheque:
                         return (await TafsilBusiness.GetAsync(ContextGuid, system, SourceGuid, tranName, token))?.Name;
                     default:
                         throw new NotImplementedException();
@@ -476,21 +367,17 @@ namespace EntityCache.Business.Tickets
             }
         }
 
-        /// <summary>
-        /// The cashier is looked up once and cached in _cashier. The cache is not refreshed if
-        /// CashierGuid changes later. A null or empty CashierGuid returns null.
-        /// </summary>
         public async Task<CashierBusiness> GetCashierAsync(CancellationToken token = default, string tranName = "")
         {
             try
             {
+                // A null CashierGuid and Guid.Empty both mean no cashier and return null without a
+                // lookup.
                 if ((CashierGuid ?? Guid.Empty) == Guid.Empty)
                     return null;
-                if (_cashier == null)
-                {
-                    _cashier = await CashierBusiness.GetAsync(ContextGuid, CashierGuid.Value, token, tranName);
-                }
-                return _cashier;
+                // Only a found cashier is cached. A null result is not kept, so the next call
+                // queries again.
+                return _cashier ??= await CashierBusiness.GetAsync(ContextGuid, CashierGuid.Value, token, tranName);
             }
             catch (Exception ex)
             {
@@ -498,29 +385,28 @@ namespace EntityCache.Business.Tickets
                 throw;
             }
         }
+
         public Task AddFileAsync(FileInfoBusiness file)
         {
             return BaseFileAttachmentBusiness.AddFileAsync(file, _addedFileList);
         }
+
         public Task RemoveFileAsync(FileInfoBusiness file)
         {
             return BaseFileAttachmentBusiness.RemoveFileAsync(file, _removedFileList);
         }
 
-
-        /// <summary>
-        /// Messages are returned oldest first and coloured by sender. The ordering is lazy, so the
-        /// colours are assigned to the same objects the caller later enumerates.
-        /// </summary>
         public static async Task<IEnumerable<TicketDetBusiness>> GetAllAsync(string contextGuid, Guid masterGuid, CancellationToken token = default, string tranName = "")
         {
+
             try
             {
-                var list = await ClsCache.GetCache(contextGuid).CacheRepository.TicketDet.GetAllAsync(masterGuid, token, tranName);
-
-                var calulatedList = list?.OrderBy(q => q.DateM);
-                CalculateColor(calulatedList);
-                return calulatedList;
+                var t = await ClsCache.GetCache(contextGuid).CacheRepository.TicketDet.GetAllAsync(masterGuid, token, tranName);
+                // Sorting before colouring fixes which sender gets which colour. A null from the
+                // repository is passed through as null.
+                var d = t?.OrderBy(q => q.DateM);
+                CalculateColor(d);
+                return d;
             }
             catch (Exception ex)
             {
@@ -528,38 +414,33 @@ namespace EntityCache.Business.Tickets
                 throw;
             }
         }
-
         public static Task<IEnumerable<TicketReportBusiness>> GetAllAsync(string contextGuid, TicketDetFilter filter, CancellationToken token = default, string tranName = "")
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.TicketDet.GetAllAsync(filter, token, tranName);
         }
-
-
-        /// <summary>
-        /// Each distinct SourceGuid gets the next colour ordinal, starting at 1. For example, three
-        /// senders take ordinals 1, 2 and 3. When there are more senders than ordinals, Single
-        /// throws. The exception is only logged, so the remaining groups keep their default
-        /// colours.
-        /// </summary>
-        static void CalculateColor(IEnumerable<TicketDetBusiness> list)
+        private static void CalculateColor(IEnumerable<TicketDetBusiness> list)
         {
-
             try
             {
                 if (list == null || !list.Any())
                     return;
-                var items = list.GroupBy(q => q.SourceGuid);
-                var colorList = new ColorHolder().ColorList;
-                int startIndex = 1;
-                foreach (var item in items)
+                // GroupBy keeps the order of first appearance. Since the list is sorted by DateM,
+                // the earliest sender gets ordinal 1, the next new sender ordinal 2, and so on.
+                var grouped = list.GroupBy(q => q.SourceGuid);
+                var colorManagerList = new ColorHolder().ColorList;
+                var i = 1;
+                foreach (var grpItem in grouped)
                 {
-                    var cm = colorList.Single(q => q.Ordinal == startIndex);
-                    foreach (var item2 in item)
+                    // Single throws when no colour, or more than one, has ordinal i. This happens,
+                    // for example, once there are more senders than colours. The catch only logs,
+                    // so that sender's messages and all later ones keep their default colours.
+                    var color = colorManagerList.Single(q => q.Ordinal == i);
+                    foreach (var item in grpItem)
                     {
-                        item2.BackColor = cm.BackColor;
-                        item2.ForeColor = cm.ForeColor;
+                        item.BackColor = color.BackColor;
+                        item.ForeColor = color.ForeColor;
                     }
-                    startIndex++;
+                    i++;
                 }
             }
             catch (Exception ex)
@@ -567,50 +448,44 @@ namespace EntityCache.Business.Tickets
                 Log.Error(ex, "");
             }
         }
-        /// <summary>
-        /// Returns the newest report row for the customer by DateM, or null when there is none.
-        /// </summary>
+
         public static async Task<TicketReportBusiness> GetLastTicketAsync(string contextGuid, Guid tafsilGuid, CancellationToken token = default, string tranName = "")
         {
             try
             {
-
-                var list = await GetAllAsync(contextGuid, new TicketDetFilter { TafsilGuid = tafsilGuid }, token, tranName);
-                var lastItem = list?.OrderByDescending(q => q.DateM)?.FirstOrDefault();
-                return lastItem;
+                var t = await GetAllAsync(contextGuid, new TicketDetFilter() { TafsilGuid = tafsilGuid }, token, tranName);
+                // Newest entry by DateM for the tafsil. Returns null when there are none.
+                var d = t?.OrderByDescending(q => q.DateM).FirstOrDefault();
+                return d;
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
                 throw;
             }
+
         }
-
-
-        /// <summary>
-        /// TicketCount and TicketOpenCount are both the full count of what the repository returns
-        /// for the filter.
-        /// </summary>
         public static async Task<TicketDetCountFilter> GetCountAsync(string contextGuid, TicketDetFilter filter, CancellationToken token = default, string tranName = "")
         {
             try
             {
-                var list = await ClsCache.GetCache(contextGuid).CacheRepository.TicketDet.GetAllAsync(filter, token, tranName);
-                list?.Where(q => q.CashierGuid == filter.CashierGuid);
-                list?.Where(q => q.CashierGuid == filter.TafsilGuid);
-                return new TicketDetCountFilter
+                var lst = await ClsCache.GetCache(contextGuid).CacheRepository.TicketDet.GetAllAsync(filter, token, tranName);
+                lst?.Where(q => q.CashierGuid == filter.CashierGuid);
+                lst?.Where(q => q.CashierGuid == filter.TafsilGuid);
+                var d = new TicketDetCountFilter
                 {
-                    TicketCount = list?.Count() ?? 0,
-                    TicketOpenCount = list?.Count() ?? 0,
-
+                    TicketCount = lst?.Count() ?? 0
+                    ,
+                    TicketOpenCount = lst?.Count() ?? 0
                 };
+                return d;
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
                 throw;
             }
+
         }
-        #endregion
     }
 }

@@ -1,56 +1,45 @@
-using EntityCache.Business;
-using EntityCache.Core;
-using EntityCache.Core.Repository;
-using EntityCache.Mapping.BusinessMappers.Upload;
-using PacketParser.BusinessLayer;
-using PacketParser.Caching;
-using PacketParser.Entities;
-using Serilog;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityModel = EntityCache.Business.BackupLogBusiness;
-using Repository = EntityCache.Core.Repository.IBackupLogRepository;
+using EntityCache.Business;
+using PacketParser.Caching;
+using PacketParser.Mapping;
+using PacketParser.BusinessLayer;
+using EntityCache.Core.Repository;
+using EntityCache.Mapping.BusinessMappers.Upload;
+using Serilog;
 
 namespace EntityCache.Cache.Repository
 {
     /// <summary>
-    /// Backup log repository keyed by Guid. Lookup by file id and crc, and removal of all logs, go
-    /// through the base class's DbRepository.
+    /// Keeps no repository field of its own. Each extra call casts the base DbRepository to
+    /// IBackupLogRepository.
     /// </summary>
-    public class BackupLogCacheRepository : CacheRepositoryNoGuiId<EntityModel, Guid>, IBackupLogRepository
+    public class BackupLogCacheRepository : CacheRepositoryNoGuiId<BackupLogBusiness, Guid>, IBackupLogRepository
     {
-        public override bool HasStatus
+        public override bool HasStatus => true;
+        public override bool HasModified => true;
+        public BackupLogCacheRepository(IBackupLogRepository dbRepository, int CachingTime) : base(dbRepository, CachingTime)
         {
-            get { return true; }
+            TimingCache = new TimingCache<Guid, BackupLogBusiness>(ContextGuid, Mapper, CachingTime);
         }
-        public override bool HasModified
-        {
-            get { return true; }
-        }
-        public BackupLogCacheRepository(IBackupLogRepository dbRepository, int CachingTime)
-            : base(dbRepository, CachingTime)
-        {
-            TimingCache = new TimingCache<Guid, EntityModel
-                >(ContextGuid, Mapper, CachingTime);
-        }
-        protected override TimingCache<Guid, EntityModel> TimingCache { get; set; }
-        public Task<EntityModel> GetAsync(Guid fileId, long crc, CancellationToken token, string tranName)
+        protected override TimingCache<Guid, BackupLogBusiness> TimingCache { get; set; }
+        public Task<BackupLogBusiness> GetAsync(Guid fileId, long crc, CancellationToken token, string tranName)
         {
             if (IsDisposed) throw new ObjectDisposedException(GetType().Name);
-            // The cast depends on the constructor having received an IBackupLogRepository, which
-            // its parameter type ensures.
+            // The lookup by file id and CRC goes directly to the database. The timing cache is not
+            // consulted.
             return ((IBackupLogRepository)DbRepository).GetAsync(fileId, crc, token, tranName);
         }
 
-        public override PacketParser.Mapping.IItemAsyncMapper<EntityModel, EntityModel> Mapper => BackupLogMapper.Instance;
+        public override IItemAsyncMapper<BackupLogBusiness, BackupLogBusiness> Mapper => BackupLogMapper.Instance;
         public override void Dispose()
         {
-
             try
             {
-                if (IsDisposed)
-                    return;
+                // A repeated Dispose returns early. Exceptions from the base are logged and
+                // rethrown.
+                if (IsDisposed) return;
                 base.Dispose();
             }
             catch (Exception ex)
@@ -61,8 +50,7 @@ namespace EntityCache.Cache.Repository
         }
 
         /// <summary>
-        /// There is no disposed check here. Entries held in the timing cache are not cleared by
-        /// this call.
+        /// Removes all logs through the database repository. The timing cache is not touched here.
         /// </summary>
         public Task<ReturnedSaveFuncInfo> RemoveAllAsync(int tryCount, CancellationToken token, string tranName)
         {

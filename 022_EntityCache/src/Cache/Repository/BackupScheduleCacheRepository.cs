@@ -1,36 +1,48 @@
-using System;
-using PacketParser.Caching;
-using PacketParser.Mapping;
+using EntityCache.Business;
+using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Mapping.BusinessMappers.Upload;
+using PacketParser.Caching;
+using PacketParser.Entities;
 using Serilog;
-using EntityCache.Business;
+using System;
+using EntityModel = EntityCache.Business.BackupScheduleBusiness;
 
 namespace EntityCache.Cache.Repository
 {
     /// <summary>
-    /// Adds only its mapper and timing cache; all other behaviour comes from the base cache
-    /// repository.
+    /// Backup schedule caching repository. All behaviour comes from CacheRepository, and this class
+    /// only supplies the mapper, the timing cache and the flags.
     /// </summary>
-    public class BackupScheduleCacheRepository : CacheRepository<BackupScheduleBusiness>, IBackupScheduleRepository
+    public class BackupScheduleCacheRepository : CacheRepository<EntityModel>, IBackupScheduleRepository
     {
-        public override bool HasStatus => true;
-        public override bool HasModified => true;
-        public BackupScheduleCacheRepository(IBackupScheduleRepository dbRepository, int CachingTime) : base(dbRepository, CachingTime, true)
+
+        public override bool HasStatus
         {
-            // Assigned after the base constructor has run, so during that constructor the property
-            // is still null.
-            TimingCache = new TimingCache<Guid, BackupScheduleBusiness>(ContextGuid, Mapper, CachingTime);
+            get { return true; }
         }
-        protected override TimingCache<Guid, BackupScheduleBusiness> TimingCache { get; set; }
-        public override IItemAsyncMapper<BackupScheduleBusiness, BackupScheduleBusiness> Mapper => BackupScheduleMapper.Instance;
+        public override bool HasModified
+        {
+            get { return true; }
+        }
+        public BackupScheduleCacheRepository(IBackupScheduleRepository dbRepository, int CachingTime)
+            : base(dbRepository, CachingTime, true)
+        {
+            // The timing cache is built after the base constructor, because it needs ContextGuid
+            // and Mapper and the constructor receives CachingTime.
+            TimingCache = new TimingCache<Guid, EntityModel
+                >(ContextGuid, Mapper, CachingTime);
+        }
+        protected override TimingCache<Guid, EntityModel> TimingCache { get; set; }
+        public override PacketParser.Mapping.IItemAsyncMapper<EntityModel, EntityModel> Mapper => BackupScheduleMapper.Instance;
         public override void Dispose()
         {
+
             try
             {
-                // A repeated Dispose returns early. Exceptions from the base disposal are logged
-                // and rethrown.
-                if (IsDisposed) return;
+                // A second Dispose call returns here, so base.Dispose runs only once.
+                if (IsDisposed)
+                    return;
                 base.Dispose();
             }
             catch (Exception ex)

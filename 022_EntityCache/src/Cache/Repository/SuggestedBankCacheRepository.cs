@@ -1,58 +1,64 @@
-using System;
-using System.Threading;
-using System.Threading.Tasks;
 using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Mapping.BusinessMappers;
 using PacketParser.Caching;
-using PacketParser.Mapping;
+using PacketParser.Entities;
 using Serilog;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace EntityCache.Cache.Repository
 {
-    //دسترسی داده
-    class SuggestedBankCacheRepository : CacheRepository<SuggestedBankBusiness>, ISuggestedBankRepository
+    /// <summary>
+    /// Internal caching repository for suggested banks. Lookup by name bypasses the cache.
+    /// </summary>
+    internal class SuggestedBankCacheRepository : CacheRepository<SuggestedBankBusiness>, ISuggestedBankRepository
     {
         private ISuggestedBankRepository dbRepository;
-        public override bool HasStatus => true;
-        public override bool HasModified => true;
-        
-
+        public override bool HasStatus
+        {
+            get { return true; }
+        }
+        public override bool HasModified
+        {
+            get { return true; }
+        }
         /// <summary>
-        /// Takes the specific interface directly, so no cast is needed. TimingCache stays null
-        /// until the base constructor has finished.
+        /// Unlike the other repositories, there is no disposed check here, and the repository is
+        /// kept without a cast.
         /// </summary>
-        public SuggestedBankCacheRepository(ISuggestedBankRepository _dbRepository, int CachingTime) : base(_dbRepository, CachingTime, true)
+        public SuggestedBankCacheRepository(ISuggestedBankRepository _dbRepository, int CachingTime)
+            : base(_dbRepository, CachingTime, true)
         {
             dbRepository = _dbRepository;
             TimingCache = new TimingCache<Guid, SuggestedBankBusiness>(ContextGuid, Mapper, CachingTime);
         }
-
         protected override TimingCache<Guid, SuggestedBankBusiness> TimingCache { get; set; }
-
-        public override IItemAsyncMapper<SuggestedBankBusiness, SuggestedBankBusiness> Mapper => SuggestedBankMapper.Instance;
+        public override PacketParser.Mapping.IItemAsyncMapper<SuggestedBankBusiness, SuggestedBankBusiness> Mapper => SuggestedBankMapper.Instance;
 
         public override void Dispose()
         {
+
             try
             {
-                // A second Dispose returns here, so the reference and the base are cleared only
-                // once.
-                if (IsDisposed) return;
+
+                if (IsDisposed)
+                    return;
                 dbRepository = null;
                 base.Dispose();
             }
             catch (Exception ex)
             {
-                Log.Error(ex,"");
+                Log.Error(ex, "");
                 throw;
             }
         }
 
         /// <summary>
-        /// A lookup by name always goes to the database. Its result is not placed in the timing
-        /// cache.
+        /// There is no disposed check, so after Dispose this call fails on the nulled repository
+        /// with NullReferenceException.
         /// </summary>
         public Task<SuggestedBankBusiness> GetAsync(string name, CancellationToken token, string tranName)
         {

@@ -1,18 +1,24 @@
+using EntityCache.Business.Attendance;
+using PacketParser.Entities.Attendance;
+using PacketParser.Mapping;
+using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Business.Attendance;
-using PacketParser.Mapping;
-using Serilog;
 
 namespace EntityCache.Mapping.Attandance
 {
     /// <summary>
-    /// Copies attendance-device settings into another device object.
+    /// Copies a device record, but as a new identity: the copy gets a fresh Guid, not the source's.
     /// </summary>
     public class DeviceInfoMapper : IItemAsyncMapper<DeviceInfoBusiness, DeviceInfoBusiness>
     {
+
+        /// <summary>
+        /// A null source returns null. The remaining settings are copied as they are, including
+        /// CommunicationPass.
+        /// </summary>
         public Task<DeviceInfoBusiness> MapAsync(string contextGuid, DeviceInfoBusiness source, DeviceInfoBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
@@ -23,15 +29,17 @@ namespace EntityCache.Mapping.Attandance
                     return Task.FromResult(destination);
                 }
 
-                // A passed destination is reused and overwritten field by field. Otherwise a new
-                // one bound to contextGuid is created.
-                destination = destination ?? new DeviceInfoBusiness(contextGuid);
-                // The copy always gets a new Guid, so mapping the same source twice gives two
-                // different Guids. Id, by contrast, is copied unchanged.
+                if (destination == null)
+                    destination = new DeviceInfoBusiness(contextGuid);
+
+                #region DeviceInfo
+
+                // A new Guid on every call means mapping the same device twice gives two distinct
+                // records. The device's own Id is still copied below.
                 destination.Guid = Guid.NewGuid();
                 destination.Modified = source.Modified;
                 destination.ContextGuid = contextGuid;
-                
+
                 destination.SerialNumberStr = source.SerialNumberStr;
                 destination.Ip = source.Ip;
                 destination.Status = source.Status;
@@ -47,31 +55,33 @@ namespace EntityCache.Mapping.Attandance
                 destination.FwVersion = source.FwVersion;
                 destination.HostIp = source.HostIp;
                 destination.GetNewTaradodOnly = source.GetNewTaradodOnly;
+                // Id is copied from the source while Guid is not, so Id is the only value linking
+                // the copy back to the source device.
                 destination.Id = source.Id;
                 destination.MacAddress = source.MacAddress;
                 destination.MinCheck = source.MinCheck;
                 destination.Model = source.Model;
-                destination.TcpPort = source.TcpPort;
                 destination.PortRealtime = source.PortRealtime;
-                 
+                destination.TcpPort = source.TcpPort;
+
+                #endregion
+
+                return Task.FromResult(destination);
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                // Logged and rethrown, so the caller still sees the failure.
-                Log.Error(e, "");
+                Log.Error(ex, "");
                 throw;
             }
-
-            return Task.FromResult(destination);
         }
+
 
         public Task<List<DeviceInfoBusiness>> MapListAsync(string contextGuid, IEnumerable<DeviceInfoBusiness> source, List<DeviceInfoBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
-        /// <summary>
-        /// The mapper holds no state, so one shared instance serves all callers.
-        /// </summary>
-        static public DeviceInfoMapper Instance { get; private set; } = new DeviceInfoMapper();
+
+
+        public static DeviceInfoMapper Instance { get; private set; } = new DeviceInfoMapper();
     }
 }

@@ -1,32 +1,28 @@
-using PacketParser.Entities;
 using PacketParser.Mapping;
-using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using PacketParser.Entities;
 
 namespace EntityCache.Mapping.BusinessMappers
 {
     /// <summary>
-    /// Copies print-style fields from one AndroidPrintStyle into another; both sides share the same
-    /// type.
+    /// Copies one print style into another of the same type; no other direction is mapped.
     /// </summary>
     public class AndroidPrintStyleMapper :
-       IItemAsyncMapper<AndroidPrintStyle, AndroidPrintStyle>
+        IItemAsyncMapper<AndroidPrintStyle, AndroidPrintStyle>
+
     {
         public static AndroidPrintStyleMapper Instance { get; private set; } = new AndroidPrintStyleMapper();
 
+
         /// <summary>
-        /// A null source yields a null result even when a destination was passed in, so the
-        /// caller's object is left untouched and not returned.
+        /// Not async, so a failure is thrown directly from the call. A passed destination is
+        /// updated in place and returned; a null source gives null.
         /// </summary>
-        public Task<AndroidPrintStyle> MapAsync(
-            string contextGuid,
-            AndroidPrintStyle source,
-            AndroidPrintStyle destination = null,
-            string tranName = "",
-            CancellationToken token = default)
+        public Task<AndroidPrintStyle> MapAsync(string contextGuid, AndroidPrintStyle source,
+            AndroidPrintStyle destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -35,10 +31,12 @@ namespace EntityCache.Mapping.BusinessMappers
                     destination = null;
                     return Task.FromResult(destination);
                 }
-                // When a destination is supplied it is filled in place and the same instance is
-                // returned, so any field not copied below keeps its previous value.
+
                 if (destination == null)
+                {
                     destination = new AndroidPrintStyle();
+                }
+
                 destination.Name = source.Name;
                 destination.Delay = source.Delay;
                 destination.PrintType = source.PrintType;
@@ -47,27 +45,20 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.ConnectionValue = source.ConnectionValue;
                 destination.Html = source.Html;
                 destination.UserId = source.UserId;
-                return Task.FromResult(destination);
+
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                // Logged with an empty message template; the exception is rethrown unchanged so
-                // callers still see the original stack.
-                Log.Error(ex, "");
+
+                Serilog.Log.Error(e, "");
                 throw;
             }
+
+            return Task.FromResult(destination);
+
         }
 
-        public Task<List<AndroidPrintStyle>> MapListAsync(
-            string contextGuid,
-            IEnumerable<AndroidPrintStyle> source,
-            List<AndroidPrintStyle> destination = default,
-            string tranName = "",
-            CancellationToken token = default)
-        {
-            // Item mapping is delegated to this instance's MapAsync; the final argument 20 is
-            // passed through to MapperUtilities unchanged.
-            return MapperUtilities.MapListAsync<AndroidPrintStyle, AndroidPrintStyle>(source, contextGuid, this, destination, tranName, 20);
-        }
+        public Task<List<AndroidPrintStyle>> MapListAsync(string contextGuid, IEnumerable<AndroidPrintStyle> source,
+            List<AndroidPrintStyle> destination = null, string tranName = "", CancellationToken token = default) => source.MapListAsync(contextGuid, this, destination, tranName);
     }
 }

@@ -1,90 +1,76 @@
-using EntityCache.Business;
-using PacketParser.Entities;
 using PacketParser.Mapping;
-using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EntityCache.Business;
+using PacketParser.Entities;
 
 namespace EntityCache.Mapping.BusinessMappers
 {
     /// <summary>
-    /// Maps barcodes between BarcodeBusiness and WebBarcode in both directions, plus
-    /// business-to-business copies.
+    /// Converts barcode records between the business object and the transfer entity, and between
+    /// two business objects.
     /// </summary>
     public class BarcodeMapper :
         IItemAsyncMapper<BarcodeBusiness, WebBarcode>,
         IItemAsyncMapper<BarcodeBusiness, BarcodeBusiness>,
         IItemAsyncMapper<WebBarcode, BarcodeBusiness>
+
     {
         public static BarcodeMapper Instance { get; private set; } = new BarcodeMapper();
 
         /// <summary>
-        /// Business to web: ContextGuid and PrdGuid are not copied, since only the listed fields
-        /// reach the web object.
+        /// Business to transfer entity. The transfer entity gets no context, and PrdGuid is not set
+        /// in this direction.
         /// </summary>
-        public Task<WebBarcode> MapAsync(
-            string contextGuid,
-            BarcodeBusiness source,
-            WebBarcode destination = null,
-            string tranName = "",
-            CancellationToken token = default)
+        public Task<WebBarcode> MapAsync(string contextGuid, BarcodeBusiness source, WebBarcode destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                // Null source returns null and discards any destination given.
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-                // A new WebBarcode is built with no context; an existing one is overwritten field
-                // by field.
+
                 if (destination == null)
+                {
                     destination = new WebBarcode();
+                }
+
                 destination.BarCode = source.BarCode;
                 destination.CreateDate = source.CreateDate;
-                destination.DepotId = source.DepotId;
+                destination.Ordinal = source.Ordinal;
                 destination.Description = source.Description;
-                destination.ExpireDate = source.ExpireDate;
                 destination.Name = source.Name;
                 destination.Price = source.Price;
-                destination.PriceType = source.PriceType;
+                destination.PriceTypeGuid = source.PriceTypeGuid;
                 destination.Quantity = source.Quantity;
                 destination.Type = source.Type;
                 destination.DepotGuid = source.DepotGuid;
                 destination.ChangeStatus = source.ChangeStatus;
-                return Task.FromResult(destination);
+
+
+
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                // Rethrow with bare throw keeps the original stack trace after logging.
-                Log.Error(ex, "");
+
+                Serilog.Log.Error(e, "");
                 throw;
             }
+
+            return Task.FromResult(destination);
+
         }
 
-        public Task<List<WebBarcode>> MapListAsync(
-            string contextGuid,
-            IEnumerable<BarcodeBusiness> source,
-            List<WebBarcode> destination = default,
-            string tranName = "",
-            CancellationToken token = default)
-        {
-            // The 20 is handed to MapperUtilities as is, alongside this mapper for per-item calls.
-            return MapperUtilities.MapListAsync<BarcodeBusiness, WebBarcode>(source, contextGuid, this, destination, tranName, 20);
-        }
+        public Task<List<WebBarcode>> MapListAsync(string contextGuid, IEnumerable<BarcodeBusiness> source, List<WebBarcode> destination = null, string tranName = "", CancellationToken token = default) => source.MapListAsync(contextGuid, this, destination, tranName);
 
         /// <summary>
-        /// Business to business copy; unlike the web paths this one also carries PrdGuid across.
+        /// Business-to-business copy. This is the only direction here that carries PrdGuid.
         /// </summary>
-        public Task<BarcodeBusiness> MapAsync(
-            string contextGuid,
-            BarcodeBusiness source,
-            BarcodeBusiness destination = null,
-            string tranName = "",
-            CancellationToken token = default)
+        public Task<BarcodeBusiness> MapAsync(string contextGuid, BarcodeBusiness source, BarcodeBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -93,55 +79,48 @@ namespace EntityCache.Mapping.BusinessMappers
                     destination = null;
                     return Task.FromResult(destination);
                 }
-                // New instances take contextGuid through the constructor; existing ones get it set
-                // on the next line.
+
                 if (destination == null)
+                {
                     destination = new BarcodeBusiness(contextGuid);
-                // ContextGuid comes from the argument, never from the source, so a copy is
-                // re-bound to the caller's context.
+                }
+
+                // The context is set again so that a reused destination takes the caller's
+                // context.
                 destination.ContextGuid = contextGuid;
                 destination.BarCode = source.BarCode;
                 destination.CreateDate = source.CreateDate;
-                destination.DepotId = source.DepotId;
+                destination.Ordinal = source.Ordinal;
                 destination.Description = source.Description;
-                destination.ExpireDate = source.ExpireDate;
                 destination.Name = source.Name;
                 destination.Price = source.Price;
-                destination.PriceType = source.PriceType;
+                destination.PriceTypeGuid = source.PriceTypeGuid;
                 destination.Quantity = source.Quantity;
                 destination.Type = source.Type;
                 destination.DepotGuid = source.DepotGuid;
                 destination.ChangeStatus = source.ChangeStatus;
                 destination.PrdGuid = source.PrdGuid;
-                return Task.FromResult(destination);
+
+
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                Log.Error(ex, "");
+
+                Serilog.Log.Error(e, "");
                 throw;
             }
+
+            return Task.FromResult(destination);
+
         }
 
-        public Task<List<BarcodeBusiness>> MapListAsync(
-            string contextGuid,
-            IEnumerable<BarcodeBusiness> source,
-            List<BarcodeBusiness> destination = default,
-            string tranName = "",
-            CancellationToken token = default)
-        {
-            return MapperUtilities.MapListAsync<BarcodeBusiness, BarcodeBusiness>(source, contextGuid, this, destination, tranName, 20);
-        }
+        public Task<List<BarcodeBusiness>> MapListAsync(string contextGuid, IEnumerable<BarcodeBusiness> source, List<BarcodeBusiness> destination = null, string tranName = "", CancellationToken token = default) => source.MapListAsync(contextGuid, this, destination, tranName);
 
         /// <summary>
-        /// Web to business: PrdGuid is not set here, so a new object keeps its constructor default
-        /// and a reused one keeps its old value.
+        /// Transfer entity to business object. A null source gives null and leaves any passed
+        /// destination unchanged.
         /// </summary>
-        public Task<BarcodeBusiness> MapAsync(
-            string contextGuid,
-            WebBarcode source,
-            BarcodeBusiness destination = null,
-            string tranName = "",
-            CancellationToken token = default)
+        public Task<BarcodeBusiness> MapAsync(string contextGuid, WebBarcode source, BarcodeBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -150,43 +129,43 @@ namespace EntityCache.Mapping.BusinessMappers
                     destination = null;
                     return Task.FromResult(destination);
                 }
+
                 if (destination == null)
+                {
                     destination = new BarcodeBusiness(contextGuid);
-                // The destination is always re-bound to the caller's context, whatever it held
-                // before.
+                }
+
                 destination.ContextGuid = contextGuid;
                 destination.BarCode = source.BarCode;
                 destination.CreateDate = source.CreateDate;
-                destination.DepotId = source.DepotId;
-                // A null Description from the web side is stored as an empty string; other strings
-                // pass through as they are, nulls included.
+                // A null Description becomes an empty string here; the other two directions pass
+                // null through.
                 destination.Description = source.Description ?? "";
-                destination.ExpireDate = source.ExpireDate;
+                destination.Ordinal = source.Ordinal;
                 destination.Name = source.Name;
                 destination.Price = source.Price;
-                destination.PriceType = source.PriceType;
+                destination.PriceTypeGuid = source.PriceTypeGuid;
                 destination.Quantity = source.Quantity;
                 destination.Type = source.Type;
                 destination.DepotGuid = source.DepotGuid;
+                // PrdGuid is not set from the transfer entity, so a reused destination keeps its
+                // old value and a new one keeps the default.
                 destination.ChangeStatus = source.ChangeStatus;
-                return Task.FromResult(destination);
+
+
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                Log.Error(ex, "");
+
+                Serilog.Log.Error(e, "");
                 throw;
             }
+
+            return Task.FromResult(destination);
+
         }
 
-        public Task<List<BarcodeBusiness>> MapListAsync(
-            string contextGuid,
-            IEnumerable<WebBarcode> source,
-            List<BarcodeBusiness> destination = default,
-            string tranName = "",
-            CancellationToken token = default)
-        {
-            // Converts each WebBarcode through the web-to-business MapAsync overload above.
-            return MapperUtilities.MapListAsync<WebBarcode, BarcodeBusiness>(source, contextGuid, this, destination, tranName, 20);
-        }
+
+        public Task<List<BarcodeBusiness>> MapListAsync(string contextGuid, IEnumerable<WebBarcode> source, List<BarcodeBusiness> destination = null, string tranName = "", CancellationToken token = default) => source.MapListAsync(contextGuid, this, destination, tranName);
     }
 }

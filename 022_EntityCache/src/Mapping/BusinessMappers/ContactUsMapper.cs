@@ -1,53 +1,50 @@
-using System;
-using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
 using EntityCache.Business;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace EntityCache.Mapping.BusinessMappers
 {
     /// <summary>
-    /// Converts contact-form submissions between the cached business object and the web transfer
-    /// object, both ways, and also copies one business object onto another. Each of the three item
-    /// overloads copies the same 35 properties in the same order. A new property must be added to
-    /// all three, or records will lose it on the way to or from the server.
+    /// Maps contact-us messages between ContactUsBusiness and WebContactUs; all three overloads
+    /// copy the same field set.
     /// </summary>
-    public class ContactUsMapper : IItemAsyncMapper<ContactUsBusiness, WebContactUs>,
+    public class ContactUsMapper :
+        IItemAsyncMapper<ContactUsBusiness, WebContactUs>,
         IItemAsyncMapper<ContactUsBusiness, ContactUsBusiness>,
         IItemAsyncMapper<WebContactUs, ContactUsBusiness>
     {
-        /// <summary>
-        /// One shared instance is enough because the mapper has no fields of its own.
-        /// </summary>
         public static ContactUsMapper Instance { get; private set; } = new ContactUsMapper();
 
-        #region For Web Notify
-
-        public Task<WebContactUs> MapAsync(string contextGuid, ContactUsBusiness source, WebContactUs destination = null, string tranName = "",
+        /// <summary>
+        /// Business to web copies every message field, delivery status included, but leaves out
+        /// ContextGuid.
+        /// </summary>
+        public Task<WebContactUs> MapAsync(
+            string contextGuid,
+            ContactUsBusiness source,
+            WebContactUs destination = null,
+            string tranName = "",
             CancellationToken token = default)
         {
             try
             {
-                // A null source always gives null, even if a destination was passed in. That
-                // destination is then not returned, and its fields are left as they were.
+                // A null source gives a null result regardless of the destination passed in.
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-                // A destination that was passed in is overwritten in place and returned, so the
-                // caller's object is modified, not copied.
+                // A supplied WebContactUs is overwritten in place and returned as the same
+                // instance.
                 if (destination == null)
-                {
-                    // The web object never receives contextGuid. Only the business overloads bind
-                    // a context.
                     destination = new WebContactUs();
-                }
-
+                // Guid and Modified are copied as they are, so the web object keeps the source's
+                // identity and change state.
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.Address = source.Address;
@@ -77,39 +74,45 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.WebSite = source.WebSite;
                 destination.Zip = source.Zip;
                 destination.Ip = source.Ip;
-                // The server-status and delivery fields are copied along with the form fields, so
-                // the mapped object keeps whatever status the source carried.
+                // ServerStatus and the Delivery fields are passed straight through with no checks.
                 destination.ServerStatus = source.ServerStatus;
                 destination.DeliveryDate = source.DeliveryDate;
                 destination.DeliveryId = source.DeliveryId;
                 destination.DeliveryMessage = source.DeliveryMessage;
                 destination.DeliveryShortMessage = source.DeliveryShortMessage;
                 destination.HostRefrenced = source.HostRefrenced;
+                return Task.FromResult(destination);
             }
             catch (Exception ex)
             {
-                // The exception is logged with an empty message and rethrown with a bare throw,
-                // which keeps the original stack trace for the caller.
+                // Logged with an empty template and rethrown so callers still get the original
+                // exception.
                 Log.Error(ex, "");
                 throw;
             }
-
-            return Task.FromResult(destination);
         }
 
-        public Task<List<WebContactUs>> MapListAsync(string contextGuid, IEnumerable<ContactUsBusiness> source, List<WebContactUs> destination = null, string tranName = "",
+        public Task<List<WebContactUs>> MapListAsync(
+            string contextGuid,
+            IEnumerable<ContactUsBusiness> source,
+            List<WebContactUs> destination = default,
+            string tranName = "",
             CancellationToken token = default)
         {
-            // Each element goes through the matching item overload. Every list mapped here passes
-            // the same fixed 20 to MapperUtilities.
-            return MapperUtilities.MapListAsync<ContactUsBusiness, WebContactUs>(source, contextGuid, this, destination, tranName,
-                20);
+            // Lists go through MapperUtilities, which calls back into the business-to-web MapAsync
+            // per item.
+            return MapperUtilities.MapListAsync<ContactUsBusiness, WebContactUs>(source, contextGuid, this, destination, tranName, 20);
         }
 
-        #endregion
-
-        #region For Local Data
-        public Task<ContactUsBusiness> MapAsync(string contextGuid, ContactUsBusiness source, ContactUsBusiness destination = null, string tranName = "",
+        /// <summary>
+        /// Business to business copy; the destination is re-bound to the caller's context, not the
+        /// source's.
+        /// </summary>
+        public Task<ContactUsBusiness> MapAsync(
+            string contextGuid,
+            ContactUsBusiness source,
+            ContactUsBusiness destination = null,
+            string tranName = "",
             CancellationToken token = default)
         {
             try
@@ -119,16 +122,11 @@ namespace EntityCache.Mapping.BusinessMappers
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-                // A supplied destination is reused as it is; a new one is built with contextGuid
-                // only when none was given.
+                // New instances get contextGuid from the constructor; reused ones get it on the
+                // next line.
                 if (destination == null)
-                {
                     destination = new ContactUsBusiness(contextGuid);
-                }
-
-                // This is set even on a supplied destination, so a reused object is moved to this
-                // contextGuid rather than keeping the one it was created with.
+                // ContextGuid comes from the argument, never from the source object.
                 destination.ContextGuid = contextGuid;
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
@@ -165,24 +163,35 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.DeliveryMessage = source.DeliveryMessage;
                 destination.DeliveryShortMessage = source.DeliveryShortMessage;
                 destination.HostRefrenced = source.HostRefrenced;
+                return Task.FromResult(destination);
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
                 throw;
             }
-
-            return Task.FromResult(destination);
         }
 
-        public Task<List<ContactUsBusiness>> MapListAsync(string contextGuid, IEnumerable<ContactUsBusiness> source, List<ContactUsBusiness> destination = null, string tranName = "",
+        public Task<List<ContactUsBusiness>> MapListAsync(
+            string contextGuid,
+            IEnumerable<ContactUsBusiness> source,
+            List<ContactUsBusiness> destination = default,
+            string tranName = "",
             CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync<ContactUsBusiness, ContactUsBusiness>(source, contextGuid, this, destination, tranName,
-                20);
+            // The 20 is passed through to MapperUtilities unchanged.
+            return MapperUtilities.MapListAsync<ContactUsBusiness, ContactUsBusiness>(source, contextGuid, this, destination, tranName, 20);
         }
 
-        public Task<ContactUsBusiness> MapAsync(string contextGuid, WebContactUs source, ContactUsBusiness destination = null, string tranName = "",
+        /// <summary>
+        /// Web to business; null strings pass through as they are, unlike the barcode mapper's
+        /// Description default.
+        /// </summary>
+        public Task<ContactUsBusiness> MapAsync(
+            string contextGuid,
+            WebContactUs source,
+            ContactUsBusiness destination = null,
+            string tranName = "",
             CancellationToken token = default)
         {
             try
@@ -192,15 +201,11 @@ namespace EntityCache.Mapping.BusinessMappers
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
+                // Existing destinations are filled in place; only new ones are built with
+                // contextGuid.
                 if (destination == null)
-                {
-                    // Incoming web records have no context of their own, so the new business
-                    // object takes the contextGuid passed here.
                     destination = new ContactUsBusiness(contextGuid);
-                }
-
-                // This is set again so that a supplied destination also ends up in this context.
+                // The argument's context always replaces whatever context the destination held.
                 destination.ContextGuid = contextGuid;
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
@@ -237,23 +242,26 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.DeliveryMessage = source.DeliveryMessage;
                 destination.DeliveryShortMessage = source.DeliveryShortMessage;
                 destination.HostRefrenced = source.HostRefrenced;
+                return Task.FromResult(destination);
             }
             catch (Exception ex)
             {
+                // Any failure is logged and rethrown, so the mapped fields up to that point remain
+                // set on a reused destination.
                 Log.Error(ex, "");
                 throw;
             }
-
-            return Task.FromResult(destination);
         }
 
-        public Task<List<ContactUsBusiness>> MapListAsync(string contextGuid, IEnumerable<WebContactUs> source, List<ContactUsBusiness> destination = null, string tranName = "",
+        public Task<List<ContactUsBusiness>> MapListAsync(
+            string contextGuid,
+            IEnumerable<WebContactUs> source,
+            List<ContactUsBusiness> destination = default,
+            string tranName = "",
             CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync<WebContactUs, ContactUsBusiness>(source, contextGuid, this, destination, tranName,
-                20);
+            // Each WebContactUs is converted through the web-to-business overload above.
+            return MapperUtilities.MapListAsync<WebContactUs, ContactUsBusiness>(source, contextGuid, this, destination, tranName, 20);
         }
-
-        #endregion
     }
 }

@@ -1,217 +1,196 @@
-using PacketParser.Entities;
-using EntityCache.Business;
-using System.Collections.Generic;
 using System;
-using PacketParser.Mapping;
-using System.Threading.Tasks;
+using System.Collections.Generic;
 using System.Threading;
+using System.Threading.Tasks;
+using EntityCache.Business;
+using PacketParser.Entities;
+using PacketParser.Mapping;
 using Serilog;
 
 namespace EntityCache.Mapping.BusinessMappers
 {
     /// <summary>
-    /// Maps delivery descriptions three ways: business to web, business to business as a copy, and
-    /// web to business. The same fields are copied in each direction, so a field added to one map
-    /// has to be added to the other two as well.
+    /// Converts description notes between the cached business object and the web transfer object,
+    /// both ways, and also copies one business object onto another. All three item overloads copy
+    /// the same fourteen properties, so a change to the field list has to be made in all three.
     /// </summary>
-    public class DescMapper : IItemAsyncMapper<DescBusiness, WebDesc>, IItemAsyncMapper<DescBusiness, DescBusiness>, IItemAsyncMapper<WebDesc, DescBusiness>
+    public class DescMapper : IItemAsyncMapper<DescBusiness, WebDesc>,
+        IItemAsyncMapper<DescBusiness, DescBusiness>,
+        IItemAsyncMapper<WebDesc, DescBusiness>
+    {
+        /// <summary>
+        /// One shared instance is enough because the mapper has no fields of its own.
+        /// </summary>
+        public static DescMapper Instance { get; private set; } = new DescMapper();
+
+        #region For Web Desc
+
+        public Task<WebDesc> MapAsync(string contextGuid, DescBusiness source, WebDesc destination = null, string tranName = "",
+            CancellationToken token = default)
         {
-
-
-            /// <summary>
-            /// One shared instance serves every caller. The class holds no fields, so concurrent
-            /// calls never share any state through it.
-            /// </summary>
-            public static DescMapper Instance { get; private set; } = new DescMapper();
-
-            #region DescBusiness -> WebDesc
-            /// <summary>
-            /// The work is synchronous, and the result is wrapped in a completed task. The
-            /// transaction name and the cancellation token are not read, so a cancel request does
-            /// not stop a map that has started.
-            /// </summary>
-            public Task<WebDesc> MapAsync(string contextGuid, DescBusiness source, WebDesc destination = default, string tranName = "", CancellationToken token = default)
+            try
             {
-                try
+                // A null source always gives null, even if a destination was passed in. That
+                // destination is then not returned, and its fields are left as they were.
+                if (source == null)
                 {
-                    // A null source gives a null result even when a destination was passed in. The
-                    // caller's object is left untouched, because assigning null to the parameter
-                    // only changes the local copy.
-                    if (source == null)
-                    {
-                        destination = null;
-                        return Task.FromResult(default(WebDesc));
-                    }
-                    // A destination that is passed in gets overwritten in place and is the same
-                    // object returned. Fields not listed below keep whatever values they had.
-                    if (destination == null)
-                    {
-                        destination = new WebDesc();
-                    }
-
-                    destination.ServerStatus = source.ServerStatus;
-                    destination.Guid = source.Guid;
-                    destination.DeliveryDate = source.DeliveryDate;
-                    destination.DeliveryId = source.DeliveryId;
-                    destination.DeliveryMessage = source.DeliveryMessage;
-                    destination.DeliveryShortMessage = source.DeliveryShortMessage;
-                    destination.HostRefrenced = source.HostRefrenced;
-                    destination.Section = source.Section;
-                    destination.Description = source.Description;
-                    destination.SourceType = source.SourceType;
-                    destination.Source = source.Source;
-                    destination.DestinationType = source.DestinationType;
-                    destination.Destination = source.Destination;
-                    destination.Modified = source.Modified;
-
-
-
+                    destination = null;
+                    return Task.FromResult(destination);
                 }
-                catch (Exception exc)
+
+                // A destination that was passed in is overwritten field by field and returned, so
+                // the caller's own object changes.
+                if (destination == null)
                 {
-                    // The exception is logged with an empty message and then rethrown as it was. A
-                    // failure therefore reaches the caller as a thrown exception, not as a faulted
-                    // task.
-                    Log.Error(exc, "");
-                    throw;
+                    // The web object never receives contextGuid. Only the business overloads bind
+                    // a context.
+                    destination = new WebDesc();
                 }
-                return Task.FromResult(destination);
 
-
+                destination.ServerStatus = source.ServerStatus;
+                destination.Guid = source.Guid;
+                destination.DeliveryDate = source.DeliveryDate;
+                destination.DeliveryId = source.DeliveryId;
+                destination.DeliveryMessage = source.DeliveryMessage;
+                destination.DeliveryShortMessage = source.DeliveryShortMessage;
+                destination.HostRefrenced = source.HostRefrenced;
+                destination.Section = source.Section;
+                destination.Description = source.Description;
+                destination.SourceType = source.SourceType;
+                destination.Source = source.Source;
+                destination.DestinationType = source.DestinationType;
+                destination.Destination = source.Destination;
+                destination.Modified = source.Modified;
 
             }
-
-
-
-
-
-            /// <summary>
-            /// The list form hands each item back to this mapper through the shared list helper.
-            /// The context and the transaction name are passed on, but the cancellation token is
-            /// not.
-            /// </summary>
-            public Task<List<WebDesc>> MapListAsync(string contextGuid, IEnumerable<DescBusiness> source, List<WebDesc> destination = default, string tranName = "", CancellationToken token = default) =>
-      MapperUtilities.MapListAsync<DescBusiness, WebDesc>(source, contextGuid, this, destination, tranName);
-
-            #endregion
-            #region DescBusiness -> DescBusiness
-            /// <summary>
-            /// The business-to-business copy gives the result the caller's context, not the context
-            /// of the source.
-            /// </summary>
-            public Task<DescBusiness> MapAsync(string contextGuid, DescBusiness source, DescBusiness destination = default, string tranName = "", CancellationToken token = default)
+            catch (Exception ex)
             {
-                try
-                {
-                    if (source == null)
-                    {
-                        destination = null;
-                        return Task.FromResult(default(DescBusiness));
-                    }
-                    if (destination == null)
-                    {
-                        // A new business object is built with the context already set. The
-                        // assignment below still runs so that a destination passed in by the
-                        // caller takes the new context too.
-                        destination = new DescBusiness(contextGuid);
-                    }
-
-                    // Stamping the context here means a copied record belongs to the current
-                    // context, whatever context the source came from.
-                    destination.ContextGuid = contextGuid;
-                    destination.ServerStatus = source.ServerStatus;
-                    destination.Guid = source.Guid;
-                    destination.DeliveryDate = source.DeliveryDate;
-                    destination.DeliveryId = source.DeliveryId;
-                    destination.DeliveryMessage = source.DeliveryMessage;
-                    destination.DeliveryShortMessage = source.DeliveryShortMessage;
-                    destination.HostRefrenced = source.HostRefrenced;
-                    destination.Section = source.Section;
-                    destination.Description = source.Description;
-                    destination.SourceType = source.SourceType;
-                    destination.Source = source.Source;
-                    destination.DestinationType = source.DestinationType;
-                    destination.Destination = source.Destination;
-                    destination.Modified = source.Modified;
-
-
-
-                }
-                catch (Exception exc)
-                {
-                    Log.Error(exc, "");
-                    throw;
-                }
-                return Task.FromResult(destination);
-
-
-
+                // The exception is logged with an empty message and rethrown with a bare throw,
+                // which keeps the original stack trace for the caller.
+                Log.Error(ex, "");
+                throw;
             }
 
-
-
-
-
-            public Task<List<DescBusiness>> MapListAsync(string contextGuid, IEnumerable<DescBusiness> source, List<DescBusiness> destination = default, string tranName = "", CancellationToken token = default) =>
-      MapperUtilities.MapListAsync<DescBusiness, DescBusiness>(source, contextGuid, this, destination, tranName);
-
-            #endregion
-            #region WebDesc -> DescBusiness
-            /// <summary>
-            /// The web object carries no context of its own, so the business object takes its
-            /// context from the contextGuid argument.
-            /// </summary>
-            public Task<DescBusiness> MapAsync(string contextGuid, WebDesc source, DescBusiness destination = default, string tranName = "", CancellationToken token = default)
-            {
-                try
-                {
-                    if (source == null)
-                    {
-                        destination = null;
-                        return Task.FromResult(default(DescBusiness));
-                    }
-                    if (destination == null)
-                    {
-                        destination = new DescBusiness(contextGuid);
-                    }
-
-                    destination.ContextGuid = contextGuid;
-                    destination.ServerStatus = source.ServerStatus;
-                    destination.Guid = source.Guid;
-                    destination.DeliveryDate = source.DeliveryDate;
-                    destination.DeliveryId = source.DeliveryId;
-                    destination.DeliveryMessage = source.DeliveryMessage;
-                    destination.DeliveryShortMessage = source.DeliveryShortMessage;
-                    destination.HostRefrenced = source.HostRefrenced;
-                    destination.Section = source.Section;
-                    destination.Description = source.Description;
-                    destination.SourceType = source.SourceType;
-                    destination.Source = source.Source;
-                    destination.DestinationType = source.DestinationType;
-                    destination.Destination = source.Destination;
-                    destination.Modified = source.Modified;
-
-
-
-                }
-                catch (Exception exc)
-                {
-                    Log.Error(exc, "");
-                    throw;
-                }
-                return Task.FromResult(destination);
-
-
-
-            }
-
-
-
-
-
-            public Task<List<DescBusiness>> MapListAsync(string contextGuid, IEnumerable<WebDesc> source, List<DescBusiness> destination = default, string tranName = "", CancellationToken token = default) =>
-      MapperUtilities.MapListAsync<WebDesc, DescBusiness>(source, contextGuid, this, destination, tranName);
-
-            #endregion
+            return Task.FromResult(destination);
         }
+
+        public Task<List<WebDesc>> MapListAsync(string contextGuid, IEnumerable<DescBusiness> source, List<WebDesc> destination = null, string tranName = "",
+            CancellationToken token = default)
+        {
+            // Each element goes through the matching item overload. Every list mapped here passes
+            // the same fixed 20 to MapperUtilities.
+            return MapperUtilities.MapListAsync<DescBusiness, WebDesc>(source, contextGuid, this, destination, tranName,
+                20);
+        }
+
+        #endregion
+
+        #region For Local Data
+        public Task<DescBusiness> MapAsync(string contextGuid, DescBusiness source, DescBusiness destination = null, string tranName = "",
+            CancellationToken token = default)
+        {
+            try
+            {
+                if (source == null)
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
+
+                if (destination == null)
+                {
+                    // The new object is bound to contextGuid when it is built, before any fields
+                    // are copied into it.
+                    destination = new DescBusiness(contextGuid);
+                }
+
+                // This is set even on a supplied destination, so a reused object ends up bound to
+                // this contextGuid.
+                destination.ContextGuid = contextGuid;
+                destination.ServerStatus = source.ServerStatus;
+                destination.Guid = source.Guid;
+                destination.DeliveryDate = source.DeliveryDate;
+                destination.DeliveryId = source.DeliveryId;
+                destination.DeliveryMessage = source.DeliveryMessage;
+                destination.DeliveryShortMessage = source.DeliveryShortMessage;
+                destination.HostRefrenced = source.HostRefrenced;
+                destination.Section = source.Section;
+                destination.Description = source.Description;
+                destination.SourceType = source.SourceType;
+                destination.Source = source.Source;
+                destination.DestinationType = source.DestinationType;
+                destination.Destination = source.Destination;
+                destination.Modified = source.Modified;
+
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                throw;
+            }
+
+            return Task.FromResult(destination);
+        }
+
+        public Task<List<DescBusiness>> MapListAsync(string contextGuid, IEnumerable<DescBusiness> source, List<DescBusiness> destination = null, string tranName = "",
+            CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync<DescBusiness, DescBusiness>(source, contextGuid, this, destination, tranName,
+                20);
+        }
+
+        public Task<DescBusiness> MapAsync(string contextGuid, WebDesc source, DescBusiness destination = null, string tranName = "",
+            CancellationToken token = default)
+        {
+            try
+            {
+                if (source == null)
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
+
+                if (destination == null)
+                {
+                    // Incoming web records carry no context, so the new business object takes the
+                    // contextGuid passed here.
+                    destination = new DescBusiness(contextGuid);
+                }
+
+                // This is set again so that a supplied destination also ends up in this context.
+                destination.ContextGuid = contextGuid;
+                destination.ServerStatus = source.ServerStatus;
+                destination.Guid = source.Guid;
+                destination.DeliveryDate = source.DeliveryDate;
+                destination.DeliveryId = source.DeliveryId;
+                destination.DeliveryMessage = source.DeliveryMessage;
+                destination.DeliveryShortMessage = source.DeliveryShortMessage;
+                destination.HostRefrenced = source.HostRefrenced;
+                destination.Section = source.Section;
+                destination.Description = source.Description;
+                destination.SourceType = source.SourceType;
+                destination.Source = source.Source;
+                destination.DestinationType = source.DestinationType;
+                destination.Destination = source.Destination;
+                destination.Modified = source.Modified;
+
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                throw;
+            }
+
+            return Task.FromResult(destination);
+        }
+
+        public Task<List<DescBusiness>> MapListAsync(string contextGuid, IEnumerable<WebDesc> source, List<DescBusiness> destination = null, string tranName = "",
+            CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync<WebDesc, DescBusiness>(source, contextGuid, this, destination, tranName,
+                20);
+        }
+
+        #endregion
+    }
 }

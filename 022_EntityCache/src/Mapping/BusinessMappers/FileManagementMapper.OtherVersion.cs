@@ -1,48 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using EntityCache.Business;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
-using System;
-using System.Threading;
-using System.Threading.Tasks;
 
 namespace EntityCache.Mapping.BusinessMappers
 {
     /// <summary>
-    /// Maps file catalogue entries between the web object and the cached record. All field copies
-    /// are synchronous. A null source returns null.
+    /// کلاس نگاشت مدیریت فایل‌ها
     /// </summary>
     public class FileManagementMapper : IItemAsyncMapper<FileManagementBusiness, WebFileManagement>,
-        IItemAsyncMapper<FileManagementBusiness, FileManagementBusiness>,
-        IItemAsyncMapper<WebFileManagement, FileManagementBusiness>
+                                       IItemAsyncMapper<FileManagementBusiness, FileManagementBusiness>,
+                                       IItemAsyncMapper<WebFileManagement, FileManagementBusiness>
     {
         /// <summary>
-        /// One shared instance. The mapper keeps no state between calls.
+        /// One shared instance maps file-download records between the web transfer object and the
+        /// cached business object in all three directions. It holds no state, so callers can share
+        /// it.
         /// </summary>
         public static FileManagementMapper Instance { get; private set; } = new FileManagementMapper();
-       
-        /// <summary>
-        /// Not declared async, so a failure during copying is thrown to the caller directly, not
-        /// through the returned Task. The web object has no ContextGuid, so none is set.
-        /// </summary>
+
+        /// <inheritdoc />
         public Task<WebFileManagement> MapAsync(string contextGuid, FileManagementBusiness source, WebFileManagement destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
+                // A null source gives a null result. Any destination the caller passed in is
+                // discarded, not cleared.
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
 
-                if (destination == null)
-                {
-                    destination = new WebFileManagement();
-                }
-
-                // These ten fields make up the whole entry. A field added to either class must be
-                // added to all three item overloads, or it will silently keep its old or default
-                // value.
+                // A destination supplied by the caller is overwritten field by field and returned.
+                // A new one is created only when none is given.
+                destination ??= new WebFileManagement();
                 destination.CRC = source.CRC;
                 destination.DateM = source.DateM;
                 destination.Description = source.Description;
@@ -54,28 +50,28 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.Version = source.Version;
                 destination.VersionTXT = source.VersionTXT;
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                Log.Error(ex,"");
+                // The error is logged and rethrown with a bare throw, so the original stack trace
+                // is kept.
+                Log.Error(e, "");
                 throw;
             }
-
+            // All the work is synchronous and the cancellation token is never checked.
             return Task.FromResult(destination);
         }
-      
-        /// <summary>
-        /// Passes 20 as the last argument to the shared batching helper, as every list overload in
-        /// this file does.
-        /// </summary>
-        public Task<System.Collections.Generic.List<WebFileManagement>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<FileManagementBusiness> source, System.Collections.Generic.List<WebFileManagement> destination = null, string tranName = "", CancellationToken token = default)
+
+        /// <inheritdoc />
+        public Task<List<WebFileManagement>> MapListAsync(string contextGuid, IEnumerable<FileManagementBusiness> source, List<WebFileManagement> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+            // Each element goes through the single-item overload on this instance that matches the
+            // element type. The token is not passed on.
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 
-        /// <summary>
-        /// Copies one cached entry to another. A passed-in destination is filled in place and
-        /// returned.
-        /// </summary>
+
+
+        // <inheritdoc />
         public Task<FileManagementBusiness> MapAsync(string contextGuid, FileManagementBusiness source, FileManagementBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
@@ -85,14 +81,9 @@ namespace EntityCache.Mapping.BusinessMappers
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-                if (destination == null)
-                {
-                    destination = new FileManagementBusiness(contextGuid);
-                }
-
-                // ContextGuid is overwritten even when a destination is supplied, so the copy
-                // belongs to the caller's context.
+                destination ??= new FileManagementBusiness(contextGuid);
+                // This is set even on a supplied destination, so a reused object is rebound to the
+                // caller's context instead of keeping the one it was built with.
                 destination.ContextGuid = contextGuid;
                 destination.CRC = source.CRC;
                 destination.DateM = source.DateM;
@@ -105,23 +96,21 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.Version = source.Version;
                 destination.VersionTXT = source.VersionTXT;
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                Log.Error(ex,"");
+                Log.Error(e, "");
                 throw;
             }
-
             return Task.FromResult(destination);
         }
-        public Task<System.Collections.Generic.List<FileManagementBusiness>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<FileManagementBusiness> source, System.Collections.Generic.List<FileManagementBusiness> destination = null, string tranName = "", CancellationToken token = default)
+
+        /// <inheritdoc />
+        public Task<List<FileManagementBusiness>> MapListAsync(string contextGuid, IEnumerable<FileManagementBusiness> source, List<FileManagementBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 
-        /// <summary>
-        /// Builds a cached entry from the web object. The caller's contextGuid is stamped on the
-        /// result, because the web object carries none.
-        /// </summary>
+        // <inheritdoc />
         public Task<FileManagementBusiness> MapAsync(string contextGuid, WebFileManagement source, FileManagementBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
@@ -131,12 +120,8 @@ namespace EntityCache.Mapping.BusinessMappers
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-                if (destination == null)
-                {
-                    destination = new FileManagementBusiness(contextGuid);
-                }
-
+                destination ??= new FileManagementBusiness(contextGuid);
+                // A reused destination is rebound to the caller's context here too.
                 destination.ContextGuid = contextGuid;
                 destination.CRC = source.CRC;
                 destination.DateM = source.DateM;
@@ -149,20 +134,19 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.Version = source.Version;
                 destination.VersionTXT = source.VersionTXT;
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                // The error is logged with an empty message and then rethrown unchanged, so the
-                // caller still sees the original exception.
-                Log.Error(ex,"");
+                Log.Error(e, "");
                 throw;
             }
-
             return Task.FromResult(destination);
         }
 
-        public Task<System.Collections.Generic.List<FileManagementBusiness>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<WebFileManagement> source, System.Collections.Generic.List<FileManagementBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        /// <inheritdoc />
+        public Task<List<FileManagementBusiness>> MapListAsync(string contextGuid, IEnumerable<WebFileManagement> source, List<FileManagementBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
+
     }
 }

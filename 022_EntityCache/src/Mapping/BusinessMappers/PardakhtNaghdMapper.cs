@@ -1,4 +1,5 @@
 using EntityCache.Business;
+using Newtonsoft.Json;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
@@ -10,139 +11,188 @@ using System.Threading.Tasks;
 namespace EntityCache.Mapping.BusinessMappers
 {
     /// <summary>
-    /// Converts cash payment records three ways: cached business object to web transfer object,
-    /// business object onto another business object, and web object back to business object. Every
-    /// direction returns an already completed task, and nothing runs asynchronously.
+    /// Converts cash payment rows between the cached business object and the web transfer entity,
+    /// including business to business copies, so the cache and the server can stay in sync.
     /// </summary>
-    public class PardakhtNaghdMapper : IItemAsyncMapper<PardakhtNaghdBusiness, WebPardakhtNaghd>,
-        IItemAsyncMapper<PardakhtNaghdBusiness, PardakhtNaghdBusiness>,
-        IItemAsyncMapper<WebPardakhtNaghd, PardakhtNaghdBusiness>
+    public class PardakhtNaghdMapper : IItemAsyncMapper<PardakhtNaghdBusiness, WebPardakhtNaghd>
+                            , IItemAsyncMapper<PardakhtNaghdBusiness, PardakhtNaghdBusiness>
+                            , IItemAsyncMapper<WebPardakhtNaghd, PardakhtNaghdBusiness>
     {
-        /// <summary>
-        /// A null source yields a null result even when a destination was passed in. A non-null
-        /// destination is filled in place and returned, so members not set below keep their
-        /// previous values.
-        /// </summary>
-        public Task<WebPardakhtNaghd> MapAsync(string contextGuid, PardakhtNaghdBusiness source, WebPardakhtNaghd destination = null, string tranName = "", CancellationToken token = default)
-        {
-            try
-            {
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult(destination);
-                }
-                if (destination == null)
-                    destination = new WebPardakhtNaghd();
 
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                // The business side keeps the text in RowDesc, and the web side calls it
-                // Description.
-                destination.Description = source.RowDesc;
-                destination.Price = source.Price;
-                destination.TafsilGuid = source.TafsilGuid;
-                destination.MoeinGuid = source.MoeinGuid;
-                destination.MasterGuid = source.MasterGuid;
-                destination.Ordinal = source.Ordinal;
-                destination.DateM = source.DateM;
-                destination.DateUtc = source.DateUtc;
-            }
-            catch (Exception ee)
-            {
-                // The method is not async, so an exception leaves the call itself rather than
-                // faulting the returned task. The bare throw keeps the original stack trace.
-                Log.Error(ee, "");
-                throw;
-            }
-            return Task.FromResult(destination);
-        }
-
-        public Task<List<WebPardakhtNaghd>> MapListAsync(string contextGuid, IEnumerable<PardakhtNaghdBusiness> source, List<WebPardakhtNaghd> destination = null, string tranName = "", CancellationToken token = default)
-        {
-            // contextGuid and tranName are passed on, but the cancellation token is not.
-            return MapperUtilities.MapListAsync<PardakhtNaghdBusiness, WebPardakhtNaghd>(source, contextGuid, this, destination, tranName, 20);
-        }
         /// <summary>
-        /// One shared instance serves all callers because the class keeps no per-call state.
+        /// A single shared instance. The mappers keep no state between calls, so one instance can
+        /// serve every caller.
         /// </summary>
         public static PardakhtNaghdMapper Instance { get; private set; } = new PardakhtNaghdMapper();
-        public Task<PardakhtNaghdBusiness> MapAsync(string contextGuid, PardakhtNaghdBusiness source, PardakhtNaghdBusiness destination = null, string tranName = "", CancellationToken token = default)
+        /// <summary>
+        /// Fills the given destination in place, or a new one when none is passed. A null source
+        /// gives a null result and leaves any passed destination untouched.
+        /// </summary>
+        public Task<WebPardakhtNaghd> MapAsync(string contextGuid, PardakhtNaghdBusiness source
+                            , WebPardakhtNaghd destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
+
+
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-                if (destination == null)
-                    destination = new PardakhtNaghdBusiness(contextGuid);
 
-                // The copy takes the caller's context, not the source's, so an object copied
-                // across contexts is rebound to contextGuid.
+                if (destination == null)
+                {
+                    destination = new WebPardakhtNaghd();
+                }
+
+                destination.Guid=source.Guid;
+                destination.Modified=source.Modified;
+                // RowDesc on the business side becomes Description on the web side. The reverse
+                // mapping relies on this name pairing.
+                destination.Description=source.RowDesc;
+                destination.Price = source.Price;
+                 destination.TafsilGuid = source.TafsilGuid;
+                 destination.MoeinGuid = source.MoeinGuid;
+                 destination.MasterGuid = source.MasterGuid;
+                 destination.Ordinal = source.Ordinal;
+                 destination.DateM = source.DateM;
+                destination.DateUtc=source.DateUtc;
+
+
+            }
+            catch (Exception exp)
+            {
+                // The log entry has an empty message. The original exception is rethrown
+                // unchanged, so callers still see the failure.
+                Log.Error(exp, "");
+                throw;
+            }
+            return Task.FromResult(destination);
+
+
+        }
+
+        /// <summary>
+        /// Delegates to the shared list helper with this instance, so each item goes through the
+        /// single-item MapAsync above. The cancellation token is not passed on.
+        /// </summary>
+        public Task<List<WebPardakhtNaghd>> MapListAsync(string contextGuid, IEnumerable<PardakhtNaghdBusiness> source
+                            , List<WebPardakhtNaghd> destination = null, string tranName = "", CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+
+        }
+
+        public Task<PardakhtNaghdBusiness> MapAsync(string contextGuid, PardakhtNaghdBusiness source
+                            , PardakhtNaghdBusiness destination = null, string tranName = "", CancellationToken token = default)
+        {
+            try
+            {
+
+
+                if (source == null)
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
+
+                if (destination == null)
+                {
+                    // A new business object is tied to the caller's context. The assignment below
+                    // also moves a reused destination into that context.
+                    destination = new PardakhtNaghdBusiness(contextGuid);
+                }
+
                 destination.ContextGuid = contextGuid;
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.RowDesc = source.RowDesc;
-                // Price and Ordinal are written through setters that take EnSystem.Moein rather
-                // than being assigned directly.
-                destination.SetPrice(EnSystem.Moein, source.Price);
+
+                destination.Guid=source.Guid;
+                destination.Modified=source.Modified;
+                destination.RowDesc=source.RowDesc;
+                // Price and Ordinal go through setters tagged with EnSystem.Mapper rather than
+                // direct assignment, so the business object can tell a mapper write from a user
+                // edit.
+                destination.SetPrice(EnSystem.Mapper, source.Price, default);
                 destination.TafsilGuid = source.TafsilGuid;
                 destination.MoeinGuid = source.MoeinGuid;
                 destination.MasterGuid = source.MasterGuid;
-                destination.SetOrdinal(EnSystem.Moein, source.Ordinal);
+                destination.SetOrdinal(EnSystem.Mapper, source.Ordinal, default);
                 destination.DateM = source.DateM;
-                destination.DateUtc = source.DateUtc;
+                destination.DateUtc=source.DateUtc;
+
+
             }
-            catch (Exception ee)
+            catch (Exception exp)
             {
-                Log.Error(ee, "");
+                Log.Error(exp, "");
                 throw;
             }
             return Task.FromResult(destination);
+
+
         }
-        public Task<List<PardakhtNaghdBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtNaghdBusiness> source, List<PardakhtNaghdBusiness> destination = null, string tranName = "", CancellationToken token = default)
+
+        public Task<List<PardakhtNaghdBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtNaghdBusiness> source
+                            , List<PardakhtNaghdBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync<PardakhtNaghdBusiness, PardakhtNaghdBusiness>(source, contextGuid, this, destination, tranName, 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+
         }
-        public Task<PardakhtNaghdBusiness> MapAsync(string contextGuid, WebPardakhtNaghd source, PardakhtNaghdBusiness destination = null, string tranName = "", CancellationToken token = default)
+
+        /// <summary>
+        /// Web to business. DateUtc is derived here from DateM rather than copied.
+        /// </summary>
+        public Task<PardakhtNaghdBusiness> MapAsync(string contextGuid, WebPardakhtNaghd source
+                            , PardakhtNaghdBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
+
+
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
+
                 if (destination == null)
+                {
                     destination = new PardakhtNaghdBusiness(contextGuid);
+                }
 
                 destination.ContextGuid = contextGuid;
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.RowDesc = source.Description;
-                destination.SetPrice(EnSystem.Moein, source.Price);
+
+                destination.Guid=source.Guid;
+                destination.Modified=source.Modified;
+                destination.RowDesc=source.Description;
+                destination.SetPrice(EnSystem.Mapper, source.Price, default);
                 destination.TafsilGuid = source.TafsilGuid;
                 destination.MoeinGuid = source.MoeinGuid;
                 destination.MasterGuid = source.MasterGuid;
-                destination.SetOrdinal(EnSystem.Moein, source.Ordinal);
-                // From the web side only DateUtc is set, and the destination's DateM is not
-                // assigned. ToUniversalTime treats an Unspecified or Local DateM as host-local
-                // time. For example, 12:00 on a host at UTC+03:30 becomes 08:30 UTC, while a value
-                // already of kind Utc comes back unchanged.
+                destination.SetOrdinal(EnSystem.Mapper, source.Ordinal, default);
+                // DateM is not copied on this path. DateUtc is rebuilt from it by ToUniversalTime,
+                // which treats an Unspecified kind as local time. For example, 12:00 local in a
+                // +03:30 zone gives 08:30 UTC.
                 destination.DateUtc = source.DateM.ToUniversalTime();
+
+
             }
-            catch (Exception ee)
+            catch (Exception exp)
             {
-                Log.Error(ee, "");
+                Log.Error(exp, "");
                 throw;
             }
             return Task.FromResult(destination);
+
+
         }
-        public Task<List<PardakhtNaghdBusiness>> MapListAsync(string contextGuid, IEnumerable<WebPardakhtNaghd> source, List<PardakhtNaghdBusiness> destination = null, string tranName = "", CancellationToken token = default)
+
+        public Task<List<PardakhtNaghdBusiness>> MapListAsync(string contextGuid, IEnumerable<WebPardakhtNaghd> source
+                            , List<PardakhtNaghdBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync<WebPardakhtNaghd, PardakhtNaghdBusiness>(source, contextGuid, this, destination, tranName, 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+
         }
+
     }
 }

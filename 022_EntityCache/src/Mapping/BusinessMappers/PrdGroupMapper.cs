@@ -1,4 +1,5 @@
 using EntityCache.Business;
+using Newtonsoft.Json;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
@@ -10,136 +11,174 @@ using System.Threading.Tasks;
 namespace EntityCache.Mapping.BusinessMappers
 {
     /// <summary>
-    /// Converts product groups between cached business objects and web transfer objects. The three
-    /// directions copy the same members except ChangeStatus, which only the business-to-business
-    /// copy carries.
+    /// Maps product groups, including tree position (ParentGuid, Level, FullCode), web page
+    /// content, and the server delivery state fields, in all three directions.
     /// </summary>
-    public class PrdGroupMapper : IItemAsyncMapper<PrdGroupBusiness, WebPrdGroup>,
-        IItemAsyncMapper<PrdGroupBusiness, PrdGroupBusiness>,
-        IItemAsyncMapper<WebPrdGroup, PrdGroupBusiness>
+    public class PrdGroupMapper : IItemAsyncMapper<PrdGroupBusiness, WebPrdGroup>
+                            , IItemAsyncMapper<PrdGroupBusiness, PrdGroupBusiness>
+                            , IItemAsyncMapper<WebPrdGroup, PrdGroupBusiness>
     {
-        /// <summary>
-        /// A null source returns a null result regardless of the destination argument. Here the
-        /// result is returned inside the try block, which behaves the same as returning after it.
-        /// </summary>
-        public Task<WebPrdGroup> MapAsync(string contextGuid, PrdGroupBusiness source, WebPrdGroup destination = null, string tranName = "", CancellationToken token = default)
-        {
-            try
-            {
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult(destination);
-                }
-                if (destination == null)
-                    destination = new WebPrdGroup();
 
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.Description = source.Description;
-                destination.HtmlFull = source.HtmlFull;
-                destination.HtmlQuick = source.HtmlQuick;
-                destination.Name = source.Name;
-                destination.Pic = source.Pic;
-                destination.Special = source.Special;
-                destination.Status = source.Status;
-                destination.TechInfoData = source.TechInfoData;
-                destination.ParentGuid = source.ParentGuid;
-                destination.Level = source.Level;
-                destination.Code = source.Code;
-                destination.FullCode = source.FullCode;
-                destination.ServerStatus = source.ServerStatus;
-                destination.DeliveryId = source.DeliveryId;
-                destination.DeliveryMessage = source.DeliveryMessage;
-                destination.DeliveryShortMessage = source.DeliveryShortMessage;
-                destination.HostRefrenced = source.HostRefrenced;
-                destination.DeliveryDate = source.DeliveryDate;
-                destination.Slug = source.Slug;
-                destination.Type = source.Type;
-                destination.ShortName = source.ShortName;
-                return Task.FromResult(destination);
-            }
-            catch (Exception ee)
-            {
-                // Exceptions come out of the call synchronously, not through a faulted task. The
-                // log entry has an empty message and relies on the exception itself.
-                Log.Error(ee, "");
-                throw;
-            }
-        }
         /// <summary>
-        /// One shared instance is used because the mapper keeps no state between calls.
+        /// One stateless shared instance.
         /// </summary>
         public static PrdGroupMapper Instance { get; private set; } = new PrdGroupMapper();
-        public Task<PrdGroupBusiness> MapAsync(string contextGuid, PrdGroupBusiness source, PrdGroupBusiness destination = null, string tranName = "", CancellationToken token = default)
+        /// <summary>
+        /// Business to web. ChangeStatus is not sent, because it only exists in the business to
+        /// business copy below.
+        /// </summary>
+        public Task<WebPrdGroup> MapAsync(string contextGuid, PrdGroupBusiness source
+                            , WebPrdGroup destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
+
+
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-                if (destination == null)
-                    destination = new PrdGroupBusiness(contextGuid);
 
-                // The copy is bound to the caller's context regardless of the source's
-                // ContextGuid.
-                destination.ContextGuid = contextGuid;
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.Description = source.Description;
-                destination.HtmlFull = source.HtmlFull;
-                destination.HtmlQuick = source.HtmlQuick;
-                destination.Name = source.Name;
-                destination.Pic = source.Pic;
-                destination.Special = source.Special;
-                destination.Status = source.Status;
-                destination.TechInfoData = source.TechInfoData;
-                destination.ParentGuid = source.ParentGuid;
-                destination.Level = source.Level;
-                destination.Code = source.Code;
-                destination.FullCode = source.FullCode;
-                destination.ServerStatus = source.ServerStatus;
-                destination.DeliveryId = source.DeliveryId;
-                destination.DeliveryMessage = source.DeliveryMessage;
-                destination.DeliveryShortMessage = source.DeliveryShortMessage;
-                destination.HostRefrenced = source.HostRefrenced;
-                destination.DeliveryDate = source.DeliveryDate;
-                destination.Slug = source.Slug;
-                // ChangeStatus is copied only here. Mapping to the web object drops it, and
-                // mapping from the web object leaves the business object's own value unchanged.
-                destination.ChangeStatus = source.ChangeStatus;
-                destination.Type = source.Type;
-                destination.ShortName = source.ShortName;
-                return Task.FromResult(destination);
+                if (destination == null)
+                {
+                    destination = new WebPrdGroup();
+                }
+
+                destination.Guid=source.Guid;
+                destination.Modified=source.Modified;
+                destination.Description=source.Description;
+                destination.HtmlFull=source.HtmlFull;
+                destination.HtmlQuick=source.HtmlQuick;
+                destination.Name=source.Name;
+                destination.Pic=source.Pic;
+                destination.Special=source.Special;
+                destination.Status=source.Status;
+                destination.TechInfoData=source.TechInfoData;
+                destination.ParentGuid=source.ParentGuid;
+                destination.Level=source.Level;
+                destination.Code=source.Code;
+                destination.FullCode= source.FullCode;
+                destination.ServerStatus=source.ServerStatus;
+                destination.DeliveryId= source.DeliveryId;
+                destination.DeliveryMessage=source.DeliveryMessage;
+                destination.DeliveryShortMessage=source.DeliveryShortMessage;
+                destination.HostRefrenced= source.HostRefrenced;
+                destination.DeliveryDate= source.DeliveryDate;
+                destination.Slug= source.Slug;
+                 // Type is the last field copied, in all three directions.
+                 destination.Type = source.Type;
+
+
             }
-            catch (Exception ee)
+            catch (Exception exp)
             {
-                Log.Error(ee, "");
+                // Logs and rethrows, so a half-filled destination may stay with the caller.
+                Log.Error(exp, "");
                 throw;
             }
+            return Task.FromResult(destination);
+
+
+        }
+
+        public Task<List<WebPrdGroup>> MapListAsync(string contextGuid, IEnumerable<PrdGroupBusiness> source, List<WebPrdGroup> destination = null, string tranName = "", CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+        }
+
+
+        /// <summary>
+        /// Business to business copy. This is the only direction that carries ChangeStatus, so a
+        /// group read from the web keeps whatever ChangeStatus the destination already had.
+        /// </summary>
+        public Task<PrdGroupBusiness> MapAsync(string contextGuid, PrdGroupBusiness source
+                            , PrdGroupBusiness destination = null, string tranName = "", CancellationToken token = default)
+        {
+            try
+            {
+
+
+                if (source == null)
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
+
+                if (destination == null)
+                {
+                    destination = new PrdGroupBusiness(contextGuid);
+                }
+
+                // Set even on a reused destination, so the copy belongs to the caller's context.
+                destination.ContextGuid = contextGuid;
+
+                destination.Guid=source.Guid;
+                destination.Modified=source.Modified;
+                destination.Description=source.Description;
+                destination.HtmlFull=source.HtmlFull;
+                destination.HtmlQuick=source.HtmlQuick;
+                destination.Name=source.Name;
+                destination.Pic=source.Pic;
+                destination.Special=source.Special;
+                destination.Status=source.Status;
+                destination.TechInfoData=source.TechInfoData;
+                destination.ParentGuid=source.ParentGuid;
+                destination.Level=source.Level;
+                destination.Code=source.Code;
+                destination.FullCode= source.FullCode;
+                destination.ServerStatus=source.ServerStatus;
+                destination.DeliveryId= source.DeliveryId;
+                destination.DeliveryMessage=source.DeliveryMessage;
+                destination.DeliveryShortMessage=source.DeliveryShortMessage;
+                destination.HostRefrenced= source.HostRefrenced;
+                destination.DeliveryDate= source.DeliveryDate;
+                destination.Slug= source.Slug;
+                destination.ChangeStatus = source.ChangeStatus;
+                destination.Type = source.Type;
+
+
+            }
+            catch (Exception exp)
+            {
+                Log.Error(exp, "");
+                throw;
+            }
+            return Task.FromResult(destination);
+
+
+        }
+
+        public Task<List<PrdGroupBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdGroupBusiness> source
+                            , List<PrdGroupBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 
         /// <summary>
-        /// Filling an existing business object from web data keeps that object's ChangeStatus,
-        /// because the web object does not supply one.
+        /// Web to business. The delivery fields (ServerStatus, DeliveryId, the messages,
+        /// DeliveryDate) come from the server and overwrite the local values.
         /// </summary>
         public Task<PrdGroupBusiness> MapAsync(string contextGuid, WebPrdGroup source, PrdGroupBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
+
+
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
+
                 if (destination == null)
+                {
                     destination = new PrdGroupBusiness(contextGuid);
+                }
 
                 destination.ContextGuid = contextGuid;
+
                 destination.Guid = source.Guid;
-                // Modified and DeliveryDate are taken as sent, with no conversion to UTC.
                 destination.Modified = source.Modified;
                 destination.Description = source.Description;
                 destination.HtmlFull = source.HtmlFull;
@@ -153,6 +192,8 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.Level = source.Level;
                 destination.Code = source.Code;
                 destination.FullCode = source.FullCode;
+                // TechInfoData is assigned a second time from the same source. Both assignments
+                // give the same value.
                 destination.TechInfoData = source.TechInfoData;
                 destination.ServerStatus = source.ServerStatus;
                 destination.DeliveryId = source.DeliveryId;
@@ -162,32 +203,22 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.DeliveryDate = source.DeliveryDate;
                 destination.Slug = source.Slug;
                 destination.Type = source.Type;
-                destination.ShortName = source.ShortName;
-                return Task.FromResult(destination);
             }
-            catch (Exception ee)
+            catch (Exception exp)
             {
-                Log.Error(ee, "");
+                Log.Error(exp, "");
                 throw;
             }
+            return Task.FromResult(destination);
         }
+
         /// <summary>
-        /// List mapping is handed to MapperUtilities with this instance as the item mapper, and the
-        /// cancellation token is not forwarded.
+        /// Maps a batch of web groups into business objects through this instance's single-item
+        /// method.
         /// </summary>
         public Task<List<PrdGroupBusiness>> MapListAsync(string contextGuid, IEnumerable<WebPrdGroup> source, List<PrdGroupBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync<WebPrdGroup, PrdGroupBusiness>(source, contextGuid, this, destination, tranName, 20);
-        }
-
-        public Task<List<PrdGroupBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdGroupBusiness> source, List<PrdGroupBusiness> destination = null, string tranName = "", CancellationToken token = default)
-        {
-            return MapperUtilities.MapListAsync<PrdGroupBusiness, PrdGroupBusiness>(source, contextGuid, this, destination, tranName, 20);
-        }
-
-        public Task<List<WebPrdGroup>> MapListAsync(string contextGuid, IEnumerable<PrdGroupBusiness> source, List<WebPrdGroup> destination = null, string tranName = "", CancellationToken token = default)
-        {
-            return MapperUtilities.MapListAsync<PrdGroupBusiness, WebPrdGroup>(source, contextGuid, this, destination, tranName, 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
     }
 }

@@ -1,4 +1,5 @@
 using EntityCache.Business;
+using Newtonsoft.Json;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
@@ -10,103 +11,140 @@ using System.Threading.Tasks;
 namespace EntityCache.Mapping.BusinessMappers
 {
     /// <summary>
-    /// Converts product units. All three directions copy the same thirteen members, so a member
-    /// added to one direction must be added to the other two to survive a round trip. ContextGuid
-    /// always comes from the caller.
+    /// Maps product units, including the decimal sales setting and the tax unit link, in all three
+    /// directions. The same fields are copied each way.
     /// </summary>
-    public class PrdVahedMapper : IItemAsyncMapper<PrdVahedBusiness, WebPrdVahed>,
-        IItemAsyncMapper<PrdVahedBusiness, PrdVahedBusiness>,
-        IItemAsyncMapper<WebPrdVahed, PrdVahedBusiness>
+    public class PrdVahedMapper : IItemAsyncMapper<PrdVahedBusiness, WebPrdVahed>
+                            , IItemAsyncMapper<PrdVahedBusiness, PrdVahedBusiness>
+                            , IItemAsyncMapper<WebPrdVahed, PrdVahedBusiness>
     {
-        /// <summary>
-        /// A null source returns null even if a destination was supplied. Otherwise the given
-        /// destination is filled in place and returned, keeping any members not listed.
-        /// </summary>
-        public Task<WebPrdVahed> MapAsync(string contextGuid, PrdVahedBusiness source, WebPrdVahed destination = null, string tranName = "", CancellationToken token = default)
-        {
-            try
-            {
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult(destination);
-                }
-                if (destination == null)
-                    destination = new WebPrdVahed();
 
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.Description = source.Description;
-                destination.Status = source.Status;
-                destination.Name = source.Name;
-                destination.ServerStatus = source.ServerStatus;
-                destination.DeliveryId = source.DeliveryId;
-                destination.DeliveryMessage = source.DeliveryMessage;
-                destination.DeliveryShortMessage = source.DeliveryShortMessage;
-                destination.HostRefrenced = source.HostRefrenced;
-                destination.DeliveryDate = source.DeliveryDate;
-                // DecimalSales and TaxUnitGuid are copied unchanged, and no checks are made on
-                // them here.
-                destination.DecimalSales = source.DecimalSales;
-                destination.TaxUnitGuid = source.TaxUnitGuid;
-            }
-            catch (Exception ee)
-            {
-                // The error is logged with an empty message template and rethrown with its stack.
-                // Since the method is not async, the exception reaches the caller directly instead
-                // of through the returned task.
-                Log.Error(ee, "");
-                throw;
-            }
-            return Task.FromResult(destination);
-        }
-        public Task<List<WebPrdVahed>> MapListAsync(string contextGuid, IEnumerable<PrdVahedBusiness> source, List<WebPrdVahed> destination = null, string tranName = "", CancellationToken token = default)
-        {
-            return MapperUtilities.MapListAsync<PrdVahedBusiness, WebPrdVahed>(source, contextGuid, this, destination, tranName, 20);
-        }
         /// <summary>
-        /// One shared instance is used because no per-call state is stored on the mapper.
+        /// One stateless shared instance.
         /// </summary>
         public static PrdVahedMapper Instance { get; private set; } = new PrdVahedMapper();
-        public Task<PrdVahedBusiness> MapAsync(string contextGuid, PrdVahedBusiness source, PrdVahedBusiness destination = null, string tranName = "", CancellationToken token = default)
+        /// <summary>
+        /// Business to web. A null source returns null, even when a destination was passed in.
+        /// </summary>
+        public Task<WebPrdVahed> MapAsync(string contextGuid, PrdVahedBusiness source
+                            , WebPrdVahed destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
+
+
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-                if (destination == null)
-                    destination = new PrdVahedBusiness(contextGuid);
 
-                // The copy is rebound to contextGuid, not to the source's context.
-                destination.ContextGuid = contextGuid;
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.Description = source.Description;
-                destination.Status = source.Status;
-                destination.Name = source.Name;
-                destination.ServerStatus = source.ServerStatus;
-                destination.DeliveryId = source.DeliveryId;
-                destination.DeliveryMessage = source.DeliveryMessage;
-                destination.DeliveryShortMessage = source.DeliveryShortMessage;
-                destination.HostRefrenced = source.HostRefrenced;
-                destination.DeliveryDate = source.DeliveryDate;
-                destination.DecimalSales = source.DecimalSales;
-                destination.TaxUnitGuid = source.TaxUnitGuid;
+                if (destination == null)
+                {
+                    destination = new WebPrdVahed();
+                }
+
+
+
+                destination.Guid=source.Guid;
+                destination.Modified=source.Modified;
+                destination.Description=source.Description;
+                destination.Status=source.Status;
+                destination.Name=source.Name;
+                destination.ServerStatus=source.ServerStatus;
+                destination.DeliveryId= source.DeliveryId;
+                destination.DeliveryMessage=source.DeliveryMessage;
+                destination.DeliveryShortMessage=source.DeliveryShortMessage;
+                destination.HostRefrenced= source.HostRefrenced;
+                destination.DeliveryDate= source.DeliveryDate;
+                // DecimalSales and TaxUnitGuid are sent together with the basic unit fields, so
+                // the server gets the unit's sales and tax settings in the same transfer.
+                destination.DecimalSales= source.DecimalSales;
+                destination.TaxUnitGuid= source.TaxUnitGuid;
+
+
             }
-            catch (Exception ee)
+            catch (Exception exp)
             {
-                Log.Error(ee, "");
+                // Logs with an empty message and rethrows the original exception.
+                Log.Error(exp, "");
                 throw;
             }
             return Task.FromResult(destination);
+
+
         }
-        public Task<List<PrdVahedBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdVahedBusiness> source, List<PrdVahedBusiness> destination = null, string tranName = "", CancellationToken token = default)
+
+        public Task<List<WebPrdVahed>> MapListAsync(string contextGuid, IEnumerable<PrdVahedBusiness> source
+                            , List<WebPrdVahed> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync<PrdVahedBusiness, PrdVahedBusiness>(source, contextGuid, this, destination, tranName, 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+
         }
+
+
+        /// <summary>
+        /// Business to business copy into the caller's context. A new object is built only when no
+        /// destination is given.
+        /// </summary>
+        public Task<PrdVahedBusiness> MapAsync(string contextGuid, PrdVahedBusiness source
+                            , PrdVahedBusiness destination = null, string tranName = "", CancellationToken token = default)
+        {
+            try
+            {
+
+
+                if (source == null)
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
+
+                if (destination == null)
+                {
+                    destination = new PrdVahedBusiness(contextGuid);
+                }
+
+                // Overwrites the context of a reused destination, so it joins the caller's
+                // context.
+                destination.ContextGuid = contextGuid;
+
+                destination.Guid=source.Guid;
+                destination.Modified=source.Modified;
+                destination.Description=source.Description;
+                destination.Status=source.Status;
+                destination.Name=source.Name;
+                destination.ServerStatus=source.ServerStatus;
+                destination.DeliveryId= source.DeliveryId;
+                destination.DeliveryMessage=source.DeliveryMessage;
+                destination.DeliveryShortMessage=source.DeliveryShortMessage;
+                destination.HostRefrenced= source.HostRefrenced;
+                destination.DeliveryDate= source.DeliveryDate;
+                destination.DecimalSales= source.DecimalSales;
+                destination.TaxUnitGuid= source.TaxUnitGuid;
+
+
+            }
+            catch (Exception exp)
+            {
+                Log.Error(exp, "");
+                throw;
+            }
+            return Task.FromResult(destination);
+
+
+        }
+
+        public Task<List<PrdVahedBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdVahedBusiness> source
+                            , List<PrdVahedBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+
+        }
+
+        /// <summary>
+        /// Web to business. Modified is taken from the server as is, with no time zone conversion.
+        /// </summary>
         public Task<PrdVahedBusiness> MapAsync(string contextGuid, WebPrdVahed source, PrdVahedBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
@@ -116,14 +154,16 @@ namespace EntityCache.Mapping.BusinessMappers
                     destination = null;
                     return Task.FromResult(destination);
                 }
+
                 if (destination == null)
+                {
                     destination = new PrdVahedBusiness(contextGuid);
+                }
 
                 destination.ContextGuid = contextGuid;
+
                 destination.Guid = source.Guid;
-                // Modified and DeliveryDate from the web side are stored without any time zone
-                // conversion.
-                destination.Modified = source.Modified;
+               destination.Modified = source.Modified;
                 destination.Description = source.Description;
                 destination.Status = source.Status;
                 destination.Name = source.Name;
@@ -136,18 +176,22 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.DecimalSales = source.DecimalSales;
                 destination.TaxUnitGuid = source.TaxUnitGuid;
             }
-            catch (Exception ee)
+            catch (Exception exp)
             {
-                Log.Error(ee, "");
+                Log.Error(exp, "");
                 throw;
             }
             return Task.FromResult(destination);
         }
 
+        /// <summary>
+        /// Batch version of the mapping above. The cancellation token is not passed to the shared
+        /// helper.
+        /// </summary>
         public Task<List<PrdVahedBusiness>> MapListAsync(string contextGuid, IEnumerable<WebPrdVahed> source, List<PrdVahedBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            // contextGuid and tranName are handed to MapperUtilities, but the token is not.
-            return MapperUtilities.MapListAsync<WebPrdVahed, PrdVahedBusiness>(source, contextGuid, this, destination, tranName, 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+
         }
     }
 }

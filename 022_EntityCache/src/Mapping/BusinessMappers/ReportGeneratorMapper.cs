@@ -1,39 +1,54 @@
-using EntityCache.Business.Accounting;
-using PacketParser.Entities;
-using PacketParser.Mapping;
-using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.BusinessLogic;
+using Serilog;
+using EntityCache.Business.Accounting;
+using PacketParser.Entities;
+using PacketParser.Mapping;
 
 namespace EntityCache.Mapping.BusinessMappers
 {
     /// <summary>
-    /// Maps report templates together with their parameter lists. The copy from one cached object
-    /// to another is the only direction that leaves the parameters untouched.
+    /// Maps report templates between the business and transfer forms, and copies a business record
+    /// onto another. Each direction is a separate interface, so the overload is chosen by the
+    /// static types of source and destination.
     /// </summary>
-    public class ReportGeneratorMapper : IItemAsyncMapper<ReportGeneratorBusiness, WebReportGenerator>, IItemAsyncMapper<ReportGeneratorBusiness, ReportGeneratorBusiness>, IItemAsyncMapper<WebReportGenerator, ReportGeneratorBusiness>
+    public class ReportGeneratorMapper
+        : IItemAsyncMapper<ReportGeneratorBusiness, WebReportGenerator>,
+            IItemAsyncMapper<ReportGeneratorBusiness, ReportGeneratorBusiness>,
+            IItemAsyncMapper<WebReportGenerator, ReportGeneratorBusiness>
     {
-        public static ReportGeneratorMapper Instance { get; private set; } = new ReportGeneratorMapper();
         /// <summary>
-        /// Async because the parameter list is awaited through the detail mapper. A null source
-        /// returns null without touching the details.
+        /// One shared stateless instance; the class holds no fields, so concurrent callers do not
+        /// interfere.
         /// </summary>
-        public async Task<WebReportGenerator> MapAsync(string contextGuid, ReportGeneratorBusiness source, WebReportGenerator destination = null, string tranName = "", CancellationToken token = new CancellationToken())
-        {
+        public static ReportGeneratorMapper Instance { get; private set; } = new();
 
+        /// <summary>
+        /// Business to transfer form. The detail rows are mapped too, into a new list, so the
+        /// caller's destination detail list is always replaced rather than appended to.
+        /// </summary>
+        public async Task<WebReportGenerator> MapAsync(
+            string contextGuid,
+            ReportGeneratorBusiness source,
+            WebReportGenerator destination = null,
+            string tranName = "",
+            CancellationToken token = default
+        )
+        {
             try
             {
+                // A null source yields null, even when a destination was passed in; that
+                // destination is left untouched.
                 if (source == null)
                 {
                     destination = null;
                     return destination;
                 }
-                if (destination == null)
-                {
-                    destination = new WebReportGenerator();
-                }
+
+                // When a destination is given it is filled in place and also returned, so the
+                // caller and the result share one object.
+                destination ??= new WebReportGenerator();
                 destination.Guid = source.Guid;
                 destination.Version = source.Version;
                 destination.Description = source.Description;
@@ -44,26 +59,58 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.Title = source.Title;
                 destination.Document = source.Document;
                 destination.Type = source.Type;
-                // Parameters are always mapped into a fresh list that replaces whatever the packet
-                // already held, so an existing destination's details are discarded, not merged.
-                destination.webReportGeneratorDet = await ReportGeneratorDetailMapper.Instance.MapListAsync(contextGuid, source.DetList, new List<WebReportGeneratorDet>(), tranName, token);
+                // Detail rows go through their own mapper with the same context, transaction name
+                // and token, so cancellation also reaches the nested list.
+                destination.webReportGeneratorDet = await ReportGeneratorDetailMapper.Instance.MapListAsync(
+                    contextGuid,
+                    source.DetList,
+                    new List<WebReportGeneratorDet>(),
+                    tranName,
+                    token
+                );
             }
-            catch (Exception ex)
+            catch (System.Exception exc)
             {
-                Serilog.Log.Error(ex, "");
+                // The error is logged and rethrown unchanged, so callers still see the original
+                // exception and its stack.
+                Log.Error(exc, "");
                 throw;
             }
+
             return destination;
         }
 
-        /// <summary>
-        /// The business-to-packet overload is chosen through the list element types.
-        /// </summary>
-        public Task<List<WebReportGenerator>> MapListAsync(string contextGuid, IEnumerable<ReportGeneratorBusiness> source, List<WebReportGenerator> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        public Task<List<WebReportGenerator>> MapListAsync(
+            string contextGuid,
+            IEnumerable<ReportGeneratorBusiness> source,
+            List<WebReportGenerator> destination = null,
+            string tranName = "",
+            CancellationToken token = default
+        )
         {
-            return MapperUtilities.MapListAsync(source: source, contextGuid: contextGuid, mapper: this, destination: destination, tranName: tranName);
+            // The final argument 20 is handed to the shared list helper for every list overload in
+            // these mappers; changing it here changes only this overload.
+            return MapperUtilities.MapListAsync(
+                source,
+                contextGuid,
+                this,
+                destination,
+                tranName,
+                20
+            );
         }
-        public async Task<ReportGeneratorBusiness> MapAsync(string contextGuid, WebReportGenerator source, ReportGeneratorBusiness destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+
+        /// <summary>
+        /// Transfer to business form. The detail list is rebuilt the same way, and the context is
+        /// stamped on the result.
+        /// </summary>
+        public async Task<ReportGeneratorBusiness> MapAsync(
+            string contextGuid,
+            WebReportGenerator source,
+            ReportGeneratorBusiness destination = null,
+            string tranName = "",
+            CancellationToken token = default
+        )
         {
             try
             {
@@ -72,10 +119,10 @@ namespace EntityCache.Mapping.BusinessMappers
                     destination = null;
                     return destination;
                 }
-                if (destination == null)
-                {
-                    destination = new ReportGeneratorBusiness(contextGuid);
-                }
+
+                // A new business object is built with the context, and ContextGuid is also set
+                // afterwards, so a reused destination is rebound to the caller's context.
+                destination ??= new(contextGuid);
                 destination.Guid = source.Guid;
                 destination.Version = source.Version;
                 destination.Description = source.Description;
@@ -86,30 +133,55 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.Title = source.Title;
                 destination.Document = source.Document;
                 destination.Type = source.Type;
-                // The same replacement rule applies toward the cache: the parameter list is
-                // rebuilt from the packet, and each parameter gets the same contextGuid as the
-                // template.
-                destination.DetList = await ReportGeneratorDetailMapper.Instance.MapListAsync(contextGuid, source.webReportGeneratorDet, new List<ReportGeneratorDetBusiness>(), tranName, token);
+                destination.DetList = await ReportGeneratorDetailMapper.Instance.MapListAsync(
+                    contextGuid,
+                    source.webReportGeneratorDet,
+                    new List<ReportGeneratorDetBusiness>(),
+                    tranName,
+                    token
+                );
 
-                // Overrides the context of any destination passed in.
                 destination.ContextGuid = contextGuid;
             }
-            catch (Exception ex)
+            catch (System.Exception exc)
             {
-                Serilog.Log.Error(ex, "");
+                Log.Error(exc, "");
                 throw;
             }
+
             return destination;
         }
-        public Task<List<ReportGeneratorBusiness>> MapListAsync(string contextGuid, IEnumerable<ReportGeneratorBusiness> source, List<ReportGeneratorBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+
+        public Task<List<ReportGeneratorBusiness>> MapListAsync(
+            string contextGuid,
+            IEnumerable<ReportGeneratorBusiness> source,
+            List<ReportGeneratorBusiness> destination = null,
+            string tranName = "",
+            CancellationToken token = default
+        )
         {
-            return MapperUtilities.MapListAsync(source: source, contextGuid: contextGuid, mapper: this, destination: destination, tranName: tranName);
+            return MapperUtilities.MapListAsync(
+                source,
+                contextGuid,
+                this,
+                destination,
+                tranName,
+                20
+            );
         }
+
         /// <summary>
-        /// Copies only the template's own fields. DetList is not touched, so the result keeps
-        /// whatever parameter list the destination already had.
+        /// Business to business copy. Unlike the other two directions it does not copy DetList, so
+        /// a copied record keeps whatever detail list the destination already had, or the list a
+        /// new object starts with.
         /// </summary>
-        public Task<ReportGeneratorBusiness> MapAsync(string contextGuid, ReportGeneratorBusiness source, ReportGeneratorBusiness destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        public Task<ReportGeneratorBusiness> MapAsync(
+            string contextGuid,
+            ReportGeneratorBusiness source,
+            ReportGeneratorBusiness destination = null,
+            string tranName = "",
+            CancellationToken token = default
+        )
         {
             try
             {
@@ -118,10 +190,8 @@ namespace EntityCache.Mapping.BusinessMappers
                     destination = null;
                     return Task.FromResult(destination);
                 }
-                if (destination == null)
-                {
-                    destination = new ReportGeneratorBusiness(contextGuid);
-                }
+
+                destination ??= new(contextGuid);
                 destination.Guid = source.Guid;
                 destination.Version = source.Version;
                 destination.Description = source.Description;
@@ -132,23 +202,36 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.Title = source.Title;
                 destination.Document = source.Document;
                 destination.Type = source.Type;
-                destination.ContextGuid = contextGuid;
 
+                // Set last, so a reused destination takes on the caller's context even if it came
+                // from another one.
+                destination.ContextGuid = contextGuid;
             }
-            catch (Exception ex)
+            catch (System.Exception exc)
             {
-                Serilog.Log.Error(ex, "");
+                Log.Error(exc, "");
                 throw;
             }
+
             return Task.FromResult(destination);
         }
 
-        /// <summary>
-        /// Packet list to cache list; each template brings its parameters along.
-        /// </summary>
-        public Task<List<ReportGeneratorBusiness>> MapListAsync(string contextGuid, IEnumerable<WebReportGenerator> source, List<ReportGeneratorBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        public Task<List<ReportGeneratorBusiness>> MapListAsync(
+            string contextGuid,
+            IEnumerable<WebReportGenerator> source,
+            List<ReportGeneratorBusiness> destination = null,
+            string tranName = "",
+            CancellationToken token = default
+        )
         {
-            return MapperUtilities.MapListAsync(source: source, contextGuid: contextGuid, mapper: this, destination: destination, tranName: tranName);
+            return MapperUtilities.MapListAsync(
+                source,
+                contextGuid,
+                this,
+                destination,
+                tranName,
+                20
+            );
         }
     }
 }

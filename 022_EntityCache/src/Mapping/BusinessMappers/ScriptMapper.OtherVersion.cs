@@ -1,140 +1,135 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Collections;
-using System.Collections.Generic;
-using PacketParser.Mapping;
-using PacketParser.Entities;
 using EntityCache.Business;
-using System.Runtime.CompilerServices;
-using System;
+using PacketParser;
+using PacketParser.Entities;
+using PacketParser.Mapping;
 using Serilog;
 
-namespace EntityCache.Mapping.BusinessMappers
+namespace EntityCache.Mapping.BusinessMappers;
+
+/// <summary>
+/// Maps scheduled scripts between the business cache object and the web entity in three directions,
+/// each with a list form. The same ten fields are copied in every direction, so a new field has to
+/// be added to all three.
+/// </summary>
+public class ScriptMapper :
+	IItemAsyncMapper<Business.ScriptBusiness, WebScript>,
+	IItemAsyncMapper<Business.ScriptBusiness, Business.ScriptBusiness>,
+	IItemAsyncMapper<WebScript, Business.ScriptBusiness>
 {
-	/// <summary>
-	/// Maps scheduled scripts three ways: business object to web shape, business object to business
-	/// object, and web shape to business object. The execution fields (ExecDesc, ExecSt, ExecTime,
-	/// NextTime, Status) are copied as they are, with no time zone conversion.
-	/// </summary>
-	public class ScriptMapper : IItemAsyncMapper<ScriptBusiness, WebScript>, IItemAsyncMapper<ScriptBusiness, ScriptBusiness>, IItemAsyncMapper<WebScript, ScriptBusiness>
+	public static ScriptMapper Instance { get; private set; } = new ScriptMapper();
+
+	public Task<WebScript> MapAsync(string contextGuid, Business.ScriptBusiness source, WebScript destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
 	{
-		/// <summary>
-		/// One shared stateless instance, used as the per-item mapper by the list forms.
-		/// </summary>
-		public static ScriptMapper Instance { get; private set; } = new ScriptMapper();
-		/// <summary>
-		/// A null source gives a null result. A destination passed in is overwritten field by field
-		/// and returned.
-		/// </summary>
-		public Task<WebScript> MapAsync(string contextGuid, ScriptBusiness source, WebScript destination = null, string tranName = "",CancellationToken token=new CancellationToken())
+		try
 		{
-			try
+			// A null source gives a completed task of null instead of throwing.
+			if (source == null)
 			{
-				if (source == null)
-				{
-					destination = null;
-					return Task.FromResult(destination);
-				}
-				if (destination == null) destination = new WebScript();
-				destination.Guid=source.Guid;
-				destination.Modified=source.Modified;
-				destination.DateM=source.DateM;
-				destination.Description=source.Description;
-				destination.ExecDesc=source.ExecDesc;
-				destination.ExecSt=source.ExecSt;
-				destination.ExecTime=source.ExecTime;
-				destination.NextTime=source.NextTime;
-				destination.Script=source.Script;
-				destination.Status=source.Status;
+				destination = null;
+				return Task.FromResult(destination);
 			}
-			catch (Exception ex)
-			{
-				// Logged with an empty message, then rethrown with the original stack trace kept.
-				Log.Error(ex, "");
-				throw ;
-			}
-			return Task.FromResult(destination);
+			// A destination passed in is overwritten field by field, not replaced.
+			destination ??= new WebScript();
+			destination.Guid = source.Guid;
+			destination.Modified = source.Modified;
+			destination.DateM = source.DateM;
+			destination.Description = source.Description;
+			destination.ExecDesc = source.ExecDesc;
+			destination.ExecSt = source.ExecSt;
+			destination.ExecTime = source.ExecTime;
+			destination.NextTime = source.NextTime;
+			destination.Script = source.Script;
+			destination.Status = source.Status;
 		}
-		public Task<List<WebScript>> MapListAsync(string contextGuid, IEnumerable<ScriptBusiness> source, List<WebScript> destination = null, string tranName = "",CancellationToken token=new CancellationToken())
+		catch (Exception ex)
 		{
-			// The cast selects the business-to-web implementation. The token is not passed on to
-			// the list helper.
-			return source.MapListAsync<ScriptBusiness, WebScript>(contextGuid, (IItemAsyncMapper<ScriptBusiness, WebScript>)this, destination, tranName, 20);
+			// The error is logged and then rethrown; throw; keeps the original stack trace.
+			Log.Error(ex, "");
+			throw;
 		}
+		// Reached only after the try block finished without the early return, so destination is
+		// non-null here.
+		return Task.FromResult(destination);
+	}
 
+	public Task<List<WebScript>> MapListAsync(string contextGuid, IEnumerable<Business.ScriptBusiness> source, List<WebScript> destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
+	{
+		return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+	}
 
-		public Task<ScriptBusiness> MapAsync(string contextGuid, ScriptBusiness source, ScriptBusiness destination = null, string tranName = "",CancellationToken token=new CancellationToken())
+	public Task<Business.ScriptBusiness> MapAsync(string contextGuid, Business.ScriptBusiness source, Business.ScriptBusiness destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
+	{
+		try
 		{
-			try
+			if (source == null)
 			{
-				if (source == null)
-				{
-					destination = null;
-					return Task.FromResult(destination);
-				}
-				// A new business object starts bound to contextGuid, and the next line rebinds one
-				// supplied by the caller as well.
-				if (destination == null) destination = new ScriptBusiness(contextGuid);
-				destination.ContextGuid=contextGuid;
-				destination.Guid=source.Guid;
-				destination.Modified=source.Modified;
-				destination.DateM=source.DateM;
-				destination.Description=source.Description;
-				destination.ExecDesc=source.ExecDesc;
-				destination.ExecSt=source.ExecSt;
-				destination.ExecTime=source.ExecTime;
-				destination.NextTime=source.NextTime;
-				destination.Script=source.Script;
-				destination.Status=source.Status;
+				destination = null;
+				return Task.FromResult(destination);
 			}
-			catch (Exception ex)
-			{
-				Log.Error(ex, "");
-				throw ;
-			}
-			return Task.FromResult(destination);
+			destination ??= new Business.ScriptBusiness(contextGuid);
+			// Assigned explicitly so that a reused destination takes the caller's context.
+			destination.ContextGuid = contextGuid;
+			destination.Guid = source.Guid;
+			destination.Modified = source.Modified;
+			destination.DateM = source.DateM;
+			destination.Description = source.Description;
+			destination.ExecDesc = source.ExecDesc;
+			destination.ExecSt = source.ExecSt;
+			destination.ExecTime = source.ExecTime;
+			destination.NextTime = source.NextTime;
+			destination.Script = source.Script;
+			destination.Status = source.Status;
 		}
-		public Task<List<ScriptBusiness>> MapListAsync(string contextGuid, IEnumerable<ScriptBusiness> source, List<ScriptBusiness> destination = null, string tranName = "",CancellationToken token=new CancellationToken())
+		catch (Exception ex)
 		{
-			return source.MapListAsync<ScriptBusiness, ScriptBusiness>(contextGuid, (IItemAsyncMapper<ScriptBusiness, ScriptBusiness>)this, destination, tranName, 20);
+			Log.Error(ex, "");
+			throw;
 		}
+		return Task.FromResult(destination);
+	}
 
+	public Task<List<Business.ScriptBusiness>> MapListAsync(string contextGuid, IEnumerable<Business.ScriptBusiness> source, List<Business.ScriptBusiness> destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
+	{
+		return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+	}
 
-		public Task<ScriptBusiness> MapAsync(string contextGuid, WebScript source, ScriptBusiness destination = null, string tranName = "",CancellationToken token=new CancellationToken())
+	public Task<Business.ScriptBusiness> MapAsync(string contextGuid, WebScript source, Business.ScriptBusiness destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
+	{
+		try
 		{
-			try
+			if (source == null)
 			{
-				if (source == null)
-				{
-					destination = null;
-					return Task.FromResult(destination);
-				}
-				// Unlike the other business-object directions, ContextGuid is not reassigned here.
-				// A destination supplied by the caller keeps whatever context it already had.
-				if (destination == null) destination = new ScriptBusiness(contextGuid);
-				destination.Guid=source.Guid;
-				destination.Modified=source.Modified;
-				destination.DateM=source.DateM;
-				destination.Description=source.Description;
-				destination.ExecDesc=source.ExecDesc;
-				destination.ExecSt=source.ExecSt;
-				destination.ExecTime=source.ExecTime;
-				destination.NextTime=source.NextTime;
-				destination.Script=source.Script;
-				destination.Status=source.Status;
+				destination = null;
+				return Task.FromResult(destination);
 			}
-			catch (Exception ex)
-			{
-				Log.Error(ex, "");
-				throw ;
-			}
-			return Task.FromResult(destination);
+			// This direction never sets ContextGuid. A new object gets contextGuid through its
+			// constructor, but a reused destination keeps the one it already had.
+			destination ??= new Business.ScriptBusiness(contextGuid);
+			destination.Guid = source.Guid;
+			destination.Modified = source.Modified;
+			destination.DateM = source.DateM;
+			destination.Description = source.Description;
+			destination.ExecDesc = source.ExecDesc;
+			destination.ExecSt = source.ExecSt;
+			destination.ExecTime = source.ExecTime;
+			destination.NextTime = source.NextTime;
+			destination.Script = source.Script;
+			destination.Status = source.Status;
 		}
-		public Task<List<ScriptBusiness>> MapListAsync(string contextGuid, IEnumerable<WebScript> source, List<ScriptBusiness> destination = null, string tranName = "",CancellationToken token=new CancellationToken())
+		catch (Exception ex)
 		{
-			return source.MapListAsync<WebScript, ScriptBusiness>(contextGuid, (IItemAsyncMapper<WebScript, ScriptBusiness>)this, destination, tranName, 20);
+			Log.Error(ex, "");
+			throw;
 		}
+		return Task.FromResult(destination);
+	}
 
-
+	public Task<List<Business.ScriptBusiness>> MapListAsync(string contextGuid, IEnumerable<WebScript> source, List<Business.ScriptBusiness> destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
+	{
+		return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
 	}
 }

@@ -1,122 +1,125 @@
-using System;
-using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Business;
-using PacketParser;
-using PacketParser.Entities;
+using System.Collections;
+using System.Collections.Generic;
 using PacketParser.Mapping;
+using PacketParser.Entities;
+using EntityCache.Business;
+using System.Runtime.CompilerServices;
+using System;
 using Serilog;
 
-namespace EntityCache.Mapping.BusinessMappers;
-
-/// <summary>
-/// Maps suggested bank accounts. Only Guid, Modified, ShobeCode, AccountNo and BankName are copied,
-/// in every direction, so any other state on a reused destination is kept as it was.
-/// </summary>
-public class SuggestedBankMapper :
-	IItemAsyncMapper<Business.SuggestedBankBusiness, WebSuggestedBank>,
-	IItemAsyncMapper<Business.SuggestedBankBusiness, Business.SuggestedBankBusiness>,
-	IItemAsyncMapper<WebSuggestedBank, Business.SuggestedBankBusiness>
+namespace EntityCache.Mapping.BusinessMappers
 {
-	public static SuggestedBankMapper Instance { get; private set; } = new SuggestedBankMapper();
-
-	public Task<WebSuggestedBank> MapAsync(string contextGuid, Business.SuggestedBankBusiness source, WebSuggestedBank destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
+	/// <summary>
+	/// Maps suggested bank accounts three ways: business object to web shape, business object to
+	/// business object, and web shape to business object. Only the identity, Modified, ShobeCode,
+	/// AccountNo and BankName are carried across.
+	/// </summary>
+	public class SuggestedBankMapper : IItemAsyncMapper<SuggestedBankBusiness, WebSuggestedBank>, IItemAsyncMapper<SuggestedBankBusiness, SuggestedBankBusiness>, IItemAsyncMapper<WebSuggestedBank, SuggestedBankBusiness>
 	{
-		try
+		/// <summary>
+		/// One shared stateless instance, used as the per-item mapper by the list forms.
+		/// </summary>
+		public static SuggestedBankMapper Instance { get; private set; } = new SuggestedBankMapper();
+		/// <summary>
+		/// A null source gives a null result. A destination passed in is overwritten and returned.
+		/// </summary>
+		public Task<WebSuggestedBank> MapAsync(string contextGuid, SuggestedBankBusiness source, WebSuggestedBank destination = null, string tranName = "",CancellationToken token=new CancellationToken())
 		{
-			// A null source returns a completed task of null and leaves any passed-in destination
-			// untouched.
-			if (source == null)
+			try
 			{
-				destination = null;
-				return Task.FromResult(destination);
+				if (source == null)
+				{
+					destination = null;
+					return Task.FromResult(destination);
+				}
+				if (destination == null) destination = new WebSuggestedBank();
+				destination.Guid=source.Guid;
+				destination.Modified=source.Modified;
+				destination.ShobeCode=source.ShobeCode;
+				destination.AccountNo=source.AccountNo;
+				destination.BankName=source.BankName;
 			}
-			// A destination passed in is updated in place rather than replaced.
-			destination ??= new WebSuggestedBank();
-			destination.Guid = source.Guid;
-			destination.Modified = source.Modified;
-			destination.ShobeCode = source.ShobeCode;
-			destination.AccountNo = source.AccountNo;
-			destination.BankName = source.BankName;
-		}
-		catch (Exception ex)
-		{
-			// The error is logged and then rethrown with throw;, which keeps the original stack
-			// trace.
-			Log.Error(ex, "");
-			throw;
-		}
-		return Task.FromResult(destination);
-	}
-
-	public Task<List<WebSuggestedBank>> MapListAsync(string contextGuid, IEnumerable<Business.SuggestedBankBusiness> source, List<WebSuggestedBank> destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
-	{
-		// Each element is handed back to this instance's MapAsync overload for the matching type
-		// pair.
-		return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
-	}
-
-	public Task<Business.SuggestedBankBusiness> MapAsync(string contextGuid, Business.SuggestedBankBusiness source, Business.SuggestedBankBusiness destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
-	{
-		try
-		{
-			if (source == null)
+			catch (Exception ex)
 			{
-				destination = null;
-				return Task.FromResult(destination);
+				// Logged with an empty message, then rethrown with the original exception kept.
+				Log.Error(ex, "");
+				throw ;
 			}
-			destination ??= new Business.SuggestedBankBusiness(contextGuid);
-			// Assigned even on a reused destination, so the copy is bound to the caller's context.
-			destination.ContextGuid = contextGuid;
-			destination.Guid = source.Guid;
-			destination.Modified = source.Modified;
-			destination.ShobeCode = source.ShobeCode;
-			destination.AccountNo = source.AccountNo;
-			destination.BankName = source.BankName;
+			return Task.FromResult(destination);
 		}
-		catch (Exception ex)
+		public Task<List<WebSuggestedBank>> MapListAsync(string contextGuid, IEnumerable<SuggestedBankBusiness> source, List<WebSuggestedBank> destination = null, string tranName = "",CancellationToken token=new CancellationToken())
 		{
-			Log.Error(ex, "");
-			throw;
+			// The cast chooses the business-to-web implementation for each item. The token is not
+			// forwarded.
+			return source.MapListAsync<SuggestedBankBusiness, WebSuggestedBank>(contextGuid, (IItemAsyncMapper<SuggestedBankBusiness, WebSuggestedBank>)this, destination, tranName, 20);
 		}
-		return Task.FromResult(destination);
-	}
 
-	public Task<List<Business.SuggestedBankBusiness>> MapListAsync(string contextGuid, IEnumerable<Business.SuggestedBankBusiness> source, List<Business.SuggestedBankBusiness> destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
-	{
-		return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
-	}
 
-	public Task<Business.SuggestedBankBusiness> MapAsync(string contextGuid, WebSuggestedBank source, Business.SuggestedBankBusiness destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
-	{
-		try
+		public Task<SuggestedBankBusiness> MapAsync(string contextGuid, SuggestedBankBusiness source, SuggestedBankBusiness destination = null, string tranName = "",CancellationToken token=new CancellationToken())
 		{
-			if (source == null)
+			try
 			{
-				destination = null;
-				return Task.FromResult(destination);
+				if (source == null)
+				{
+					destination = null;
+					return Task.FromResult(destination);
+				}
+				// A new business object is bound to contextGuid, and the next line rebinds one
+				// supplied by the caller to the current context.
+				if (destination == null) destination = new SuggestedBankBusiness(contextGuid);
+				destination.ContextGuid=contextGuid;
+				destination.Guid=source.Guid;
+				destination.Modified=source.Modified;
+				destination.ShobeCode=source.ShobeCode;
+				destination.AccountNo=source.AccountNo;
+				destination.BankName=source.BankName;
 			}
-			destination ??= new Business.SuggestedBankBusiness(contextGuid);
-			// The web entity carries no context here, so ContextGuid always comes from the
-			// caller's contextGuid.
-			destination.ContextGuid = contextGuid;
-			destination.Guid = source.Guid;
-			destination.Modified = source.Modified;
-			destination.ShobeCode = source.ShobeCode;
-			destination.AccountNo = source.AccountNo;
-			destination.BankName = source.BankName;
+			catch (Exception ex)
+			{
+				Log.Error(ex, "");
+				throw ;
+			}
+			return Task.FromResult(destination);
 		}
-		catch (Exception ex)
+		public Task<List<SuggestedBankBusiness>> MapListAsync(string contextGuid, IEnumerable<SuggestedBankBusiness> source, List<SuggestedBankBusiness> destination = null, string tranName = "",CancellationToken token=new CancellationToken())
 		{
-			Log.Error(ex, "");
-			throw;
+			return source.MapListAsync<SuggestedBankBusiness, SuggestedBankBusiness>(contextGuid, (IItemAsyncMapper<SuggestedBankBusiness, SuggestedBankBusiness>)this, destination, tranName, 20);
 		}
-		return Task.FromResult(destination);
-	}
 
-	public Task<List<Business.SuggestedBankBusiness>> MapListAsync(string contextGuid, IEnumerable<WebSuggestedBank> source, List<Business.SuggestedBankBusiness> destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
-	{
-		return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+
+		public Task<SuggestedBankBusiness> MapAsync(string contextGuid, WebSuggestedBank source, SuggestedBankBusiness destination = null, string tranName = "",CancellationToken token=new CancellationToken())
+		{
+			try
+			{
+				if (source == null)
+				{
+					destination = null;
+					return Task.FromResult(destination);
+				}
+				// Same as the business-to-business copy: a new object is bound to contextGuid, and
+				// one passed in is rebound on the next line.
+				if (destination == null) destination = new SuggestedBankBusiness(contextGuid);
+				destination.ContextGuid=contextGuid;
+				destination.Guid=source.Guid;
+				destination.Modified=source.Modified;
+				destination.ShobeCode=source.ShobeCode;
+				destination.AccountNo=source.AccountNo;
+				destination.BankName=source.BankName;
+			}
+			catch (Exception ex)
+			{
+				Log.Error(ex, "");
+				throw ;
+			}
+			return Task.FromResult(destination);
+		}
+		public Task<List<SuggestedBankBusiness>> MapListAsync(string contextGuid, IEnumerable<WebSuggestedBank> source, List<SuggestedBankBusiness> destination = null, string tranName = "",CancellationToken token=new CancellationToken())
+		{
+			return source.MapListAsync<WebSuggestedBank, SuggestedBankBusiness>(contextGuid, (IItemAsyncMapper<WebSuggestedBank, SuggestedBankBusiness>)this, destination, tranName, 20);
+		}
+
+
 	}
 }

@@ -1,28 +1,45 @@
-using PacketParser.BusinessLayer;
-using PacketParser.Mapping;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.BusinessLogic;
+using Serilog;
+using PacketParser.BusinessLayer;
+using PacketParser.Mapping;
 
 namespace EntityCache.Mapping.BusinessMappers
 {
     /// <summary>
-    /// Pass-through mapper that returns the same task sources it receives, so callers keep awaiting
-    /// the very objects they passed in.
+    /// Pass-through mapper for save-completion handles. It lets these flow through the same mapping
+    /// pipeline while keeping each handle's identity, so awaiting the mapped item awaits the
+    /// original.
     /// </summary>
-    public class TransactionDistinityMapper : IItemAsyncMapper<TaskCompletionSource<ReturnedSaveFuncInfo>, TaskCompletionSource<ReturnedSaveFuncInfo>>
+    public class TransactionDistinityMapper
+        : IItemAsyncMapper<TaskCompletionSource<ReturnedSaveFuncInfo>, TaskCompletionSource<ReturnedSaveFuncInfo>>
     {
-        public static TransactionDistinityMapper Instance { get; } = new TransactionDistinityMapper();
-        public Task<TaskCompletionSource<ReturnedSaveFuncInfo>> MapAsync(string contextGuid, TaskCompletionSource<ReturnedSaveFuncInfo> source, TaskCompletionSource<ReturnedSaveFuncInfo> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        public static TransactionDistinityMapper Instance { get; } = new();
+
+        public Task<TaskCompletionSource<ReturnedSaveFuncInfo>> MapAsync(
+            string contextGuid,
+            TaskCompletionSource<ReturnedSaveFuncInfo> source,
+            TaskCompletionSource<ReturnedSaveFuncInfo> destination = null,
+            string tranName = "",
+            CancellationToken token = default
+        )
         {
+            // The source is returned as is; the destination argument is ignored.
             return Task.FromResult(source);
         }
-        public Task<List<TaskCompletionSource<ReturnedSaveFuncInfo>>> MapListAsync(string contextGuid, IEnumerable<TaskCompletionSource<ReturnedSaveFuncInfo>> source, List<TaskCompletionSource<ReturnedSaveFuncInfo>> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+
+        public Task<List<TaskCompletionSource<ReturnedSaveFuncInfo>>> MapListAsync(
+            string contextGuid,
+            IEnumerable<TaskCompletionSource<ReturnedSaveFuncInfo>> source,
+            List<TaskCompletionSource<ReturnedSaveFuncInfo>> destination = null,
+            string tranName = "",
+            CancellationToken token = default
+        )
         {
-            // Builds a new list holding the same instances. The destination is ignored, and a null
-            // source makes ToList throw ArgumentNullException.
+            // This builds a new list holding the same handles. A null source throws here, unlike
+            // the item mappers, which return null.
             return Task.FromResult(source.ToList());
         }
     }

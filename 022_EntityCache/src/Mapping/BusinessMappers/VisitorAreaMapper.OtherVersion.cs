@@ -1,286 +1,204 @@
+using EntityCache.Business;
+using EntityCache.BusinessLogic;
+using PacketParser;
+using PacketParser.Compression;
+using PacketParser.Entities;
+using PacketParser.Mapping;
+using PacketParser.Models.Controller;
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using Serilog;
-using PacketParser;
-using EntityCache.Business;
-using PacketParser.Entities;
-using PacketParser.Mapping;
 
 namespace EntityCache.Mapping.BusinessMappers
 {
     /// <summary>
-    /// Maps sales areas between the business and transfer forms, and packs a business record into a
-    /// compressed sync record for upload.
+    /// Maps sales visitor areas between cached objects and server packets. It also wraps a cached
+    /// area in a compressed sync packet for upload. Every direction keeps the source Guid and
+    /// copies the delivery fields.
     /// </summary>
-    public class VisitorAreaMapper
-        : IItemAsyncMapper<VisitorAreaBusiness, VisitorAreaBusiness>,
-            IItemAsyncMapper<VisitorAreaBusiness, WebVisitorArea>,
-            IItemAsyncMapper<WebVisitorArea, VisitorAreaBusiness>,
-            IItemAsyncMapper<VisitorAreaBusiness, WebEntitySync>
+    public class VisitorAreaMapper : IItemAsyncMapper<VisitorAreaBusiness, VisitorAreaBusiness>, IItemAsyncMapper<VisitorAreaBusiness, WebVisitorArea>, IItemAsyncMapper<WebVisitorArea, VisitorAreaBusiness>, IItemAsyncMapper<VisitorAreaBusiness, WebEntitySync>
     {
+        public static VisitorAreaMapper Instance { get; private set; } = new VisitorAreaMapper();
+        public Task<VisitorAreaBusiness> MapAsync(string contextGuid, VisitorAreaBusiness source, VisitorAreaBusiness destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        {
+            try
+            {
+                if (source == null)
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
+                if (destination == null)
+                {
+                    destination = new VisitorAreaBusiness(contextGuid);
+                }
+                // ContextGuid comes from the argument, not the source, so a copy made under
+                // another context is rebound to this one.
+                destination.ContextGuid = contextGuid;
+                destination.Guid = source.Guid;
+                destination.Modified = source.Modified;
+                destination.Description = source.Description;
+                destination.Name = source.Name;
+                destination.Status = source.Status;
+                destination.ParentGuid = source.ParentGuid;
+                destination.Level = source.Level;
+                destination.Code = source.Code;
+                destination.FullCode = source.FullCode;
+                destination.ServerStatus = source.ServerStatus;
+                destination.HostRefrenced = source.HostRefrenced;
+                destination.DeliveryDate = source.DeliveryDate;
+                destination.DeliveryId = source.DeliveryId;
+                destination.DeliveryMessage = source.DeliveryMessage;
+                destination.DeliveryShortMessage = source.DeliveryShortMessage;
+            }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+                throw;
+            }
+            return Task.FromResult(destination);
+        }
+        public Task<WebVisitorArea> MapAsync(string contextGuid, VisitorAreaBusiness source, WebVisitorArea destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        {
+            try
+            {
+                if (source == null)
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
+                if (destination == null)
+                {
+                    destination = new WebVisitorArea();
+                }
+                // Unlike the report packets, this packet carries the caller's ContextGuid.
+                destination.ContextGuid = contextGuid;
+                destination.Guid = source.Guid;
+                destination.Modified = source.Modified;
+                destination.Description = source.Description;
+                destination.Name = source.Name;
+                destination.Status = source.Status;
+                destination.ParentGuid = source.ParentGuid;
+                destination.Level = source.Level;
+                destination.Code = source.Code;
+                destination.FullCode = source.FullCode;
+                destination.ServerStatus = source.ServerStatus;
+                destination.HostRefrenced = source.HostRefrenced;
+                destination.DeliveryDate = source.DeliveryDate;
+                destination.DeliveryId = source.DeliveryId;
+                destination.DeliveryMessage = source.DeliveryMessage;
+                destination.DeliveryShortMessage = source.DeliveryShortMessage;
+            }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+                throw;
+            }
+            return Task.FromResult(destination);
+        }
+
+        public Task<VisitorAreaBusiness> MapAsync(string contextGuid, WebVisitorArea source, VisitorAreaBusiness destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        {
+            try
+            {
+                if (source == null)
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
+                if (destination == null)
+                {
+                    destination = new VisitorAreaBusiness(contextGuid);
+                }
+                destination.ContextGuid = contextGuid;
+                destination.Guid = source.Guid;
+                destination.Modified = source.Modified;
+                destination.Description = source.Description;
+                destination.Name = source.Name;
+                destination.Status = source.Status;
+                destination.ParentGuid = source.ParentGuid;
+                destination.Level = source.Level;
+                destination.Code = source.Code;
+                destination.FullCode = source.FullCode;
+                destination.ServerStatus = source.ServerStatus;
+                destination.HostRefrenced = source.HostRefrenced;
+                destination.DeliveryDate = source.DeliveryDate;
+                destination.DeliveryId = source.DeliveryId;
+                destination.DeliveryMessage = source.DeliveryMessage;
+                destination.DeliveryShortMessage = source.DeliveryShortMessage;
+            }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+                throw;
+            }
+            return Task.FromResult(destination);
+        }
         /// <summary>
-        /// A stateless shared instance that is reused by all callers.
+        /// Builds the upload packet: header fields sit at the top level, and the full area is
+        /// stored in SerializedData as gzip-compressed JSON.
         /// </summary>
-        public static VisitorAreaMapper Instance { get; private set; } = new();
-
-        public Task<VisitorAreaBusiness> MapAsync(
-            string contextGuid,
-            VisitorAreaBusiness source,
-            VisitorAreaBusiness destination = null,
-            string tranName = "",
-            CancellationToken token = default
-        )
+        public async Task<WebEntitySync> MapAsync(string contextGuid, VisitorAreaBusiness source, WebEntitySync destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                // A null source yields null; any destination passed in is ignored and left
-                // unchanged.
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult<VisitorAreaBusiness>(destination);
-                }
-
-                destination ??= new(contextGuid);
-                destination.ContextGuid = contextGuid;
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.Description = source.Description;
-                destination.Name = source.Name;
-                destination.Status = source.Status;
-                destination.ParentGuid = source.ParentGuid;
-                destination.Level = source.Level;
-                destination.Code = source.Code;
-                destination.FullCode = source.FullCode;
-                destination.ServerStatus = source.ServerStatus;
-                destination.HostRefrenced = source.HostRefrenced;
-
-                // The delivery fields are copied as well, so the result keeps the record's server
-                // delivery state.
-                destination.DeliveryDate = source.DeliveryDate;
-                destination.DeliveryId = source.DeliveryId;
-                destination.DeliveryMessage = source.DeliveryMessage;
-                destination.DeliveryShortMessage = source.DeliveryShortMessage;
-            }
-            catch (System.Exception exc)
-            {
-                Log.Error(exc, "");
-                throw;
-            }
-
-            return Task.FromResult(destination);
-        }
-
-        public Task<WebVisitorArea> MapAsync(
-            string contextGuid,
-            VisitorAreaBusiness source,
-            WebVisitorArea destination = null,
-            string tranName = "",
-            CancellationToken token = default
-        )
-        {
-            try
-            {
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult<WebVisitorArea>(destination);
-                }
-
-                destination ??= new();
-                destination.ContextGuid = contextGuid;
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.Description = source.Description;
-                destination.Name = source.Name;
-                destination.Status = source.Status;
-                destination.ParentGuid = source.ParentGuid;
-                destination.Level = source.Level;
-                destination.Code = source.Code;
-                destination.FullCode = source.FullCode;
-                destination.ServerStatus = source.ServerStatus;
-                destination.HostRefrenced = source.HostRefrenced;
-
-                destination.DeliveryDate = source.DeliveryDate;
-                destination.DeliveryId = source.DeliveryId;
-                destination.DeliveryMessage = source.DeliveryMessage;
-                destination.DeliveryShortMessage = source.DeliveryShortMessage;
-            }
-            catch (System.Exception exc)
-            {
-                Log.Error(exc, "");
-                throw;
-            }
-
-            return Task.FromResult(destination);
-        }
-
-        public Task<VisitorAreaBusiness> MapAsync(
-            string contextGuid,
-            WebVisitorArea source,
-            VisitorAreaBusiness destination = null,
-            string tranName = "",
-            CancellationToken token = default
-        )
-        {
-            try
-            {
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult<VisitorAreaBusiness>(destination);
-                }
-
-                destination ??= new(contextGuid);
-                destination.ContextGuid = contextGuid;
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.Description = source.Description;
-                destination.Name = source.Name;
-                destination.Status = source.Status;
-                destination.ParentGuid = source.ParentGuid;
-                destination.Level = source.Level;
-                destination.Code = source.Code;
-                destination.FullCode = source.FullCode;
-                destination.ServerStatus = source.ServerStatus;
-                destination.HostRefrenced = source.HostRefrenced;
-
-                destination.DeliveryDate = source.DeliveryDate;
-                destination.DeliveryId = source.DeliveryId;
-                destination.DeliveryMessage = source.DeliveryMessage;
-                destination.DeliveryShortMessage = source.DeliveryShortMessage;
-            }
-            catch (System.Exception exc)
-            {
-                Log.Error(exc, "");
-                throw;
-            }
-
-            return Task.FromResult(destination);
-        }
-
-        /// <summary>
-        /// Builds the sync record: the identity and status stay readable on the record, while the
-        /// full area is serialised to JSON and gzipped into SerializedData.
-        /// </summary>
-        public async Task<WebEntitySync> MapAsync(
-            string contextGuid,
-            VisitorAreaBusiness source,
-            WebEntitySync destination = null,
-            string tranName = "",
-            CancellationToken token = default
-        )
-        {
-            try
-            {
+                // A null source gives a null packet, and nothing is serialized.
                 if (source == null)
                 {
                     destination = null;
                     return destination;
                 }
-
-                destination ??= new();
+                if (destination == null)
+                {
+                    destination = new WebEntitySync();
+                }
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
-                // These fixed Type and Part values mark the payload as a sales area, so the
-                // payload can be read back as one.
-                destination.Type = PacketParser.Entities.PacketType.VisitorArea;
+                // Type and Part are fixed, so the packet is read as a visitor area sync request
+                // whatever destination was passed.
+                destination.Type = PacketParser.Entities.PacketType.SyncEntityRequest;
                 destination.Part = PacketParser.Entities.EntityPart.VisitorArea;
+                // ServerStatus is copied to the header as well as inside the payload, so it can be
+                // read without decompressing.
                 destination.ServerStatus = source.ServerStatus;
-
-                // This calls the business-to-transfer overload into a new object, because the
-                // explicit WebVisitorArea argument selects it; the sync record's own destination
-                // is never passed down.
-                var webInstanseSource = await MapAsync(contextGuid, source, new WebVisitorArea(), tranName, token);
-                // JSON is produced first and then compressed. The receiver must decompress before
-                // it deserialises.
-                destination.SerializedData = await PacketParser.Compression.GZip.Compress(
-                    PacketParser.Json.ToBytesJson(webInstanseSource)
-                );
+                // Order matters here. The area is first mapped to a WebVisitorArea (the new
+                // WebVisitorArea argument selects that overload), then turned into JSON bytes,
+                // then compressed. Reading it back means decompressing first, then parsing the
+                // JSON into a WebVisitorArea.
+                destination.SerializedData = await GZip.Compress(Json.ToBytesJson(await MapAsync(contextGuid, source, new WebVisitorArea(), tranName, token)));
                 destination.ContextGuid = contextGuid;
+
+                return destination;
             }
-            catch (System.Exception exc)
+            catch (Exception ex)
             {
-                Log.Error(exc, "");
+                Serilog.Log.Error(ex, "");
                 throw;
             }
-
-            return destination;
         }
-
-        public Task<List<VisitorAreaBusiness>> MapListAsync(
-            string contextGuid,
-            IEnumerable<VisitorAreaBusiness> source,
-            List<VisitorAreaBusiness> destination = null,
-            string tranName = "",
-            CancellationToken token = default
-        )
+        /// <summary>
+        /// The list overloads differ only in element types, and those types pick the matching
+        /// single-item MapAsync.
+        /// </summary>
+        public Task<List<VisitorAreaBusiness>> MapListAsync(string contextGuid, IEnumerable<VisitorAreaBusiness> source, List<VisitorAreaBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
         {
-            // Each list overload delegates to the shared helper, and the list type decides which
-            // item overload runs.
-            return MapperUtilities.MapListAsync(
-                source,
-                contextGuid,
-                this,
-                destination,
-                tranName,
-                20
-            );
+            return MapperUtilities.MapListAsync(source: source, contextGuid: contextGuid, mapper: this, destination: destination, tranName: tranName);
         }
-
-        public Task<List<WebVisitorArea>> MapListAsync(
-            string contextGuid,
-            IEnumerable<VisitorAreaBusiness> source,
-            List<WebVisitorArea> destination = null,
-            string tranName = "",
-            CancellationToken token = default
-        )
+        public Task<List<WebVisitorArea>> MapListAsync(string contextGuid, IEnumerable<VisitorAreaBusiness> source, List<WebVisitorArea> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
         {
-            return MapperUtilities.MapListAsync(
-                source,
-                contextGuid,
-                this,
-                destination,
-                tranName,
-                20
-            );
+            return MapperUtilities.MapListAsync(source: source, contextGuid: contextGuid, mapper: this, destination: destination, tranName: tranName);
         }
-
-        public Task<List<VisitorAreaBusiness>> MapListAsync(
-            string contextGuid,
-            IEnumerable<WebVisitorArea> source,
-            List<VisitorAreaBusiness> destination = null,
-            string tranName = "",
-            CancellationToken token = default
-        )
+        public Task<List<VisitorAreaBusiness>> MapListAsync(string contextGuid, IEnumerable<WebVisitorArea> source, List<VisitorAreaBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
         {
-            return MapperUtilities.MapListAsync(
-                source,
-                contextGuid,
-                this,
-                destination,
-                tranName,
-                20
-            );
+            return MapperUtilities.MapListAsync(source: source, contextGuid: contextGuid, mapper: this, destination: destination, tranName: tranName);
         }
-
-        public Task<List<WebEntitySync>> MapListAsync(
-            string contextGuid,
-            IEnumerable<VisitorAreaBusiness> source,
-            List<WebEntitySync> destination = null,
-            string tranName = "",
-            CancellationToken token = default
-        )
+        /// <summary>
+        /// Each area becomes its own sync packet with its own compressed payload.
+        /// </summary>
+        public Task<List<WebEntitySync>> MapListAsync(string contextGuid, IEnumerable<VisitorAreaBusiness> source, List<WebEntitySync> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(
-                source,
-                contextGuid,
-                this,
-                destination,
-                tranName,
-                20
-            );
+            return MapperUtilities.MapListAsync(source: source, contextGuid: contextGuid, mapper: this, destination: destination, tranName: tranName);
         }
     }
 }

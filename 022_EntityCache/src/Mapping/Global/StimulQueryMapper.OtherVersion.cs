@@ -1,5 +1,7 @@
 using EntityCache.Business.Global;
-using PacketParser.Entities.Global;
+using PacketParser.CrossCutting;
+using PacketParser.CrossInformation.Hubs;
+using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
 using System;
@@ -10,64 +12,60 @@ using System.Threading.Tasks;
 namespace EntityCache.Mapping.Global
 {
     /// <summary>
-    /// Copies report query records between cached objects. Like the other mappers, it is stateless
-    /// and shared through Instance.
+    /// Copies one StimulQueryBusiness onto another of the same type. The class holds no fields, so
+    /// the shared Instance can serve any number of callers.
     /// </summary>
     public class StimulQueryMapper : IItemAsyncMapper<StimulQueryBusiness, StimulQueryBusiness>
     {
-        #region  -- Instances --
-
+        #region Singletone
         public static StimulQueryMapper Instance { get; private set; } = new StimulQueryMapper();
-
-        #endregion
-
-        #region  -- Mapping --
-
-        public Task<StimulQueryBusiness> MapAsync(string contextGuid, StimulQueryBusiness source, StimulQueryBusiness destination = null, string tranName = "", CancellationToken token = default)
+        public StimulQueryMapper()
         {
+        }
+        #endregion
+        public Task<StimulQueryBusiness> MapAsync(string contextGuid, StimulQueryBusiness source, StimulQueryBusiness destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        {
+
             try
             {
-                // A null source gives null, whatever destination was passed.
-                if (source == null) //source == null
+                // A null source always yields a completed task holding null, even when a
+                // destination was passed in.
+                if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
+                // A passed destination is updated in place. Fields not assigned below keep
+                // whatever they held.
                 if (destination == null)
                 {
-                    // Creating a new object needs the context, and ContextGuid is assigned again
-                    // below for reused objects.
                     destination = new StimulQueryBusiness(contextGuid);
                 }
 
                 destination.Guid = source.Guid;
-                destination.Modified = source.Modified;                
+                destination.Modified = source.Modified;
                 destination.RefrencedId = source.RefrencedId;
                 destination.Order = source.Order;
-                destination.Date= source.Date;
+                destination.Date = source.Date;
                 destination.Id = source.Id;
-                // The caller's context replaces whatever context the source belonged to.
+                destination.SecondKey = source.SecondKey;
+                // Context is taken from the argument, not from source, so a copy lands in the
+                // caller's context.
                 destination.ContextGuid = contextGuid;
-                
+
+                return Task.FromResult(destination);
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "");
+                Log.Error(ex, string.Empty);
                 throw;
             }
-            return Task.FromResult(destination);
+
         }
 
-        /// <summary>
-        /// The cancellation token is not passed on to the list helper.
-        /// </summary>
-        public Task<List<StimulQueryBusiness>> MapListAsync(string contextGuid, IEnumerable<StimulQueryBusiness> source, List<StimulQueryBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<StimulQueryBusiness>> MapListAsync(string contextGuid, IEnumerable<StimulQueryBusiness> source, List<StimulQueryBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
         {
-            return source.MapListAsync(contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
-
-        #endregion
-
     }
 }

@@ -1,4 +1,6 @@
 using EntityCache.Business.Global;
+using PacketParser.CrossCutting;
+using PacketParser.CrossInformation.Hubs;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
@@ -10,41 +12,40 @@ using System.Threading.Tasks;
 namespace EntityCache.Mapping.Global
 {
     /// <summary>
-    /// Maps fee rules from the server form or from another cached copy into WageBusiness. Both
-    /// overloads copy the same fields, so adding a field means editing both.
+    /// Maps cached WageBusiness items and WebWage transfer items into WageBusiness. Both overloads
+    /// copy the same eleven fields, so a field added to one should be added to the other.
     /// </summary>
     public class WageMapper : IItemAsyncMapper<WageBusiness, WageBusiness>, IItemAsyncMapper<WebWage, WageBusiness>
     {
-        #region  -- Instances --
-
+        #region Singletone
         /// <summary>
-        /// This setter is public, unlike the other mappers, so any code can replace the shared
-        /// instance used by every caller.
+        /// Unlike the other mappers' Instance, this property has a public setter, so the shared
+        /// mapper can be replaced at run time.
         /// </summary>
         public static WageMapper Instance { get; set; } = new WageMapper();
-
-        #endregion
-
-        #region  -- Mapping --
-
-        public Task<WageBusiness> MapAsync(string contextGuid, WageBusiness source, WageBusiness destination = null, string tranName = "", CancellationToken token = default)
+        public WageMapper()
         {
+        }
+        #endregion
+        public Task<WageBusiness> MapAsync(string contextGuid, WageBusiness source, WageBusiness destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        {
+
             try
             {
-                // A null source returns null, even when the caller supplied a destination.
-                if (source == null) //source == null
+                // A null source returns a completed task holding null and leaves any passed
+                // destination untouched.
+                if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
                 {
-                    // The context is given only when a new object is built here. An existing
-                    // destination keeps its own ContextGuid, because this method never assigns it.
                     destination = new WageBusiness(contextGuid);
                 }
 
+                // ContextGuid is never assigned here. A new destination gets contextGuid from its
+                // constructor, while a passed one keeps its own context.
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.Status = source.Status;
@@ -55,39 +56,33 @@ namespace EntityCache.Mapping.Global
                 destination.MinTransaction = source.MinTransaction;
                 destination.MaxTransaction = source.MaxTransaction;
                 destination.MasterType = source.MasterType;
-                // ServerGuid is copied from the source, so a cached copy keeps its link to the
-                // server record.
                 destination.ServerGuid = source.ServerGuid;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "");
+                Log.Error(ex, string.Empty);
                 throw;
             }
+
             return Task.FromResult(destination);
         }
 
-        /// <summary>
-        /// Maps a server fee rule into the cached form. The field list must stay in step with the
-        /// cached-to-cached overload above.
-        /// </summary>
-        public Task<WageBusiness> MapAsync(string contextGuid, WebWage source, WageBusiness destination = null, string tranName = "", CancellationToken token = default)
+
+        public Task<WageBusiness> MapAsync(string contextGuid, WebWage source, WageBusiness destination = null, string tranName = "", CancellationToken token = new CancellationToken())
         {
             try
             {
-                if (source == null) //source == null
+                if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-                // A destination passed in is overwritten field by field. Fields outside this list
-                // keep their old values.
                 if (destination == null)
                 {
                     destination = new WageBusiness(contextGuid);
                 }
 
+                // Same field list as the WageBusiness overload above; keep the two in step.
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.Status = source.Status;
@@ -102,27 +97,26 @@ namespace EntityCache.Mapping.Global
             }
             catch (Exception ex)
             {
-                // Here the exception is logged and not rethrown, so the call completes and returns
-                // whatever destination holds at that point.
-                Log.Error(ex, "");
+                Log.Error(ex, string.Empty);
             }
             return Task.FromResult(destination);
         }
 
-        public Task<List<WageBusiness>> MapListAsync(string contextGuid, IEnumerable<WageBusiness> source, List<WageBusiness> destination = null, string tranName = "", CancellationToken token = default)
-        {
-            return source.MapListAsync(contextGuid, this, destination, tranName);
-        }
+
 
         /// <summary>
-        /// Each WebWage is sent to the overload above. The cancellation token is not passed on.
+        /// The two list methods differ only in source element type, which decides which item
+        /// overload applies.
         /// </summary>
-        public Task<List<WageBusiness>> MapListAsync(string contextGuid, IEnumerable<WebWage> source, List<WageBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<WageBusiness>> MapListAsync(string contextGuid, IEnumerable<WageBusiness> source, List<WageBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
         {
-            return source.MapListAsync(contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 
-        #endregion
+        public Task<List<WageBusiness>> MapListAsync(string contextGuid, IEnumerable<WebWage> source, List<WageBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        {
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+        }
 
     }
 }

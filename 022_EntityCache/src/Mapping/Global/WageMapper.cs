@@ -1,6 +1,4 @@
 using EntityCache.Business.Global;
-using PacketParser.CrossCutting;
-using PacketParser.CrossInformation.Hubs;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
@@ -12,40 +10,41 @@ using System.Threading.Tasks;
 namespace EntityCache.Mapping.Global
 {
     /// <summary>
-    /// Maps cached WageBusiness items and WebWage transfer items into WageBusiness. Both overloads
-    /// copy the same eleven fields, so a field added to one should be added to the other.
+    /// Maps fee rules from the server form or from another cached copy into WageBusiness. Both
+    /// overloads copy the same fields, so adding a field means editing both.
     /// </summary>
     public class WageMapper : IItemAsyncMapper<WageBusiness, WageBusiness>, IItemAsyncMapper<WebWage, WageBusiness>
     {
-        #region Singletone
+        #region  -- Instances --
+
         /// <summary>
-        /// Unlike the other mappers' Instance, this property has a public setter, so the shared
-        /// mapper can be replaced at run time.
+        /// This setter is public, unlike the other mappers, so any code can replace the shared
+        /// instance used by every caller.
         /// </summary>
         public static WageMapper Instance { get; set; } = new WageMapper();
-        public WageMapper()
-        {
-        }
-        #endregion
-        public Task<WageBusiness> MapAsync(string contextGuid, WageBusiness source, WageBusiness destination = null, string tranName = "", CancellationToken token = new CancellationToken())
-        {
 
+        #endregion
+
+        #region  -- Mapping --
+
+        public Task<WageBusiness> MapAsync(string contextGuid, WageBusiness source, WageBusiness destination = null, string tranName = "", CancellationToken token = default)
+        {
             try
             {
-                // A null source returns a completed task holding null and leaves any passed
-                // destination untouched.
-                if (source == null)
+                // A null source returns null, even when the caller supplied a destination.
+                if (source == null) //source == null
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
+
                 if (destination == null)
                 {
+                    // The context is given only when a new object is built here. An existing
+                    // destination keeps its own ContextGuid, because this method never assigns it.
                     destination = new WageBusiness(contextGuid);
                 }
 
-                // ContextGuid is never assigned here. A new destination gets contextGuid from its
-                // constructor, while a passed one keeps its own context.
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.Status = source.Status;
@@ -56,33 +55,39 @@ namespace EntityCache.Mapping.Global
                 destination.MinTransaction = source.MinTransaction;
                 destination.MaxTransaction = source.MaxTransaction;
                 destination.MasterType = source.MasterType;
+                // ServerGuid is copied from the source, so a cached copy keeps its link to the
+                // server record.
                 destination.ServerGuid = source.ServerGuid;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, string.Empty);
+                Log.Error(ex, "");
                 throw;
             }
-
             return Task.FromResult(destination);
         }
 
-
-        public Task<WageBusiness> MapAsync(string contextGuid, WebWage source, WageBusiness destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        /// <summary>
+        /// Maps a server fee rule into the cached form. The field list must stay in step with the
+        /// cached-to-cached overload above.
+        /// </summary>
+        public Task<WageBusiness> MapAsync(string contextGuid, WebWage source, WageBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                if (source == null)
+                if (source == null) //source == null
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
+
+                // A destination passed in is overwritten field by field. Fields outside this list
+                // keep their old values.
                 if (destination == null)
                 {
                     destination = new WageBusiness(contextGuid);
                 }
 
-                // Same field list as the WageBusiness overload above; keep the two in step.
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.Status = source.Status;
@@ -97,26 +102,27 @@ namespace EntityCache.Mapping.Global
             }
             catch (Exception ex)
             {
-                Log.Error(ex, string.Empty);
+                // Here the exception is logged and not rethrown, so the call completes and returns
+                // whatever destination holds at that point.
+                Log.Error(ex, "");
             }
             return Task.FromResult(destination);
         }
 
-
+        public Task<List<WageBusiness>> MapListAsync(string contextGuid, IEnumerable<WageBusiness> source, List<WageBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        {
+            return source.MapListAsync(contextGuid, this, destination, tranName);
+        }
 
         /// <summary>
-        /// The two list methods differ only in source element type, which decides which item
-        /// overload applies.
+        /// Each WebWage is sent to the overload above. The cancellation token is not passed on.
         /// </summary>
-        public Task<List<WageBusiness>> MapListAsync(string contextGuid, IEnumerable<WageBusiness> source, List<WageBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        public Task<List<WageBusiness>> MapListAsync(string contextGuid, IEnumerable<WebWage> source, List<WageBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            return source.MapListAsync(contextGuid, this, destination, tranName);
         }
 
-        public Task<List<WageBusiness>> MapListAsync(string contextGuid, IEnumerable<WebWage> source, List<WageBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
-        {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
-        }
+        #endregion
 
     }
 }

@@ -1,17 +1,15 @@
 using System.Collections.Generic;
-using PacketParser.Entities;
 using EntityCache.Business.Accounting.Sanad;
+using PacketParser.Entities;
+
 namespace EntityCache.Models.Accounting
 {
     /// <summary>
-    /// Groups sanad details by the document type whose relation is invalid.
+    /// A plain holder. SanadList is not initialized and stays null until it is assigned.
     /// </summary>
     public class InvalidRelationModel
     {
         public DocumentDet AsType { get; set; }
-        /// <summary>
-        /// Set independently of SanadList, so the two may differ.
-        /// </summary>
         public int Count { get; set; }
         public List<ViewSanadDetailCoverBusiness> SanadList { get; set; }
     }

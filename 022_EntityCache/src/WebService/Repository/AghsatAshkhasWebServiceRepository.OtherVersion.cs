@@ -1,81 +1,214 @@
+using EntityCache.Business.Accounting.Aghsat;
+using EntityCache.Business.Accounting.Note;
 using EntityCache.Mapping.BusinessMappers;
+using Newtonsoft.Json.Linq;
 using PacketParser;
 using PacketParser.Assistance;
+using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
+using PacketParser.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using PacketParser.BusinessLayer;
-
+using PC = Serilog.Log;
+using PE = PacketParser.Entities;
+using PPU = PacketParser.Utilities;
+using PP = PacketParser.QueryModel.PacketParser;
+using QM = PacketParser.QueryModel;
+using PM = PacketParser.Properties.Resources;
+using PDF = PacketParser.BusinessLayer.DbFunctions;
+using PQ = PacketParser.QueryModel.QueryProducer;
 
 namespace EntityCache.WebService.Repository
 {
-    /// <summary>
-    /// Wires the WebAghsatAshkhas save, sync, delete and read events to the AghsatM repository of
-    /// one cache and unhooks them on Dispose.
-    /// </summary>
-    public class AghsatAshkhasWebServiceRepository : WebServiceRepository<Business.Accounting.Aghsat.AghsatMBusiness>, IDisposable
+    public class AghsatAshkhasWebServiceRepository : WebServiceRepository<AghsatMBusiness>, IDisposable
     {
-        public string ContextGuid => Cache.ContextGuid;
         /// <summary>
-        /// This event is static, so listeners hear sync completion from every instance, and Dispose
-        /// of any one instance clears all listeners.
+        /// Static, so one subscription hears every repository instance.
         /// </summary>
         public static event EventHandler ClientSyncDoneResponse;
-
-        /// <summary>
-        /// The constructor logs and swallows a failed subscription, which leaves the instance built
-        /// but not listening to some or all events.
-        /// </summary>
         public AghsatAshkhasWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.AghsatMRepository, cache)
         {
+            // Construction errors are logged and not thrown. A failure can leave only some
+            // handlers attached.
             try
             {
-
                 Cache = cache;
+
                 Cache.Context.WebAghsatAshkhas.OnReadResponse += AghsatAshkhasInstance_OnReadResponse;
                 Cache.Context.WebAghsatAshkhas.OnSync += AghsatAshkhasInstance_OnSync;
                 Cache.Context.WebAghsatAshkhas.OnDeletedRequest += AghsatAshkhasInstance_OnDeletedRequest;
                 Cache.Context.WebAghsatAshkhas.OnSaveRequest += WebAghsatAshkhas_OnSaveRequest;
             }
-            catch (Exception exception)
+            catch (Exception ex)
             {
-                Serilog.Log.Error(exception, "");
+                PC.Error(ex, "");
+            }
+        }
+        private async Task WebAghsatAshkhas_OnSaveRequest(object sender, ConnectionEventArgs<WebAghsatAshkhas> e)
+        {
+            ReturnedSaveFuncInfo saveResultTotal = new ReturnedSaveFuncInfo();
+            using var jaegerMonitor = new JaegerMonitor();
+            try
+            {
+                // An empty or null batch returns before any response is sent.
+                if (e.ConnectionData == null || !e.ConnectionData.Any())
+                    return;
+
+                var data = await AghsatMMapper.Instance.MapListAsync(ContextGuid, e.ConnectionData,
+                    new List<AghsatMBusiness>(), "");
+
+                var responses = new List<PacketParser.EventArgs.SaveResponse>();
+                foreach (var item in data)
+                {
+                    ReturnedSaveFuncInfo saveResult = new ReturnedSaveFuncInfo();                    
+                    // The group is looked up per record. If it is missing, the record is not saved
+                    // but still gets a response with an error.
+                    var account = await NoteGroupBusiness.GetAsync(ContextGuid, item.GuidGroup, e.Connection.cancellationToken);
+                    if (account == null)
+                    {
+                        await saveResult.AddErrorAsync("Group is Null");
+                    }
+                    else
+                    {
+                        saveResult.AddReturnedValue(await item.SaveAsync(EnSystem.WebService, e.Connection.cancellationToken,
+                            PacketParser.Entities.Priority.Low, false));
+                    }
+                    responses.Add(new PacketParser.EventArgs.SaveResponse
+                    {
+                        Date = DateTime.Now,
+                        Guid = item.Guid,
+                        HostRefrenced = item.HostRefrenced,
+                        Message = saveResult.Messages,
+                        PartitionId = e.PartitionId,
+                        ReferencedId = PPU.ParseToLong(item.HostRefrenced ?? ""),
+                        RequestPart = e.Part,
+                        RequestRefrencedId = e.PacketReferenceId,
+                        Shortmessage = saveResult.Messages,
+                        SaveResultStatus = !saveResult.HasError
+                    });
+
+
+                    saveResultTotal.AddReturnedValue(saveResult);
+                }
+                // All per-record results go out in one high-priority packet, including records
+                // that failed. An exception before this point sends no reply at all.
+                await Cache.SendData(WebAghsatAshkhas.GenerateSaveResponse(responses), Priority.High);
+                
+            }
+            catch (Exception ex)
+            {
+                PC.Error(ex, "");
+            }
+        }
+        private async Task AghsatAshkhasInstance_OnDeletedRequest(object arg1, ConnectionEventArgs<Guid> e)
+        {
+            using var jaegerMonitor = new JaegerMonitor();
+            try
+            {
+                if (e?.ConnectionData == null || !e.ConnectionData.Any())
+                {
+                    PE.WebErrorLog.Instance.Warning("AghsatAshkhasInstance_OnDeletedRequest received but data is null!");
+                    return;
+                }
+                
+                // The delete runs with no cancellation token, so closing the connection does not
+                // stop it.
+                var saveResultTotal = await AghsatMBusiness.DeleteRangeAsync(Cache.ContextGuid,e.ConnectionData, default);
+                // On error this throws, and the delete-done reply is skipped.
+                saveResultTotal.throwExceptionIfError();
+
+                if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
+                {
+                    var syncDone = Sync.GenerateDeleteResponse(EntityPart.AghsatAshkhas, e.PartitionId);
+                    await Cache.SendData(syncDone, Priority.High);
+                }
+            }
+            catch (Exception ex)
+            {
+                PC.Error(ex, "");
+            }
+        }
+        private async Task AghsatAshkhasInstance_OnSync(object arg1, ConnectionEventArgs<WebAghsatAshkhas> e)
+        {
+            using var jaegerMonitor = new JaegerMonitor();
+            try
+            {
+                if (e?.ConnectionData == null || !e.ConnectionData.Any())
+                {
+                    PE.WebErrorLog.Instance.Warning("AghsatAshkhas sync received but data is null!");
+                    return;
+                }
+                var data = e.ConnectionData;
+                // Duplicate-key handling is on only when this cache runs as a client.
+                var duplicateKeyHandling = Cache.Source == ENSource.Client;
+                var cancellationToken = e.Connection.cancellationToken;
+                var contextGuid = e.Connection.Context.Guid;
+
+                var mappedData = await AghsatMMapper.Instance.MapListAsync(contextGuid,
+                    data, new List<AghsatMBusiness>(), "", default);
+
+                var saveResultTotal = await AghsatMBusiness.SaveRangeAsync(EnSystem.WebService, cancellationToken,
+                    PacketParser.Entities.Priority.High, mappedData, duplicateKeyHandling);
+
+                // A null Connection makes IsDisposed null, and null != false is true, so a
+                // missing, disposed or cancelled connection ends the handler without a reply.
+                if (e?.Connection?.IsDisposed != false || cancellationToken.IsCancellationRequested)
+                    return;
+
+                // A failed save throws here and lands in the catch, so no done reply is sent for
+                // this batch.
+                saveResultTotal.throwExceptionIfError();
+
+                if (e?.Connection?.IsDisposed != false || cancellationToken.IsCancellationRequested)
+                    return;
+
+                // The sync-done reply and ClientSyncDoneResponse go out only when PacketManager
+                // returns true for this part, total and reference.
+                if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
+                {
+                    var syncDone = Sync.GenerateSyncDone(EntityPart.AghsatAshkhas, e.PartitionId);
+                    await Cache.SendData(syncDone, Priority.High);
+
+                    ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
+                }
+            }
+            catch (Exception ex)
+            {
+                // Logs the received records as JSON, so the failing batch can be seen.
+                PC.Error(ex, "اطلاعات قسط : \r\n" + e.ConnectionData.ToStringJson() + "\r\n");
             }
         }
 
-        /// <summary>
-        /// Maps the incoming records, saves each one, and sends back one SaveResponse per record
-        /// carrying its status and messages.
-        /// </summary>
-        async System.Threading.Tasks.Task WebAghsatAshkhas_OnSaveRequest(object sender, ConnectionEventArgs<WebAghsatAshkhas> e)
+        private async Task AghsatAshkhasInstance_OnReadResponse(object arg1, ConnectionEventArgs<WebAghsatAshkhas> e)
         {
-            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
-            using var monitor = new JaegerMonitor();
+            using var jaegerMonitor = new JaegerMonitor();
             try
             {
-                // Null or empty data gets no reply at all, not even an empty save response.
-                if (e.ConnectionData?.Any() != true)
-                    return;
-                var businessList = await AghsatMMapper.Instance.MapListAsync(ContextGuid, e.ConnectionData, new System.Collections.Generic.List<EntityCache.Business.Accounting.Aghsat.AghsatMBusiness>(), "");
-                var responses = new System.Collections.Generic.List<SaveResponse>();
-                foreach (var item in businessList)
+                if (e?.ConnectionData == null || !e.ConnectionData.Any())
                 {
-                    var saveResult = await item.SaveAsync(EnSystem.WebService, e.Connection.cancellationToken);
-                    // The same save messages fill both Message and Shortmessage; SaveResultStatus
-                    // is true only when the save had no error.
-                    responses.Add(new SaveResponse() { Date = DateTime.Now, Guid = item.Guid, HostRefrenced = item.HostRefrenced, Message = saveResult.GetErrorMessage(), PartitionId = e.PartitionId, RequestPart = e.Part, RequestRefrencedId = e.PacketReferenceId, Shortmessage = saveResult.GetErrorMessage(), SaveResultStatus = !saveResult.HasError });
-                    ret.AddReturnedValue(saveResult);
+                    PE.WebErrorLog.Instance.Warning("AghsatAshkhas received but data is null!");
+                    return;
                 }
-                // All per-record responses go in one packet after the loop, so if any earlier step
-                // throws, nothing is sent for the records already saved.
-                await Cache.SendData(WebAghsatAshkhas.GenerateSaveResponse(responses));
+
+                var data = e.ConnectionData.ToList();
+                var duplicateKeyHandling = Cache.Source == ENSource.Client;
+                var cancellationToken = e.Connection.cancellationToken;
+
+                var mappedData = await AghsatMMapper.Instance.MapListAsync(e.Connection.Context.Guid, data);
+
+                await AghsatMBusiness.SaveRangeAsync(EnSystem.WebService, cancellationToken,
+                    PacketParser.Entities.Priority.High, mappedData, duplicateKeyHandling);
+
+                // Raised after every read batch, with no part check and whatever the save result
+                // was.
+                ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
             }
-            catch (Exception exception)
+            catch (Exception ex)
             {
-                Serilog.Log.Error(exception, "");
+                PC.Error(ex, "");
             }
         }
 
@@ -83,9 +216,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                // Repeat calls return here, so the handlers are unsubscribed only once.
+                // Repeated Dispose calls return here, so handlers are not detached twice.
                 if (IsDisposed)
                     return;
+
+                // Handlers are detached only if WebAghsatAshkhas still exists.
                 if (Cache.Context.WebAghsatAshkhas != null)
                 {
                     Cache.Context.WebAghsatAshkhas.OnSaveRequest -= WebAghsatAshkhas_OnSaveRequest;
@@ -93,159 +228,17 @@ namespace EntityCache.WebService.Repository
                     Cache.Context.WebAghsatAshkhas.OnSync -= AghsatAshkhasInstance_OnSync;
                     Cache.Context.WebAghsatAshkhas.OnDeletedRequest -= AghsatAshkhasInstance_OnDeletedRequest;
                 }
+
+                // The event is static, so this drops the subscribers for every instance, not just
+                // this one.
                 ClientSyncDoneResponse = null;
                 base.Dispose();
             }
-            catch (Exception exception)
+            catch (Exception ex)
             {
-                Serilog.Log.Error(exception, "");
+                PC.Error(ex, "");
             }
         }
 
-        /// <summary>
-        /// Deletes the given Guids and confirms once every part of the request has arrived.
-        /// </summary>
-        async Task AghsatAshkhasInstance_OnDeletedRequest(object arg1, ConnectionEventArgs<System.Guid> e)
-        {
-            using var monitor = new JaegerMonitor();
-            try
-            {
-                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(AghsatAshkhasInstance_OnDeletedRequest)} with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.AghsatAshkhas);
-                if (e.ConnectionData == null)
-                {
-                    PacketParser.Entities.WebErrorLog.Instance.Warning($"{nameof(AghsatAshkhasInstance_OnDeletedRequest)} received but data is null!");
-                    return;
-                }
-                if (e.ConnectionData?.Any() != true)
-                {
-                    PacketParser.Entities.WebErrorLog.Instance.Warning($"{nameof(AghsatAshkhasInstance_OnDeletedRequest)} received but data is empty!");
-                    return;
-                }
-
-                (await Business.Accounting.Aghsat.AghsatMBusiness.DeleteRangeAsync(Cache.ContextGuid, e.ConnectionData)).throwExceptionIfError();
-                // PacketManager is given the part, total parts and packet reference, and only when
-                // it returns true is the delete confirmation sent, so one response goes out per
-                // batch rather than one per part.
-                if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
-                {
-                    var packet = Sync.GenerateDeleteResponse(EntityPart.AghsatAshkhas, e.PartitionId);
-                    await Cache.SendData(packet);
-                    Business.LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(AghsatAshkhasInstance_OnDeletedRequest)} Send SyncDone ", "", LogPartEnum.AghsatAshkhas);
-                }
-            }
-            catch (Exception exception)
-            {
-                Serilog.Log.Error(exception, "");
-            }
-        }
-
-        async Task AghsatAshkhasInstance_OnSync(object arg1, ConnectionEventArgs<WebAghsatAshkhas> e)
-        {
-            using var monitor = new JaegerMonitor();
-            // line is raised at each step and written into the error log, so a failure can be
-            // traced to the last step reached.
-            int line = 0;
-
-            try
-            {
-                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(AghsatAshkhasInstance_OnSync)} with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.AghsatAshkhas);
-                line = 1;
-                if (e.ConnectionData == null)
-                {
-                    line = 2;
-                    PacketParser.Entities.WebErrorLog.Instance.Warning("AghsatAshkhas sync received but data is null!");
-                    line = 3;
-                    return;
-                }
-                line = 4;
-                if (e.ConnectionData?.Any() != true)
-                {
-                    line = 5;
-                    PacketParser.Entities.WebErrorLog.Instance.Warning("AghsatAshkhas sync received but data is empty!");
-                    return;
-                }
-                line = 10;
-                var packetData = e.ConnectionData;
-                line = 15;
-
-                var business = await AghsatMMapper.Instance.MapListAsync(e.Connection.Context.Guid, packetData, new System.Collections.Generic.List<EntityCache.Business.Accounting.Aghsat.AghsatMBusiness>(), "");
-                // Records go on to the server only when this cache's source is Web; other sources
-                // save them locally only.
-                var send2Server = Cache.Source == PacketParser.Entities.ENSource.Web;
-                var result = await Business.Accounting.Aghsat.AghsatMBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.Low, business, send2Server);
-                line = 20;
-                // Once the connection is disposed or its token cancelled, the handler returns
-                // before raising save errors or confirming, so nothing is sent on a dead
-                // connection.
-                if (e?.Connection?.IsDisposed != false || e.Connection.cancellationToken.IsCancellationRequested)
-                    return;
-                result.throwExceptionIfError();
-                // The same check is repeated after throwExceptionIfError, so a connection closed
-                // in between still gets no confirmation.
-                if (e?.Connection?.IsDisposed != false || e.Connection.cancellationToken.IsCancellationRequested)
-                    return;
-                line = 30;
-                // The sync-done packet and the ClientSyncDoneResponse event fire only when
-                // PacketManager reports the batch complete; earlier parts are saved but not
-                // confirmed.
-                if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
-                {
-                    line = 31;
-                    var packet = Sync.GenerateSyncDone(EntityPart.AghsatAshkhas, e.PartitionId);
-                    await Cache.SendData(packet);
-                    line = 35;
-                    Business.LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(AghsatAshkhasInstance_OnSync)} Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.AghsatAshkhas);
-                    ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
-                }
-                line = 40;
-            }
-            catch (Exception exception)
-            {
-                // e.ConnectionData is serialised here, so whatever this call does with null
-                // decides how an exception on a null-data path is logged.
-                Serilog.Log.Error(exception, $@"اطلاعات قسط : 
-{e.ConnectionData.ToStringJson(false)}
-{$"#Line_{line}"}");
-            }
-        }
-
-
-        /// <summary>
-        /// Read responses are saved and listeners notified straight away, with no part counting,
-        /// unlike sync.
-        /// </summary>
-        async Task AghsatAshkhasInstance_OnReadResponse(object arg1, ConnectionEventArgs<WebAghsatAshkhas> e)
-        {
-            using var monitor = new JaegerMonitor();
-            try
-            {
-                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatAshkhas_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.AghsatAshkhas);
-                if (e.ConnectionData == null)
-                {
-                    PacketParser.Entities.WebErrorLog.Instance.Warning("AghsatAshkhas received but data is null!");
-                    return;
-                }
-                if (e.ConnectionData?.Any() != true)
-                {
-                    PacketParser.Entities.WebErrorLog.Instance.Warning("AghsatAshkhas received but data is empty!");
-                    return;
-                }
-
-                var packetData = e.ConnectionData.ToList();
-                var send2Server = Cache.Source == PacketParser.Entities.ENSource.Web;
-                var cancellationToken = e.Connection.cancellationToken;
-                // A null list is passed here, where the sync handler passes a new empty list.
-                var business = await AghsatMMapper.Instance.MapListAsync(e.Connection.Context.Guid, packetData, null, "");
-                // The save result is not checked, so ClientSyncDoneResponse is raised even when
-                // some records fail to save.
-                await Business.Accounting.Aghsat.AghsatMBusiness.SaveRangeAsync(EnSystem.WebService, cancellationToken, Priority.Low, business, send2Server);
-                ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
-
-            }
-            catch (Exception exception)
-            {
-                Serilog.Log.Error(exception, "");
-            }
-        }
     }
 }

@@ -1,194 +1,179 @@
+using EntityCache.Business.Accounting.Aghsat;
+using EntityCache.Constants;
+using EntityCache.Mapping;
+using EntityCache.Mapping.BusinessMappers.Accounting.Aghsat;
+using PacketParser.BusinessLayer;
+using PacketParser.EventArgs;
+using PacketParser.Entities;
+using Serilog;
+using System;
+using System.Linq;
+
 namespace EntityCache.WebService.Repository
 {
-    using EntityCache.Business.Accounting.Aghsat;
-    using EntityCache.Entities.Accounting.Aghsat;
-    using EntityCache.Mapping.BusinessMappers.Accounting.Aghsat;
-    using PacketParser.BusinessLayer;
-    using PacketParser.Entities;
-    using PacketParser.EventArgs;
-    using System;
-    using System.Collections.Generic;
-    using System.Linq;
-    using ParserSynchronization = PacketParser.Entities.Synchronization;
-    using System.Threading;
-    using System.Threading.Tasks;
-    using EntityCache.Business;
-    using PacketParser.Assistance;
-
     /// <summary>
-    /// Cache repository for installment groups that answers save, sync and read-response messages
-    /// from the connection context.
+    /// Receives installment-group packets from the connection context, writes them to the local
+    /// cache and answers save requests with per-record results. Handlers are attached in the
+    /// constructor and detached in Dispose.
     /// </summary>
-    public class AghsatMGroupWebServiceRepository : WebServiceRepository<AghsatM_GroupBusiness>
+    public class AghsatMGroupWebServiceRepository : WebServiceRepository<AghsatM_GroupBusiness>, IDisposable
     {
+
         /// <summary>
-        /// Static, so sync handling for this entity runs one batch at a time across every instance
-        /// of the repository.
+        /// Exceptions are logged and swallowed, so a failure here still leaves a constructed
+        /// instance with whichever handlers were attached before the error.
         /// </summary>
-        private static SemaphoreSlim semaphoreSlim = new SemaphoreSlim(1, 1);
-
-
-        public AghsatMGroupWebServiceRepository(ClsCache cache)
-            :base(cache.CacheRepository.AghsatMGroupRepository,cache)
+        public AghsatMGroupWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.AghsatMGroupRepository, cache)
         {
             try
             {
                 Cache = cache;
-
-                // Handlers are attached in the constructor and must be detached in Dispose, or the
-                // context keeps this instance alive and keeps calling it.
                 Cache.Context.AghsatMGroup.OnReadResponse += AghsatAshkhasInstance_OnReadResponse;
                 Cache.Context.AghsatMGroup.OnSync += AghsatAshkhasInstance_OnSync;
                 Cache.Context.AghsatMGroup.OnSaveRequest += AghsatM_GroupBusiness_OnSaveRequest;
             }
-            catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); }
+            catch (Exception exp)
+            {
+                Log.Error(exp, "");
+            }
         }
 
-        /// <summary>
-        /// Saves each received record separately and replies with one save result per record, so
-        /// the sender can match failures by Guid.
-        /// </summary>
-        private async Task AghsatM_GroupBusiness_OnSaveRequest(object sender, ConnectionEventArgs<WebAghsatMGroup> e)
+        private async System.Threading.Tasks.Task AghsatM_GroupBusiness_OnSaveRequest(object sender, PacketParser.EventArgs.ConnectionEventArgs<PacketParser.Entities.WebAghsatMGroup> e)
         {
-            var ret = new ReturnedSaveFuncInfo();
-            using var monitor = new JaegerMonitor(nameof(AghsatM_GroupBusiness_OnSaveRequest));
-            try
+            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+            using (PacketParser.Entities.JaegerMonitor monitor = new PacketParser.Entities.JaegerMonitor())
             {
-                // An empty or null payload sends no reply at all.
-                if (!(e.ConnectionData?.Any() ?? false))
-                    return;
-
-                var savedItems = await AghsatMGroupMapper.Instance.MapListAsync(ContextGuid, e.ConnectionData, new List<AghsatM_GroupBusiness>()).ConfigureAwait(false);
-                var responses =  new List<SaveResponse>();
-
-                foreach (var item in savedItems)
+                try
                 {
-                    // The record is saved locally only; it is not forwarded to the server.
-                    var saveResult = await item.SaveAsync(EnSystem.NewService,
-                                                          e.Connection.cancellationToken,
-                                                          awaitOnSemaphore: false).ConfigureAwait(false);
+                    // A null or empty batch returns without sending any save response.
+                    if (e.ConnectionData?.Any() != true) return;
 
-                    responses.Add(new SaveResponse()
+                    var ashkhas = await AghsatMGroupMapper.Instance.MapListAsync(ContextGuid, e.ConnectionData, new System.Collections.Generic.List<AghsatM_GroupBusiness>());
+
+
+                    System.Collections.Generic.List<SaveResponse> responses = new System.Collections.Generic.List<SaveResponse>();
+
+                    foreach (var item in ashkhas)
                     {
-                        Date = DateTime.Now,
-                        Guid = item.Guid,
-                        HostRefrenced = item.HostRefrenced,
-                        Message = saveResult.GetErrorMessage(),
-                        PartitionId = e.PartitionId,
-                        RequestPart = e.Part,
-                        RequestRefrencedId = e.PacketReferenceId,
-                        Shortmessage = saveResult.GetErrorMessage(),
-                        SaveResultStatus = saveResult.HasError == false,
-                    });
-
-                    ret.AddReturnedValue(saveResult);
+                        // Each record is saved on its own so that each gets its own result. An
+                        // exception from any save jumps to the catch, and then no response is sent
+                        // for the whole batch.
+                        var res = await item.SaveAsync(PacketParser.Entities.EnSystem.LocalUser, e.Connection.cancellationToken, PacketParser.Entities.Priority.Current);
+                        // The partition, part and packet reference of the request are echoed back
+                        // so the sender can match results to its request. SaveResultStatus is true
+                        // only when the save reported no error.
+                        responses.Add(new SaveResponse()
+                        {
+                            Date = System.DateTime.Now,
+                            Guid = item.Guid,
+                            HostRefrenced = item.HostRefrenced,
+                            Message = res.Messages,
+                            PartitionId = e.PartitionId,
+                            RequestPart = e.Part,
+                            RequestRefrencedId = e.PacketReferenceId,
+                            Shortmessage = res.Messages,
+                            SaveResultStatus = !res.HasError
+                        });
+                        ret.AddReturnedValue(res);
+                    }
+                    // One response packet covers every record in the batch and is sent only after
+                    // all saves have finished.
+                    await Cache.SendData(WebAghsatMGroup.GenerateSaveResponse(responses), PacketParser.Entities.Priority.Near);
                 }
-
-                await Cache.SendData(WebAghsatMGroup.GenerateSaveResponse(responses), Priority.Worker).ConfigureAwait(false);
-            }
-            catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); }
-        }
-
-
-        /// <summary>
-        /// Saves a sync batch as one range and reports sync-done once the packet manager decides
-        /// this part completes the packet.
-        /// </summary>
-        private async Task AghsatAshkhasInstance_OnSync(object arg1, ConnectionEventArgs<WebAghsatMGroup> e)
-        {
-            using var monitor = new JaegerMonitor(nameof(AghsatAshkhasInstance_OnSync));
-            // Tracks whether WaitAsync succeeded, so the finally block never releases a semaphore
-            // it does not hold.
-            var semaphoreAcquired = false;
-            try
-            {
-                // A cancelled wait throws OperationCanceledException before the flag is set, so
-                // nothing is released.
-                await semaphoreSlim.WaitAsync(e.Connection.cancellationToken).ConfigureAwait(false);
-                semaphoreAcquired = true;
-                // Unlike the other handlers, empty data is treated as an error and logged.
-                if (!(e.ConnectionData?.Any() ?? false))
-                    throw new InvalidOperationException($"{nameof(AghsatAshkhasInstance_OnSync)} sync received but data is null!");
-
-                // Only a server-side cache pushes synced records on to the server.
-                var send2Server = Cache.Source == ENSource.Server;
-                var datas = await AghsatMGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData).ConfigureAwait(false);
-
-                var saveResult = await AghsatM_GroupBusiness.SaveRangeAsync(EnSystem.NewService,
-                                                                             e.Connection.cancellationToken,
-                                                                             Priority.Worker,
-                                                                             datas,
-                                                                             sendToServer: send2Server,
-                                                                             doNotWait: false).ConfigureAwait(false);
-
-                // Covers a missing, disposed or cancelled connection, so the reported result does
-                // not look like a clean success.
-                if (e?.Connection?.IsDisposed != false || e.Connection.cancellationToken.IsCancellationRequested)
-                    saveResult.AddErrorTokenIsCancelled();
-
-
-                if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
+                catch (Exception exp)
                 {
-                    var r = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.AghsatMGroup, e.PartitionId, saveResult);
-                    await Cache.SendData(r, Priority.Worker).ConfigureAwait(false);
+                    Log.Error(exp, "");
                 }
             }
-            catch (OperationCanceledException ocex)
-            {
-                return; //nothing
-            }
-            catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); }
-            finally
-            {
-                if (semaphoreAcquired)
-                    semaphoreSlim.Release();
-            }
         }
 
-        /// <summary>
-        /// Stores records returned for an earlier read request; no reply is sent.
-        /// </summary>
-        private async Task AghsatAshkhasInstance_OnReadResponse(object arg1, ConnectionEventArgs<WebAghsatMGroup> e)
+        private async System.Threading.Tasks.Task AghsatAshkhasInstance_OnSync(object arg1, PacketParser.EventArgs.ConnectionEventArgs<PacketParser.Entities.WebAghsatMGroup> e)
         {
-            using var monitor = new JaegerMonitor(nameof(AghsatAshkhasInstance_OnReadResponse));
-            try
+            using (PacketParser.Entities.JaegerMonitor monitor = new PacketParser.Entities.JaegerMonitor())
             {
-                if (!(e.ConnectionData?.Any() ?? false))
-                    return;
+                try
+                {
+                    if (e.ConnectionData?.Any() != true) return;
+                    var connData = e.ConnectionData;
+                    // Whether saved records are forwarded to the server depends on the source of
+                    // the cache, not of the connection.
+                    bool send2Server = Cache.Source == ENSource.Server;
+                    var ashkhas = await AghsatMGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, connData, new System.Collections.Generic.List<AghsatM_GroupBusiness>());
 
-                var datas = e.ConnectionData.ToList();
-                var send2Server = Cache.Source == ENSource.Server;
+                    var ret = await AghsatM_GroupBusiness.SaveRangeAsync(
+                        PacketParser.Entities.EnSystem.LocalUser, e.Connection.cancellationToken,
+                        PacketParser.Entities.Priority.Near,
+                        ashkhas,
+                        send2Server);
+                    // A null or disposed connection, or a cancelled token, ends the handler
+                    // quietly. No error is raised and no sync-done is sent.
+                    if (e?.Connection?.IsDisposed != false || e.Connection.cancellationToken.IsCancellationRequested)
+                        return;
 
-
-                var mappedValues = await AghsatMGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, datas).ConfigureAwait(false);
-                await AghsatM_GroupBusiness.SaveRangeAsync(EnSystem.NewService,
-                                                            e.Connection.cancellationToken,
-                                                            Priority.Worker,
-                                                            mappedValues,
-                                                            sendToServer: send2Server,
-                                                            doNotWait: false).ConfigureAwait(false);
+                    ret.throwExceptionIfError();
+                    // Sync-done is sent only when PacketManager returns true for this part, total
+                    // and reference.
+                    if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
+                    {
+                        var syncDone = PacketParser.Entities.Sync.GenerateSyncDone(PacketParser.Entities.EntityPart.WebAghsatM_GROUP, e.PartitionId);
+                        await Cache.SendData(syncDone, PacketParser.Entities.Priority.Near);
+                    }
+                }
+                catch (Exception exp)
+                {
+                    Log.Error(exp, "");
+                }
             }
-            catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); }
         }
 
         /// <summary>
-        /// Repeated calls return early once disposed.
+        /// Saves read results locally with nothing sent back, so no sync-done and no save response.
         /// </summary>
+        private async System.Threading.Tasks.Task AghsatAshkhasInstance_OnReadResponse(object arg1, PacketParser.EventArgs.ConnectionEventArgs<PacketParser.Entities.WebAghsatMGroup> e)
+        {
+            using (PacketParser.Entities.JaegerMonitor monitor = new PacketParser.Entities.JaegerMonitor())
+            {
+                try
+                {
+                    if (e.ConnectionData?.Any() != true) return;
+                    var connData = e.ConnectionData.ToList();
+                    bool send2Server = Cache.Source == ENSource.Server;
+                    var ashkhas = await AghsatMGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, connData, new System.Collections.Generic.List<AghsatM_GroupBusiness>());
+
+                    var ret = await AghsatM_GroupBusiness.SaveRangeAsync(
+                        PacketParser.Entities.EnSystem.LocalUser, e.Connection.cancellationToken,
+                        PacketParser.Entities.Priority.Near,
+                        ashkhas,
+                        send2Server);
+
+                }
+                catch (Exception exp)
+                {
+                    Log.Error(exp, "");
+                }
+            }
+        }
+
         public override void Dispose()
         {
             try
             {
+                // A second Dispose returns at once.
                 if (IsDisposed) return;
-                // Handlers are removed only when the group context still exists.
                 if (Cache.Context.AghsatMGroup != null)
                 {
                     Cache.Context.AghsatMGroup.OnSaveRequest -= AghsatM_GroupBusiness_OnSaveRequest;
                     Cache.Context.AghsatMGroup.OnReadResponse -= AghsatAshkhasInstance_OnReadResponse;
                     Cache.Context.AghsatMGroup.OnSync -= AghsatAshkhasInstance_OnSync;
                 }
+                // Base disposal runs only after the handlers are detached, so no new packet
+                // reaches this instance during teardown.
                 base.Dispose();
             }
-            catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); }
+            catch (Exception exp)
+            {
+                Log.Error(exp, "");
+            }
         }
     }
 }

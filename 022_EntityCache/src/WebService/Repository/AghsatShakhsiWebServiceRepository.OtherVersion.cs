@@ -1,89 +1,90 @@
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Aghsat;
+using EntityCache.Constants;
+using EntityCache.Mapping;
 using EntityCache.Mapping.BusinessMappers.Accounting.Aghsat;
-using PacketParser.Assistance;
-using PacketParser.EventArgs;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.EventArgs;
 using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
-
 
 namespace EntityCache.WebService.Repository
 {
+    /// <summary>
+    /// Handles personal-installment packets: read responses, sync batches, delete requests and save
+    /// requests. It raises ClientSyncDoneResponse when a client sync or read finishes.
+    /// </summary>
     public class AghsatShakhsiWebServiceRepository : WebServiceRepository<AghsatShBusiness>, IDisposable
     {
-        /// <summary>
-        /// Static, so it is shared by every instance; Dispose of any one instance clears all
-        /// subscribers for all of them.
-        /// </summary>
-        public static event EventHandler ClientSyncDoneResponse;
 
         public AghsatShakhsiWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.AghsatShRepository, cache)
         {
             try
             {
-                this.Cache = cache;
-                // If subscribing throws, the error is only logged and the object is still built
-                // with some handlers missing.
-                this.Cache.Context.WebAghsatShakhsi.OnReadResponse += AghsatShakhsiInstance_OnReadResponse;
-                this.Cache.Context.WebAghsatShakhsi.OnSync += AghsatShakhsiInstance_OnSync;
-                this.Cache.Context.WebAghsatShakhsi.OnDeletedRequest += AghsatShakhsiInstance_OnDeletedRequest;
-                this.Cache.Context.WebAghsatShakhsi.OnSaveRequest += WebAghsatShakhsi_OnSaveRequest;
+                Cache = cache;
+                Cache.Context.WebAghsatShakhsi.OnReadResponse += AghsatShakhsiInstance_OnReadResponse;
+                Cache.Context.WebAghsatShakhsi.OnSync += AghsatShakhsiInstance_OnSync;
+                Cache.Context.WebAghsatShakhsi.OnDeletedRequest += AghsatShakhsiInstance_OnDeletedRequest;
+                Cache.Context.WebAghsatShakhsi.OnSaveRequest += WebAghsatShakhsi_OnSaveRequest; ;
             }
-            catch (Exception ex)
+            catch (Exception exp)
             {
-                Log.Error(ex, "");
+                Log.Error(exp, "");
             }
         }
 
+        /// <summary>
+        /// Static, so it is shared by every instance. Disposing any instance clears all of its
+        /// subscribers.
+        /// </summary>
+        public static event EventHandler ClientSyncDoneResponse;
+
         private async Task WebAghsatShakhsi_OnSaveRequest(object sender, ConnectionEventArgs<WebAghsatShakhsi> e)
         {
-            var ret = new ReturnedSaveFuncInfo();
-
-            using (JaegerMonitor monitor = new JaegerMonitor())
+            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+            using (PacketParser.Entities.JaegerMonitor monitor = new PacketParser.Entities.JaegerMonitor())
             {
                 try
                 {
-                    // A null or empty batch returns before anything is sent, so the server gets no
-                    // save response for it.
-                    if (e.ConnectionData?.Any() != true)
-                        return;
-                    List<AghsatShBusiness> list = await AghsatShMapper.Instance.MapListAsync(ContextGuid, e.ConnectionData);
-                    var responses = new List<SaveResponse>();
-                    foreach (var item in list)
+                    // A null or empty batch returns without sending any save response.
+                    if (e.ConnectionData?.Any() != true) return;
+
+                    var ashkhas = await AghsatShMapper.Instance.MapListAsync(ContextGuid, e.ConnectionData, new System.Collections.Generic.List<AghsatShBusiness>());
+
+                    System.Collections.Generic.List<SaveResponse> responses = new System.Collections.Generic.List<SaveResponse>();
+
+                    foreach (var item in ashkhas)
                     {
-                        // Items are saved one at a time; a failed save is reported in its response
-                        // entry with SaveResultStatus false and the loop goes on.
-                        ReturnedSaveFuncInfo retInserted = await item.SaveAsync(EnSystem.WebService, e.Connection.cancellationToken);
+                        // Each record is saved individually with Current priority to build a
+                        // per-record result. An exception from any save jumps to the catch, and
+                        // then no response is sent for the batch.
+                        var res = await item.SaveAsync(PacketParser.Entities.EnSystem.LocalUser, e.Connection.cancellationToken, PacketParser.Entities.Priority.Current);
+                        // Partition, part and packet reference are echoed so the requester can
+                        // pair results with its request. SaveResultStatus is true only when no
+                        // error was reported.
                         responses.Add(new SaveResponse()
                         {
-                            Date = DateTime.Now,
+                            Date = System.DateTime.Now,
                             Guid = item.Guid,
                             HostRefrenced = item.HostRefrenced,
-                            Message = retInserted.GetErrorMessage(),
+                            Message = res.Messages,
                             PartitionId = e.PartitionId,
                             RequestPart = e.Part,
                             RequestRefrencedId = e.PacketReferenceId,
-                            Shortmessage = retInserted.GetErrorMessage(),
-                            SaveResultStatus = !retInserted.HasError
+                            Shortmessage = res.Messages,
+                            SaveResultStatus = !res.HasError
                         });
-                        // ret only gathers results here; nothing reads it after the loop.
-                        ret.AddReturnedValue(retInserted);
+                        ret.AddReturnedValue(res);
                     }
-
-                    // One response packet covers the whole batch and goes out only after every
-                    // item has been tried; an exception thrown earlier means no response is sent
-                    // at all.
-                    await Cache.SendData(WebAghsatShakhsi.GenerateSaveResponse(responses));
+                    await Cache.SendData(WebAghsatShakhsi.GenerateSaveResponse(responses), PacketParser.Entities.Priority.Near);
                 }
-                catch (Exception ex)
+                catch (Exception exp)
                 {
-                    Log.Error(ex, "");
+                    Log.Error(exp, "");
                 }
             }
         }
@@ -92,13 +93,7 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-
-                // Makes a second Dispose a no-op, which matters because Cache is set to null
-                // further down.
                 if (IsDisposed) return;
-
-                // If the WebAghsatShakhsi object has been replaced or cleared since construction,
-                // the handlers on the old object stay attached.
                 if (Cache.Context.WebAghsatShakhsi != null)
                 {
                     Cache.Context.WebAghsatShakhsi.OnReadResponse -= AghsatShakhsiInstance_OnReadResponse;
@@ -106,152 +101,155 @@ namespace EntityCache.WebService.Repository
                     Cache.Context.WebAghsatShakhsi.OnDeletedRequest -= AghsatShakhsiInstance_OnDeletedRequest;
                     Cache.Context.WebAghsatShakhsi.OnSaveRequest -= WebAghsatShakhsi_OnSaveRequest;
                 }
-
-                // Clears subscribers added by any caller, not just this instance.
+                // The handlers must be detached before Cache is cleared, because detaching reads
+                // Cache.Context.
                 ClientSyncDoneResponse = null;
                 Cache = null;
                 base.Dispose();
             }
-            catch (Exception ex)
+            catch (Exception exp)
             {
-                Log.Error(ex, "");
+                Log.Error(exp, "");
             }
         }
 
-        private async Task AghsatShakhsiInstance_OnDeletedRequest(object arg1, ConnectionEventArgs<Guid> e)
+        private async Task AghsatShakhsiInstance_OnDeletedRequest(object arg1, PacketParser.EventArgs.ConnectionEventArgs<Guid> e)
         {
-            using (JaegerMonitor monitor = new JaegerMonitor())
+            using (PacketParser.Entities.JaegerMonitor monitor = new PacketParser.Entities.JaegerMonitor())
             {
                 try
                 {
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.AghsatShakhsi);
+                    // Logged before the null check. The null-conditional count keeps this line
+                    // from throwing on null data.
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest with Count {e.ConnectionData?.Count } Part:{e.Part} TotalPart:{e.TotalParts}  ");
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsiInstance_OnDeletedRequest received but data is null!");
                         return;
                     }
-                    // With null already handled above, this is true only when the batch is empty.
-                    if (!e.ConnectionData?.Any() == true)
+                    if (!e.ConnectionData.Any())
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsiInstance_OnDeletedRequest received but data is empty!");
                         return;
                     }
-                    (await AghsatShBusiness.DeleteRangeAsync(Cache.ContextGuid, e.ConnectionData)).throwExceptionIfError();
-                    // PacketManager decides whether this part finishes the multi-part request, so
-                    // the delete response goes out once for all parts rather than once per part.
-                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
+
+                    // Deletion uses the cache's context guid, not the connection's.
+                    var res = await AghsatShBusiness.DeleteRangeAsync(Cache.ContextGuid, e.ConnectionData);
+                    // An error result throws into the catch, so no delete response is sent for a
+                    // failed deletion.
+                    res.throwExceptionIfError();
+                    if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                     {
-                        var packet = Sync.GenerateDeleteResponse(EntityPart.AghsatShakhsi, e.PartitionId);
-                        await Cache.SendData(packet);
-                        LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest Send SyncDone ", "", LogPartEnum.AghsatShakhsi);
+                        // Delete batches are answered with a delete response instead of sync-done.
+                        // It is sent only when PacketManager returns true for this part.
+                        var syncDone = PacketParser.Entities.Sync.GenerateDeleteResponse(EntityPart.WebAghsatShakhsi, e.PartitionId);
+                        await Cache.SendData(syncDone, PacketParser.Entities.Priority.Near);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest Send SyncDone ");
                     }
+
                 }
-                catch (Exception ex)
+                catch (Exception exp)
                 {
-                    Log.Error(ex, "");
+                    Log.Error(exp, "");
                 }
             }
         }
 
-        /// <summary>
-        /// Aghsat Sh sync event
-        /// </summary>
-        private async Task AghsatShakhsiInstance_OnSync(object sender, ConnectionEventArgs<WebAghsatShakhsi> e)
+        private async Task AghsatShakhsiInstance_OnSync(object sender, PacketParser.EventArgs.ConnectionEventArgs<WebAghsatShakhsi> e)
         {
-            using (JaegerMonitor monitor = new JaegerMonitor())
+            using (PacketParser.Entities.JaegerMonitor monitor = new PacketParser.Entities.JaegerMonitor())
             {
                 try
                 {
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.AghsatShakhsi);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnSync with Count {e.ConnectionData?.Count } Part:{e.Part} TotalPart:{e.TotalParts}  ");
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsi sync received but data is null!");
                         return;
                     }
-                    if (!e.ConnectionData?.Any() == true)
+                    if (!e.ConnectionData.Any())
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsi sync received but data is empty!");
                         return;
                     }
 
-                    List<WebAghsatShakhsi> connectionDtata = e.ConnectionData.ToList();
-                    // Saved records are passed on to the server only when the request came from a
-                    // client.
-                    bool sendToServer = e.Connection.Source == ENSource.Client ? true : false;
-                    CancellationToken cancellationToken = e.Connection.cancellationToken;
+                    var connData = e.ConnectionData.ToList();
+                    // Forwarding to the server follows the source of the connection that delivered
+                    // the batch.
+                    bool sendToServer = e.Connection.Source == PacketParser.Entities.ENSource.Server;
+                    var cancellationToken = e.Connection.cancellationToken;
+                    var aghsats = await AghsatShMapper.Instance.MapListAsync(e.Connection.Context.Guid, connData, new System.Collections.Generic.List<AghsatShBusiness>());
+                    var ret = await AghsatShBusiness.SaveRangeAsync(
+                        PacketParser.Entities.EnSystem.LocalUser, cancellationToken,
+                        PacketParser.Entities.Priority.Near,
+                        aghsats,
+                        sendToServer);
 
-                    (await AghsatShBusiness.SaveRangeAsync(
-                        EnSystem.WebService,
-                        cancellationToken,
-                        Priority.Normal,
-                        await AghsatShMapper.Instance.MapListAsync(e.Connection.Context.Guid, connectionDtata),
-                        sendToServer)
-                        ).throwExceptionIfError();
-
-                    // If the connection was cancelled during the save, SyncDone is held back even
-                    // when this is the last part.
-                    if (cancellationToken.IsCancellationRequested)
+                    // Errors are raised before the cancellation check, so a failed save is logged
+                    // even on a cancelled connection.
+                    ret.throwExceptionIfError();
+                    // A save finished after cancellation sends no sync-done and raises no event.
+                    if (e.Connection.cancellationToken.IsCancellationRequested)
                         return;
-                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
+
+                    // Sync-done and the event follow only when PacketManager returns true for this
+                    // part, total and reference.
+                    if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                     {
-                        // Sends EntityPart.AghsatShakhsi, the same part used by the delete
-                        // response.
-                        var packet = Sync.GenerateSyncDone(EntityPart.AghsatShakhsi, e.PartitionId);
-                        await Cache.SendData(packet);
-                        LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.AghsatShakhsi);
-                        // Raised only after SyncDone is sent for the final part of a sync.
-                        ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
+                        var syncDone = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.WebAghsatShakhsi, e.PartitionId);
+                        await Cache.SendData(syncDone, PacketParser.Entities.Priority.Near);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ");
+                        // Raised only after sync-done has been sent.
+                        ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
+
                     }
                 }
-                catch (Exception ex)
+                catch (Exception exp)
                 {
-                    Log.Error(ex, "");
+                    Log.Error(exp, "");
                 }
             }
         }
 
-        /// <summary>
-        /// Aghsat web serivce read response event 
-        /// Response server to this part
-        /// </summary>
-        private async Task AghsatShakhsiInstance_OnReadResponse(object arg1, ConnectionEventArgs<WebAghsatShakhsi> e)
+        private async Task AghsatShakhsiInstance_OnReadResponse(object arg1, PacketParser.EventArgs.ConnectionEventArgs<WebAghsatShakhsi> e)
         {
-            using (JaegerMonitor monitor = new JaegerMonitor())
+            using (PacketParser.Entities.JaegerMonitor monitor = new PacketParser.Entities.JaegerMonitor())
             {
                 try
                 {
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.AghsatShakhsi);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnReadResponse with Count {e.ConnectionData?.Count } ");
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsi received but data is null!");
                         return;
                     }
-                    if (!e.ConnectionData?.Any() == true)
+                    if (!e.ConnectionData.Any())
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsi received but data is empty!");
                         return;
                     }
 
-                    List<WebAghsatShakhsi> connectionDtata = e.ConnectionData.ToList();
-                    bool sendToServer = e.Connection.Source == ENSource.Client ? true : false;
-                    CancellationToken cancellationToken = e.Connection.cancellationToken;
-
-                    // Unlike sync, the save result is not checked, so ClientSyncDoneResponse is
-                    // raised even when the save fails; Priority.Normal is used here instead of
-                    // SyncQueue.
-                    await AghsatShBusiness.SaveRangeAsync(
-                        EnSystem.WebService,
-                        cancellationToken,
-                        Priority.Normal,
-                        await AghsatShMapper.Instance.MapListAsync(e.Connection.Context.Guid, connectionDtata),
+                    var connData = e.ConnectionData.ToList();
+                    bool sendToServer = e.Connection.Source == PacketParser.Entities.ENSource.Server;
+                    var cancellationToken = e.Connection.cancellationToken;
+                    var aghsats = await AghsatShMapper.Instance.MapListAsync(e.Connection.Context.Guid, connData, new System.Collections.Generic.List<AghsatShBusiness>());
+                    // Read responses are saved with RealTime priority, while sync batches use
+                    // Near.
+                    var ret = await AghsatShBusiness.SaveRangeAsync(
+                        PacketParser.Entities.EnSystem.LocalUser, cancellationToken,
+                        PacketParser.Entities.Priority.RealTime,
+                        aghsats,
                         sendToServer);
+                    ret.throwExceptionIfError();
+                    // Raised for every non-empty read response once SaveRangeAsync returns without
+                    // error. Only an exception skips it.
+                    ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
 
-                    // Raised for every non-empty read response, with no check for multiple parts.
-                    ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
+
                 }
-                catch (Exception ex)
+                catch (Exception exp)
                 {
-                    Log.Error(ex, "");
+                    Log.Error(exp, "");
                 }
             }
         }

@@ -1,90 +1,89 @@
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Aghsat;
-using EntityCache.Constants;
-using EntityCache.Mapping;
 using EntityCache.Mapping.BusinessMappers.Accounting.Aghsat;
+using PacketParser.Assistance;
+using PacketParser.EventArgs;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.EventArgs;
 using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
+
 
 namespace EntityCache.WebService.Repository
 {
-    /// <summary>
-    /// Handles personal-installment packets: read responses, sync batches, delete requests and save
-    /// requests. It raises ClientSyncDoneResponse when a client sync or read finishes.
-    /// </summary>
     public class AghsatShakhsiWebServiceRepository : WebServiceRepository<AghsatShBusiness>, IDisposable
     {
+        /// <summary>
+        /// Static, so it is shared by every instance; Dispose of any one instance clears all
+        /// subscribers for all of them.
+        /// </summary>
+        public static event EventHandler ClientSyncDoneResponse;
 
         public AghsatShakhsiWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.AghsatShRepository, cache)
         {
             try
             {
-                Cache = cache;
-                Cache.Context.WebAghsatShakhsi.OnReadResponse += AghsatShakhsiInstance_OnReadResponse;
-                Cache.Context.WebAghsatShakhsi.OnSync += AghsatShakhsiInstance_OnSync;
-                Cache.Context.WebAghsatShakhsi.OnDeletedRequest += AghsatShakhsiInstance_OnDeletedRequest;
-                Cache.Context.WebAghsatShakhsi.OnSaveRequest += WebAghsatShakhsi_OnSaveRequest; ;
+                this.Cache = cache;
+                // If subscribing throws, the error is only logged and the object is still built
+                // with some handlers missing.
+                this.Cache.Context.WebAghsatShakhsi.OnReadResponse += AghsatShakhsiInstance_OnReadResponse;
+                this.Cache.Context.WebAghsatShakhsi.OnSync += AghsatShakhsiInstance_OnSync;
+                this.Cache.Context.WebAghsatShakhsi.OnDeletedRequest += AghsatShakhsiInstance_OnDeletedRequest;
+                this.Cache.Context.WebAghsatShakhsi.OnSaveRequest += WebAghsatShakhsi_OnSaveRequest;
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-                Log.Error(exp, "");
+                Log.Error(ex, "");
             }
         }
 
-        /// <summary>
-        /// Static, so it is shared by every instance. Disposing any instance clears all of its
-        /// subscribers.
-        /// </summary>
-        public static event EventHandler ClientSyncDoneResponse;
-
         private async Task WebAghsatShakhsi_OnSaveRequest(object sender, ConnectionEventArgs<WebAghsatShakhsi> e)
         {
-            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
-            using (PacketParser.Entities.JaegerMonitor monitor = new PacketParser.Entities.JaegerMonitor())
+            var ret = new ReturnedSaveFuncInfo();
+
+            using (JaegerMonitor monitor = new JaegerMonitor())
             {
                 try
                 {
-                    // A null or empty batch returns without sending any save response.
-                    if (e.ConnectionData?.Any() != true) return;
-
-                    var ashkhas = await AghsatShMapper.Instance.MapListAsync(ContextGuid, e.ConnectionData, new System.Collections.Generic.List<AghsatShBusiness>());
-
-                    System.Collections.Generic.List<SaveResponse> responses = new System.Collections.Generic.List<SaveResponse>();
-
-                    foreach (var item in ashkhas)
+                    // A null or empty batch returns before anything is sent, so the server gets no
+                    // save response for it.
+                    if (e.ConnectionData?.Any() != true)
+                        return;
+                    List<AghsatShBusiness> list = await AghsatShMapper.Instance.MapListAsync(ContextGuid, e.ConnectionData);
+                    var responses = new List<SaveResponse>();
+                    foreach (var item in list)
                     {
-                        // Each record is saved individually with Current priority to build a
-                        // per-record result. An exception from any save jumps to the catch, and
-                        // then no response is sent for the batch.
-                        var res = await item.SaveAsync(PacketParser.Entities.EnSystem.LocalUser, e.Connection.cancellationToken, PacketParser.Entities.Priority.Current);
-                        // Partition, part and packet reference are echoed so the requester can
-                        // pair results with its request. SaveResultStatus is true only when no
-                        // error was reported.
+                        // Items are saved one at a time; a failed save is reported in its response
+                        // entry with SaveResultStatus false and the loop goes on.
+                        ReturnedSaveFuncInfo retInserted = await item.SaveAsync(EnSystem.WebService, e.Connection.cancellationToken);
                         responses.Add(new SaveResponse()
                         {
-                            Date = System.DateTime.Now,
+                            Date = DateTime.Now,
                             Guid = item.Guid,
                             HostRefrenced = item.HostRefrenced,
-                            Message = res.Messages,
+                            Message = retInserted.GetErrorMessage(),
                             PartitionId = e.PartitionId,
                             RequestPart = e.Part,
                             RequestRefrencedId = e.PacketReferenceId,
-                            Shortmessage = res.Messages,
-                            SaveResultStatus = !res.HasError
+                            Shortmessage = retInserted.GetErrorMessage(),
+                            SaveResultStatus = !retInserted.HasError
                         });
-                        ret.AddReturnedValue(res);
+                        // ret only gathers results here; nothing reads it after the loop.
+                        ret.AddReturnedValue(retInserted);
                     }
-                    await Cache.SendData(WebAghsatShakhsi.GenerateSaveResponse(responses), PacketParser.Entities.Priority.Near);
+
+                    // One response packet covers the whole batch and goes out only after every
+                    // item has been tried; an exception thrown earlier means no response is sent
+                    // at all.
+                    await Cache.SendData(WebAghsatShakhsi.GenerateSaveResponse(responses));
                 }
-                catch (Exception exp)
+                catch (Exception ex)
                 {
-                    Log.Error(exp, "");
+                    Log.Error(ex, "");
                 }
             }
         }
@@ -93,7 +92,13 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
+
+                // Makes a second Dispose a no-op, which matters because Cache is set to null
+                // further down.
                 if (IsDisposed) return;
+
+                // If the WebAghsatShakhsi object has been replaced or cleared since construction,
+                // the handlers on the old object stay attached.
                 if (Cache.Context.WebAghsatShakhsi != null)
                 {
                     Cache.Context.WebAghsatShakhsi.OnReadResponse -= AghsatShakhsiInstance_OnReadResponse;
@@ -101,155 +106,152 @@ namespace EntityCache.WebService.Repository
                     Cache.Context.WebAghsatShakhsi.OnDeletedRequest -= AghsatShakhsiInstance_OnDeletedRequest;
                     Cache.Context.WebAghsatShakhsi.OnSaveRequest -= WebAghsatShakhsi_OnSaveRequest;
                 }
-                // The handlers must be detached before Cache is cleared, because detaching reads
-                // Cache.Context.
+
+                // Clears subscribers added by any caller, not just this instance.
                 ClientSyncDoneResponse = null;
                 Cache = null;
                 base.Dispose();
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-                Log.Error(exp, "");
+                Log.Error(ex, "");
             }
         }
 
-        private async Task AghsatShakhsiInstance_OnDeletedRequest(object arg1, PacketParser.EventArgs.ConnectionEventArgs<Guid> e)
+        private async Task AghsatShakhsiInstance_OnDeletedRequest(object arg1, ConnectionEventArgs<Guid> e)
         {
-            using (PacketParser.Entities.JaegerMonitor monitor = new PacketParser.Entities.JaegerMonitor())
+            using (JaegerMonitor monitor = new JaegerMonitor())
             {
                 try
                 {
-                    // Logged before the null check. The null-conditional count keeps this line
-                    // from throwing on null data.
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest with Count {e.ConnectionData?.Count } Part:{e.Part} TotalPart:{e.TotalParts}  ");
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.AghsatShakhsi);
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsiInstance_OnDeletedRequest received but data is null!");
                         return;
                     }
-                    if (!e.ConnectionData.Any())
+                    // With null already handled above, this is true only when the batch is empty.
+                    if (!e.ConnectionData?.Any() == true)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsiInstance_OnDeletedRequest received but data is empty!");
                         return;
                     }
-
-                    // Deletion uses the cache's context guid, not the connection's.
-                    var res = await AghsatShBusiness.DeleteRangeAsync(Cache.ContextGuid, e.ConnectionData);
-                    // An error result throws into the catch, so no delete response is sent for a
-                    // failed deletion.
-                    res.throwExceptionIfError();
-                    if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
+                    (await AghsatShBusiness.DeleteRangeAsync(Cache.ContextGuid, e.ConnectionData)).throwExceptionIfError();
+                    // PacketManager decides whether this part finishes the multi-part request, so
+                    // the delete response goes out once for all parts rather than once per part.
+                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
-                        // Delete batches are answered with a delete response instead of sync-done.
-                        // It is sent only when PacketManager returns true for this part.
-                        var syncDone = PacketParser.Entities.Sync.GenerateDeleteResponse(EntityPart.WebAghsatShakhsi, e.PartitionId);
-                        await Cache.SendData(syncDone, PacketParser.Entities.Priority.Near);
-                        LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest Send SyncDone ");
+                        var packet = Sync.GenerateDeleteResponse(EntityPart.AghsatShakhsi, e.PartitionId);
+                        await Cache.SendData(packet);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest Send SyncDone ", "", LogPartEnum.AghsatShakhsi);
                     }
-
                 }
-                catch (Exception exp)
+                catch (Exception ex)
                 {
-                    Log.Error(exp, "");
+                    Log.Error(ex, "");
                 }
             }
         }
 
-        private async Task AghsatShakhsiInstance_OnSync(object sender, PacketParser.EventArgs.ConnectionEventArgs<WebAghsatShakhsi> e)
+        /// <summary>
+        /// Aghsat Sh sync event
+        /// </summary>
+        private async Task AghsatShakhsiInstance_OnSync(object sender, ConnectionEventArgs<WebAghsatShakhsi> e)
         {
-            using (PacketParser.Entities.JaegerMonitor monitor = new PacketParser.Entities.JaegerMonitor())
+            using (JaegerMonitor monitor = new JaegerMonitor())
             {
                 try
                 {
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnSync with Count {e.ConnectionData?.Count } Part:{e.Part} TotalPart:{e.TotalParts}  ");
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.AghsatShakhsi);
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsi sync received but data is null!");
                         return;
                     }
-                    if (!e.ConnectionData.Any())
+                    if (!e.ConnectionData?.Any() == true)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsi sync received but data is empty!");
                         return;
                     }
 
-                    var connData = e.ConnectionData.ToList();
-                    // Forwarding to the server follows the source of the connection that delivered
-                    // the batch.
-                    bool sendToServer = e.Connection.Source == PacketParser.Entities.ENSource.Server;
-                    var cancellationToken = e.Connection.cancellationToken;
-                    var aghsats = await AghsatShMapper.Instance.MapListAsync(e.Connection.Context.Guid, connData, new System.Collections.Generic.List<AghsatShBusiness>());
-                    var ret = await AghsatShBusiness.SaveRangeAsync(
-                        PacketParser.Entities.EnSystem.LocalUser, cancellationToken,
-                        PacketParser.Entities.Priority.Near,
-                        aghsats,
-                        sendToServer);
+                    List<WebAghsatShakhsi> connectionDtata = e.ConnectionData.ToList();
+                    // Saved records are passed on to the server only when the request came from a
+                    // client.
+                    bool sendToServer = e.Connection.Source == ENSource.Client ? true : false;
+                    CancellationToken cancellationToken = e.Connection.cancellationToken;
 
-                    // Errors are raised before the cancellation check, so a failed save is logged
-                    // even on a cancelled connection.
-                    ret.throwExceptionIfError();
-                    // A save finished after cancellation sends no sync-done and raises no event.
-                    if (e.Connection.cancellationToken.IsCancellationRequested)
+                    (await AghsatShBusiness.SaveRangeAsync(
+                        EnSystem.WebService,
+                        cancellationToken,
+                        Priority.Normal,
+                        await AghsatShMapper.Instance.MapListAsync(e.Connection.Context.Guid, connectionDtata),
+                        sendToServer)
+                        ).throwExceptionIfError();
+
+                    // If the connection was cancelled during the save, SyncDone is held back even
+                    // when this is the last part.
+                    if (cancellationToken.IsCancellationRequested)
                         return;
-
-                    // Sync-done and the event follow only when PacketManager returns true for this
-                    // part, total and reference.
-                    if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
+                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
-                        var syncDone = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.WebAghsatShakhsi, e.PartitionId);
-                        await Cache.SendData(syncDone, PacketParser.Entities.Priority.Near);
-                        LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ");
-                        // Raised only after sync-done has been sent.
-                        ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
-
+                        // Sends EntityPart.AghsatShakhsi, the same part used by the delete
+                        // response.
+                        var packet = Sync.GenerateSyncDone(EntityPart.AghsatShakhsi, e.PartitionId);
+                        await Cache.SendData(packet);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.AghsatShakhsi);
+                        // Raised only after SyncDone is sent for the final part of a sync.
+                        ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
                     }
                 }
-                catch (Exception exp)
+                catch (Exception ex)
                 {
-                    Log.Error(exp, "");
+                    Log.Error(ex, "");
                 }
             }
         }
 
-        private async Task AghsatShakhsiInstance_OnReadResponse(object arg1, PacketParser.EventArgs.ConnectionEventArgs<WebAghsatShakhsi> e)
+        /// <summary>
+        /// Aghsat web serivce read response event 
+        /// Response server to this part
+        /// </summary>
+        private async Task AghsatShakhsiInstance_OnReadResponse(object arg1, ConnectionEventArgs<WebAghsatShakhsi> e)
         {
-            using (PacketParser.Entities.JaegerMonitor monitor = new PacketParser.Entities.JaegerMonitor())
+            using (JaegerMonitor monitor = new JaegerMonitor())
             {
                 try
                 {
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnReadResponse with Count {e.ConnectionData?.Count } ");
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.AghsatShakhsi);
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsi received but data is null!");
                         return;
                     }
-                    if (!e.ConnectionData.Any())
+                    if (!e.ConnectionData?.Any() == true)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsi received but data is empty!");
                         return;
                     }
 
-                    var connData = e.ConnectionData.ToList();
-                    bool sendToServer = e.Connection.Source == PacketParser.Entities.ENSource.Server;
-                    var cancellationToken = e.Connection.cancellationToken;
-                    var aghsats = await AghsatShMapper.Instance.MapListAsync(e.Connection.Context.Guid, connData, new System.Collections.Generic.List<AghsatShBusiness>());
-                    // Read responses are saved with RealTime priority, while sync batches use
-                    // Near.
-                    var ret = await AghsatShBusiness.SaveRangeAsync(
-                        PacketParser.Entities.EnSystem.LocalUser, cancellationToken,
-                        PacketParser.Entities.Priority.RealTime,
-                        aghsats,
+                    List<WebAghsatShakhsi> connectionDtata = e.ConnectionData.ToList();
+                    bool sendToServer = e.Connection.Source == ENSource.Client ? true : false;
+                    CancellationToken cancellationToken = e.Connection.cancellationToken;
+
+                    // Unlike sync, the save result is not checked, so ClientSyncDoneResponse is
+                    // raised even when the save fails; Priority.Normal is used here instead of
+                    // SyncQueue.
+                    await AghsatShBusiness.SaveRangeAsync(
+                        EnSystem.WebService,
+                        cancellationToken,
+                        Priority.Normal,
+                        await AghsatShMapper.Instance.MapListAsync(e.Connection.Context.Guid, connectionDtata),
                         sendToServer);
-                    ret.throwExceptionIfError();
-                    // Raised for every non-empty read response once SaveRangeAsync returns without
-                    // error. Only an exception skips it.
-                    ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
 
-
+                    // Raised for every non-empty read response, with no check for multiple parts.
+                    ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
                 }
-                catch (Exception exp)
+                catch (Exception ex)
                 {
-                    Log.Error(exp, "");
+                    Log.Error(ex, "");
                 }
             }
         }

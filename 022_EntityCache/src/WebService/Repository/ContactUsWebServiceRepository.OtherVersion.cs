@@ -1,179 +1,157 @@
-using PacketParser.BusinessLayer;
+using System;
+using System.Threading.Tasks;
+using static PacketParser.Assistance.InstanceOnSyncManagement;
+using PacketParser;
+using Serilog;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using System;
-using Serilog;
-using PacketParser.Assistance;
-using System.Collections.Generic;
-using System.Threading;
-using EntityCache.Business;
-using EntityCache.Mapping.BusinessMappers;
-using System.Threading.Tasks;
-using System.Threading.Tasks.Dataflow;
 using System.Linq;
-
+using System.Collections.Generic;
+using PacketParser.BusinessLayer;
+using EntityCache.Mapping.BusinessMappers;
+using System.Threading;
 
 namespace EntityCache.WebService.Repository
 {
-    #region ContactUs
-    public class ContactUsWebServiceRepository : WebServiceRepository<ContactUsBusiness>
+    /// <summary>
+    /// Links the contact-us web events to the local cache and sends new contact requests.
+    /// </summary>
+    public class ContactUsWebServiceRepository : WebServiceRepository<EntityCache.Business.ContactUsBusiness>
     {
-        /// <summary>
-        /// Constructor
-        /// </summary>
-        /// <param name="cache"></param>
         public ContactUsWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.IContact, cache)
         {
             try
             {
                 Cache = cache;
-                // Each handler is wrapped in a new delegate. Removing it in Dispose still works
-                // because delegate equality compares the target and the method, not the instance.
-                Cache.Context.WebContactUs.OnReadResponse += new Func<object, ConnectionEventArgs<WebContactUs>, Task>(ContactUsInstance_OnReadResponse);
-                Cache.Context.WebContactUs.OnSync += new Func<object, ConnectionEventArgs<WebContactUs>, Task>(ContactUsInstance_OnSync);
-                Cache.Context.WebContactUs.OnSaveResponse += new Func<object, SaveResponseEventArgs, Task>(ContactUsInstance_OnSaveResponse);
+
+                // These handlers are removed in Dispose, so each must stay the same method group.
+                Cache.Context.WebContactUs.OnReadResponse += ContactUsInstance_OnReadResponse;
+                Cache.Context.WebContactUs.OnSync += ContactUsInstance_OnSync;
+                Cache.Context.WebContactUs.OnSaveResponse += ContactUsInstance_OnSaveResponse;
+
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                Log.Error(e1, "");
+                Log.Error(ex, "");
             }
         }
 
         /// <summary>
-        /// Dispose
+        /// Unsubscribes the three handlers added in the constructor. Failures are logged, not
+        /// thrown.
         /// </summary>
         public override void Dispose()
         {
             try
             {
-                // This must mirror the subscriptions in the constructor. A handler left attached
-                // keeps this repository alive and would keep receiving events after disposal.
-                Cache.Context.WebContactUs.OnReadResponse -= new Func<object, ConnectionEventArgs<WebContactUs>, Task>(ContactUsInstance_OnReadResponse);
-                Cache.Context.WebContactUs.OnSync -= new Func<object, ConnectionEventArgs<WebContactUs>, Task>(ContactUsInstance_OnSync);
-                Cache.Context.WebContactUs.OnSaveResponse -= new Func<object, SaveResponseEventArgs, Task>(ContactUsInstance_OnSaveResponse);
+                Cache.Context.WebContactUs.OnReadResponse -= ContactUsInstance_OnReadResponse;
+                Cache.Context.WebContactUs.OnSync -= ContactUsInstance_OnSync;
+                Cache.Context.WebContactUs.OnSaveResponse -= ContactUsInstance_OnSaveResponse;
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                Log.Error(e1, "");
+                Log.Error(ex, "");
             }
         }
 
-
-        /// <summary>
-        /// SaveResponse
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        /// <returns></returns>
-        async Task ContactUsInstance_OnSaveResponse(object sender, SaveResponseEventArgs e)
+        private async Task ContactUsInstance_OnSaveResponse(object sender, SaveResponseEventArgs e)
         {
+
+            // Null or empty responses return before anything is logged.
             if (e.SaveResponses == null)
                 return;
+
             if (e.SaveResponses.Count == 0)
                 return;
-            // This sits after the null and empty checks, so an empty save response returns without
-            // opening a monitor or writing a log.
-            using var monitor = new JaegerMonitor();
+
+
+            using var monitor = new PacketParser.Entities.JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(ContactUsInstance_OnSaveResponse)} with Count {e.SaveResponses?.Count} ", "", LogPartEnum.ContactUs);
-
-                if(e?.SaveResponses?.Count > 0)
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ContactUsInstance_OnSaveResponse with Count {e.SaveResponses?.Count} ", Constants.EmptyString, LogPartEnum.WebServiceDetails);
+                if (e?.SaveResponses?.Count > 0)
                 {
                     foreach (var resopnse in e.SaveResponses)
                     {
+                        // Null entries are skipped, and so are responses whose Guid finds no
+                        // cached item.
                         if (resopnse != null)
                         {
-                            // -- == Getting instance from the WebServiceCache == -- //
-                            var instance = await ContactUsBusiness.GetAsync(Cache.ContextGuid, resopnse.Guid);
-
-                            if (instance != null)
-                            {
-                                // -- === set save result to instance === -- //
-                                instance.SetSaveResultAsync(resopnse, e.Connection.cancellationToken, 10, "");
-                            }
+                            var temp = await Business.ContactUsBusiness.GetAsync(Cache.ContextGuid, resopnse.Guid);
+                            temp?.SetSaveResultAsync(resopnse, e.Connection.cancellationToken);
                         }
                     }
-                    return;
                 }
             }
-            catch (OperationCanceledException) { return; }
-            catch (Exception e1)
+            catch (OperationCanceledException)
             {
-                // -- ==[SHOULD NOT HAPPEN: ERROR] == -- //
-                Log.Error(e1, "");
+
+                // Cancellation ends processing quietly, without logging.
+                return;
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
             }
         }
 
-
-        /// <summary>
-        /// ContactUsInstance OnSync
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        /// <returns></returns>
-        async Task ContactUsInstance_OnSync(object sender, ConnectionEventArgs<WebContactUs> e)
+        private async Task ContactUsInstance_OnSync(object sender, ConnectionEventArgs<WebContactUs> e)
         {
-            using var monitor = new JaegerMonitor();
+
+            using var monitor = new PacketParser.Entities.JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(ContactUsInstance_OnSync)} with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.ContactUs);
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ContactUsInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", Constants.EmptyString, LogPartEnum.WebServiceDetails);
+
+                // Null and empty data give separate warnings, and nothing is saved.
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning($"Contact us sync received but data is null!");
                     return;
                 }
-
-                // The null case is handled above with its own warning. This check only separates
-                // an empty batch.
                 if (e.ConnectionData?.Any() != true)
                 {
                     WebErrorLog.Instance.Warning($"Contact us sync received but data is empty!");
                     return;
                 }
+                var BusinessObject = await ContactUsMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
 
-                // The mapped rows take the connection's context guid, while lookups in this class
-                // use Cache.ContextGuid.
-                var dbs = await ContactUsMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
+                // isSource is true only when the cache source is RemotePassive, and it is passed
+                // on to SaveRangeAsync for every item in the batch.
+                var isSource = Cache.Source == ENSource.RemotePassive;
 
-                (await ContactUsBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.High, dbs, Cache.Source == ENSource.WebServiceCache)).throwExceptionIfError();
+                (await Business.ContactUsBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.High, BusinessObject, isSource, 10)).throwExceptionIfError();
 
-                // A cancelled connection stops before the part is reported, so no sync-done is
-                // sent for a batch that may be incomplete.
+                // Sync-done is not sent once the connection's token is cancelled, even though the
+                // batch is already saved.
                 if (e.Connection.cancellationToken.IsCancellationRequested)
                     return;
 
-                // Only the call that completes the packet set returns true, so a single sync-done
-                // message goes out after all parts of a multi-part sync are stored, not one
-                // message per part.
-                if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
+                // Sync-done is sent only when PacketManager accepts this part of the total.
+                // Reaching here means the save did not report an error, because
+                // throwExceptionIfError jumps to the catch.
+                if (PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                 {
-                    // The log part value is cast straight to the packet's entity part, so the two
-                    // enums must keep matching numeric values for ContactUs.
-                    var syncDone = Sync.GenerateSyncDone((PacketParser.Entities.EntityPart)LogPartEnum.ContactUs, e.PartitionId);
-                    await Cache.SendData(syncDone, Priority.High);
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(ContactUsInstance_OnSync)} Send SyncDone", "", LogPartEnum.ContactUs);
+                    var p = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.ContactUs , e.PartitionId);
+                    await Cache.SendData(p, Priority.High);
+                    Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ContactUsInstance_OnSync Send SyncDone", Constants.EmptyString, LogPartEnum.WebServiceDetails);
+
                 }
+
+                return;
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                // -- ==[SHOULD NOT HAPPEN: ERROR] == -- //
-                Log.Error(e1, "");
+                Log.Error(ex, "");
             }
         }
 
-        /// <summary>
-        /// Contact us read response
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        /// <returns></returns>
-        async Task ContactUsInstance_OnReadResponse(object sender, ConnectionEventArgs<WebContactUs> e)
+        private async Task ContactUsInstance_OnReadResponse(object sender, ConnectionEventArgs<WebContactUs> e)
         {
-            using var monitor = new JaegerMonitor();
+            using var monitor = new PacketParser.Entities.JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(ContactUsInstance_OnReadResponse)} with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.ContactUs);
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ContactUsInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", Constants.EmptyString, LogPartEnum.WebServiceDetails);
 
                 if (e.ConnectionData == null)
                 {
@@ -187,88 +165,74 @@ namespace EntityCache.WebService.Repository
                     return;
                 }
 
-                var dbs = await ContactUsMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
-                // This differs from OnSync: it uses normal priority, and the save result is
-                // neither checked nor thrown, so a failed read-response save leaves no trace here.
-                await ContactUsBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.Normal, dbs, Cache.Source == ENSource.WebServiceCache);
+                var BusinessObject = await ContactUsMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
+
+                var isSource = Cache.Source == ENSource.RemotePassive;
+                // Read data is saved at normal priority, below sync data. A sync-done is never
+                // sent for reads.
+                await Business.ContactUsBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.Normal, BusinessObject, isSource, 10);
+
+                return;
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                // -- ==[SHOULD NOT HAPPEN: ERROR] == -- //
-                Log.Error(e1, "");
+                Log.Error(ex, "");
             }
         }
 
         /// <summary>
-        /// This FUnc is called from the Web Service Framework
+        /// Maps and saves the item locally, then builds and sends one save request. The token is
+        /// checked between steps, and errors and cancellation come back in the result instead of
+        /// being thrown.
         /// </summary>
-        /// <param name="item"></param>
-        /// <param name="token"></param>
-        /// <returns></returns>
         public async Task<ReturnedSaveFuncInfo> AddAndSend(WebContactUs item, CancellationToken token)
         {
-            // Every path returns this object. Cancellation and exceptions are recorded in it
-            // instead of being thrown to the framework.
-            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+            var ret = new ReturnedSaveFuncInfo();
             try
             {
-                // Cancellation is checked between each step, so the call can stop after saving
-                // locally but before sending. In that case the submission stays only in the cache.
-                if (token.IsCancellationRequested)
-                    return ret.AddErrorTokenIsCancelled();
-                WebErrorLog.Instance.Debug("Sending contactUs... ");
-
-                // -- === Mapping the WebService model to the Cache Model =====  -- //
-                var instance = await ContactUsMapper.Instance.MapAsync(Cache.Context.Guid, item);
-
-
                 if (token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                // If mapping yields null, the local save is skipped, but the original item is
-                // still sent below.
-                if (instance != null)
+                WebErrorLog.Instance.Debug($"Sending contactUs... ");
+
+                var resId = await ContactUsMapper.Instance.MapAsync(Cache.Context.Guid, item);
+                if (token.IsCancellationRequested)
+                    return ret.AddErrorTokenIsCancelled();
+
+                // When mapping yields null, the local save is skipped but the save request is
+                // still built and sent.
+                if (resId is not null)
                 {
-                    // -- == Save it to Web service == -- //
-                    // This will be updated from cis
-                    await instance.SaveAsync(EnSystem.WebService, token, Priority.High, false);
+                    await resId.SaveAsync(EnSystem.WebService, token, Priority.High);
                 }
 
+                if (token.IsCancellationRequested)
+                    return ret.AddErrorTokenIsCancelled();
+
+                List<Packet> res = WebContactUs.GenerateSaveRequest(
+                    new List<WebContactUs>() { item });
 
                 if (token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                // -- == Send it to CIS == -- //
-                var packets = WebContactUs.GenerateSaveRequest(new List<WebContactUs>() { item });
+                await Cache.SendData(res, Priority.High);
 
                 if (token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                await Cache.SendData(packets, Priority.High);
-
-                // The packets are already handed off at this point, so a cancelled result here
-                // does not mean the submission stayed unsent.
-                if (token.IsCancellationRequested)
-                    return ret.AddErrorTokenIsCancelled();
-
-                WebErrorLog.Instance.Information("ContactUs sent");
-
+                WebErrorLog.Instance.Information($"ContactUs sent");
             }
-            catch (OperationCanceledException oe)
+            catch (OperationCanceledException ex2)
             {
-                // A cancellation thrown inside a call is recorded as the exception itself, not
-                // through AddErrorTokenIsCancelled as the explicit token checks do.
-                ret.AddReturnedValue(oe);
+                // A cancellation exception goes into the result without being logged.
+                ret.AddReturnedValue(ex2);
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                // -- ==[SHOULD NOT HAPPEN: ERROR] == -- //
-                Log.Error(e1, "");
-                ret.AddReturnedValue(e1);
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
             }
-
             return ret;
         }
     }
-    #endregion
 }

@@ -1,277 +1,256 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using EntityCache.Business;
 using EntityCache.Mapping.BusinessMappers.Customer;
-using EntityCache.WebService;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using Serilog;
-using System;
-using System.Collections.Concurrent;
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading.Tasks;
-
-
 
 namespace EntityCache.WebService.Repository
 {
-    /// <summary>
-    /// Mirrors customer-group traffic between the connection's WebCusGroup events and the local
-    /// cache: bulk sync parts, read responses and save requests each have their own handler.
-    /// </summary>
-    public class CustomerGroupWebServiceRepository : WebServiceRepository<CusGroupBusiness>
+    public class CustomerGroupWebServiceRepository : WebServiceRepository<CusGroupBusiness>, IDisposable
     {
-        /// <summary>
-        /// Handlers are attached here and detached in Dispose; a failure part-way through leaves
-        /// only the earlier subscriptions in place, and it is logged rather than thrown.
-        /// </summary>
-        public CustomerGroupWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.ICustomerGroup, cache)
-        {
-            try
-            {
-                Cache = cache;
-                Cache.Context.WebCusGroup.OnReadResponse += CusGroupInstance_OnReadResponse;
-                Cache.Context.WebCusGroup.OnSync += CusGroupInstance_OnSync;
-                Cache.Context.WebCusGroup.OnSaveRequest += CusGroupInstance_OnSaveRequest;
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
-
         public override void Dispose()
         {
             try
             {
-                // Guarding on IsDisposed keeps a second Dispose from unsubscribing twice or
-                // disposing the base again.
+                // The IsDisposed check keeps the handlers from being detached and the base
+                // disposed a second time.
                 if (IsDisposed) return;
                 Cache.Context.WebCusGroup.OnReadResponse -= CusGroupInstance_OnReadResponse;
                 Cache.Context.WebCusGroup.OnSync -= CusGroupInstance_OnSync;
                 Cache.Context.WebCusGroup.OnSaveRequest -= CusGroupInstance_OnSaveRequest;
                 base.Dispose();
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                Log.Error(ex, "");
+                // Errors while disposing are logged rather than thrown.
+                Log.Error(e, "");
             }
         }
 
-
-
-        /// <summary>
-        /// Handles one part of a multi-part sync. The done signal is sent once, only after the part
-        /// manager reports that every part has arrived.
-        /// </summary>
-        private async Task CusGroupInstance_OnSync(object sender, ConnectionEventArgs<WebCusGroup> e)
+        public CustomerGroupWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.ICustomerGroup, cache)
         {
-            using var _ = new JaegerMonitor($"CusGroupInstance_OnSync");
-
-            // Progress marker written to the error log, so a failure can be placed as before the
-            // data check (0), after it (5), at the part check (15), before sending (16) or after
-            // sending (18).
-            var line = 0;
             try
             {
-                LogBusiness.CreateLog(Cache.ContextGuid,
-                        $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",
-                        LogPartEnum.CustomerGroup);
-
-                line = 5;
-                // Covers a null event, null data and an empty batch. An empty part returns before
-                // the part manager is called, so it never counts toward completion.
-                if (e?.ConnectionData?.Any() != true)
-                {
-                    WebErrorLog.Instance.Warning("CustomerGroup sync received but data is null!");
-                    return;
-                }
-
-                var list = e.ConnectionData.ToList();
-
-                var saveResult = new ReturnedSaveFuncInfo();
-
-                // For the hesabyar source the raw web items are saved directly; every other source
-                // maps them to business objects first.
-                if (Cache.Source == ENSource.HesabYar)
-                {
-                    saveResult.AddReturnedValue(await CusGroupBusiness.SaveRangeForHesabyarAsync(ContextGuid, list,
-                        e.Connection.cancellationToken));
-                }
-                else
-                {
-
-                    // Changes are pushed back to the server only when this connection's source is
-                    // Accountant.
-                    var send2Server = e.Connection.Source == ENSource.Accountant;
-
-                    var destinyList = await CusGroupMapper.Instance
-                        .MapListAsync(e.Connection.Context.Guid, list);
-
-                    saveResult.AddReturnedValue(await CusGroupBusiness.SaveRangeAsync(EnSystem.Cache, destinyList, 10, send2Server,
-                        Priority.Medium, 10, "", e.Connection.cancellationToken));
-                }
-
-                // Cancellation is checked before and after surfacing save errors, so a cancelled
-                // sync neither throws nor marks its part as received.
-                if(e.Connection.cancellationToken.IsCancellationRequested)
-                    return;
-                
-                // Save errors are raised here so they reach the catch below and the part is not
-                // counted.
-                saveResult.throwExceptionIfError();
-
-                if (e.Connection.cancellationToken.IsCancellationRequested)
-                    return;
-                
-                line = 15;
-                // The final argument marks this part as received. The call returns true only when
-                // this part completes the set tied to the packet reference.
-                if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts,e.PacketReferenceId, true))
-                {
-                    line = 16;
-                    PacketParser.Packet packet = Sync.GenerateSyncDone(EntityPart.CustomerGroup,e.PartitionId);
-                    await Cache.SendData(packet, Priority.Medium);
-                    line = 18;
-                    LogBusiness.CreateLog(Cache.ContextGuid,
-                        $"CusGroupInstance_OnSync Send SyncDone ", "",
-                        LogPartEnum.CustomerGroup);
-                }
+                // Cache is set before the handlers are attached because every handler reads it.
+                Cache = cache;
+                Cache.Context.WebCusGroup.OnReadResponse += CusGroupInstance_OnReadResponse;
+                Cache.Context.WebCusGroup.OnSync += CusGroupInstance_OnSync;
+                Cache.Context.WebCusGroup.OnSaveRequest += CusGroupInstance_OnSaveRequest;
             }
-            catch(Exception ex)
+            catch (Exception e)
             {
-                Log.Error(ex, $"Line:{line}");
+                // A failure here is logged, not thrown, so the object can exist with no handlers
+                // attached.
+                Log.Error(e, "");
             }
+        }
 
+        private async Task CusGroupInstance_OnSync(object sender, ConnectionEventArgs<WebCusGroup> e)
+        {
+            using (var monitor = new JaegerMonitor())
+            {
+                int line = 0;
+                try
+                {
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.CustomerGroups);
+                    // The line markers are written to the error log and show which step failed.
+                    line = 5;
+
+                    #region CheckCountSync
+
+                    // A null event, null data or an empty batch all end here, before ToList runs.
+                    if (e?.ConnectionData?.Any() != true)
+                    {
+                        WebErrorLog.Instance.Warning("CustomerGroup sync received but data is null!"
+                        , ""
+                        , "CusGroupInstance_OnSync");
+                        return;
+                    }
+
+                    #endregion
+
+                    var data = e.ConnectionData.ToList();
+
+                    ReturnedSaveFuncInfo returnedSaveFuncInfo = new ReturnedSaveFuncInfo();
+
+                    if (Cache.Source == ENSource.HesabYar)
+                    {
+                        // The Hesabyar source saves the raw web records without mapping. Every
+                        // other source maps them first.
+                        var err = await CusGroupBusiness.SaveRangeForHesabyarAsync(ContextGuid, data, e.Connection.cancellationToken);
+                        returnedSaveFuncInfo.AddReturnedValue(err);
+                    }
+                    else
+                    {
+                        // Saved groups are forwarded to the server only for the
+                        // CityPerformanceSoftwareAccounting source.
+                        bool send2Server = Cache.Source == ENSource.CityPerformanceSoftwareAccounting;
+
+                        var cen = await CusGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, data, null, "");
+                        var err = await CusGroupBusiness.SaveRangeAsync(EnSystem.SharedEntityCached, cen, send: send2Server, priority: Priority.Max, cancellationToken: e.Connection.cancellationToken);
+                        returnedSaveFuncInfo.AddReturnedValue(err);
+                    }
+
+                    // A cancelled connection returns here before any save error is raised or
+                    // SyncDone is sent, so cancellation never reports completion.
+                    if (e.Connection.cancellationToken.IsCancellationRequested) return;
+
+                    // Errors collected from the save are raised here and end in the catch below,
+                    // so no SyncDone follows a failed save.
+                    returnedSaveFuncInfo.throwExceptionIfError();
+
+                    if (e.Connection.cancellationToken.IsCancellationRequested) return;
+
+                    line = 15;
+
+                    // SyncDone is sent only when PacketManager returns true for this part, given
+                    // the part number, part total and packet reference id.
+                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
+                    {
+                        line = 16;
+                        var packet = Sync.GenerateSyncDone(EntityPart.CustomerGroups, e.PartitionId);
+                        await Cache.SendData(packet);
+                        line = 18;
+
+                        LogBusiness.CreateLog(Cache.ContextGuid, "CusGroupInstance_OnSync Send SyncDone ", "", LogPartEnum.CustomerGroups);
+                    }
+
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, $"Line:{line}");
+                }
+
+            }
         }
 
         private async Task CusGroupInstance_OnReadResponse(object sender, ConnectionEventArgs<WebCusGroup> e)
         {
-            using var _ = new JaegerMonitor($"CusGroupInstance_OnReadResponse");
-
-            try
+            using (var monitor = new JaegerMonitor())
             {
-                // A read response is not expected on an Accountant connection, so this is treated
-                // as an error and only logged.
-                if (e.Connection.Source == ENSource.Accountant)
+                try
                 {
-                    throw new Exception("چرا سرور داره این رویداد رو برای حسابداری میفرسته ؟");
+                    // The exception goes to the catch below, so nothing from this reply is saved
+                    // for that source.
+                    if (e.Connection.Source == ENSource.CityPerformanceSoftwareAccounting)
+                        throw new Exception("چرا سرور داره این رویداد رو برای حسابداری میفرسته ؟");
+
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.CustomerGroups);
+                    #region CheckCountSync
+
+                    // Null and empty data get separate warnings, and both return without saving.
+                    if (e.ConnectionData == null)
+                    {
+                        WebErrorLog.Instance.Warning("CustomerGroup received but data is null!"
+                        , ""
+                        , "CusGroupInstance_OnReadResponse");
+                        return;
+                    }
+
+                    if (e.ConnectionData?.Any() == false)
+                    {
+                        WebErrorLog.Instance.Warning("CustomerGroup received but data is empty!"
+                            , ""
+                            , "CusGroupInstance_OnReadResponse");
+                        return;
+                    }
+                    #endregion
+
+                    var data = e.ConnectionData;
+
+                    bool send2Server = Cache.Source == ENSource.CityPerformanceSoftwareAccounting;
+
+                    var CusGroup = await CusGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, data, null, "");
+                    // This save passes no cancellation token, so it runs even if the connection is
+                    // cancelled.
+                    await CusGroupBusiness.SaveRangeAsync(EnSystem.SharedEntityCached, CusGroup, send: send2Server, priority: Priority.Max);
                 }
-
-                LogBusiness.CreateLog(Cache.ContextGuid,
-                    $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count}  ", "",
-                    LogPartEnum.CustomerGroup);
-
-                if (e.ConnectionData == null)
+                catch (Exception ex)
                 {
-                    WebErrorLog.Instance.Warning("CustomerGroup received but data is null!");
-                    return;
+                    Log.Error(ex, "");
                 }
-                
-                if (e.ConnectionData == null || !e.ConnectionData.Any())
-                {
-                    WebErrorLog.Instance.Warning("CustomerGroup received but data is empty!");
-                    return;
-                }
-
-                var list = e.ConnectionData;
-
-                // This check is false on every path that reaches it, because Accountant
-                // connections throw above, so read responses are never sent back to the server.
-                bool send2Server = e.Connection.Source == ENSource.Accountant;
-
-                var cusGroups = await CusGroupMapper.Instance
-                    .MapListAsync(e.Connection.Context.Guid, list);
-
-                await CusGroupBusiness
-                    .SaveRangeAsync(EnSystem.Cache, cusGroups, 10, send2Server,
-                        Priority.Medium);
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
             }
         }
 
         private async Task CusGroupInstance_OnSaveRequest(object sender, ConnectionEventArgs<WebCusGroup> e)
         {
-            using var _ = new JaegerMonitor($"CusGroupInstance_OnSaveRequest");
-
-            try
+            using (var monitor = new JaegerMonitor())
             {
-                // Runs on any source, but a source other than Accountant is logged as an error.
-                if (Cache.Source != ENSource.Accountant)
+                try
                 {
-                    Log.Error("فراخوانی سیو رکوئست گروه اشخاص در محصولی بغیر از حسابداری");
-                }
 
-                LogBusiness.CreateLog(Cache.ContextGuid,
-                    $"CusGroupInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "",
-                    LogPartEnum.CustomerGroup);
+                    // A source other than CityPerformanceSoftwareAccounting is only logged, and
+                    // the request is still processed.
+                    if (Cache.Source != ENSource.CityPerformanceSoftwareAccounting)
+                        Log.Error("فراخوانی سیو رکوئست گروه اشخاص در محصولی بغیر از حسابداری");
 
-                if (e.ConnectionData == null)
-                {
-                    WebErrorLog.Instance.Warning("CusGroupInstance_OnSaveRequest received but data is null!");
-                    return;
-                }
-                
-                if (e.ConnectionData == null || !e.ConnectionData.Any())
-                {
-                    WebErrorLog.Instance.Warning("CusGroupInstance_OnSaveRequest received but data is empty!");
-                    return;
-                }
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"CusGroupInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.CustomerGroups);
 
-                WebErrorLog.Instance.Debug($"CusGroupInstance_OnSaveRequest received ....");
+                    #region CheckCountSync
 
-                var cusGroups = await CusGroupMapper.Instance
-                    .MapListAsync(e.Connection.Context.Guid, e.ConnectionData.ToList());
-
-                if (cusGroups != null && cusGroups.Count > 0)
-                {
-                    var deliveryList = new List<WebDelivery>();
-
-                    // Items are saved one at a time so each gets its own delivery result; a failed
-                    // item does not stop the rest.
-                    foreach (var webCusGroup in cusGroups)
+                    if (e.ConnectionData == null)
                     {
-                        bool send2S = Cache.Source == ENSource.Accountant;
+                        WebErrorLog.Instance.Warning("CusGroupInstance_OnSaveRequest received but data is null!"
+                        , ""
+                        , "CusGroupInstance_OnSaveRequest");
+                        return;
+                    }
 
-                        var result = await webCusGroup.SaveAsync(
-                            system: EnSystem.Cache,
-                            send2S, 
-                            10, 
-                            Priority.Medium, 
-                            true,
-                            false,
-                            token:e.Connection.cancellationToken);
+                    if (e.ConnectionData?.Any() == false)
+                    {
+                        WebErrorLog.Instance.Warning("CusGroupInstance_OnSaveRequest received but data is empty!"
+                            , ""
+                            , "CusGroupInstance_OnSaveRequest");
+                        return;
+                    }
+                    #endregion
 
-                        // A delivery succeeds when its save result has no error; the error text
-                        // and information text are joined into one message.
-                        var item = new WebDelivery
+                    WebErrorLog.Instance.Debug("CusGroupInstance_OnSaveRequest received ...."
+                       , ""
+                       , "CusGroupInstance_OnSaveRequest");
+
+                    var CusGroup = await CusGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData.ToList(), null, "");
+                    if (CusGroup != null && CusGroup.Count > 0)
+                    {
+                        List<WebDelivery> deliveryList = new List<WebDelivery>();
+                        foreach (var item in CusGroup)
                         {
-                            Guid = webCusGroup.Guid,
-                            Message = result.GetErrorMessage() + result.GetInformationMessage(),
-                            DeliveryStatus = !result.HasError,
-                            DeliveryDate = DateTime.Now,
-                            ShortMessage = result.GetErrorMessage() + result.GetInformationMessage(),
-                            Part = EntityPart.CustomerGroup
-                        };
-                        deliveryList.Add(item);
-                    }
+                            bool send2Server = Cache.Source == ENSource.CityPerformanceSoftwareAccounting;
+                            // Each item is saved on its own so every group gets its own delivery
+                            // entry. A result with errors becomes a failed delivery, but an
+                            // exception from SaveAsync skips the reply for the whole batch.
+                            var result = await item.SaveAsync(EnSystem.SharedEntityCached, send2Server, priority: Priority.Max, cancellationToken: e.Connection.cancellationToken);
 
-                    if (deliveryList != null && deliveryList.Any())
-                    {
-                        // The replies carry the request's packet reference, so the sender can
-                        // match each result to its request.
-                        var packetList = WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
-                        await Cache.SendData(packetList, Priority.Medium);
+                            var webDelivery = new WebDelivery()
+                            {
+                                Guid = item.Guid,
+                                Message = result.GetErrorMessage() + result.GetInformationMessage(),
+                                DeliveryStatus = !result.HasError,
+                                DeliveryDate = DateTime.Now,
+                                ShortMessage = result.GetErrorMessage() + result.GetInformationMessage(),
+                                Part = EntityPart.CustomerGroups
+                            };
+                            deliveryList.Add(webDelivery);
+                        }
+                        if (deliveryList != null && deliveryList.Any())
+                        {
+                            // The reply carries the request's PacketReferenceId so the server can
+                            // match the delivery statuses to its save request.
+                            var mp = WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
+                            await Cache.SendData(mp);
+                        }
                     }
                 }
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "");
+                }
             }
         }
     }

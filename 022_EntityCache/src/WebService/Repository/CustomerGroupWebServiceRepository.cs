@@ -1,256 +1,277 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading.Tasks;
 using EntityCache.Business;
 using EntityCache.Mapping.BusinessMappers.Customer;
+using EntityCache.WebService;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using Serilog;
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+
 
 namespace EntityCache.WebService.Repository
 {
-    public class CustomerGroupWebServiceRepository : WebServiceRepository<CusGroupBusiness>, IDisposable
+    /// <summary>
+    /// Mirrors customer-group traffic between the connection's WebCusGroup events and the local
+    /// cache: bulk sync parts, read responses and save requests each have their own handler.
+    /// </summary>
+    public class CustomerGroupWebServiceRepository : WebServiceRepository<CusGroupBusiness>
     {
+        /// <summary>
+        /// Handlers are attached here and detached in Dispose; a failure part-way through leaves
+        /// only the earlier subscriptions in place, and it is logged rather than thrown.
+        /// </summary>
+        public CustomerGroupWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.ICustomerGroup, cache)
+        {
+            try
+            {
+                Cache = cache;
+                Cache.Context.WebCusGroup.OnReadResponse += CusGroupInstance_OnReadResponse;
+                Cache.Context.WebCusGroup.OnSync += CusGroupInstance_OnSync;
+                Cache.Context.WebCusGroup.OnSaveRequest += CusGroupInstance_OnSaveRequest;
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
         public override void Dispose()
         {
             try
             {
-                // The IsDisposed check keeps the handlers from being detached and the base
-                // disposed a second time.
+                // Guarding on IsDisposed keeps a second Dispose from unsubscribing twice or
+                // disposing the base again.
                 if (IsDisposed) return;
                 Cache.Context.WebCusGroup.OnReadResponse -= CusGroupInstance_OnReadResponse;
                 Cache.Context.WebCusGroup.OnSync -= CusGroupInstance_OnSync;
                 Cache.Context.WebCusGroup.OnSaveRequest -= CusGroupInstance_OnSaveRequest;
                 base.Dispose();
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                // Errors while disposing are logged rather than thrown.
-                Log.Error(e, "");
+                Log.Error(ex, "");
             }
         }
 
-        public CustomerGroupWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.ICustomerGroup, cache)
-        {
-            try
-            {
-                // Cache is set before the handlers are attached because every handler reads it.
-                Cache = cache;
-                Cache.Context.WebCusGroup.OnReadResponse += CusGroupInstance_OnReadResponse;
-                Cache.Context.WebCusGroup.OnSync += CusGroupInstance_OnSync;
-                Cache.Context.WebCusGroup.OnSaveRequest += CusGroupInstance_OnSaveRequest;
-            }
-            catch (Exception e)
-            {
-                // A failure here is logged, not thrown, so the object can exist with no handlers
-                // attached.
-                Log.Error(e, "");
-            }
-        }
 
+
+        /// <summary>
+        /// Handles one part of a multi-part sync. The done signal is sent once, only after the part
+        /// manager reports that every part has arrived.
+        /// </summary>
         private async Task CusGroupInstance_OnSync(object sender, ConnectionEventArgs<WebCusGroup> e)
         {
-            using (var monitor = new JaegerMonitor())
+            using var _ = new JaegerMonitor($"CusGroupInstance_OnSync");
+
+            // Progress marker written to the error log, so a failure can be placed as before the
+            // data check (0), after it (5), at the part check (15), before sending (16) or after
+            // sending (18).
+            var line = 0;
+            try
             {
-                int line = 0;
-                try
+                LogBusiness.CreateLog(Cache.ContextGuid,
+                        $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",
+                        LogPartEnum.CustomerGroup);
+
+                line = 5;
+                // Covers a null event, null data and an empty batch. An empty part returns before
+                // the part manager is called, so it never counts toward completion.
+                if (e?.ConnectionData?.Any() != true)
                 {
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.CustomerGroups);
-                    // The line markers are written to the error log and show which step failed.
-                    line = 5;
-
-                    #region CheckCountSync
-
-                    // A null event, null data or an empty batch all end here, before ToList runs.
-                    if (e?.ConnectionData?.Any() != true)
-                    {
-                        WebErrorLog.Instance.Warning("CustomerGroup sync received but data is null!"
-                        , ""
-                        , "CusGroupInstance_OnSync");
-                        return;
-                    }
-
-                    #endregion
-
-                    var data = e.ConnectionData.ToList();
-
-                    ReturnedSaveFuncInfo returnedSaveFuncInfo = new ReturnedSaveFuncInfo();
-
-                    if (Cache.Source == ENSource.HesabYar)
-                    {
-                        // The Hesabyar source saves the raw web records without mapping. Every
-                        // other source maps them first.
-                        var err = await CusGroupBusiness.SaveRangeForHesabyarAsync(ContextGuid, data, e.Connection.cancellationToken);
-                        returnedSaveFuncInfo.AddReturnedValue(err);
-                    }
-                    else
-                    {
-                        // Saved groups are forwarded to the server only for the
-                        // CityPerformanceSoftwareAccounting source.
-                        bool send2Server = Cache.Source == ENSource.CityPerformanceSoftwareAccounting;
-
-                        var cen = await CusGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, data, null, "");
-                        var err = await CusGroupBusiness.SaveRangeAsync(EnSystem.SharedEntityCached, cen, send: send2Server, priority: Priority.Max, cancellationToken: e.Connection.cancellationToken);
-                        returnedSaveFuncInfo.AddReturnedValue(err);
-                    }
-
-                    // A cancelled connection returns here before any save error is raised or
-                    // SyncDone is sent, so cancellation never reports completion.
-                    if (e.Connection.cancellationToken.IsCancellationRequested) return;
-
-                    // Errors collected from the save are raised here and end in the catch below,
-                    // so no SyncDone follows a failed save.
-                    returnedSaveFuncInfo.throwExceptionIfError();
-
-                    if (e.Connection.cancellationToken.IsCancellationRequested) return;
-
-                    line = 15;
-
-                    // SyncDone is sent only when PacketManager returns true for this part, given
-                    // the part number, part total and packet reference id.
-                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
-                    {
-                        line = 16;
-                        var packet = Sync.GenerateSyncDone(EntityPart.CustomerGroups, e.PartitionId);
-                        await Cache.SendData(packet);
-                        line = 18;
-
-                        LogBusiness.CreateLog(Cache.ContextGuid, "CusGroupInstance_OnSync Send SyncDone ", "", LogPartEnum.CustomerGroups);
-                    }
-
-                }
-                catch (Exception ex)
-                {
-                    Log.Error(ex, $"Line:{line}");
+                    WebErrorLog.Instance.Warning("CustomerGroup sync received but data is null!");
+                    return;
                 }
 
+                var list = e.ConnectionData.ToList();
+
+                var saveResult = new ReturnedSaveFuncInfo();
+
+                // For the hesabyar source the raw web items are saved directly; every other source
+                // maps them to business objects first.
+                if (Cache.Source == ENSource.HesabYar)
+                {
+                    saveResult.AddReturnedValue(await CusGroupBusiness.SaveRangeForHesabyarAsync(ContextGuid, list,
+                        e.Connection.cancellationToken));
+                }
+                else
+                {
+
+                    // Changes are pushed back to the server only when this connection's source is
+                    // Accountant.
+                    var send2Server = e.Connection.Source == ENSource.Accountant;
+
+                    var destinyList = await CusGroupMapper.Instance
+                        .MapListAsync(e.Connection.Context.Guid, list);
+
+                    saveResult.AddReturnedValue(await CusGroupBusiness.SaveRangeAsync(EnSystem.Cache, destinyList, 10, send2Server,
+                        Priority.Medium, 10, "", e.Connection.cancellationToken));
+                }
+
+                // Cancellation is checked before and after surfacing save errors, so a cancelled
+                // sync neither throws nor marks its part as received.
+                if(e.Connection.cancellationToken.IsCancellationRequested)
+                    return;
+                
+                // Save errors are raised here so they reach the catch below and the part is not
+                // counted.
+                saveResult.throwExceptionIfError();
+
+                if (e.Connection.cancellationToken.IsCancellationRequested)
+                    return;
+                
+                line = 15;
+                // The final argument marks this part as received. The call returns true only when
+                // this part completes the set tied to the packet reference.
+                if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts,e.PacketReferenceId, true))
+                {
+                    line = 16;
+                    PacketParser.Packet packet = Sync.GenerateSyncDone(EntityPart.CustomerGroup,e.PartitionId);
+                    await Cache.SendData(packet, Priority.Medium);
+                    line = 18;
+                    LogBusiness.CreateLog(Cache.ContextGuid,
+                        $"CusGroupInstance_OnSync Send SyncDone ", "",
+                        LogPartEnum.CustomerGroup);
+                }
             }
+            catch(Exception ex)
+            {
+                Log.Error(ex, $"Line:{line}");
+            }
+
         }
 
         private async Task CusGroupInstance_OnReadResponse(object sender, ConnectionEventArgs<WebCusGroup> e)
         {
-            using (var monitor = new JaegerMonitor())
+            using var _ = new JaegerMonitor($"CusGroupInstance_OnReadResponse");
+
+            try
             {
-                try
+                // A read response is not expected on an Accountant connection, so this is treated
+                // as an error and only logged.
+                if (e.Connection.Source == ENSource.Accountant)
                 {
-                    // The exception goes to the catch below, so nothing from this reply is saved
-                    // for that source.
-                    if (e.Connection.Source == ENSource.CityPerformanceSoftwareAccounting)
-                        throw new Exception("چرا سرور داره این رویداد رو برای حسابداری میفرسته ؟");
-
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.CustomerGroups);
-                    #region CheckCountSync
-
-                    // Null and empty data get separate warnings, and both return without saving.
-                    if (e.ConnectionData == null)
-                    {
-                        WebErrorLog.Instance.Warning("CustomerGroup received but data is null!"
-                        , ""
-                        , "CusGroupInstance_OnReadResponse");
-                        return;
-                    }
-
-                    if (e.ConnectionData?.Any() == false)
-                    {
-                        WebErrorLog.Instance.Warning("CustomerGroup received but data is empty!"
-                            , ""
-                            , "CusGroupInstance_OnReadResponse");
-                        return;
-                    }
-                    #endregion
-
-                    var data = e.ConnectionData;
-
-                    bool send2Server = Cache.Source == ENSource.CityPerformanceSoftwareAccounting;
-
-                    var CusGroup = await CusGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, data, null, "");
-                    // This save passes no cancellation token, so it runs even if the connection is
-                    // cancelled.
-                    await CusGroupBusiness.SaveRangeAsync(EnSystem.SharedEntityCached, CusGroup, send: send2Server, priority: Priority.Max);
+                    throw new Exception("چرا سرور داره این رویداد رو برای حسابداری میفرسته ؟");
                 }
-                catch (Exception ex)
+
+                LogBusiness.CreateLog(Cache.ContextGuid,
+                    $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count}  ", "",
+                    LogPartEnum.CustomerGroup);
+
+                if (e.ConnectionData == null)
                 {
-                    Log.Error(ex, "");
+                    WebErrorLog.Instance.Warning("CustomerGroup received but data is null!");
+                    return;
                 }
+                
+                if (e.ConnectionData == null || !e.ConnectionData.Any())
+                {
+                    WebErrorLog.Instance.Warning("CustomerGroup received but data is empty!");
+                    return;
+                }
+
+                var list = e.ConnectionData;
+
+                // This check is false on every path that reaches it, because Accountant
+                // connections throw above, so read responses are never sent back to the server.
+                bool send2Server = e.Connection.Source == ENSource.Accountant;
+
+                var cusGroups = await CusGroupMapper.Instance
+                    .MapListAsync(e.Connection.Context.Guid, list);
+
+                await CusGroupBusiness
+                    .SaveRangeAsync(EnSystem.Cache, cusGroups, 10, send2Server,
+                        Priority.Medium);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
             }
         }
 
         private async Task CusGroupInstance_OnSaveRequest(object sender, ConnectionEventArgs<WebCusGroup> e)
         {
-            using (var monitor = new JaegerMonitor())
+            using var _ = new JaegerMonitor($"CusGroupInstance_OnSaveRequest");
+
+            try
             {
-                try
+                // Runs on any source, but a source other than Accountant is logged as an error.
+                if (Cache.Source != ENSource.Accountant)
                 {
+                    Log.Error("فراخوانی سیو رکوئست گروه اشخاص در محصولی بغیر از حسابداری");
+                }
 
-                    // A source other than CityPerformanceSoftwareAccounting is only logged, and
-                    // the request is still processed.
-                    if (Cache.Source != ENSource.CityPerformanceSoftwareAccounting)
-                        Log.Error("فراخوانی سیو رکوئست گروه اشخاص در محصولی بغیر از حسابداری");
+                LogBusiness.CreateLog(Cache.ContextGuid,
+                    $"CusGroupInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "",
+                    LogPartEnum.CustomerGroup);
 
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"CusGroupInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.CustomerGroups);
+                if (e.ConnectionData == null)
+                {
+                    WebErrorLog.Instance.Warning("CusGroupInstance_OnSaveRequest received but data is null!");
+                    return;
+                }
+                
+                if (e.ConnectionData == null || !e.ConnectionData.Any())
+                {
+                    WebErrorLog.Instance.Warning("CusGroupInstance_OnSaveRequest received but data is empty!");
+                    return;
+                }
 
-                    #region CheckCountSync
+                WebErrorLog.Instance.Debug($"CusGroupInstance_OnSaveRequest received ....");
 
-                    if (e.ConnectionData == null)
+                var cusGroups = await CusGroupMapper.Instance
+                    .MapListAsync(e.Connection.Context.Guid, e.ConnectionData.ToList());
+
+                if (cusGroups != null && cusGroups.Count > 0)
+                {
+                    var deliveryList = new List<WebDelivery>();
+
+                    // Items are saved one at a time so each gets its own delivery result; a failed
+                    // item does not stop the rest.
+                    foreach (var webCusGroup in cusGroups)
                     {
-                        WebErrorLog.Instance.Warning("CusGroupInstance_OnSaveRequest received but data is null!"
-                        , ""
-                        , "CusGroupInstance_OnSaveRequest");
-                        return;
+                        bool send2S = Cache.Source == ENSource.Accountant;
+
+                        var result = await webCusGroup.SaveAsync(
+                            system: EnSystem.Cache,
+                            send2S, 
+                            10, 
+                            Priority.Medium, 
+                            true,
+                            false,
+                            token:e.Connection.cancellationToken);
+
+                        // A delivery succeeds when its save result has no error; the error text
+                        // and information text are joined into one message.
+                        var item = new WebDelivery
+                        {
+                            Guid = webCusGroup.Guid,
+                            Message = result.GetErrorMessage() + result.GetInformationMessage(),
+                            DeliveryStatus = !result.HasError,
+                            DeliveryDate = DateTime.Now,
+                            ShortMessage = result.GetErrorMessage() + result.GetInformationMessage(),
+                            Part = EntityPart.CustomerGroup
+                        };
+                        deliveryList.Add(item);
                     }
 
-                    if (e.ConnectionData?.Any() == false)
+                    if (deliveryList != null && deliveryList.Any())
                     {
-                        WebErrorLog.Instance.Warning("CusGroupInstance_OnSaveRequest received but data is empty!"
-                            , ""
-                            , "CusGroupInstance_OnSaveRequest");
-                        return;
-                    }
-                    #endregion
-
-                    WebErrorLog.Instance.Debug("CusGroupInstance_OnSaveRequest received ...."
-                       , ""
-                       , "CusGroupInstance_OnSaveRequest");
-
-                    var CusGroup = await CusGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData.ToList(), null, "");
-                    if (CusGroup != null && CusGroup.Count > 0)
-                    {
-                        List<WebDelivery> deliveryList = new List<WebDelivery>();
-                        foreach (var item in CusGroup)
-                        {
-                            bool send2Server = Cache.Source == ENSource.CityPerformanceSoftwareAccounting;
-                            // Each item is saved on its own so every group gets its own delivery
-                            // entry. A result with errors becomes a failed delivery, but an
-                            // exception from SaveAsync skips the reply for the whole batch.
-                            var result = await item.SaveAsync(EnSystem.SharedEntityCached, send2Server, priority: Priority.Max, cancellationToken: e.Connection.cancellationToken);
-
-                            var webDelivery = new WebDelivery()
-                            {
-                                Guid = item.Guid,
-                                Message = result.GetErrorMessage() + result.GetInformationMessage(),
-                                DeliveryStatus = !result.HasError,
-                                DeliveryDate = DateTime.Now,
-                                ShortMessage = result.GetErrorMessage() + result.GetInformationMessage(),
-                                Part = EntityPart.CustomerGroups
-                            };
-                            deliveryList.Add(webDelivery);
-                        }
-                        if (deliveryList != null && deliveryList.Any())
-                        {
-                            // The reply carries the request's PacketReferenceId so the server can
-                            // match the delivery statuses to its save request.
-                            var mp = WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
-                            await Cache.SendData(mp);
-                        }
+                        // The replies carry the request's packet reference, so the sender can
+                        // match each result to its request.
+                        var packetList = WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
+                        await Cache.SendData(packetList, Priority.Medium);
                     }
                 }
-                catch (Exception ex)
-                {
-                    Log.Error(ex, "");
-                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
             }
         }
     }

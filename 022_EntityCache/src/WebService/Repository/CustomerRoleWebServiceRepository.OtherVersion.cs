@@ -1,9 +1,12 @@
 using EntityCache.Business.Customers;
 using EntityCache.Mapping.BusinessMappers.Customer;
-using PacketParser.Assistance;
+using PacketParser;
+using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.WordPress;
 using PacketParser.EventArgs;
+using PacketParser.JobContainers.CustomDataModel;
+using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,14 +14,15 @@ using System.Threading.Tasks;
 
 namespace EntityCache.WebService.Repository
 {
+    /// <summary>
+    /// Bridges customer role packets from the web service connection into CustomerRoleBusiness
+    /// saves, and answers with sync-done or delivery packets.
+    /// </summary>
     public class CustomerRoleWebServiceRepository : WebServiceRepository<CustomerRoleBusiness>
     {
-        /// <summary>
-        /// The handlers are attached once here and must be detached in Dispose; construction errors
-        /// are only logged.
-        /// </summary>
         public CustomerRoleWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.CustomerRole, cache)
         {
+            // A failure here is only logged, so the instance can exist with no handlers attached.
             try
             {
                 Cache = cache;
@@ -28,14 +32,10 @@ namespace EntityCache.WebService.Repository
             }
             catch (Exception ex)
             {
-                Serilog.Log.Error(ex, "");
+                Log.Error(ex, "");
             }
         }
 
-        /// <summary>
-        /// Handlers are detached before the cache reference is cleared, so events raised after
-        /// disposal do not reach this instance.
-        /// </summary>
         public override void Dispose()
         {
             try
@@ -43,188 +43,143 @@ namespace EntityCache.WebService.Repository
                 if (IsDisposed)
                     return;
 
+                // Handlers are detached before Cache is cleared, because detaching goes through Cache;
+                // this also stops the context from keeping this repository alive.
                 if (Cache.Context.CustomerRole != null)
                 {
                     Cache.Context.CustomerRole.OnReadResponse -= CusRoleInstance_OnReadResponse;
                     Cache.Context.CustomerRole.OnSync -= CusRoleInstance_OnSync;
                     Cache.Context.CustomerRole.OnSaveRequest -= CusRoleInstance_OnSaveRequest;
                 }
+
                 Cache = null;
                 base.Dispose();
             }
             catch (Exception ex)
             {
-                Serilog.Log.Error(ex, "");
+                Log.Error(ex, "");
             }
         }
-        /// <summary>
-        /// Handles one part of a sync batch: it maps and saves the part, then asks for more data
-        /// once the whole batch is complete.
-        /// </summary>
+
         private async Task CusRoleInstance_OnSync(object sender, ConnectionEventArgs<WebCustomerRole> e)
         {
-            using (var monitor = new JaegerMonitor())
+            using var monitor = new JaegerMonitor();
+            try
             {
-                try
+                // A null collection and an empty one are both warned about and skipped.
+                if (!e.ConnectionData?.Any() ?? true)
                 {
-                    // Null and empty batches are logged and dropped without asking for the next
-                    // batch.
-                    if (e.ConnectionData == null)
-                    {
-                        WebErrorLog.Instance.Warning("Customer Role sync received but data is null!");
-                        return;
-                    }
-
-                    if (!e.ConnectionData.Any())
-                    {
-                        WebErrorLog.Instance.Warning("Customer Role sync received but data is empty!");
-                        return;
-                    }
-
-                    var data = e.ConnectionData.ToList();
-                    // Only an accounting source sends the saved rows on to the server
-                    // automatically; other sources are expected to send a save request of their
-                    // own.
-                    bool send2Server = e.Connection.Source == ENSource.Accounting;
-                    var cusRole = await CustomerRoleMapper.Instance.MapListAsync(contextGuid: e.Connection.Context.Guid, source: data).ConfigureAwait(false);
-                    // اگر نوع دستگاه حسابداری باشد اطلاعاتی که از طریق سینک به ما داده شده به صورت خودکار به نت ارسال خواهد شد. اما سایر سیستم ها نیاز دارند که از طریق فراخوانی سیو اطلاعات خود را در نت ذخیره کنند
-                    var saveResult = await CustomerRoleBusiness
-                        .SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken,
-                            cusRole, send2Server).ConfigureAwait(false);
-                    // Cancellation is checked both before and after throwing on a failed save, so
-                    // a cancelled connection never requests the next batch even if the save also
-                    // reported an error.
-                    if (e.Connection.cancellationToken.IsCancellationRequested)
-                        return;
-
-                    saveResult.throwExceptionIfError();
-                    if (e.Connection.cancellationToken.IsCancellationRequested)
-                        return;
-
-                    // The next batch is requested only when the packet manager reports that every
-                    // part of this reference has arrived, so a lost or duplicated part keeps the
-                    // sync from advancing. Saving happens before this check, and a failed save
-                    // never reaches it.
-                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
-                    {
-                        //باید به سرور درخواست ارسال پکت های دیگر شود
-                        var requestMorePacketPacket = Sync.GenerateSyncDone(EntityPart.CustomerRole, e.PartitionId);
-                        await Cache.SendData(requestMorePacketPacket).ConfigureAwait(false);
-                    }
-                }
-                catch (OperationCanceledException)
-                {
-                    //ignore
-                }
-                catch (Exception ex)
-                {
-                    Serilog.Log.Error(ex, "");
-                }
-            }
-        }
-
-        /// <summary>
-        /// Read responses are mapped and saved like sync batches, but the save result is not
-        /// checked and no further packet is requested.
-        /// </summary>
-        private async Task CusRoleInstance_OnReadResponse(object sender, ConnectionEventArgs<WebCustomerRole> e)
-        {
-            using (var monitor = new JaegerMonitor())
-            {
-                try
-                {
-                    if (e.ConnectionData == null)
-                    {
-                        WebErrorLog.Instance.Warning("Customer Role received but data is null!");
-                        return;
-                    }
-
-                    if (!e.ConnectionData.Any())
-                    {
-                        WebErrorLog.Instance.Warning("Customer Role received but data is empty!");
-                        return;
-                    }
-
-                    var data = e.ConnectionData.ToList();
-                    var cusRole = await CustomerRoleMapper.Instance.MapListAsync(contextGuid: e.Connection.Context.Guid, source: data).ConfigureAwait(false);
-                    // اگر نوع دستگاه حسابداری باشد اطلاعاتی که از طریق سینک به ما داده شده به صورت خودکار به نت ارسال خواهد شد. اما سایر سیستم ها نیاز دارند که از طریق فراخوانی سیو اطلاعات خود را در نت ذخیره کنند
-                    var send2Server = e.Connection.Source == ENSource.Accounting;
-                    await CustomerRoleBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, cusRole, send2Server).ConfigureAwait(false);
-                }
-                catch (Exception ex)
-                {
-                    Serilog.Log.Error(ex, "");
+                    WebErrorLog.Instance.Warning("Customer Role sync received but data is empty!");
                     return;
                 }
+
+                var customerRoles = e.ConnectionData.ToList();
+                // The saved records are passed on to the server only when this product is the
+                // accounting one.
+                var send2Server = Cache.Source == ENSource.Accounting;
+                var mappedData = await CustomerRoleMapper.Instance.MapListAsync(e.Connection.Context.Guid, customerRoles, null);
+                var returnedData = await CustomerRoleBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, mappedData, send2Server, null);
+                // Once cancelled, the result is neither checked nor confirmed, so no sync-done
+                // goes out for this part.
+                if (e.Connection.cancellationToken.IsCancellationRequested)
+                    return;
+
+                // A save error lands in the general catch and is logged, so the batch is not
+                // confirmed.
+                returnedData.throwExceptionIfError();
+                if (e.Connection.cancellationToken.IsCancellationRequested)
+                    return;
+
+                // Sync-done is sent only when PacketManager returns true for this part, total and
+                // reference id.
+                if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
+                {
+                    var doneResult = Sync.GenerateSyncDone(EntityPart.Customer_Role, e.PartitionId);
+                    await Cache.SendData(doneResult, Priority.Low);
+                }
+            }
+            catch (OperationCanceledException) { }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
             }
         }
 
-        /// <summary>
-        /// Saves each role from a save request and answers with a per-record delivery report.
-        /// </summary>
+        private async Task CusRoleInstance_OnReadResponse(object sender, ConnectionEventArgs<WebCustomerRole> e)
+        {
+            using var monitor = new JaegerMonitor();
+            try
+            {
+                if (!e.ConnectionData?.Any() ?? true)
+                {
+                    WebErrorLog.Instance.Warning("Customer Role received but data is empty!");
+                    return;
+                }
+
+                var customerRoles = e.ConnectionData.ToList();
+                var mappedData = await CustomerRoleMapper.Instance.MapListAsync(e.Connection.Context.Guid, customerRoles, null);
+                var send2Server = (Cache.Source == ENSource.Accounting);
+                // Read responses are saved without sending any confirmation back.
+                await CustomerRoleBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, mappedData, send2Server, null);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
         private async Task CusRoleInstance_OnSaveRequest(object sender, ConnectionEventArgs<WebCustomerRole> e)
         {
-            using (var monitor = new JaegerMonitor())
+            using var monitor = new JaegerMonitor();
+            try
             {
-                try
+                // Outside accounting the exception is only logged, so the sender gets no delivery
+                // answer.
+                if (Cache.Source != ENSource.Accounting)
+                    throw new Exception("فراخوانی سیو رکوئست عنوان اشخاص در محصولی بغیر از حسابداری");
+
+                if (!e?.ConnectionData?.Any() ?? true)
                 {
-                    #region SaveRequest is Only Acceptable By Accounting
-
-                    // Save requests are refused unless this repository's own source is accounting;
-                    // the exception is logged below and no delivery report is sent back.
-                    if (Cache.Source != ENSource.Accounting)
-                    {
-                        throw new Exception("فراخوانی سیو رکوئست عنوان اشخاص در محصولی بغیر از حسابداری");
-                    }
-
-                    #endregion
-                    if (e?.ConnectionData?.Any() != true)
-                    {
-                        WebErrorLog.Instance.Warning("CusRoleInstance_OnSaveRequest received but data is null or empty!");
-                        return;
-                    }
-
-                    var data = e.ConnectionData.ToList();
-                    var cusRoleBuss = await CustomerRoleMapper.Instance.MapListAsync(contextGuid: e.Connection.Context.Guid, source: data).ConfigureAwait(false);
-
-                    // Input that was present but maps to nothing is treated as an error, not a
-                    // quiet no-op.
-                    if (cusRoleBuss == null || !cusRoleBuss.Any())
-                    {
-                        throw new Exception("data was exists but mapped data is empty!");
-                    }
-
-                    var webDeliveriesList = new List<WebDelivery>();
-                    foreach (var cusRoleBuss1 in cusRoleBuss)
-                    {
-                        // Each role is saved one at a time so every record gets its own delivery
-                        // entry, and one failure does not stop the rest from being reported.
-                        var resSave = await cusRoleBuss1.SaveAsync(EnSystem.WebService, e.Connection.cancellationToken, e.Connection.Source == ENSource.Accounting).ConfigureAwait(false);
-                        var wd = new WebDelivery()
-                        {
-                            Guid = cusRoleBuss1.Guid,
-                            Message = resSave.GetErrorMessage() + resSave.GetInformationMessage(),
-                            DeliveryStatus = !resSave.HasError,
-                            DeliveryDate = DateTime.Now,
-                            ShortMessage = resSave.GetErrorMessage() + resSave.GetInformationMessage(),
-                            Part = EntityPart.CustomerRole
-                        };
-                        webDeliveriesList.Add(wd);
-                    }
-
-
-                    if (webDeliveriesList?.Any() == true)
-                    {
-                        // The report carries the request's packet reference id so the sender can
-                        // match each delivery to its request.
-                        var packets = WebDelivery.GenerateReadResponse(webDeliveriesList, e.PacketReferenceId);
-                        await Cache.SendData(packets).ConfigureAwait(false);
-                    }
+                    WebErrorLog.Instance.Warning("CusRoleInstance_OnSaveRequest received but data is null or empty!");
+                    return;
                 }
-                catch (Exception ex)
+
+                var data = await CustomerRoleMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData.ToList(), null);
+                // Records that arrive but map to nothing count as an error, not as an empty batch.
+                if (data == null || !data.Any())
+                    throw new Exception("data was exists but mapped data is empty!");
+
+                var deliveryResultList = new List<WebDelivery>();
+                foreach (var item in data)
                 {
-                    Serilog.Log.Error(ex, "");
+                    // Records are saved one at a time, so each one gets its own delivery entry;
+                    // saveCounterPart follows the connection's source, not Cache.Source.
+                    var result = await item.SaveAsync(EnSystem.WebService, e.Connection.cancellationToken
+                                                    , saveCounterPart: e.Connection.Source == ENSource.Accounting);
+
+                    // DeliveryStatus is true only when the save has no error; both message fields
+                    // hold the error text followed by the information text.
+                    var deliveryResult = new WebDelivery
+                    {
+                        Guid = item.Guid,
+                        Message = result.GetErrorMessage() + result.GetInformationMessage(),
+                        DeliveryStatus = !result.HasError,
+                        DeliveryDate = DateTime.Now,
+                        ShortMessage = result.GetErrorMessage() + result.GetInformationMessage(),
+                        Part = EntityPart.Customer_Role
+                    };
+                    deliveryResultList.Add(deliveryResult);
                 }
+
+                if (deliveryResultList?.Any() ?? false)
+                {
+                    var sendResult = WebDelivery.GenerateReadResponse(deliveryResultList, e.PacketReferenceId);
+                    await Cache.SendData(sendResult, Priority.Low);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
             }
         }
     }

@@ -1,44 +1,47 @@
 using EntityCache.Business;
 using EntityCache.Mapping.BusinessMappers;
+using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using Serilog;
 using System;
-using System.CodeDom;
-using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace EntityCache.WebService.Repository
 {
     /// <summary>
-    /// Receives hyperlink records from the connection, stores them, and answers a completed sync
-    /// batch with a sync-done packet.
+    /// Caches link records from the server connection. It subscribes to sync and read replies while
+    /// alive and unsubscribes on Dispose.
     /// </summary>
     public class HyperLinkWebServiceRepository : WebServiceRepository<HyperLinkBusiness>
     {
-        private bool _isDisposed;
         /// <summary>
-        /// Hides the base property and reports disposed when either this class or the base has been
-        /// disposed. It is only used when accessed through this type.
+        /// Set once on first Dispose, so a second call cannot unhook the handlers or dispose the
+        /// base twice.
         /// </summary>
-        public new bool IsDisposed { get => _isDisposed || base.IsDisposed; }
+        private bool _isDisposed;
 
+        /// <summary>
+        /// Hides the base flag and also reports this class's own flag, so a partly torn-down
+        /// instance still reads as disposed.
+        /// </summary>
+        public new bool IsDisposed => _isDisposed || base.IsDisposed;
         public HyperLinkWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.IHyperLink, cache)
         {
-            // Errors are logged, not rethrown, so construction completes even if subscribing
-            // fails.
             try
             {
+                // The handlers below log and send through Cache, so it must be set before they are
+                // subscribed.
                 Cache = cache;
                 Cache.Context.WebHyperLink.OnReadResponse += HyperLinkInstance_OnReadResponse;
                 Cache.Context.WebHyperLink.OnSync += HyperLinkInstance_OnSync;
             }
-            catch (Exception ex) { Log.Error(ex, ""); }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+            }
         }
-
 
         public override void Dispose()
         {
@@ -49,106 +52,117 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
+                // Guards against repeated Dispose calls.
                 if (_isDisposed)
-                {
                     return;
-                }
-                // Set before the handlers are detached so a second call returns early even if
-                // detaching throws.
+
+                // The flag is set before unhooking, so a failure during unhooking still leaves the
+                // object marked disposed.
                 _isDisposed = true;
+                // Unhooking keeps the shared context from calling into a disposed repository.
                 Cache.Context.WebHyperLink.OnReadResponse -= HyperLinkInstance_OnReadResponse;
                 Cache.Context.WebHyperLink.OnSync -= HyperLinkInstance_OnSync;
+
                 base.Dispose(true);
             }
-            catch (Exception ex) { Log.Error(ex, ""); }
-        }
-
-        private async Task HyperLinkInstance_OnSync(object sender, ConnectionEventArgs<WebHyperLink> e)
-        {
-            // Disposed in finally so the trace ends on every path, including early returns and
-            // caught errors.
-            var monitor = new JaegerMonitor();
-            try
+            catch (Exception ex)
             {
-                LogBusiness.CreateLog(Cache.ContextGuid, $"HyperLinkInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.HyperLink);
-
-                // Null and empty parts return before PacketManager, so they never count toward or
-                // trigger sync-done. Separate warnings keep the two cases apart in the log.
-                if (e.ConnectionData == null)
-                {
-                    WebErrorLog.Instance.Warning("Hyperlink sync received but data is null!");
-                    return;
-                }
-                else  if (e.ConnectionData?.Any() != true)
-                {
-                    WebErrorLog.Instance.Warning("Hyperlink sync received but data is empty!");
-                    return;
-                }
-                CancellationToken cancellationToken = e.Connection.cancellationToken;
-
-
-                var mapNews = await HyperLinkMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData, null,"");
-                 (await HyperLinkBusiness.SaveRangeAsync(cancellationToken, mapNews)).throwExceptionIfError();
-
-                // Checked after the save so a cancellation during mapping or saving stops the
-                // sync-done reply. Records already saved stay stored.
-                cancellationToken = e.Connection.cancellationToken;
-                if (cancellationToken.IsCancellationRequested)
-                {
-                    return;
-                }
-                // Sync-done is sent only when PacketManager returns true for this part, total and
-                // PacketReferenceId. A failed save throws earlier and skips it.
-                if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
-                {
-
-
-                    Packet sendPacket = Sync.GenerateSyncDone(EntityPart.HyperLink, e.PartitionId);
-                    await Cache.SendData(sendPacket);
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"HyperLinkInstance_OnSync SendSyncDone Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.HyperLink);
-
-                }
-            }
-            catch (Exception ex) { Log.Error(ex, ""); }
-            finally
-            {
-                monitor?.Dispose();
+                Serilog.Log.Error(ex, "");
             }
         }
-
-
 
         /// <summary>
-        /// Read responses are stored without part tracking and never answer with sync-done.
+        /// Handles one part of a full sync. Empty or null parts are logged and dropped. After the
+        /// last part is stored, a completion acknowledgement is sent.
+        /// </summary>
+        private async Task HyperLinkInstance_OnSync(object sender, ConnectionEventArgs<WebHyperLink> e)
+        {
+            using (new JaegerMonitor("HyperLinkInstance_OnSync"))
+            {
+                try
+                {
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"HyperLinkInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.HyperLink);
+                    if (e.ConnectionData == null)
+                    {
+                        WebErrorLog.Instance.Warning("Hyperlink sync received but data is null!");
+                        return;
+                    }
+                    // A null list was already handled above, so this branch only catches a count
+                    // of zero.
+                    if (e.ConnectionData is not { Count: > 0 })
+                    {
+                        WebErrorLog.Instance.Warning("Hyperlink sync received but data is empty!");
+                        return;
+                    }
+
+                    // The connection's token is taken once and used both for saving and for the
+                    // check before acknowledging.
+                    var cancellationToken = e.Connection.cancellationToken;
+
+                    // Mapping 
+                    var mapList = await HyperLinkMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
+
+                    // Saving process
+                    (await HyperLinkBusiness.SaveRangeAsync(cancellationToken, mapList))
+                        .throwExceptionIfError();
+
+                    // Any save error raised above goes to the catch. Once the connection is
+                    // cancelled, no acknowledgement is sent even after a successful save.
+                    if (cancellationToken.IsCancellationRequested)
+                        return;
+
+                    // Send confirmation 
+                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
+                    {
+                        // PacketManager decides when the batch is complete, for example only once
+                        // part 3 of 3 has arrived. The acknowledgement names the entity part and
+                        // the partition.
+                        var packet = Sync.GenerateSyncDone(EntityPart.HyperLink, e.PartitionId);
+                        await Cache.SendData(packet);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"HyperLinkInstance_OnSync SendSyncDone Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.HyperLink);
+                    }
+                }
+                catch (Exception exp)
+                {
+                    Serilog.Log.Error(exp, "");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Stores records that answer a read request. No acknowledgement is sent for reads.
         /// </summary>
         private async Task HyperLinkInstance_OnReadResponse(object sender, ConnectionEventArgs<WebHyperLink> e)
         {
-            var monitor = new JaegerMonitor();
-            try
+            using (new JaegerMonitor("HyperLinkInstance_OnReadResponse"))
             {
-                LogBusiness.CreateLog(Cache.ContextGuid, $"HyperLinkInstance_OnReadResponse with Count {e.ConnectionData?.Count}","", LogPartEnum.HyperLink);
-
-                if (e.ConnectionData == null)
+                try
                 {
-                    WebErrorLog.Instance.Warning("Hyperlink received but data is null!");
-                    return;
-                }
-                else if (e.ConnectionData?.Any() != true)
-                {
-                    WebErrorLog.Instance.Warning("Hyperlink received but data is empty!");
-                    return;
-                }
-                CancellationToken cancellationToken = e.Connection.cancellationToken;
-                var mapNews = await HyperLinkMapper.Instance.MapListAsync(e.Connection.Context.Guid,e.ConnectionData, null);
-                await HyperLinkBusiness.SaveRangeAsync(cancellationToken, mapNews);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"HyperLinkInstance_OnReadResponse with Count {e.ConnectionData?.Count}", "", LogPartEnum.HyperLink);
+                    if (e.ConnectionData == null)
+                    {
+                        WebErrorLog.Instance.Warning("Hyperlink received but data is null!");
+                        return;
+                    }
+                    if (e.ConnectionData is not { Count: > 0 })
+                    {
+                        WebErrorLog.Instance.Warning("Hyperlink received but data is empty!");
+                        return;
+                    }
 
-            }
-            catch (Exception ex) { Log.Error(ex, ""); }
-            finally
-            {
-                monitor?.Dispose();
+                    var cancellationToken = e.Connection.cancellationToken;
+
+                    // Mapping 
+                    var mapList = await HyperLinkMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
+
+                    // Saving process
+                    await HyperLinkBusiness.SaveRangeAsync(cancellationToken, mapList);
+                }
+                catch (Exception exp)
+                {
+                    Serilog.Log.Error(exp, "");
+                }
             }
         }
-
     }
 }

@@ -1,212 +1,255 @@
-namespace EntityCache.WebService.Repository;
+#region
 
+using System;
+using System.Linq;
+using System.Threading.Tasks;
 using EntityCache.Business;
+using EntityCache.Mapping;
 using EntityCache.Mapping.BusinessMappers;
-using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using Serilog;
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading.Tasks;
 
-/// <summary>
-/// Saves product unit records that arrive from the remote service as sync, read and save messages.
-/// It holds the event subscriptions until it is disposed.
-/// </summary>
-public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBusiness>
+#endregion
+
+namespace EntityCache.WebService.Repository
 {
     /// <summary>
-    /// A failure while subscribing is only logged, so the object is still built even if some
-    /// handlers were not attached.
+    /// The three handlers each swallow and log their own exceptions, so one bad packet never
+    /// reaches the connection that raised it.
     /// </summary>
-    public ProductVahedWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.IProductVahed, cache)
+    public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBusiness>
     {
-        try
+        public ProductVahedWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.IProductVahed, cache)
         {
-            this.Cache = cache;
-            Cache.Context.WebPrdVahed.OnReadResponse += PrdVahedInstance_OnReadResponse;
-            Cache.Context.WebPrdVahed.OnSync += PrdVahedInstance_OnSync;
-            Cache.Context.WebPrdVahed.OnSaveRequest += PrdVahedInstance_OnSaveRequest;
-        }
-        catch (Exception e)
-        {
-            System.Diagnostics.Debug.WriteLine(e);
-            Log.Error(e, "");
-        }
-    }
-
-    public override void Dispose()
-    {
-        try
-        {
-            // A second call to Dispose returns here and does nothing.
-            if (IsDisposed)
-                return;
-
-            Cache.Context.WebPrdVahed.OnReadResponse -= PrdVahedInstance_OnReadResponse;
-            Cache.Context.WebPrdVahed.OnSync -= PrdVahedInstance_OnSync;
-            Cache.Context.WebPrdVahed.OnSaveRequest -= PrdVahedInstance_OnSaveRequest;
-            // The event is static, so clearing it drops the subscribers of every instance, not
-            // only this one.
-            ClientSyncDoneResponse = null;
-            base.Dispose();
-        }
-        catch (Exception e)
-        {
-            System.Diagnostics.Debug.WriteLine(e);
-            Log.Error(e, "");
-        }
-    }
-
-    private async Task PrdVahedInstance_OnSync(object sender, ConnectionEventArgs<WebPrdVahed> e)
-    {
-        using var monitor = new JaegerMonitor();
-        try
-        {
-            var connectionToken = e.Connection.cancellationToken;
-            LogBusiness.CreateLog(Cache.ContextGuid, $"PrdVahedInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "");
-            // A null or empty part returns before any save, so no sync-done is sent for it.
-            if (e.ConnectionData == null)
+            try
             {
-                _ = WebErrorLog.Instance.Warning("Product Vahed sync received but data is null!");
-                return;
+                Cache = cache;
+
+                Cache.Context.WebPrdVahed.OnReadResponse += PrdVahedInstance_OnReadResponse;
+                Cache.Context.WebPrdVahed.OnSync += PrdVahedInstance_OnSync;
+                Cache.Context.WebPrdVahed.OnSaveRequest += PrdVahedInstance_OnSaveRequest;
             }
-            else if (!e.ConnectionData?.Any() ?? true)
+            catch (Exception e)
             {
-                _ = WebErrorLog.Instance.Warning("Product Vahed sync received but data is empty!");
-                return;
-            }
-
-            var e2 = e.ConnectionData.ToList();
-            // Records are sent back to the server only when this cache's source is FinancialSrc.
-            var send2Server = Cache.Source == ENSource.FinancialSrc;
-            var list = await PrdVahedMapper.Instance.MapListAsync(e.Connection.Context.Guid, e2);
-            var res = await PrdVahedBusiness.SaveRangeAsync(EnSystem.Finance, list, 10, send2Server, Priority.High, 10, "", e.Connection.cancellationToken);
-
-            // Cancellation is checked before throwIfError, so a cancelled save returns quietly
-            // instead of being logged as an error.
-            if (connectionToken.IsCancellationRequested)
-                return;
-
-            res.throwExceptionIfError();
-            if (e.Connection.cancellationToken.IsCancellationRequested)
-                return;
-            // The sync-done packet and the static event happen only when the packet manager
-            // returns true for this part, total and reference.
-            if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
-            {
-                var syncDone = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.ProductionUnit, e.PartitionId);
-                await Cache.SendData(syncDone);
-
-                LogBusiness.CreateLog(Cache.ContextGuid, $"PrdVahedInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ", "");
-                ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
+                Log.Error(e, "");
             }
         }
-        catch (Exception eaaa)
+
+        /// <summary>
+        /// Static, so every instance shares one set of subscribers, and disposing any instance
+        /// clears them for all.
+        /// </summary>
+        public static event EventHandler ClientSyncDoneResponse;
+
+        public override void Dispose()
         {
-            System.Diagnostics.Debug.WriteLine(eaaa);
-            Log.Error(eaaa, "");
+            try
+            {
+                // A second call does nothing, so handlers are never detached twice.
+                if (IsDisposed) return;
+
+                Cache.Context.WebPrdVahed.OnReadResponse -= PrdVahedInstance_OnReadResponse;
+                Cache.Context.WebPrdVahed.OnSync -= PrdVahedInstance_OnSync;
+                Cache.Context.WebPrdVahed.OnSaveRequest -= PrdVahedInstance_OnSaveRequest;
+                // Subscribers are dropped here so they are not kept alive after disposal.
+                ClientSyncDoneResponse = null;
+                base.Dispose();
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+            }
         }
 
-    }
-
-    private async Task PrdVahedInstance_OnReadResponse(object sender, ConnectionEventArgs<WebPrdVahed> e)
-    {
-        using var monitor = new JaegerMonitor();
-        try
+        private async Task PrdVahedInstance_OnSync(object sender, ConnectionEventArgs<WebPrdVahed> e)
         {
-            LogBusiness.CreateLog(Cache.ContextGuid, $"PrdVahedInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "");
-            if (e.ConnectionData == null)
+            using var monitor = new JaegerMonitor();
+            try
             {
-                _ = WebErrorLog.Instance.Warning("Product Vahed received but data is null!");
-                return;
-            }
-            else if (!e.ConnectionData?.Any() ?? true)
-            {
-                _ = WebErrorLog.Instance.Warning("Product Vahed received but data is empty!");
-                return;
-            }
+                var token = e.Connection.cancellationToken;
 
-            var e2 = e.ConnectionData.ToList();
-            var send2Server = Cache.Source == ENSource.FinancialSrc;
-            var list = await PrdVahedMapper.Instance.MapListAsync(e.Connection.Context.Guid, e2);
-            // Reads are saved at Top priority, while sync parts use High.
-            var res = await PrdVahedBusiness.SaveRangeAsync(EnSystem.Finance, list, 10, send2Server, Priority.Top, 10, "", e.Connection.cancellationToken);
-            res.throwExceptionIfError();
-            // Raised after every non-empty read whose save succeeded.
-            ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
-        }
-        catch (Exception eaaa)
-        {
-            System.Diagnostics.Debug.WriteLine(eaaa);
-            Log.Error(eaaa, "");
-        }
-    }
+                LogBusiness.CreateLog(Cache.ContextGuid,
+                    $"PrdVahedInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",
+                    LogPartEnum.ProductVahed);
 
-    private async Task PrdVahedInstance_OnSaveRequest(object sender, ConnectionEventArgs<WebPrdVahed> e)
-    {
-        using var monitor = new JaegerMonitor();
-        try
-        {
-            // Another source only logs an error here, and the records are still processed.
-            if (Cache.Source != ENSource.FinancialSrc)
-                Log.Error("فراخوانی سیو رکوئست واحد کالا در محصولی بغیر از حسابداری");
-
-            LogBusiness.CreateLog(Cache.ContextGuid, $"PrdVahedInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "");
-            if (e.ConnectionData == null)
-            {
-                _ = WebErrorLog.Instance.Warning("PrdVahedInstance_OnSaveRequest received but data is null!");
-                return;
-            }
-            else if (!e.ConnectionData?.Any() ?? true)
-            {
-                _ = WebErrorLog.Instance.Warning("PrdVahedInstance_OnSaveRequest received but data is empty!");
-                return;
-            }
-
-            _ = WebErrorLog.Instance.Debug("PrdVahedInstance_OnSaveRequest received ....");
-
-            List<PrdVahedBusiness> list = await PrdVahedMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData.ToList());
-            if (list != null && list.Count > 0)
-            {
-                var deliveryList = new List<WebDelivery>();
-                // Records are saved one at a time so each gets its own delivery status. If one
-                // save throws, the rest are skipped and no reply is sent.
-                foreach (var webPrdVahed in list)
+                if (e.ConnectionData == null)
                 {
-                    var send2Server = Cache.Source == ENSource.FinancialSrc;
-                    var result = await webPrdVahed.SaveAsync(EnSystem.Finance, relationLimitation: 10, saveOneToManySource: true, send2Server: send2Server, priority: Priority.High, avoidLogging: false, cancellationToken: e.Connection.cancellationToken);
-                    var deliveryPacket = new WebDelivery
+                    WebErrorLog.Instance.Warning("Product Vahed sync received but data is null!");
+                    return;
+                }
+
+                // An empty packet is warned about and dropped: nothing is saved and no sync-done
+                // is sent, so the batch cannot finish through this part.
+                if (e.ConnectionData?.Any() != true)
+                {
+                    WebErrorLog.Instance.Warning("Product Vahed sync received but data is empty!");
+                    return;
+                }
+
+                var lstWebSetting = e.ConnectionData.ToList();
+                var send2Server = Cache.Source == ENSource.Accounting;
+
+                var lstObjectVahed = await PrdVahedMapper.Instance.MapListAsync(e.Connection.Context.Guid, lstWebSetting, null, "", default);
+
+
+                // The save runs before the part is counted, so if it throws or is cancelled the
+                // batch never reaches its sync-done confirmation.
+                var saveResult = await PrdVahedBusiness.SaveRangeAsync(EnSystem.WebService, lstObjectVahed, 10,
+                    send2Server, Priority.Low, 10, "", e.Connection.cancellationToken).ConfigureAwait(false);
+
+                // Cancellation after the save returns quietly without checking errors or
+                // confirming, so the sender gets no sync-done for this part.
+                if (token.IsCancellationRequested) return;
+
+                saveResult.throwExceptionIfError();
+
+                if (e.Connection.cancellationToken.IsCancellationRequested) return;
+
+
+
+
+                // Only the call that completes the set of parts for this packet reference returns
+                // true, so sync-done goes out once per batch, not once per part.
+                if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
+                {
+                    // Sync-done is tagged with the inventory entity part and the incoming
+                    // partition id, so the sender can match it to the batch it sent.
+                    var data = Sync.GenerateSyncDone(EntityPart.ProductVahed, e.PartitionId);
+
+                    await Cache.SendData(data, Priority.Low);
+                    LogBusiness.CreateLog(Cache.ContextGuid,
+                        $"PrdVahedInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ", "",
+                        LogPartEnum.ProductVahed);
+                    // Listeners are told only after sync-done has been sent, never for a part that
+                    // leaves the batch unfinished.
+                    ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        private async Task PrdVahedInstance_OnReadResponse(object sender, ConnectionEventArgs<WebPrdVahed> e)
+        {
+            using var monitor = new JaegerMonitor();
+            try
+            {
+                LogBusiness.CreateLog(Cache.ContextGuid, $"PrdVahedInstance_OnReadResponse with Count {e.ConnectionData?.Count} ",
+                    "", LogPartEnum.ProductVahed);
+
+                if (e.ConnectionData == null)
+                {
+                    WebErrorLog.Instance.Warning("Product Vahed received but data is null!");
+                    return;
+                }
+
+                if (e.ConnectionData?.Any() != true)
+                {
+                    WebErrorLog.Instance.Warning("Product Vahed received but data is empty!");
+                    return;
+                }
+
+                var lstWebSetting = e.ConnectionData.ToList();
+                var send2Server = Cache.Source == ENSource.Accounting;
+
+                var lstObjectVahed = await PrdVahedMapper.Instance.MapListAsync(e.Connection.Context.Guid, lstWebSetting, null);
+
+
+                // Read responses are saved at critical priority and the save result is
+                // checked, so listeners are notified only when the save succeeded.
+                var saveResult = await PrdVahedBusiness.SaveRangeAsync(EnSystem.WebService, lstObjectVahed, 10,
+                    send2Server, Priority.Urgent, 10, "", e.Connection.cancellationToken).ConfigureAwait(false);
+                saveResult.throwExceptionIfError();
+                ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
+
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        private async Task PrdVahedInstance_OnSaveRequest(object sender, ConnectionEventArgs<WebPrdVahed> e)
+        {
+            using var monitor = new JaegerMonitor();
+            try
+            {
+                // Saving from a source other than accounting is only logged; processing continues
+                // and records are still saved.
+                if (Cache.Source != ENSource.Accounting)
+                {
+                    Log.Error("فراخوانی سیو رکوئست واحد کالا در محصولی بغیر از حسابداری");
+                }
+
+
+                LogBusiness.CreateLog(Cache.ContextGuid,
+                    $"PrdVahedInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.ProductVahed);
+
+                if (e.ConnectionData == null)
+                {
+                    WebErrorLog.Instance.Warning("PrdVahedInstance_OnSaveRequest received but data is null!");
+                    return;
+                }
+
+                if (e.ConnectionData?.Any() != true)
+                {
+                    WebErrorLog.Instance.Warning("PrdVahedInstance_OnSaveRequest received but data is empty!");
+                    return;
+                }
+
+
+                WebErrorLog.Instance.Debug("PrdVahedInstance_OnSaveRequest received ....");
+
+
+                var lstVahedWeb = e.ConnectionData.ToList();
+
+                var lstObjectVahed = await PrdVahedMapper.Instance.MapListAsync(e.Connection.Context.Guid, lstVahedWeb, null);
+
+
+                if (lstObjectVahed != null && lstObjectVahed.Count > 0)
+                {
+                    var deliveryList = new System.Collections.Generic.List<WebDelivery>();
+                    foreach (var webPrdVahed in lstObjectVahed)
                     {
-                        Guid = webPrdVahed.Guid,
-                        Message = result.GetErrorMessage() + result.GetInformationMessage(),
-                        DeliveryStatus = !result.HasError,
-                        DeliveryDate = DateTime.Now,
-                        ShortMessage = result.GetErrorMessage() + result.GetInformationMessage(),
-                        Part = EntityPart.ProductionUnit
-                    };
+                        var send2Server = Cache.Source == ENSource.Accounting;
+                        // Each record is saved on its own so its outcome can go into its own
+                        // delivery entry; one failed record does not stop the rest.
+                        var saveResult = await webPrdVahed.SaveAsync(EnSystem.WebService,
+                                send2Server, Priority.Low, true, false, 10, "", e.Connection.cancellationToken)
+                            ;
 
-                    deliveryList.Add(deliveryPacket);
-                }
+                        // Status is true only when the save reported no error; the error and
+                        // information texts are joined into both message fields.
+                        var deliveryObject = new WebDelivery
+                        {
+                            Guid = webPrdVahed.Guid,
+                            Message = saveResult.GetErrorMessage() + saveResult.GetInformationMessage(),
+                            DeliveryStatus = !saveResult.HasError,
+                            DeliveryDate = DateTime.Now,
+                            ShortMessage = saveResult.GetErrorMessage() + saveResult.GetInformationMessage(),
+                            Part = EntityPart.ProductVahed
+                        };
+                        deliveryList.Add(deliveryObject);
+                    }
 
-                if (deliveryList is not null && deliveryList.Any())
-                {
-                    // The reply carries the request's PacketReferenceId so the sender can match
-                    // it.
-                    var pck = WebDelivery.GenerateReadResponse(deliveryList, packetReferenceId: e.PacketReferenceId, false);
-                    await Cache.SendData(pck);
+                    if (deliveryList != null && deliveryList.Any())
+                    {
+                        // The reply carries the incoming packet reference id so the sender can
+                        // pair the statuses with its save request.
+                        var returnPacket =
+                            WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
+                        await Cache.SendData(returnPacket, Priority.Low);
+                    }
                 }
             }
-        }
-        catch (Exception eaaa)
-        {
-            System.Diagnostics.Debug.WriteLine(eaaa);
-            Log.Error(eaaa, "");
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
         }
     }
-
-    public static event System.EventHandler ClientSyncDoneResponse;
 }

@@ -1,35 +1,22 @@
-using System.Text.Json.Serialization;
 using PacketParser;
+using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.Filters.I_Filters;
+using PacketParser.Static;
 
 namespace EntityCache.Business.Accounting.Cheque
 {
-    /// <summary>
-    /// Report row for a cheque's state change. OldState is nullable so a row with no previous state
-    /// shows empty text; NewState is always set, so its display text is never built from null.
-    /// </summary>
     public class ChequeMOperationReportBusiness : ChequeOperationReportBase
     {
         /// <summary>
-        /// وضعیت قبلی
+        /// An operation with no old state shows an empty string instead of a display name.
         /// </summary>
-        [JsonPropertyName("OldState")]
-        public ENUMCheck? OldState { get; set; }
-        /// <summary>
-        /// عنوان وضعیت قبلی
-        /// </summary>
-        [JsonPropertyName("OldState_Str")]
-        public override string OldStateStr => OldState == null? "":OldState.Value.GetDisplay();
-        /// <summary>
-        /// وضعیت جابه جایی فعلی
-        /// </summary>
-        [JsonPropertyName("NewState")]
-        public ENUMCheck NewState { get; set; }
-        /// <summary>
-        /// جابه جایی فعلی
-        /// </summary>
-        [JsonPropertyName("NewState_Str")]
-        public override string NewStateStr => NewState.GetDisplay();
+        public override string OldStateStr => OldState == null ? "" :
+            PacketParser.Utilities.GetDisplay(OldState.Value);
+        public override string NewStateStr => PacketParser.Utilities.GetDisplay(NewState);
 
+        public ENUMCheck? OldState { get; set; }
+
+        public ENUMCheck NewState { get; set; }
     }
 }

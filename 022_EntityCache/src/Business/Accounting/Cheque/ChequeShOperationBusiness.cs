@@ -1,12 +1,10 @@
-using Serilog;
-using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
 using PacketParser.Filters;
 using PacketParser.Filters.Configs;
+using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,21 +12,20 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Sanad;
 using EntityCache.Business.Report;
+using EntityCache.Core;
+using PacketParser;
+using PacketParser.BusinessLayer.Interfaces;
+using PacketParser.Entities.Interfaces;
+using static PacketParser.Utilities;
 
 namespace EntityCache.Business.Accounting.Cheque
 {
-    public partial class ChequeShOperationBusiness : IChequeShOperation, IHasContext,IHasGuid, IHasModified,
-        IHasJustGuid, IHasStatus, ISyncFromClient2Server<ChequeShOperationBusiness>, IDeliverableEntity,
-        IEditableDelivery
+    public partial class ChequeShOperationBusiness : IChequeShOperation
     {
-        /// <summary>
-        /// This selects which ClsCache instance every lookup and save uses.
-        /// </summary>
         public string ContextGuid { get; set; }
         public SanadSt SanadSt { get; set; }
         public int SanadNo { get; set; }
         public DateTime DateM { get; set; }
-        public string SanadDescription { get; private set; } = "";
         public Guid CashierGuid { get; set; }
         public Guid ChequeGuid { get; set; }
         public DateTime Modified { get; set; }
@@ -50,204 +47,205 @@ namespace EntityCache.Business.Accounting.Cheque
         public short StatusId { get; set; }
         public DateTime? DateUtc { get; set; }
         public decimal Price { get; set; }
+        Task<ReturnedSaveFuncInfo> ISyncFromClient2Server<ChequeShOperationBusiness>.Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority)
+            => Send2ServerAsync(token, system, null, priority);
+        public string SanadDescription { get; private set; } = "";
 
-        private SemaphoreSlim _sendToServerSemaphore = new SemaphoreSlim(1, 1);
-        private CancellationTokenSource _sendToken = new CancellationTokenSource();
-        
+        readonly SemaphoreSlim _sendToServerSemaphore = new(1, 1);
+        CancellationTokenSource _sendToken = new();
+
         public ChequeShOperationBusiness(string contextGuid)
         {
-            this.ContextGuid = contextGuid;
+            ContextGuid = contextGuid;
         }
-
-        public static async Task<ChequeShOperationBusiness> GetLastOperationAsync(string contextGuid,
-            Guid? chequeGuid = null, ENCheckSHStatus? lastStatus = null, CancellationToken token = default,
-            string tranName = "")
+        public static async Task<ChequeShOperationBusiness> GetLastOperationAsync(string contextGuid, Guid? chequeGuid = null,
+           ENCheckSHStatus? lastStatus = null, CancellationToken token = default, string tranName = "")
         {
             try
             {
-                var filter = new ChequeShOperationFilter { ChequeGuid = chequeGuid, LastStatus = lastStatus };
-                var res = await GetAllAsync(contextGuid,filter, token,tranName);
-                if (res == null || !res.Any())
-                    return null;
-                // The highest Ordinal is taken as the latest operation. A null or empty result
-                // returns null.
-                var opr = res?.OrderByDescending(s => s.Ordinal)?.FirstOrDefault();
-                return opr;
+                var filter = new ChequeShOperationFilter()
+                {
+                    ChequeGuid = chequeGuid,
+                    LastStatus = lastStatus
+                };
+                var list = await GetAllAsync(contextGuid, filter, token, tranName);
+                // The operation with the highest Ordinal is taken as the latest one; an empty or
+                // null result gives null.
+                return list == null || !list.Any()
+                    ? null
+                    : list.OrderByDescending(q => q.Ordinal).FirstOrDefault();
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
+                Log.Error(ex, "");
                 throw;
             }
         }
 
-        public static Task<IEnumerable<ChequeShOperationBusiness>> GetAllAsync(string contextGuid, ChequeShOperationFilter filter, CancellationToken token = default,string tranName="")
+        public static Task<IEnumerable<ChequeShOperationBusiness>> GetAllAsync(string contextGuid, ChequeShOperationFilter filter,
+            CancellationToken token = default, string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.ChequeShOperation.GetAllAsync(filter, token,tranName);
+            return ClsCache
+                .GetCache(contextGuid)
+                .CacheRepository
+                .ChequeShOperation
+                .GetAllAsync(filter, token, tranName);
         }
-
-        public static Task<ChequeShOperationBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default,string tranName="")
+        public static Task<ChequeShOperationBusiness> GetAsync(string contextGuid, Guid guid,
+            CancellationToken token = default, string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.ChequeShOperation.GetAsync(guid, token,tranName);
+            return ClsCache
+                .GetCache(contextGuid)
+                .CacheRepository
+                .ChequeShOperation
+                .GetAsync(guid, token, tranName);
         }
-
-        /// <summary>
-        /// Saves this status change, and on the server side also logs it and saves its voucher.
-        /// ret.value carries the voucher only when all of that succeeds.
-        /// </summary>
-        public async Task<ReturnedSaveFuncInfoWithValue<SanadBusiness>> SaveAsync(EnSystem system, bool sendToServer, 
-            CancellationToken token = default,bool awaitOnSemaphore = true,short tryCount=10,string tranName="")
+        public async Task<ReturnedSaveFuncInfoWithValue<SanadBusiness>> SaveAsync(
+            EnSystem system, bool sendToServer, CancellationToken token = default,
+            bool awaitOnSemaphore = true, short tryCount = 10, string tranName = "")
         {
-            // An empty tranName means this call owns the transaction: it begins it and ends it in
-            // finally. A non-empty name joins the caller's transaction, and ending it is left to
-            // the caller.
-            var autoTran = string.IsNullOrEmpty(tranName);
-            if(autoTran)
+            var autoTran = false;
+            if (string.IsNullOrEmpty(tranName))
+            {
                 tranName = Guid.NewGuid().ToString();
+                autoTran = true;
+            }
             var ret = new ReturnedSaveFuncInfoWithValue<SanadBusiness>();
             var transactionHasBeenCreated = false;
             try
             {
-                // Sending is forced off unless the cache buffer is enabled and the system is not
-                // Standard. A true argument alone never triggers a send.
-                sendToServer &= ClsCache.GetCache(ContextGuid).BufferEnable && (system!=EnSystem.Standard);
+                // The sync request is dropped when the cache buffer is disabled or the caller is
+                // the Web system, so the later send step in finally never runs for those cases.
+                sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable && system != EnSystem.Web;
                 ret.value = null;
-                using (var dis = await
-                       PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
-                           $"{nameof(ChequeShOperationBusiness)}/{nameof(SaveAsync)}", token: token))
+                // Saves are serialised on the shared database semaphore with a 60000 ms wait; a
+                // cancelled token inside the guard returns before any transaction is started.
+                using (var semaph = await GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(ChequeShOperationBusiness)}/{nameof(SaveAsync)}", 60000, token))
                 {
-                    if (dis.Token.IsCancellationRequested)
+                    if (semaph.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
-
                     if (autoTran)
-                    {
-                        ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
-                    }
-
-                    // This is set only after the guard is passed. If cancellation returns at the
-                    // token check, finally skips TransactionDestiny.
+                        ret.AddReturnedValue(await ClsCache
+                            .GetCache(ContextGuid)
+                            .AccDatabaseManager
+                            .BeginTransactionAsync(tranName));
                     transactionHasBeenCreated = true;
-
-                    var statusId = await SanadStatusReportBusiness.GetSanadStatusIdAsync(ContextGuid,
-                        CashierGuid,
-                        Document.CHECK_SH,
-                        StatusId,
-                        EntityChangeSt.New,
-                        system,
-                        token,
-                        tranName);
-
-                    if (statusId == 0)
+                    var statusId =await SanadStatusReportBusiness.GetSanadStatusIdAsync( ContextGuid, CashierGuid, Document.CheckSh, StatusId, EntityChangeSt.New, system, token, tranName);
+                    // StatusId takes the looked-up value when it is not zero and differs; zero
+                    // leaves the status alone.
+                    if (statusId != 0 && statusId != StatusId)
                     {
-                        if (StatusId != statusId)
-                            StatusId = statusId;
+                        StatusId = statusId;
                     }
-                    else
-                    {
-                        if (StatusId != statusId)
-                            StatusId = statusId;
-                    }
-
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ChequeShOperation
+                    ret.AddReturnedValue(await ClsCache
+                        .GetCache(ContextGuid)
+                        .CacheRepository
+                        .ChequeShOperation
                         .SaveAsync(this, tryCount, token, tranName));
                     if (ret.HasError)
                         return ret;
-                    // On a client whose cache source is not the server, only the operation row is
-                    // saved. No cashier log is written, no voucher is built, and ret.value stays
-                    // null.
-                    if (ClsCache.GetCache(ContextGuid).Source != ENSource.Server && system == EnSystem.Client)
+                    // A branch-system call on a non-branch cache stops after the operation row is
+                    // saved: no cashier log and no voucher are produced, yet the transaction still
+                    // commits in finally.
+                    if (ClsCache.GetCache(ContextGuid).Source != ENSource.Branch &&
+                        system == EnSystem.Branch)
                         return ret;
 
-                    CashiersLogBusiness.Logger(ContextGuid, system, sendToServer, EnLog.CHECK_SH,
-                        ENAction.Insert, this, callerCode: SanadDescription, key1: ChequeGuid);
-                    // A null voucher throws here. The catch turns it into an error, so finally
-                    // passes HasError = true to TransactionDestiny.
-                    var sanad = await GenerateSanadAsync(system, token,tranName) ?? throw new Exception("Sanad is null");
-                    var lstSanadDetCover = await GetSanadCoverListAsync(system, token,tranName);
-                    ret.AddReturnedValue(await sanad.SaveAsync(system,token,forceUploadAll: true,tranName:
-                        tranName, lstSanadDetCover: lstSanadDetCover, documents: new Tuple<Document, Guid>(Document.CHECK_SH, Guid)
-                    ));
+                    CashiersLogBusiness.Logger(ContextGuid, system, sendToServer, EnLog.ChequeShOperation, ENAction.Add, this, description: SanadDescription, sanadGuid: ChequeGuid);
+                    // The voucher is built after the operation row is saved so it reads the same
+                    // transaction; a null voucher throws, which is caught below and turns into a
+                    // rollback of an auto transaction.
+                    var sanad = await GenerateSanadAsync( system, token, tranName);
+                    if (sanad == null)
+                        throw new Exception("Sanad is null");
+                    var sanadCoverList = await GetSanadCoverListAsync(system, token, tranName);
+                    // The voucher is saved with the cover list and linked back to this operation
+                    // through Document.CheckSh and Guid.
+                    ret.AddReturnedValue(await sanad.SaveAsync(system, token, true, tranName, lst: sanadCoverList, awaitOnSemaphore: true,
+                        autoSanadItemsForSave: new[] { new Tuple<Document, Guid>(Document.CheckSh, Guid) }));
                     if (ret.HasError)
                         return ret;
                     ret.value = sanad;
                 }
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
-                ret.AddReturnedValue(e);
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
             }
             finally
             {
-                // This is read before the owned transaction is ended, and the result is handed to
-                // Send2ServerAsync.
-                var result = await ClsCache.ObserveTransactionDistinity(ContextGuid, tranName);
-                if (autoTran & transactionHasBeenCreated)
-                {
-                    
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
-                }
 
-                // Sending starts only after the transaction has been ended and only on success. It
-                // runs as a background task, so the caller does not wait for delivery.
-                if (sendToServer && !ret.HasError)
+                // The transaction outcome is observed before TransactionDestiny commits or rolls
+                // back, and the result is handed to Send2ServerAsync so the send can follow that
+                // outcome.
+                var result =
+                    await ClsCache.ObserveTransactionDistinity(ContextGuid, tranName);
+                // Only a transaction begun here is ended here; with a caller-supplied tranName the
+                // caller owns commit or rollback. The flag is set after the begin call, so an
+                // exception thrown while waiting on the semaphore skips this step.
+                if (autoTran && transactionHasBeenCreated)
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(
+                        ContextGuid, tranName, ret.HasError));
+
+                // Sending runs fire-and-forget after the transaction is settled, so a failure
+                // inside the background task does not reach ret; an error during commit suppresses
+                // the send because TransactionDestiny adds to ret first.
+                if (sendToServer && !ret.HasError)   
                 {
-                    if (ClsCache.GetCache(ContextGuid).Source == ENSource.Server)
+                    if (ClsCache.GetCache(ContextGuid).Source == ENSource.Branch)
                     {
-                        Task.Run(() => ViewCheckShBusiness.ResendNotSentAsync(ContextGuid, token));
-
-                    } 
+                        _ = Task.Run(() => ViewCheckShBusiness
+                            .ResendNotSentAsync(ContextGuid, token));
+                    }
                     else
-                        _ = Task.Run(() => Send2ServerAsync(token, system,result));
+                    {
+                        _ = Task.Run(() => Send2ServerAsync(token, system, result));
+                    }
                 }
-
-                // The OperationSaved event is raised only for the Server system and only when
-                // nothing failed.
-                if (!ret.HasError && system == EnSystem.Server)
-                {
+                // The change notification is raised only for the Windows system and only when the
+                // save and the transaction ending both succeeded.
+                if (!ret.HasError && system == EnSystem.Windows)
                     ClsCache.GetCache(ContextGuid).BusinessAggregator.Events.ChequeSh.RaiseOperationSaved(this, EventArgs.Empty);
-                }
             }
             return ret;
         }
 
-        /// <summary>
-        /// Applies a synced operation by dispatching on NewState to the matching status routine.
-        /// All of this happens in one transaction.
-        /// </summary>
         public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(string contextGuid, EnSystem system,
             ChequeShOperationVersion5 operation, CancellationToken token = default, string tranName = "")
         {
             var res = new ReturnedSaveFuncInfo();
-            var autoTran = string.IsNullOrEmpty(tranName);
-            if(autoTran)
+            var autoTran = false;
+            if (string.IsNullOrEmpty(tranName))
+            {
                 tranName = Guid.NewGuid().ToString();
+                autoTran = true;
+            }
+
             var transactionHasBeenCreated = false;
             try
             {
-                // A null operation returns an empty result before any transaction is begun.
+                // A null operation, or a cheque already in the Ebtal state, returns an empty
+                // success without opening a transaction.
                 if (operation == null)
                     return res;
-
-                var pardakhtCheckShBusiness = await PardakhtCheckShBusiness.GetAsync(contextGuid, operation.ChequeGuid,token);
-                // Once the cheque is Cancelled, incoming operations for it are ignored and
-                // reported as success.
-                if(pardakhtCheckShBusiness != null && pardakhtCheckShBusiness.Status == ENCheckSHStatus.Cancelled)
+                var cheque = await PardakhtCheckShBusiness.GetAsync(contextGuid, operation.ChequeGuid, token);
+                if (cheque is { Status: ENCheckSHStatus.Ebtal })
                     return res;
 
                 if (autoTran)
-                {
-                    res.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
-                }
-
+                    res.AddReturnedValue(await ClsCache.GetCache(contextGuid)
+                        .AccDatabaseManager.BeginTransactionAsync(tranName));
                 transactionHasBeenCreated = true;
-                // An empty cashier is replaced by the first cashier with Status set. This runs
-                // inside the transaction.
+                // An empty cashier is replaced by the first active cashier; if no cashier is
+                // active, FirstOrDefault returns null and reading Guid throws, which becomes an
+                // error and a rollback.
                 if (operation.CashierGuid == Guid.Empty)
                 {
-                    operation.CashierGuid = (await CashierBusiness.GetAllAsync(contextGuid,status:true, token,tranName)).FirstOrDefault(q => q.Status).Guid;
+                    var y = (await CashierBusiness.GetAllAsync(contextGuid, true, token, tranName));
+                    operation.CashierGuid = y.FirstOrDefault(q => q.Status).Guid;
                 }
-                var filter = new ChequeShOperationConfig
+                var config = new ChequeShOperationConfig
                 {
                     CashierGuid = operation.CashierGuid,
                     System = system,
@@ -256,81 +254,76 @@ namespace EntityCache.Business.Accounting.Cheque
                     Guid = operation.Guid,
                     SanadNo = operation.SanadNo
                 };
-                // A NewState outside these three cases adds nothing. The transaction is still
-                // ended without error.
+                // States other than Return, Paied and Ebtal fall through with no action, and the
+                // transaction is still ended with success.
                 switch (operation.NewState)
                 {
-                    case ENCheckSHStatus.Returned:
-                        res.AddReturnedValue(await BargashtZadanAsync(contextGuid, filter, token, tranName));
+                    case ENCheckSHStatus.Bargasht_Zadan:
+                        res.AddReturnedValue(await BargashtZadanAsync(
+                            contextGuid,
+                            config,
+                            token, tranName));
                         break;
-                    case ENCheckSHStatus.Paid:
-                        res.AddReturnedValue(await ElamPardakhtAsync(contextGuid, filter, token, tranName));
-
+                    case ENCheckSHStatus.Pardakht_Shode:
+                        res.AddReturnedValue(await ElamPardakhtAsync(
+                                contextGuid,
+                                config,
+                                token, tranName));
                         break;
-                    case ENCheckSHStatus.Cancelled:
-                        res.AddReturnedValue(await EbtalAsync(contextGuid, filter, token, tranName));
+                    case ENCheckSHStatus.Ebtal:
+                        res.AddReturnedValue(await EbtalAsync(
+                                contextGuid,
+                                config,
+                                token, tranName));
                         break;
                 }
-
                 if (res.HasError)
                     return res;
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid,tranName,res.HasError, false)); 
-        
+                // TransactionDestiny is called here with an extra false argument and then again in
+                // finally for an auto transaction, so a successful run reaches it twice.
+                res.AddReturnedValue(await ClsCache.TransactionDestiny(
+                    contextGuid, tranName, res.HasError, false));
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
-                res.AddReturnedValue(e);
+                Log.Error(ex, "");
+                res.AddReturnedValue(ex);
             }
-
             finally
             {
-                if (autoTran & transactionHasBeenCreated)
-                {
-                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
-                }
+                if (autoTran && transactionHasBeenCreated)
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(
+                        contextGuid, tranName, res.HasError));
             }
-
             return res;
         }
 
-        /// <summary>
-        /// Builds an unsaved voucher with one debit and one credit row for the cheque's Price. The
-        /// caller must save it.
-        /// </summary>
-        public async Task<SanadBusiness> GenerateSanadAsync(EnSystem system, CancellationToken token,string tranName)
+        public async Task<SanadBusiness> GenerateSanadAsync(EnSystem system, CancellationToken token, string tranName)
         {
             try
             {
-                
-                string state = "";
-                switch (NewState)
+               
+                // Any state outside the three handled ones leaves the description prefix empty.
+                var state = NewState switch
                 {
-                    case ENCheckSHStatus.Returned:
-                        state = "اعلام برگشت چک شخصی";
-                        break;
-                    case ENCheckSHStatus.Paid:
-                        state = "اعلام پرداخت چک شخصی";
-                        break;
-                    case ENCheckSHStatus.Cancelled:
-                        state = "ابطال چک شخصی";
-                        break;
-                }
-                var pardakhtCheque = await PardakhtCheckShBusiness.GetAsync(ContextGuid, ChequeGuid, token, tranName);
-                SanadBusiness sanad = null;
-                // A fresh Guid is used unless a voucher with this SanadNo already exists. In that
-                // case its Guid is kept, so the rebuilt voucher carries the same identity.
+                    ENCheckSHStatus.Bargasht_Zadan => "اعلام برگشت چک شخصی",
+                    ENCheckSHStatus.Pardakht_Shode => "اعلام پرداخت چک شخصی",
+                    ENCheckSHStatus.Ebtal => "ابطال چک شخصی",
+                    _ => ""
+                };
+                var pardakhtCheque =
+                    await PardakhtCheckShBusiness.GetAsync(ContextGuid, ChequeGuid, token, tranName);
+                SanadBusiness oldSanad = null;
+                // A new Guid is used unless an existing voucher with the same SanadNo is found, in
+                // which case its Guid is reused.
                 var oldGuid = Guid.NewGuid();
                 if (SanadNo > 0)
                 {
-                    sanad = await SanadBusiness.GetAsync(ContextGuid, SanadNo, token, tranName);
-                    if (sanad != null)
-                    {
-                        oldGuid = sanad.Guid;
-                    }
+                    oldSanad = await SanadBusiness.GetAsync(ContextGuid, SanadNo, token, tranName);
+                    if (oldSanad != null)
+                        oldGuid = oldSanad.Guid;
                 }
-                // Id is 0 and ChangeStatus is Add even when an existing voucher's Guid is reused.
-                sanad = new SanadBusiness(ContextGuid,sanad?.SanadNo??0)
+                var sanad = new SanadBusiness(ContextGuid, oldSanad?.SanadNo ?? 0)
                 {
                     ChangeStatus = EntityChangeSt.New,
                     ContextGuid = ContextGuid,
@@ -341,22 +334,24 @@ namespace EntityCache.Business.Accounting.Cheque
                     Modified = DateTime.Now,
                     SanadNo = SanadNo,
                     SanadSt = SanadSt,
-                    SanadType = SanadType.SANAD,
+                    SanadType = SanadType.Pettycash,
                     Source = ClsCache.GetCache(ContextGuid).Source,
                     Status = true,
                     UserGuid = CashierGuid,
                     Description = SanadDescription
                 };
-                // An example is the state label, then " (" + Number + ") " + BankName + the label
-                // + DateSarresidSh. If the cheque is not found, the null parts become empty text.
-                var rowDesc = state + " (" + pardakhtCheque?.Number + ") " + pardakhtCheque?.BankName + " سررسید " +
-                              pardakhtCheque?.DateSarresidSh;
-                // A non-empty SanadDescription wins over the generated text. Both rows copy
-                // whichever ends up in sanad.Description.
-                if (string.IsNullOrEmpty(sanad.Description)) sanad.Description = rowDesc;
-                // The debit row is built first, so it takes the lower ordinal. Its amount is the
-                // cheque Price, or 0 if the cheque is not found.
-                var debit = new Sanad_DetBusiness(ContextGuid,system,Guid, Document.CHECK_SH, sanad.NextOrdinal())
+                var des = $"{state}" +
+                          $" ({pardakhtCheque?.Number}) " +
+                          $"{pardakhtCheque?.BankName} " +
+                          $"سررسید {pardakhtCheque?.DateSarresidSh}";
+                // A description set on the operation takes priority; the generated text is used
+                // only when SanadDescription is empty.
+                if (string.IsNullOrEmpty(sanad.Description))
+                    sanad.Description = des;
+                // The voucher is balanced because the debit row and the credit row both carry the
+                // cheque price. For example, a price of 5000 gives Debit 5000 on the first row and
+                // Credit 5000 on the second. A missing cheque makes both rows 0.
+                var debit = new Sanad_DetBusiness(ContextGuid, system, Guid, Document.CheckSh, sanad.NextOrdinal())
                 {
                     Credit = 0,
                     Debit = pardakhtCheque?.Price ?? 0,
@@ -369,12 +364,12 @@ namespace EntityCache.Business.Accounting.Cheque
                 };
                 await debit.SetMoeinGuidAsync(DebitMoeinGuid, token, tranName);
                 await debit.SetTafsilGuidAsync(DebitTafsilGuid, tranName, token);
-                await sanad.AddToListSanadAsync(debit,system,token);
-                // The credit equals the debit amount, which keeps the voucher balanced. For a
-                // Price of 5,000,000, the rows are 5,000,000/0 and 0/5,000,000.
-                var credit = new Sanad_DetBusiness(ContextGuid, system, Guid, Document.CHECK_SH, sanad.NextOrdinal())
+                await sanad.AddToListSanadAsync(debit, system, token);
+                // The credit row takes the next ordinal after the debit row, so the debit row is
+                // always listed first.
+                var credit = new Sanad_DetBusiness(ContextGuid, system, Guid, Document.CheckSh, sanad.NextOrdinal())
                 {
-                    Credit = pardakhtCheque?.Price ?? 0,
+                    Credit = (pardakhtCheque?.Price ?? 0),
                     Debit = 0,
                     RowDesc = sanad.Description,
                     Guid = Guid.NewGuid(),
@@ -385,12 +380,12 @@ namespace EntityCache.Business.Accounting.Cheque
                 };
                 await credit.SetMoeinGuidAsync(CreditMoeinGuid, token, tranName);
                 await credit.SetTafsilGuidAsync(CreditTafsilGuid, tranName, token);
-                await sanad.AddToListSanadAsync(credit,system,token);
+                await sanad.AddToListSanadAsync(credit, system, token);
                 return sanad;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
+                Log.Error(ex, "");
                 throw;
             }
         }

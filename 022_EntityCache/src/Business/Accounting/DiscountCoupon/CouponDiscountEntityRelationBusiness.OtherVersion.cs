@@ -1,24 +1,22 @@
-using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Accounting.DiscountCoupon;
 using System;
-using System.ComponentModel.DataAnnotations;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Accounting.DiscountCoupon;
 
 namespace EntityCache.Business.Accounting.DiscountCoupon
 {
     /// <summary>
-    /// Links one coupon detail to a product, product group, customer or customer group, chosen by
-    /// EntityType.
+    /// Links one coupon detail to a product, product group, customer or customer group, identified
+    /// by EntityGuid and EntityType.
     /// </summary>
-    public class CouponDiscountEntityRelationBusiness : Serializable<CouponDiscountEntityRelationBusiness>, ICouponDiscountEntityRelation, PacketParser.Entities.Interfaces.IHasContext
+    public class CouponDiscountEntityRelationBusiness : Serializable<CouponDiscountEntityRelationBusiness>,
+        ICouponDiscountEntityRelation
     {
         public Guid CouponDetailGuid { get; set; }
         public Guid EntityGuid { get; set; }
         public EntityPart EntityType { get; set; }
-        public string ContextGuid { get; set; }
+        public String ContextGuid { get; set; }
 
-        /// <summary>
-        /// ContextGuid is the only value set here; the caller sets the other fields.
-        /// </summary>
         public CouponDiscountEntityRelationBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;

@@ -1,28 +1,24 @@
 using PacketParser.Entities.Interfaces;
+using System;
 
 namespace EntityCache.Business.Accounting.Models
 {
+    public class RasGiriDateRemModel : IHasContext
+    {
+        /// <summary>
+        /// Only DateM is stored; DateSh is derived from it.
+        /// </summary>
+        public DateTime DateM { get; set; }
+        public decimal Remain { get; set; }
+        /// <summary>
+        /// Recomputed on every read from DateM, so it always matches DateM.
+        /// </summary>
+        public string DateSh => PacketParser.Calendar.MiladiToCalture(DateM);
+        public string ContextGuid { get; set; }
 
-	using System;
-	using global::PacketParser;
-
-	/// <summary>
-	/// One dated balance row, where Remain is the amount left as of DateM.
-	/// </summary>
-	public class RasGiriDateRemModel : IHasContext
-	{
-		public DateTime DateM { get; set; }
-		public decimal Remain { get; set; }
-
-		/// <summary>
-		/// Worked out on every read from DateM, so it always follows the current date value.
-		/// </summary>
-		public string DateSh => Calendar.MiladiToCalture(DateM);
-		public string ContextGuid { get; set; }
-
-		public RasGiriDateRemModel(string contextGuid)
-		{
-			ContextGuid = contextGuid;
-		}
-	}
+        public RasGiriDateRemModel(string contextGuid)
+        {
+            ContextGuid = contextGuid;
+        }
+    }
 }

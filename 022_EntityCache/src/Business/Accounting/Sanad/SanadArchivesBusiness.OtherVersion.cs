@@ -1,28 +1,24 @@
 using System;
+using EntityCache.Business.Core;
 using EntityCache.Core;
-using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Accounting;
-using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Entities.Interfaces.Accounting.Sanad;
+using Newtonsoft.Json;
+using PacketParser.BusinessLayer;
 using PacketParser.EventArgs;
-using EntityCache.Business.Core;
-using EntityCache.Models.Accounting;
-using EntityCache.Utilities;
-using Serilog;
+using PacketParser.Models;
+using SharedEntityCache.Core;
 
 namespace EntityCache.Business.Accounting.Sanad
 {
     /// <summary>
-    /// Cached archive entry for one voucher document, holding its raw bytes in Data together with
-    /// the delivery fields used when syncing it to the server.
+    /// Archived accounting voucher record. It is read and written through the SanadArchives
+    /// repository of the cache that ContextGuid selects.
     /// </summary>
     public class SanadArchivesBusiness : BaseBusiness<SanadArchivesBusiness>, ISanadArchives
     {
-        #region Iterface Implementations
-
-        #region ISanadArchives
+        #region properties
 
         public Guid Guid { get; set; }
 
@@ -35,6 +31,7 @@ namespace EntityCache.Business.Accounting.Sanad
         public decimal Price { get; set; }
 
         public string Description { get; set; }
+
         public ServerStatusForClient ServerStatus { get; set; }
 
         public DateTime? DeliveryDate { get; set; }
@@ -42,54 +39,40 @@ namespace EntityCache.Business.Accounting.Sanad
         public int DeliveryId { get; set; }
 
         public string DeliveryMessage { get; set; }
+
         public string DeliveryShortMessage { get; set; }
 
         public string HostRefrenced { get; set; }
 
-        #endregion ISanadArchives
-
-        #region IHasContext
-
         public override string ContextGuid { get; set; }
 
-        #endregion IHasContext
-
-        #region IHasModified
-
         /// <summary>
-        /// New instances start stamped with the local creation time and an active status, so an
-        /// archive built in code counts as live until told otherwise.
-        /// </summary>
-        public DateTime Modified { get; set; } = DateTime.Now;
-        public bool Status { get; set; } = true;
-
-        #endregion IHasModified
-
-        #region ISyncFromClient2Server
-
-        /// <summary>
-        /// Resolved on every read through the cache for this context, so ContextGuid must be set
-        /// before any sync call; the constructor sets it first.
+        /// Looked up on every read, so it follows any later change to ContextGuid.
         /// </summary>
         public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).AccDatabaseManager;
 
-        #endregion ISyncFromClient2Server
-
-        #endregion Iterface Implementations
-
         /// <summary>
-        /// The context key picks which cache and database manager this object talks to; it is not
-        /// checked here, so an unknown key only fails later when the cache is looked up.
+        /// Defaults to local construction time, and Status defaults to true, so a new record is
+        /// active unless told otherwise.
         /// </summary>
+        public DateTime Modified { get; set; } = DateTime.Now;
+
+        public bool Status { get; set; } = true;
+
+        #endregion properties
+
+        #region ctor
+
+
         public SanadArchivesBusiness(string contextGuid)
         {
-            this.ContextGuid = contextGuid;
+            ContextGuid = contextGuid;
         }
+
+        #endregion ctor
 
         public override IEditableDelivery GetRepository()
         {
-            // Hands back the shared archive repository of this context's cache, not a per-instance
-            // store, so edits through it are seen by every holder of the same context.
             return ClsCache.GetCache(ContextGuid).CacheRepository.SanadArchives;
         }
     }

@@ -1,28 +1,25 @@
 using System;
+using EntityCache.CasherConfig;
+using EntityCache.Business.Core;
 using EntityCache.Core;
-using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Accounting;
 using PacketParser.Entities.Interfaces.Accounting;
-using PacketParser.Entities.Interfaces.Accounting.Sanad;
+using Newtonsoft.Json;
+using PacketParser.BusinessLayer;
 using PacketParser.EventArgs;
-using EntityCache.Business.Core;
-using EntityCache.Models.Accounting;
-using EntityCache.Utilities;
-using Serilog;
+using PacketParser.Models;
+using SharedEntityCache.Core;
 
 namespace EntityCache.Business.Accounting.Sanad
 {
     /// <summary>
-    /// Records one status change of a voucher for syncing to the server; unlike the archive class,
-    /// Modified and Status keep their type defaults, so callers must set them.
+    /// Status update for an accounting voucher. Unlike SanadArchivesBusiness, Modified and Status
+    /// have no initializers here, so they start as DateTime.MinValue and false until set.
     /// </summary>
     public class SanadStatusReportUpdatesBusiness : BaseBusiness<SanadStatusReportUpdatesBusiness>, ISanadStatusReportUpdates
     {
-        #region Iterface Implementations
-
-        #region IHasContext
+        #region properties
 
         public Guid Guid { get; set; }
 
@@ -38,25 +35,19 @@ namespace EntityCache.Business.Accounting.Sanad
 
         public string Description { get; set; }
 
-        /// <summary>
-        /// Ordinal gives the place of this update among the updates of the same voucher.
-        /// </summary>
         public int Ordinal { get; set; }
 
         public DateTime Modified { get; set; }
+
         public bool Status { get; set; }
 
         public override string ContextGuid { get; set; }
-        #endregion IHasContext
-
-        #region ISyncFromClient2Server
 
         /// <summary>
-        /// Looked up anew on each access from the cache tied to ContextGuid, so the object follows
-        /// whatever database manager that context holds at the time.
+        /// Resolved from the cache on each read, so it tracks the current ContextGuid.
         /// </summary>
         public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).AccDatabaseManager;
-        public override PacketParser.Entities.Interfaces.IEditableDelivery GetRepository() => ClsCache.GetCache(ContextGuid).CacheRepository.SanadStatusReportUpdates;
+
         public ServerStatusForClient ServerStatus { get; set; }
 
         public DateTime? DeliveryDate { get; set; }
@@ -64,20 +55,21 @@ namespace EntityCache.Business.Accounting.Sanad
         public int DeliveryId { get; set; }
 
         public string DeliveryMessage { get; set; }
+
         public string DeliveryShortMessage { get; set; }
 
         public string HostRefrenced { get; set; }
-        #endregion ISyncFromClient2Server
-        #endregion Iterface Implementations
+
+        #endregion properties
+
+        #region ctor
 
 
-        /// <summary>
-        /// Only the context key is set here; every other field, including the delivery state,
-        /// starts at its default.
-        /// </summary>
         public SanadStatusReportUpdatesBusiness(string contextGuid)
         {
-            this.ContextGuid = contextGuid;
+            ContextGuid = contextGuid;
         }
+
+        #endregion ctor
     }
 }

@@ -1,25 +1,28 @@
 using System;
-using EntityCache.CasherConfig;
-using EntityCache.Business.Core;
 using EntityCache.Core;
+using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Accounting;
 using PacketParser.Entities.Interfaces.Accounting;
-using Newtonsoft.Json;
-using PacketParser.BusinessLayer;
+using PacketParser.Entities.Interfaces.Accounting.Sanad;
 using PacketParser.EventArgs;
-using PacketParser.Models;
-using SharedEntityCache.Core;
+using EntityCache.Business.Core;
+using EntityCache.Models.Accounting;
+using EntityCache.Utilities;
+using Serilog;
 
 namespace EntityCache.Business.Accounting.Sanad
 {
     /// <summary>
-    /// Status update for an accounting voucher. Unlike SanadArchivesBusiness, Modified and Status
-    /// have no initializers here, so they start as DateTime.MinValue and false until set.
+    /// Records one status change of a voucher for syncing to the server; unlike the archive class,
+    /// Modified and Status keep their type defaults, so callers must set them.
     /// </summary>
     public class SanadStatusReportUpdatesBusiness : BaseBusiness<SanadStatusReportUpdatesBusiness>, ISanadStatusReportUpdates
     {
-        #region properties
+        #region Iterface Implementations
+
+        #region IHasContext
 
         public Guid Guid { get; set; }
 
@@ -35,19 +38,25 @@ namespace EntityCache.Business.Accounting.Sanad
 
         public string Description { get; set; }
 
+        /// <summary>
+        /// Ordinal gives the place of this update among the updates of the same voucher.
+        /// </summary>
         public int Ordinal { get; set; }
 
         public DateTime Modified { get; set; }
-
         public bool Status { get; set; }
 
         public override string ContextGuid { get; set; }
+        #endregion IHasContext
+
+        #region ISyncFromClient2Server
 
         /// <summary>
-        /// Resolved from the cache on each read, so it tracks the current ContextGuid.
+        /// Looked up anew on each access from the cache tied to ContextGuid, so the object follows
+        /// whatever database manager that context holds at the time.
         /// </summary>
         public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).AccDatabaseManager;
-
+        public override PacketParser.Entities.Interfaces.IEditableDelivery GetRepository() => ClsCache.GetCache(ContextGuid).CacheRepository.SanadStatusReportUpdates;
         public ServerStatusForClient ServerStatus { get; set; }
 
         public DateTime? DeliveryDate { get; set; }
@@ -55,21 +64,20 @@ namespace EntityCache.Business.Accounting.Sanad
         public int DeliveryId { get; set; }
 
         public string DeliveryMessage { get; set; }
-
         public string DeliveryShortMessage { get; set; }
 
         public string HostRefrenced { get; set; }
-
-        #endregion properties
-
-        #region ctor
+        #endregion ISyncFromClient2Server
+        #endregion Iterface Implementations
 
 
+        /// <summary>
+        /// Only the context key is set here; every other field, including the delivery state,
+        /// starts at its default.
+        /// </summary>
         public SanadStatusReportUpdatesBusiness(string contextGuid)
         {
-            ContextGuid = contextGuid;
+            this.ContextGuid = contextGuid;
         }
-
-        #endregion ctor
     }
 }

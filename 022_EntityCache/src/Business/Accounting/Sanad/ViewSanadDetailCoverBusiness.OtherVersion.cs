@@ -3,131 +3,77 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-
-using PacketParser;
-using PacketParser.Entities;
-using PacketParser.Entities.Accounting;
 using EntityCache.Core;
-using EntityCache.Models.Accounting;
+using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Accounting;
+using Newtonsoft.Json;
+using PacketParser;
 using PacketParser.Entities.Interfaces.Accounting.Sanad;
+using SharedEntityCache.Core;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Sanad
 {
     /// <summary>
-    /// Flat view of one voucher detail line joined with its header, used to list lines whose
-    /// account relations are invalid.
+    /// Read model of one voucher detail row, used to list rows whose links are broken.
     /// </summary>
-    public class ViewSanadDetailCoverBusiness : IViewSanadDetailCover, IHasContext
+    public class ViewSanadDetailCoverBusiness : IViewSanadDetailCover
     {
+        #region properties
 
         public Guid Guid { get; set; }
 
-
-
-
         public Guid? DebitMoeinGuid { get; set; }
-
-
 
         public Guid? DebitTafsilGuid { get; set; }
 
-
-
-
         public DateTime Date { get; set; }
+
         /// <summary>
-        /// Computed on every read from Date, so it always matches the stored Gregorian date and is
-        /// never serialized on its own.
+        /// Recomputed from Date on every read and never stored, so changing Date changes this
+        /// value.
         /// </summary>
-        public string DateSh { get { return Calendar.MiladiToShamsi(this.Date); } }
-
-
-
+        public string DateSh => Calendar.MiladiToShamsi(Date);
 
         public Guid AsGuid { get; set; }
 
-
         public DocumentDet AsType { get; set; }
-
-
-
 
         public decimal Debit { get; set; }
 
-
-
-
         public decimal Credit { get; set; }
+
         public Guid? CashierGuid { get; set; }
-
-
-
 
         public int SanadNo { get; set; }
 
-
-
-
         public SanadSt SanadSt { get; set; }
-        public string SanadStatusForDisplay { get { return this.SanadSt.GetDisplay(); } }
 
-
-
+        /// <summary>
+        /// Display text is derived from SanadSt on each read.
+        /// </summary>
+        public string SanadStatusForDisplay => PacketParser.Utilities.GetDisplay(SanadSt);
 
         public int Id2 { get; set; }
 
-
-
-
         public Guid? CreditMoeinGuid { get; set; }
-
-
-
 
         public Guid? CreditTafsilGuid { get; set; }
 
-
-
-
         public decimal Qt { get; set; }
-
-
-
-
 
         public decimal Price { get; set; }
 
-
-
-
         public decimal Qt2 { get; set; }
 
-
-
-
         public decimal RDiscount { get; set; }
-        /// <summary>The stored real balance of the row's account, when the view carries one.</summary>
-        public decimal? RealAccount { get; set; }
-
-
-
 
         public decimal RBazaryab { get; set; }
 
-
-
-
         public string Serial { get; set; }
 
-
-
-
         public string SanadDesc { get; set; }
-
-
-
 
         public string RDesc { get; set; }
 
@@ -156,56 +102,64 @@ namespace EntityCache.Business.Accounting.Sanad
         public Guid? TafsilGuid3 { get; set; }
 
         public Guid? TafsilGuid4 { get; set; }
-        /// <summary>Detail account of the partner (hamkar) the line is shared with, if any.</summary>
-        public Guid? HamkarGuid { get; set; }
 
         /// <summary>
-        /// New instances default to the current local time and an active status.
+        /// Modified defaults to local construction time, and Status to true.
         /// </summary>
         public DateTime Modified { get; set; } = DateTime.Now;
+
         public bool Status { get; set; } = true;
+
+        #endregion properties
+
+        #region ctor
+
 
         public ViewSanadDetailCoverBusiness(string contextGuid)
         {
-            this.ContextGuid = contextGuid;
+            ContextGuid = contextGuid;
+        }
+
+        #endregion ctor
+
+        #region GetInvalidRelation
+        /// <summary>
+        /// Returns the repository task directly, with no logging. Faults surface to whoever awaits
+        /// it.
+        /// </summary>
+        public static Task<IEnumerable<ViewSanadDetailCoverBusiness>> GetAllInvalidRelationsAsync(string contextGuid, CancellationToken token = new CancellationToken(), string tranName = "")
+        {
+            return ClsCache.GetCache(contextGuid).CacheRepository.ViewSanadDetailCover.GetAllInvalidRelationsAsync(token ,tranName);
         }
 
         /// <summary>
-        /// Passes straight through to the repository of the given context, so any filtering of
-        /// invalid relations happens there.
+        /// Returns one model per distinct AsType. For example, three rows of one type and two of
+        /// another give two models, with Count 3 and 2. SanadList holds that type's rows.
         /// </summary>
-        public static Task<IEnumerable<ViewSanadDetailCoverBusiness>> GetAllInvalidRelationsAsync(string contextGuid, CancellationToken token = default, string tranName = "")
-        {
-            return ClsCache.GetCache(contextGuid).CacheRepository.ViewSanadDetailCover.GetAllInvalidRelationsAsync(token, tranName);
-
-        }
-
-        public static async Task<IEnumerable<InvalidRelationModel>> GetAllInvalidRelationsModelAsync(string contextGuid, CancellationToken token = default, string tranName = "")
+        public async static Task<IEnumerable<Models.Accounting.InvalidRelationModel>> GetAllInvalidRelationsModelAsync(
+            string contextGuid, CancellationToken token = new CancellationToken(), string tranName = "")
         {
             try
             {
-                var tmp = await GetAllInvalidRelationsAsync(contextGuid, token, tranName);
-                // An empty or null result gives null rather than an empty sequence, so callers
-                // must check for null before they enumerate.
-                if (tmp == null || !tmp.Any())
+                var data = await GetAllInvalidRelationsAsync(contextGuid,token , tranName);
+                // No rows yields null, not an empty sequence, so callers must check for null.
+                if (data == null || !data.Any())
                     return null;
-                // Groups rows by detail type and turns each group into one model whose Count
-                // equals its list length; the order of the groups follows the order in which each
-                // type first turns up.
-                return tmp.GroupBy(l => l.AsType).ToDictionary(g => g.Key, g => g.ToList()).Select(q => new InvalidRelationModel()
-                {
-                    AsType = q.Key,
-                    Count = q.Value.Count,
-                    SanadList = q.Value.ToList()
-                });
+                return data.GroupBy(l => l.AsType).ToDictionary(g => g.Key, g => g.ToList())
+                    .Select(q => new Models.Accounting.InvalidRelationModel
+                    {
+                        AsType = q.Key,
+                        Count = q.Value.Count,
+                        SanadList = q.Value.ToList()
+                    });
             }
-            catch (Exception e)
+            catch (Exception exp)
             {
-                // Logs and rethrows the same exception, so the caller still sees the failure with
-                // its stack trace intact.
-                Log.Error(e,"");
-                 throw;
+                // Logged and rethrown, so a failure is not hidden behind a null result.
+                Log.Error(exp,"");
+                throw;
             }
-        }
+        } 
+        #endregion
     }
 }

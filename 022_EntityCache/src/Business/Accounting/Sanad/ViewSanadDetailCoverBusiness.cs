@@ -3,77 +3,131 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Core;
-using PacketParser.Entities;
-using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Accounting;
-using Newtonsoft.Json;
+
 using PacketParser;
+using PacketParser.Entities;
+using PacketParser.Entities.Accounting;
+using EntityCache.Core;
+using EntityCache.Models.Accounting;
+using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Sanad;
-using SharedEntityCache.Core;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Sanad
 {
     /// <summary>
-    /// Read model of one voucher detail row, used to list rows whose links are broken.
+    /// Flat view of one voucher detail line joined with its header, used to list lines whose
+    /// account relations are invalid.
     /// </summary>
-    public class ViewSanadDetailCoverBusiness : IViewSanadDetailCover
+    public class ViewSanadDetailCoverBusiness : IViewSanadDetailCover, IHasContext
     {
-        #region properties
 
         public Guid Guid { get; set; }
 
+
+
+
         public Guid? DebitMoeinGuid { get; set; }
+
+
 
         public Guid? DebitTafsilGuid { get; set; }
 
-        public DateTime Date { get; set; }
 
+
+
+        public DateTime Date { get; set; }
         /// <summary>
-        /// Recomputed from Date on every read and never stored, so changing Date changes this
-        /// value.
+        /// Computed on every read from Date, so it always matches the stored Gregorian date and is
+        /// never serialized on its own.
         /// </summary>
-        public string DateSh => Calendar.MiladiToShamsi(Date);
+        public string DateSh { get { return Calendar.MiladiToShamsi(this.Date); } }
+
+
+
 
         public Guid AsGuid { get; set; }
 
+
         public DocumentDet AsType { get; set; }
+
+
+
 
         public decimal Debit { get; set; }
 
-        public decimal Credit { get; set; }
 
+
+
+        public decimal Credit { get; set; }
         public Guid? CashierGuid { get; set; }
+
+
+
 
         public int SanadNo { get; set; }
 
-        public SanadSt SanadSt { get; set; }
 
-        /// <summary>
-        /// Display text is derived from SanadSt on each read.
-        /// </summary>
-        public string SanadStatusForDisplay => PacketParser.Utilities.GetDisplay(SanadSt);
+
+
+        public SanadSt SanadSt { get; set; }
+        public string SanadStatusForDisplay { get { return this.SanadSt.GetDisplay(); } }
+
+
+
 
         public int Id2 { get; set; }
 
+
+
+
         public Guid? CreditMoeinGuid { get; set; }
+
+
+
 
         public Guid? CreditTafsilGuid { get; set; }
 
+
+
+
         public decimal Qt { get; set; }
+
+
+
+
 
         public decimal Price { get; set; }
 
+
+
+
         public decimal Qt2 { get; set; }
 
+
+
+
         public decimal RDiscount { get; set; }
+        /// <summary>The stored real balance of the row's account, when the view carries one.</summary>
+        public decimal? RealAccount { get; set; }
+
+
+
 
         public decimal RBazaryab { get; set; }
 
+
+
+
         public string Serial { get; set; }
 
+
+
+
         public string SanadDesc { get; set; }
+
+
+
 
         public string RDesc { get; set; }
 
@@ -102,64 +156,56 @@ namespace EntityCache.Business.Accounting.Sanad
         public Guid? TafsilGuid3 { get; set; }
 
         public Guid? TafsilGuid4 { get; set; }
+        /// <summary>Detail account of the partner (hamkar) the line is shared with, if any.</summary>
+        public Guid? HamkarGuid { get; set; }
 
         /// <summary>
-        /// Modified defaults to local construction time, and Status to true.
+        /// New instances default to the current local time and an active status.
         /// </summary>
         public DateTime Modified { get; set; } = DateTime.Now;
-
         public bool Status { get; set; } = true;
-
-        #endregion properties
-
-        #region ctor
-
 
         public ViewSanadDetailCoverBusiness(string contextGuid)
         {
-            ContextGuid = contextGuid;
+            this.ContextGuid = contextGuid;
         }
 
-        #endregion ctor
-
-        #region GetInvalidRelation
         /// <summary>
-        /// Returns the repository task directly, with no logging. Faults surface to whoever awaits
-        /// it.
+        /// Passes straight through to the repository of the given context, so any filtering of
+        /// invalid relations happens there.
         /// </summary>
-        public static Task<IEnumerable<ViewSanadDetailCoverBusiness>> GetAllInvalidRelationsAsync(string contextGuid, CancellationToken token = new CancellationToken(), string tranName = "")
+        public static Task<IEnumerable<ViewSanadDetailCoverBusiness>> GetAllInvalidRelationsAsync(string contextGuid, CancellationToken token = default, string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.ViewSanadDetailCover.GetAllInvalidRelationsAsync(token ,tranName);
+            return ClsCache.GetCache(contextGuid).CacheRepository.ViewSanadDetailCover.GetAllInvalidRelationsAsync(token, tranName);
+
         }
 
-        /// <summary>
-        /// Returns one model per distinct AsType. For example, three rows of one type and two of
-        /// another give two models, with Count 3 and 2. SanadList holds that type's rows.
-        /// </summary>
-        public async static Task<IEnumerable<Models.Accounting.InvalidRelationModel>> GetAllInvalidRelationsModelAsync(
-            string contextGuid, CancellationToken token = new CancellationToken(), string tranName = "")
+        public static async Task<IEnumerable<InvalidRelationModel>> GetAllInvalidRelationsModelAsync(string contextGuid, CancellationToken token = default, string tranName = "")
         {
             try
             {
-                var data = await GetAllInvalidRelationsAsync(contextGuid,token , tranName);
-                // No rows yields null, not an empty sequence, so callers must check for null.
-                if (data == null || !data.Any())
+                var tmp = await GetAllInvalidRelationsAsync(contextGuid, token, tranName);
+                // An empty or null result gives null rather than an empty sequence, so callers
+                // must check for null before they enumerate.
+                if (tmp == null || !tmp.Any())
                     return null;
-                return data.GroupBy(l => l.AsType).ToDictionary(g => g.Key, g => g.ToList())
-                    .Select(q => new Models.Accounting.InvalidRelationModel
-                    {
-                        AsType = q.Key,
-                        Count = q.Value.Count,
-                        SanadList = q.Value.ToList()
-                    });
+                // Groups rows by detail type and turns each group into one model whose Count
+                // equals its list length; the order of the groups follows the order in which each
+                // type first turns up.
+                return tmp.GroupBy(l => l.AsType).ToDictionary(g => g.Key, g => g.ToList()).Select(q => new InvalidRelationModel()
+                {
+                    AsType = q.Key,
+                    Count = q.Value.Count,
+                    SanadList = q.Value.ToList()
+                });
             }
-            catch (Exception exp)
+            catch (Exception e)
             {
-                // Logged and rethrown, so a failure is not hidden behind a null result.
-                Log.Error(exp,"");
-                throw;
+                // Logs and rethrows the same exception, so the caller still sees the failure with
+                // its stack trace intact.
+                Log.Error(e,"");
+                 throw;
             }
-        } 
-        #endregion
+        }
     }
 }

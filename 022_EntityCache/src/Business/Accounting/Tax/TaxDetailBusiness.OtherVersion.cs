@@ -1,212 +1,208 @@
 using System;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using EntityCache.Utilities;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Tax;
-using static PacketParser.Utilities;
+using PacketParser.Entities.JaegerMonitoring;
+using PacketParser.Entities.Repos.Interfaces;
+using PacketParser.Utilities.Validation;
+using EntityCache.Composition;
+using System.Linq;
+using PacketParser.Repositories;
+using PacketParser.Entities.Repos.Relations;
+using Serilog;
 
 namespace EntityCache.Business.Accounting.Tax
 {
     /// <summary>
-    /// A single tax-rate row under a TaxBusiness master, holding product, fee and profit
-    /// percentages plus its position among the master's rows.
+    /// One tax percentage row owned by a TaxBusiness master. A new instance starts as Add until its
+    /// status is changed.
     /// </summary>
-    public class TaxDetailBusiness : Serializable<TaxDetailBusiness>, ITaxDetail, PacketParser.Entities.Interfaces.IHasContext
+    public class TaxDetailBusiness : PacketParser.Entities.Serializable<TaxDetailBusiness>
+        , ITaxDetail
+        , IHasMasterGuid
+        , IHasContext
     {
+        #region PublicVars
 
-        private bool _isDisposed = false;
         public event Func<object, EventArgs, Task> OnDisposed;
 
-
-        #region Properties
         public Guid Guid { get; set; }
         public Guid MasterGuid { get; set; }
-        public Decimal ProductTaxPercent { get; set; }
-        public Decimal FeeTaxPercent { get; set; }
-        public Decimal ProfitTaxPercent { get; set; }
+        public decimal ProductTaxPercent { get; set; }
+        public decimal FeeTaxPercent { get; set; }
+        public decimal ProfitTaxPercent { get; set; }
         /// <summary>
-        /// Rounds to DigitForRound places and swaps the decimal point for "/", so 12.5 displays as
-        /// "12/5". The display strings are for reading only and are never parsed back.
+        /// The value is rounded to three places and "." becomes "/". Under a culture that writes
+        /// "." as the decimal point, 12.3456 shows as "12/346" and 9 shows as "9".
         /// </summary>
-        public string ProductPercentForDisplay => Math.Round((double)ProductTaxPercent, DigitForRound).ToString().Replace(".", "/");
-        public string FeePercentForDisplay => Math.Round((double)FeeTaxPercent, DigitForRound).ToString().Replace(".", "/");
-        public string ProfitPercentForDisplay => Math.Round((double)ProfitTaxPercent, DigitForRound).ToString().Replace(".", "/");
+        public string ProductPercentForDisplay => Math.Round((double)ProductTaxPercent, 3).ToString().Replace(".", "/");
+        public string FeePercentForDisplay => Math.Round((double)FeeTaxPercent, 3).ToString().Replace(".", "/");
+        public string ProfitPercentForDisplay => Math.Round((double)ProfitTaxPercent, 3).ToString().Replace(".", "/");
         public short Ordinal { get; set; }
         public string Description { get; set; }
         public string ContextGuid { get; set; }
 
+        #endregion
+
+        #region InstanceVars
+
+        #region RelatedEntities
 
         public TaxBusiness Master { get; internal set; }
 
-        #region ChangeStatus
+        #endregion
+
+        #endregion
+
+        #region Properties
+
         public EntityChangeSt ChangeStatus { get; set; }
+        public byte[] EditImage => ImageResourceManager.EditImage;
+        public byte[] DeleteImage => ImageResourceManager.OrderDeleteImage;
+
         #endregion
 
+        #region PrivateVars
 
-        public byte[] EditImage => EntityCache.Utilities.ImageResourceManager.EditImage;
-        public byte[] DeleteImage => EntityCache.Utilities.ImageResourceManager.OrderDeleteImage;
+        private bool _isDisposed;
 
-
-        /// <summary>
-        /// Fixed at construction from the context's language config, falling back to 3 when the
-        /// cache or config is missing.
-        /// </summary>
-        [JsonIgnore] public short DigitForRound { get; }
         #endregion
 
+        #region Ctor
 
-
-
-        #region  internal methods -->
-
-        internal TaxDetailBusiness(string contextGuid)
+        internal TaxDetailBusiness() : base()
         {
-            try
-            {
-                ContextGuid = contextGuid;
-                // A new row starts out flagged as modified, so it is picked up as a change even
-                // before any field is set.
-                ChangeStatus = EntityChangeSt.Edited;
-                DigitForRound = ClsCache.GetCache(ContextGuid)?.MultiLanguageConfig?.DigitForRound ?? 3;
-            }
-            catch (Exception exception)
-            {
-                WebErrorLog.Instance.StartLog(exception);
-            }
+            ChangeStatus = EntityChangeSt.New;
         }
+
         #endregion
 
+        #region Mthods
 
-
+        #region FactoryMethods
 
         /// <summary>
-        /// Throws when master is null. A failure while filling the other fields is only logged, and
-        /// the partly set row is still returned.
+        /// Throws on a null master. The ordinal is taken from master.NextOrdinal. If one of these
+        /// assignments fails, the error is logged and the partly filled row is still returned.
         /// </summary>
-        public static Task<TaxDetailBusiness> GetFactoryAsync(TaxBusiness master, CancellationToken token = new CancellationToken(), string tranName = "")
+        public static Task<TaxDetailBusiness> GetFactoryAsync(TaxBusiness master, CancellationToken token = default, string tranName = "")
         {
-            if (master == null)
-            {
-                throw new NullReferenceException(nameof(master));
-            }
+            if (master == null) throw new NullReferenceException("master");
 
-            var res = new TaxDetailBusiness(master.ContextGuid);
+            var res = new TaxDetailBusiness();
             try
             {
                 res.Guid = Guid.NewGuid();
                 res.ContextGuid = master.ContextGuid;
                 res.Master = master;
                 res.MasterGuid = master.Guid;
-                // The ordinal comes from the master's counter, so a new row is appended after the
-                // existing ones.
                 res.Ordinal = master.NextOrdinal;
             }
-            catch (ThreadAbortException) { throw; }
-            catch (OperationCanceledException) { throw; }
-            catch (Exception exception)
+            catch (ThreadAbortException)
             {
-                WebErrorLog.Instance.StartLog(exception);
+                throw;
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
             }
 
             return Task.FromResult(res);
         }
+
+        #endregion
+        /// <summary>
+        /// Runs only once. Master is cleared before OnDisposed is raised, so handlers see a row
+        /// that is already detached.
+        /// </summary>
         public override void Dispose(bool disposing)
         {
             try
             {
-                // Guards against a second Dispose, which would otherwise raise OnDisposed again.
-                if (_isDisposed) { return; }
+                if (_isDisposed)
+                    return;
                 _isDisposed = true;
 
-                // Clears the back-reference to the master before subscribers are notified.
                 Master = null;
+
                 OnDisposed?.RaiseEvent(this, new EventArgs());
+
                 base.Dispose(disposing);
             }
-            catch (Exception exception)
+            catch (Exception e)
             {
-                WebErrorLog.Instance.StartLog(exception);
+                Log.Error(e, "");
             }
         }
-
-
-
-
         /// <summary>
-        /// Moves this row to the given ordinal and swaps positions with any sibling already there,
-        /// so ordinals stay unique. Example: moving row 2 to 5 sends the old row 5 to 2.
+        /// Moves this row to the given ordinal. A sibling that already holds that ordinal takes
+        /// this row's old one. For example, moving row 3 to 1 gives the former row 1 the ordinal 3.
+        /// The recursive call stops because this row no longer holds the old value.
         /// </summary>
         public void SetOrdinalChange(short ordinal)
         {
             try
             {
-                var orginalOrdinal = Ordinal;
-                // A negative current ordinal blocks any move. This check also stops the recursion:
-                // the swapped row already holds its target ordinal once the call comes back
-                // around.
-                if (orginalOrdinal == ordinal || orginalOrdinal < 0) { return; }
+                var oldOrdinal = Ordinal;
+
+                // A negative ordinal is never moved.
+                if (oldOrdinal == ordinal || oldOrdinal < 0)
+                    return;
 
                 Ordinal = ordinal;
-                var otherRowWithSamOrdinal = Master?.DetailList?.ToList().FirstOrDefault(p => p != null && p.Ordinal == ordinal && p.Guid != Guid
-                );
-                if (otherRowWithSamOrdinal == null) { return; }
 
-                // The recursive call runs after this row's ordinal is already updated, so the
-                // search inside it skips this row's old slot.
-                otherRowWithSamOrdinal.SetOrdinalChange(orginalOrdinal);
+                var nowFoundObj = Master?.DetailList?.ToList()?.FirstOrDefault(p => p != null && p.Ordinal == ordinal && p.Guid != Guid);
+                if (nowFoundObj == null) return;
+
+                nowFoundObj.SetOrdinalChange(oldOrdinal);
+
             }
-            catch (Exception exception)
+            catch (Exception ex)
             {
-                WebErrorLog.Instance.StartLog(exception);
+                Log.Error(ex, "");
             }
         }
+       
 
-
+        /// <summary>
+        /// At least one percentage must be positive, and none may go above 100. All errors are
+        /// collected in the result, not thrown.
+        /// </summary>
         public async Task<ReturnedSaveFuncInfo> CheckValidationAsync()
         {
             var res = new ReturnedSaveFuncInfo();
             try
             {
-                // At least one of the three percentages must be positive. Only the upper bound of
-                // 100 is checked per field below, so 0 is accepted for any single field.
                 if (ProductTaxPercent <= 0 && FeeTaxPercent <= 0 && ProfitTaxPercent <= 0)
-                {
-                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("لطفا یکی از مقادیر درصد مالیات را وارد نمایید")).ConfigureAwait(false);
-                }
+                    await res.AddErrorAsync($"لطفا یکی از مقادیر درصد مالیات را وارد نمایید");
 
                 if (ProductTaxPercent > 100)
-                {
-                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("درصد مالیات کالا باید بین 1 تا 100 درصد باشد")).ConfigureAwait(false);
-                }
+                    await res.AddErrorAsync($"درصد مالیات کالا باید بین 1 تا 100 درصد باشد");
 
                 if (FeeTaxPercent > 100)
-                {
-                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("درصد مالیات اجرت باید بین 1 تا 100 درصد باشد")).ConfigureAwait(false);
-                }
+                    await res.AddErrorAsync($"درصد مالیات اجرت باید بین 1 تا 100 درصد باشد");
 
                 if (ProfitTaxPercent > 100)
-                {
-                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("درصد مالیات سود باید بین 1 تا 100 درصد باشد")).ConfigureAwait(false);
-                }
+                    await res.AddErrorAsync($"درصد مالیات سود باید بین 1 تا 100 درصد باشد");
+
 
             }
-            catch (OperationCanceledException)
+            catch (Exception ex)
             {
-                res.AddErrorTokenIsCancelled();
-            }
-            catch (Exception exception)
-            {
-                WebErrorLog.Instance.StartLog(exception);
-                res.AddReturnedValue(exception);
+                Log.Error(ex, "");
+                res.AddReturnedValue(ex);
             }
 
             return res;
         }
+
+        #endregion
 
     }
 }

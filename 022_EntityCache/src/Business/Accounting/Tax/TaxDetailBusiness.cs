@@ -1,208 +1,212 @@
 using System;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Utilities;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Tax;
-using PacketParser.Entities.JaegerMonitoring;
-using PacketParser.Entities.Repos.Interfaces;
-using PacketParser.Utilities.Validation;
-using EntityCache.Composition;
-using System.Linq;
-using PacketParser.Repositories;
-using PacketParser.Entities.Repos.Relations;
-using Serilog;
+using static PacketParser.Utilities;
 
 namespace EntityCache.Business.Accounting.Tax
 {
     /// <summary>
-    /// One tax percentage row owned by a TaxBusiness master. A new instance starts as Add until its
-    /// status is changed.
+    /// A single tax-rate row under a TaxBusiness master, holding product, fee and profit
+    /// percentages plus its position among the master's rows.
     /// </summary>
-    public class TaxDetailBusiness : PacketParser.Entities.Serializable<TaxDetailBusiness>
-        , ITaxDetail
-        , IHasMasterGuid
-        , IHasContext
+    public class TaxDetailBusiness : Serializable<TaxDetailBusiness>, ITaxDetail, PacketParser.Entities.Interfaces.IHasContext
     {
-        #region PublicVars
 
+        private bool _isDisposed = false;
         public event Func<object, EventArgs, Task> OnDisposed;
 
+
+        #region Properties
         public Guid Guid { get; set; }
         public Guid MasterGuid { get; set; }
-        public decimal ProductTaxPercent { get; set; }
-        public decimal FeeTaxPercent { get; set; }
-        public decimal ProfitTaxPercent { get; set; }
+        public Decimal ProductTaxPercent { get; set; }
+        public Decimal FeeTaxPercent { get; set; }
+        public Decimal ProfitTaxPercent { get; set; }
         /// <summary>
-        /// The value is rounded to three places and "." becomes "/". Under a culture that writes
-        /// "." as the decimal point, 12.3456 shows as "12/346" and 9 shows as "9".
+        /// Rounds to DigitForRound places and swaps the decimal point for "/", so 12.5 displays as
+        /// "12/5". The display strings are for reading only and are never parsed back.
         /// </summary>
-        public string ProductPercentForDisplay => Math.Round((double)ProductTaxPercent, 3).ToString().Replace(".", "/");
-        public string FeePercentForDisplay => Math.Round((double)FeeTaxPercent, 3).ToString().Replace(".", "/");
-        public string ProfitPercentForDisplay => Math.Round((double)ProfitTaxPercent, 3).ToString().Replace(".", "/");
+        public string ProductPercentForDisplay => Math.Round((double)ProductTaxPercent, DigitForRound).ToString().Replace(".", "/");
+        public string FeePercentForDisplay => Math.Round((double)FeeTaxPercent, DigitForRound).ToString().Replace(".", "/");
+        public string ProfitPercentForDisplay => Math.Round((double)ProfitTaxPercent, DigitForRound).ToString().Replace(".", "/");
         public short Ordinal { get; set; }
         public string Description { get; set; }
         public string ContextGuid { get; set; }
 
-        #endregion
-
-        #region InstanceVars
-
-        #region RelatedEntities
 
         public TaxBusiness Master { get; internal set; }
 
-        #endregion
-
-        #endregion
-
-        #region Properties
-
+        #region ChangeStatus
         public EntityChangeSt ChangeStatus { get; set; }
-        public byte[] EditImage => ImageResourceManager.EditImage;
-        public byte[] DeleteImage => ImageResourceManager.OrderDeleteImage;
-
         #endregion
 
-        #region PrivateVars
 
-        private bool _isDisposed;
+        public byte[] EditImage => EntityCache.Utilities.ImageResourceManager.EditImage;
+        public byte[] DeleteImage => EntityCache.Utilities.ImageResourceManager.OrderDeleteImage;
 
-        #endregion
-
-        #region Ctor
-
-        internal TaxDetailBusiness() : base()
-        {
-            ChangeStatus = EntityChangeSt.New;
-        }
-
-        #endregion
-
-        #region Mthods
-
-        #region FactoryMethods
 
         /// <summary>
-        /// Throws on a null master. The ordinal is taken from master.NextOrdinal. If one of these
-        /// assignments fails, the error is logged and the partly filled row is still returned.
+        /// Fixed at construction from the context's language config, falling back to 3 when the
+        /// cache or config is missing.
         /// </summary>
-        public static Task<TaxDetailBusiness> GetFactoryAsync(TaxBusiness master, CancellationToken token = default, string tranName = "")
-        {
-            if (master == null) throw new NullReferenceException("master");
+        [JsonIgnore] public short DigitForRound { get; }
+        #endregion
 
-            var res = new TaxDetailBusiness();
+
+
+
+        #region  internal methods -->
+
+        internal TaxDetailBusiness(string contextGuid)
+        {
+            try
+            {
+                ContextGuid = contextGuid;
+                // A new row starts out flagged as modified, so it is picked up as a change even
+                // before any field is set.
+                ChangeStatus = EntityChangeSt.Edited;
+                DigitForRound = ClsCache.GetCache(ContextGuid)?.MultiLanguageConfig?.DigitForRound ?? 3;
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+            }
+        }
+        #endregion
+
+
+
+
+        /// <summary>
+        /// Throws when master is null. A failure while filling the other fields is only logged, and
+        /// the partly set row is still returned.
+        /// </summary>
+        public static Task<TaxDetailBusiness> GetFactoryAsync(TaxBusiness master, CancellationToken token = new CancellationToken(), string tranName = "")
+        {
+            if (master == null)
+            {
+                throw new NullReferenceException(nameof(master));
+            }
+
+            var res = new TaxDetailBusiness(master.ContextGuid);
             try
             {
                 res.Guid = Guid.NewGuid();
                 res.ContextGuid = master.ContextGuid;
                 res.Master = master;
                 res.MasterGuid = master.Guid;
+                // The ordinal comes from the master's counter, so a new row is appended after the
+                // existing ones.
                 res.Ordinal = master.NextOrdinal;
             }
-            catch (ThreadAbortException)
+            catch (ThreadAbortException) { throw; }
+            catch (OperationCanceledException) { throw; }
+            catch (Exception exception)
             {
-                throw;
-            }
-            catch (Exception e)
-            {
-                Log.Error(e, "");
+                WebErrorLog.Instance.StartLog(exception);
             }
 
             return Task.FromResult(res);
         }
-
-        #endregion
-        /// <summary>
-        /// Runs only once. Master is cleared before OnDisposed is raised, so handlers see a row
-        /// that is already detached.
-        /// </summary>
         public override void Dispose(bool disposing)
         {
             try
             {
-                if (_isDisposed)
-                    return;
+                // Guards against a second Dispose, which would otherwise raise OnDisposed again.
+                if (_isDisposed) { return; }
                 _isDisposed = true;
 
+                // Clears the back-reference to the master before subscribers are notified.
                 Master = null;
-
                 OnDisposed?.RaiseEvent(this, new EventArgs());
-
                 base.Dispose(disposing);
             }
-            catch (Exception e)
+            catch (Exception exception)
             {
-                Log.Error(e, "");
+                WebErrorLog.Instance.StartLog(exception);
             }
         }
+
+
+
+
         /// <summary>
-        /// Moves this row to the given ordinal. A sibling that already holds that ordinal takes
-        /// this row's old one. For example, moving row 3 to 1 gives the former row 1 the ordinal 3.
-        /// The recursive call stops because this row no longer holds the old value.
+        /// Moves this row to the given ordinal and swaps positions with any sibling already there,
+        /// so ordinals stay unique. Example: moving row 2 to 5 sends the old row 5 to 2.
         /// </summary>
         public void SetOrdinalChange(short ordinal)
         {
             try
             {
-                var oldOrdinal = Ordinal;
-
-                // A negative ordinal is never moved.
-                if (oldOrdinal == ordinal || oldOrdinal < 0)
-                    return;
+                var orginalOrdinal = Ordinal;
+                // A negative current ordinal blocks any move. This check also stops the recursion:
+                // the swapped row already holds its target ordinal once the call comes back
+                // around.
+                if (orginalOrdinal == ordinal || orginalOrdinal < 0) { return; }
 
                 Ordinal = ordinal;
+                var otherRowWithSamOrdinal = Master?.DetailList?.ToList().FirstOrDefault(p => p != null && p.Ordinal == ordinal && p.Guid != Guid
+                );
+                if (otherRowWithSamOrdinal == null) { return; }
 
-                var nowFoundObj = Master?.DetailList?.ToList()?.FirstOrDefault(p => p != null && p.Ordinal == ordinal && p.Guid != Guid);
-                if (nowFoundObj == null) return;
-
-                nowFoundObj.SetOrdinalChange(oldOrdinal);
-
+                // The recursive call runs after this row's ordinal is already updated, so the
+                // search inside it skips this row's old slot.
+                otherRowWithSamOrdinal.SetOrdinalChange(orginalOrdinal);
             }
-            catch (Exception ex)
+            catch (Exception exception)
             {
-                Log.Error(ex, "");
+                WebErrorLog.Instance.StartLog(exception);
             }
         }
-       
 
-        /// <summary>
-        /// At least one percentage must be positive, and none may go above 100. All errors are
-        /// collected in the result, not thrown.
-        /// </summary>
+
         public async Task<ReturnedSaveFuncInfo> CheckValidationAsync()
         {
             var res = new ReturnedSaveFuncInfo();
             try
             {
+                // At least one of the three percentages must be positive. Only the upper bound of
+                // 100 is checked per field below, so 0 is accepted for any single field.
                 if (ProductTaxPercent <= 0 && FeeTaxPercent <= 0 && ProfitTaxPercent <= 0)
-                    await res.AddErrorAsync($"لطفا یکی از مقادیر درصد مالیات را وارد نمایید");
+                {
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("لطفا یکی از مقادیر درصد مالیات را وارد نمایید")).ConfigureAwait(false);
+                }
 
                 if (ProductTaxPercent > 100)
-                    await res.AddErrorAsync($"درصد مالیات کالا باید بین 1 تا 100 درصد باشد");
+                {
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("درصد مالیات کالا باید بین 1 تا 100 درصد باشد")).ConfigureAwait(false);
+                }
 
                 if (FeeTaxPercent > 100)
-                    await res.AddErrorAsync($"درصد مالیات اجرت باید بین 1 تا 100 درصد باشد");
+                {
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("درصد مالیات اجرت باید بین 1 تا 100 درصد باشد")).ConfigureAwait(false);
+                }
 
                 if (ProfitTaxPercent > 100)
-                    await res.AddErrorAsync($"درصد مالیات سود باید بین 1 تا 100 درصد باشد");
-
+                {
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("درصد مالیات سود باید بین 1 تا 100 درصد باشد")).ConfigureAwait(false);
+                }
 
             }
-            catch (Exception ex)
+            catch (OperationCanceledException)
             {
-                Log.Error(ex, "");
-                res.AddReturnedValue(ex);
+                res.AddErrorTokenIsCancelled();
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+                res.AddReturnedValue(exception);
             }
 
             return res;
         }
-
-        #endregion
 
     }
 }

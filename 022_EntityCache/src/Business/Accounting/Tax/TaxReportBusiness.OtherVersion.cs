@@ -1,12 +1,10 @@
 using System;
-using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Tax;
-using PacketParser;
 
 namespace EntityCache.Business.Accounting.Tax
 {
     /// <summary>
-    /// A row of the tax report, listed with its status, name and slug.
+    /// Flat list model for taxes, with no behaviour.
     /// </summary>
     public class TaxReportBusiness : ITax
     {

@@ -1,10 +1,12 @@
 using System;
+using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Tax;
+using PacketParser;
 
 namespace EntityCache.Business.Accounting.Tax
 {
     /// <summary>
-    /// Flat list model for taxes, with no behaviour.
+    /// A row of the tax report, listed with its status, name and slug.
     /// </summary>
     public class TaxReportBusiness : ITax
     {

@@ -1,39 +1,27 @@
-using System;
-using System.Diagnostics.CodeAnalysis;
 using EntityCache.Business.Accounting.Tolid.Base;
-using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using Serilog;
+using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
+using System;
 
-namespace EntityCache.Business.Accounting.Tolid
+namespace EntityCache.Business.Accounting.Tolid;
+public class TolidFormulaExportBusiness : BaseExportBusiness, IBaseExportBusiness
 {
-    /// <summary>
-    /// Output row of a formula; validation wraps the base check so an exception becomes an error in
-    /// the result.
-    /// </summary>
-    public class TolidFormulaExportBusiness : BaseExportBusiness
+
+    public TolidFormulaExportBusiness(string contextGuid) : base(contextGuid)
     {
-        #region Constructor
-
-        public TolidFormulaExportBusiness(string contextGuid) : base(contextGuid)
+    }
+    /// <summary>
+    /// Adds no checks of its own; exceptions from the base check are logged and returned as errors.
+    /// </summary>
+    public override PacketParser.BusinessLayer.ReturnedSaveFuncInfo CheckValidation(EnSystem system)
+    {
+        var ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+        try
         {
+            ret.AddReturnedValue(base.CheckValidation(system));
         }
-
-        #endregion
-        public override ReturnedSaveFuncInfo CheckValidation(EnSystem system)
-        {
-            ReturnedSaveFuncInfo returnedVal = new();
-            try
-            {
-                returnedVal.AddReturnedValue(base.CheckValidation(system), ReturnedState.None);
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                returnedVal.AddReturnedValue(ex);
-            }
-
-            return returnedVal;
-        }
+        catch (Exception ex)
+        { Serilog.Log.Error(ex, ""); ret.AddReturnedValue(ex); }
+        return ret;
     }
 }

@@ -1,27 +1,39 @@
-using EntityCache.Business.Accounting.Tolid.Base;
-using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
 using System;
+using System.Diagnostics.CodeAnalysis;
+using EntityCache.Business.Accounting.Tolid.Base;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using Serilog;
 
-namespace EntityCache.Business.Accounting.Tolid;
-public class TolidFormulaExportBusiness : BaseExportBusiness, IBaseExportBusiness
+namespace EntityCache.Business.Accounting.Tolid
 {
-
-    public TolidFormulaExportBusiness(string contextGuid) : base(contextGuid)
-    {
-    }
     /// <summary>
-    /// Adds no checks of its own; exceptions from the base check are logged and returned as errors.
+    /// Output row of a formula; validation wraps the base check so an exception becomes an error in
+    /// the result.
     /// </summary>
-    public override PacketParser.BusinessLayer.ReturnedSaveFuncInfo CheckValidation(EnSystem system)
+    public class TolidFormulaExportBusiness : BaseExportBusiness
     {
-        var ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
-        try
+        #region Constructor
+
+        public TolidFormulaExportBusiness(string contextGuid) : base(contextGuid)
         {
-            ret.AddReturnedValue(base.CheckValidation(system));
         }
-        catch (Exception ex)
-        { Serilog.Log.Error(ex, ""); ret.AddReturnedValue(ex); }
-        return ret;
+
+        #endregion
+        public override ReturnedSaveFuncInfo CheckValidation(EnSystem system)
+        {
+            ReturnedSaveFuncInfo returnedVal = new();
+            try
+            {
+                returnedVal.AddReturnedValue(base.CheckValidation(system), ReturnedState.None);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                returnedVal.AddReturnedValue(ex);
+            }
+
+            return returnedVal;
+        }
     }
 }

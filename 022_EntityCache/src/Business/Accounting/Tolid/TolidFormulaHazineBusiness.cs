@@ -1,11 +1,18 @@
 using EntityCache.Business.Accounting.Tolid.Base;
-using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
 
-namespace EntityCache.Business.Accounting.Tolid;
-/// <summary>
-/// Cost row of a formula; AddHazineListAsync casts incoming rows to this type.
-/// </summary>
-public class TolidFormulaHazineBusiness : BaseHazineBusiness, IBaseHazineBusiness
+namespace EntityCache.Business.Accounting.Tolid
 {
-    public TolidFormulaHazineBusiness(string contextGuid) : base(contextGuid) { }
+    /// <summary>
+    /// Extra-cost row owned by a formula; AddHazineListAsync needs this exact type.
+    /// </summary>
+    public class TolidFormulaHazineBusiness : BaseHazineBusiness
+    {
+        #region Constructors
+
+        public TolidFormulaHazineBusiness(string contextGuid) : base(contextGuid)
+        {
+        }
+
+        #endregion
+    }
 }

@@ -1,34 +1,20 @@
-using System;
 using EntityCache.Business.Accounting.Tolid.Base;
+using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
+using System;
 
-namespace EntityCache.Business.Accounting.Tolid
+namespace EntityCache.Business.Accounting.Tolid;
+public class TolidFormulaMavadBusiness : BaseMavadBusiness, IBaseMavadBusiness
 {
-    /// <summary>
-    /// Material row of a formula; its price comes from the last kardex row, not from stored data.
-    /// </summary>
-    public class TolidFormulaMavadBusiness : BaseMavadBusiness
+    public override decimal Price
     {
-        #region Properties
-
-        public override decimal Price
+        get
         {
-            get
-            {
-                // Without both a product and a depot there is no stock to price, so the price is
-                // zero; a missing kardex row also gives zero.
-                if(GetProductGuid() == Guid.Empty || GetDepotGuid() == Guid.Empty) return decimal.Zero;
-                return _lastKardexRow?.RemUnitPrice ?? decimal.Zero;
-            }
+            // Zero until both product and depot are set, and zero when no last kardex row is
+            // loaded.
+            if (GetProductGuid() == Guid.Empty || GetDepotGuid() == Guid.Empty)
+                return 0;
+            return _lastKardexRow?.RemUnitPrice ?? 0;
         }
-        
-        #endregion
-
-        #region Constructors
-
-        public TolidFormulaMavadBusiness(string contextGuid) : base(contextGuid)
-        {
-        }
-
-        #endregion
     }
+    public TolidFormulaMavadBusiness(string contextGuid) : base(contextGuid) { }
 }

@@ -1,24 +1,15 @@
-using System;
 using EntityCache.Business.Accounting.Tolid.Base;
 using PacketParser.Entities.Interfaces.Accounting.Tolid;
+using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
+using System;
 
-namespace EntityCache.Business.Accounting.Tolid
+namespace EntityCache.Business.Accounting.Tolid;
+/// <summary>
+/// Cost row of a production record, tied back to its formula by guid and index.
+/// </summary>
+public class TolidHazineBusiness : BaseHazineBusiness, ITolidFormulaRelation
 {
-    /// <summary>
-    /// Extra-cost row of a production run; the formula Guid and index point at the formula row it
-    /// was copied from.
-    /// </summary>
-    public class TolidHazineBusiness : BaseHazineBusiness, ITolidFormulaRelation
-    {
-        #region Properties
-
-        public Guid? TolidFormulaGuid { get; set; }
-        public short TolidFormulaIndex { get; set; }
-        
-        #endregion
-
-        public TolidHazineBusiness(string contextGuid) : base(contextGuid)
-        {
-        }
-    }
+    public Guid? TolidFormulaGuid { get; set; }
+    public short TolidFormulaIndex { get; set; }
+    public TolidHazineBusiness(string contextGuid) : base(contextGuid) { }
 }

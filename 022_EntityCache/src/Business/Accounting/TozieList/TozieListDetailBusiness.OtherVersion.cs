@@ -1,84 +1,77 @@
+using PacketParser;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces.Accounting.TozieList;
+using Serilog;
 using System;
 
 namespace EntityCache.Business.Accounting.TozieList
 {
-	using System;
-	using global::PacketParser.Entities;
-	using global::PacketParser.Entities.Interfaces;
-	using global::PacketParser.Entities.Interfaces.Accounting.TozieList;
-	using Serilog;
+    /// <summary>
+    /// جزئیات سند حسابداری
+    /// </summary>
+    public class TozieListDetailBusiness : Serializable<TozieListDetailBusiness>, ITozieListDetail
+    {
+        private bool _isDisposed = false;
 
-	/// <summary>
-	/// Detail row that links one document (AsGuid and AsType) to a delivery list through
-	/// MasterGuid.
-	/// </summary>
-	public class TozieListDetailBusiness : Serializable<TozieListDetailBusiness>, ITozieListDetail, PacketParser.Entities.Interfaces.IHasContext
-	{
-		private bool _isDisposed;
+        /// <summary>
+        /// شماره خط تراکنش
+        /// </summary>
+        public Guid Guid { get; set; }
+        /// <summary>
+        /// کلید اصلی سند مالی
+        /// </summary>
+        public Guid MasterGuid { get; set; }
+        /// <summary>
+        /// کلید حساب 
+        /// </summary>
+        public Guid AsGuid { get; set; }
+        /// <summary>
+        /// نوع حساب
+        /// </summary>
+        public Document AsType { get; set; }
+        /// <summary>
+        /// تاریخ تغییرات
+        /// </summary>
+        public DateTime Modified { get; set; } = DateTime.Now;
+        /// <summary>
+        /// حذف شده با خیر
+        /// </summary>
+        public bool Status { get; set; } = true;
+        public string ContextGuid { get; set; }
+        /// <summary>
+        /// Counts as disposed if either this class or the base marked it so.
+        /// </summary>
+        public bool IsDisposed { get { return base.IsDisposed || _isDisposed; } }
 
-		/// <summary>
-		///Model Guid
-		/// </summary>
-		public Guid Guid { get; set; }
+        public TozieListDetailBusiness(string contextGuid)
+        {
+            ContextGuid = contextGuid;
+        }
 
-		/// <summary>
-		/// Master GUID
-		/// </summary>
-		public Guid MasterGuid { get; set; }
+        public override void Dispose()
+        {
+            Dispose(true);
+        }
 
-		/// <summary>
-		/// As Guid
-		/// </summary>
-		public Guid AsGuid { get; set; }
+        /// <summary>
+        /// The disposing argument is ignored. Errors are logged and not thrown.
+        /// </summary>
+        public override void Dispose(bool disposing)
+        {
+            try
+            {
+                if (_isDisposed)
+                    return;
 
-		/// <summary>
-		/// As Type
-		/// </summary>
-		public Document AsType { get; set; }
-
-		public string ContextGuid { get; set; }
-
-		/// <summary>
-		/// True if either the base class or this class has marked the row disposed.
-		/// </summary>
-		public bool IsDisposed => base.IsDisposed || _isDisposed;
-
-		public DateTime Modified { get; set; } = DateTime.Now;
-		public bool Status { get; set; } = true;
-
-		#region Constructors
-
-
-		public TozieListDetailBusiness(string contextGuid)
-		{
-			ContextGuid = contextGuid;
-		}
-
-		#endregion
-
-		#region Methods
-
-		public override void Dispose() => Dispose(true);
-
-		/// <summary>
-		/// Repeat calls do nothing. Errors while disposing are logged and swallowed, so
-		/// ClearListSanad keeps going through the remaining rows.
-		/// </summary>
-		public override void Dispose(bool disposing)
-		{
-			try
-			{
-				if (_isDisposed)
-					return;
-				_isDisposed = true;
-				base.Dispose();
-			}
-			catch (Exception E)
-			{
-				Log.Error(E, "");
-			}
-
-		}
-		#endregion
-	}
+                // The flag is set before base.Dispose(), so any re-entry returns at once and the
+                // base runs only once.
+                _isDisposed = true;
+                base.Dispose();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+    }
 }

@@ -2,82 +2,97 @@ using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Global.Tasks;
-using Serilog;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using PacketParser.BusinessLayer;
 
 namespace EntityCache.Business.Global.Tasks
 {
     /// <summary>
-    /// Phone detail of a lead. Number is its key within the lead's NumbersList.
+    /// Number and Title are left unset by the factory, so callers fill them after creation.
     /// </summary>
-    public class SarNakhNumbersBusiness : Serializable<SarNakhNumbersBusiness>, ISarNakhNumbers
+    public class SarNakhNumbersBusiness : Serializable<SarNakhNumbersBusiness>, IHasContext, ISarNakhNumbers
     {
-        private bool _isDisposed;
 
+        #region properties
+        bool _isDisposed = false;
+        public event Func<object, EventArgs, Task> OnDisposed;
+        #endregion
         #region properties
 
         public string ContextGuid { get; set; }
         public Guid SarNakhGuid { get; set; }
         public string Number { get; set; }
         public string Title { get; set; }
+
         #endregion
 
+
+        #region constructors
         private SarNakhNumbersBusiness()
         {
+
         }
-
+        #endregion
+        #region methods
         /// <summary>
-        /// Does not add the item to the lead's list, and Number is left unset. A null lead throws.
+        /// Only fills ContextGuid and SarNakhGuid from the master; the token and tranName are not
+        /// used. Completes synchronously via Task.FromResult.
         /// </summary>
-        public static Task<SarNakhNumbersBusiness> GetFactoryAsync(string contextGuid, SarNakhBusiness sarNakh, CancellationToken token =default, string tranName = "")
+        public static Task<SarNakhNumbersBusiness> GetFactoryAsync(string contextGuid, SarNakhBusiness sarNakh, CancellationToken token = default(CancellationToken), string tranName = "")
         {
-            using var _ = new JaegerMonitor();
-            var item = new SarNakhNumbersBusiness();
-            if (sarNakh == null) throw new NullReferenceException(nameof(sarNakh));
-            try
+            using (new JaegerMonitor("GetFactoryAsync"))
             {
-                item.ContextGuid = contextGuid;
-                item.SarNakhGuid = sarNakh.Guid;
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex,"");
-            }
+                var item = new SarNakhNumbersBusiness();
 
-            return Task.FromResult(item);
+                // The null check sits outside the try, so a null master reaches the caller instead
+                // of being logged and swallowed.
+                if (sarNakh == null)
+                {
+                    throw new NullReferenceException(nameof(sarNakh));
+                }
+
+                try
+                {
+                    item.ContextGuid = contextGuid;
+                    item.SarNakhGuid = sarNakh.Guid;
+
+
+                }
+                catch (Exception ex)
+                {
+
+                    WebErrorLog.Instance.StartLog(ex, "","GetFactoryAsync");
+                }
+                return Task.FromResult(item);
+            }
         }
 
         public override void Dispose()
         {
+
             try
             {
+                // Guards against a second Dispose raising OnDisposed again.
                 if (_isDisposed)
                 {
                     return;
                 }
-
-                // The flag is set first, because the lead's OnDisposed handler disposes this item
-                // again and that call must return early.
+                // Set before raising the event so a handler that disposes this object again
+                // returns early.
                 _isDisposed = true;
-
-                // Raised before base.Dispose so the lead removes this entry from NumbersList.
                 if (OnDisposed != null)
-                    OnDisposed.RaiseEvent(this, new EventArgs());
-
+                    OnDisposed.RaiseEvent(this, new EventArgs(), default);
                 base.Dispose();
             }
             catch (Exception ex)
             {
-                Log.Error(ex,"");
+
+                WebErrorLog.Instance.StartLog(ex, "","Dispose");
             }
         }
-
-        #region Events
-
-        public event Func<object, EventArgs, Task> OnDisposed;
-
         #endregion
+
     }
 }

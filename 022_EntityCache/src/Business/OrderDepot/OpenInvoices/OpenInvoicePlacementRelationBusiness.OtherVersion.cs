@@ -1,48 +1,44 @@
-using PacketParser;
+using System;
+using System.Threading.Tasks;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Order.OpenInvoices;
-using System;
-using System.Threading.Tasks;
+using static PacketParser.Utilities;
+using Serilog;
 
 namespace EntityCache.Business.OrderDepot.OpenInvoices
 {
     public class OpenInvoicePlacementRelationBusiness : Serializable<OpenInvoicePlacementRelationBusiness>, IOpenInvoicePlacementRelation, IHasContext
     {
-        private Boolean _isDisposed = false;
-        public event Func<dynamic, EventArgs, Task> OnDisposed;
-
+        private bool _isDisposed;
+        public event Func<object, EventArgs, Task> OnDisposed;
 
         public Guid InvoiceGuid { get; set; }
-
         public Guid PlacementGuid { get; set; }
-
-        public Int16 Ordinal { get; set; }
+        public short Ordinal { get; set; }
 
         public string ContextGuid { get; set; }
-
         public OpenInvoicePlacementRelationBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
         }
-
-
-        public override void Dispose(Boolean disposing)
+        public override void Dispose(bool disposing)
         {
             try
             {
-                // Guards against a second Dispose, so OnDisposed is raised at most once and the
-                // base dispose runs once.
-                if (_isDisposed) { return; }
+                if (_isDisposed)
+                    return;
+                // Set before notifying, so a handler that disposes this again returns early and
+                // subscribers are told only once.
                 _isDisposed = true;
-                // Handlers run before the base dispose, while the relation still holds its values.
-                // Errors are logged, not thrown.
-                if (OnDisposed != null) { PacketParser.Utilities.RaiseEvent(OnDisposed, this, new EventArgs()); }
+                OnDisposed?.RaiseEvent(this, EventArgs.Empty);
                 base.Dispose(disposing);
             }
-            catch (Exception ex)
+            catch(Exception ex)
             {
-                WebErrorLog.Instance.StartLog(ex);
+                // Errors are logged and not rethrown. If notifying throws, base disposal is
+                // skipped but the object stays marked disposed.
+                Log.Error(ex, "");
             }
         }
     }

@@ -1,44 +1,48 @@
-using System;
-using System.Threading.Tasks;
+using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Order.OpenInvoices;
-using static PacketParser.Utilities;
-using Serilog;
+using System;
+using System.Threading.Tasks;
 
 namespace EntityCache.Business.OrderDepot.OpenInvoices
 {
     public class OpenInvoicePlacementRelationBusiness : Serializable<OpenInvoicePlacementRelationBusiness>, IOpenInvoicePlacementRelation, IHasContext
     {
-        private bool _isDisposed;
-        public event Func<object, EventArgs, Task> OnDisposed;
+        private Boolean _isDisposed = false;
+        public event Func<dynamic, EventArgs, Task> OnDisposed;
+
 
         public Guid InvoiceGuid { get; set; }
+
         public Guid PlacementGuid { get; set; }
-        public short Ordinal { get; set; }
+
+        public Int16 Ordinal { get; set; }
 
         public string ContextGuid { get; set; }
+
         public OpenInvoicePlacementRelationBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
         }
-        public override void Dispose(bool disposing)
+
+
+        public override void Dispose(Boolean disposing)
         {
             try
             {
-                if (_isDisposed)
-                    return;
-                // Set before notifying, so a handler that disposes this again returns early and
-                // subscribers are told only once.
+                // Guards against a second Dispose, so OnDisposed is raised at most once and the
+                // base dispose runs once.
+                if (_isDisposed) { return; }
                 _isDisposed = true;
-                OnDisposed?.RaiseEvent(this, EventArgs.Empty);
+                // Handlers run before the base dispose, while the relation still holds its values.
+                // Errors are logged, not thrown.
+                if (OnDisposed != null) { PacketParser.Utilities.RaiseEvent(OnDisposed, this, new EventArgs()); }
                 base.Dispose(disposing);
             }
-            catch(Exception ex)
+            catch (Exception ex)
             {
-                // Errors are logged and not rethrown. If notifying throws, base disposal is
-                // skipped but the object stays marked disposed.
-                Log.Error(ex, "");
+                WebErrorLog.Instance.StartLog(ex);
             }
         }
     }

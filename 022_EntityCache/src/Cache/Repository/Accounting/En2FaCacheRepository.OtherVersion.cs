@@ -1,87 +1,73 @@
-using System;
-using System.Threading;
-using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
+using EntityCache.Caching;
+using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using PacketParser.Caching;
-using PacketParser.Entities;
+using PacketParser.Exceptions;
 using PacketParser.Mapping;
 using Serilog;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace EntityCache.Cache.Repository.Accounting
 {
-  /// <summary>
-  /// Cache repository for En2Fa records; conversion queries go directly to the database.
-  /// </summary>
-  public class En2FaCacheRepository : CacheRepository<En2FaBusiness>, IEn2FaRepositpry
-  {
-
-    #region Props
-    private IEn2FaRepositpry dbRepository;
-    #endregion
-
-    #region Properties
-    public override bool HasStatus => true;
-
-    public override bool HasModified => true;
-
-    #endregion
-
-    #region Constructor
-    public En2FaCacheRepository(
-           IEn2FaRepositpry dbRepository,
-           int CachingTime) : base(dbRepository, CachingTime)
-    {
-      if (IsDisposed)
-        throw new ObjectDisposedException(GetType().Name);
-      this.dbRepository = dbRepository;
-      // Mapper is an expression-bodied property, so it is available to the cache even though it is
-      // declared below.
-      TimingCache = new TimingCache<Guid, En2FaBusiness>(ContextGuid, Mapper, CachingTime);
-    }
-    #endregion
-
-    #region Sync
-    protected override TimingCache<Guid, En2FaBusiness> TimingCache { get; set; }
-    #endregion
-
-    #region Mapping
-    public override IItemAsyncMapper<En2FaBusiness, En2FaBusiness> Mapper => En2FaMapper.Instance;
-    #endregion
-
-    #region Dispose
-
-    public override void Dispose()
-    {
-      try
-      {
-        if (IsDisposed)
-          return;
-        // Releasing the store makes ConvertFa throw NullReferenceException after disposal, since
-        // it has no disposed check.
-        dbRepository = null;
-        base.Dispose();
-      }
-      catch (Exception e)
-      {
-        Log.Error(e, "");
-        throw;
-      }
-    }
-
-    #endregion
-
-    #region Method
-
     /// <summary>
-    /// Every conversion hits the database; results are not cached.
+    /// Cache repository for En2FaBusiness. Entity reads go through the base cache, while ConvertFa
+    /// is handed to dbRepository.
     /// </summary>
-    public Task<string> ConvertFa(string en, CancellationToken token, string tranName)
+    public class En2FaCacheRepository : CacheRepository<En2FaBusiness>,
+        IEn2FaRepositpry
     {
-      return dbRepository.ConvertFa(en, token, tranName);
-    }
+        private IEn2FaRepositpry dbRepository;
 
-    #endregion
-  }
+        public override bool HasStatus => true;
+
+        public override bool HasModified => true;
+
+        public En2FaCacheRepository(IEn2FaRepositpry dbRepository, int CachingTime) : base(dbRepository, CachingTime, true)
+        {
+            if (IsDisposed)
+            {
+                throw new ObjectDisposedException(GetType().Name);
+            }
+
+            this.dbRepository = dbRepository;
+            // Mapper is declared below, but it is an expression-bodied property, so it already
+            // returns En2FaMapper.Instance here.
+            TimingCache = new TimingCache<Guid, En2FaBusiness>(ContextGuid, Mapper, CachingTime);
+        }
+
+        protected override TimingCache<Guid, En2FaBusiness> TimingCache { get; set; }
+
+        public override IItemAsyncMapper<En2FaBusiness, En2FaBusiness> Mapper => En2FaMapper.Instance;
+
+        public override void Dispose()
+        {
+            try
+            {
+                if (IsDisposed)
+                {
+                    return;
+                }
+                dbRepository = null;
+                base.Dispose();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The conversion is done by dbRepository on every call, and its result is not cached. The
+        /// task is returned without awaiting.
+        /// </summary>
+        public Task<string> ConvertFa(string en, CancellationToken token, string tranName)
+        {
+            return dbRepository.ConvertFa(en, token, tranName);
+        }
+    }
 }

@@ -1,85 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EntityCache.Business.Accounting;
+using EntityCache.Caching;
+using EntityCache.Core;
+using EntityCache.Core.Repository.Accounting;
+using EntityCache.Mapping.BusinessMappers.Accounting;
+using PacketParser.Caching;
+using PacketParser.Entities;
+using PacketParser.Exceptions;
+using PacketParser.Mapping;
+
 namespace EntityCache.Cache.Repository.Accounting
 {
     /// <summary>
-    /// Caches lottery items for a set time on top of a database repository; the filtered query
-    /// below always goes to the database and never touches the cache.
+    /// Cache repository for LotteryBusiness. The filtered GetAllAsync reads dbRepository instead of
+    /// the cache.
     /// </summary>
-    public class LotteryCacheRepository : CacheRepository<EntityCache.Business.Accounting.LotteryBusiness>, EntityCache.Core.Repository.Accounting.ILotteryRepository, EntityCache.Core.IRepository<EntityCache.Business.Accounting.LotteryBusiness>, EntityCache.Core.INoGuidRepository<EntityCache.Business.Accounting.LotteryBusiness>, System.IDisposable
+    public class LotteryCacheRepository : CacheRepository<LotteryBusiness>, ILotteryRepository
     {
-        private EntityCache.Core.Repository.Accounting.ILotteryRepository dbRepository;
+        private ILotteryRepository dbRepository;
 
-        public override bool HasStatus
-        {
-            get
-            {
-                return true;
-            }
-        }
+        public override bool HasStatus => true;
 
-        public override bool HasModified
-        {
-            get
-            {
-                return true;
-            }
-        }
+        public override bool HasModified => true;
 
-        /// <summary>
-        /// The base constructor may already report disposal, so the check runs before the database
-        /// repository and cache are wired up.
-        /// </summary>
-        public LotteryCacheRepository(EntityCache.Core.Repository.Accounting.ILotteryRepository dbRepository, int cachingTime) : base(dbRepository, cachingTime, true)
+        public override IItemAsyncMapper<LotteryBusiness, LotteryBusiness> Mapper => LotteryMapper.Instance;
+
+        public LotteryCacheRepository(ILotteryRepository dbRepository, int cachingTime) : base(dbRepository, cachingTime, true)
         {
-            if (base.IsDisposed)
+            if (IsDisposed)
             {
-                throw new System.ObjectDisposedException(this.GetType().Name);
+                throw new ObjectDisposedException(GetType().Name);
             }
 
             this.dbRepository = dbRepository;
-            // The cache is built from the base's context guid and caching time, so it must come
-            // after the base constructor has run.
-            this.TimingCache = new PacketParser.Caching.TimingCache<System.Guid, EntityCache.Business.Accounting.LotteryBusiness>(base.ContextGuid, this.Mapper, base.CachingTime);
+            // CachingTime here is the inherited member, not the lowercase cachingTime parameter.
+            TimingCache = new TimingCache<Guid, LotteryBusiness>(ContextGuid, Mapper, CachingTime);
         }
 
-        protected override PacketParser.Caching.TimingCache<System.Guid, EntityCache.Business.Accounting.LotteryBusiness> TimingCache { get; set; }
-
-        public override PacketParser.Mapping.IItemAsyncMapper<EntityCache.Business.Accounting.LotteryBusiness, EntityCache.Business.Accounting.LotteryBusiness> Mapper => EntityCache.Mapping.BusinessMappers.Accounting.LotteryMapper.Instance;
+        protected override TimingCache<Guid, LotteryBusiness> TimingCache { get; set; }
 
         /// <summary>
-        /// Goes straight to the database: results are neither read from nor written into the timed
-        /// cache.
+        /// Status, date range and cusGuid are all passed to dbRepository, and the results are not
+        /// stored in TimingCache. The argument order is status first, then dates, the reverse of
+        /// LotteryScoreCacheRepository.GetAllAsync.
         /// </summary>
-        public async System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<EntityCache.Business.Accounting.LotteryBusiness>> GetAllAsync(PacketParser.Entities.LotteryStatus status, System.DateTime date1, System.DateTime date2, System.Guid cusGuid, System.Threading.CancellationToken token, string tranName)
+        public async Task<IEnumerable<LotteryBusiness>> GetAllAsync(LotteryStatus status, DateTime date1, DateTime date2, Guid cusGuid, CancellationToken token, string tranName)
         {
-            if (base.IsDisposed)
+            if (IsDisposed)
             {
-                throw new System.ObjectDisposedException(this.GetType().Name);
+                throw new ObjectDisposedException(GetType().Name);
             }
-
-            return await this.dbRepository.GetAllAsync(status, date1, date2, cusGuid, token, tranName);
+            return await dbRepository.GetAllAsync(status, date1, date2, cusGuid, token, tranName);
         }
+
 
         public override void Dispose()
         {
             try
             {
-                if (base.IsDisposed)
+                if (IsDisposed)
                 {
                     return;
                 }
-
-                // Dropping the reference first means any later call that skips the disposal check
-                // fails instead of reaching the database.
-                this.dbRepository = null;
+                // Released before base.Dispose, so this instance no longer refers to the database
+                // repository.
+                dbRepository = null;
                 base.Dispose();
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
-                // Failures are logged and rethrown, so callers still see the exception.
+
+                // Logged and rethrown, so disposal failures still reach the caller.
                 Serilog.Log.Error(ex, "");
                 throw;
             }
         }
-
     }
 }

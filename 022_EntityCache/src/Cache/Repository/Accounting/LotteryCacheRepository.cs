@@ -1,82 +1,85 @@
-using System;
-using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
-using EntityCache.Business.Accounting;
-using EntityCache.Caching;
-using EntityCache.Core;
-using EntityCache.Core.Repository.Accounting;
-using EntityCache.Mapping.BusinessMappers.Accounting;
-using PacketParser.Caching;
-using PacketParser.Entities;
-using PacketParser.Exceptions;
-using PacketParser.Mapping;
-
 namespace EntityCache.Cache.Repository.Accounting
 {
     /// <summary>
-    /// Cache repository for LotteryBusiness. The filtered GetAllAsync reads dbRepository instead of
-    /// the cache.
+    /// Caches lottery items for a set time on top of a database repository; the filtered query
+    /// below always goes to the database and never touches the cache.
     /// </summary>
-    public class LotteryCacheRepository : CacheRepository<LotteryBusiness>, ILotteryRepository
+    public class LotteryCacheRepository : CacheRepository<EntityCache.Business.Accounting.LotteryBusiness>, EntityCache.Core.Repository.Accounting.ILotteryRepository, EntityCache.Core.IRepository<EntityCache.Business.Accounting.LotteryBusiness>, EntityCache.Core.INoGuidRepository<EntityCache.Business.Accounting.LotteryBusiness>, System.IDisposable
     {
-        private ILotteryRepository dbRepository;
+        private EntityCache.Core.Repository.Accounting.ILotteryRepository dbRepository;
 
-        public override bool HasStatus => true;
-
-        public override bool HasModified => true;
-
-        public override IItemAsyncMapper<LotteryBusiness, LotteryBusiness> Mapper => LotteryMapper.Instance;
-
-        public LotteryCacheRepository(ILotteryRepository dbRepository, int cachingTime) : base(dbRepository, cachingTime, true)
+        public override bool HasStatus
         {
-            if (IsDisposed)
+            get
             {
-                throw new ObjectDisposedException(GetType().Name);
+                return true;
+            }
+        }
+
+        public override bool HasModified
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// The base constructor may already report disposal, so the check runs before the database
+        /// repository and cache are wired up.
+        /// </summary>
+        public LotteryCacheRepository(EntityCache.Core.Repository.Accounting.ILotteryRepository dbRepository, int cachingTime) : base(dbRepository, cachingTime, true)
+        {
+            if (base.IsDisposed)
+            {
+                throw new System.ObjectDisposedException(this.GetType().Name);
             }
 
             this.dbRepository = dbRepository;
-            // CachingTime here is the inherited member, not the lowercase cachingTime parameter.
-            TimingCache = new TimingCache<Guid, LotteryBusiness>(ContextGuid, Mapper, CachingTime);
+            // The cache is built from the base's context guid and caching time, so it must come
+            // after the base constructor has run.
+            this.TimingCache = new PacketParser.Caching.TimingCache<System.Guid, EntityCache.Business.Accounting.LotteryBusiness>(base.ContextGuid, this.Mapper, base.CachingTime);
         }
 
-        protected override TimingCache<Guid, LotteryBusiness> TimingCache { get; set; }
+        protected override PacketParser.Caching.TimingCache<System.Guid, EntityCache.Business.Accounting.LotteryBusiness> TimingCache { get; set; }
+
+        public override PacketParser.Mapping.IItemAsyncMapper<EntityCache.Business.Accounting.LotteryBusiness, EntityCache.Business.Accounting.LotteryBusiness> Mapper => EntityCache.Mapping.BusinessMappers.Accounting.LotteryMapper.Instance;
 
         /// <summary>
-        /// Status, date range and cusGuid are all passed to dbRepository, and the results are not
-        /// stored in TimingCache. The argument order is status first, then dates, the reverse of
-        /// LotteryScoreCacheRepository.GetAllAsync.
+        /// Goes straight to the database: results are neither read from nor written into the timed
+        /// cache.
         /// </summary>
-        public async Task<IEnumerable<LotteryBusiness>> GetAllAsync(LotteryStatus status, DateTime date1, DateTime date2, Guid cusGuid, CancellationToken token, string tranName)
+        public async System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<EntityCache.Business.Accounting.LotteryBusiness>> GetAllAsync(PacketParser.Entities.LotteryStatus status, System.DateTime date1, System.DateTime date2, System.Guid cusGuid, System.Threading.CancellationToken token, string tranName)
         {
-            if (IsDisposed)
+            if (base.IsDisposed)
             {
-                throw new ObjectDisposedException(GetType().Name);
+                throw new System.ObjectDisposedException(this.GetType().Name);
             }
-            return await dbRepository.GetAllAsync(status, date1, date2, cusGuid, token, tranName);
-        }
 
+            return await this.dbRepository.GetAllAsync(status, date1, date2, cusGuid, token, tranName);
+        }
 
         public override void Dispose()
         {
             try
             {
-                if (IsDisposed)
+                if (base.IsDisposed)
                 {
                     return;
                 }
-                // Released before base.Dispose, so this instance no longer refers to the database
-                // repository.
-                dbRepository = null;
+
+                // Dropping the reference first means any later call that skips the disposal check
+                // fails instead of reaching the database.
+                this.dbRepository = null;
                 base.Dispose();
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
-
-                // Logged and rethrown, so disposal failures still reach the caller.
+                // Failures are logged and rethrown, so callers still see the exception.
                 Serilog.Log.Error(ex, "");
                 throw;
             }
         }
+
     }
 }

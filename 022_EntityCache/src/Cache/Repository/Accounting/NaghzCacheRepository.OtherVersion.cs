@@ -1,84 +1,82 @@
+using EntityCache.Business.Accounting;
+using EntityCache.Caching;
+using EntityCache.Core;
+using EntityCache.Core.Repository.Accounting;
+using EntityCache.Mapping.BusinessMappers.Accounting;
+using PacketParser.BusinessLayer;
+using PacketParser.Caching;
+using PacketParser.Entities;
+using PacketParser.Exceptions;
+using PacketParser.Mapping;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
 namespace EntityCache.Cache.Repository.Accounting
 {
-
     /// <summary>
-    /// Timed cache over a Naghz database repository; the parameterless read below always hits the
-    /// database.
+    /// Cache repository for NaghzBusiness. Its one extra read bypasses the cache.
     /// </summary>
-    public class NaghzCacheRepository : CacheRepository<EntityCache.Business.Accounting.NaghzBusiness>, EntityCache.Core.Repository.Accounting.INaghzRepository, EntityCache.Core.IRepository<EntityCache.Business.Accounting.NaghzBusiness>, EntityCache.Core.INoGuidRepository<EntityCache.Business.Accounting.NaghzBusiness>, System.IDisposable
+    public class NaghzCacheRepository : CacheRepository<NaghzBusiness>, INaghzRepository
     {
-        private EntityCache.Core.Repository.Accounting.INaghzRepository dbRepository;
+        private INaghzRepository dbRepository;
 
-        public override bool HasStatus
-        {
-            get
-            {
-                return true;
-            }
-        }
+        public override bool HasStatus => true;
 
-        public override bool HasModified
-        {
-            get
-            {
-                return true;
-            }
-        }
+        public override bool HasModified => true;
 
-        /// <summary>
-        /// The disposal check comes first because the cache needs the base's context guid and
-        /// caching time.
-        /// </summary>
-        public NaghzCacheRepository(EntityCache.Core.Repository.Accounting.INaghzRepository dbRepository, int CachingTime) : base(dbRepository, CachingTime, true)
+        public override IItemAsyncMapper<NaghzBusiness, NaghzBusiness> Mapper => NaghzMapper.Instance;
+
+        public NaghzCacheRepository(INaghzRepository dbRepository, int CachingTime) : base(dbRepository, CachingTime, true)
         {
-            if (base.IsDisposed)
+            if (IsDisposed)
             {
-                throw new System.ObjectDisposedException(this.GetType().Name);
+                throw new ObjectDisposedException(GetType().Name);
             }
 
             this.dbRepository = dbRepository;
-            this.TimingCache = new PacketParser.Caching.TimingCache<System.Guid, EntityCache.Business.Accounting.NaghzBusiness>(base.ContextGuid, this.Mapper, base.CachingTime);
+            // Built after the base constructor because it needs ContextGuid and Mapper.
+            TimingCache = new TimingCache<Guid, NaghzBusiness>(ContextGuid, Mapper, CachingTime);
+
         }
 
-        protected override PacketParser.Caching.TimingCache<System.Guid, EntityCache.Business.Accounting.NaghzBusiness> TimingCache { get; set; }
-
-        public override PacketParser.Mapping.IItemAsyncMapper<EntityCache.Business.Accounting.NaghzBusiness, EntityCache.Business.Accounting.NaghzBusiness> Mapper => EntityCache.Mapping.BusinessMappers.Accounting.NaghzMapper.Instance;
+        protected override TimingCache<Guid, NaghzBusiness> TimingCache { get; set; }
 
         /// <summary>
-        /// Bypasses the cache: the single item comes from the database every time and is not
-        /// stored.
+        /// The parameterless GetAsync always asks dbRepository and never reads or fills
+        /// TimingCache. It returns the database value even while cached copies are live.
         /// </summary>
-        public async System.Threading.Tasks.Task<EntityCache.Business.Accounting.NaghzBusiness> GetAsync(System.Threading.CancellationToken token, string tranName)
+        public async Task<NaghzBusiness> GetAsync(CancellationToken token, string tranName)
         {
-            if (base.IsDisposed)
+            if (IsDisposed)
             {
-                throw new System.ObjectDisposedException(this.GetType().Name);
+                throw new ObjectDisposedException(GetType().Name);
             }
-
             return await dbRepository.GetAsync(token, tranName);
         }
+
+        
 
         public override void Dispose()
         {
             try
             {
-                if (base.IsDisposed)
+                if (IsDisposed)
                 {
                     return;
                 }
-
-                // Nulling the reference makes any use after disposal fail rather than query the
-                // database.
-                this.dbRepository = null;
+                // Released before base.Dispose, so this instance no longer refers to the database
+                // repository.
+                dbRepository = null;
                 base.Dispose();
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
-                // Logged and rethrown to the caller.
+
+                // Logged and rethrown, so disposal failures still reach the caller.
                 Serilog.Log.Error(ex, "");
                 throw;
             }
         }
-
     }
 }

@@ -1,48 +1,44 @@
 using EntityCache.Business.Accounting;
-using PacketParser.Entities.Notification;
+using PacketParser.Mapping;
+using System;
 using System.Collections.Generic;
+using PacketParser.Entities;
+using System.Threading.Tasks;
+using System.Threading;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting
 {
-    using PacketParser.Mapping;
-    using PacketParser.Utilities.Pooling;
-    using System;
-    using System.Threading;
-    using System.Threading.Tasks;
-
     /// <summary>
-    /// Copies call notifications between the cached business object and its web transfer object,
-    /// and also clones business objects. Each direction copies a different set of fields, so a new
-    /// property has to be added to all three MapAsync overloads.
+    /// Maps phone-call notifications between the business form and the web form, and copies
+    /// business instances; every mapping is synchronous and returns an already completed task.
     /// </summary>
-    public class CrmNotificationMapper :
-        IItemAsyncMapper<CrmNotificationBusiness, WebCrmNotification>
-        , IItemAsyncMapper<CrmNotificationBusiness, CrmNotificationBusiness>
-        , IItemAsyncMapper<WebCrmNotification, CrmNotificationBusiness>
-    {
+    public class CrmNotificationMapper : 
+		IItemAsyncMapper<CrmNotificationBusiness, WebCrmNotification>,
+        IItemAsyncMapper<CrmNotificationBusiness, CrmNotificationBusiness>,
+        IItemAsyncMapper<WebCrmNotification, CrmNotificationBusiness>
+	{
         /// <summary>
-        /// The mapper holds no fields, so one shared instance serves every caller.
+        /// One shared instance is enough because the mapper keeps no state between calls.
         /// </summary>
         public static CrmNotificationMapper Instance { get; private set; } = new CrmNotificationMapper();
 
-        #region WebCrmNotification
-
         /// <summary>
-        /// Only Guid, Modified, Type, EventTime and Uuid reach the web object. Call details such as
-        /// Duration, DialedNumber and Ring are not sent.
+        /// Only Guid, Modified, Type, EventTime and Uuid reach the web form; duration, numbers,
+        /// direction, ordinal and ring stay on the business side.
         /// </summary>
-        public Task<WebCrmNotification> MapAsync(string contextGuid, CrmNotificationBusiness source, WebCrmNotification destination = default(WebCrmNotification)
-            , string tranName = "", CancellationToken token = default(CancellationToken))
+        public Task<WebCrmNotification> MapAsync(string contextGuid, CrmNotificationBusiness source, WebCrmNotification destination = null, string tranName = "", CancellationToken token = default)
         {
             try
-            {
-                // A null source gives a null result even when a destination was passed. That
-                // destination is left as it was.
-                if (source == null)
-                    return Task.FromResult(destination = null);
-
-                // A passed destination is filled in place and returned. Any field not assigned
-                // below keeps its old value.
+			{
+				// A null source yields a null result even when a destination was passed in; the
+				// given destination is left untouched.
+				if (source == null)
+				{
+                    destination = null;
+                    return Task.FromResult(destination);
+				}
+                // A caller-supplied destination is filled in place, so fields not listed below
+                // keep whatever values it already held.
                 if (destination == null)
                     destination = new WebCrmNotification();
 
@@ -52,29 +48,29 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.EventTime = source.EventTime;
                 destination.Uuid = source.Uuid;
             }
-            catch (Exception ex)
-            {
-                // The method is not async, so the rethrown exception comes out of the call itself,
-                // not out of a faulted task.
+			catch (Exception ex)
+			{
+                // The error is logged and rethrown unchanged, so the caller still sees the
+                // original exception and stack.
                 Serilog.Log.Error(ex, "");
-                throw;
-            }
-
+				throw;
+			}
             return Task.FromResult(destination);
-        }
+		}
 
-        #endregion
-
-        #region CrmNotificationBusiness
-
-        public Task<CrmNotificationBusiness> MapAsync(string contextGuid, CrmNotificationBusiness source, CrmNotificationBusiness destination = default(CrmNotificationBusiness)
-            , string tranName = "", CancellationToken token = default(CancellationToken))
+        /// <summary>
+        /// Copies every notification field and stamps the copy with the given context rather than
+        /// the source's context.
+        /// </summary>
+        public Task<CrmNotificationBusiness> MapAsync(string contextGuid, CrmNotificationBusiness source, CrmNotificationBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
                 if (source == null)
-                    return Task.FromResult(destination = null);
-
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
                 if (destination == null)
                     destination = new CrmNotificationBusiness();
 
@@ -89,8 +85,6 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.CoGuid = source.CoGuid;
                 destination.Ordinal = source.Ordinal;
                 destination.Ring = source.Ring;
-                // ContextGuid comes from the argument, not from the source, so the copy belongs to
-                // the caller's context.
                 destination.ContextGuid = contextGuid;
                 destination.Uuid = source.Uuid;
             }
@@ -99,28 +93,29 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 Serilog.Log.Error(ex, "");
                 throw;
             }
-
             return Task.FromResult(destination);
         }
 
         /// <summary>
-        /// Only Guid, Type, EventTime, Uuid and ContextGuid are set here. Modified and the call
-        /// details keep the destination's values, or the defaults for a new object.
+        /// The web form carries only identity, type and time, so a fresh business object gets
+        /// defaults for the rest, and a reused destination keeps its old call details.
         /// </summary>
-        public Task<CrmNotificationBusiness> MapAsync(string contextGuid, WebCrmNotification source, CrmNotificationBusiness destination = default(CrmNotificationBusiness)
-            , string tranName = "", CancellationToken token = default(CancellationToken))
+        public Task<CrmNotificationBusiness> MapAsync(string contextGuid, WebCrmNotification source, CrmNotificationBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
                 if (source == null)
-                    return Task.FromResult(destination = null);
-
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
                 if (destination == null)
                     destination = new CrmNotificationBusiness();
 
                 destination.Guid = source.Guid;
                 destination.Type = source.Type;
                 destination.EventTime = source.EventTime;
+                // The context comes from the caller because the web form carries none.
                 destination.ContextGuid = contextGuid;
                 destination.Uuid = source.Uuid;
             }
@@ -129,30 +124,35 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 Serilog.Log.Error(ex, "");
                 throw;
             }
-
             return Task.FromResult(destination);
         }
-        #endregion
 
-        #region IMappingList
-        public Task<List<CrmNotificationBusiness>> MapListAsync(string contextGuid, IEnumerable<CrmNotificationBusiness> source, List<CrmNotificationBusiness> destination = default(List<CrmNotificationBusiness>)
-            , string tranName = "", CancellationToken token = default(CancellationToken))
+		/// <summary>
+		/// The list overloads pass each item through the matching single-item overload above, with
+		/// 20 as the last argument.
+		/// </summary>
+		public Task<List<CrmNotificationBusiness>> MapListAsync(string contextGuid, IEnumerable<CrmNotificationBusiness> source, List<CrmNotificationBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination: destination, tranName: tranName);
+            return MapperUtilities.MapListAsync<
+                CrmNotificationBusiness, 
+                CrmNotificationBusiness>
+                (source, contextGuid, this, destination, tranName, 20); 
         }
 
-        public Task<List<CrmNotificationBusiness>> MapListAsync(string contextGuid, IEnumerable<WebCrmNotification> source, List<CrmNotificationBusiness> destination = default(List<CrmNotificationBusiness>)
-            , string tranName = "", CancellationToken token = default(CancellationToken))
+        public Task<List<CrmNotificationBusiness>> MapListAsync(string contextGuid, IEnumerable<WebCrmNotification> source, List<CrmNotificationBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination: destination, tranName: tranName);
+            return MapperUtilities.MapListAsync<
+                WebCrmNotification,
+                CrmNotificationBusiness>
+                (source, contextGuid, this, destination, tranName, 20);
         }
 
-        public Task<List<WebCrmNotification>> MapListAsync(string contextGuid, IEnumerable<CrmNotificationBusiness> source, List<WebCrmNotification> destination = default(List<WebCrmNotification>)
-            , string tranName = "", CancellationToken token = default(CancellationToken))
+        public Task<List<WebCrmNotification>> MapListAsync(string contextGuid, IEnumerable<CrmNotificationBusiness> source, List<WebCrmNotification> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination: destination, tranName: tranName);
+            return MapperUtilities.MapListAsync<
+                CrmNotificationBusiness,
+                WebCrmNotification>
+                (source, contextGuid, this, destination, tranName, 20);
         }
-        #endregion
-
     }
 }

@@ -1,167 +1,161 @@
-using PacketParser.Entities;
+using EntityCache.Business.Accounting;
+using PacketParser.Mapping;
 using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Mapping;
 
-namespace EntityCache.Mapping.BusinessMappers.Accounting
+namespace EntityCache.Mapping.BusinessMappers.Accounting;
+
+/// <summary>
+/// Maps stock-transfer headers in the same three directions as the line mapper. No lines are copied
+/// here. A line refers to its header through MasterGuid.
+/// </summary>
+public class DepEnteghalMapper : IItemAsyncMapper<DepEnteghalBusiness, PacketParser.Entities.WebDepEnteghal>, IItemAsyncMapper<DepEnteghalBusiness, DepEnteghalBusiness>
+, IItemAsyncMapper<PacketParser.Entities.WebDepEnteghal, DepEnteghalBusiness>
 {
     /// <summary>
-    /// Maps a stock transfer header between its network entity and its business object. Each
-    /// direction copies the same header fields, and none of them touch line items.
+    /// One shared instance serves all callers. The mapper has no fields of its own.
     /// </summary>
-    public class DepEnteghalMapper :
-        IItemAsyncMapper<Business.Accounting.DepEnteghalBusiness, WebDepEnteghal>,
-        IItemAsyncMapper<Business.Accounting.DepEnteghalBusiness, Business.Accounting.DepEnteghalBusiness>,
-        IItemAsyncMapper<WebDepEnteghal, Business.Accounting.DepEnteghalBusiness>
+    public static DepEnteghalMapper Instance { get; private set; } = new();
+
+    public Task<DepEnteghalBusiness> MapAsync(string contextGuid, PacketParser.Entities.WebDepEnteghal source,
+        DepEnteghalBusiness destination = default, string tranName = "", CancellationToken token = default)
     {
-        /// <summary>
-        /// One shared, stateless instance, so it can be reused across calls and list mappings.
-        /// </summary>
-        public static DepEnteghalMapper Instance { get; private set; } = new DepEnteghalMapper();
-
-        /// <summary>
-        /// Nothing here awaits, so the result comes back as an already completed task.
-        /// </summary>
-        public Task<Business.Accounting.DepEnteghalBusiness> MapAsync(string contextGuid, WebDepEnteghal source, Business.Accounting.DepEnteghalBusiness destination = null, string tranName = "", CancellationToken token = default)
+        // All three overloads are synchronous and wrap the result in Task.FromResult. An exception
+        // reaches the caller directly instead of through the task.
+        try
         {
-            try
+            // A null source returns null and leaves any destination passed in unchanged.
+            if (source == null)
             {
-                // A null source returns null and leaves any supplied destination unchanged.
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult(destination);
-                }
-
-                // Unlike the line-item mapper, this constructor takes only the context, with no
-                // transaction name. tranName is accepted but never used in these methods.
-                if (destination == null)
-                    destination = new Business.Accounting.DepEnteghalBusiness(contextGuid);
-
-                // The destination takes the caller's context. A network entity carries no context
-                // of its own.
-                destination.ContextGuid = contextGuid;
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.UserGuid = source.UserGuid;
-                destination.No = source.No;
-                destination.Description = source.Description;
-                destination.DateM = source.DateM;
-                destination.ModifiedM = source.ModifiedM;
-                destination.MashinNo = source.MashinNo;
-                destination.GirandeName = source.GirandeName;
-                destination.RanandehName = source.RanandehName;
-                destination.StatusId = source.StatusId;
-
+                destination = null;
+                return Task.FromResult(destination);
             }
-            catch (Exception ex)
-            {
-                // Logged with an empty message and rethrown unchanged, so the caller decides how
-                // to handle it.
-                Log.Error(ex, "");
-                throw;
-            }
+
+            // A destination passed in is updated in place and returned as the result.
+            destination ??= new DepEnteghalBusiness(contextGuid);
+
+            destination.ContextGuid = contextGuid;
+            destination.Guid = source.Guid;
+            destination.Modified = source.Modified;
+            destination.UserGuid = source.UserGuid;
+            destination.No = source.No;
+            destination.Description = source.Description;
+            destination.DateM = source.DateM;
+            destination.ModifiedM = source.ModifiedM;
+            destination.MashinNo = source.MashinNo;
+            destination.GirandeName = source.GirandeName;
+            destination.RanandehName = source.RanandehName;
+            destination.StatusId = source.StatusId;
 
             return Task.FromResult(destination);
+
         }
-
-        /// <summary>
-        /// Copies between business objects, moving the result into the caller's context. A reused
-        /// destination is overwritten field by field.
-        /// </summary>
-        public Task<Business.Accounting.DepEnteghalBusiness> MapAsync(string contextGuid, Business.Accounting.DepEnteghalBusiness source, Business.Accounting.DepEnteghalBusiness destination = null, string tranName = "", CancellationToken token = default)
+        catch (Exception e)
         {
-            try
-            {
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult(destination);
-                }
-
-                if (destination == null)
-                    destination = new Business.Accounting.DepEnteghalBusiness(contextGuid);
-
-                destination.ContextGuid = contextGuid;
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.UserGuid = source.UserGuid;
-                destination.No = source.No;
-                destination.Description = source.Description;
-                destination.DateM = source.DateM;
-                destination.ModifiedM = source.ModifiedM;
-                destination.MashinNo = source.MashinNo;
-                destination.GirandeName = source.GirandeName;
-                destination.RanandehName = source.RanandehName;
-                destination.StatusId = source.StatusId;
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                throw;
-            }
-
-            return Task.FromResult(destination);
-        }
-
-        /// <summary>
-        /// The network entity gets no context, since it has no such field here. Every other header
-        /// field is copied.
-        /// </summary>
-        public Task<WebDepEnteghal> MapAsync(string contextGuid, Business.Accounting.DepEnteghalBusiness source, WebDepEnteghal destination = null, string tranName = "", CancellationToken token = default)
-        {
-            try
-            {
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult(destination);
-                }
-
-                if (destination == null)
-                    destination = new WebDepEnteghal();
-
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.UserGuid = source.UserGuid;
-                destination.No = source.No;
-                destination.Description = source.Description;
-                destination.DateM = source.DateM;
-                destination.ModifiedM = source.ModifiedM;
-                destination.MashinNo = source.MashinNo;
-                destination.GirandeName = source.GirandeName;
-                destination.RanandehName = source.RanandehName;
-                destination.StatusId = source.StatusId;
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                throw;
-            }
-
-            return Task.FromResult(destination);
-        }
-
-        /// <summary>
-        /// Lists go through the shared helper, always with 20 as the last argument, which matches
-        /// the other mappers.
-        /// </summary>
-        public Task<List<Business.Accounting.DepEnteghalBusiness>> MapListAsync(string contextGuid, IEnumerable<WebDepEnteghal> source, List<Business.Accounting.DepEnteghalBusiness> destination = null, string tranName = "", CancellationToken token = default)
-        {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
-        }
-
-        public Task<List<Business.Accounting.DepEnteghalBusiness>> MapListAsync(string contextGuid, IEnumerable<Business.Accounting.DepEnteghalBusiness> source, List<Business.Accounting.DepEnteghalBusiness> destination = null, string tranName = "", CancellationToken token = default)
-        {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
-        }
-
-        public Task<List<WebDepEnteghal>> MapListAsync(string contextGuid, IEnumerable<Business.Accounting.DepEnteghalBusiness> source, List<WebDepEnteghal> destination = null, string tranName = "", CancellationToken token = default)
-        {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+            Log.Error(e, "");
+            throw;
         }
     }
+
+    public Task<DepEnteghalBusiness> MapAsync(string contextGuid, DepEnteghalBusiness source,
+        DepEnteghalBusiness destination = default, string tranName = "", CancellationToken token = default)
+    {
+        try
+        {
+            if (source == null)
+            {
+                destination = null;
+                return Task.FromResult(destination);
+            }
+
+            destination ??= new DepEnteghalBusiness(contextGuid);
+
+            // The context comes from the parameter, not from the source. Copying a header can
+            // therefore move it into another context.
+            destination.ContextGuid = contextGuid;
+            destination.Guid = source.Guid;
+            destination.Modified = source.Modified;
+            destination.UserGuid = source.UserGuid;
+            destination.No = source.No;
+            destination.Description = source.Description;
+            destination.DateM = source.DateM;
+            destination.ModifiedM = source.ModifiedM;
+            destination.MashinNo = source.MashinNo;
+            destination.GirandeName = source.GirandeName;
+            destination.RanandehName = source.RanandehName;
+            destination.StatusId = source.StatusId;
+
+            return Task.FromResult(destination);
+
+        }
+        catch (Exception e)
+        {
+            Log.Error(e, "");
+            throw;
+        }
+    }
+
+    public Task<PacketParser.Entities.WebDepEnteghal> MapAsync(string contextGuid, DepEnteghalBusiness source,
+        PacketParser.Entities.WebDepEnteghal destination = default, string tranName = "", CancellationToken token = default)
+    {
+        try
+        {
+            if (source == null)
+            {
+                destination = null;
+                return Task.FromResult(destination);
+            }
+
+            // The web header has no ContextGuid, so the context stops here.
+            destination ??= new PacketParser.Entities.WebDepEnteghal();
+
+            destination.Guid = source.Guid;
+            destination.Modified = source.Modified;
+            destination.UserGuid = source.UserGuid;
+            destination.No = source.No;
+            destination.Description = source.Description;
+            destination.DateM = source.DateM;
+            destination.ModifiedM = source.ModifiedM;
+            destination.MashinNo = source.MashinNo;
+            destination.GirandeName = source.GirandeName;
+            destination.RanandehName = source.RanandehName;
+            destination.StatusId = source.StatusId;
+
+            return Task.FromResult(destination);
+
+        }
+        catch (Exception e)
+        {
+            Log.Error(e, "");
+            throw;
+        }
+    }
+
+    #region Function
+
+    public Task<List<DepEnteghalBusiness>> MapListAsync(string contextGuid,
+        IEnumerable<PacketParser.Entities.WebDepEnteghal> source, List<DepEnteghalBusiness> destination = null,
+        string tranName = "", CancellationToken token = default)
+    {
+        // The element types select the matching item overload for every element.
+        return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+    }
+
+    public Task<List<DepEnteghalBusiness>> MapListAsync(string contextGuid,
+        IEnumerable<DepEnteghalBusiness> source, List<DepEnteghalBusiness> destination = null,
+        string tranName = "", CancellationToken token = default)
+    {
+        return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+    }
+
+    public Task<List<PacketParser.Entities.WebDepEnteghal>> MapListAsync(string contextGuid,
+        IEnumerable<DepEnteghalBusiness> source, List<PacketParser.Entities.WebDepEnteghal> destination = null,
+        string tranName = "", CancellationToken token = default)
+    {
+        return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+    }
+    #endregion
 }

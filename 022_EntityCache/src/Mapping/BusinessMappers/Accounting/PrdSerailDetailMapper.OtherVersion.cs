@@ -1,27 +1,31 @@
-using System;
-using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting
 {
     /// <summary>
-    /// Maps serial detail rows between WebPrdSerialDetail and PrdSerialDetailBusiness. Rows link to
-    /// their header through MasterGuid and are ordered by Ordinal. Any new field must be added to
-    /// all three MapAsync overloads.
+    /// Maps product serial details from the web form to the cache, from the cache to the web form,
+    /// and from cache to cache. Guid is carried over, so a copy keeps the same identity as its
+    /// source.
     /// </summary>
-    public class PrdSerailDetailMapper : IItemAsyncMapper<PrdSerialDetailBusiness, WebPrdSerialDetail>, IItemAsyncMapper<PrdSerialDetailBusiness, PrdSerialDetailBusiness>,
-         IItemAsyncMapper<WebPrdSerialDetail, PrdSerialDetailBusiness>
+    public class PrdSerailDetailMapper 
+        : IItemAsyncMapper<PrdSerialDetailBusiness, WebPrdSerialDetail>
+        , IItemAsyncMapper<PrdSerialDetailBusiness, PrdSerialDetailBusiness>
+        , IItemAsyncMapper<WebPrdSerialDetail, PrdSerialDetailBusiness>
     {
         public static PrdSerailDetailMapper Instance { get; private set; } = new PrdSerailDetailMapper();
 
+
+
         /// <summary>
-        /// Incoming mapping from the wire. A null source returns null; a supplied destination is
-        /// updated in place and keeps its object identity.
+        /// A null source gives a null result even when a destination is passed. Otherwise the given
+        /// destination is overwritten and returned.
         /// </summary>
         public Task<PrdSerialDetailBusiness> MapAsync(string contextGuid, WebPrdSerialDetail source, PrdSerialDetailBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
@@ -32,41 +36,41 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
+                {
                     destination = new PrdSerialDetailBusiness(contextGuid);
+                }
 
-
-                // The identity fields Guid, MasterGuid and Modified are copied first, then the row
-                // data.
                 destination.Guid = source.Guid;
                 destination.MasterGuid = source.MasterGuid;
                 destination.Modified = source.Modified;
-
                 destination.DetailGuid = source.DetailGuid;
                 destination.AsType = source.AsType;
                 destination.IsVorod = source.IsVorod;
+                // Ordinal is copied as it stands and is not renumbered, so list order comes from
+                // the source values.
                 destination.Ordinal = source.Ordinal;
-
-                // Overrides any context a reused destination had, so cached rows end up in the
-                // caller's context.
+                // The constructor already took contextGuid. This line still matters when a reused
+                // destination belongs to another context.
                 destination.ContextGuid = contextGuid;
 
+                return Task.FromResult(destination);
             }
             catch (Exception ex)
             {
+                // Rethrown with throw; so the stack is kept. The method is not async, so the
+                // caller sees the exception at the call, not as a faulted task.
                 Log.Error(ex, "");
                 throw;
             }
-            return Task.FromResult(destination);
         }
 
         /// <summary>
-        /// Business to business clone with the same field set as the wire mapping.
+        /// Two overloads take a PrdSerialDetailBusiness source, so a call without a typed
+        /// destination is ambiguous and does not compile.
         /// </summary>
         public Task<PrdSerialDetailBusiness> MapAsync(string contextGuid, PrdSerialDetailBusiness source, PrdSerialDetailBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
-
             try
             {
                 if (source == null)
@@ -74,36 +78,34 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
+                {
                     destination = new PrdSerialDetailBusiness(contextGuid);
+                }
 
                 destination.Guid = source.Guid;
                 destination.MasterGuid = source.MasterGuid;
                 destination.Modified = source.Modified;
-
                 destination.DetailGuid = source.DetailGuid;
                 destination.AsType = source.AsType;
                 destination.IsVorod = source.IsVorod;
                 destination.Ordinal = source.Ordinal;
-
                 destination.ContextGuid = contextGuid;
 
+                return Task.FromResult(destination);
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
                 throw;
             }
-            return Task.FromResult(destination);
         }
 
         /// <summary>
-        /// Outgoing mapping; ContextGuid has no counterpart on the wire type and is dropped.
+        /// contextGuid goes unused: the web type carries no context.
         /// </summary>
         public Task<WebPrdSerialDetail> MapAsync(string contextGuid, PrdSerialDetailBusiness source, WebPrdSerialDetail destination = null, string tranName = "", CancellationToken token = default)
         {
-
             try
             {
                 if (source == null)
@@ -111,53 +113,46 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
+                {
                     destination = new WebPrdSerialDetail();
-
+                }
 
                 destination.Guid = source.Guid;
                 destination.MasterGuid = source.MasterGuid;
                 destination.Modified = source.Modified;
-
                 destination.DetailGuid = source.DetailGuid;
                 destination.AsType = source.AsType;
                 destination.IsVorod = source.IsVorod;
                 destination.Ordinal = source.Ordinal;
 
+                return Task.FromResult(destination);
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
                 throw;
             }
-            return Task.FromResult(destination);
         }
 
 
+
         /// <summary>
-        /// List mapping is delegated to MapperUtilities, which uses this instance's single-item
-        /// overloads.
+        /// The destination list type chooses the overload. The token is not passed on to
+        /// MapperUtilities.
         /// </summary>
         public Task<List<PrdSerialDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<WebPrdSerialDetail> source, List<PrdSerialDetailBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
-
         public Task<List<PrdSerialDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdSerialDetailBusiness> source, List<PrdSerialDetailBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
-
         public Task<List<WebPrdSerialDetail>> MapListAsync(string contextGuid, IEnumerable<PrdSerialDetailBusiness> source, List<WebPrdSerialDetail> destination = null, string tranName = "", CancellationToken token = default)
         {
-
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
-
-
-
 
     }
 }

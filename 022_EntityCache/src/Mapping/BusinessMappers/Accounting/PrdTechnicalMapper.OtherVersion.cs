@@ -1,50 +1,38 @@
-using System;
-using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting
 {
     /// <summary>
-    /// Maps a product technical entry between business and web objects; these entries have no
-    /// nested details, so every overload completes without awaiting.
+    /// Three conversions for technical specification records. These records have no child lists, so
+    /// every overload is a plain field copy.
     /// </summary>
-    public class PrdTechnicalMapper :
-        IItemAsyncMapper<PrdTechnicalBusiness, WebPrdTechnical>,
-        IItemAsyncMapper<PrdTechnicalBusiness, PrdTechnicalBusiness>,
-        IItemAsyncMapper<WebPrdTechnical, PrdTechnicalBusiness>
+    public class PrdTechnicalMapper : IItemAsyncMapper<PrdTechnicalBusiness, WebPrdTechnical>, IItemAsyncMapper<PrdTechnicalBusiness, PrdTechnicalBusiness>, IItemAsyncMapper<WebPrdTechnical, PrdTechnicalBusiness>
     {
-        /// <summary>
-        /// Shared instance that keeps no state between calls.
-        /// </summary>
         public static PrdTechnicalMapper Instance { get; private set; } = new PrdTechnicalMapper();
-
         /// <summary>
-        /// Returns an already completed task; it is synchronous work behind the async signature of
-        /// the interface.
+        /// Synchronous work wrapped in a finished task. Exceptions are thrown to the caller before
+        /// any task exists.
         /// </summary>
-        public Task<WebPrdTechnical> MapAsync(string contextGuid,
-            PrdTechnicalBusiness source,
-            WebPrdTechnical destination = null, string tranName = "", CancellationToken token = default)
+        public Task<WebPrdTechnical> MapAsync(string contextGuid, PrdTechnicalBusiness source, WebPrdTechnical? destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                // A null source gives a completed task holding null, and any supplied destination
-                // is ignored.
-                if (source == null)
+                // A null source maps to null so list mapping does not fail on null entries.
+                if (source is null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-                if (destination == null)
-                {
-                    destination = new WebPrdTechnical();
-                }
+                // A supplied destination is reused and overwritten. Otherwise a new web object is
+                // created.
+                destination ??= new WebPrdTechnical();
 
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
@@ -53,35 +41,32 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.Code = source.Code;
                 destination.Name = source.Name;
                 destination.TechnicalType = source.TechnicalType;
-                return Task.FromResult(destination);
+                destination.Key = source.Key;
+                // contextGuid is not used here; every other field is copied.
+                return Task.FromResult<WebPrdTechnical>(destination);
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-                Log.Error(exp, "");
+                Log.Error(ex, "");
                 throw;
             }
         }
 
         /// <summary>
-        /// Business to business copy.
+        /// Business to business copy. The result is a separate object unless the caller passes the
+        /// source itself as the destination.
         /// </summary>
-        public Task<PrdTechnicalBusiness> MapAsync(
-            string contextGuid,
-            PrdTechnicalBusiness source, PrdTechnicalBusiness destination = null,
-            string tranName = "", CancellationToken token = default)
+        public Task<PrdTechnicalBusiness> MapAsync(string contextGuid, PrdTechnicalBusiness source, PrdTechnicalBusiness? destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                if (source == null)
+                if (source is null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-                if (destination == null)
-                {
-                    destination = new PrdTechnicalBusiness(contextGuid);
-                }
+                // The constructor takes contextGuid.
+                destination ??= new PrdTechnicalBusiness(contextGuid);
 
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
@@ -90,36 +75,35 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.Code = source.Code;
                 destination.Name = source.Name;
                 destination.TechnicalType = source.TechnicalType;
-                // The context is set last here, but always to the given context, never to the
-                // source's.
+
+                // ContextGuid is assigned again so a supplied destination also takes the caller's
+                // context.
                 destination.ContextGuid = contextGuid;
+                destination.Key = source.Key;
                 return Task.FromResult(destination);
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-                Log.Error(exp, "");
+                Log.Error(ex, "");
                 throw;
             }
         }
 
         /// <summary>
-        /// Web to business; the context is set before the fields, to the given context.
+        /// Web form to business object. Same null rule and same reuse of a supplied destination as
+        /// the other overloads.
         /// </summary>
-        public Task<PrdTechnicalBusiness> MapAsync(string contextGuid,
-            WebPrdTechnical source, PrdTechnicalBusiness destination = null, string tranName = "", CancellationToken token = default)
+        public Task<PrdTechnicalBusiness> MapAsync(string contextGuid, WebPrdTechnical source, PrdTechnicalBusiness? destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                if (source == null)
+                if (source is null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
+                destination ??= new PrdTechnicalBusiness(contextGuid);
 
-                if (destination == null)
-                {
-                    destination = new PrdTechnicalBusiness(contextGuid);
-                }
 
                 destination.ContextGuid = contextGuid;
                 destination.Guid = source.Guid;
@@ -129,37 +113,26 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.Code = source.Code;
                 destination.Name = source.Name;
                 destination.TechnicalType = source.TechnicalType;
+                destination.Key = source.Key;
                 return Task.FromResult(destination);
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-                Log.Error(exp, "");
+                Log.Error(ex, "");
                 throw;
             }
         }
 
+
         /// <summary>
-        /// List overloads delegate to the shared helper with 20 as the last argument; the token is
-        /// not passed on.
+        /// The list overloads rely on MapperUtilities to run the matching item overload for each
+        /// element.
         /// </summary>
-        public Task<List<WebPrdTechnical>> MapListAsync(string contextGuid,
-            IEnumerable<PrdTechnicalBusiness> source, List<WebPrdTechnical> destination = null,
-            string tranName = "", CancellationToken token = default) =>
-            MapperUtilities.MapListAsync<PrdTechnicalBusiness, WebPrdTechnical>
-            (source, contextGuid, this, destination, tranName, 20);
-
-
-        public Task<List<PrdTechnicalBusiness>> MapListAsync(string contextGuid,
-            IEnumerable<PrdTechnicalBusiness> source, List<PrdTechnicalBusiness> destination = null,
-            string tranName = "", CancellationToken token = default) =>
-            MapperUtilities.MapListAsync<PrdTechnicalBusiness, PrdTechnicalBusiness>
-            (source, contextGuid, this, destination, tranName, 20);
-
-
-        public Task<List<PrdTechnicalBusiness>> MapListAsync(string contextGuid, IEnumerable<WebPrdTechnical> source,
-            List<PrdTechnicalBusiness> destination = null,
-            string tranName = "", CancellationToken token = default) =>
-            MapperUtilities.MapListAsync<WebPrdTechnical, PrdTechnicalBusiness>
-            (source, contextGuid, this, destination, tranName, 20);
+        public Task<List<WebPrdTechnical>> MapListAsync(string contextGuid, IEnumerable<PrdTechnicalBusiness> source, List<WebPrdTechnical>? destination = null, string tranName = "", CancellationToken token = default)
+              => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+        public Task<List<PrdTechnicalBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdTechnicalBusiness> source, List<PrdTechnicalBusiness>? destination = null, string tranName = "", CancellationToken token = default)
+               => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+        public Task<List<PrdTechnicalBusiness>> MapListAsync(string contextGuid, IEnumerable<WebPrdTechnical> source, List<PrdTechnicalBusiness>? destination = null, string tranName = "", CancellationToken token = default)
+               => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
     }
 }

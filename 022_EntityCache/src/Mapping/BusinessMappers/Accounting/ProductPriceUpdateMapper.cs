@@ -3,28 +3,27 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Evaluation;
+using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting
 {
-
     /// <summary>
-    /// Copies product price updates between business objects.
+    /// Only a business to business mapping exists for price updates; there is no wire type here.
     /// </summary>
-    public class ProductPriceUpdateMapper:
-        IItemAsyncMapper<ProductPriceUpdateBusiness, ProductPriceUpdateBusiness>
+    public class ProductPriceUpdateMapper : IItemAsyncMapper<ProductPriceUpdateBusiness, ProductPriceUpdateBusiness>
     {
         public static ProductPriceUpdateMapper Instance { get; private set; } = new ProductPriceUpdateMapper();
+
+
         /// <summary>
-        /// A null source returns null and leaves any passed destination unchanged. Otherwise
-        /// identity, product, date, status and regular price are copied.
+        /// Copies identity, product, date, status and regular price. A null source gives null; a
+        /// given destination is filled in place.
         /// </summary>
-        public Task<ProductPriceUpdateBusiness> MapAsync(string contextGuid
-            , ProductPriceUpdateBusiness source
-            , ProductPriceUpdateBusiness destination = null, string tranName = "", CancellationToken token = default)
+        public Task<ProductPriceUpdateBusiness> MapAsync(string contextGuid, ProductPriceUpdateBusiness source, ProductPriceUpdateBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
+
             try
             {
                 if (source == null)
@@ -36,30 +35,32 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 if (destination == null)
                     destination = new ProductPriceUpdateBusiness(contextGuid);
 
+
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
+
                 destination.ProductGuid = source.ProductGuid;
                 destination.DateM = source.DateM;
                 destination.Status = source.Status;
                 destination.RegularPrice = source.RegularPrice;
-                // ContextGuid is assigned last and replaces whatever context a reused destination
-                // had.
+
+                // Set last so the copy belongs to the calling context rather than the source's.
                 destination.ContextGuid = contextGuid;
+
             }
-            catch (Exception exc)
+            catch (Exception ex)
             {
-                Log.Error(exc, "");
+                Log.Error(ex, "");
                 throw;
             }
-            // Reached only when the copy finished, since the catch always rethrows.
+            // Returned after the try block, so it is reached only when no copy step threw.
             return Task.FromResult(destination);
         }
 
 
-        public Task<List<ProductPriceUpdateBusiness>> MapListAsync(string contextGuid
-            , IEnumerable<ProductPriceUpdateBusiness> source
-            , List<ProductPriceUpdateBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<ProductPriceUpdateBusiness>> MapListAsync(string contextGuid, IEnumerable<ProductPriceUpdateBusiness> source, List<ProductPriceUpdateBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
+
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
     }

@@ -10,29 +10,25 @@ using System.Threading.Tasks;
 namespace EntityCache.Mapping.BusinessMappers.Accounting
 {
     /// <summary>
-    /// Maps voucher status updates three ways: business to wire entity, business to business copy,
-    /// and wire entity back to business. A single shared instance is exposed through Instance, and
-    /// every method keeps no state of its own.
+    /// Maps status-report updates from the cache to the web form, from cache to cache, and from the
+    /// web form to the cache. The class has no fields, so the shared Instance serves all callers.
     /// </summary>
-    public class SanadStatusReportUpdatesMapper : IItemAsyncMapper<SanadStatusReportUpdatesBusiness, WebSanadStatusReportUpdates>
+    public class SanadStatusReportUpdatesMapper 
+        : IItemAsyncMapper<SanadStatusReportUpdatesBusiness, WebSanadStatusReportUpdates>
         , IItemAsyncMapper<SanadStatusReportUpdatesBusiness, SanadStatusReportUpdatesBusiness>
         , IItemAsyncMapper<WebSanadStatusReportUpdates, SanadStatusReportUpdatesBusiness>
     {
+
+        public static SanadStatusReportUpdatesMapper Instance { get; private set; } = new SanadStatusReportUpdatesMapper();
+
         /// <summary>
-        /// Returns null when source is null, even if a destination was passed in. Otherwise the
-        /// given destination is filled in place and returned, so the caller's object is overwritten
-        /// field by field.
+        /// A null source gives a null result. Any destination passed in is left untouched and is
+        /// not returned.
         /// </summary>
-        public Task<WebSanadStatusReportUpdates> MapAsync(string contextGuid,
-            SanadStatusReportUpdatesBusiness source,
-            WebSanadStatusReportUpdates destination = default,
-            string tranName = "",
-            CancellationToken token = default)
+        public Task<WebSanadStatusReportUpdates> MapAsync(string contextGuid, SanadStatusReportUpdatesBusiness source, WebSanadStatusReportUpdates destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                // A null source yields a null result rather than an empty entity, which lets list
-                // mapping carry null items through unchanged.
                 if (source == null)
                 {
                     destination = null;
@@ -40,11 +36,62 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 }
                 if (destination == null)
                 {
+                    // A new object is built only when none is given. A passed destination is
+                    // changed in place, and the caller's reference is the one returned.
                     destination = new WebSanadStatusReportUpdates();
                 }
 
-                // The wire entity gets no ContextGuid, because the context belongs only to the
-                // local business objects.
+                // Every field is assigned without a null check. A null Description or
+                // DeliveryMessage in the source overwrites a filled value in a reused destination.
+                destination.Guid = source.Guid;
+                destination.AsGuid = source.AsGuid;
+                destination.Modified = source.Modified;
+                destination.AsType = source.AsType;
+                destination.Description = source.Description;
+                destination.Status = source.Status;
+                destination.StatusId = source.StatusId;
+                destination.CashierGuid = source.CashierGuid;
+                destination.Ordinal = source.Ordinal;
+                destination.DateM = source.DateM;
+                // ServerStatus and the delivery fields are copied both ways. A web-to-cache map
+                // replaces the cached delivery state with whatever the web object holds.
+                destination.ServerStatus = source.ServerStatus;
+                destination.HostRefrenced = source.HostRefrenced;
+                destination.DeliveryDate = source.DeliveryDate;
+                destination.DeliveryId = source.DeliveryId;
+                destination.DeliveryMessage = source.DeliveryMessage;
+                destination.DeliveryShortMessage = source.DeliveryShortMessage;
+
+                return Task.FromResult(destination);
+            }
+            catch (Exception ex)
+            {
+                // Logged with an empty message and rethrown with the original stack. The method is
+                // not async, so the failure surfaces at the call.
+                Log.Error(ex, "");
+                throw;
+            }
+        }
+
+        public Task<SanadStatusReportUpdatesBusiness> MapAsync(string contextGuid, SanadStatusReportUpdatesBusiness source, SanadStatusReportUpdatesBusiness destination = null, string tranName = "", CancellationToken token = default)
+        {
+            try
+            {
+                if (source == null)
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
+                if (destination == null)
+                {
+                    destination = new SanadStatusReportUpdatesBusiness(contextGuid);
+                }
+
+                // Set before the other fields. It takes the argument rather than the source's
+                // context, so a copy is rebound to contextGuid.
+                destination.ContextGuid = contextGuid;
+                // Guid and AsGuid are kept, so the copy refers to the same record as its source
+                // and is not a new entry.
                 destination.Guid = source.Guid;
                 destination.AsGuid = source.AsGuid;
                 destination.Modified = source.Modified;
@@ -61,27 +108,17 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.DeliveryId = source.DeliveryId;
                 destination.DeliveryMessage = source.DeliveryMessage;
                 destination.DeliveryShortMessage = source.DeliveryShortMessage;
+
+                return Task.FromResult(destination);
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-                // The exception is logged and then rethrown with its stack trace intact, so
-                // callers still see the failure. A destination passed in may already be partly
-                // filled when this happens.
-                Log.Error(exp, "");
+                Log.Error(ex, "");
                 throw;
             }
-            return Task.FromResult(destination);
         }
 
-        /// <summary>
-        /// Business-to-business copy. The result is always bound to the contextGuid argument, not
-        /// to the source's context, which moves a record into another cache context.
-        /// </summary>
-        public Task<SanadStatusReportUpdatesBusiness> MapAsync(string contextGuid,
-            SanadStatusReportUpdatesBusiness source,
-            SanadStatusReportUpdatesBusiness destination = default,
-            string tranName = "",
-            CancellationToken token = default)
+        public Task<SanadStatusReportUpdatesBusiness> MapAsync(string contextGuid, WebSanadStatusReportUpdates source, SanadStatusReportUpdatesBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -95,8 +132,6 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                     destination = new SanadStatusReportUpdatesBusiness(contextGuid);
                 }
 
-                // This is set even when an existing destination was passed in, so a reused object
-                // is rebound to this context too.
                 destination.ContextGuid = contextGuid;
                 destination.Guid = source.Guid;
                 destination.AsGuid = source.AsGuid;
@@ -114,103 +149,33 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.DeliveryId = source.DeliveryId;
                 destination.DeliveryMessage = source.DeliveryMessage;
                 destination.DeliveryShortMessage = source.DeliveryShortMessage;
+
+                return Task.FromResult(destination);
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-                Log.Error(exp, "");
+                Log.Error(ex, "");
                 throw;
             }
-            return Task.FromResult(destination);
         }
 
         /// <summary>
-        /// Wire-to-business mapping. The received record is attached to the caller's context, since
-        /// the wire entity carries none.
+        /// Two overloads take a SanadStatusReportUpdatesBusiness source, so the destination list
+        /// type selects the direction. Leaving it out does not compile. The token is not passed on.
         /// </summary>
-        public Task<SanadStatusReportUpdatesBusiness> MapAsync(string contextGuid,
-            WebSanadStatusReportUpdates source,
-            SanadStatusReportUpdatesBusiness destination = default,
-            string tranName = "",
-            CancellationToken token = default)
-        {
-            try
-            {
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult(destination);
-                }
-                if (destination == null)
-                {
-                    destination = new SanadStatusReportUpdatesBusiness(contextGuid);
-                }
-
-                destination.ContextGuid = contextGuid;
-                destination.Guid = source.Guid;
-                destination.AsGuid = source.AsGuid;
-                destination.Modified = source.Modified;
-                destination.AsType = source.AsType;
-                destination.Description = source.Description;
-                destination.Status = source.Status;
-                destination.StatusId = source.StatusId;
-                destination.CashierGuid = source.CashierGuid;
-                destination.Ordinal = source.Ordinal;
-                destination.DateM = source.DateM;
-                destination.ServerStatus = source.ServerStatus;
-                destination.HostRefrenced = source.HostRefrenced;
-                destination.DeliveryDate = source.DeliveryDate;
-                destination.DeliveryId = source.DeliveryId;
-                destination.DeliveryMessage = source.DeliveryMessage;
-                destination.DeliveryShortMessage = source.DeliveryShortMessage;
-            }
-            catch (Exception exp)
-            {
-                Log.Error(exp, "");
-                throw;
-            }
-            return Task.FromResult(destination);
-        }
-
-        #region Helper
-        /// <summary>
-        /// Each list overload hands this instance to MapperUtilities, and overload resolution picks
-        /// the item mapper whose types match the list's element types.
-        /// </summary>
-        public Task<List<WebSanadStatusReportUpdates>> MapListAsync(
-            string contextGuid,
-            IEnumerable<SanadStatusReportUpdatesBusiness> source,
-            List<WebSanadStatusReportUpdates> destination = default,
-            string tranName = "",
-            CancellationToken token = default)
+        public Task<List<WebSanadStatusReportUpdates>> MapListAsync(string contextGuid, IEnumerable<SanadStatusReportUpdatesBusiness> source, List<WebSanadStatusReportUpdates> destination = null, string tranName = "", CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 
-        public Task<List<SanadStatusReportUpdatesBusiness>> MapListAsync(
-            string contextGuid,
-            IEnumerable<SanadStatusReportUpdatesBusiness> source,
-            List<SanadStatusReportUpdatesBusiness> destination = default,
-            string tranName = "",
-            CancellationToken token = default)
+        public Task<List<SanadStatusReportUpdatesBusiness>> MapListAsync(string contextGuid, IEnumerable<SanadStatusReportUpdatesBusiness> source, List<SanadStatusReportUpdatesBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 
-        public Task<List<SanadStatusReportUpdatesBusiness>> MapListAsync(
-            string contextGuid,
-            IEnumerable<WebSanadStatusReportUpdates> source,
-            List<SanadStatusReportUpdatesBusiness> destination = default,
-            string tranName = "",
-            CancellationToken token = default)
+        public Task<List<SanadStatusReportUpdatesBusiness>> MapListAsync(string contextGuid, IEnumerable<WebSanadStatusReportUpdates> source, List<SanadStatusReportUpdatesBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
-
-        #endregion Helper
-
-        #region Singleton
-        public static SanadStatusReportUpdatesMapper Instance { get; private set; } = new SanadStatusReportUpdatesMapper();
-        #endregion Singleton
-
     }
 }

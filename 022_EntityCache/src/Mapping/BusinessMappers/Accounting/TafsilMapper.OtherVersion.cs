@@ -1,97 +1,34 @@
+using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
 using PacketParser.Entities;
+using PacketParser.Entities.MetaData;
 using PacketParser.Mapping;
- 
+
 namespace EntityCache.Mapping.BusinessMappers.Accounting
 {
     /// <summary>
-    /// Maps detail accounts. The directions differ in small ways: only the wire output stamps a
-    /// client version, and the business to business copy leaves out Account.
+    /// Copies detail ledger account fields in three directions. Every direction is synchronous and
+    /// returns a completed task. The class holds no state, so one shared Instance serves every
+    /// caller.
     /// </summary>
-    public class TafsilMapper  : IItemAsyncMapper<TafsilBusiness, WebTafsil>,
-    IItemAsyncMapper<TafsilBusiness, TafsilBusiness>,
-    IItemAsyncMapper<WebTafsil, TafsilBusiness>
+    public class TafsilMapper : IItemAsyncMapper<TafsilBusiness, WebTafsil>,
+            IItemAsyncMapper<TafsilBusiness, TafsilBusiness>,
+            IItemAsyncMapper<WebTafsil, TafsilBusiness>
     {
-        /// <summary>
-        /// One shared, stateless instance, used by every caller.
-        /// </summary>
         public static TafsilMapper Instance { get; private set; } = new TafsilMapper();
-        public Task<WebTafsil> MapAsync(string contextGuid, TafsilBusiness source,
-            WebTafsil destination = null, string tranName = "",
-            System.Threading.CancellationToken token = default)
-        {
-            try
-            {
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult(destination);
-                }
-                if (destination == null)
-                {
-                    destination = new WebTafsil()
-                    {
-                    };
-                }
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.Name = source.Name;
-                destination.Code = source.Code;
-                destination.Status = source.Status;
-                destination.Description = source.Description;
-                destination.System = source.System;        
-                destination.TafsilGroupGuid = source.TafsilGroupGuid;        
-                destination.HType = source.HType;        
-                destination.DateM = source.DateM;        
-                destination.ServerStatus = source.ServerStatus;
-                destination.DeliveryId = source.DeliveryId;
-                destination.DeliveryMessage = source.DeliveryMessage;
-                destination.DeliveryShortMessage = source.DeliveryShortMessage;
-                destination.HostRefrenced = source.HostRefrenced;
-                destination.DeliveryDate = source.DeliveryDate;        
-                // SerializedData is copied as is, without parsing, and the same holds in all three
-                // directions.
-                destination.SerializedData = source.SerializedData;        
-                destination.SumAghsat = source.SumAghsat;
-                destination.Version = source.Version;
-                // Account is sent to the server here and read back from it, but the business to
-                // business copy never copies it.
-                destination.Account = source.Account;        
-                destination.IsSpecial = source.IsSpecial;        
-                // Always the constant 1, whatever the source holds. It is set only on data going
-                // to the server.
-                destination.ClientVerion = (byte)1;
-            }        
-            catch(System.Exception ex)        
-            {             
-                 Serilog.Log.Error(ex,"");         
-                 throw;        
-            }       
 
-            return Task.FromResult(destination);
-        }
- 
-        public Task<List<WebTafsil>> MapListAsync(string contextGuid, 
-            IEnumerable<TafsilBusiness> source, 
-            List<WebTafsil> destination = null,
-            string tranName = "", 
+        /// <summary>
+        /// Business to web. A supplied destination is updated in place, and fields not set here
+        /// keep their old values. A null source returns null and leaves the destination untouched.
+        /// </summary>
+        public Task<WebTafsil> MapAsync(string contextGuid, TafsilBusiness source, WebTafsil destination = null,
+            string tranName = "",
             CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
-        }
- 
-        /// <summary>
-        /// This copy leaves out Account. A supplied destination keeps its old Account, and a new
-        /// one keeps its constructor default.
-        /// </summary>
-        public Task<TafsilBusiness> MapAsync(string contextGuid, TafsilBusiness source,
-            TafsilBusiness destination = null, string tranName = "",
-            System.Threading.CancellationToken token = default)
-        {
             try
             {
                 if (source == null)
@@ -99,117 +36,171 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                     destination = null;
                     return Task.FromResult(destination);
                 }
-                if (destination == null)
-                {
-                    destination = new TafsilBusiness(contextGuid)
-                    {
-                    };
-                }
-                // The context comes from the caller, not from the source record.
-                destination.ContextGuid = contextGuid;        
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.Name = source.Name;
-                destination.Code = source.Code;
-                destination.Status = source.Status;
-                destination.Description = source.Description;
-                destination.System = source.System;        
-                destination.TafsilGroupGuid = source.TafsilGroupGuid;        
-                destination.HType = source.HType;        
-                destination.DateM = source.DateM;        
-                destination.ServerStatus = source.ServerStatus;
-                destination.DeliveryId = source.DeliveryId;
-                destination.DeliveryMessage = source.DeliveryMessage;
-                destination.DeliveryShortMessage = source.DeliveryShortMessage;
-                destination.HostRefrenced = source.HostRefrenced;
-                destination.DeliveryDate = source.DeliveryDate;        
-                destination.SerializedData = source.SerializedData;        
-                destination.SumAghsat = source.SumAghsat;
-                destination.Version = source.Version;
-                destination.IsSpecial = source.IsSpecial;
-            }        
-            catch(System.Exception ex)        
-            {             
-                 Serilog.Log.Error(ex,"");         
-                 throw;        
-            }       
 
-            return Task.FromResult(destination);
-        }
- 
-        public Task<List<TafsilBusiness>> MapListAsync(string contextGuid, 
-            IEnumerable<TafsilBusiness> source, 
-            List<TafsilBusiness> destination = null,
-            string tranName = "", 
-            CancellationToken token = default)
-        {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
-        }
- 
-        /// <summary>
-        /// Wire to business. It reads Account back but has no client version to read, since the
-        /// business object has no such field here.
-        /// </summary>
-        public Task<TafsilBusiness> MapAsync(string contextGuid, WebTafsil source,
-            TafsilBusiness destination = null, string tranName = "",
-            System.Threading.CancellationToken token = default)
-        {
-            try
-            {
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult(destination);
-                }
-                if (destination == null)
-                {
-                    destination = new TafsilBusiness(contextGuid)
-                    {
-                    };
-                }
-                destination.ContextGuid = contextGuid;        
-                destination.Guid = source.Guid;        
-                destination.Modified = source.Modified;        
+                destination ??= new WebTafsil();
+
+                destination.Guid = source.Guid;
+
+
+                destination.Modified = source.Modified;
+
                 destination.Name = source.Name;
                 destination.Code = source.Code;
                 destination.Status = source.Status;
                 destination.Description = source.Description;
-                destination.System = source.System;        
-                destination.TafsilGroupGuid = source.TafsilGroupGuid;        
-                destination.HType = source.HType;        
-                destination.DateM = source.DateM;        
+                destination.System = source.System;
+                destination.TafsilGroupGuid = source.TafsilGroupGuid;
+                destination.HType = source.HType;
+                destination.DateM = source.DateM;
                 destination.ServerStatus = source.ServerStatus;
                 destination.DeliveryId = source.DeliveryId;
                 destination.DeliveryMessage = source.DeliveryMessage;
                 destination.DeliveryShortMessage = source.DeliveryShortMessage;
                 destination.HostRefrenced = source.HostRefrenced;
-                destination.DeliveryDate = source.DeliveryDate;        
-                destination.SerializedData = source.SerializedData;        
+                destination.DeliveryDate = source.DeliveryDate;
+                // SerializedData is passed through unchanged; nothing here parses it.
+                destination.SerializedData = source.SerializedData;
                 destination.SumAghsat = source.SumAghsat;
                 destination.Version = source.Version;
-                destination.IsSpecial = source.IsSpecial;
-                // Set last, unlike the wire mapping where Account comes before IsSpecial. The
-                // order makes no difference, because each line assigns a separate field.
                 destination.Account = source.Account;
-            }        
-            catch(System.Exception ex)        
-            {             
-                 Serilog.Log.Error(ex,"");         
-                 throw;        
-            }       
+                destination.IsSpecial = source.IsSpecial;
+                // ClientVerion is always set to 1, whatever the source holds. Only this direction
+                // sets it.
+                destination.ClientVerion = 1;
+            }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+                // "throw;" keeps the original stack trace. This method is not async, so the
+                // exception comes from the call itself rather than from a faulted task.
+                throw;
+            }
 
             return Task.FromResult(destination);
         }
- 
-        public Task<List<TafsilBusiness>> MapListAsync(string contextGuid, 
-            IEnumerable<WebTafsil> source, 
-            List<TafsilBusiness> destination = null,
-            string tranName = "", 
+
+        public Task<List<WebTafsil>> MapListAsync(string contextGuid, IEnumerable<TafsilBusiness> source, List<WebTafsil> destination = null, string tranName = "",
             CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
- 
- 
+
+        /// <summary>
+        /// Business to business copy. A supplied destination is moved to the caller's contextGuid,
+        /// and a new one gets it from its constructor as well.
+        /// </summary>
+        public Task<TafsilBusiness> MapAsync(string contextGuid, TafsilBusiness source, TafsilBusiness destination = null, string tranName = "",
+            CancellationToken token = default)
+        {
+            try
+            {
+                if (source == null)
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
+
+                destination ??= new(contextGuid);
+
+                destination.ContextGuid = contextGuid;
+                destination.Guid = source.Guid;
+
+
+                destination.Modified = source.Modified;
+
+                destination.Name = source.Name;
+                destination.Code = source.Code;
+                destination.Status = source.Status;
+                destination.Description = source.Description;
+                destination.System = source.System;
+                destination.TafsilGroupGuid = source.TafsilGroupGuid;
+                destination.HType = source.HType;
+                destination.DateM = source.DateM;
+                destination.ServerStatus = source.ServerStatus;
+                destination.DeliveryId = source.DeliveryId;
+                destination.DeliveryMessage = source.DeliveryMessage;
+                destination.DeliveryShortMessage = source.DeliveryShortMessage;
+                destination.HostRefrenced = source.HostRefrenced;
+                destination.DeliveryDate = source.DeliveryDate;
+                destination.SerializedData = source.SerializedData;
+                destination.SumAghsat = source.SumAghsat;
+                destination.Version = source.Version;
+                destination.IsSpecial = source.IsSpecial;
+            }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+                throw;
+            }
+
+            return Task.FromResult(destination);
+        }
+
+        public Task<List<TafsilBusiness>> MapListAsync(string contextGuid, IEnumerable<TafsilBusiness> source, List<TafsilBusiness> destination = null, string tranName = "",
+            CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+        }
+
+        /// <summary>
+        /// Web to business. ContextGuid is set here because the web entity carries none, and
+        /// Account is copied back from the web side.
+        /// </summary>
+        public Task<TafsilBusiness> MapAsync(string contextGuid, WebTafsil source, TafsilBusiness destination = null,
+            string tranName = "", CancellationToken token = default)
+        {
+            try
+            {
+                if (source == null)
+                {
+                    destination = null;
+                    return Task.FromResult(destination);
+                }
+
+                destination ??= new(contextGuid);
+
+                destination.ContextGuid = contextGuid;
+                destination.Guid = source.Guid;
+
+
+                destination.Modified = source.Modified;
+
+                destination.Name = source.Name;
+                destination.Code = source.Code;
+                destination.Status = source.Status;
+                destination.Description = source.Description;
+                destination.System = source.System;
+                destination.TafsilGroupGuid = source.TafsilGroupGuid;
+                destination.HType = source.HType;
+                destination.DateM = source.DateM;
+                destination.ServerStatus = source.ServerStatus;
+                destination.DeliveryId = source.DeliveryId;
+                destination.DeliveryMessage = source.DeliveryMessage;
+                destination.DeliveryShortMessage = source.DeliveryShortMessage;
+                destination.HostRefrenced = source.HostRefrenced;
+                destination.DeliveryDate = source.DeliveryDate;
+                destination.SerializedData = source.SerializedData;
+                destination.SumAghsat = source.SumAghsat;
+                destination.Version = source.Version;
+                destination.IsSpecial = source.IsSpecial;
+                destination.Account = source.Account;
+            }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+                throw;
+            }
+
+            return Task.FromResult(destination);
+        }
+
+        public Task<List<TafsilBusiness>> MapListAsync(string contextGuid,
+            IEnumerable<WebTafsil> source,
+            List<TafsilBusiness> destination = null,
+            string tranName = "", CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+        }
+
     }
 }

@@ -1,43 +1,48 @@
-using EntityCache.Business.Accounting;
-using PacketParser.Mapping;
-using System;
-using System.Collections.Generic;
 using PacketParser.Entities;
-using System.Threading.Tasks;
+using PacketParser.Mapping;
+using EntityCache.Business.Accounting;
+using PacketParser.Utilities.Pooling;
+using System;
+using System.Buffers;
+using System.Collections.Generic;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting
 {
     /// <summary>
-    /// Maps selected detail-account lists between the business form and the web form, and copies
-    /// business instances.
+    /// Maps selected detail-account entries. Only the business-to-business copy carries IsChecked.
+    /// Only mapping into a business object sets HGuid through SetHGuidAsync.
     /// </summary>
-    public class TafsilSelectedDetListMapper : 
-		IItemAsyncMapper<TafsilSelectedDetListBusiness, WebTafsilSelectedDetList>,
-        IItemAsyncMapper<TafsilSelectedDetListBusiness, TafsilSelectedDetListBusiness>,
-        IItemAsyncMapper<WebTafsilSelectedDetList, TafsilSelectedDetListBusiness>
-	{
-        /// <summary>
-        /// A single shared instance serves every caller; the mapper keeps no state between calls.
-        /// </summary>
+    public class TafsilSelectedDetListMapper :
+        IItemAsyncMapper<TafsilSelectedDetListBusiness, WebTafsilSelectedDetList>
+        , IItemAsyncMapper<TafsilSelectedDetListBusiness, TafsilSelectedDetListBusiness>
+        , IItemAsyncMapper<WebTafsilSelectedDetList, TafsilSelectedDetListBusiness>
+    {
         public static TafsilSelectedDetListMapper Instance { get; private set; } = new TafsilSelectedDetListMapper();
 
+
+
+
+        #region WebTafsilSelectedDetList
+
         /// <summary>
-        /// Runs synchronously even though it is marked async, since nothing inside is awaited.
-        /// IsChecked is not carried into the web form.
+        /// Declared async but awaits nothing, so it finishes synchronously. Any exception still
+        /// reaches the caller through the returned task.
         /// </summary>
-        public async Task<WebTafsilSelectedDetList> MapAsync(string contextGuid, TafsilSelectedDetListBusiness source, WebTafsilSelectedDetList destination = null, string tranName = "", CancellationToken token = default)
+        public async Task<WebTafsilSelectedDetList> MapAsync(string contextGuid, TafsilSelectedDetListBusiness source
+            , WebTafsilSelectedDetList destination = default(WebTafsilSelectedDetList), string tranName = "", CancellationToken token = default(CancellationToken))
         {
             try
-			{
-				// A null source gives a null result, discarding any destination passed in.
-				if (source == null)
-				{
-                    destination = null;
-                    return destination;
-				}
+            {
+                // Assigning null here changes only the local parameter. The caller's destination
+                // object is untouched.
+                if (source == null)
+                    return destination = null;
+
                 if (destination == null)
-					destination = new WebTafsilSelectedDetList();
+                    destination = new WebTafsilSelectedDetList();
+
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.HGuid = source.HGuid;
@@ -45,41 +50,43 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.MasterGuid = source.MasterGuid;
                 destination.Description = source.Description;
             }
-			catch (Exception ex)
-			{
+            catch (Exception ex)
+            {
                 Serilog.Log.Error(ex, "");
-				throw;
-			}
-            return destination;
-		}
+                throw;
+            }
 
-        /// <summary>
-        /// Copies the record into the given context, including IsChecked.
-        /// </summary>
-        public async Task<TafsilSelectedDetListBusiness> MapAsync(string contextGuid, TafsilSelectedDetListBusiness source, TafsilSelectedDetListBusiness destination = null, string tranName = "", CancellationToken token = default)
+            return destination;
+        }
+        #endregion
+
+        #region TafsilSelectedDetListBusiness
+        public async Task<TafsilSelectedDetListBusiness> MapAsync(string contextGuid, TafsilSelectedDetListBusiness source
+            , TafsilSelectedDetListBusiness destination = default(TafsilSelectedDetListBusiness), string tranName = "", CancellationToken token = default(CancellationToken))
         {
             try
             {
                 if (source == null)
-                {
-                    destination = null;
-                    return destination;
-                }
+                    return destination = null;
+
                 if (destination == null)
                     destination = new TafsilSelectedDetListBusiness(contextGuid);
-                // Set before SetHGuidAsync so the destination already belongs to the target
-                // context when the account is set.
+                
+                // ContextGuid is set before the awaited HGuid step, so that step runs on an object
+                // already bound to the caller's context.
                 destination.ContextGuid = contextGuid;
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
-                // HGuid is set through an awaited call tied to the acc system, the token and the
-                // transaction name, not by plain assignment, so this mapping can take real time
-                // and can fail. If it throws, the destination is left partly filled: context, Guid
-                // and Modified set, later fields not yet copied.
-                await destination.SetHGuidAsync(source.HGuid, EnSystem.Acc, token, tranName);
+                // HGuid goes through SetHGuidAsync with the Tafsil system, the token and tranName
+                // rather than a plain assignment. If that step fails or is cancelled, Guid and
+                // Modified are already written, while HType, MasterGuid, Description and IsChecked
+                // keep their old values.
+                await destination.SetHGuidAsync(source.HGuid, EnSystem.Tafsil, token, tranName);
                 destination.HType = source.HType;
                 destination.MasterGuid = source.MasterGuid;
                 destination.Description = source.Description;
+                // Neither web direction copies IsChecked, so this flag survives only
+                // business-to-business copies.
                 destination.IsChecked = source.IsChecked;
             }
             catch (Exception ex)
@@ -87,46 +94,36 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 Serilog.Log.Error(ex, "");
                 throw;
             }
+
             return destination;
         }
-
-        public async Task<List<TafsilSelectedDetListBusiness>> MapListAsync(string contextGuid, IEnumerable<TafsilSelectedDetListBusiness> source, List<TafsilSelectedDetListBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public async Task<List<TafsilSelectedDetListBusiness>> MapListAsync(string contextGuid, IEnumerable<TafsilSelectedDetListBusiness> source, List<TafsilSelectedDetListBusiness> destination = default(List<TafsilSelectedDetListBusiness>)
+            , string tranName = "", CancellationToken token = default(CancellationToken))
         {
-            return await MapperUtilities.MapListAsync<
-                TafsilSelectedDetListBusiness,
-                TafsilSelectedDetListBusiness>
-                (source, contextGuid, this, destination, tranName, 20); 
+            return await MapperUtilities.MapListAsync(source, contextGuid, this, destination: destination, tranName: tranName);
         }
-
-        public async Task<List<WebTafsilSelectedDetList>> MapListAsync(string contextGuid, IEnumerable<TafsilSelectedDetListBusiness> source, List<WebTafsilSelectedDetList> destination = null, string tranName = "", CancellationToken token = default)
+        public async Task<List<WebTafsilSelectedDetList>> MapListAsync(string contextGuid, IEnumerable<TafsilSelectedDetListBusiness> source, List<WebTafsilSelectedDetList> destination = default(List<WebTafsilSelectedDetList>)
+            , string tranName = "", CancellationToken token = default(CancellationToken))
         {
-            return await MapperUtilities.MapListAsync<
-                TafsilSelectedDetListBusiness, 
-                WebTafsilSelectedDetList>
-                (source, contextGuid, this, destination, tranName, 20); 
+            return await MapperUtilities.MapListAsync(source, contextGuid, this, destination: destination, tranName: tranName);
         }
-
-        /// <summary>
-        /// The web form carries no IsChecked, so a new destination keeps its default and a reused
-        /// one keeps its old value.
-        /// </summary>
-        public async Task<TafsilSelectedDetListBusiness> MapAsync(string contextGuid, WebTafsilSelectedDetList source, TafsilSelectedDetListBusiness destination = null, string tranName = "", CancellationToken token = default)
+        public async Task<TafsilSelectedDetListBusiness> MapAsync(string contextGuid, WebTafsilSelectedDetList source
+            , TafsilSelectedDetListBusiness destination = default(TafsilSelectedDetListBusiness), string tranName = "", CancellationToken token = default(CancellationToken))
         {
             try
             {
                 if (source == null)
-                {
-                    destination = null;
-                    return destination;
-                }
+                    return destination = null;
+
                 if (destination == null)
                     destination = new TafsilSelectedDetListBusiness(contextGuid);
+
                 destination.ContextGuid = contextGuid;
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
-                // Same ordering as the business-to-business copy: context first, then the awaited
-                // HGuid set.
-                await destination.SetHGuidAsync(source.HGuid, EnSystem.Acc, token, tranName);
+                // Same order as the business copy: ContextGuid first, then the awaited HGuid. A
+                // failure here leaves HType, MasterGuid and Description unset.
+                await destination.SetHGuidAsync(source.HGuid, EnSystem.Tafsil, token, tranName);
                 destination.HType = source.HType;
                 destination.MasterGuid = source.MasterGuid;
                 destination.Description = source.Description;
@@ -136,19 +133,15 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 Serilog.Log.Error(ex, "");
                 throw;
             }
+
             return destination;
         }
-
-        /// <summary>
-        /// Unlike the other list overloads here, this one returns the helper's task directly
-        /// without awaiting it.
-        /// </summary>
-        public Task<List<TafsilSelectedDetListBusiness>> MapListAsync(string contextGuid, IEnumerable<WebTafsilSelectedDetList> source, List<TafsilSelectedDetListBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<TafsilSelectedDetListBusiness>> MapListAsync(string contextGuid, IEnumerable<WebTafsilSelectedDetList> source, List<TafsilSelectedDetListBusiness> destination = default(List<TafsilSelectedDetListBusiness>)
+            , string tranName = "", CancellationToken token = default(CancellationToken))
         {
-            return MapperUtilities.MapListAsync<
-                WebTafsilSelectedDetList,
-                TafsilSelectedDetListBusiness>
-                (source, contextGuid, this, destination, tranName, 20); 
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination: destination, tranName: tranName);
         }
+        #endregion
+
     }
 }

@@ -1,48 +1,41 @@
+using EntityCache.Business.Accounting;
+using PacketParser.Entities;
+using PacketParser.Mapping;
+using Serilog;
 using System;
-
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Entities;
-using PacketParser.Mapping;
-using EntityCache.Business.Accounting;
-
-
-
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting
 {
     /// <summary>
-    /// Copies voucher-detail rows between the cache business object and the web transfer object, in
-    /// three directions. All three overloads copy the same field list, so a field added to one
-    /// entity must be added to every body to survive a round trip.
+    /// Maps voucher detail rows three ways: business to wire, business to business, and wire to
+    /// business. Unlike the other mappers, the wire entity here also carries ContextGuid.
     /// </summary>
-    public class ViewSanadDetailMapper
-        : IItemAsyncMapper<ViewSanadDetailBusiness, WebViewSanadDetail>,
-            IItemAsyncMapper<ViewSanadDetailBusiness, ViewSanadDetailBusiness>,
-            IItemAsyncMapper<WebViewSanadDetail, ViewSanadDetailBusiness>
+    public class ViewSanadDetailMapper : IItemAsyncMapper<ViewSanadDetailBusiness, WebViewSanadDetail>
+        , IItemAsyncMapper<ViewSanadDetailBusiness, ViewSanadDetailBusiness>
+        , IItemAsyncMapper<WebViewSanadDetail, ViewSanadDetailBusiness>
     {
-        // متد جدید برای استفاده به صورت singleton
-        public static ViewSanadDetailMapper Instance { get; private set; } = new ViewSanadDetailMapper();
+        #region SanadBusiness wit EF
 
-        // متد غیر استاتیک
-        public Task<WebViewSanadDetail> MapAsync(string contextGuid,ViewSanadDetailBusiness source, WebViewSanadDetail destination = null, string tranName = "", CancellationToken token = default)
+        /// <summary>
+        /// Null source gives null. Otherwise the detail row, including its Debit, Credit and
+        /// account-level guids, is copied onto the destination, which is created if it is missing.
+        /// </summary>
+        public Task<WebViewSanadDetail> MapAsync(string contextGuid,
+            ViewSanadDetailBusiness source,
+            WebViewSanadDetail destination = default,
+            string tranName = "",
+            CancellationToken token = default)
         {
-            // The body runs synchronously and returns an already completed task. An exception is
-            // logged and rethrown with "throw;", which keeps the original stack trace. It reaches
-            // the caller at the call itself rather than through the awaited task.
             try
             {
-                // A null source always yields a null result, even when a destination was passed
-                // in. The passed destination is left untouched.
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-                // A destination supplied by the caller is overwritten in place and returned, so
-                // the caller's reference and the result are the same object.
                 if (destination == null)
                 {
                     destination = new WebViewSanadDetail();
@@ -60,6 +53,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.HostRefrenced = source.HostRefrenced;
                 destination.DeliveryDate = source.DeliveryDate;
 
+                #region ViewSanadDetail
+
                 destination.AsGuid = source.AsGuid;
                 destination.AsType = source.AsType;
                 destination.Debit = source.Debit;
@@ -69,35 +64,37 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.Qt = source.Qt;
                 destination.DecimalGuid = source.DecimalGuid;
                 destination.RowDesc = source.RowDesc;
+                // KolGuid is assigned a second time from the same source value, so the result
+                // equals the earlier assignment.
                 destination.KolGuid = source.KolGuid;
                 destination.MoeinGuid = source.MoeinGuid;
                 destination.TafsilGuid = source.TafsilGuid;
                 destination.CashierGuid = source.CashierGuid;
                 destination.Serial = source.Serial;
-                // The context comes from the parameter and never from the source, so mapping a row
-                // under another context restamps it.
+                // The wire entity takes the caller's contextGuid, not a value from the source.
                 destination.ContextGuid = contextGuid;
                 destination.TafsilGuid2 = source.TafsilGuid2;
                 destination.TafsilGuid3 = source.TafsilGuid3;
                 destination.TafsilGuid4 = source.TafsilGuid4;
+
+                #endregion
             }
-            catch (Exception es)
+            catch (Exception exp)
             {
-                Serilog.Log.Error(es, "");
+                Log.Error(exp, "");
                 throw;
             }
-
             return Task.FromResult(destination);
         }
 
         /// <summary>
-        /// Business-to-business copy that produces an object holding the source's field values
-        /// under the given context.
+        /// Business-to-business copy. The context comes from the contextGuid argument, set both
+        /// through the constructor and explicitly later, so a reused destination is rebound as
+        /// well.
         /// </summary>
-        public Task<ViewSanadDetailBusiness> MapAsync(
-            string contextGuid,
+        public Task<ViewSanadDetailBusiness> MapAsync(string contextGuid,
             ViewSanadDetailBusiness source,
-            ViewSanadDetailBusiness destination = null,
+            ViewSanadDetailBusiness destination = default,
             string tranName = "",
             CancellationToken token = default)
         {
@@ -108,12 +105,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
                 {
-                    // The constructor receives the context, and ContextGuid is assigned again
-                    // below. A reused destination is not built here, so it gets the caller's
-                    // context only from that later assignment.
                     destination = new ViewSanadDetailBusiness(contextGuid);
                 }
 
@@ -129,6 +122,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.HostRefrenced = source.HostRefrenced;
                 destination.DeliveryDate = source.DeliveryDate;
 
+                #region ViewSanadDetail
+
                 destination.AsGuid = source.AsGuid;
                 destination.AsType = source.AsType;
                 destination.Debit = source.Debit;
@@ -143,25 +138,31 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.TafsilGuid = source.TafsilGuid;
                 destination.CashierGuid = source.CashierGuid;
                 destination.Serial = source.Serial;
+                // This is the only place ContextGuid is set on a destination that was passed in.
+                // Without it, a reused object would keep its old context.
                 destination.ContextGuid = contextGuid;
                 destination.TafsilGuid2 = source.TafsilGuid2;
                 destination.TafsilGuid3 = source.TafsilGuid3;
                 destination.TafsilGuid4 = source.TafsilGuid4;
+
+                #endregion
             }
-            catch (Exception es)
+            catch (Exception exp)
             {
-                Serilog.Log.Error(es, "");
+                Log.Error(exp, "");
                 throw;
             }
-
             return Task.FromResult(destination);
         }
 
         /// <summary>
-        /// Web-to-business mapping. DateM is copied exactly as received, and no UTC value is
-        /// derived from it here.
+        /// Wire-to-business mapping. The incoming ContextGuid on the wire entity is ignored in
+        /// favour of the contextGuid argument.
         /// </summary>
-        public Task<ViewSanadDetailBusiness> MapAsync(string contextGuid, WebViewSanadDetail source, ViewSanadDetailBusiness destination = null, string tranName = "",
+        public Task<ViewSanadDetailBusiness> MapAsync(string contextGuid,
+            WebViewSanadDetail source,
+            ViewSanadDetailBusiness destination = default,
+            string tranName = "",
             CancellationToken token = default)
         {
             try
@@ -171,7 +172,6 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
                 {
                     destination = new ViewSanadDetailBusiness(contextGuid);
@@ -188,6 +188,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.DeliveryShortMessage = source.DeliveryShortMessage;
                 destination.HostRefrenced = source.HostRefrenced;
                 destination.DeliveryDate = source.DeliveryDate;
+
+                #region ViewSanadDetail
 
                 destination.AsGuid = source.AsGuid;
                 destination.AsType = source.AsType;
@@ -207,47 +209,61 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.TafsilGuid2 = source.TafsilGuid2;
                 destination.TafsilGuid3 = source.TafsilGuid3;
                 destination.TafsilGuid4 = source.TafsilGuid4;
+
+                #endregion
             }
-            catch (Exception es)
+            catch (Exception exp)
             {
-                Serilog.Log.Error(es, "");
+                Log.Error(exp, "");
                 throw;
             }
-
             return Task.FromResult(destination);
         }
+        #endregion
 
+        #region Helper
         /// <summary>
-        /// The list overloads hand each element back to this instance through MapperUtilities. The
-        /// generic arguments pick which single-item overload maps each element.
+        /// List overloads defer to MapperUtilities with this instance. The element types decide
+        /// which item mapper runs.
         /// </summary>
         public Task<List<WebViewSanadDetail>> MapListAsync(
             string contextGuid,
             IEnumerable<ViewSanadDetailBusiness> source,
-            List<WebViewSanadDetail> destination = null,
+            List<WebViewSanadDetail> destination = default,
             string tranName = "",
             CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync<ViewSanadDetailBusiness, WebViewSanadDetail>(
-                source, contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 
-        public Task<List<ViewSanadDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<ViewSanadDetailBusiness> source,
-            List<ViewSanadDetailBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<ViewSanadDetailBusiness>> MapListAsync(
+            string contextGuid,
+            IEnumerable<ViewSanadDetailBusiness> source,
+            List<ViewSanadDetailBusiness> destination = default,
+            string tranName = "",
+            CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync<ViewSanadDetailBusiness, ViewSanadDetailBusiness>(
-                source, contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 
         public Task<List<ViewSanadDetailBusiness>> MapListAsync(
             string contextGuid,
             IEnumerable<WebViewSanadDetail> source,
-            List<ViewSanadDetailBusiness> destination = null,
+            List<ViewSanadDetailBusiness> destination = default,
             string tranName = "",
             CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync<WebViewSanadDetail, ViewSanadDetailBusiness>(
-                source, contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
+
+        #endregion Helper
+
+        #region Singleton
+        /// <summary>
+        /// Shared stateless instance; it is safe to use from any caller because the mapping holds
+        /// no state of its own.
+        /// </summary>
+        public static ViewSanadDetailMapper Instance { get; private set; } = new ViewSanadDetailMapper();
+        #endregion Singleton
     }
 }

@@ -1,87 +1,89 @@
 using System;
 using System.Collections.Generic;
+using PacketParser.Entities.Attendance;
+using PacketParser.Mapping;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Attendance;
-using PacketParser.Entities.Attendance;
-using PacketParser.Mapping;
 using Serilog;
 
 namespace EntityCache.Mapping.BusinessMappers.Attendance
 {
     /// <summary>
-    /// Maps attendance log entries between the wire type WebAttLogOnPerson and the cached
-    /// LogOnPersonBusiness, in both directions and business to business. All three MapAsync
-    /// overloads copy the same fields, so a field added to one must be added to the others.
+    /// Copies clock-in records between the web entity and the cached business object. Three
+    /// directions are chosen by parameter types.
     /// </summary>
-    public class LogOnPersonMapper : IItemAsyncMapper<LogOnPersonBusiness, WebAttLogOnPerson>, IItemAsyncMapper<LogOnPersonBusiness, LogOnPersonBusiness>,
-         IItemAsyncMapper<WebAttLogOnPerson, LogOnPersonBusiness>
+    public class LogOnPersonMapper :
+        PacketParser.Mapping.IItemAsyncMapper<EntityCache.Business.Attendance.LogOnPersonBusiness, PacketParser.Entities.Attendance.WebAttLogOnPerson>,
+        PacketParser.Mapping.IItemAsyncMapper<EntityCache.Business.Attendance.LogOnPersonBusiness, EntityCache.Business.Attendance.LogOnPersonBusiness>,
+        PacketParser.Mapping.IItemAsyncMapper<PacketParser.Entities.Attendance.WebAttLogOnPerson, EntityCache.Business.Attendance.LogOnPersonBusiness>
+
     {
         /// <summary>
-        /// Shared instance used by the list helpers; the mapper holds no state, so one instance
-        /// serves every caller.
+        /// A shared instance is enough because the class holds no fields.
         /// </summary>
         public static LogOnPersonMapper Instance { get; private set; } = new LogOnPersonMapper();
 
         /// <summary>
-        /// Turns a received log entry into a cached object. A null source yields null rather than
-        /// an error, and an existing destination is overwritten in place instead of being replaced.
+        /// Web-to-business copy. A null source returns null and leaves any passed destination
+        /// untouched. Otherwise the destination, new or reused, is overwritten and returned.
         /// </summary>
-        public Task<LogOnPersonBusiness> MapAsync(string contextGuid, WebAttLogOnPerson source, LogOnPersonBusiness destination = null, string tranName = "", CancellationToken token = default)
+        public Task<LogOnPersonBusiness> MapAsync(string contextGuid
+            , WebAttLogOnPerson source, LogOnPersonBusiness destination = null
+            , string tranName = "", CancellationToken token = default)
         {
             try
             {
                 if (source == null)
                 {
-                    // Returns null even when a destination was passed in; the caller's object is
-                    // left untouched, not cleared.
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
+                // The constructor already receives contextGuid, and it is assigned again below so
+                // a reused destination also ends up in the caller's context.
                 if (destination == null)
                     destination = new LogOnPersonBusiness(contextGuid);
 
-
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
-
                 destination.DateTimeLogM = source.DateTimeLogM;
                 destination.TrafficGuid = source.TrafficGuid;
                 destination.PersonGuid = source.PersonGuid;
                 destination.PersonNo = source.PersonNo;
-                destination.DeviceNo = source.DeviceNo;
+                destination.DeviceId_ = source.DeviceId_;
+                destination.DeviceSerial_ = source.DeviceSerial_;
                 destination.TrafficName = source.TrafficName;
+
                 destination.Calced = source.Calced;
-                destination.TrafficType = source.TrafficType;
-                destination.TrafficTypeVacationOrMission = source.TrafficTypeVacationOrMission;
+                destination.TypeTaradod = source.TypeTaradod;
+                destination.TypeTaradodVacationOrMission = source.TypeTaradodVacationOrMission;
                 destination.Duration = source.Duration;
                 destination.DateInserted = source.DateInserted;
                 destination.IsVirtual = source.IsVirtual;
                 destination.Status = source.Status;
 
-                // Set last so the result always belongs to the calling context, even when the
-                // destination came from another one.
+                // This is set last, so it overrides any context a reused destination carried.
                 destination.ContextGuid = contextGuid;
-                return Task.FromResult(destination);
 
+                return Task.FromResult(destination);
             }
-            catch (Exception ex)
+            catch (Exception exc)
             {
-                // Logs with an empty message, then rethrows so the caller still sees the original
-                // exception and stack.
-                Log.Error(ex, "");
+                // Logs the exception and rethrows it unchanged, so the failure still reaches the
+                // caller.
+                Log.Error(exc, "");
                 throw;
             }
         }
 
         /// <summary>
-        /// Business to business copy, used to clone or refresh a cached entry; it copies the same
-        /// field set as the wire mapping.
+        /// Business-to-business copy with the same null and reuse rules. The result is bound to
+        /// contextGuid, not to the source's context.
         /// </summary>
-        public Task<LogOnPersonBusiness> MapAsync(string contextGuid, LogOnPersonBusiness source, LogOnPersonBusiness destination = null, string tranName = "", CancellationToken token = default)
+        public Task<LogOnPersonBusiness> MapAsync(string contextGuid
+            , LogOnPersonBusiness source, LogOnPersonBusiness destination = null
+            , string tranName = "", CancellationToken token = default)
         {
-
             try
             {
                 if (source == null)
@@ -89,46 +91,45 @@ namespace EntityCache.Mapping.BusinessMappers.Attendance
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
                     destination = new LogOnPersonBusiness(contextGuid);
 
-
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
-
                 destination.DateTimeLogM = source.DateTimeLogM;
                 destination.TrafficGuid = source.TrafficGuid;
                 destination.PersonGuid = source.PersonGuid;
                 destination.PersonNo = source.PersonNo;
-                destination.DeviceNo = source.DeviceNo;
+                destination.DeviceId_ = source.DeviceId_;
+                destination.DeviceSerial_ = source.DeviceSerial_;
                 destination.TrafficName = source.TrafficName;
+
                 destination.Calced = source.Calced;
-                destination.TrafficType = source.TrafficType;
-                destination.TrafficTypeVacationOrMission = source.TrafficTypeVacationOrMission;
+                destination.TypeTaradod = source.TypeTaradod;
+                destination.TypeTaradodVacationOrMission = source.TypeTaradodVacationOrMission;
                 destination.Duration = source.Duration;
                 destination.DateInserted = source.DateInserted;
                 destination.IsVirtual = source.IsVirtual;
                 destination.Status = source.Status;
 
                 destination.ContextGuid = contextGuid;
-                return Task.FromResult(destination);
 
+                return Task.FromResult(destination);
             }
-            catch (Exception ex)
+            catch (Exception exc)
             {
-                Log.Error(ex, "");
+                Log.Error(exc, "");
                 throw;
             }
         }
 
         /// <summary>
-        /// Builds the outgoing wire object. The wire type has no context, so ContextGuid is not
-        /// carried across.
+        /// Business-to-web copy. The web entity has no ContextGuid, so none is set.
         /// </summary>
-        public Task<WebAttLogOnPerson> MapAsync(string contextGuid, LogOnPersonBusiness source, WebAttLogOnPerson destination = null, string tranName = "", CancellationToken token = default)
+        public Task<WebAttLogOnPerson> MapAsync(string contextGuid
+            , LogOnPersonBusiness source, WebAttLogOnPerson destination = null
+            , string tranName = "", CancellationToken token = default)
         {
-
             try
             {
                 if (source == null)
@@ -136,62 +137,60 @@ namespace EntityCache.Mapping.BusinessMappers.Attendance
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
                     destination = new WebAttLogOnPerson();
 
-
-               destination.Guid = source.Guid;
+                destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
-
                 destination.DateTimeLogM = source.DateTimeLogM;
                 destination.TrafficGuid = source.TrafficGuid;
                 destination.PersonGuid = source.PersonGuid;
                 destination.PersonNo = source.PersonNo;
-                destination.DeviceNo = source.DeviceNo;
+                destination.DeviceId_ = source.DeviceId_;
+                destination.DeviceSerial_ = source.DeviceSerial_;
                 destination.TrafficName = source.TrafficName;
+
                 destination.Calced = source.Calced;
-                destination.TrafficType = source.TrafficType;
-                destination.TrafficTypeVacationOrMission = source.TrafficTypeVacationOrMission;
+                destination.TypeTaradod = source.TypeTaradod;
+                destination.TypeTaradodVacationOrMission = source.TypeTaradodVacationOrMission;
                 destination.Duration = source.Duration;
                 destination.DateInserted = source.DateInserted;
                 destination.IsVirtual = source.IsVirtual;
                 destination.Status = source.Status;
-                
-                return Task.FromResult(destination);
 
+                return Task.FromResult(destination);
             }
-            catch (Exception ex)
+            catch (Exception exc)
             {
-                Log.Error(ex, "");
+                Log.Error(exc, "");
                 throw;
             }
         }
 
 
         /// <summary>
-        /// The list overloads defer to MapperUtilities, which calls back into the matching MapAsync
-        /// overload for each item.
+        /// List overloads delegate each item to the matching MapAsync through MapperUtilities. The
+        /// overload chosen fixes the direction, and the token is not passed on.
         /// </summary>
-        public Task<List<LogOnPersonBusiness>> MapListAsync(string contextGuid, IEnumerable<WebAttLogOnPerson> source, List<LogOnPersonBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<LogOnPersonBusiness>> MapListAsync(string contextGuid
+            , IEnumerable<WebAttLogOnPerson> source, List<LogOnPersonBusiness> destination = null
+            , string tranName = "", CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 
-        public Task<List<LogOnPersonBusiness>> MapListAsync(string contextGuid, IEnumerable<LogOnPersonBusiness> source, List<LogOnPersonBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<LogOnPersonBusiness>> MapListAsync(string contextGuid
+            , IEnumerable<LogOnPersonBusiness> source, List<LogOnPersonBusiness> destination = null
+            , string tranName = "", CancellationToken token = default)
         {
-
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 
-        public Task<List<WebAttLogOnPerson>> MapListAsync(string contextGuid, IEnumerable<LogOnPersonBusiness> source, List<WebAttLogOnPerson> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<WebAttLogOnPerson>> MapListAsync(string contextGuid
+            , IEnumerable<LogOnPersonBusiness> source, List<WebAttLogOnPerson> destination = null
+            , string tranName = "", CancellationToken token = default)
         {
-
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
-
-
-
-
     }
 }

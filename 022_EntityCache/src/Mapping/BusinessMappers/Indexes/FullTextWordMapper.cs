@@ -1,57 +1,59 @@
-using EntityCache.Business.Indexes;
-using PacketParser;
 using PacketParser.Mapping;
 using Serilog;
+
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EntityCache.Business.Indexes;
 
 namespace EntityCache.Mapping.BusinessMappers.Indexes
 {
-    /// <summary>
-    /// Copies only Id and Word. No awaiting is done, so the result is returned as an already
-    /// completed task.
-    /// </summary>
-    internal class FullTextWordMapper : IItemAsyncMapper<FullTextWordBusiness, FullTextWordBusiness>
-    {
-        public static FullTextWordMapper Instance { private set; get; } = new FullTextWordMapper();
-        public Task<FullTextWordBusiness> MapAsync(string contextGuid, FullTextWordBusiness source,
-            FullTextWordBusiness destination = null, string tranName = "", CancellationToken token = default)
-        {
-            try
-            {
-                // A null source gives a completed task holding null.
-                if (source == null)
-                {
-                    destination = null;
-                    return Task.FromResult(destination);
-                }
-                if (destination == null)
-                {
-                    destination = new FullTextWordBusiness(contextGuid);
-                }
-                destination.ContextGuid = contextGuid;
-                destination.Id = source.Id;
-                destination.Word = source.Word;
-            }
-            catch (Exception ex)
-            {
-                // The method is not async, so this rethrow reaches the caller straight away rather
-                // than as a faulted task.
-                Log.Error(ex, "");
-                throw;
-            }
+	/// <summary>
+	/// Copies a full-text index word between cache entities. Only Id and Word are carried across,
+	/// with the target context.
+	/// </summary>
+	internal class FullTextWordMapper : IItemAsyncMapper<FullTextWordBusiness, FullTextWordBusiness>
+	{
+		/// <summary>
+		/// انتقال داده
+		/// </summary>
+		public Task<FullTextWordBusiness> MapAsync(string contextGuid, FullTextWordBusiness source, FullTextWordBusiness destination = null, string tranName = "", CancellationToken token= default)
+		{
+			try
+			{
+				if (source == null)
+				{
+					destination = null;
+					// The work is synchronous, so results are wrapped in completed tasks. The
+					// token is never consulted.
+					return Task.FromResult(destination);
+				}
 
-            return Task.FromResult(destination);
-        }
+				if (destination == null)
+					destination = new FullTextWordBusiness(contextGuid);
 
-        public Task<List<FullTextWordBusiness>> MapListAsync(string contextGuid, IEnumerable<FullTextWordBusiness> source,
-            List<FullTextWordBusiness> destination = null,
-            string tranName = "", CancellationToken token = default)
-        {
-            // The token is not passed on to the list mapping.
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
-        }
-    }
+				// The context is reassigned even on a reused destination, so the copy always
+				// belongs to the caller's context.
+				destination.ContextGuid = contextGuid;
+				destination.Id = source.Id;
+				destination.Word = source.Word;
+			}
+			catch (Exception ex)
+			{
+				Log.Error(ex, "");
+				throw;
+			}
+			return Task.FromResult(destination);
+		}
+		/// <summary>
+		/// Lists go through the shared helper with the same value of 20 used by every mapper here.
+		/// </summary>
+		public Task<List<FullTextWordBusiness>> MapListAsync(string contextGuid, IEnumerable<FullTextWordBusiness> source, List<FullTextWordBusiness> destination = null, string tranName = "", CancellationToken token = default)
+	=> MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+
+		#region Singleton
+		public static FullTextWordMapper Instance { get; private set; } = new FullTextWordMapper();
+		#endregion
+	}
 }

@@ -1,81 +1,109 @@
-using System;
-using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
-using EntityCache.Business.Mapping;
 using EntityCache.Business.OrderDepot;
 using PacketParser.Entities;
 using PacketParser.Mapping;
+using Serilog;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace EntityCache.Mapping.BusinessMappers.OrderDepot
 {
+    //----------------------------------------------------------------------------
     /// <summary>
-    /// Maps order detail records between cache and web forms, and cache to cache. The class has no
-    /// fields, so one shared instance serves all callers.
+    /// یک شیء از کلاس OrderAbadMapper عرضه مشترک خدمات نگاشت اقلامشی
+    /// وب سرویس و جدول داخلی ایجاد می کند
     /// </summary>
-    public class OrderAbadMapper : IItemAsyncMapper<OrderAbadBusiness, WebOrderAbad>, IItemAsyncMapper<OrderAbadBusiness, OrderAbadBusiness>, IItemAsyncMapper<WebOrderAbad, OrderAbadBusiness>
+    public class OrderAbadMapper:
+        IItemAsyncMapper<OrderAbadBusiness, WebOrderAbad>,
+        IItemAsyncMapper<OrderAbadBusiness, OrderAbadBusiness>,
+        IItemAsyncMapper<WebOrderAbad, OrderAbadBusiness>
     {
-        public async Task<WebOrderAbad> MapAsync(string contextGuid, OrderAbadBusiness source, WebOrderAbad destination = null, string tranName = "", CancellationToken token = default)
+        /// <summary>
+        /// Static Instance
+        /// </summary>
+        public static OrderAbadMapper Instance { get; private set; } = new OrderAbadMapper();
+
+        //----------------------------------------------------------------------------
+        /// <summary>
+        /// یک شیء از موجودیت جدول را به عنوان ورودی بگیرد و یک
+        /// شیء از موجودیت رابط را برگرداند
+        /// </summary>
+        public async Task<WebOrderAbad> MapAsync(string contextGuid, OrderAbadBusiness source, WebOrderAbad destination =null,
+            string tranName = "", CancellationToken token = default)
         {
+            // Declared async, so unlike the depot mapper an exception here surfaces through the
+            // returned task after being logged.
             try
             {
-                if (source == null)
+                if (source is null)
                 {
-                    // A null source yields null even when a destination was passed in, and that
-                    // destination is left untouched.
                     destination = null;
                     return destination;
                 }
-                if (destination == null)
+
+                if (destination is null)
                 {
                     destination = new WebOrderAbad();
                 }
 
+                // Scalar fields are copied first; the nested detail list below is the only member
+                // that is awaited.
                 destination.OrderType = source.OrderType;
                 destination.DetailGuid = source.DetailGuid;
                 destination.RefrencedGuid = source.RefrencedGuid;
                 destination.ShapeInfo = source.ShapeInfo;
-                // A new list is mapped on each call, so this assignment replaces whatever ListAbad
-                // the destination held.
-                destination.ListAbad = await AbadDetMapper.Instance.MapListAsync(contextGuid, source?.ListAbad, new List<WebAbad>(), tranName, token);
+                // A fresh WebAbad list is passed each time, so the destination's detail list is
+                // replaced, never appended to, even when the destination is reused.
+                destination.ListAbad = await AbadDetMapper.Instance.MapListAsync(contextGuid,
+                                              source?.ListAbad, new List<WebAbad>(), tranName, token);
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
-
-
-                return destination;
             }
-            catch (Exception exc)
+            catch (System.Exception exc)
             {
-                // Logged here, then rethrown with its original stack so callers still see the
-                // failure.
-                Serilog.Log.Error(exc, "");
-
+                Log.Error(exc, "");
                 throw;
             }
+            return destination;
         }
-        /// <summary>
-        /// List overloads hand this mapper to MapperUtilities, which picks the item overload
-        /// matching the element types.
-        /// </summary>
-        public Task<List<WebOrderAbad>> MapListAsync(string contextGuid, IEnumerable<OrderAbadBusiness> source, List<WebOrderAbad> destination = null, string tranName = "", CancellationToken token = default)
-            => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
 
-        public async Task<OrderAbadBusiness> MapAsync(string contextGuid, OrderAbadBusiness source, OrderAbadBusiness destination = null, string tranName = "", CancellationToken token = default)
+        //----------------------------------------------------------------------------
+        /// <summary>
+        /// مجموعه رکوردهای جدول سفارش ابعاد را گرفته
+        /// و به مجموعه داده رکوردهای متناظر وب سرویس
+        /// تبدیل کند
+        /// </summary>
+        public Task<List<WebOrderAbad>> MapListAsync(string contextGuid, IEnumerable<OrderAbadBusiness> source, List<WebOrderAbad> destination = null,
+            string tranName = "", CancellationToken token = default)
         {
+            return source.MapListAsync(contextGuid, this, destination, tranName);
+        }
+
+        //----------------------------------------------------------------------------
+        /// <summary>
+        /// یک شیء از موجودیت جدول را به عنوان ورودی بگیرد و یک
+        /// نسخه از آن را برگرداند
+        /// </summary>
+        public async Task<OrderAbadBusiness> MapAsync(string contextGuid, OrderAbadBusiness source, OrderAbadBusiness destination =null,
+            string tranName = "", CancellationToken token = default)
+        {
+            // Copy of a cache record including its detail lines, which are mapped into new
+            // AbadDetBusiness objects rather than shared.
             try
             {
-                if (source == null)
+                if (source is null)
                 {
                     destination = null;
                     return destination;
                 }
-                if (destination == null)
+
+                if (destination is null)
                 {
-                    // A caller-supplied destination may belong to another context, so ContextGuid
-                    // is set below on both paths, not only through the constructor.
                     destination = new OrderAbadBusiness(contextGuid);
                 }
 
+                // ContextGuid is taken from the argument so the copy and its new detail lines are
+                // tied to the caller's context.
                 destination.ContextGuid = contextGuid;
                 destination.OrderType = source.OrderType;
                 destination.DetailGuid = source.DetailGuid;
@@ -83,38 +111,53 @@ namespace EntityCache.Mapping.BusinessMappers.OrderDepot
                 destination.ShapeInfo = source.ShapeInfo;
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
-                // Sub-items are mapped into a new list on each call and then passed to
-                // AddRangeToDetList rather than assigned.
-                destination.AddRangeToDetList(await AbadDetMapper.Instance.MapListAsync(contextGuid, source?.ListAbad, new List<AbadDetBusiness>(), tranName, token));
 
-
-                return destination;
+                // Detail lines are added through AddRangeToDetList onto whatever the destination
+                // already holds; with a reused destination the old lines stay alongside the new
+                // ones.
+                destination.AddRangeToDetList(await AbadDetMapper.Instance.MapListAsync(contextGuid,
+                                              source?.ListAbad, new List<AbadDetBusiness>(),
+                                              tranName, token));
             }
-            catch (Exception exc)
+            catch (System.Exception exc)
             {
-                Serilog.Log.Error(exc, "");
-
+                Log.Error(exc, "");
                 throw;
             }
+            return destination;
         }
 
-        public Task<List<OrderAbadBusiness>> MapListAsync(string contextGuid, IEnumerable<OrderAbadBusiness> source, List<OrderAbadBusiness> destination = null, string tranName = "", CancellationToken token = default)
-            => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
-
+        //----------------------------------------------------------------------------
         /// <summary>
-        /// This overload is not async, so an exception escapes from the call itself instead of
-        /// coming back inside the returned task.
+        /// مجموعه رکوردهای جدول سفارش ابعاد را گرفته
+        /// و به مجموعه داده رکوردهای متناظر
+        /// تبدیل کند
         /// </summary>
-        public Task<OrderAbadBusiness> MapAsync(string contextGuid, WebOrderAbad source, OrderAbadBusiness destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<OrderAbadBusiness>> MapListAsync(string contextGuid, IEnumerable<OrderAbadBusiness> source, List<OrderAbadBusiness> destination = null,
+            string tranName = "", CancellationToken token = default)
         {
+            return source.MapListAsync(contextGuid, this, destination, tranName);
+        }
+
+        //----------------------------------------------------------------------------
+        /// <summary>
+        /// یک شیء از موجودیت رابط را به عنوان ورودی بگیرد و یک
+        /// شیء از موجودیت جدول را برگرداند
+        /// </summary>
+        public Task<OrderAbadBusiness> MapAsync(string contextGuid, WebOrderAbad source, OrderAbadBusiness destination = null,
+            string tranName = "", CancellationToken token = default)
+        {
+            // This inbound overload copies only the scalar fields and identity; ListAbad on the
+            // web object is not mapped, so detail lines are not brought in here.
             try
             {
-                if (source == null)
+                if (source is null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-                if (destination == null)
+
+                if (destination is null)
                 {
                     destination = new OrderAbadBusiness(contextGuid);
                 }
@@ -126,20 +169,27 @@ namespace EntityCache.Mapping.BusinessMappers.OrderDepot
                 destination.ShapeInfo = source.ShapeInfo;
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
-
-
-                return Task.FromResult(destination);
             }
-            catch (Exception exc)
+            catch (System.Exception exc)
             {
-                Serilog.Log.Error(exc, "");
-
+                Log.Error(exc, "");
                 throw;
             }
+            return Task.FromResult(destination);
         }
-        public Task<List<OrderAbadBusiness>> MapListAsync(string contextGuid, IEnumerable<WebOrderAbad> source, List<OrderAbadBusiness> destination = null, string tranName = "", CancellationToken token = default)
-            => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
 
-        public static OrderAbadMapper Instance { get; private set; } = new OrderAbadMapper();
+        //----------------------------------------------------------------------------
+        /// <summary>
+        /// مجموعه رکوردهای وب سرویس سفارش ابعاد را گرفته
+        /// و به مجموعه داده رکوردهای متناظر جدول
+        /// تبدیل کند
+        /// </summary>
+        public Task<List<OrderAbadBusiness>> MapListAsync(string contextGuid, IEnumerable<WebOrderAbad> source, List<OrderAbadBusiness> destination = null,
+            string tranName = "", CancellationToken token = default)
+        {
+            // List mapping from web records uses the overload above, so the resulting cache
+            // records carry no detail lines from this call.
+            return source.MapListAsync(contextGuid, this, destination, tranName);
+        }
     }
 }

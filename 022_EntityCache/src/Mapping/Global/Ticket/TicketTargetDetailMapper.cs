@@ -1,12 +1,7 @@
 using EntityCache.Business.Global.Tickets;
-using Newtonsoft.Json;
-using PacketParser.CrossCutting;
-using PacketParser.CrossInformation.Hubs;
-using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -14,48 +9,61 @@ using System.Threading.Tasks;
 namespace EntityCache.Mapping.Global.Ticket
 {
     /// <summary>
-    /// Copies a ticket target detail onto another instance. Only MasterGuid, TargetGuid, TargetType
-    /// and the context are written; nothing else is touched on a passed destination.
+    /// Copies the link rows between a ticket and its targets between cached objects.
     /// </summary>
     public class TicketTargetDetailMapper : IItemAsyncMapper<TicketTargetDetailBusiness, TicketTargetDetailBusiness>
     {
-        #region Singleton
-        public static TicketTargetDetailMapper Instance = new TicketTargetDetailMapper();
-        public TicketTargetDetailMapper() { }
+        #region  -- Instances --
+        /// <summary>
+        /// This is a public field, not a property, so any code can reassign the shared mapper.
+        /// </summary>
+        public static TicketTargetDetailMapper Instance= new TicketTargetDetailMapper();
+
         #endregion
-        public Task<TicketTargetDetailBusiness> MapAsync(string contextGuid, TicketTargetDetailBusiness source, TicketTargetDetailBusiness destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+
+        #region  -- Mapping --
+
+        public Task<TicketTargetDetailBusiness> MapAsync(string contextGuid, TicketTargetDetailBusiness source, TicketTargetDetailBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                // A null source yields a completed task holding null.
-                if (source == null)
+                if (source == null) //source == null
                 {
+                    // A null source gives null even when a destination was supplied.
                     destination = null;
                     return Task.FromResult(destination);
                 }
+
                 if (destination == null)
                 {
+                    // A new object is bound to contextGuid, and the assignment below covers reused
+                    // destinations as well.
                     destination = new TicketTargetDetailBusiness(contextGuid);
                 }
 
                 destination.MasterGuid = source.MasterGuid;
                 destination.TargetGuid = source.TargetGuid;
                 destination.TargetType = source.TargetType;
-                // Context comes from the argument, overriding whatever the source carried.
+                // The result takes the caller's context, not the source's.
                 destination.ContextGuid = contextGuid;
+                return Task.FromResult(destination);
             }
             catch (Exception ex)
             {
-                Log.Error(ex, string.Empty);
+                Log.Error(ex, "");
                 throw;
             }
-
-            return Task.FromResult(destination);
         }
 
-        public Task<List<TicketTargetDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<TicketTargetDetailBusiness> source, List<TicketTargetDetailBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        /// <summary>
+        /// The cancellation token is not passed on to the list helper.
+        /// </summary>
+        public Task<List<TicketTargetDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<TicketTargetDetailBusiness> source, List<TicketTargetDetailBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            return source.MapListAsync(contextGuid, this, destination, tranName);
         }
+
+        #endregion
+
     }
 }

@@ -1,12 +1,8 @@
 using EntityCache.Business.Global.Tickets;
-using Newtonsoft.Json;
-using PacketParser.CrossCutting;
-using PacketParser.CrossInformation.Hubs;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -14,25 +10,34 @@ using System.Threading.Tasks;
 namespace EntityCache.Mapping.Global.Ticket
 {
     /// <summary>
-    /// One class serves three mappings: cached target to cached target, WebTicketTarget to
-    /// TicketTargetReportBusiness, and back again. The overload is chosen by the static source and
-    /// destination types.
+    /// Maps ticket targets three ways: cached to cached, server to report form, and report form
+    /// back to server. Only the cached form carries a context.
     /// </summary>
-    public class TicketTargetMapper : IItemAsyncMapper<TicketTargetBusiness, TicketTargetBusiness>, IItemAsyncMapper<WebTicketTarget, TicketTargetReportBusiness>, IItemAsyncMapper<TicketTargetReportBusiness, WebTicketTarget>
+    public class TicketTargetMapper : IItemAsyncMapper<TicketTargetBusiness, TicketTargetBusiness>,
+                                      IItemAsyncMapper<WebTicketTarget, TicketTargetReportBusiness>,
+                                      IItemAsyncMapper<TicketTargetReportBusiness, WebTicketTarget>
     {
-        #region Singleton
-        public static TicketTargetMapper Instance = new TicketTargetMapper();
-        public TicketTargetMapper() { }
+        #region  -- Instances --
+        /// <summary>
+        /// This is a public field, so the shared instance can be reassigned by any caller.
+        /// </summary>
+        public static TicketTargetMapper Instance= new TicketTargetMapper();
+
         #endregion
-        public Task<TicketTargetBusiness> MapAsync(string contextGuid, TicketTargetBusiness source, TicketTargetBusiness destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+
+        #region  -- Mapping --
+
+        public Task<TicketTargetBusiness> MapAsync(string contextGuid, TicketTargetBusiness source, TicketTargetBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                if (source == null)
+                // A null source gives null, whatever destination was passed.
+                if (source == null) //source == null
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
+
                 if (destination == null)
                 {
                     destination = new TicketTargetBusiness(contextGuid);
@@ -42,67 +47,69 @@ namespace EntityCache.Mapping.Global.Ticket
                 destination.Title = source.Title;
                 destination.Modified = source.Modified;
                 destination.Status = source.Status;
-                // Only the cached form takes the context; the two report overloads below have no
-                // context to set.
+                // The caller's context overrides the source's.
                 destination.ContextGuid = contextGuid;
+                return Task.FromResult(destination);
             }
             catch (Exception ex)
             {
-                Log.Error(ex, string.Empty);
+                Log.Error(ex, "");
                 throw;
             }
-
-            return Task.FromResult(destination);
         }
 
         /// <summary>
-        /// contextGuid goes unused here, and a new destination is built with the parameterless
-        /// constructor.
+        /// Builds a report object from a server target. contextGuid is accepted but never used,
+        /// since the report type is created without one.
         /// </summary>
-        public Task<TicketTargetReportBusiness> MapAsync(string contextGuid, WebTicketTarget source, TicketTargetReportBusiness destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        public Task<TicketTargetReportBusiness> MapAsync(string contextGuid, WebTicketTarget source, TicketTargetReportBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                if (source == null)
+                if (source == null) //source == null
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
+
                 if (destination == null)
                 {
+                    // The report object has no context constructor here, so none is set.
                     destination = new TicketTargetReportBusiness();
                 }
 
-                // Same four fields as the reverse overload, so a round trip from WebTicketTarget
-                // to report and back keeps Guid, Title, Modified and Status.
                 destination.Guid = source.Guid;
                 destination.Title = source.Title;
                 destination.Modified = source.Modified;
                 destination.Status = source.Status;
+                
+                return Task.FromResult(destination);
             }
             catch (Exception ex)
             {
-                Log.Error(ex, string.Empty);
+                Log.Error(ex, "");
                 throw;
             }
-
-            return Task.FromResult(destination);
         }
 
         /// <summary>
-        /// Reverse of the overload above; keep both field lists identical.
+        /// Turns a report object back into the server form. The same four fields are copied, so the
+        /// round trip keeps Guid, Title, Modified and Status.
         /// </summary>
-        public Task<WebTicketTarget> MapAsync(string contextGuid, TicketTargetReportBusiness source, WebTicketTarget destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        public Task<WebTicketTarget> MapAsync(string contextGuid, TicketTargetReportBusiness source, WebTicketTarget destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                if (source == null)
+                if (source == null) //source == null
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
+
                 if (destination == null)
                 {
+                    // The server object is created without any context, because contextGuid is
+                    // ignored on this path.
                     destination = new WebTicketTarget();
                 }
 
@@ -110,34 +117,36 @@ namespace EntityCache.Mapping.Global.Ticket
                 destination.Title = source.Title;
                 destination.Modified = source.Modified;
                 destination.Status = source.Status;
+               
+                return Task.FromResult(destination);
             }
             catch (Exception ex)
             {
-                Log.Error(ex, string.Empty);
+                Log.Error(ex, "");
                 throw;
             }
-
-            return Task.FromResult(destination);
         }
-
 
         /// <summary>
-        /// The three list methods differ only in element types and all hand this mapper to
-        /// MapperUtilities.
+        /// List versions pick the overload by element type. None of them passes the cancellation
+        /// token on.
         /// </summary>
-        public Task<List<TicketTargetBusiness>> MapListAsync(string contextGuid, IEnumerable<TicketTargetBusiness> source, List<TicketTargetBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        public Task<List<TicketTargetBusiness>> MapListAsync(string contextGuid, IEnumerable<TicketTargetBusiness> source, List<TicketTargetBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            return source.MapListAsync(contextGuid, this, destination, tranName);
         }
 
-        public Task<List<TicketTargetReportBusiness>> MapListAsync(string contextGuid, IEnumerable<WebTicketTarget> source, List<TicketTargetReportBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        public Task<List<TicketTargetReportBusiness>> MapListAsync(string contextGuid, IEnumerable<WebTicketTarget> source, List<TicketTargetReportBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            return source.MapListAsync(contextGuid, this, destination, tranName);
         }
 
-        public Task<List<WebTicketTarget>> MapListAsync(string contextGuid, IEnumerable<TicketTargetReportBusiness> source, List<WebTicketTarget> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
+        public Task<List<WebTicketTarget>> MapListAsync(string contextGuid, IEnumerable<TicketTargetReportBusiness> source, List<WebTicketTarget> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            return source.MapListAsync(contextGuid, this, destination, tranName);
         }
+
+        #endregion
+
     }
 }

@@ -1,203 +1,196 @@
+using EntityCache.Business.Report;
 using EntityCache.Mapping.BusinessMappers.Accounting;
+using EntityCache.Repository;
 using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
+using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Entities.Synchronization;
+using PacketParser.Interfaces;
+using Serilog;
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Serilog;
-using EntityCache.Business.Report;
-using PacketParser.Entities;
 
 namespace EntityCache.WebService.Repository.Accounting
 {
-    /// <summary>
-    /// Listens to sync, read-response and save-request events for document-status reports; Dispose
-    /// must detach these handlers again.
-    /// </summary>
     public class SanadStatusReportWebServiceRepository : WebServiceRepository<SanadStatusReportBusiness>, IDisposable
     {
-        #region ctor
+        #region Constructor + Destructor
+
         public SanadStatusReportWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.SanadStatusReport, cache)
         {
             try
             {
                 Cache = cache;
+                // These three subscriptions must match the three removals in Dispose. If one
+                // fails, the earlier ones stay attached and the error is only logged.
                 Cache.Context.SanadStatusReport.OnReadResponse += Instance_OnReadResponse;
                 Cache.Context.SanadStatusReport.OnSync += Instance_OnSync;
                 Cache.Context.SanadStatusReport.OnSaveRequest += Instance_OnSaveRequest;
             }
             catch (Exception ex)
             {
-                WebErrorLog.Instance.StartLog(ex);
+                Log.Error(ex, "");
             }
         }
 
-        #endregion
+        #region Event Handlers
 
-        #region Instance_OnSync
-
+        /// <summary>
+        /// مراحل همگام سازی وضعیت اسناد
+        /// </summary>
         private async Task Instance_OnSync(object sender, ConnectionEventArgs<WebSanadStatusReport> e)
         {
-            using var monitor = new JaegerMonitor();
+            using JaegerMonitor logs = new JaegerMonitor();
+            // Cancellation through the connection token ends the sync without a log entry. Any
+            // other exception is logged, and SyncDone is skipped.
             try
             {
-                // An empty sync packet counts as an error and is logged, while an empty read
-                // response further down is only a warning.
-                if (e?.ConnectionData?.Any() != true)
-                    throw new InvalidOperationException("Instance_OnSync sync received but data is empty!");
-
-                var ls = e.ConnectionData.ToList();
-                // Records count as server-sourced only when this cache runs as the Store product;
-                // this flag is passed on to every save.
-                var isServerSource = Cache.Source == ENSource.Store;
-
-                var dataMapped = await SanadStatusReportMapper.Instance.MapListAsync(e.Connection.Context.Guid,ls)
-                    .ConfigureAwait(false);
-
-                var res = await SanadStatusReportBusiness.SaveRangeAsync(EnSystem.Cache, e.Connection.cancellationToken,
-                    dataMapped, isServerSource).ConfigureAwait(false);
-                
-
-                // Records are saved before the part check, so every part is stored as it arrives;
-                // only the part the packet manager reports as the last one goes on to send the
-                // completion packet.
-                if (!InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
+                #region Check arrived list if doesn't has any item , then exit; 
+                // A null list makes ?.Any() yield null, so both null and empty lists return here.
+                if (e.ConnectionData?.Any() != true)
                     return;
-
-                //تمام بسته های همگام سازی ارسال شد
-                var done = Sync.GenerateSyncDone(EntityPart.SanadStatusReport, e.PartitionId, res);
-
-                await Cache.SendData(done)
-                    .ConfigureAwait(false);
+                #endregion
+                var WebSanadStatusReport_List = e.ConnectionData.ToList();
+                bool send2Server = Cache.Source == ENSource.MelteRix;
+                var SanadStatusReport_List = await SanadStatusReportMapper.Instance.MapListAsync(e.Connection.Context.Guid, WebSanadStatusReport_List);
+                (await SanadStatusReportBusiness.SaveRangeAsync(EnSystem.Framework_Core_EntityCache, e.Connection.cancellationToken, SanadStatusReport_List, send2Server)).throwExceptionIfError();
+                // SyncDone goes out only when PacketManager returns true for this part. If the
+                // save above reports an error, it throws first, so PacketManager is not called and
+                // no SyncDone is sent.
+                var PacketManagerResult = InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true);
+                if (PacketManagerResult == true)
+                {
+                    var packet = Sync.GenerateSyncDone(EntityPart.enSanadStatusReport, e.PartitionId);
+                    await Cache.SendData(packet);
+                }
             }
-            catch (OperationCanceledException) { }
+            #region Handle Exceptions
+
+            catch (OperationCanceledException)
+            { }
             catch (Exception ex)
             {
-                WebErrorLog.Instance.StartLog(ex);
+                Log.Error(ex, "");
             }
+            #endregion
         }
 
-        #endregion
-
-        #region Instance_OnReadResponse
-
+        /// <summary>
+        /// مراحل درخواست ارسال لایه داده های بدست آمده از وب سرور درخواست کننده
+        /// </summary>
         private async Task Instance_OnReadResponse(object sender, ConnectionEventArgs<WebSanadStatusReport> e)
         {
-            using var monitor = new JaegerMonitor();
+            using JaegerMonitor logs = new JaegerMonitor();
             try
             {
-                if (e.ConnectionData is null || !e.ConnectionData.Any())
+                #region Check if not null
+                if (e.ConnectionData?.Any() != true)
                 {
                     Log.Warning("WebSanadStatusReport received but data is empty!");
                     return;
                 }
-
-                var ls = e.ConnectionData.ToList();
-
-                var dataMapped = await SanadStatusReportMapper.Instance.MapListAsync(e.Connection.Context.Guid,ls)
-                    .ConfigureAwait(false);
-
-                var isServerSource = Cache.Source == ENSource.Store;
-
-                await SanadStatusReportBusiness.SaveRangeAsync(EnSystem.Cache, e.Connection.cancellationToken
-                    ,dataMapped,isServerSource).ConfigureAwait(false);
+                #endregion
+                var WebSanadStatusReport_List = e.ConnectionData.ToList();
+                var SanadStatusReport_List = await SanadStatusReportMapper.Instance.MapListAsync(e.Connection.Context.Guid, WebSanadStatusReport_List);
+                bool send2Server = Cache.Source == ENSource.MelteRix;
+                // The save result is not checked here, and no SyncDone follows. Only thrown
+                // exceptions reach the log.
+                await SanadStatusReportBusiness.SaveRangeAsync(EnSystem.Framework_Core_EntityCache, e.Connection.cancellationToken, SanadStatusReport_List, send2Server);
             }
+            #region Handle Exceptions
             catch (Exception ex)
             {
-                WebErrorLog.Instance.StartLog(ex);
+                Log.Error(ex, "");
             }
+            #endregion
         }
 
-        #endregion
-
-        #region Instance_OnSaveRequest
+        /// <summary>
+        /// مراحل درخواست سیو روی یک وب سرویس
+        /// </summary>
         private async Task Instance_OnSaveRequest(object sender, ConnectionEventArgs<WebSanadStatusReport> e)
         {
-            using var monitor = new JaegerMonitor();
+            using JaegerMonitor logs = new JaegerMonitor();
             try
             {
-                // Save requests are accepted only when the cache source is Store; any other
-                // product throws here, and the error is logged rather than answered with delivery
-                // results.
-                if (Cache.Source != ENSource.Store)
-                    throw new Exception(PacketParser.Utilities.GetTranslate("فراخوانی سیو رکوئست وضعیت اسناد در محصولی بغیر از حسابداری"));
-
-                if (e?.ConnectionData?.Any() != true)
+                // Save requests are accepted only when Source is MelteRix. Otherwise the throw is
+                // caught below and logged, and the sender gets no receipt.
+                if (Cache.Source != ENSource.MelteRix)
+                    throw new Exception("فراخوانی سیو رکوئست وضعیت اسناد در محصولی بغیر از حسابداری");
+                if(e?.ConnectionData?.Any() != true)
                 {
                     Log.Warning("WebSanadStatusReport received but data is null or empty!");
                     return;
                 }
-
-                var dataMapped = await SanadStatusReportMapper.Instance.MapListAsync(e.Connection.Context.Guid,e!.ConnectionData!.ToList())
-                    .ConfigureAwait(false);
-
-                // If the input was non-empty but mapping returned nothing, the hub gets no reply;
-                // the throw lands in the catch below and is only logged.
-                if (dataMapped == null || !dataMapped.Any())
+                //Map web objects to dbEntity
+                var SanadStatusReport_List = await SanadStatusReportMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData.ToList());
+                // Input that is present but maps to nothing throws, so no receipts are sent.
+                if (SanadStatusReport_List == null || SanadStatusReport_List.Any() != true)
                     throw new Exception("data was exists but mapped data is empty!");
-
-                List<WebDelivery>? responses = new List<WebDelivery>();
-                foreach (var mappedItem in dataMapped)
+                //start registering deliveries
+                var deliveries = new System.Collections.Generic.List<WebDelivery>();
+                foreach (var SanadStatusReport_item in SanadStatusReport_List)
                 {
-                    bool isSourceServer = Cache.Source == ENSource.Store;
-
-                    // On the Store side, the record's server status is reset to Unchanged before
-                    // saving, so the stored copy is not flagged as still pending.
-                    if (isSourceServer)
-                        mappedItem.ServerStatus = ServerStatusForClient.Unchanged;
-                    var saveResult = await mappedItem.SaveAsync(EnSystem.Cache, isSourceServer, token: e.Connection.cancellationToken).ConfigureAwait(false);
-
-                    // DeliveryStatus is false only when the save result has an error; the error
-                    // and information messages are joined into both message fields.
-                    var response = new WebDelivery
+                    // Each record has its own try. A record that throws is logged and gets no
+                    // delivery entry, and the remaining records are still saved.
+                    try
                     {
-                        Guid = mappedItem.Guid,
-                        Message = saveResult.GetErrorMessage() + saveResult.GetInformationMessage(),
-                        DeliveryStatus = !saveResult.HasError,
-                        DeliveryDate = DateTime.Now,
-                        ShortMessage = saveResult.GetErrorMessage() + saveResult.GetInformationMessage(),
-                        Part = EntityPart.SanadStatusReport
-                    };
+                        // The guard above means Source is MelteRix here, so send2Server is true
+                        // and ServerStatus is reset before every save.
+                        bool send2Server = Cache.Source == ENSource.MelteRix;
+                        if (send2Server == true)
+                            SanadStatusReport_item.ServerStatus = ServerStatusForClient.NotModifedyet;
+                        ReturnedSaveFuncInfo result = await SanadStatusReport_item.SaveAsync(EnSystem.Framework_Core_EntityCache, send2Server, cancellation: e.Connection.cancellationToken);
 
-                    responses.Add(response);
+                        #region Delivery Result
+                        // A save that returns errors still gets an entry, with DeliveryStatus
+                        // false and the error text in both message fields.
+                        var dr = new WebDelivery()
+                        {
+                            Guid = SanadStatusReport_item.Guid,
+                            Message = result.GetErrorMessage() + result.GetInformationMessage(),
+                            DeliveryStatus = !result.HasError,
+                            DeliveryDate = DateTime.Now,
+                            ShortMessage = result.GetErrorMessage() + result.GetInformationMessage(),
+                            Part = EntityPart.enSanadStatusReport
+                        };
+                        deliveries.Add(dr);
+                        #endregion
+
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Error(ex, "");
+                    }
                 }
-
-                // With a non-empty mapped list, the loop adds one delivery per record, so this
-                // check only guards against sending an empty response.
-                if (responses?.Any() == true)
+                // If every record threw, the list is empty and nothing is sent back.
+                if (deliveries?.Any() == true)
                 {
-                    // The reply carries the request's packet reference id so the hub can match the
-                    // delivery results to the save request that caused them.
-                    var readPacket = WebDelivery.GenerateReadResponse(responses, e.PacketReferenceId);
-
-                    await Cache.SendData(readPacket)
-                        .ConfigureAwait(false);
+                    //Send packet en masse to sender
+                    var result = WebDelivery.GenerateReadResponse(deliveries, e.PacketReferenceId, false);
+                    // All receipts go out in one packet carrying the request's PacketReferenceId.
+                    await Cache.SendData(result);
                 }
-
-                responses = null;
             }
+            #region Handle Exceptions
             catch (Exception ex)
             {
-                WebErrorLog.Instance.StartLog(ex);
+                Log.Error(ex, "");
             }
+            #endregion
         }
-        #endregion
-
-        #region IDisposable
 
         public override void Dispose()
         {
+            #region return if disposed
             try
             {
-                // Repeated Dispose calls return here, so the handlers are detached and the base is
-                // disposed only once.
                 if (IsDisposed)
                     return;
-
+                // Handlers are detached before base.Dispose, so the Context events no longer
+                // reference this instance.
                 Cache.Context.SanadStatusReport.OnReadResponse -= Instance_OnReadResponse;
                 Cache.Context.SanadStatusReport.OnSync -= Instance_OnSync;
                 Cache.Context.SanadStatusReport.OnSaveRequest -= Instance_OnSaveRequest;
@@ -206,11 +199,11 @@ namespace EntityCache.WebService.Repository.Accounting
             }
             catch (Exception ex)
             {
-                WebErrorLog.Instance.StartLog(ex);
+                Log.Error(ex, "");
             }
-
+            #endregion
         }
-
+        #endregion
         #endregion
     }
 }

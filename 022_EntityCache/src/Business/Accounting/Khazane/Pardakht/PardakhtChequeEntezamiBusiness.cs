@@ -1,353 +1,391 @@
-using System;
-using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
+using Core.Repository;
 using EntityCache.Business.Accounting.Sanad;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Khazane.Pardakht;
+using PacketParser.Entities.Interfaces.Accounting.Sanad;
+using static PacketParser.Utilities;
 using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
-namespace EntityCache.Business.Accounting.Khazane.Pardakht;
-
-/// <summary>
-/// Records a security cheque paid out. For the storeroom system it also builds and saves a two-row
-/// voucher. The cheque is loaded lazily and cached in _cheque.
-/// </summary>
-public class PardakhtChequeEntezamiBusiness : IPardakhtChequeEntezami
+namespace EntityCache.Business.Accounting.Khazane.Pardakht
 {
-
-    public DateTime Modified { get; set; } = DateTime.Now;
-    #region Props
-
-    public Guid ChequeGuid { get; set; }
-
-    public Guid CashierGuid { get; set; }
-
-    public Guid DebitMoeinGuid { get; set; }
-
-    public Guid? DebitTafsilGuid { get; set; }
-
-    public Guid CreditMoeinGuid { get; set; }
-
-    public Guid? CreditTafsilGuid { get; set; }
-
-    public int SanadNo { get; set; }
-
-    public DateTime PardakhtDateM { get; set; } = DateTime.Now;
-
-    public string Description { get; set; }
-
-    public string ContextGuid { get; set; }
-
-    public EntityChangeSt ChangeStatus { get; set; }
-
-    #endregion Props
-    PardakhtCheckShBusiness _cheque;
-
-
-    #region Functions
-
-    public PardakhtChequeEntezamiBusiness(string contextGuid)
-    {
-        this.ContextGuid = contextGuid;
-        // Every new instance starts as a record to be added.
-        this.ChangeStatus = EntityChangeSt.New;
-    }
-
     /// <summary>
-    /// The cheque is loaded once and then cached, so later calls return the same instance even if
-    /// ChequeGuid changes. When no stored cheque is found, a new unsaved one with defStatus is
-    /// returned, so the result is never null.
+    /// برای جابه جایی چک پرداختی از صندوق به حساب جاری طرف حساب بدهکار
     /// </summary>
-    public async Task<PardakhtCheckShBusiness> GetPardakhtChequeAsync(ENCheckSHStatus defStatus, CancellationToken token = default, string tranName = "")
+
+    public class PardakhtChequeEntezamiBusiness : IPardakhtChequeEntezami, PacketParser.Entities.Interfaces.IHasContext
+
     {
-        try
+        #region Properties
+
+
+        /// <summary>
+        /// Cached cheque, filled lazily by GetPardakhtChequeAsync or set directly by SetPardakht;
+        /// SaveAsync, GenerateSanadAsync and GetSanadCoverListAsync all dereference it.
+        /// </summary>
+        private PardakhtCheckShBusiness _cheque;
+        public DateTime Modified { get; set; } = DateTime.Now;
+        public Guid ChequeGuid { get; set; }
+        public Guid CashierGuid { get; set; }
+        public Guid DebitMoeinGuid { get; set; }
+        public Guid? DebitTafsilGuid { get; set; }
+        public Guid CreditMoeinGuid { get; set; }
+        public Guid? CreditTafsilGuid { get; set; }
+        public int SanadNo { get; set; }
+        public string Description { get; set; }
+        public DateTime PardakhtDateM { get; set; } = DateTime.Now;
+
+        public string ContextGuid { get; set; }
+        public EntityChangeSt ChangeStatus { get; set; }
+        #endregion
+
+        #region Implicit
+        /// <summary>
+        /// A new instance always starts as New; the context guid selects the cache every later
+        /// lookup and save goes through.
+        /// </summary>
+        public PardakhtChequeEntezamiBusiness(string contextGuid)
         {
-            if (_cheque == null)
-            {
-                _cheque = await PardakhtCheckShBusiness.GetAsync(this.ContextGuid, ChequeGuid, token, tranName);
-            }
 
-            if (_cheque == null)
-            {
-                _cheque = new PardakhtCheckShBusiness(this.ContextGuid) { Status = defStatus };
-            }
-
-            return _cheque;
-        }
-        catch (Exception ex)
-        {
-            Log.Error(ex, "");
-            throw;
-        }
-    }
-
-    /// <summary>
-    /// SaveAsync and both voucher builders use whatever instance is set here.
-    /// </summary>
-    public void SetPardakht(PardakhtCheckShBusiness value)
-    {
-        _cheque = value;
-    }
-
-    public static Task<PardakhtChequeEntezamiBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
-    {
-        return ClsCache.GetCache(contextGuid).CacheRepository.PardakhtChequeEntezami.GetAsync(guid, token, tranName);
-    }
-    /// <summary>
-    /// An empty tranName makes this method open its own transaction under a fresh name and settle
-    /// it in finally according to ret.HasError. With a caller's transaction, settling is left to
-    /// the caller.
-    /// </summary>
-    public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token = default, string tranName = "")
-    {
-        bool autoTran = string.IsNullOrEmpty(tranName);
-        if (autoTran)
-        {
-            tranName = Guid.NewGuid().ToString();
+            ContextGuid = contextGuid;
+            ChangeStatus = EntityChangeSt.New;
         }
 
-        var ret = new ReturnedSaveFuncInfo();
-        bool transactionHasBeenCreated = false;
-        try
+        /// <summary>
+        /// Returns the cached cheque, else loads it by ChequeGuid, else makes a blank cheque with
+        /// defStatus, so the result is never null; the loaded or created cheque stays cached for
+        /// the instance's lifetime.
+        /// </summary>
+        public async Task<PardakhtCheckShBusiness> GetPardakhtChequeAsync(ENCheckSHStatus defStatus, CancellationToken token = default, string tranName = "")
         {
-            // A missing cheque is recorded as an error, not thrown. The !ret.HasError test below
-            // short-circuits before _cheque is read.
-            if (_cheque == null)
+            try
             {
-                ret.AddError("چک معتبر نمی باشد");
-            }
-
-            if (autoTran)
-            {
-                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName), ReturnedState.Finished);
-            }
-            // This is set in both modes, but finally acts on it only when autoTran is true.
-            transactionHasBeenCreated = true;
-
-            //ساخت سند حسابداری 
-            if (!ret.HasError && !_cheque.Aval2re && system == EnSystem.Storeroom)
-            {
-                // A voucher is built only for Storeroom and only when the cheque is not Aval2re. A
-                // number already assigned is kept, so saving again reuses it.
-                if (SanadNo <= 0)
-                    SanadNo = await SanadBusiness.NextIdAsync(ContextGuid, token, tranName);
-
-                SanadBusiness sanad = await GenerateSanadAsync(system, token, tranName);
-                var coverRows = await GetSanadCoverListAsync(system, token, tranName);
-                // The cover rows and the cheque document link are saved with the voucher.
-                ret.AddReturnedValue(await sanad.SaveAsync(system, token, true, true, tranName, coverRows, new[] { new Tuple<Document, Guid>(Document.PardakhtCheckSh, ChequeGuid) }), ReturnedState.Finished);
-            }
-
-            if (ret.HasError)
-            {
-                return ret;
-            }
-
-            // The cheque takes this SanadNo even when no voucher was built, in which case it may
-            // still be 0.
-            _cheque.SanadNo = SanadNo;
-            _cheque.UserGuid = CashierGuid;
-            // A null MasterGuid is passed as Guid.Empty.
-            ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IPardakhtCheckSh.SaveAsync(new List<PardakhtCheckShBusiness> { _cheque }, _cheque.MasterGuid ?? Guid.Empty, 1, token, tranName), ReturnedState.Finished);
-
-            if (ret.HasError)
-            {
-                return ret;
-            }
-            // This record is saved last, and only after the cheque save succeeded.
-            ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.PardakhtChequeEntezami.SaveAsync(this, 1, token, tranName), ReturnedState.Finished);
-        }
-        catch (Exception ex)
-        {
-            Log.Error(ex, "");
-            ret.AddReturnedValue(ex);
-        }
-        finally
-        {
-            if (autoTran && transactionHasBeenCreated)
-            {
-                ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError), ReturnedState.Finished);
-            }
-        }
-
-        return ret;
-    }
-    /// <summary>
-    /// The debit row and the credit row both carry the cheque price, so the voucher balances.
-    /// DebitTafsilGuid must have a value and _cheque must be set.
-    /// </summary>
-    public async Task<SanadBusiness> GenerateSanadAsync(EnSystem system, CancellationToken token, string tranName)
-    {
-        try
-        {
-            ENSource sys = ClsCache.GetCache(ContextGuid).Source;
-
-            // .Value throws InvalidOperationException when DebitTafsilGuid is null.
-            var tafsil = await TafsilBusiness.GetAsync(ContextGuid, 0, DebitTafsilGuid.Value, tranName, token);
-            var Bank = await BankBusiness.GetAsync(ContextGuid, _cheque.BankTafsilGuid, token, tranName);
-            var Sanad = new SanadBusiness(ContextGuid, 0)
-            {
-                ChangeStatus = EntityChangeSt.New,
-                ContextGuid = ContextGuid,
-                DateM = PardakhtDateM,
-                Description = "چک پرداختی انتظامی (" + Bank?.Name + " - " + _cheque.Number + ") ** طرف حساب " + tafsil.Name,
-                Guid = Guid.NewGuid(),
-                IsTemp = true,
-                Modified = DateTime.Now,
-                SanadNo = SanadNo,
-                SanadSt = SanadSt.SetMoeinGuidByDocument,
-                SanadType = SanadType.Confirmational,
-                Source = sys,
-                UserGuid = CashierGuid,
-                Status = true
-            };
-
-            //ردیف بدهکار
-            var debit = new Sanad_DetBusiness(ContextGuid, system, ChequeGuid, Document.PardakhtCheckSh, Sanad.NextOrdinal())
-            {
-                Credit = 0M,
-                Debit = _cheque.Price,
-                DateSarresid = _cheque.DateSaresid,
-                RowDesc = Sanad.Description,
-                Guid = Guid.NewGuid(),
-                MasterGuid = Sanad.Guid,
-                Modified = DateTime.Now,
-                Serial = _cheque.Number,
-                Status = true,
-            };
-
-            // Accounts are set before the row is added to the voucher.
-            await debit.SetMoeinGuidAsync(DebitMoeinGuid);
-            await debit.SetTafsilGuidAsync(DebitTafsilGuid, "", token);
-            await Sanad.AddToListSanadAsync(debit, system, token);
-
-            //ردیف بستانکار
-            var credit = new Sanad_DetBusiness(ContextGuid, system, ChequeGuid, Document.PardakhtCheckSh, Sanad.NextOrdinal())
-            {
-                Credit = _cheque.Price,
-                Debit = 0M,
-                DateSarresid = _cheque.DateSaresid,
-                RowDesc = Sanad.Description,
-                Guid = Guid.NewGuid(),
-                MasterGuid = Sanad.Guid,
-                Modified = DateTime.Now,
-                Serial = _cheque.Number,
-                Status = true,
-            };
-
-            await credit.SetMoeinGuidAsync(CreditMoeinGuid);
-            await credit.SetTafsilGuidAsync(CreditTafsilGuid, "", token);
-            // Ordinals come from NextOrdinal, so the debit row precedes the credit row.
-            await Sanad.AddToListSanadAsync(credit, system, token);
-
-            return Sanad;
-        }
-        catch (Exception ex)
-        {
-            Log.Error(ex, "");
-            throw;
-        }
-    }
-    /// <summary>
-    /// Returns null for the Accounting system. Otherwise it returns two mirrored rows for the
-    /// cheque price: the first credit, the second debit. Both rows carry the debit and credit
-    /// account guids.
-    /// </summary>
-    public async Task<List<ViewSanadDetailCoverBusiness>> GetSanadCoverListAsync(EnSystem system, CancellationToken token, string tranName)
-    {
-        try
-        {
-            if (system == EnSystem.Accounting)
-                return null;
-
-            var tafsil = await TafsilBusiness.GetAsync(ContextGuid, 0, DebitTafsilGuid.Value, tranName, token);
-            var Bank = await BankBusiness.GetAsync(ContextGuid, _cheque.BankTafsilGuid, token, tranName);
-
-            var result = new List<ViewSanadDetailCoverBusiness>()
-            {
-                new ViewSanadDetailCoverBusiness(this.ContextGuid)
+                if (_cheque is null)
                 {
-                    DebitMoeinGuid = DebitMoeinGuid,
-                    DebitTafsilGuid = DebitTafsilGuid,
-                    Date = this.PardakhtDateM,
-                    AsGuid = ChequeGuid,
-                    AsType = DocumentDet.PardakhtCheckSh,
-                    AsTypeDocument = Document.PardakhtCheckSh,
-                    Debit = 0M,
-                    Credit = _cheque.Price,
-                    CashierGuid = CashierGuid,
-                    SanadNo = SanadNo,
-                    SanadSt = SanadSt.SetMoeinGuidByDocument,
-                    Id2 = 0,
-                    CreditMoeinGuid = CreditMoeinGuid,
-                    CreditTafsilGuid = CreditTafsilGuid,
-                    SanadDesc = "چک پرداختی انتظامی (" + Bank?.Name + " - " + _cheque.Number + ") ** طرف حساب " + tafsil.Name,
-                    RDesc = this.Description,
-                    DateMoaser = this.PardakhtDateM,
-                    DetailGuid = this.ChequeGuid,
-                    Guid = Guid.NewGuid(),
-                    DecimalGuid = null,
-                    DecimalPrice = 0M,
-                    DecimalQt = 0M,
-                    DepotGuid = null,
-                    Modified = DateTime.Now,
-                    Price = 0M,
-                    ProductGuid = null,
-                    Qt = 0M,
-                    Qt2 = 0M,
-                    RBazaryab = 0M,
-                    RDiscount = 0M,
-                    Serial = _cheque.Number,
-                    Status = true,
-                    VahedGuid = null
-                },
-                new ViewSanadDetailCoverBusiness(this.ContextGuid)
-                {
-                    DebitMoeinGuid = DebitMoeinGuid,
-                    DebitTafsilGuid = DebitTafsilGuid,
-                    Date = this.PardakhtDateM,
-                    AsGuid = ChequeGuid,
-                    AsType = DocumentDet.PardakhtCheckSh,
-                    AsTypeDocument = Document.PardakhtCheckSh,
-                    Debit = _cheque.Price,
-                    Credit = 0M,
-                    CashierGuid = CashierGuid,
-                    SanadNo = SanadNo,
-                    SanadSt = SanadSt.SetMoeinGuidByDocument,
-                    Id2 = 0,
-                    CreditMoeinGuid = CreditMoeinGuid,
-                    CreditTafsilGuid = CreditTafsilGuid,
-                    SanadDesc = "چک پرداختی انتظامی (" + Bank?.Name + " - " + _cheque.Number + ") ** طرف حساب " + tafsil.Name,
-                    RDesc = this.Description,
-                    DateMoaser = this.PardakhtDateM,
-                    DetailGuid = this.ChequeGuid,
-                    Guid = Guid.NewGuid(),
-                    DecimalGuid = null,
-                    DecimalPrice = 0M,
-                    DecimalQt = 0M,
-                    DepotGuid = null,
-                    Modified = DateTime.Now,
-                    Price = 0M,
-                    ProductGuid = null,
-                    Qt = 0M,
-                    Qt2 = 0M,
-                    RBazaryab = 0M,
-                    RDiscount = 0M,
-                    Serial = _cheque.Number,
-                    Status = true,
-                    VahedGuid = null
+                    _cheque = await PardakhtCheckShBusiness.GetAsync(ContextGuid, ChequeGuid, token, tranName);
+
+
                 }
-            };
 
-            return result;
+                // Reached when the lookup found no cheque for ChequeGuid.
+                if (_cheque is null)
+                {
+                    _cheque = new PardakhtCheckShBusiness(ContextGuid)
+                    {
+                        Status = defStatus
+
+                    };
+                }
+
+                return _cheque;
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+                throw;
+            }
+
         }
-        catch (Exception ex)
+
+
+        public void SetPardakht(PardakhtCheckShBusiness value)
         {
-            Log.Error(ex, "");
-            throw;
+            _cheque = value;
         }
+
+
+
+        #endregion
+
+        #region Method
+
+        public static Task<PardakhtChequeEntezamiBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+        {
+            return ClsCache.GetCache(contextGuid).CacheRepository.PardakhtChequeEntezami.GetAsync(guid, token, tranName);
+        }
+
+        #endregion
+
+        #region Sanad
+        /// <summary>
+        /// Saves the voucher (only for the Khazane system), then the cheque, then this record, all
+        /// in one transaction; an empty tranName makes this method open and close its own
+        /// transaction, otherwise the caller's is used.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+        {
+            var autoTran = string.IsNullOrEmpty(tranName);
+            if (autoTran) tranName = Guid.NewGuid().ToString();
+            var ret = new ReturnedSaveFuncInfo();
+            var transactionHasBeenCreated = false;
+            try
+            {
+                // Only records the error; the transaction below is still opened so the finally
+                // block can close it.
+                if (_cheque is null) ret.AddError("چک معتبر نمی باشد");
+                if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                // Set even when the caller supplied the transaction; the finally block also checks
+                // autoTran, so only a self-opened transaction is ever closed here.
+                transactionHasBeenCreated = true;
+
+
+
+                // A cheque with Aval2re set, or a system other than Khazane, gets no voucher, but
+                // the cheque and this record are still saved.
+                if (!ret.HasError && !_cheque.Aval2re && system == EnSystem.Khazane)
+                {
+                    // Zero or negative means no number yet, so the next free voucher number is
+                    // taken inside the same transaction.
+                    if (SanadNo <= 0) SanadNo = await SanadBusiness.NextIdAsync(ContextGuid, token, tranName);
+                    var sanad = await GenerateSanadAsync(system, token, tranName);
+                    var detCover = await GetSanadCoverListAsync(system, token, tranName);
+                    ret.AddReturnedValue(await sanad.SaveAsync(system, token, true, tranName, detCover, true, new[] { new Tuple<Document, Guid>(Document.Cheque, ChequeGuid) }));
+                }
+
+
+
+
+                // Stops before touching the cheque if validation or the voucher save failed; the
+                // finally block then rolls back.
+                if (ret.HasError) return ret;
+
+
+                // The cheque keeps the voucher number, which stays zero or the preset value when
+                // no voucher was made, and the cashier as its user.
+                _cheque.SanadNo = SanadNo;
+                _cheque.UserGuid = CashierGuid;
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IPardakhtCheckSh.SaveAsync(new List<PardakhtCheckShBusiness> { _cheque }, _cheque.MasterGuid ?? Guid.Empty
+                    , 10, token, tranName));
+                if (ret.HasError) return ret;
+
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.PardakhtChequeEntezami.SaveAsync(this, 10, token, tranName));
+
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+                ret.AddReturnedValue(e);
+            }
+            finally
+            {
+                // TransactionDestiny receives the error flag, so any error recorded above decides
+                // the outcome of a self-opened transaction.
+                if (autoTran && transactionHasBeenCreated)
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
+
+            }
+            return ret;
+
+
+        }
+
+
+        /// <summary>
+        /// Builds a two-row voucher: debit on the debit moein/tafsil and credit on the credit
+        /// moein/tafsil, both for the cheque price, so it always balances. DebitTafsilGuid must
+        /// have a value or .Value throws.
+        /// </summary>
+        public async Task<SanadBusiness> GenerateSanadAsync(EnSystem system, CancellationToken token, string tranName)
+        {
+            try
+            {
+                // Source comes from the context cache, so the voucher is tagged with the current
+                // context's source.
+                var src = ClsCache.GetCache(ContextGuid).Source;
+                var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.None, DebitTafsilGuid.Value, tranName, token);
+                var bank = await BankBusiness.GetAsync(ContextGuid, _cheque.BankTafsilGuid, token, tranName);
+                var Sanad = new SanadBusiness(ContextGuid)
+                {
+                    ChangeStatus = EntityChangeSt.New,
+                    ContextGuid = ContextGuid,
+                    DateM = PardakhtDateM,
+                    Description = "چک پرداختی انتظامی (" + bank?.Name + " - " + _cheque.Number + ") ** طرف حساب " + tafsil.Name,
+                    Guid = Guid.NewGuid(),
+                    IsTemp = true,
+                    Modified = DateTime.Now,
+                    SanadNo = SanadNo,
+                    SanadSt = SanadSt.Confirmed,
+                    SanadType = SanadType.Automatic,
+                    Source = src,
+                    UserGuid = CashierGuid,
+                    Status = true
+                };
+
+
+
+
+                // Each row takes its ordinal from NextOrdinal in creation order, so the debit row
+                // comes before the credit row.
+                var debit = new Sanad_DetBusiness(ContextGuid, system,ChequeGuid, Document.Cheque, Sanad.NextOrdinal())
+                {
+                    Credit = 0,
+                    Debit = _cheque.Price,
+                    DateSarresid = _cheque.DateSaresid,
+                    RowDesc = Sanad.Description,
+                    Guid = Guid.NewGuid(),
+                    MasterGuid = Sanad.Guid,
+                    Modified = DateTime.Now,
+                    Serial = _cheque.Number,
+                    Status = true,
+                };
+
+                // Moein is set before tafsil; the tafsil setter is passed an empty string along
+                // with the guid.
+                await debit.SetMoeinGuidAsync(DebitMoeinGuid);
+                await debit.SetTafsilGuidAsync(DebitTafsilGuid, "", token);
+                await Sanad.AddToListSanadAsync(debit, system, token);
+
+
+
+
+                var credit = new Sanad_DetBusiness(ContextGuid, system,ChequeGuid, Document.Cheque, Sanad.NextOrdinal())
+                {
+                    Credit = _cheque.Price,
+                    Debit = 0,
+                    DateSarresid = _cheque.DateSaresid,
+                    RowDesc = Sanad.Description,
+                    Guid = Guid.NewGuid(),
+                    MasterGuid = Sanad.Guid,
+                    Modified = DateTime.Now,
+                    Serial = _cheque.Number,
+                    Status = true,
+                };
+
+                await credit.SetMoeinGuidAsync(CreditMoeinGuid);
+                await credit.SetTafsilGuidAsync(CreditTafsilGuid, "", token);
+
+
+
+                await Sanad.AddToListSanadAsync(credit, system, token);
+
+
+
+
+                return Sanad;
+
+
+
+
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+                throw;
+            }
+        }
+        /// <summary>
+        /// Cover rows that mirror the voucher for the Fispina-independent view; Fispina gets null,
+        /// which SaveAsync passes straight to the voucher save.
+        /// </summary>
+        public async Task<List<ViewSanadDetailCoverBusiness>> GetSanadCoverListAsync(EnSystem system, CancellationToken token, string tranName)
+        {
+            try
+            {
+                if(system == EnSystem.Fispina) return null;
+                var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.None, DebitTafsilGuid.Value, tranName, token);
+                var bank = await BankBusiness.GetAsync(ContextGuid, _cheque.BankTafsilGuid, token, tranName);
+                var cDetCover = new List<ViewSanadDetailCoverBusiness>
+                {
+                    //برداشت
+                    new ViewSanadDetailCoverBusiness(ContextGuid)
+                    {
+                        // Both rows carry the same debit and credit accounts; only the
+                        // Debit/Credit amounts are swapped between the withdrawal row and the
+                        // deposit row.
+                        DebitMoeinGuid =DebitMoeinGuid,
+                        DebitTafsilGuid= DebitTafsilGuid,
+                        Date=PardakhtDateM,
+                        AsGuid=ChequeGuid,
+                        AsType=DocumentDet.Cheque,
+                        AsTypeDocument=Document.Cheque,
+                        Debit=0,
+                        Credit=_cheque.Price,
+                        CashierGuid=CashierGuid,
+                        SanadNo=SanadNo,
+                        SanadSt=SanadSt.Confirmed,
+                        Id2=0,
+                        CreditMoeinGuid =CreditMoeinGuid,
+                        CreditTafsilGuid=CreditTafsilGuid,
+                        SanadDesc ="چک پرداختی انتظامی ("+bank?.Name + " - "+ _cheque.Number+")" + " ** طرف حساب "+tafsil.Name,
+                        RDesc =Description,
+                        DateMoaser = PardakhtDateM,
+                        DetailGuid= ChequeGuid,
+                        Guid=Guid.NewGuid(),
+                        DecimalGuid=null,
+                        DecimalPrice=0,
+                        DecimalQt=0,
+                        DepotGuid=null,
+                        Modified=DateTime.Now,
+                        Price =0,
+                        ProductGuid=null,
+                        Qt=0,
+                        Qt2=0,
+                        RBazaryab=0,
+                        RDiscount=0,
+                        Serial=_cheque.Number,
+                        Status=true,
+                        VahedGuid=null,
+
+                    } ,
+
+
+                          //واریزی
+                          new ViewSanadDetailCoverBusiness(ContextGuid)
+                    {
+                        DebitMoeinGuid =DebitMoeinGuid,
+                        DebitTafsilGuid= DebitTafsilGuid,
+                        Date =PardakhtDateM,
+                        AsGuid=ChequeGuid,
+                        AsType=DocumentDet.Cheque,
+                        AsTypeDocument=Document.Cheque,
+                        Debit=_cheque.Price,
+                        Credit=0,
+                        CashierGuid=CashierGuid,
+                        SanadNo=SanadNo,
+                        SanadSt=SanadSt.Confirmed,
+                        Id2=0,
+                        CreditMoeinGuid =CreditMoeinGuid,
+                        CreditTafsilGuid= CreditTafsilGuid,
+                        SanadDesc ="چک پرداختی انتظامی ("+bank?.Name + " - "+ _cheque.Number+")" + " ** طرف حساب "+tafsil.Name,
+                        RDesc =Description,
+                        DateMoaser=PardakhtDateM,
+                        DetailGuid=ChequeGuid,
+                        Guid=Guid.NewGuid(),
+                        DecimalGuid=null,
+                        DecimalPrice=0,
+                        DecimalQt=0,
+                        DepotGuid=null,
+                        Modified=DateTime.Now,
+                        Price =0,
+                        ProductGuid=null,
+                        Qt=0,
+                        Qt2=0,
+                        RBazaryab=0,
+                        RDiscount=0,
+                        Serial=_cheque.Number,
+                        Status=true,
+                        VahedGuid=null,
+
+                    }
+                } ;
+
+
+
+
+                return cDetCover;
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+                throw;
+            }
+        }
+
+
+        #endregion
     }
-    #endregion Functions
 }

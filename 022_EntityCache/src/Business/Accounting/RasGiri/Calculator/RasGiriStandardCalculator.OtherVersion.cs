@@ -1,152 +1,151 @@
-using PacketParser.Entities;
-using static PacketParser.Utilities;
-using Serilog;
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using Serilog;
 
 namespace EntityCache.Business.Accounting.RasGiri.Calculator
 {
     /// <summary>
-    /// Average-due-days (ras) and interest calculator over settlement rows, using each row's price
-    /// and Enheraf.
+    /// Works from the price-weighted average of Enheraf over the rows.
     /// </summary>
     public class RasGiriStandardCalculator : IRasGiriBusinesCalculator
     {
-
-
-
         protected List<RasGiriDetBusiness> _lst;
-        public string ContextGuid { private set; get; }
+
+        public string ContextGuid { get; private set; }
 
         public RasGiriStandardCalculator(string contextGuid, List<RasGiriDetBusiness> lst)
         {
             try
             {
-
-
-                ContextGuid = contextGuid;
-                // A null list becomes empty, so the methods below return 0 instead of failing.
-                _lst = lst ?? new List<RasGiriDetBusiness>();
-
-                foreach (var q in _lst)
+                this.ContextGuid = contextGuid;
+                // A null list becomes empty. The calculation fields start as copies of Enheraf and
+                // EnherafAsRas so that subclasses can override them.
+                this._lst = lst ?? new List<RasGiriDetBusiness>();
+                foreach (var item in this._lst)
                 {
-                    // Calculation copies start equal to the raw values; subclasses may overwrite
-                    // them.
-                    q.EnherafForCalculation = q.Enheraf;
-                    q.EnherafForCalculationRas = q.EnherafAsRas;
+                    item.EnherafForCalculation = item.Enheraf;
+                    item.EnherafForCalculationRas = item.EnherafAsRas;
                 }
-
-
             }
-            catch (System.Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
+                // Errors here are logged and swallowed, so the instance may be only partly set up.
+                Log.Error(ex, "");
             }
-
-
-
         }
 
+        #region Implementation of IRasGiriBusinesCalculator
 
         /// <summary>
-        /// Price-weighted average of Enheraf, truncated toward zero: prices 100 and 300 with
-        /// Enheraf 10 and 30 give 10000/400 = 25 days. A zero price total returns 0.
+        /// محاسبه میزان محاسبه رس به روز بر اساس ریز ردیف های فعلی
         /// </summary>
         public int CalCulateRasDaysCalculator()
         {
             try
             {
+                // Example: prices 100 and 300 with Enheraf 10 and 30 give 10000 / 400 = 25. The
+                // int cast truncates toward zero, and a zero price total returns 0 instead of
+                // dividing.
+                decimal total = 0M;
+                decimal totalPrice = 0M;
 
-                decimal sum1 = 0 , sum2 = 0;
                 if (_lst?.Any() == true)
                 {
-
-
-                    foreach (var q in _lst)
+                    foreach (var item in this._lst)
                     {
-                        sum1 += q.Price * q.EnherafForCalculation;
-                        sum2 += q.Price;
+                        total += item.Price * item.EnherafForCalculation;
+                        totalPrice += item.Price;
                     }
                 }
-                if (sum2 == 0) return 0;
 
-
-                return (int)(sum1 / sum2);
+                return totalPrice == 0 ? 0 : (int)(total / totalPrice);
             }
-            catch (System.Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
+                Log.Error(ex, "");
                 return 0;
             }
-
-
         }
-
-
+        /// <summary>
+        /// محاسبه میزان سبد خرید
+        /// </summary>
         public virtual decimal CalcTotalSoodCalculator(decimal Percent)
         {
             try
             {
-                decimal sum1 = 0, sum2 = 0;
-                var day = 0;
-
+                decimal total = 0M;
+                decimal totalPrice = 0M;
+                int RasDays = 0;
                 if (_lst?.Any() == true)
                 {
-
-
-                    foreach (var q in _lst)
+                    foreach (var item in this._lst)
                     {
-                        sum1 += q.Price * q.EnherafForCalculation;
-                        sum2 += q.Price;
+                        total += item.Price * item.EnherafForCalculation;
+                        totalPrice += item.Price;
                     }
+
                 }
-                if (sum2 == 0) day = 0;
-                else day = (int)(sum1 / sum2);
+
+                if (totalPrice == 0)
+                {
+                    RasDays = 0;
+                }
+                else
+                {
+                    RasDays = (int)(total / totalPrice);
+                }
 
 
-
-
-                // Interest is average days times total price times Percent divided by 3000: 25
-                // days, total 400, Percent 3 gives 25*1200/3000 = 10.
-                return day * (sum2 * Percent) / 3000;
+                // Days are truncated before multiplying. Example: 25 days, price total 400,
+                // Percent 3 gives 25 * 1200 / 3000 = 10.
+                return (decimal)RasDays * (totalPrice * Percent) / 3000;
             }
-            catch (System.Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
-                return 0;
+                Log.Error(ex, "");
+                return 0M;
             }
-
-
         }
-
         /// <summary>
-        /// Interest on a declining balance: each of the repeat instalments charges Percent percent
-        /// of the remaining balance, then Price is subtracted. 1000 at 10% with price 500 over 2
-        /// gives 100 + 50 = 150. A repeat of zero or less returns 0.
+        /// برای محاسبه موارد فروش اقساطی
         /// </summary>
-        public virtual decimal CalcTotalSood_AghsatCalculator(decimal Totalcurrency , decimal Percent, decimal Price, int repeat)
+        /// <param name="Totalcurrency">جمع موجودی</param>
+        /// <param name="Percent">درصد</param>
+        /// <param name="Price">مبلغ هر قسط</param>
+        /// <param name="repeat">دفعات</param>
+        public virtual decimal CalcTotalSood_AghsatCalculator(decimal Totalcurrency, decimal Percent, decimal Price, int repeat)
         {
             try
             {
-
-                decimal sum1 = 0, sum2 = 0;
+                decimal Sood = 0M;
+                decimal TotalSood = 0M;
+                // Percent is a percentage. Each instalment earns the rate on the remaining
+                // balance, and then Price is deducted. Example: balance 1000, Percent 2, Price
+                // 250, repeat 4 gives 20 + 15 + 10 + 5 = 50. A repeat of 0 or less returns 0.
                 Percent = Percent / 100;
-                for (; repeat > 0; repeat -= 1)
+                for (int i = 0; i < repeat; i++)//تعداد تکرار اقساط
                 {
-                    sum1 = Totalcurrency * Percent;
-                    sum2 = sum2 + sum1;
+                    //محاسبه میزان سود 
+                    Sood = (decimal)Totalcurrency * Percent;
+
+                    //محاسبه جمع میزان سود 
+                    TotalSood += (decimal)Sood;
+
+                    //کسر قیمت قسط از جمع سبد خرید تاریخ چک , در مرحله بعد چک
                     Totalcurrency -= Price;
+
                 }
-                return sum2;
+
+                return TotalSood;
             }
-            catch (System.Exception e)
+            catch (Exception ex)
             {
-                Log.Error(e, "");
-                return 0;
+                Log.Error(ex, "");
+                return 0M;
             }
-
         }
-
+        #endregion
 
     }
 }

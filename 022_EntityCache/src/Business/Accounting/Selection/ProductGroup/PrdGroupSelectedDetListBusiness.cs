@@ -2,104 +2,118 @@ using System;
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser;
 using PacketParser.Assistance;
-using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Selection;
 using Serilog;
-#pragma warning disable 67
 
 namespace EntityCache.Business.Accounting.Selection.ProductGroup
 {
     /// <summary>
-    /// One group row in a selection list, with a check flag for the UI.
+    /// One entry of a saved product-group list. It points to a product group by Guid and to its
+    /// owning list through MasterGuid.
     /// </summary>
-    public class PrdGroupSelectedDetListBusiness : IPrdGroupSelectedDetList
+    public class PrdGroupSelectedDetListBusiness : IPrdGroupSelectedDetList, PacketParser.Entities.Interfaces.IHasContext
     {
-        #region Private Fields
+        #region Constructor
+        public PrdGroupSelectedDetListBusiness(string contextGuid)
+        {
+            #region Implementation of IHasContext
 
-        
-        private Guid _groupGuid;
-        private bool _isChecked;
+            ContextGuid = contextGuid;
+            
+
+            #endregion
+        }
         #endregion
 
-        #region Events
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        #endregion
-
-        #region Public Prop
+        #region Implementation of IHasGuid
 
         public Guid Guid { get; set; }
-        public Guid MasterGuid { get; set; }
-        public string Description { get; set; }
-        public DateTime Modified { get; set; }
-        public bool Status { get; set; }
-        public string ContextGuid { get; set; }
-        public PrdGroupBusiness Group { get; private set; }
 
+        #endregion
+
+        #region Implementation of IHasMasterGuid
+
+        public Guid MasterGuid { get; set; }
+
+        #endregion
+
+        #region Implementation of IPrdGroupSelectedDetList
+
+        public PrdGroupBusiness Group { get; private set; }
+        private Guid _groupGuid;
         public Guid GetGroupGuid()
         {
             return _groupGuid;
         }
         /// <summary>
-        /// The Guid is stored before the group is loaded, so GroupName and GroupCode show the
-        /// previous group until the await finishes. If the lookup returns null, GroupName becomes
-        /// null and GroupCode 0.
+        /// Keeps the Guid and loads the matching group, so GroupName and GroupCode reflect the new
+        /// value only after this task completes.
         /// </summary>
-        public async Task SetGroupGuid(Guid value, CancellationToken token = default)
+        public async Task SetGroupGuid(Guid value, CancellationToken token = default(CancellationToken))
         {
             _groupGuid = value;
-            Group = await PrdGroupBusiness.GetAsync(ContextGuid,value, token);
+            Group = await PrdGroupBusiness.GetAsync(ContextGuid, value, token);
         }
 
-        /// <summary>
-        /// The value is always stored. The change event is raised even when the value is unchanged,
-        /// and only when there is a subscriber and a UI invoker exists.
-        /// </summary>
+        public string Description { get; set; }
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private bool _isChecked;
         public bool IsChecked
         {
             get => _isChecked;
+            // The field is set on the calling thread, but the change notice is posted to the UI
+            // thread. It is skipped when there is no subscriber or no UI invoker.
             set
             {
                 _isChecked = value;
                 if (PropertyChanged != null && UiInvokerHolder.Instance != null)
                     UiInvokerHolder.Instance.RunOnUiThread(() =>
-                    {
-                        // Exceptions from handlers are logged and swallowed so they do not escape
-                        // the UI-thread callback.
-                        try
                         {
-                            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsChecked)));
-                           
-                        }
-                        catch (Exception ex)
-                        {
-                            Log.Error(ex, "");
-                        }
-                    }, nameof(IsChecked));
-                 
+                            // Handler exceptions are logged and swallowed, so a failing subscriber
+                            // cannot break the UI dispatch.
+                            try
+                            {
+                                PropertyChanged?.Invoke(this,
+                                    new PropertyChangedEventArgs(nameof(IsChecked)));
+                            }
+                            catch (Exception e)
+                            {
+                                Log.Error(e, "");
+                            }
+                        }, nameof(IsChecked));
             }
         }
+        #endregion
+
+        #region Implementation of IHasModified
+
+        public DateTime Modified { get; set; }
+
+        #endregion
+
+        #region Implementation of IHasStatus
+
+        public bool Status { get; set; }
+
+        #endregion
+
+        #region Implementation of IPrdGroupSelectedDetList
 
         public string GroupName => Group?.Name;
         /// <summary>
-        /// This is 0 while no group is loaded.
+        /// Yields 0 when the group is not loaded, for example before SetGroupGuid has finished or
+        /// when no group was found.
         /// </summary>
         public long GroupCode => Group?.Code ?? 0;
 
         #endregion
 
-        #region Main Methods
+        #region Implementation of IHasContext
 
-        public PrdGroupSelectedDetListBusiness(string contextGuid)
-        {
-            ContextGuid = contextGuid;
-        }
+        public string ContextGuid { get; set; }
+
         #endregion
-
-
-
     }
 }

@@ -1,98 +1,89 @@
+using EntityCache.Core;
 using EntityCache.Business;
 using EntityCache.Core.Repository.Accounting.Details;
-using PacketParser.BusinessLayer.Models;
-using PacketParser.Entities;
-using PacketParser.Filters;
 using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using PacketParser.Entities;
+using PacketParser.Filters;
+using PacketParser.BusinessLayer.Models;
 
 namespace EntityCache.Cache.Repository.Accounting.Details
 {
-    /// <summary>
-    /// Cache wrapper for received cheques. Number allocation, lookups by guid or number, and
-    /// reports all go straight to the database store.
-    /// </summary>
-    public class ReceptionCheckCacheRepository :
-        MasterCacheRepository<ReceptionCheckBusiness>,
-        IReceptionCheckRepository,
-        IDisposable
+    public class ReceptionCheckCacheRepository : MasterCacheRepository<ReceptionCheckBusiness>, IReceptionCheckRepository
     {
-        #region Privates
         IReceptionCheckRepository DbRepository;
-        private bool _isDisposed = false;
+        private bool _isDisposed;
         /// <summary>
-        /// Reports disposed when either the base or this class has been disposed, so the guards
-        /// also trip after a direct base dispose.
+        /// Hides the base property rather than overriding it. Code holding this object through a
+        /// base-class reference reads only base.IsDisposed and never sees the local flag.
         /// </summary>
-        public bool IsDisposed => base.IsDisposed || _isDisposed; 
-        #endregion
+        public new bool IsDisposed { get { return base.IsDisposed || _isDisposed; } }
 
-        #region Ctor
-        public ReceptionCheckCacheRepository(
-            IReceptionCheckRepository dbRepository,
-            int CachingTime) : base(dbRepository, CachingTime)
+        public ReceptionCheckCacheRepository(IReceptionCheckRepository dbRepository, int CachingTime) : base(dbRepository, CachingTime)
         {
-            if (IsDisposed) throw new ObjectDisposedException(GetType().Name);
-            DbRepository = dbRepository;
+            if (this.IsDisposed)
+            {
+                throw new ObjectDisposedException(this.GetType().Name);
+            }
+            this.DbRepository = dbRepository;
         }
-        #endregion
 
-        #region Methods
+        /// <summary>
+        /// Passed through to the database without caching, like the other lookups here.
+        /// </summary>
         public Task<string> NextPoshtNomreAsync(int checkCount, CancellationToken token, string tranName)
         {
-            if (IsDisposed) throw new ObjectDisposedException(GetType().Name);
+            if (this.IsDisposed)
+            {
+                throw new ObjectDisposedException(this.GetType().Name);
+            }
             return DbRepository.NextPoshtNomreAsync(checkCount, token, tranName);
         }
 
-        /// <summary>
-        /// Filtered searches skip the cache because their results depend on the filter and cannot
-        /// be keyed by guid.
-        /// </summary>
         public Task<IEnumerable<ReceptionCheckReportBusiness>> GetAllAsync(ReceptionChequeFilter filter, CancellationToken token, string tranName)
         {
-            if (IsDisposed) throw new ObjectDisposedException(GetType().Name);
+            if (this.IsDisposed)
+            {
+                throw new ObjectDisposedException(this.GetType().Name);
+            }
             return DbRepository.GetAllAsync(filter, token, tranName);
         }
 
-        /// <summary>
-        /// This lookup by guid reads the database store directly, not the cache.
-        /// </summary>
         public Task<ReceptionCheckBusiness> GetAsync(Guid guid, CancellationToken token, string tranName)
         {
-            if (IsDisposed) throw new ObjectDisposedException(GetType().Name);
+            if (this.IsDisposed)
+            {
+                throw new ObjectDisposedException(this.GetType().Name);
+            }
             return DbRepository.GetAsync(guid, token, tranName);
         }
-        #endregion
-
-        #region IDisposable Support
 
         public override void Dispose()
         {
             try
             {
-                // The local flag makes a second call return early, so the base is disposed once.
-                if (_isDisposed) return;
+                // Tests the local flag, not IsDisposed, so this cleanup runs once even when the
+                // base already reports itself disposed.
+                if (_isDisposed)
+                {
+                    return;
+                }
+                // Set before base.Dispose, so if that throws, a later Dispose call returns early
+                // instead of repeating the cleanup.
                 _isDisposed = true;
-                // Dropping the store reference means any later call that skips the disposed guard
-                // fails with a null reference.
-                DbRepository = null;
+                this.DbRepository = null;
                 base.Dispose();
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-                // The error is logged and then rethrown, so callers still see a failed dispose.
-                Log.Error(exp, "");
+                Log.Error(ex, String.Empty);
                 throw;
             }
         }
 
-        /// <summary>
-        /// This method has no disposed guard. After Dispose it fails on the null store reference,
-        /// not with ObjectDisposedException.
-        /// </summary>
         public Task<IEnumerable<BedehiTalabModel>> GetAllReportAsync(BedehiTalabReportFilter filter, CancellationToken token, string tranName)
         {
             return DbRepository.GetAllReportAsync(filter, token, tranName);
@@ -102,6 +93,5 @@ namespace EntityCache.Cache.Repository.Accounting.Details
         {
             return DbRepository.GetAsync(number, token, status, tranName);
         }
-        #endregion
     }
 }

@@ -1,7 +1,5 @@
 using EntityCache.Business;
-using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Details;
-using Newtonsoft.Json;
 using Serilog;
 using System;
 using System.Threading;
@@ -9,53 +7,54 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Cache.Repository.Accounting.Details
 {
-	/// <summary>
-	/// Cache wrapper that forwards the tracking-number duplicate check straight to the database
-	/// repository; every public member refuses to run once disposed.
-	/// </summary>
-	public class ReceptionHavaleCacheRepository : MasterCacheRepository<ReceptionHavaleBusiness>, IReceptionHavaleRepository
-	{
-		private IReceptionHavaleRepository DbRepository;
-		public ReceptionHavaleCacheRepository(IReceptionHavaleRepository dbRepository, int CachingTime) : base(dbRepository, CachingTime)
-		{
-			if (IsDisposed)
-			{
-				throw new ObjectDisposedException(GetType().Name);
-			}
+    /// <summary>
+    /// Caching wrapper whose only own call is passed straight to the database repository; nothing
+    /// here reads from the cache.
+    /// </summary>
+    public class ReceptionHavaleCacheRepository : MasterCacheRepository<ReceptionHavaleBusiness>, IReceptionHavaleRepository
+    {
+        IReceptionHavaleRepository DbRepository;
 
-			DbRepository = dbRepository;
-		}
-
-        /// <summary>
-        /// Not cached: each call goes to the database repository, so the answer reflects the
-        /// current store.
-        /// </summary>
-        public Task<bool> IsPeygiriNumberTekrariAsync(string number, Guid guid, Guid bankGuid, CancellationToken token, string tranName) {
-            if (IsDisposed) throw new ObjectDisposedException(GetType().Name);
-            return DbRepository.IsPeygiriNumberTekrariAsync(number, guid, bankGuid, token, tranName);
+        public ReceptionHavaleCacheRepository(IReceptionHavaleRepository dbRepository, int CachingTime) : base(dbRepository, CachingTime)
+        {
+            // Runs after the base constructor, so it only fires if that constructor leaves the
+            // object already disposed.
+            if (this.IsDisposed)
+            {
+                throw new ObjectDisposedException(this.GetType().Name);
+            }
+            this.DbRepository = dbRepository;
         }
-		
-		public override void Dispose()
-		{
-			try
-			{
-				if (IsDisposed)
-				{
-					return;
-				}
 
-				// Cleared before base.Dispose so the repository stays unusable even if base
-				// disposal throws; the exception is logged and rethrown.
-				DbRepository = null;
-
-				base.Dispose();
-			}
-
-			catch (Exception e)
-			{
-				Log.Error(e, "");
-				throw;
-			}
-		}
-	}
+        public Task<bool> IsPeygiriNumberTekrariAsync(string number, Guid guid, Guid bankGuid, CancellationToken token, string tranName)
+        {
+            if (this.IsDisposed)
+            {
+                throw new ObjectDisposedException(this.GetType().Name);
+            }
+            return this.DbRepository.IsPeygiriNumberTekrariAsync(number, guid, bankGuid, token, tranName);
+        }
+        /// <summary>
+        /// A repeat call returns early. The database reference is dropped before base cleanup so
+        /// later calls cannot reach it.
+        /// </summary>
+        public override void Dispose()
+        {
+            try
+            {
+                if (this.IsDisposed)
+                {
+                    return;
+                }
+                this.DbRepository = null;
+                base.Dispose();
+            }
+            catch (Exception ex)
+            {
+                // Logs with an empty message and rethrows, so the caller still sees the failure.
+                Log.Error(ex, String.Empty);
+                throw;
+            }
+        }
+    }
 }

@@ -9,16 +9,15 @@ using System.Threading.Tasks;
 namespace EntityCache.Mapping.BusinessMappers.Accounting.Coding
 {
     /// <summary>
-    /// Copies account change log entries between business instances.
+    /// Copies an account-change log entry onto another AccountLogBusiness, field by field.
     /// </summary>
-    public class AccountLogMapper : IItemAsyncMapper
-        <AccountLogBusiness, AccountLogBusiness>
+    public class AccountLogMapper : IItemAsyncMapper<AccountLogBusiness, AccountLogBusiness>
     {
         public static AccountLogMapper Instance { get; private set; } = new AccountLogMapper();
 
         /// <summary>
-        /// A null source returns null. Otherwise every field, old and new account included, is
-        /// copied onto the given destination or a new one.
+        /// A null source returns null and ignores any supplied destination. Without a destination,
+        /// one is created in the given context.
         /// </summary>
         public Task<AccountLogBusiness> MapAsync(string contextGuid, AccountLogBusiness source, AccountLogBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
@@ -29,14 +28,12 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Coding
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-                if (destination is null)
+                if (destination == null)
                 {
                     destination = new AccountLogBusiness(contextGuid);
                 }
-
-                // The context comes from the caller, so a log entry can be cloned into another
-                // cache context.
+                // Set even on a supplied destination, so the copy always belongs to the caller's
+                // context rather than the source's.
                 destination.ContextGuid = contextGuid;
                 destination.Guid = source.Guid;
                 destination.MoeinGuid = source.MoeinGuid;
@@ -50,6 +47,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Coding
                 destination.AsType = source.AsType;
                 destination.AsGuid = source.AsGuid;
 
+
                 return Task.FromResult(destination);
             }
             catch (Exception e)
@@ -58,7 +56,6 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Coding
                 throw;
             }
         }
-
         public Task<List<AccountLogBusiness>> MapListAsync(string contextGuid, IEnumerable<AccountLogBusiness> source, List<AccountLogBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);

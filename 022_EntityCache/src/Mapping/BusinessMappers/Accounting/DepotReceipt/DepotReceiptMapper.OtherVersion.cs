@@ -1,26 +1,30 @@
+using EntityCache.Business;
+using EntityCache.Business.Accounting.DepotReceipt;
+using PacketParser.Entities;
+using PacketParser.Mapping;
+using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Business;
-using EntityCache.Business.Accounting;
-using EntityCache.Business.Accounting.DepotReceipt;
-using PacketParser.Entities;
-using PacketParser.Mapping;
-using Serilog;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting.DepotReceipt
 {
     /// <summary>
-    /// Maps warehouse receipts to receipts, or turns a receipt into an incoming or outgoing stock
-    /// order with its lines.
+    /// Copies a stock-receipt header onto another receipt, or turns the receipt into a purchase or
+    /// sales invoice together with its line items.
     /// </summary>
-    public class DepotReceiptMapper : IItemAsyncMapper<DepotReceiptBusiness, DepotReceiptBusiness>
-        , IItemAsyncMapper<DepotReceiptBusiness, OrderBusiness>
+    public class DepotReceiptMapper :
+        IItemAsyncMapper<DepotReceiptBusiness, DepotReceiptBusiness>,
+        IItemAsyncMapper<DepotReceiptBusiness, OrderBusiness>
     {
         public static DepotReceiptMapper Instance { get; private set; } = new DepotReceiptMapper();
 
+        /// <summary>
+        /// Copies the header only. DetailList is not copied, so a supplied destination keeps its
+        /// own lines.
+        /// </summary>
         public Task<DepotReceiptBusiness> MapAsync(string contextGuid, DepotReceiptBusiness source, DepotReceiptBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
@@ -30,23 +34,24 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.DepotReceipt
                     destination = null;
                     return Task.FromResult(destination);
                 }
-                if (destination is null)
+
+                if (destination == null)
                 {
-                    // A new receipt is created with the caller's context, and the context is then
-                    // set again explicitly below.
                     destination = new DepotReceiptBusiness(contextGuid);
                 }
+
                 destination.ContextGuid = contextGuid;
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.Status = source.Status;
+
                 destination.Id2 = source.Id2;
                 destination.DateM = source.DateM;
                 destination.TafsilGuid = source.TafsilGuid;
                 destination.Description = source.Description;
-
                 destination.IsTemp = source.IsTemp;
                 destination.CashierGuid = source.CashierGuid;
+
                 destination.CarNumber = source.CarNumber;
                 destination.DriverName = source.DriverName;
                 destination.Type = source.Type;
@@ -63,7 +68,11 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.DepotReceipt
                 throw;
             }
         }
-
+        /// <summary>
+        /// A null source returns null. Without a destination, a new invoice is generated with
+        /// defaults for the invoice type, the cache source, and the receipt's party and
+        /// description.
+        /// </summary>
         public async Task<OrderBusiness> MapAsync(string contextGuid, DepotReceiptBusiness source, OrderBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
@@ -74,77 +83,67 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.DepotReceipt
                     return destination;
                 }
 
-                // Only DepotReceiptIn gives an incoming card. Every other document kind, including
-                // unknown ones, becomes an outgoing card.
-                var type = (source.Document == Document.DepotReceiptIn) ? Document.InCard : Document.OutCard;
-                if (destination is null)
+                // A Receive document becomes a sales invoice. Every other document type becomes a
+                // purchase invoice.
+                var type = (source.Document == Document.Receive) ? Document.SellBill : Document.BuyBill;
+
+                if (destination == null)
                 {
-                    // A new order takes its defaults from the cache source for this context, which
-                    // must already be registered under contextGuid.
-                    destination = await OrderBusiness.GenerateNewWithDefaultsAsync(contextGuid,
-                                            EnSystem.Client,
-                                            type,
-                                            ClsCache.GetCache(contextGuid).Source,
-                                            source.TafsilGuid,
-                                            source.Description);
-
+                    destination = await OrderBusiness.GenerateNewWithDefaultsAsync(
+                        contextGuid,
+                        EnSystem.Inventory,
+                        type,
+                        ClsCache.GetCache(contextGuid).Source,
+                        source.TafsilGuid,
+                        source.Description);
                 }
-
-
                 destination.ContextGuid = contextGuid;
-                // The order always gets a fresh Guid, even when a destination is passed in, so
-                // mapping the same receipt twice gives two distinct orders.
+                // The invoice always gets a fresh Guid, even when a destination is supplied, so it
+                // never shares the receipt's identity. ChangeStatus below marks it as new.
                 destination.Guid = Guid.NewGuid();
-
                 destination.Modified = source.Modified;
                 destination.Status = source.Status;
-                destination.SetId2(source.Id2);
-                // The order is marked New so that later saving inserts it as a new row.
-                destination.ChangeStatus = EntityChangeSt.New;
-                await destination.SetDateAsync(source.DateM, EnSystem.Client, token, tranName);
 
-                // A null or empty party Guid leaves the default party from order creation in
-                // place.
-                if (source.TafsilGuid != null && source.TafsilGuid != Guid.Empty)
+                destination.SetId2(source.Id2);
+                destination.ChangeStatus = EntityChangeSt.New;
+
+                await destination.SetDateAsync(source.DateM, EnSystem.Inventory, token, tranName);
+                // A null or empty TafsilGuid leaves untouched whatever party the destination
+                // already holds.
+                if ((source.TafsilGuid ?? Guid.Empty) != Guid.Empty)
                 {
-                    await destination.SetTafsilGuid(source.TafsilGuid.Value, EnSystem.Client, token, tranName);
+                    await destination.SetTafsilGuid(source.TafsilGuid.Value, EnSystem.Inventory, true, token, tranName);
                 }
 
                 destination.Description = source.Description;
-
-                // The cashier on the receipt becomes the order's user account.
                 destination.UserAccGuid = source.CashierGuid;
 
                 destination.FactorType = type;
                 destination.BarnameNo = source.BarnameNo;
-                // The referenced number is carried over only for outgoing cards. Incoming orders
-                // leave SellerFactorNo as it is.
-                if (type == Document.OutCard)
+                // The receipt's reference number is kept only as the seller's invoice number on
+                // purchase invoices. Sales invoices drop it.
+                if (type == Document.BuyBill)
                 {
                     destination.SellerFactorNo = source.RefrencedNumber;
                 }
 
-
-                // A null or empty detail list gives an order with no lines added.
                 if (source.DetailList?.Any() == true)
                 {
-                    foreach (var orderDetail in source.DetailList)
+                    foreach (var item in source.DetailList)
                     {
-                        // Lines that already point at a reference are skipped, so only
-                        // unreferenced receipt lines become order lines.
-                        if (orderDetail.ReferenceGuid == null || orderDetail.ReferenceGuid == Guid.Empty)
+                        // Lines that already carry a ReferenceGuid are skipped, so only
+                        // unreferenced lines reach the invoice. A null or empty DetailList yields
+                        // an invoice with no lines.
+                        if ((item.ReferenceGuid ?? Guid.Empty) == Guid.Empty)
                         {
-                            // Each line is created by the factory against this order before
-                            // mapping, because the line mapper refuses a null destination.
-                            var packetDet = await OrderDetailBusiness.OrderDetailFactoryAsync(contextGuid, destination, token, tranName);
-                            var temp = await DepotReceiptDetailMapper.Instance.MapAsync(contextGuid, orderDetail, packetDet, tranName, token);
-                            destination.AddDet(temp, EnSystem.Client, token);
+                            // The detail mapper rejects a null destination, so each line is first
+                            // created against this invoice, then filled, and then added.
+                            var depo = await OrderDetailBusiness.OrderDetailFactoryAsync(contextGuid, destination, token, tranName);
+                            var orderDetail = await DepotReceiptDetailMapper.Instance.MapAsync(contextGuid, item, depo, tranName, token);
+                            await destination.AddDetAsync(orderDetail, EnSystem.Inventory, true, token);
                         }
                     }
-
                 }
-
-
                 return destination;
             }
             catch (Exception e)

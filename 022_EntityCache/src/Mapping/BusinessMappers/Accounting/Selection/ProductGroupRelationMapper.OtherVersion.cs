@@ -1,4 +1,3 @@
-using EntityCache.Business.Accounting.Selection;
 using PacketParser.Mapping;
 using Serilog;
 using System;
@@ -8,35 +7,30 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting.Selection
 {
-  /// <summary>
-  /// Copies product-to-group links between business objects; no web model is mapped here.
-  /// </summary>
-  public class ProductGroupRelationMapper: IItemAsyncMapper<ProductGroupRelationBusiness, ProductGroupRelationBusiness> {
-        public static ProductGroupRelationMapper Instance { get; private set; } = new();
-      
+    /// <summary>
+    /// Copies product-to-group links between business objects. Only ProductGuid, GroupGuid and
+    /// Ordinal are copied, and any other state on a reused destination is kept.
+    /// </summary>
+    public class ProductGroupRelationMapper :
+        IItemAsyncMapper<Business.Accounting.Selection.ProductGroupRelationBusiness, Business.Accounting.Selection.ProductGroupRelationBusiness>
+    {
+        public static ProductGroupRelationMapper Instance { get; private set; } = new ProductGroupRelationMapper();
 
-        
-
-        /// <summary>
-        /// A null source returns null; otherwise ProductGuid, GroupGuid and Ordinal are copied onto
-        /// the given or a new object. The link's own Guid is not copied.
-        /// </summary>
-        public Task<ProductGroupRelationBusiness?> MapAsync(string contextGuid, ProductGroupRelationBusiness? source,
-            ProductGroupRelationBusiness? destination = null, string tranName = "", CancellationToken token = default)
+        public Task<Business.Accounting.Selection.ProductGroupRelationBusiness> MapAsync(string contextGuid, Business.Accounting.Selection.ProductGroupRelationBusiness source, Business.Accounting.Selection.ProductGroupRelationBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
+                // A null source yields null whatever destination was passed.
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
+                if (destination == null)
+                    destination = new Business.Accounting.Selection.ProductGroupRelationBusiness(contextGuid);
 
-
-                destination ??= new ProductGroupRelationBusiness(contextGuid );
-
-                // The context always comes from the argument, even when an existing destination
-                // carried another one.
+                // The context is taken from the caller, never from the source, so a reused
+                // destination ends up in the caller's context.
                 destination.ContextGuid = contextGuid;
                 destination.ProductGuid = source.ProductGuid;
                 destination.GroupGuid = source.GroupGuid;
@@ -44,22 +38,18 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Selection
 
                 return Task.FromResult(destination);
             }
-            catch (Exception exception)
+            catch (Exception ex)
             {
-                Log.Error(exception, "");
+                // Logged and rethrown. Nothing is awaited, so the exception escapes from the call
+                // itself.
+                Log.Error(ex, "");
                 throw;
             }
         }
-        
-        public  Task<List<ProductGroupRelationBusiness>> MapListAsync(string contextGuid, IEnumerable<ProductGroupRelationBusiness>? source,
-            List<ProductGroupRelationBusiness>? destination = null, string tranName = "",
-            CancellationToken token = default)
+        public Task<List<Business.Accounting.Selection.ProductGroupRelationBusiness>> MapListAsync(string contextGuid, IEnumerable<Business.Accounting.Selection.ProductGroupRelationBusiness> source, List<Business.Accounting.Selection.ProductGroupRelationBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return source.MapListAsync(contextGuid, this, destination, tranName: tranName);
+            return MapperUtilities.MapListAsync<Business.Accounting.Selection.ProductGroupRelationBusiness, Business.Accounting.Selection.ProductGroupRelationBusiness>
+                 (source, contextGuid, this, destination, tranName);
         }
-
-      
-        
-       
     }
 }

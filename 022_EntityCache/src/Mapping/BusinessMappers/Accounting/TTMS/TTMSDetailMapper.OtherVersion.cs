@@ -1,42 +1,34 @@
-using EntityCache.Business.Accounting.TTMS;
-using PacketParser.Entities;
 using PacketParser.Mapping;
+using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using Serilog;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting.TTMS
 {
     /// <summary>
-    /// Copies a tax-report line between business objects. The only direction is business to
-    /// business.
+    /// Copies tax-report lines between business objects only; no web type is mapped here.
     /// </summary>
-    public class TTMSDetailMapper : IItemAsyncMapper<TTMSDetBusiness, TTMSDetBusiness>
+    public class TTMSDetailMapper :
+        IItemAsyncMapper<Business.Accounting.TTMS.TTMSDetBusiness, Business.Accounting.TTMS.TTMSDetBusiness>
     {
-
-        #region Singleton Pattern
         public static TTMSDetailMapper Instance { get; private set; } = new TTMSDetailMapper();
-        #endregion
-        #region Mapping Code
-        public Task<TTMSDetBusiness> MapAsync(string contextGuid, TTMSDetBusiness source, TTMSDetBusiness destination = null, string tranName = "",
-            CancellationToken token = default)
+
+        public Task<Business.Accounting.TTMS.TTMSDetBusiness> MapAsync(string contextGuid, Business.Accounting.TTMS.TTMSDetBusiness source, Business.Accounting.TTMS.TTMSDetBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                // A null source gives a null result, and any destination that was passed is
-                // dropped.
+                // A null source yields null whatever destination was passed, and the passed object
+                // is left unchanged.
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
-                {
-                    destination = new TTMSDetBusiness(contextGuid);
-                }
+                    destination = new Business.Accounting.TTMS.TTMSDetBusiness(contextGuid);
+
 
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
@@ -45,28 +37,27 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TTMS
                 destination.AsType = source.AsType;
                 destination.Description = source.Description;
                 destination.MasterGuid = source.MasterGuid;
-                // The context is set last from the argument, so the copy belongs to the caller's
-                // context, not the source's.
+                // Set from the caller's contextGuid, never from the source, so a reused
+                // destination ends up in the caller's context.
                 destination.ContextGuid = contextGuid;
             }
             catch (Exception ex)
             {
-                Log.Error(ex,"");
+                Log.Error(ex, "");
                 throw;
             }
+
             return Task.FromResult(destination);
         }
-
-        #endregion
-        #region Mapping List
-
-        /// <summary>
-        /// Maps each item through the shared helper. The token is not passed on.
-        /// </summary>
-        public Task<List<TTMSDetBusiness>> MapListAsync(string contextGuid, IEnumerable<TTMSDetBusiness> source, List<TTMSDetBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<Business.Accounting.TTMS.TTMSDetBusiness>> MapListAsync(
+            string contextGuid,
+            IEnumerable<Business.Accounting.TTMS.TTMSDetBusiness> source,
+            List<Business.Accounting.TTMS.TTMSDetBusiness> destination = null,
+            string tranName = "",
+            CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync<Business.Accounting.TTMS.TTMSDetBusiness, Business.Accounting.TTMS.TTMSDetBusiness>
+                 (source, contextGuid, this, destination, tranName);
         }
-        #endregion
     }
 }

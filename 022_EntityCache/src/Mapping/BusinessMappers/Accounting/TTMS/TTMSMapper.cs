@@ -1,26 +1,32 @@
+using EntityCache.Business.Accounting.TTMS;
+using PacketParser.Entities;
 using PacketParser.Mapping;
-using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using Serilog;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting.TTMS
 {
     /// <summary>
-    /// Copies tax-report headers between business objects only. Just the eight fields below are
-    /// copied, and other state on a reused destination is kept.
+    /// Copies a tax-report batch between business objects. Its lines are not copied here; they have
+    /// their own mapper.
     /// </summary>
-    public class TTMSMapper :
-        IItemAsyncMapper<Business.Accounting.TTMS.TTMSBusiness, Business.Accounting.TTMS.TTMSBusiness>
+    public class TTMSMapper : IItemAsyncMapper<TTMSBusiness, TTMSBusiness>
     {
-        public static TTMSMapper Instance { get; private set; } = new TTMSMapper();
 
-        public Task<Business.Accounting.TTMS.TTMSBusiness> MapAsync(string contextGuid, Business.Accounting.TTMS.TTMSBusiness source, Business.Accounting.TTMS.TTMSBusiness destination = null, string tranName = "", CancellationToken token = default)
+        #region Singleton Pattern
+        public static TTMSMapper Instance { get; private set; } = new TTMSMapper();
+        #endregion
+        #region Mapping Code
+        public Task<TTMSBusiness> MapAsync(string contextGuid, TTMSBusiness source, TTMSBusiness destination = null, string tranName = "",
+            CancellationToken token = default)
         {
             try
             {
-                // A null source yields null whatever destination was passed.
+                // A null source gives a null result, and any destination that was passed is
+                // dropped.
                 if (source == null)
                 {
                     destination = null;
@@ -28,40 +34,39 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TTMS
                 }
 
                 if (destination == null)
-                    destination = new Business.Accounting.TTMS.TTMSBusiness(contextGuid);
-
+                {
+                    destination = new TTMSBusiness(contextGuid);
+                }
 
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.Status = source.Status;
                 destination.DateM = source.DateM;
-                destination.FilePath = source.FilePath;
-                destination.Priod = source.Priod;
-                destination.Year = source.Year;
-                destination.State = source.State;
-
-                // The context comes from the caller, never from the source, so a reused
-                // destination ends up in the caller's context.
+                destination.FilePath= source.FilePath;
+                destination.Priod= source.Priod;
+                destination.Year= source.Year;
+                destination.State= source.State;
+                // The context comes from the argument, so the copy joins the caller's context.
                 destination.ContextGuid = contextGuid;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "");
+                Log.Error(ex,"");
                 throw;
             }
-
             return Task.FromResult(destination);
         }
 
-        public Task<List<Business.Accounting.TTMS.TTMSBusiness>> MapListAsync(
-            string contextGuid,
-            IEnumerable<Business.Accounting.TTMS.TTMSBusiness> source,
-            List<Business.Accounting.TTMS.TTMSBusiness> destination = null,
-            string tranName = "",
-            CancellationToken token = default)
+        #endregion
+        #region Mapping List
+
+        /// <summary>
+        /// Maps each item through the shared helper. The token is not passed on.
+        /// </summary>
+        public Task<List<TTMSBusiness>> MapListAsync(string contextGuid, IEnumerable<TTMSBusiness> source, List<TTMSBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync<Business.Accounting.TTMS.TTMSBusiness, Business.Accounting.TTMS.TTMSBusiness>
-                 (source, contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
+        #endregion
     }
 }

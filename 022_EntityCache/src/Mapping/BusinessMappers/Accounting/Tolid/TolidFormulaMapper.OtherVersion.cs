@@ -1,105 +1,61 @@
-using EntityCache.Business.Accounting.Tolid;
-using PacketParser.Mapping;
-using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using EntityCache.Business.Accounting.Tolid;
+using EntityCache.Extensions;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
+using PacketParser.Mapping;
+using Serilog;
 
-namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
+namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid;
+
+public class TolidFormulaMapper : IItemAsyncMapper<TolidFormulaBusiness, TolidFormulaBusiness>
 {
+    public static TolidFormulaMapper Instance { get; private set; } = new();
     /// <summary>
-    /// Copies one production formula into another, including its materials, costs and outputs.
+    /// Copies a recipe into another recipe in this context, keeping the source Guid, then adds its
+    /// Mavad, Hazine and export lists.
     /// </summary>
-    public class TolidFormulaMapper : IItemAsyncMapper<TolidFormulaBusiness, TolidFormulaBusiness>
+    public async Task<TolidFormulaBusiness> MapAsync(string contextGuid, TolidFormulaBusiness source, TolidFormulaBusiness destination = null, string tranName = "", CancellationToken token = default)
     {
-        #region SINGLETON
-
-        public static TolidFormulaMapper Instance { get; private set; } = new TolidFormulaMapper();
-
-        #endregion
-
-        #region OF TYPE TolidFormulaBusiness
-
-        public async Task<TolidFormulaBusiness> MapAsync
-            (string contextGuid, TolidFormulaBusiness source,
-            TolidFormulaBusiness destination = null,
-            string tranName = "",
-            CancellationToken token = default)
+        try
         {
-            try
-            {
-                if ((object)source == null)
-                {
-                    destination = null;
-                    return destination;
-                }
-                if ((object)destination == null)
-                {
-                    destination = new TolidFormulaBusiness(contextGuid);
-                }
-                // Business entity properties.
-                destination.DateM = source.DateM;
-                destination.Title = source.Title;
-                destination.Description = source.Description;
-                destination.Guid = source.Guid;
-                destination.Modified = source.Modified;
-                destination.ContextGuid = contextGuid;
+            if (source == null)
+                return destination = null;
+            destination ??= new TolidFormulaBusiness(contextGuid);
 
-                #region Add Uploaded Orders into Formula
+            destination.DateM = source.DateM;
+            destination.Title = source.Title;
+            destination.Description = source.Description;
+            destination.Guid = source.Guid;
+            destination.Modified = source.Modified;
+            destination.ContextGuid = contextGuid;
 
-                // Material lines are read through an async getter for the accounting system;
-                // nothing is added when it returns null or an empty list.
-                var oInvVaznTol = await source.GetMavadListAsync(
-                    PacketParser.Entities.EnSystem.Hesabdari, tranName, token);
-                if (oInvVaznTol != null && oInvVaznTol.ListKala != null &&
-                    oInvVaznTol.ListKala.Any())
-                {
-                    // Items are added to the destination, not swapped in; mapping onto an existing
-                    // formula that already holds materials, costs or outputs keeps the old entries
-                    // next to the new ones.
-                    await destination.AddMavadListAsync(PacketParser.Entities.EnSystem.Hesabdari,
-                        oInvVaznTol.ListKala, tranName: tranName, token: token);
-                }
-                // Costs come from a plain property; a null or empty list adds nothing.
-                var oHazineList = source.HazineList;
-                if (oHazineList != null && oHazineList.Any())
-                {
-                    // Unlike the material and output adds, this call passes no transaction name
-                    // or token.
-                    await destination.AddHazineListAsync(oHazineList,
-                        PacketParser.Entities.EnSystem.Hesabdari);
-                }
-                // Output lines follow the same null and empty checks as the materials.
-                var oExportTol = await source.GetExportListAsync(
-                    PacketParser.Entities.EnSystem.Hesabdari, tranName, token);
-                if (oExportTol != null && oExportTol.ListKala != null &&
-                    oExportTol.ListKala.Any())
-                {
-                    await destination.AddExportListAsync(PacketParser.Entities.EnSystem.Hesabdari,
-                        oExportTol.ListKala, tranName: tranName, token: token);
-                }
 
-                #endregion
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                throw;
-            }
-            return destination;
+            // Both lists are read before anything is added to the destination; a null result or an
+            // empty ListKala adds nothing.
+            var resultAvard = await source.GetMavadListAsync(EnSystem.Current, tranName, token);
+            var resultExport = await source.GetExportListAsync(EnSystem.Current, tranName, token);
+            IReadOnlyList<IBaseHazineBusiness> hazine = source.HazineList;
+            // Mavad and export lines are added detached; the Hazine list is passed on as read from
+            // the source.
+            if (resultAvard?.ListKala?.Any() == true)
+                await destination.AddMavadListAsync(EnSystem.Current, resultAvard.ListKala, detached: true, tranName: tranName, token: token);
+            if(hazine?.Any() ==true)
+                await destination.AddHazineListAsync(hazine, EnSystem.Current, default);
+            if(resultExport?.ListKala?.Any() == true)
+                await destination.AddExportListAsync(EnSystem.Current, resultExport.ListKala, detached: true, tranName: tranName, token: token);
         }
-        public Task<List<TolidFormulaBusiness>> MapListAsync
-            (string contextGuid,
-            IEnumerable<TolidFormulaBusiness> source,
-            List<TolidFormulaBusiness> destination = null,
-            string tranName = "",
-            CancellationToken token = default)
+        catch (Exception e)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            Log.Error(e, "");
+            throw;
         }
-
-        #endregion
+        return destination;
     }
+
+    public Task<List<TolidFormulaBusiness>> MapListAsync(string contextGuid, IEnumerable<TolidFormulaBusiness> source, List<TolidFormulaBusiness> destination = null, string tranName = "", CancellationToken token = default) => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 }

@@ -1,148 +1,114 @@
-using PacketParser.Mapping;
-using EntityCache.Business;
 using EntityCache.Business.Accounting.Tolid;
+using EntityCache.Extensions;
+using PacketParser.Entities;
+using PacketParser.Mapping;
 using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
+namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid;
+
+/// <summary>
+/// Builds TolidHazine cost rows from recipe cost rows or from other TolidHazine rows.
+/// </summary>
+public class TolidHazineMapper : IItemAsyncMapper<TolidFormulaHazineBusiness, TolidHazineBusiness>, IItemAsyncMapper<TolidHazineBusiness, TolidHazineBusiness>
 {
+    public static TolidHazineMapper Instance { get; private set; } = new();
     /// <summary>
-    /// Maps formula cost rows, either from the formula-export cost type or from another cost row.
+    /// Not async: the result is a completed task, and an exception here is thrown at call time
+    /// rather than when the task is awaited.
     /// </summary>
-    public class TolidHazineMapper : IItemAsyncMapper<TolidFormulaHazineBusiness, TolidHazineBusiness>,
-        IItemAsyncMapper<TolidHazineBusiness, TolidHazineBusiness>
+    public Task<TolidHazineBusiness> MapAsync(string contextGuid, TolidFormulaHazineBusiness source, TolidHazineBusiness destination = null, string tranName = "", CancellationToken token = default)
     {
-        #region SINGLETON
-
-        /// <summary>
-        /// Single shared stateless instance.
-        /// </summary>
-        public static TolidHazineMapper Instance { get; private set; } = new TolidHazineMapper();
-
-        #endregion
-
-        #region OF TYPE TolidHazineBusiness FROM TolidFormulaHazineBusiness
-
-        /// <summary>
-        /// Runs synchronously and returns a completed task; token and tranName are unused.
-        /// </summary>
-        public Task<TolidHazineBusiness> MapAsync
-            (string contextGuid, TolidFormulaHazineBusiness source,
-            TolidHazineBusiness destination = null,
-            string tranName = "",
-            CancellationToken token = default)
+        try
         {
-            try
+            if (source == null)
             {
-                if ((object)source == null)
-                {
-                    destination = null;
-                    return Task.FromResult(destination);
-                }
-                if ((object)destination == null)
-                {
-                    destination = new TolidHazineBusiness(contextGuid);
-                }
-
-                //destination properties
-                #region specific Else
-
-                // Business entity properties.
-                destination.Guid = Guid.NewGuid();
-                // Modified is the current local time, not copied.
-                destination.Modified = DateTime.Now;
-                destination.MoeinGuid = source.MoeinGuid;
-                destination.TafsilGuid = source.TafsilGuid;
-                destination.Price = source.Price;
-                destination.Description = source.Description;
-                destination.Type = source.Type;
-                destination.ContextGuid = contextGuid;
-                // The owning formula comes from the source's MasterGuid; this source type supplies
-                // no formula index, so TolidFormulaIndex is left unset.
-                destination.TolidFormulaGuid = source.MasterGuid;
-
-                #endregion specific Else
-
-                // An exception thrown above is logged and rethrown synchronously from the call
-                // itself, not stored in a faulted task.
-                return Task.FromResult(destination);
+                return Task.FromResult<TolidHazineBusiness>(destination = null);
             }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                throw;
-            }
+
+            destination ??= new TolidHazineBusiness( contextGuid);
+
+            // Every call mints a new Guid, so mapping the same source twice gives two distinct
+            // rows, and the copy never shares the source's identity.
+            destination.Guid = Guid.NewGuid();
+            destination.Modified = DateTime.Now;
+
+            destination.MoeinGuid = source.MoeinGuid;
+            destination.TafsilGuid=  source.TafsilGuid;
+            destination.Price = source.Price;
+            destination.Description = source.Description;
+            destination.Type = source.Type;
+            destination.ContextGuid = contextGuid;
+
+            // The source's MasterGuid becomes the recipe link; TolidFormulaIndex is not set here
+            // and keeps whatever the destination already had.
+            destination.TolidFormulaGuid = source.MasterGuid;
+
+            return Task.FromResult(destination);
         }
-        public Task<List<TolidHazineBusiness>> MapListAsync
-            (string contextGuid,
-            IEnumerable<TolidFormulaHazineBusiness> source,
-            List<TolidHazineBusiness> destination = null,
-            string tranName = "",
-            CancellationToken token = default)
+        catch (Exception e)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            Log.Error(e, "");
+            throw;
         }
-
-        #endregion
-
-        #region OF TYPE TolidHazineBusiness FROM TolidHazineBusiness
-
-        public Task<TolidHazineBusiness> MapAsync
-            (string contextGuid, TolidHazineBusiness source,
-            TolidHazineBusiness destination = null,
-            string tranName = "",
-            CancellationToken token = default)
-        {
-            try
-            {
-                if ((object)source == null)
-                {
-                    destination = null;
-                    return Task.FromResult(destination);
-                }
-                if ((object)destination == null)
-                {
-                    destination = new TolidHazineBusiness(contextGuid);
-                }
-                //destination properties
-                #region specific Else
-
-                // Business entity properties.
-                destination.Guid = Guid.NewGuid();
-                destination.Modified = DateTime.Now;
-                destination.MoeinGuid = source.MoeinGuid;
-                destination.TafsilGuid = source.TafsilGuid;
-                destination.Price = source.Price;
-                destination.Description = source.Description;
-                destination.Type = source.Type;
-                destination.ContextGuid = contextGuid;
-                destination.TolidFormulaGuid = source.TolidFormulaGuid;
-                destination.TolidFormulaIndex = source.TolidFormulaIndex;
-                #endregion specific Else
-
-                return Task.FromResult(destination);
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                throw;
-            }
-        }
-        public Task<List<TolidHazineBusiness>> MapListAsync
-            (string contextGuid,
-            IEnumerable<TolidHazineBusiness> source,
-            List<TolidHazineBusiness> destination = null,
-            string tranName = "",
-            CancellationToken token = default)
-        {
-            // The list variant maps each row through the single-item MapAsync above, so every row
-            // receives a fresh Guid.
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
-        }
-
-        #endregion
     }
+
+    public Task<TolidHazineBusiness> MapAsync(string contextGuid, TolidHazineBusiness source, TolidHazineBusiness destination = null, string tranName = "", CancellationToken token = default)
+    {
+        try
+        {
+            if (source == null)
+            {
+                return Task.FromResult<TolidHazineBusiness>(destination = null);
+            }
+
+            destination ??= new TolidHazineBusiness( contextGuid);
+
+            destination.Guid = Guid.NewGuid();
+            destination.Modified = DateTime.Now;
+
+            destination.MoeinGuid = source.MoeinGuid;
+            destination.TafsilGuid=  source.TafsilGuid;
+            destination.Price = source.Price;
+            destination.Description = source.Description;
+            destination.Type = source.Type;
+            destination.ContextGuid = contextGuid;
+
+             // A copy from an existing row keeps both the recipe link and its index.
+             destination.TolidFormulaGuid = source.TolidFormulaGuid;
+            destination.TolidFormulaIndex = source.TolidFormulaIndex;
+
+            return Task.FromResult(destination);
+         }
+        catch (Exception e)
+        {
+            Log.Error(e, "");
+            throw;
+        }
+    }
+    
+
+    public Task<List<TolidHazineBusiness>> MapListAsync(
+        string contextGuid,
+        IEnumerable<TolidFormulaHazineBusiness> source,
+        List<TolidHazineBusiness> destination = null,
+        string tranName = "",
+        CancellationToken token = default) =>
+        MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName);
+    public Task<List<TolidHazineBusiness>> MapListAsync(
+        string contextGuid,
+        IEnumerable<TolidHazineBusiness> source,
+        List<TolidHazineBusiness> destination = null,
+        string tranName = "",
+        CancellationToken token = default) =>
+        MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName);
+
+    
+
+    
+
+    
 }

@@ -7,33 +7,36 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+
 namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
 {
     /// <summary>
-    /// Maps production material lines between formula lines, production lines and order detail
-    /// lines, in both directions. Each MapAsync returns null for a null source, fills the given
-    /// destination or creates one, logs any failure and rethrows it unchanged.
+    /// Converts raw-material lines between the formula form, the production form and order detail
+    /// lines; each direction is a separate MapAsync overload picked by the source and destination
+    /// types.
     /// </summary>
-    public class TolidMavadMapper : 
-        IItemAsyncMapper<TolidFormulaMavadBusiness, TolidMavadBusiness>,
+    public class TolidMavadMapper: IItemAsyncMapper<TolidFormulaMavadBusiness, TolidMavadBusiness>,
         IItemAsyncMapper<TolidFormulaMavadBusiness, OrderDetailBusiness>,
         IItemAsyncMapper<OrderDetailBusiness, TolidFormulaMavadBusiness>,
+        //Mavad Tolid
         IItemAsyncMapper<TolidMavadBusiness, OrderDetailBusiness>,
         IItemAsyncMapper<OrderDetailBusiness, TolidMavadBusiness>
 
     {
         /// <summary>
-        /// Shared instance. The mapper has no fields, so one instance can serve every caller.
+        /// One shared instance serves every call, so the mapper keeps no per-call state and all
+        /// data flows through the arguments.
         /// </summary>
-        static public TolidMavadMapper Instance { get; private set; } = new TolidMavadMapper();
-
-        #region صورت و قالب ماد
-
+        public static TolidMavadMapper Instance { get; private set; } = new();
+        
+        
+        
         /// <summary>
-        /// Formula line to production line. Modified is stamped with the current local time rather
-        /// than copied, and the formula guid and index on the destination are left untouched.
+        /// A null source returns null and leaves any passed destination untouched; otherwise the
+        /// destination is filled in place or created when none is given.
         /// </summary>
-        public async Task<TolidMavadBusiness> MapAsync(string contextGuid, TolidFormulaMavadBusiness source, TolidMavadBusiness destination = null, string tranName = "", CancellationToken token = default)
+        public async Task<TolidMavadBusiness?> MapAsync(string contextGuid, TolidFormulaMavadBusiness? source, TolidMavadBusiness? destination=null,
+            string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -42,46 +45,47 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                     destination = null;
                     return destination;
                 }
-                if (destination == null)
-                {
-                    destination = new TolidMavadBusiness(contextGuid);
-                }
+
+                destination ??= new TolidMavadBusiness(contextGuid);
+
+                // The production line is stamped with the current local time rather than the
+                // source's Modified, so it reads as freshly changed after every mapping.
                 destination.Modified = DateTime.Now;
                 destination.Guid = source.Guid;
-                // Product and depot go through the async setters with the Optima system tag and
-                // the caller's transaction name, not through plain assignment.
-                await destination.SetProductGuid(source.GetProductGuid(), EnSystem.Optima, tranName);
-                await destination.SetDepotGuid(source.GetDepotGuid(), EnSystem.Optima, tranName);
+                // Product and depot go through awaited setters tagged with the Accounting system
+                // and the transaction name instead of plain assignment, so they run only after the
+                // guid is copied.
+                await destination.SetProductGuid(source.GetProductGuid(), EnSystem.Accounting, tranName);
+                await destination.SetDepotGuid(source.GetDepotGuid(), EnSystem.Accounting, tranName);
                 destination.Quantity = source.Quantity;
                 destination.Serial = source.Serial;
                 destination.Description = source.Description;
                 destination.V2Guid = source.V2Guid;
                 destination.Price = source.Price;
-                // A new destination already has this context from its constructor; a supplied
-                // destination is moved into the given context here.
                 destination.ContextGuid = contextGuid;
-                return destination;
             }
-            catch (Exception e)
+            catch (Exception exception)
             {
-                Log.Error(e, "");
+                // The error is logged and rethrown, so callers still see the failure and a partly
+                // filled destination must not be reused.
+                Log.Error(exception, "");
                 throw;
             }
 
+            return destination;
         }
-        /// <summary>
-        /// List form. The shared utility calls back into this instance, and the source and
-        /// destination types pick which item overload it reaches.
-        /// </summary>
-        public Task<List<TolidMavadBusiness>> MapListAsync(string contextGuid, IEnumerable<TolidFormulaMavadBusiness> source, List<TolidMavadBusiness> destination = null, string tranName = "", CancellationToken token = default)
+
+        public Task<List<TolidMavadBusiness>> MapListAsync(string contextGuid, IEnumerable<TolidFormulaMavadBusiness>? source,
+            List<TolidMavadBusiness>? destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination,tranName);
+            // The list form runs the single-item overload above for each element, passing the
+            // transaction name but not the cancellation token.
+            return source.MapListAsync(contextGuid, this, destination, tranName: tranName);
         }
-        /// <summary>
-        /// Formula line to order detail line. Unlike the production-line target, Modified here is
-        /// taken from the source.
-        /// </summary>
-        public async Task<OrderDetailBusiness> MapAsync(string contextGuid, TolidFormulaMavadBusiness source, OrderDetailBusiness destination = null, string tranName = "", CancellationToken token = default)
+        
+
+        public async Task<OrderDetailBusiness?> MapAsync(string contextGuid, TolidFormulaMavadBusiness? source, OrderDetailBusiness? destination=null,
+            string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -90,47 +94,55 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                     destination = null;
                     return destination;
                 }
-                // With no destination, a new detail is built by the factory on a fresh order
-                // marked as a production document. Each such call makes its own order, which no
-                // other line shares.
+
+                // With no destination, a new detail line is built by the factory under a fresh
+                // order marked as a production document (Document.Tolid), so the line always has
+                // an owning order of that type.
                 if (destination == null)
                 {
-                    var o = new OrderBusiness(contextGuid)
+                    var orderBusiness = new OrderBusiness(contextGuid)
                     {
                         FactorType = Document.Tolid
                     };
-                    destination = await OrderDetailBusiness.OrderDetailFactoryAsync(contextGuid, o, token, tranName);
-
+                    destination = await OrderDetailBusiness.OrderDetailFactoryAsync(contextGuid, orderBusiness, token,tranName);
                 }
+
                 destination.Guid = source.Guid;
+                // Unlike the production mapping, this keeps the source's Modified time.
                 destination.Modified = source.Modified;
-                destination.ContextGuid = contextGuid;
+                destination.ContextGuid=contextGuid;
                 destination.Status = source.Status;
-                // Product and depot are set before quantity, V guid and price, and the setters run
-                // in this order.
-                await destination.SetProductGuidAsync(EnSystem.Optima, source.GetProductGuid(), true, tranName, token);
+                // Quantity, VGuid and price are set through awaited Accounting setters on the
+                // order line, so their order follows the product setter that precedes them.
+                await destination.SetProductGuidAsync(source.GetProductGuid(), EnSystem.Accounting, true, token, tranName);
                 await destination.SetDepotGuidAsync(source.GetDepotGuid());
                 destination.Description = source.Description;
-                await destination.SetQuantityAsync(EnSystem.Optima, source.Quantity, token, tranName);
-                await destination.SetVGuidAsync(EnSystem.Optima, source.V2Guid, token, tranName);
-                await destination.SetPriceAsync(EnSystem.Optima, source.Price, token, tranName);
-                return destination;
+                await destination.SetQuantityAsync(EnSystem.Accounting, source.Quantity,token,tranName);
+                await destination.SetVGuidAsync(EnSystem.Accounting, source.V2Guid,token,tranName);
+                await destination.SetPriceAsync(EnSystem.Accounting, source.Price,token,tranName);
+                
             }
-            catch (Exception e)
+            catch (Exception exception)
             {
-                Log.Error(e, "");
+                Log.Error(exception, "");
                 throw;
             }
+
+            return destination;
         }
-        public Task<List<OrderDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<TolidFormulaMavadBusiness> source, List<OrderDetailBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        
+        public Task<List<OrderDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<TolidFormulaMavadBusiness>? source,
+            List<OrderDetailBusiness>? destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination,tranName);
+             
+            return source.MapListAsync(contextGuid, this, destination, tranName:tranName);
         }
         /// <summary>
-        /// Order detail back to formula line. Price and status are not copied, so a supplied
-        /// destination keeps its earlier values for them.
+        /// Order line back to formula material; price and status are not copied, so a round trip
+        /// through an order line keeps the formula's existing values for them.
         /// </summary>
-        public async Task<TolidFormulaMavadBusiness> MapAsync(string contextGuid, OrderDetailBusiness source, TolidFormulaMavadBusiness destination = null, string tranName = "", CancellationToken token = default)
+        public async Task<TolidFormulaMavadBusiness?> MapAsync(string contextGuid, OrderDetailBusiness? source, TolidFormulaMavadBusiness? destination=null,
+            string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -139,42 +151,41 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                     destination = null;
                     return destination;
                 }
-                if (destination == null)
-                {
-                    destination = new TolidFormulaMavadBusiness(contextGuid);
-                }
+
+
+                destination ??= new TolidFormulaMavadBusiness(contextGuid);
+
+
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.ContextGuid = contextGuid;
-                await destination.SetProductGuid(source.ProductGuid, EnSystem.Optima, tranName);
-                // The depot comes from an async lookup on the detail, awaited before the setter
-                // runs.
-                await destination.SetDepotGuid(await source.GetDepotGuidAsync(), EnSystem.Optima, tranName);
+                await destination.SetProductGuid(source.ProductGuid, EnSystem.Accounting, tranName);
+                // The depot guid is read asynchronously from the order line before it is handed to
+                // the formula's setter.
+                await destination.SetDepotGuid(await source.GetDepotGuidAsync(), EnSystem.Accounting, tranName);
                 destination.Description = source.Description;
                 destination.Quantity = source.Quantity;
-                destination.V2Guid = source.VGuid;
-                return destination;
+                destination.V2Guid=source.VGuid;
+                
             }
-            catch (Exception e)
+            catch (Exception exception)
             {
-                Log.Error(e, "");
+                Log.Error(exception, "");
                 throw;
             }
+
+            return destination;
         }
-        public Task<List<TolidFormulaMavadBusiness>> MapListAsync(string contextGuid, IEnumerable<OrderDetailBusiness> source, List<TolidFormulaMavadBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        
+        public Task<List<TolidFormulaMavadBusiness>> MapListAsync(string contextGuid, IEnumerable<OrderDetailBusiness>? source,
+            List<TolidFormulaMavadBusiness>? destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination,tranName);
+         return  source.MapListAsync(contextGuid, this, destination, tranName: tranName);
         }
+        //=================Mavad Tolid
 
-        #endregion
-
-        #region تولید
-
-        /// <summary>
-        /// Production line to order detail line. Unlike the formula path, this also raises
-        /// ChangeInPrice and keeps the formula guid and index on the detail.
-        /// </summary>
-        public async Task<OrderDetailBusiness> MapAsync(string contextGuid, TolidMavadBusiness source, OrderDetailBusiness destination = null, string tranName = "", CancellationToken token = default)
+        public async Task<OrderDetailBusiness?> MapAsync(string contextGuid, TolidMavadBusiness? source, OrderDetailBusiness? destination=null,
+            string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -183,48 +194,55 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                     destination = null;
                     return destination;
                 }
+
+                // Same factory path as for formula materials: a missing destination gets a new
+                // detail line under a fresh production-type order.
                 if (destination == null)
                 {
-                    var o = new OrderBusiness(contextGuid)
+                    var orderBusiness = new OrderBusiness(contextGuid)
                     {
                         FactorType = Document.Tolid
                     };
-                    destination = await OrderDetailBusiness.OrderDetailFactoryAsync(contextGuid, o, token, tranName);
-
+                    destination = await OrderDetailBusiness.OrderDetailFactoryAsync(contextGuid, orderBusiness, token,tranName);
                 }
+
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
-                destination.ContextGuid = contextGuid;
+                destination.ContextGuid=contextGuid;
                 destination.Status = source.Status;
-                // Raised before SetPriceAsync runs further down.
-                destination.ChangeInPrice = true;
-                await destination.SetProductGuidAsync(EnSystem.Optima, source.GetProductGuid(), true, tranName, token);
+                await destination.SetProductGuidAsync(source.GetProductGuid(), EnSystem.Accounting, true, token, tranName);
                 await destination.SetDepotGuidAsync(source.GetDepotGuid());
                 destination.Description = source.Description;
-                await destination.SetQuantityAsync(EnSystem.Optima, source.Quantity, token, tranName);
-                await destination.SetVGuidAsync(EnSystem.Optima, source.V2Guid, token, tranName);
-                await destination.SetPriceAsync(EnSystem.Optima, source.Price, token, tranName);
-                // These ride along so the reverse mapping below can restore the link to the
-                // formula.
-                destination.TolidFormulaGuid = source.TolidFormulaGuid;
-                destination.TolidFormulaIndex = source.TolidFormulaIndex;
-                return destination;
+                await destination.SetQuantityAsync(EnSystem.Accounting, source.Quantity,token,tranName);
+                await destination.SetVGuidAsync(EnSystem.Accounting, source.V2Guid,token,tranName);
+                await destination.SetPriceAsync(EnSystem.Accounting, source.Price,token,tranName);
+                // The link to the formula and its index are carried only on this path; the
+                // formula-material overloads leave them unset.
+                destination.TolidFormulaGuid=source.TolidFormulaGuid;
+                destination.TolidFormulaIndex=source.TolidFormulaIndex;
+                
             }
-            catch (Exception e)
+            catch (Exception exception)
             {
-                Log.Error(e, "");
+                Log.Error(exception, "");
                 throw;
             }
+
+            return destination;
         }
-        public Task<List<OrderDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<TolidMavadBusiness> source, List<OrderDetailBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        
+        public Task<List<OrderDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<TolidMavadBusiness>? source,
+            List<OrderDetailBusiness>? destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination,tranName);
+   
+            return source.MapListAsync(contextGuid, this, destination, tranName:tranName);
         }
         /// <summary>
-        /// Order detail back to production line. Modified is the current local time, not the
-        /// detail's value, and Status is not copied.
+        /// Order line back to production material; Modified is set to now, and the formula link and
+        /// index are copied back so the line stays tied to its formula entry.
         /// </summary>
-        public async Task<TolidMavadBusiness> MapAsync(string contextGuid, OrderDetailBusiness source, TolidMavadBusiness destination = null, string tranName = "", CancellationToken token = default)
+        public async Task<TolidMavadBusiness?> MapAsync(string contextGuid, OrderDetailBusiness? source, TolidMavadBusiness? destination=null,
+            string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -233,37 +251,39 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                     destination = null;
                     return destination;
                 }
-                if (destination == null)
-                {
-                    destination = new TolidMavadBusiness(contextGuid);
-                }
-                destination.ContextGuid = contextGuid;
+
+
+
+                destination ??= new TolidMavadBusiness(contextGuid);
+
+                destination.ContextGuid=contextGuid;
                 destination.Modified = DateTime.Now;
                 destination.Guid = source.Guid;
-                await destination.SetProductGuid(source.ProductGuid, EnSystem.Optima, tranName);
-                await destination.SetDepotGuid(await source.GetDepotGuidAsync(), EnSystem.Optima, tranName);
+                await destination.SetProductGuid(source.ProductGuid, EnSystem.Accounting,tranName);
+                await destination.SetDepotGuid(await source.GetDepotGuidAsync(), EnSystem.Accounting, tranName);
                 destination.Quantity = source.Quantity;
                 destination.Description = source.Description;
-                destination.V2Guid = source.VGuid;
+                destination.V2Guid=source.VGuid;
                 destination.Price = source.Price;
-                destination.TolidFormulaGuid = source.TolidFormulaGuid;
-                destination.TolidFormulaIndex = source.TolidFormulaIndex;
-                return destination;
+                destination.TolidFormulaGuid=source.TolidFormulaGuid;
+                destination.TolidFormulaIndex=source.TolidFormulaIndex;
+
             }
-            catch (Exception e)
+            catch (Exception exception)
             {
-                Log.Error(e, "");
+                Log.Error(exception, "");
                 throw;
             }
 
+            return destination;
         }
-        public Task<List<TolidMavadBusiness>> MapListAsync(string contextGuid, IEnumerable<OrderDetailBusiness> source, List<TolidMavadBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        
+        public Task<List<TolidMavadBusiness>> MapListAsync(string contextGuid, IEnumerable<OrderDetailBusiness>? source,
+            List<TolidMavadBusiness>? destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination,tranName);
+
+            return source.MapListAsync(contextGuid, this, destination, tranName:tranName);
         }
-
-        #endregion
-
+        
     }
-    
 }

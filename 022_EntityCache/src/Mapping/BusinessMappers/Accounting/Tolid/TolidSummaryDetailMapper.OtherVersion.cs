@@ -10,21 +10,27 @@ using System.Threading.Tasks;
 namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
 {
     /// <summary>
-    /// Converts production summary detail lines between the business object and the web transfer
-    /// model, and copies one business object onto another.
+    /// Maps production summary detail lines between the business object and the web transfer
+    /// object, and copies one business object into a given context. All three directions carry the
+    /// same nine fields.
     /// </summary>
-    public class TolidSummaryDetailMapper : IItemAsyncMapper<TolidSummaryDetailBusiness, WebTolidSummaryDetail>,
+    public class TolidSummaryDetailMapper :
+        IItemAsyncMapper<TolidSummaryDetailBusiness, WebTolidSummaryDetail>,
         IItemAsyncMapper<TolidSummaryDetailBusiness, TolidSummaryDetailBusiness>,
         IItemAsyncMapper<WebTolidSummaryDetail, TolidSummaryDetailBusiness>
     {
-        public static TolidSummaryDetailMapper Instance { get; private set; } = new();
+        /// <summary>
+        /// Shared instance. The mapper has no fields.
+        /// </summary>
+        static public TolidSummaryDetailMapper Instance { get; private set; } = new TolidSummaryDetailMapper();
+        #region WebTolidSummaryDetail
 
         /// <summary>
-        /// Pure property copy, so it returns a completed task; ContextGuid is not written because
-        /// the web model is not given one here.
+        /// Runs synchronously and returns a completed task. Because the method is not async, an
+        /// exception is thrown from the call itself after logging instead of being stored in the
+        /// returned task.
         /// </summary>
-        public Task<WebTolidSummaryDetail?> MapAsync(string contextGuid, TolidSummaryDetailBusiness? source,
-            WebTolidSummaryDetail? destination = null, string tranName = "", CancellationToken token = default)
+        public Task<WebTolidSummaryDetail> MapAsync(string contextGuid, TolidSummaryDetailBusiness source, WebTolidSummaryDetail destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -33,35 +39,35 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-                destination ??= new WebTolidSummaryDetail();
-
-
+                if (destination == null)
+                {
+                    destination = new WebTolidSummaryDetail();
+                }
+                // The web object has no context set. contextGuid goes unused in this direction.
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.ProductGuid = source.ProductGuid;
                 destination.DepotGuid = source.DepotGuid;
                 destination.TolidGuid = source.TolidGuid;
+                // The three amounts are copied as they are. None is recomputed or checked against
+                // the others.
                 destination.RealAmount = source.RealAmount;
                 destination.AvailableAmount = source.AvailableAmount;
                 destination.ProducedAmount = source.ProducedAmount;
-                destination.MasterGuid=source.MasterGuid;
+                destination.MasterGuid = source.MasterGuid;
             }
-            catch (Exception exception)
+            catch (Exception e)
             {
-                Log.Error(exception, "");
+                Log.Error(e, "");
                 throw;
             }
-
             return Task.FromResult(destination);
         }
-
         /// <summary>
-        /// Copies onto an existing or new business object and always overwrites ContextGuid with
-        /// the caller's context, not the source's.
+        /// Business to business copy. A supplied destination is overwritten field by field and
+        /// moved into the given context, so this can clone a line into another context.
         /// </summary>
-        public Task<TolidSummaryDetailBusiness?> MapAsync(string contextGuid, TolidSummaryDetailBusiness? source,
-            TolidSummaryDetailBusiness? destination = null, string tranName = "", CancellationToken token = default)
+        public Task<TolidSummaryDetailBusiness> MapAsync(string contextGuid, TolidSummaryDetailBusiness source, TolidSummaryDetailBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -70,10 +76,10 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-
-                destination ??= new TolidSummaryDetailBusiness(contextGuid);
-
+                if (destination == null)
+                {
+                    destination = new TolidSummaryDetailBusiness(contextGuid);
+                }
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.ProductGuid = source.ProductGuid;
@@ -82,24 +88,21 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                 destination.RealAmount = source.RealAmount;
                 destination.AvailableAmount = source.AvailableAmount;
                 destination.ProducedAmount = source.ProducedAmount;
-                destination.MasterGuid=source.MasterGuid;
+                destination.MasterGuid = source.MasterGuid;
                 destination.ContextGuid = contextGuid;
             }
-            catch (Exception exception)
+            catch (Exception e)
             {
-                Log.Error(exception, "");
+                Log.Error(e, "");
                 throw;
             }
-
             return Task.FromResult(destination);
         }
-
         /// <summary>
-        /// Web model to business object; the incoming context comes only from the contextGuid
-        /// argument.
+        /// Web to business. A missing destination is created in the given context, and ContextGuid
+        /// is also written on a supplied one.
         /// </summary>
-        public Task<TolidSummaryDetailBusiness?> MapAsync(string contextGuid, WebTolidSummaryDetail? source,
-            TolidSummaryDetailBusiness? destination = null, string tranName = "", CancellationToken token = default)
+        public Task<TolidSummaryDetailBusiness> MapAsync(string contextGuid, WebTolidSummaryDetail source, TolidSummaryDetailBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -108,10 +111,10 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-
-                destination ??= new TolidSummaryDetailBusiness(contextGuid);
-
+                if (destination == null)
+                {
+                    destination = new TolidSummaryDetailBusiness(contextGuid);
+                }
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.ProductGuid = source.ProductGuid;
@@ -120,44 +123,33 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                 destination.RealAmount = source.RealAmount;
                 destination.AvailableAmount = source.AvailableAmount;
                 destination.ProducedAmount = source.ProducedAmount;
-                destination.MasterGuid=source.MasterGuid;
+                destination.MasterGuid = source.MasterGuid;
                 destination.ContextGuid = contextGuid;
             }
-            catch (Exception exception)
+            catch (Exception e)
             {
-                Log.Error(exception, "");
+                Log.Error(e, "");
                 throw;
             }
-
             return Task.FromResult(destination);
         }
-
         /// <summary>
-        /// Each list overload maps one item at a time through the matching single-item overload;
-        /// the cancellation token is not passed on.
+        /// The list forms hand off to the shared utility, which reaches the item overload matching
+        /// the source and destination types.
         /// </summary>
-        public Task<List<WebTolidSummaryDetail>> MapListAsync(string contextGuid,
-            IEnumerable<TolidSummaryDetailBusiness>? source, List<WebTolidSummaryDetail>? destination = null,
-            string tranName = "",
-            CancellationToken token = default)
+        public Task<List<WebTolidSummaryDetail>> MapListAsync(string contextGuid, IEnumerable<TolidSummaryDetailBusiness> source, List<WebTolidSummaryDetail> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return source.MapListAsync(contextGuid, this, destination, tranName: tranName);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+        }
+        public Task<List<TolidSummaryDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<TolidSummaryDetailBusiness> source, List<TolidSummaryDetailBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+        }
+        public Task<List<TolidSummaryDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<WebTolidSummaryDetail> source, List<TolidSummaryDetailBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 
-        public Task<List<TolidSummaryDetailBusiness>> MapListAsync(string contextGuid,
-            IEnumerable<TolidSummaryDetailBusiness>? source, List<TolidSummaryDetailBusiness>? destination = null,
-            string tranName = "",
-            CancellationToken token = default)
-        {
-            return source.MapListAsync(contextGuid, this, destination, tranName: tranName);
-        }
-
-        public Task<List<TolidSummaryDetailBusiness>> MapListAsync(string contextGuid,
-            IEnumerable<WebTolidSummaryDetail>? source, List<TolidSummaryDetailBusiness>? destination = null,
-            string tranName = "",
-            CancellationToken token = default)
-        {
-            return source.MapListAsync(contextGuid, this, destination, tranName: tranName);
-        }
+        #endregion
     }
 }

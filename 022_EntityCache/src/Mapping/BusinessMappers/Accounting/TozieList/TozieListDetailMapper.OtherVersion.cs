@@ -1,47 +1,46 @@
+using PacketParser.Entities;
+using PacketParser.Mapping;
+using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Business.Accounting.TozieList;
-using PacketParser.Entities;
-using PacketParser.Mapping;
-using Serilog;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
 {
     /// <summary>
-    /// Maps a delivery-list line three ways. All three copy the same five fields, so they must
-    /// change together.
+    /// Copies delivery-list lines in three directions. All three item overloads copy the same five
+    /// fields, so a field added to one belongs in all three, or it is lost on a round trip.
     /// </summary>
-    public class TozieListDetailMapper : IItemAsyncMapper<TozieListDetailBusiness, WebTozieListDetail>,IItemAsyncMapper<TozieListDetailBusiness,TozieListDetailBusiness>,IItemAsyncMapper<WebTozieListDetail,TozieListDetailBusiness>
+    public class TozieListDetailMapper :
+        IItemAsyncMapper<Business.Accounting.TozieList.TozieListDetailBusiness, WebTozieListDetail>,
+        IItemAsyncMapper<Business.Accounting.TozieList.TozieListDetailBusiness, Business.Accounting.TozieList.TozieListDetailBusiness>,
+        IItemAsyncMapper<WebTozieListDetail, Business.Accounting.TozieList.TozieListDetailBusiness>
     {
-        #region Singleton Pattern
-
         public static TozieListDetailMapper Instance { get; private set; } = new TozieListDetailMapper();
 
-        #endregion
-        #region Web Mapping
-
-        public Task<WebTozieListDetail> MapAsync(string contextGuid, TozieListDetailBusiness source,
-            WebTozieListDetail destination = null, string tranName = "",
-            CancellationToken token = default)
+        #region WebTozieListDetail <=>  TozieListDetailBusiness
+        /// <summary>
+        /// Business to web. The contextGuid is not used here, since the web object has no context
+        /// field assigned.
+        /// </summary>
+        public Task<WebTozieListDetail> MapAsync(string contextGuid, Business.Accounting.TozieList.TozieListDetailBusiness source, WebTozieListDetail destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                // A null source gives a null result instead of throwing.
+                // A null source always yields null. A supplied destination is discarded, not
+                // cleared.
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
-                // An existing destination is updated in place. Only the five listed fields change.
+                // A supplied destination is updated in place, so only the five fields below change
+                // on it.
                 if (destination == null)
-                {
                     destination = new WebTozieListDetail();
-                }
 
-                // The web object has no context, so there is nothing to set here.
+
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.AsGuid = source.AsGuid;
@@ -50,21 +49,16 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
             }
             catch (Exception ex)
             {
-                // Logged with an empty message and rethrown unchanged.
+                // Logged with an empty message and rethrown with the original stack trace. Because
+                // the method is not async, the exception escapes from the call rather than through
+                // the returned task.
                 Log.Error(ex, "");
                 throw;
             }
 
             return Task.FromResult(destination);
         }
-
-        #endregion
-
-        #region Mapping Code
-
-        public Task<TozieListDetailBusiness> MapAsync(string contextGuid, TozieListDetailBusiness source,
-            TozieListDetailBusiness destination = null, string tranName = "",
-            CancellationToken token = default)
+        public Task<Business.Accounting.TozieList.TozieListDetailBusiness> MapAsync(string contextGuid, Business.Accounting.TozieList.TozieListDetailBusiness source, Business.Accounting.TozieList.TozieListDetailBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -73,19 +67,18 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
-                {
-                    destination = new TozieListDetailBusiness(contextGuid);
-                }
+                    destination = new Business.Accounting.TozieList.TozieListDetailBusiness(contextGuid);
+
 
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.AsGuid = source.AsGuid;
                 destination.AsType = source.AsType;
                 destination.Status = source.Status;
-                // The context is taken from the argument, so copying between business objects
-                // moves the line into the new context.
+
+                // The constructor already receives contextGuid, but a reused destination may hold
+                // another one. Setting it here binds the result to the caller's context.
                 destination.ContextGuid = contextGuid;
             }
             catch (Exception ex)
@@ -96,10 +89,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
 
             return Task.FromResult(destination);
         }
-
-        public Task<TozieListDetailBusiness> MapAsync(string contextGuid, WebTozieListDetail source,
-            TozieListDetailBusiness destination = null, string tranName = "",
-            CancellationToken token = default)
+        public Task<Business.Accounting.TozieList.TozieListDetailBusiness> MapAsync(string contextGuid, WebTozieListDetail source, Business.Accounting.TozieList.TozieListDetailBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -108,18 +98,16 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
-                {
-                    destination = new TozieListDetailBusiness(contextGuid);
-                }
+                    destination = new Business.Accounting.TozieList.TozieListDetailBusiness(contextGuid);
+
 
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.AsGuid = source.AsGuid;
                 destination.AsType = source.AsType;
                 destination.Status = source.Status;
-                // The web source has no context, so the argument supplies it.
+
                 destination.ContextGuid = contextGuid;
             }
             catch (Exception ex)
@@ -130,27 +118,25 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
 
             return Task.FromResult(destination);
         }
-
-        #endregion
-
-        #region Mapping List
 
         /// <summary>
-        /// Maps each item through the shared helper. The token is not passed on.
+        /// Each list overload passes this instance to MapperUtilities, so every element goes
+        /// through the item overload with matching types.
         /// </summary>
-        public Task<List<WebTozieListDetail>> MapListAsync(string contextGuid, IEnumerable<TozieListDetailBusiness> source, List<WebTozieListDetail> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<WebTozieListDetail>> MapListAsync(string contextGuid, IEnumerable<Business.Accounting.TozieList.TozieListDetailBusiness> source, List<WebTozieListDetail> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync<Business.Accounting.TozieList.TozieListDetailBusiness, WebTozieListDetail>
+                 (source, contextGuid, this, destination, tranName);
         }
-
-        public Task<List<TozieListDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<TozieListDetailBusiness> source, List<TozieListDetailBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<Business.Accounting.TozieList.TozieListDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<Business.Accounting.TozieList.TozieListDetailBusiness> source, List<Business.Accounting.TozieList.TozieListDetailBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync<Business.Accounting.TozieList.TozieListDetailBusiness, Business.Accounting.TozieList.TozieListDetailBusiness>
+                 (source, contextGuid, this, destination, tranName);
         }
-
-        public Task<List<TozieListDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<WebTozieListDetail> source, List<TozieListDetailBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<Business.Accounting.TozieList.TozieListDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<WebTozieListDetail> source, List<Business.Accounting.TozieList.TozieListDetailBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync<WebTozieListDetail, Business.Accounting.TozieList.TozieListDetailBusiness>
+                 (source, contextGuid, this, destination, tranName);
         }
         #endregion
     }

@@ -1,49 +1,43 @@
+using PacketParser.Entities;
+using PacketParser.Mapping;
+using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Business.Accounting.TozieList;
-using PacketParser.Entities;
-using PacketParser.Mapping;
-using Serilog;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
 {
     /// <summary>
-    /// Maps a delivery list three ways. Only the business-to-business copy also brings over the
-    /// detail lines.
+    /// Copies delivery-list headers in three directions. The header fields are the same eleven in
+    /// every overload, but only the business-to-business overload also copies the lines.
     /// </summary>
-    public class TozieListMapper : IItemAsyncMapper<TozieListBusiness, WebTozieList>,IItemAsyncMapper<TozieListBusiness,TozieListBusiness>,IItemAsyncMapper<WebTozieList,TozieListBusiness>
+    public class TozieListMapper :
+        IItemAsyncMapper<Business.Accounting.TozieList.TozieListBusiness, WebTozieList>,
+        IItemAsyncMapper<Business.Accounting.TozieList.TozieListBusiness, Business.Accounting.TozieList.TozieListBusiness>,
+        IItemAsyncMapper<WebTozieList, Business.Accounting.TozieList.TozieListBusiness>
     {
-        #region Singleton Pattern
-
         public static TozieListMapper Instance { get; private set; } = new TozieListMapper();
 
-        #endregion
-        #region Web Mapping
-
-        public Task<WebTozieList> MapAsync(string contextGuid, TozieListBusiness source,
-            WebTozieList destination = null, string tranName = "",
-            CancellationToken token = default)
+        #region WebTozieList <=>  TozieListBusiness
+        /// <summary>
+        /// Business to web copies header fields only; lines are not carried across. The contextGuid
+        /// is unused in this direction.
+        /// </summary>
+        public Task<WebTozieList> MapAsync(string contextGuid, Business.Accounting.TozieList.TozieListBusiness source, WebTozieList destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
-                // A null source gives a null result, and any destination that was passed is
-                // dropped.
                 if (source == null)
                 {
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
-                {
                     destination = new WebTozieList();
-                }
 
-                // The detail lines are not copied to the web object, so it carries only the header
-                // fields.
+
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.Number = source.Number;
@@ -64,33 +58,25 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
 
             return Task.FromResult(destination);
         }
-
-        #endregion
-
-        #region Mapping Code
-
         /// <summary>
-        /// This overload is async because copying the detail lines awaits the detail mapper and the
-        /// list insertion.
+        /// This is the only async overload here, because it awaits the line mapping. Any exception,
+        /// even one thrown before the first await, reaches the caller through the returned task,
+        /// not from the call itself.
         /// </summary>
-        public async Task<TozieListBusiness> MapAsync(string contextGuid, TozieListBusiness source,
-            TozieListBusiness destination = null, string tranName = "",
-            CancellationToken token = default)
+        public async Task<Business.Accounting.TozieList.TozieListBusiness> MapAsync(string contextGuid, Business.Accounting.TozieList.TozieListBusiness source, Business.Accounting.TozieList.TozieListBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
+                // A null source yields null, and a supplied destination is neither cleared nor
+                // modified.
                 if (source == null)
                 {
                     destination = null;
                     return destination;
                 }
-
                 if (destination == null)
-                {
-                    // A new destination starts with no detail lines. An existing destination keeps
-                    // its current lines, and the mapped lines are added after them.
-                    destination = new TozieListBusiness(contextGuid);
-                }
+                    destination = new Business.Accounting.TozieList.TozieListBusiness(contextGuid);
+
 
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
@@ -103,21 +89,19 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
                 destination.Description = source.Description;
                 destination.CashierGuid = source.CashierGuid;
                 destination.Status = source.Status;
-                // The context is set before the lines are mapped, so the header and its lines
-                // share the same context.
+
                 destination.ContextGuid = contextGuid;
 
-                // When DetailList is null or empty, both awaits are skipped and the destination's
-                // lines stay unchanged.
+                // The null-conditional call together with "== true" skips both a null and an empty
+                // DetailList, so in that case nothing is added to destination.
                 if (source.DetailList?.Any() == true)
                 {
-                    // A new list is passed in so the mapped lines are fresh copies in the target
-                    // context, not the source's own line objects.
-                    var resultDets = await TozieListDetailMapper.Instance.MapListAsync(contextGuid,
-                        source.DetailList, new List<TozieListDetailBusiness>(), tranName, token);
-                    // This adds to the existing lines rather than replacing them, so mapping twice
-                    // into the same destination duplicates lines.
-                    await destination.AddRangeToListSanadAsync(resultDets);
+                    // A new empty list is passed as the target, so the mapped lines never land in
+                    // the source's own DetailList. The token is forwarded here.
+                    var details = await TozieListDetailMapper.Instance.MapListAsync(contextGuid, source.DetailList, new List<Business.Accounting.TozieList.TozieListDetailBusiness>(), tranName, token);
+                    // Runs after ContextGuid is set, so destination already carries the caller's
+                    // context when the lines are added.
+                    await destination.AddRangeToListSanadAsync(details);
                 }
             }
             catch (Exception ex)
@@ -129,10 +113,10 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
             return destination;
         }
         /// <summary>
-        /// The web list has no detail lines, so only the header fields are copied.
+        /// Web to business copies header fields only. Any lines must be mapped separately through
+        /// TozieListDetailMapper.
         /// </summary>
-        public Task<TozieListBusiness> MapAsync(string contextGuid, WebTozieList source, TozieListBusiness destination = null, string tranName = "",
-            CancellationToken token = default)
+        public Task<Business.Accounting.TozieList.TozieListBusiness> MapAsync(string contextGuid, WebTozieList source, Business.Accounting.TozieList.TozieListBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -141,11 +125,9 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
                     destination = null;
                     return Task.FromResult(destination);
                 }
-
                 if (destination == null)
-                {
-                    destination = new TozieListBusiness(contextGuid);
-                }
+                    destination = new Business.Accounting.TozieList.TozieListBusiness(contextGuid);
+
 
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
@@ -158,6 +140,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
                 destination.Description = source.Description;
                 destination.CashierGuid = source.CashierGuid;
                 destination.Status = source.Status;
+
                 destination.ContextGuid = contextGuid;
             }
             catch (Exception ex)
@@ -169,27 +152,20 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.TozieList
             return Task.FromResult(destination);
         }
 
-        #endregion
-
-        #region Mapping List
-
-        /// <summary>
-        /// Maps each item through the shared helper. The token is not passed on, though the single
-        /// business copy would accept one.
-        /// </summary>
-        public Task<List<WebTozieList>> MapListAsync(string contextGuid, IEnumerable<TozieListBusiness> source, List<WebTozieList> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<WebTozieList>> MapListAsync(string contextGuid, IEnumerable<Business.Accounting.TozieList.TozieListBusiness> source, List<WebTozieList> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync<Business.Accounting.TozieList.TozieListBusiness, WebTozieList>
+                 (source, contextGuid, this, destination, tranName);
         }
-
-        public Task<List<TozieListBusiness>> MapListAsync(string contextGuid, IEnumerable<TozieListBusiness> source, List<TozieListBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<Business.Accounting.TozieList.TozieListBusiness>> MapListAsync(string contextGuid, IEnumerable<Business.Accounting.TozieList.TozieListBusiness> source, List<Business.Accounting.TozieList.TozieListBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync<Business.Accounting.TozieList.TozieListBusiness, Business.Accounting.TozieList.TozieListBusiness>
+                 (source, contextGuid, this, destination, tranName);
         }
-
-        public Task<List<TozieListBusiness>> MapListAsync(string contextGuid, IEnumerable<WebTozieList> source, List<TozieListBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        public Task<List<Business.Accounting.TozieList.TozieListBusiness>> MapListAsync(string contextGuid, IEnumerable<WebTozieList> source, List<Business.Accounting.TozieList.TozieListBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            return MapperUtilities.MapListAsync<WebTozieList, Business.Accounting.TozieList.TozieListBusiness>
+                 (source, contextGuid, this, destination, tranName);
         }
         #endregion
     }
