@@ -4,57 +4,77 @@ using EntityCache.Business.Customers;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using Serilog;
+using PacketParser.Extensions;
+using Stimulsoft.Base;
+using Stimulsoft.Report.Dictionary;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using Payamak_Hesabdari;
+using Serilog;
+using CheckPrint;
 
 namespace AccountingUi.Customers
 {
-    /// <summary>
-    /// Wraps one customer row from a spreadsheet import. Customer is created from the context guid
-    /// in the constructor and can only be replaced inside this class.
-    /// </summary>
     public class Excel_Customers : IHasContext
     {
+
+        #region Properties
+
         public CusBusiness Customer { get; private set; }
+
         public string ContextGuid { get; private set; }
 
+        #endregion
+
+        #region Constructor
         public Excel_Customers(string contextGuid)
         {
             ContextGuid = contextGuid;
+
+            // The customer shares this importer's context.
             Customer = new CusBusiness(contextGuid);
         }
+
+        #endregion
+
+        #region Save
+        /// <summary>
+        /// Saves the held customer and its ledger numbers in one call. The outcome, or the caught
+        /// exception, is returned in the result.
+        /// </summary>
         public async Task<ReturnedSaveFuncInfo> SaveAsync(List<TafsilNumberBusiness> lstNumbers, CancellationToken token)
         {
-            ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
+            var res = new ReturnedSaveFuncInfo();
+
             try
             {
-                if (Customer == null)
-                {
-                    throw new NullReferenceException(nameof(Customer));
-                }
-                // A record without an identifier gets a new Guid before saving, so the save never
-                // receives Guid.Empty.
-                if (Customer.Guid==Guid.Empty)
-                {
-                    Customer.Guid = Guid.NewGuid();
-                }
-                // lstNumbers is passed through to the save as the detail account numbers.
-                res.AddReturnedValue(await Customer.SaveAsync(EnSystem.Accounting_10, false, false, 10, true,Priority.Normal, true, "", "", 60000, false, lstNumbers, 10, "", null, null, null, token), ReturnedState.NoInfo);
+                if (Customer is null) throw new NullReferenceException(nameof(Customer));
 
+                // A customer with no identifier gets a fresh one before saving. An existing
+                // identifier is kept as is, so the saved record always carries a non-empty Guid.
+                if (Customer.Guid == Guid.Empty) Customer.Guid = Guid.NewGuid();
+
+                // The ledger numbers are handed to the customer's own save, so they are stored
+                // together with it rather than in a separate step.
+                var scf = await Customer.SaveAsync(EnSystem.Accounting, false, false, (short)EnMessageType.AddCustomerInServer, true
+                    , Priority.Urgent, true, cancellationToken: token
+                    , lstNumbers: lstNumbers);
+
+                res.AddReturnedValue(scf);
             }
-            catch (Exception ex)
+            catch (Exception exception)
             {
-                // Failures are logged and added to res rather than rethrown, so callers must
-                // inspect the returned result.
-                Log.Error(ex, "");
-                res.AddReturnedValue(ex);
+                Log.Error(exception, "");
+                // Every failure, including a cancelled token or the null check above, ends up
+                // here. The method does not throw, so callers must inspect the returned result
+                // rather than rely on an exception.
+                res.AddReturnedValue(exception);
             }
             return res;
-
         }
 
+        #endregion
     }
 }

@@ -1,9 +1,10 @@
-namespace AccountingUi.Assistance.Cache;
-
-/// <summary>
-/// Reports through its bool result whether the opening entries were replaced.
-/// </summary>
-public interface IDataTransmitter
+namespace AccountingUi.Assistance.Cache
 {
-    bool ReplaceSnaadEftetahiye();
+    /// <summary>
+    /// Single operation whose outcome comes back as a bool.
+    /// </summary>
+    public interface IDataTransmitter
+    {
+        bool ReplaceSnaadEftetahiye();
+    }
 }

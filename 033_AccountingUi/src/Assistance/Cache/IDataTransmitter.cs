@@ -1,10 +1,9 @@
-namespace AccountingUi.Assistance.Cache
+namespace AccountingUi.Assistance.Cache;
+
+/// <summary>
+/// Reports through its bool result whether the opening entries were replaced.
+/// </summary>
+public interface IDataTransmitter
 {
-    /// <summary>
-    /// Single operation whose outcome comes back as a bool.
-    /// </summary>
-    public interface IDataTransmitter
-    {
-        bool ReplaceSnaadEftetahiye();
-    }
+    bool ReplaceSnaadEftetahiye();
 }

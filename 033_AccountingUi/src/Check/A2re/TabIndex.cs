@@ -1,12 +1,9 @@
-namespace AccountingUi.Check.A2re
-{
-    /// <summary>
-    /// Shares its name with AccountingUi.Tolid.TabIndex; qualify by namespace when both are
-    /// imported.
-    /// </summary>
-    public enum TabIndex : short
-    {
-        Daryaftani = 0,
-        Pardakhtani = 1
-    }
+namespace AccountingUi.Check.A2re;
+
+/// <summary>
+/// Backed by short; the order gives zero to Daryaftani and one to Pardakhtani.
+/// </summary>
+public enum TabIndex : short {
+    Daryaftani,
+    Pardakhtani
 }

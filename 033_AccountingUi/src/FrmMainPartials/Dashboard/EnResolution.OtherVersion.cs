@@ -1,12 +1,13 @@
-namespace AccountingUi.FrmMainPartials.Dashboard;
-
-/// <summary>
-/// None is fixed at 100, apart from the zero-based values of the others.
-/// </summary>
-public enum EnResolution
+namespace AccountingUi.FrmMainPartials.Dashboard
 {
-    VGA,
-    HD,
-    FULLHD,
-    None = 100
+    public enum EnResolution
+    {
+        VGA = 0,
+        HD = 1,
+        FULLHD = 2,
+        /// <summary>
+        /// None sits at 100, apart from the ordered sizes 0 to 2.
+        /// </summary>
+        None = 100
+    }
 }

@@ -1,6 +1,22 @@
-namespace AccountingUi.Report.UC;
+namespace AccountingUi.Report.UC
+{
+    public enum ENStringSearchP : short
+    {
+        Start = 0,
+        Finish = 1,
+        Contain = 2,
+        Match = 3
+    }
 
-/// <summary>
-/// Has the same members in the same order as ENStringSearchPosition.
-/// </summary>
-public enum ENStringSearchP : short { Start, Finish, Contain, Match }
+    /// <summary>
+    /// Same names and values as ENStringSearchP, so a cast between them maps each member to its
+    /// namesake.
+    /// </summary>
+    public enum ENStringSearchPositionSerrial : short
+    {
+        Start = 0,
+        Finish = 1,
+        Contain = 2,
+        Match = 3
+    }
+}

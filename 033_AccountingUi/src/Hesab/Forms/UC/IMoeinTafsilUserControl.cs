@@ -1,37 +1,62 @@
+using PacketParser.Entities;
 using System;
 using System.Windows.Forms;
-using PacketParser.Entities;
 
-namespace AccountingUi.Hesab.Forms.UC
+namespace AccountingUi.Hesab.Forms.UC;
+
+/// <summary>
+/// Contract for a control that picks a moein account and a tafsil sub-account, each held by its
+/// Guid and title.
+/// </summary>
+public interface IMoeinTafsilUserControl
 {
+    #region Events
+
+    event EventHandler OnClosed;
+
+    event Action<Guid> TafsilSelected;
+
+    event Action<Guid> MoeinSelected;
+    #endregion Events
+
+    #region Functions
+
+    Guid GetMoeinGuid();
+
+    void SetMoeinGuid(Guid value);
+
+    string MoeinTitle { get; set; }
+
+    Guid GetTafsilGuid();
+
+    void SetTafsilGuid(Guid value);
+
+    string TafsilTitle { get; set; }
+
+    string TafsilMotefaregheName { get; }
+
+    Document Type { get; set; }
+
+    Control LblMoein { get; }
+    Control LblTafsil { get; }
+
+    PictureBox PicMoein { get; }
+    PictureBox PicTafsil { get; }
+
+    UserControl Uc { get; }
+
+    bool CustomerMotefareghe { get; set; }
+
     /// <summary>
-    /// Moein and Tafsil selection control; Guids are read and written through methods, titles
-    /// through properties.
+    /// Raises OnClosed so a host can react without subscribing to the control itself.
     /// </summary>
-    public interface IMoeinTafsilUserControl
-    {
-        event EventHandler OnClosed;
-        /// <summary>
-        /// TafsilSelected and MoeinSelected pass a Guid rather than sender and EventArgs.
-        /// </summary>
-        event Action<Guid> TafsilSelected;
-        event Action<Guid> MoeinSelected;
-        Guid GetMoeinGuid();
-        void SetMoeinGuid(Guid value);
-        string MoeinTitle { get; set; }
-        Guid GetTafsilGuid();
-        void SetTafsilGuid(Guid value);
-        string TafsilTitle { get; set; }
-        string TafsilMotefaregheName { get; }
-        Document Type { get; set; }
-        Control LblMoein { get; }
-        Control LblTafsil { get; }
-        PictureBox PicMoein { get; }
-        PictureBox PicTafsil { get; }
-        UserControl Uc { get; }
-        bool CustomerMotefareghe { get; set; }
-        void FireOnClosed();
-        void FireOnTafsilSelect();
-        void FireOnMoeinSelect();
-    }
+    void FireOnClosed();
+
+    /// <summary>
+    /// Raises TafsilSelected; FireOnMoeinSelect below does the same for MoeinSelected.
+    /// </summary>
+    void FireOnTafsilSelect();
+
+    void FireOnMoeinSelect();
+    #endregion Functions
 }

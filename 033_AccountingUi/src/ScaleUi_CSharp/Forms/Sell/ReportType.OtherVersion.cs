@@ -1,19 +1,15 @@
-namespace ScaleUi_CSharp.Forms.Sell;
-
-/// <summary>
-/// None is zero and is the default of an unset value.
-/// </summary>
-public enum ReportType : short
+namespace ScaleUi_CSharp.Forms.Sell
 {
-    None,
-
-    RPTSell_Daily,
-
-    FRMRPTSell_Sum,
-
-    RPTSell_Daily_Tafsil,
-
-    FRMRPTSell_Sum_Daily,
-
-    RPT_AccRegisteredFactor
+    public enum ReportType : short
+    {
+        /// <summary>
+        /// None is 0, so a default ReportType is None.
+        /// </summary>
+        None = 0,
+        RPTSell_Daily = 1,
+        FRMRPTSell_Sum = 2,
+        RPTSell_Daily_Tafsil = 3,
+        FRMRPTSell_Sum_Daily = 4,
+        RPT_AccRegisteredFactor = 5
+    }
 }

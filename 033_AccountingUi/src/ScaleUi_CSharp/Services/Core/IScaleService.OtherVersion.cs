@@ -1,21 +1,14 @@
-using Microsoft.AspNetCore.SignalR.Client;
 using System;
+using Microsoft.AspNetCore.SignalR.Client;
 
-namespace ScaleUi_CSharp.Services.Core;
-
-/// <summary>
-/// Gives the SignalR hub connection state of the scale link.
-/// </summary>
-public interface IScaleService
+namespace ScaleUi_CSharp.Services.Core
 {
-    #region Properties
-
-    HubConnectionState State { get; }
-
-    #endregion Properties
-
-    /// <summary>
-    /// Carries the hub connection state as its argument.
-    /// </summary>
-    event EventHandler<HubConnectionState> Changed;
+    public interface IScaleService
+    {
+        HubConnectionState State { get; }
+        /// <summary>
+        /// Changed carries a SignalR HubConnectionState, the same type State returns.
+        /// </summary>
+        event EventHandler<HubConnectionState> Changed;
+    }
 }
