@@ -15,7 +15,7 @@ namespace EntityCache.Business
     /// removes its voucher and, as the filter asks, its production sheet, receipt, payment and
     /// instalments, then the order itself, all in one transaction (the caller's when tranName is
     /// given). The receipt, payment and voucher are removed through their own RemoveAsync in the
-    /// form the save path (OrderBusiness.4.cs) calls them.
+    /// form the save path (OrderBusiness.Save.cs) calls them.
     /// </summary>
     public partial class OrderBusiness
     {

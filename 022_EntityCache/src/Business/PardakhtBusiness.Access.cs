@@ -8,8 +8,8 @@ using Log = Serilog.Log;
 
 namespace EntityCache.Business
 {
-    // The members of PardakhtBusiness.2.cs that the built pieces use (PardakhtBusiness.4.2.cs,
-    // .Integrity.cs, IBaseKhazane). PardakhtBusiness.2.cs itself belongs to another version
+    // The members of PardakhtBusiness.ExistChecks.cs that the built pieces use (PardakhtBusiness.Save.cs,
+    // .Integrity.cs, IBaseKhazane). PardakhtBusiness.ExistChecks.cs itself belongs to another version
     // ([JaegerMonitor] attribute, GetSemaphore, Documents, EnHubProcessName) and stays out of the build.
     public partial class PardakhtBusiness
     {

@@ -142,7 +142,7 @@ namespace AccountingUi.FrmMainPartials
             return ret;
         }
 
-#if false // another version: reads the EF layer (SqlServerAccDl, IndexTableTmpDal) that exists in no part; nothing calls it (FRMMain.12.cs holds the business-layer version)
+#if false // another version: reads the EF layer (SqlServerAccDl, IndexTableTmpDal) that exists in no part; nothing calls it (FRMMain.ChequeSmsPasses.cs holds the business-layer version)
         /// <summary>
         /// Sends reminders for cheques due today that have not been texted yet, logging each sent
         /// message against its cheque.

@@ -6,7 +6,7 @@ namespace AccountingUi.FrmMainPartials
 {
     // Written from the fields the code uses: the main window's designer part (no designer file of FRMMain is in the
     // tree) creates and lays out the controls
-    // that FRMMain.14.cs declares, plus the few that the other pieces use and no piece declares (declared at the end).
+    // that FRMMain.Fields.cs declares, plus the few that the other pieces use and no piece declares (declared at the end).
     // Menu texts follow the items' names; the tree follows the order of the declarations.
     public partial class FRMMain
     {

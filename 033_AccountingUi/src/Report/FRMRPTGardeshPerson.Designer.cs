@@ -94,7 +94,7 @@ namespace AccountingUi.Report
             mnuReception = new System.Windows.Forms.ToolStripMenuItem("دریافت قسط") { Name = "mnuReception" };
             mnuPayment = new System.Windows.Forms.ToolStripMenuItem("اعلام پرداخت قسط شخصی") { Name = "mnuPayment" };
             cmVarizSood = new System.Windows.Forms.ToolStripMenuItem("واریز سود") { Name = "cmVarizSood" };
-            // Its window (FrmFixBankHesabAccount) is in no part: the item stays hidden (see FRMRPTGardeshPerson.2.cs).
+            // Its window (FrmFixBankHesabAccount) is in no part: the item stays hidden (see FRMRPTGardeshPerson.Menus.cs).
             cm_fixHesab = new System.Windows.Forms.ToolStripMenuItem("اصلاح مانده حساب") { Name = "cm_fixHesab", Visible = false };
             cm_bankSandoghActivity = new System.Windows.Forms.ToolStripMenuItem("عملیات بانک و صندوق") { Name = "cm_bankSandoghActivity" };
             CMGardesh = new System.Windows.Forms.ContextMenuStrip(components) { RightToLeft = System.Windows.Forms.RightToLeft.Yes };

@@ -217,7 +217,7 @@ namespace AccountingUi.Setting
             PShowKholaseGardeshCustomer.Enabled = ShowKholaseGardeshCustomer.Checked;
         }
 
-#if false // another version (AccountingDal.Program.FRMSearchH picker); this handler is kept in FrmSettings.3.2.cs
+#if false // another version (AccountingDal.Program.FRMSearchH picker); this handler is kept in FrmSettings.CreditDebitButtons.cs
         public async void BTNAddMotafaregheCustomer_Click(object sender, EventArgs e)
         {
             try
@@ -863,7 +863,7 @@ namespace AccountingUi.Setting
             }
         }
 
-#if false // another version (AccountingDal.Program.FRMSearchH picker); this handler is kept in FrmSettings.4.cs
+#if false // another version (AccountingDal.Program.FRMSearchH picker); this handler is kept in FrmSettings.DebitKosoratButtons.cs
         public async void BTNKeraye_Foroshgahi_Click(object sender, EventArgs e)
         {
             try

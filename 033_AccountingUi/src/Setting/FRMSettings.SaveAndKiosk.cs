@@ -20,7 +20,7 @@ namespace AccountingUi.Setting
 {
     public partial class FrmSettings
     {
-#if false // the window's Part is FRMSettings.3.3.cs (same members and two more)
+#if false // the window's Part is FRMSettings.ConstructorAndEvents.cs (same members and two more)
         public enum Part : short
         {
             OnvaneSaleMali = 1,

@@ -627,7 +627,7 @@ public partial class FrmSettings
         }
     }
 
-#if false // another version (FrmExcessTimeService, ExaminationTime exist nowhere); the window's pick of the excess-service product, loaded and saved as _excessServiceProductGuid, is FRMSettings.10.2.cs
+#if false // another version (FrmExcessTimeService, ExaminationTime exist nowhere); the window's pick of the excess-service product, loaded and saved as _excessServiceProductGuid, is FRMSettings.SaveAndKiosk.cs
     private async void btnExcessService_Click(object sender, EventArgs e)
     {
         try

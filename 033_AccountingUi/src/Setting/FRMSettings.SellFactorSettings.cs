@@ -547,7 +547,7 @@ namespace AccountingUi.Setting
             }
         }
 
-#if false // empty; the body of this loader is FrmSettings.7.cs GetAutoSanadSettingAsync(AccGlobalSettings)
+#if false // empty; the body of this loader is FrmSettings.AutoSanadSetting.cs GetAutoSanadSettingAsync(AccGlobalSettings)
         private async Task GetAutoSanadSettingAsync(AccGlobalSettings localSetting)
         {
             try

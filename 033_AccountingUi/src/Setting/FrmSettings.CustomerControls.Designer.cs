@@ -18,7 +18,7 @@ namespace AccountingUi.Setting
         /// sets the order the tabs appear.
         /// </summary>
         [DebuggerStepThrough]
-        private void InitializeComponentPart11() // the kept designer version's Part11 (its Part10 is FrmSettings.8.Designer.cs)
+        private void InitializeComponentPart11() // the kept designer version's Part11 (its Part10 is FrmSettings.InitializeComponentPart10.Designer.cs)
         {
             var resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmSettings));
             Label107.Text = "عنوان فیلد 1 :";

@@ -14,7 +14,7 @@ using System.Windows.Forms;
 namespace AccountingUi.Setting
 {
     // The window's load and save: FRMSettings_Load awaits GetDataAsync, btnSaveSetting_Click awaits SetDataAsync
-    // (which writes the coding lengths, fiscal year and tax accounts through FRMSettings.10.2.cs Save_, and the
+    // (which writes the coding lengths, fiscal year and tax accounts through FRMSettings.SaveAndKiosk.cs Save_, and the
     // automatic-voucher and kardex accounts through SetAutoSanadSetting, the people tab through SetCustomerSetting,
     // the hub tab through SetWebServiceSettingAsync).
     // Each reads or writes the shared accounting settings and the current cashier's settings through the
@@ -169,7 +169,7 @@ namespace AccountingUi.Setting
 
         /// <summary>
         /// Writes back the accounts of the automatic vouchers and of the stock additions/deductions that
-        /// GetAutoSanadSettingAsync (FrmSettings.7.cs) and GetAllKardexData (FRMSettings.UF.cs) load and that
+        /// GetAutoSanadSettingAsync (FrmSettings.AutoSanadSetting.cs) and GetAllKardexData (FRMSettings.UF.cs) load and that
         /// BTNMoeins_Click / BTNTafsils_Click and the kardex buttons change; SetDataAsync calls it before saving.
         /// </summary>
         private void SetAutoSanadSetting(AccGlobalSettings localSetting)

@@ -250,7 +250,7 @@ namespace AccountingUi.Setting
             }
         }
 
-        // The kiosk tab's group button: the pick is FRMSettings.10.2.cs btnKiosk_ProductGroup_Click.
+        // The kiosk tab's group button: the pick is FRMSettings.SaveAndKiosk.cs btnKiosk_ProductGroup_Click.
         private void btnKiosk_ProductGroupSelect_Click(object sender, EventArgs e) => btnKiosk_ProductGroup_Click(sender, e);
 
         // The goods that stand for the making fee and for the seller's profit (frmDecimalOrderDetailCalculation

@@ -73,7 +73,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
         }
     }
 
-#if OTHER_VERSION // BTNOK_Click: FRMFactorDetail.5.cs holds the fuller copy
+#if OTHER_VERSION // BTNOK_Click: FRMFactorDetail.OkAndPriceKeys.cs holds the fuller copy
     private async void BTNOK_Click(object sender, EventArgs e)
     {
         ReturnedSaveFuncInfo returnedMain = new ReturnedSaveFuncInfo();

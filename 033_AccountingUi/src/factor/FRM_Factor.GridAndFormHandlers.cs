@@ -167,7 +167,7 @@ namespace AccountingUi.factor
                 // Access must be set before the controls below read it, including TXTVisitor,
                 // UC_SellSandogh2 and DGrid.ConfigGrid.
                 Access = _menu;
-#if false // another version's UserAdd/UserEdit, which no part holds; the layout step (FRM_Factor.7.2.cs) sets the save buttons from OrderBusiness.CanInsertAsync/CanUpdateAsync.
+#if false // another version's UserAdd/UserEdit, which no part holds; the layout step (FRM_Factor.Shown.cs) sets the save buttons from OrderBusiness.CanInsertAsync/CanUpdateAsync.
                 Task.Run(UserAdd);
                 Task.Run(UserEdit);
 #endif

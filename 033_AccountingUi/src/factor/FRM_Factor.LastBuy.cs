@@ -39,7 +39,7 @@ namespace AccountingUi.factor
 {
     public partial class FRM_Factor : MessageSenderCacheBaseForm
     {
-#if false // BTNSave_Click repeats FRM_Factor.9.cs (kept); this version's save checks use members no built part holds (_sanadStatusList, OrderBusiness.SanadDetIsOkAsync). Its ChangeLastBuyAsync below is kept.
+#if false // BTNSave_Click repeats FRM_Factor.Save.cs (kept); this version's save checks use members no built part holds (_sanadStatusList, OrderBusiness.SanadDetIsOkAsync). Its ChangeLastBuyAsync below is kept.
         /// <summary>
         /// Save handler for the invoice. Every exit, including the early returns and exceptions,
         /// passes through the finally block, so FinalizeAsync always receives the result, the

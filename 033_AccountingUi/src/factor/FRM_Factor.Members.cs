@@ -139,7 +139,7 @@ namespace AccountingUi.factor
                 await (Task)Invoke(new Func<Task>(async () =>
                 {
                     await m_FRM_FactorShown(this, EventArgs.Empty);
-                    // The party of the invoice (the other version's AssignDataAsync, FRM_Factor.10.2.cs, set it with its info tab).
+                    // The party of the invoice (the other version's AssignDataAsync, FRM_Factor.AssignData.cs, set it with its info tab).
                     if (_order.MoeinGuid != Guid.Empty) ucTafsilSelecteor.SetMoeinGuid(_order.MoeinGuid);
                     if (_order.TafsilGuid != Guid.Empty) ucTafsilSelecteor.SetTafsilGuid(_order.TafsilGuid);
                     await LoadDataAsync();

@@ -188,7 +188,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
     }
 
-#if false // AddPardakhtAsync/AddReceptionAsync repeat FRM_Factor.8.2.cs (kept): this version opens FRMPardakht/FRMReception over another OrderBusiness API (GetLinkType, PushToAdded*List, GetColor) that no built part holds; 8.2 opens the treasury window frmKhazane over the order's own payment/receipt.
+#if false // AddPardakhtAsync/AddReceptionAsync repeat FRM_Factor.PardakhtAndReception.cs (kept): this version opens FRMPardakht/FRMReception over another OrderBusiness API (GetLinkType, PushToAdded*List, GetColor) that no built part holds; 8.2 opens the treasury window frmKhazane over the order's own payment/receipt.
     private async Task AddPardakhtAsync()
     {
         try
@@ -337,7 +337,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
     }
 
-#if false // SelectCustomerAsync repeats FRM_Factor.13.cs (kept: picks the customer, then links its visitor and supervisor on the current OrderBusiness API); this version uses FRMSelectPageInfo/GetLinkType, which no built part holds.
+#if false // SelectCustomerAsync repeats FRM_Factor.CustomerAndColor.cs (kept: picks the customer, then links its visitor and supervisor on the current OrderBusiness API); this version uses FRMSelectPageInfo/GetLinkType, which no built part holds.
     private async Task SelectCustomerAsync(CancellationToken token = default)
     {
         using var monitor = new JaegerMonitor(nameof(SelectCustomerAsync));
@@ -799,7 +799,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
     }
 
-#if false // ChangeLastBuyAsync repeats FRM_Factor.9.2.cs (kept: it writes each line's price as the product's last buy price through ProductBusiness); this version calls a LocalSetting/_kalaBusiness no built part holds.
+#if false // ChangeLastBuyAsync repeats FRM_Factor.LastBuy.cs (kept: it writes each line's price as the product's last buy price through ProductBusiness); this version calls a LocalSetting/_kalaBusiness no built part holds.
     private async Task<ReturnedSaveFuncInfo> ChangeLastBuyAsync(CancellationToken token)
     {
         // Returns null when the document is not a purchase or the setting is off, and also when

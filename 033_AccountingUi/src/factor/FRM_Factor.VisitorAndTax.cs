@@ -15,7 +15,7 @@ namespace AccountingUi.factor
 {
     public partial class FRM_Factor : MessageSenderCacheBaseForm
     {
-#if false // repeats TXTVisitor_TextChanged of FRM_Factor.3.cs (the kept version); TaxOKAsync below joins the window
+#if false // repeats TXTVisitor_TextChanged of FRM_Factor.ButtonHandlers.cs (the kept version); TaxOKAsync below joins the window
         private async void TXTVisitor_TextChanged(object sender, EventArgs e)
         {
             try

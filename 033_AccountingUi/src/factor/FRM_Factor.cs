@@ -40,7 +40,7 @@ namespace AccountingUi.factor
     /// </summary>
     public partial class FRM_Factor : MessageSenderCacheBaseForm
     {
-#if false // these members repeat FRM_Factor.16.cs (the kept version); the members below them join the window
+#if false // these members repeat FRM_Factor.Operations.cs (the kept version); the members below them join the window
         #region SaveOrdersAsync
 
         /// <summary>

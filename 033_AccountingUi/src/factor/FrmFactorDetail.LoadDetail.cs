@@ -18,7 +18,7 @@ namespace AccountingUi.factor;
 
 public partial class FrmFactorDetail : FormCustom.AccountingBaseForm
 {
-#if OTHER_VERSION // LoadDetailAsync: the same fill of the window as FrmFactorDetail.3.cs's LoadFormDataAsync (built), which reads these values from the fields FillData2UiAsync sets
+#if OTHER_VERSION // LoadDetailAsync: the same fill of the window as FrmFactorDetail.LoadData.cs's LoadFormDataAsync (built), which reads these values from the fields FillData2UiAsync sets
 	/// <summary>
 	/// Fills the form from _str, applies permissions and licence level, and then subscribes to
 	/// _str's change events. Errors are logged, never thrown.
@@ -291,7 +291,7 @@ public partial class FrmFactorDetail : FormCustom.AccountingBaseForm
 	}
 #endif
 
-#if OTHER_VERSION // ShowProductKardexAsync: the same reference to a picked sale as FrmFactorDetail.4.cs's ShowLinkedSellsAsync (built)
+#if OTHER_VERSION // ShowProductKardexAsync: the same reference to a picked sale as FrmFactorDetail.Refresh.cs's ShowLinkedSellsAsync (built)
 	/// <summary>
 	/// Copies a line from an earlier sale that is being returned. If the dialog is cancelled or
 	/// nothing is picked, the line is left unchanged.

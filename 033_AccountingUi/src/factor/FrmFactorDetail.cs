@@ -123,7 +123,7 @@ namespace AccountingUi.factor
             }
         }
 
-#if OTHER_VERSION // SelectFromKardexAsync of another version: it places the line by a kardex position (MasterSubBusiness, SaveFactorKind, KardexMojodiY, the unit chooser FrmEntekhabUniteyeKala), which no part holds; the copy built (FrmFactorDetail.Members.cs) lists the party's earlier sales and FrmFactorDetail.4.cs's ShowLinkedSellsAsync applies the one picked in the built kardex window frmProductKardex
+#if OTHER_VERSION // SelectFromKardexAsync of another version: it places the line by a kardex position (MasterSubBusiness, SaveFactorKind, KardexMojodiY, the unit chooser FrmEntekhabUniteyeKala), which no part holds; the copy built (FrmFactorDetail.Members.cs) lists the party's earlier sales and FrmFactorDetail.Refresh.cs's ShowLinkedSellsAsync applies the one picked in the built kardex window frmProductKardex
         private async Task SelectFromKardexAsync(bool changeQuantity, CancellationToken token)
         {
             try
@@ -574,7 +574,7 @@ namespace AccountingUi.factor
             }
         }
 
-#if OTHER_VERSION // TXTQuantity_Leave: FRMFactorDetail.4.2.cs holds the fuller copy (built)
+#if OTHER_VERSION // TXTQuantity_Leave: FRMFactorDetail.QuantityAndSellPrice.cs holds the fuller copy (built)
         public async void TXTQuantity_Leave(object sender, EventArgs e)
         {
             try
@@ -637,7 +637,7 @@ namespace AccountingUi.factor
             CMBPrice.BackColor = ApllicationSettings.APPSettings.TXTBackColorFocused;
         }
 
-#if OTHER_VERSION // CMBPrice_KeyDown: FRMFactorDetail.5.cs holds the fuller copy
+#if OTHER_VERSION // CMBPrice_KeyDown: FRMFactorDetail.OkAndPriceKeys.cs holds the fuller copy
         public async void CMBPrice_KeyDown(object sender, KeyEventArgs e)
         {
             bool continueRecord;
@@ -693,7 +693,7 @@ namespace AccountingUi.factor
             CMBPrice.BackColor = ApllicationSettings.APPSettings.TXTColorLosetFocuse;
         }
 
-#if OTHER_VERSION // CMBPrice_TextChanged of another version: it reads the price list entry's price fields through a price-relation API (GetPriceRelation, priceSetting.SellPriceField, PriceChecker.CompareWithKardex) no part holds; FrmFactorDetail.8.cs holds the copy built
+#if OTHER_VERSION // CMBPrice_TextChanged of another version: it reads the price list entry's price fields through a price-relation API (GetPriceRelation, priceSetting.SellPriceField, PriceChecker.CompareWithKardex) no part holds; FrmFactorDetail.FormHandlers.cs holds the copy built
         public async void CMBPrice_TextChanged(object sender, EventArgs e)
         {
             try
@@ -771,7 +771,7 @@ namespace AccountingUi.factor
         }
 #endif
 
-#if OTHER_VERSION // BTNOK_Click: FRMFactorDetail.5.cs holds the fuller copy (validation, export and return checks)
+#if OTHER_VERSION // BTNOK_Click: FRMFactorDetail.OkAndPriceKeys.cs holds the fuller copy (validation, export and return checks)
         private async void BTNOK_Click(object sender, EventArgs e)
         {
             try

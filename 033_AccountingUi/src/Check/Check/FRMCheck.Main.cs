@@ -25,7 +25,7 @@ namespace AccountingUi.Check.Check
     /// </summary>
     public partial class FRMCheck
     {
-        // Read by FilterCheckMData / FilterCheckShData (FRMCheck.2.cs): the running load's token and
+        // Read by FilterCheckMData / FilterCheckShData (FRMCheck.FiltersAndPartyInfo.cs): the running load's token and
         // the party names of the advanced filter.
         private CancellationToken token;
         private string creditTafsilName = "";

@@ -98,7 +98,7 @@ namespace AccountingUi.Customers.Customers
         }
 #endif
         
-#if OTHER_VERSION // another version of LoadMetaDataAsync (FrmCustomerNew.2.cs holds the built one)
+#if OTHER_VERSION // another version of LoadMetaDataAsync (FrmCustomerNew.Main.cs holds the built one)
         private async Task LoadMetaDataAsync()
         {
             try

@@ -482,7 +482,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
     }
 
-#if OTHER_VERSION // another version of btn_sabt_OnClick over controls the field list lacks (txt_Eghamati, RB_Male, dgProvince...); FrmCustomerNew.7.cs holds the built one
+#if OTHER_VERSION // another version of btn_sabt_OnClick over controls the field list lacks (txt_Eghamati, RB_Male, dgProvince...); FrmCustomerNew.Save.cs holds the built one
     private async void btn_sabt_OnClick(object sender, EventArgs e)
     {
         var ret = new ReturnedSaveFuncInfo();

@@ -213,7 +213,7 @@ public partial class ConflictHolder
         }
     }
 
-#if OTHER_VERSION // another version of check 23's handler (hands the window a PersonType list that no part holds); the one built is ConflictHolder.3.cs's
+#if OTHER_VERSION // another version of check 23's handler (hands the window a PersonType list that no part holds); the one built is ConflictHolder.Checks23To28.cs's
     public async Task btn23_OnClick()
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner, null, true);

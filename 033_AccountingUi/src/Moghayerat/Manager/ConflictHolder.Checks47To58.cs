@@ -20,7 +20,7 @@ namespace AccountingUi.Moghayerat.Manager
     public partial class ConflictHolder
     {
 
-#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.7.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
+#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.Checks47To50AndReviews.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
         /// <summary>
         /// Loads discrepancy data first and only opens the review form when there is at least one
         /// row.
@@ -62,7 +62,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.7.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
+#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.Checks47To50AndReviews.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
         /// <summary>
         /// Opens its review form directly under the processing indicator, with no data check
         /// beforehand.
@@ -78,7 +78,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.7.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
+#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.Checks47To50AndReviews.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
         private async Task btn48_OnClick()
         {
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
@@ -87,7 +87,7 @@ namespace AccountingUi.Moghayerat.Manager
             }
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.7.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
+#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.Checks47To50AndReviews.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
         private async Task btn49_OnClick()
         {
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
@@ -96,7 +96,7 @@ namespace AccountingUi.Moghayerat.Manager
             }
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.7.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
+#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.Checks47To50AndReviews.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
         private async Task btn50_OnClick()
         {
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))

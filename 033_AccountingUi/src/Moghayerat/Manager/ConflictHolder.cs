@@ -20,7 +20,7 @@ namespace AccountingUi.Moghayerat.Manager
     /// </summary>
     public partial class ConflictHolder
     {
-#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
+#if OTHER_VERSION // another version of ConflictHolder.ListAndReviews.cs's member (kept there: its list runs to check 58)
         /// <summary>
         /// Assigned a fresh value for every entry on every GetAll call, so two calls never yield
         /// the same Guid for the same check. It stays Guid.Empty on an instance made by the public
@@ -28,26 +28,26 @@ namespace AccountingUi.Moghayerat.Manager
         /// </summary>
         public Guid Guid { get; private set; }
 #endif
-#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
+#if OTHER_VERSION // another version of ConflictHolder.ListAndReviews.cs's member (kept there: its list runs to check 58)
         public string Name { get; private set; }
 #endif
-#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
+#if OTHER_VERSION // another version of ConflictHolder.ListAndReviews.cs's member (kept there: its list runs to check 58)
         /// <summary>
         /// Each run awaits the check and then opens the results window. A failure inside the check
         /// itself faults the returned task; it is not logged by this class.
         /// </summary>
         public Func<Task> Action { get; private set; }
 #endif
-#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
+#if OTHER_VERSION // another version of ConflictHolder.ListAndReviews.cs's member (kept there: its list runs to check 58)
         public string ContextGuid { get; private set; }
 #endif
-#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
+#if OTHER_VERSION // another version of ConflictHolder.ListAndReviews.cs's member (kept there: its list runs to check 58)
         public AccountingBaseForm Owner { get; private set; }
 #endif
-#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
+#if OTHER_VERSION // another version of ConflictHolder.ListAndReviews.cs's member (kept there: its list runs to check 58)
         public IMenuAccess Access { get; private set; }
 #endif
-#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
+#if OTHER_VERSION // another version of ConflictHolder.ListAndReviews.cs's member (kept there: its list runs to check 58)
         /// <summary>
         /// Entries built here leave ContextGuid, Owner and Access null. Their Action reads those
         /// values from the instance that called GetAll, not from the entry.
@@ -59,7 +59,7 @@ namespace AccountingUi.Moghayerat.Manager
             Guid = Guid.NewGuid();
         }
 #endif
-#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
+#if OTHER_VERSION // another version of ConflictHolder.ListAndReviews.cs's member (kept there: its list runs to check 58)
         /// <summary>
         /// Name and Action stay null on an instance built here, so invoking its Action throws
         /// NullReferenceException. Use it to call GetAll.
@@ -71,7 +71,7 @@ namespace AccountingUi.Moghayerat.Manager
             Access = access;
         }
 #endif
-#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
+#if OTHER_VERSION // another version of ConflictHolder.ListAndReviews.cs's member (kept there: its list runs to check 58)
         /// <summary>
         /// Returns a new list, with new entries, on every call. The seven unnumbered checks come
         /// first, followed by the coded checks in ascending code order from 17 to 50.
@@ -95,7 +95,7 @@ namespace AccountingUi.Moghayerat.Manager
             }
         }
 #endif
-#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
+#if OTHER_VERSION // another version of ConflictHolder.ListAndReviews.cs's member (kept there: its list runs to check 58)
         /// <summary>
         /// Pairs the check's own result with a success page and shows both in one aggregator
         /// window. Failures here are logged and not rethrown, so a window that fails to open never

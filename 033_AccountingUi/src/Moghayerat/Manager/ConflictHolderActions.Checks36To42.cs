@@ -22,7 +22,7 @@ namespace AccountingUi.Moghayerat.Manager
 {
     public partial class ConflictHolderActions
     {
-#if OTHER_VERSION // another version of check 36's action; the one built is ConflictHolderActions.4.cs's
+#if OTHER_VERSION // another version of check 36's action; the one built is ConflictHolderActions.Checks30To36.cs's
         /// <summary>
         /// Runs check 36: shows a wait indicator over the holder's owner while the mismatched
         /// records are fetched, then reports success or opens the listing form. Methods 37 to 42

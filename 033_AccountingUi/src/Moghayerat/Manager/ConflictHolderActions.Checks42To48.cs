@@ -23,7 +23,7 @@ namespace AccountingUi.Moghayerat.Manager
     public partial class ConflictHolderActions
     {
 
-#if OTHER_VERSION // another version of check 42's action; the one built is ConflictHolderActions.5.cs's
+#if OTHER_VERSION // another version of check 42's action; the one built is ConflictHolderActions.Checks36To42.cs's
         /// <summary>
         /// Each handler runs one check: show a waiter, load the conflicts, then either mark the
         /// check passed or open the correction form. The handlers share this shape and differ only

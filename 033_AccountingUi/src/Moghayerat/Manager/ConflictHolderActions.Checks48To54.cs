@@ -15,7 +15,7 @@ namespace AccountingUi.Moghayerat.Manager
 {
     public partial class ConflictHolderActions
     {
-#if OTHER_VERSION // another version of check 48's action; the one built is ConflictHolderActions.6.cs's
+#if OTHER_VERSION // another version of check 48's action; the one built is ConflictHolderActions.Checks42To48.cs's
         /// <summary>
         /// Shows the waiter, fetches the mismatches for the holder's context, and then either
         /// reports success or opens the listing form. Every check in this class follows this same

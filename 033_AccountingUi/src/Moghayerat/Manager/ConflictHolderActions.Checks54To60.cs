@@ -22,7 +22,7 @@ namespace AccountingUi.Moghayerat.Manager
 {
     public partial class ConflictHolderActions
     {
-#if OTHER_VERSION // another version of check 54's action; the one built is ConflictHolderActions.7.cs's
+#if OTHER_VERSION // another version of check 54's action; the one built is ConflictHolderActions.Checks48To54.cs's
         /// <summary>
         /// Shared pattern for every check below: show a busy indicator, run the query, log any
         /// exception, then report success when nothing came back or open the conflict form with the

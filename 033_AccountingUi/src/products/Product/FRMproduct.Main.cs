@@ -25,7 +25,7 @@ namespace AccountingUi.Products.Product
     /// <summary>
     /// The product form's main piece: its constructor and the handlers its designer hooks
     /// (units, groups, barcodes, the eight technical-info lists, images, the production formula).
-    /// Loading is Frmproduct.6.cs, filling FRMProduct.7.cs, saving FRMProduct.4.cs.
+    /// Loading is Frmproduct.FormLoad.cs, filling FRMProduct.ShowInfo.cs, saving FRMProduct.OkButton.cs.
     /// </summary>
     public partial class FRMproduct
     {

@@ -489,7 +489,7 @@ namespace AccountingUi.Products.Product
         }
 
 
-#if false // another version's technical-package labels (PrdTechnical MinNo/Active/VisitorPercent, ucFreight); this designer's captions are FRMproduct.8.cs FillVariableLable
+#if false // another version's technical-package labels (PrdTechnical MinNo/Active/VisitorPercent, ucFreight); this designer's captions are FRMproduct.EntryAndUnits.cs FillVariableLable
         #region Update/Load Technical Info
         /// <summary>
         /// Refreshes every packaging label and visitor percent box at once. Each helper catches and
@@ -807,7 +807,7 @@ namespace AccountingUi.Products.Product
 
         #region SelectedVahe
 
-#if false // another version's load and fill (the newer form's controls UCPrdGrp1, ucCategory, CHBAzMaliat); this designer's are Frmproduct.6.cs FRMProduct_Load (hooked through FRMproduct.Main.cs) and FRMProduct.7.cs FillUiAsync
+#if false // another version's load and fill (the newer form's controls UCPrdGrp1, ucCategory, CHBAzMaliat); this designer's are Frmproduct.FormLoad.cs FRMProduct_Load (hooked through FRMproduct.Main.cs) and FRMProduct.ShowInfo.cs FillUiAsync
         /// <summary>
         /// Runs when the form first loads. FillUiAsync catches its own exceptions, so the load
         /// signal below is set even when filling failed. Because of ConfigureAwait(false), code

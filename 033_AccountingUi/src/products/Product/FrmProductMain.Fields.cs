@@ -5,7 +5,7 @@ using EntityCache.Business;
 using EntityCache.Filters;
 
 // The product list's designer fields and the state fields its kept pieces assign: the InitializeComponent part
-// (FrmProductMain.5.Designer.cs) and the pieces create these and no piece declares them; declared here under
+// (FrmProductMain.Controls.Designer.cs) and the pieces create these and no piece declares them; declared here under
 // the names and types they are created with.
 namespace AccountingUi.Products.Product
 {

@@ -26,7 +26,7 @@ using Utilities = PacketParser.Utilities;
 namespace AccountingUi.Products.Product
 {
     /// <summary>
-    /// The products window (لیست کالاها و خدمات), the main piece of the designer FrmProductMain.5.Designer.cs: its
+    /// The products window (لیست کالاها و خدمات), the main piece of the designer FrmProductMain.Controls.Designer.cs: its
     /// constructor, state and the handlers the designer hooks. The products of the chosen type are listed by the
     /// search text (cmbstring: where in the text, cmbfield: which field, or the technical details), the chosen group
     /// (with its sub-groups) and the filter; the row's summary, tax, depots and picture show beside the grid. Opened

@@ -27,7 +27,7 @@ namespace JallaLio.Model
 
         }
 
-#if false // FullTextWord to ProductVahed: 001 holds the same members (Acc_ModelContext.36.cs), that copy is built
+#if false // FullTextWord to ProductVahed: 001 holds the same members (Acc_ModelContext.KardexDepotAndProductTables.cs), that copy is built
     #region Product
 
         public void OnModelCreatingFullTextWord(ModelBuilder modelBuilder)
@@ -271,7 +271,7 @@ namespace JallaLio.Model
 #endif
 
         #region Cashier
-#if false // Cashiers and CashiersLogs: 001 declares them (Acc_ModelContext.36.cs), that copy is built
+#if false // Cashiers and CashiersLogs: 001 declares them (Acc_ModelContext.KardexDepotAndProductTables.cs), that copy is built
         public virtual DbSet<Cashier> Cashiers { get; set; }
 
         public virtual DbSet<CashiersLog> CashiersLogs { get; set; }

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 namespace EntityCache.Business.OrderDepot.OrderSanad
 {
     /// <summary>
-    /// Waste and consignment rows of the voucher. GenerateSanadAsync (OrderSanadGeneratorBase.9.cs)
+    /// Waste and consignment rows of the voucher. GenerateSanadAsync (OrderSanadGeneratorBase.GenerateSanad.cs)
     /// calls these three; among the pieces of the class only the older whole copy
     /// OrderSanadGeneratorBase.cs (left out of the build) holds them, so they are carried over
     /// here unchanged.

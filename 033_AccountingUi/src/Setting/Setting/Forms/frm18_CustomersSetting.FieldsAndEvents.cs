@@ -195,7 +195,7 @@ namespace AccountingUi.Setting.Setting.Forms
             }
         }
 
-#if OTHER_VERSION // frm18_CustomersSetting.2.2.cs's LoadDataAsync, which fills every control, is kept
+#if OTHER_VERSION // frm18_CustomersSetting.LoadAndFetch.cs's LoadDataAsync, which fills every control, is kept
         public override async Task LoadDataAsync(CancellationToken token)
         {
             try
@@ -522,7 +522,7 @@ namespace AccountingUi.Setting.Setting.Forms
         }
         #endregion
         #region متد همزمان بارگذاری لیست متفرقه ها
-#if OTHER_VERSION // frm18_CustomersSetting.2.2.cs's LoadCustomerMotefareqeAsync, over the built CusCompactBusiness, is kept
+#if OTHER_VERSION // frm18_CustomersSetting.LoadAndFetch.cs's LoadCustomerMotefareqeAsync, over the built CusCompactBusiness, is kept
         private async Task LoadCustomerMotefareqeAsync(CancellationToken token)
         {
             try

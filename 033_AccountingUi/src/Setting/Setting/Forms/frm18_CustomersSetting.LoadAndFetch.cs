@@ -220,7 +220,7 @@ namespace AccountingUi.Setting.Setting.Forms
                 exception.StartLog(nameof(LoadDataAsync));
             }
         }
-#if OTHER_VERSION // frm18_CustomersSetting.3.cs's FetchDataAsync, which writes the page back into the settings, is kept
+#if OTHER_VERSION // frm18_CustomersSetting.FieldsAndEvents.cs's FetchDataAsync, which writes the page back into the settings, is kept
         /// <summary>
         /// Loads the linked customers first, then the web settings, one after the other, so both
         /// see the same token.

@@ -144,7 +144,7 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
             });
             menuStrip1.Items.AddRange(new ToolStripItem[] { عملیاتToolStripMenuItem, ارسالودریافتدادههاToolStripMenuItem });
             menuStrip1.Dock = DockStyle.Top;
-            // The sheet-accounts window is another version's (frmAnbarGardaniDetailNew.3.cs keeps its handler out).
+            // The sheet-accounts window is another version's (frmAnbarGardaniDetailNew.GridAndListHandlers.cs keeps its handler out).
             mnuChangeAccount.Visible = false;
             mnuUpdatePrice.Click += mnuUpdatePrice_Click;
             mnuZeroNegativeAmounts.Click += mnuZeroNegativeAmounts_Click;

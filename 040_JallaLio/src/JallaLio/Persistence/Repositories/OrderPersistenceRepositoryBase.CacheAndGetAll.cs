@@ -345,7 +345,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
-#if OLD_ORDER_SAVE // Another product's search (ids of ProjectPrimaryId/Pezeshk_Id, MakeDbQuery): columns no Acc_Order migration has; the interface form runs the word search of OrderPersistenceRepositoryBase.6.cs.
+#if OLD_ORDER_SAVE // Another product's search (ids of ProjectPrimaryId/Pezeshk_Id, MakeDbQuery): columns no Acc_Order migration has; the interface form runs the word search of OrderPersistenceRepositoryBase.GetAllByFilter.cs.
         public async Task<IEnumerable<OrderBusiness>> GetAllAsyncSearchAsync(string search, CancellationToken token,
             short tasvieshode = 0, short printshode = -1,
             bool? status = null, string tranName = "")
