@@ -8,7 +8,7 @@ using AsterNET.NetStandard.Manager.Event;
 using AsterNET.NetStandard.Manager.Exceptions;
 using AsterNET.NetStandard.Manager.Response;
 
-using ConsoleApp1.SignalRHub;
+using IssabelCore.SignalRHub;
 
 using PacketParser;
 using PacketParser.Assistance;

@@ -1,4 +1,3 @@
-using ConsoleApp1.SignalRHub;
 using IssabelCore.SignalRHub;
 using IssabelCore.SignalRHub.AccountingHub;
 using IssabelCore.SignalRHub.AccountingHub.Account;

@@ -1,4 +1,4 @@
-using ConsoleApp1.SignalRHub;
+using IssabelCore.SignalRHub;
 using PacketParser.Entities;
 using Serilog;
 

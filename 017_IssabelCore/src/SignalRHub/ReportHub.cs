@@ -5,7 +5,6 @@ using PacketParser.Issabel;
 using Microsoft.Extensions.Configuration;
 using System;
 using System.Diagnostics;
-using ConsoleApp1.SignalRHub;
 using PacketParser.Entities;
 using IssabelCore.Business;
 

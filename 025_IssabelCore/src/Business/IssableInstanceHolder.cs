@@ -1,5 +1,5 @@
 using IssabelCore.Business.QueueManager;
-using ConsoleApp1.SignalRHub;
+using IssabelCore.SignalRHub;
 using PacketParser.EventArgs.Connection;
 using PacketParser.EventArgs.Crm.CallCenter;
 using PacketParser.Issabel;

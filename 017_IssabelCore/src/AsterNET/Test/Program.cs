@@ -2,7 +2,7 @@ using AsterNET.NetStandard;
 using AsterNET.NetStandard.Manager;
 using AsterNET.NetStandard.Manager.Event;
 using ConsoleApp1;
-using ConsoleApp1.SignalRHub;
+using IssabelCore.SignalRHub;
 using IssabelCore;
 using IssabelCore.Dal;
 using IssabelCore.TcpLayer;

@@ -1,5 +1,4 @@
 using IssabelCore.SignalRHub.AccountingHub.Account;
-using ConsoleApp1.SignalRHub;
 using Microsoft.AspNetCore.SignalR;
 using PacketParser.BusinessLayer;
 using PacketParser.DTO.Account;

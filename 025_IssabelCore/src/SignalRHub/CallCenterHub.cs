@@ -17,10 +17,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using IssabelCore.Business;
 using IssabelCore.Dal;
-using IssabelCore.SignalRHub;
 using IssabelCore.TcpLayer;
 
-namespace ConsoleApp1.SignalRHub
+namespace IssabelCore.SignalRHub
 {
     public partial class CallCenterHub : Microsoft.AspNetCore.SignalR.Hub
     {

@@ -1,6 +1,5 @@
 using IssabelCore.Business;
 using IssabelCore.Dal;
-using IssabelCore.SignalRHub;
 using IssabelCore.TcpLayer;
 using Microsoft.AspNetCore.SignalR;
 using PacketParser.BusinessLayer;
@@ -14,7 +13,7 @@ using System.Text;
 
 
 
-namespace ConsoleApp1.SignalRHub
+namespace IssabelCore.SignalRHub
 {
 
 
