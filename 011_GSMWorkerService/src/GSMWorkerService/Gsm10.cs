@@ -2,7 +2,7 @@ using PayamakService;
 using System.Runtime.InteropServices;
 using Serilog;
 using System.Threading.Tasks.Dataflow;
-using GSMUI2.DTO;
+using GSMWorkerService.DTO;
 using PacketParser;
 using PacketParser.Entities;
 using GSMWorkerService.Gsms.Commands;

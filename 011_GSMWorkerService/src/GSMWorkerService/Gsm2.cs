@@ -1,4 +1,4 @@
-using GSMUI2.DTO;
+using GSMWorkerService.DTO;
 using PacketParser.Entities;
 using PayamakService;
 using System;

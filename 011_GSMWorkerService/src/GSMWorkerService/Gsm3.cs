@@ -1,4 +1,4 @@
-using GSMUI2.DTO;
+using GSMWorkerService.DTO;
 using GSMWorkerService;
 using GSMWorkerService.Gsms.Commands;
 using PacketParser;

@@ -1,4 +1,4 @@
-using GSMUI2.DTO;
+using GSMWorkerService.DTO;
 using PacketParser;
 using PacketParser.Entities;
 using PayamakService;

@@ -1,4 +1,4 @@
-using GSMUI2.DTO;
+using GSMWorkerService.DTO;
 using GSMWorkerService.Gsms.Commands;
 using System.Runtime.InteropServices;
 using PacketParser;

@@ -6,7 +6,7 @@ using PacketParser.Entities;
 using PacketParser.Attendance.Entities;
 
 using GSMWorkerService.Gsms.Commands;
-using GSMUI2.DTO;
+using GSMWorkerService.DTO;
 using LordaZo.DTO;
 
 using System;

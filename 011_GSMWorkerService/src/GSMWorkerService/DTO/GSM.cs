@@ -1,6 +1,6 @@
 using PacketParser.Entities;
 
-namespace GSMUI2.DTO;
+namespace GSMWorkerService.DTO;
 
 /// <summary>A GSM modem as the SMS service reports it to the desktops: its account, SIM and state.</summary>
 public class GSM

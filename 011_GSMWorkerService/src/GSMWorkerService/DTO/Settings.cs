@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-namespace GSMUI2.DTO;
+namespace GSMWorkerService.DTO;
 
 /// <summary>
 /// The sending hours the desktops set (SetTimeForSend): kept as the desktop sent them, in GsmSettings.json under

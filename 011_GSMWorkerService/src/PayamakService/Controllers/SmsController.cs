@@ -2,7 +2,7 @@ using Asp.Versioning;
 
 using GSMWorkerService.Gsms.Commands;
 
-using GSMUI2.DTO;
+using GSMWorkerService.DTO;
 
 using Microsoft.AspNetCore.Mvc;
 

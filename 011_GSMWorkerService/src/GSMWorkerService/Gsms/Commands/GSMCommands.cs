@@ -1,4 +1,4 @@
-using GSMUI2.DTO;
+using GSMWorkerService.DTO;
 using GSMWorkerService.SignalR.Client;
 using PacketParser.Payamak.Entities;
 using PayamakDalCore.Business;

@@ -1,5 +1,5 @@
 using ClientHub;
-using GSMUI2.DTO;
+using GSMWorkerService.DTO;
 using Microsoft.AspNetCore.SignalR.Client;
 using Newtonsoft.Json;
 using PacketParser.Entities;

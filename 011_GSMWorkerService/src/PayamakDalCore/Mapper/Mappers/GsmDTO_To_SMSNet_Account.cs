@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using GSMUI2.DTO;
+using GSMWorkerService.DTO;
 using PacketParser.Mapping;
 using PacketParser.Payamak.Entities;
 using PayamakDalCore.Business;

@@ -1,4 +1,4 @@
-using GSMUI2.DTO;
+using GSMWorkerService.DTO;
 using PacketParser.Mapping;
 using PacketParser.Payamak.Entities;
 
