@@ -17,7 +17,7 @@ namespace PayamakUi
 			// This must run before the first window is created, or it throws.
 			Application.SetCompatibleTextRenderingDefault(false);
            
-            Application.Run(new Form1(""));
+            Application.Run(new FrmSmsMain(""));
             
 		}
 	}

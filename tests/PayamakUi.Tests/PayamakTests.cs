@@ -95,7 +95,7 @@ namespace PayamakUi.Tests
         [Fact]
         public void The_main_window_opens_with_its_boxes_and_the_menus_switch_the_box_shown()
         {
-            using (var frm = new Form1(""))
+            using (var frm = new FrmSmsMain(""))
             {
                 frm.Show();
                 Application.DoEvents();
@@ -126,7 +126,7 @@ namespace PayamakUi.Tests
                 var engine = Path.Combine(folder, "PayamakWeb.exe");
                 File.WriteAllText(engine, "#!/bin/sh\necho started > '" + mark + "'\n");
                 System.Diagnostics.Process.Start("chmod", "+x \"" + engine + "\"").WaitForExit();
-                using (var frm = new Form1(""))
+                using (var frm = new FrmSmsMain(""))
                 {
                     frm.Show();
                     Pump(() => File.Exists(mark));

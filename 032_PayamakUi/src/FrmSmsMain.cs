@@ -21,7 +21,7 @@ namespace PayamakUi
     /// Settings opens FrmSetting, the SMS service's address window, the users and the operations log. As it opens, it
     /// sets the web engine going (WebEngine: PayamakWeb.exe from the PayamakWeb folder beside the program).
     /// </summary>
-    public class Form1 : CacheBaseForm
+    public class FrmSmsMain : CacheBaseForm
     {
         private readonly UCBoxTree boxTree = new UCBoxTree { Dock = DockStyle.Right, Width = 190 };
         private readonly Panel boxPanel = new Panel { Dock = DockStyle.Fill };
@@ -35,7 +35,7 @@ namespace PayamakUi
         private readonly UCStatuseBar statusBar = new UCStatuseBar { Dock = DockStyle.Bottom };
         private UCBoxTree.ENSelectedNode shown = UCBoxTree.ENSelectedNode.None;
 
-        public Form1(string contextGuid) : base(contextGuid)
+        public FrmSmsMain(string contextGuid) : base(contextGuid)
         {
             Text = PacketParser.Utilities.GetTranslate("سامانه پیامک");
             RightToLeft = RightToLeft.Yes;
