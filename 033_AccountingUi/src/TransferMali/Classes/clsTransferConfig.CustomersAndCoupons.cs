@@ -2,7 +2,7 @@ using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.DiscountCoupon;
 using EntityCache.Business.Accounting.DiscountCoupon.Reports;
-using EntityCache.Mapping.BusinessMappers.Accounting.NewFolder;
+using EntityCache.Mapping.BusinessMappers.Accounting.DiscountCoupon;
 using EntityCache.Mapping.BusinessMappers.Customer;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;

@@ -1,7 +1,7 @@
 using EntityCache.Business.Accounting.DiscountCoupon.Reports;
 using EntityCache.Business.Core;
 using EntityCache.Core;
-using EntityCache.Mapping.BusinessMappers.Accounting.NewFolder;
+using EntityCache.Mapping.BusinessMappers.Accounting.DiscountCoupon;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;

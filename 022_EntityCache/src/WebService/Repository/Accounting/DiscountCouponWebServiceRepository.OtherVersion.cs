@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.DiscountCoupon;
-using EntityCache.Mapping.BusinessMappers.Accounting.NewFolder;
+using EntityCache.Mapping.BusinessMappers.Accounting.DiscountCoupon;
 using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.Entities;

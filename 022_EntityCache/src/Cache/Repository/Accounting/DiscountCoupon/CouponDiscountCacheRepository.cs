@@ -2,7 +2,7 @@ using EntityCache.Business.Accounting.DiscountCoupon;
 using EntityCache.Business.Accounting.DiscountCoupon.Reports;
 using EntityCache.Core.Repository;
 using EntityCache.Core.Repository.Accounting.DiscountCoupon;
-using EntityCache.Mapping.BusinessMappers.Accounting.NewFolder;
+using EntityCache.Mapping.BusinessMappers.Accounting.DiscountCoupon;
 using PacketParser.BusinessLayer;
 using PacketParser.Caching;
 using PacketParser.EventArgs;

@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting.DiscountCoupon;
-using EntityCache.Mapping.BusinessMappers.Accounting.DiscountCoupon;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using System;
@@ -8,7 +7,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace EntityCache.Mapping.BusinessMappers.Accounting.NewFolder
+namespace EntityCache.Mapping.BusinessMappers.Accounting.DiscountCoupon
 {
     /// <summary>
     /// Converts discount coupons between business and web objects, mapping the nested coupon detail
