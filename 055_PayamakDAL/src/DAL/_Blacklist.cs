@@ -59,9 +59,9 @@ namespace PayamakDAL.DAL
         [DataObjectMethod(DataObjectMethodType.Insert)]
         public int InsertRow(string mob, DateTime dateM, string dateSh, string description, string rstr1, string rstr2, string rstr3, string rstr4, int rInt1, int rInt2, int rInt3, int rInt4)
         {
-            // num2 starts at 0, so the method returns 0 whenever RunProcedure throws.
+            // ret starts at 0, so the method returns 0 whenever RunProcedure throws.
             int count = 0;
-            int num2 = 0;
+            int ret = 0;
             try
             {
                 DbObject @do = new DbObject();
@@ -69,13 +69,13 @@ namespace PayamakDAL.DAL
                 // and "RInt1".
                 SqlParameter[] p = new SqlParameter[] { new SqlParameter("Mob", mob), new SqlParameter("DateM", dateM), new SqlParameter("DateSH", dateSh), new SqlParameter("Description", description), new SqlParameter("RSTR1", rstr1), new SqlParameter("RSTR2", rstr2), new SqlParameter("RSTR3", rstr3), new SqlParameter("RSTR4", rstr4), new SqlParameter("RInt1", rInt1), new SqlParameter("RInt2", rInt2), new SqlParameter("RInt3", rInt3), new SqlParameter("RInt4", rInt4) };
                 // Only the procedure's return value is kept. The out count is ignored.
-                num2 = @do.RunProcedure("sp_BlackList_Insert", p, out count);
+                ret = @do.RunProcedure("sp_BlackList_Insert", p, out count);
             }
             catch (Exception exception)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(exception, "", "InsertRow", @"D:\Projects\IXRIVAN\WebService_Team\Accounting6\Payamak\PayamakDAL\DAL\_Blacklist.cs", 0x4d);
             }
-            return num2;
+            return ret;
         }
 
         /// <summary>
@@ -86,18 +86,18 @@ namespace PayamakDAL.DAL
         public int UpdateRow(int id, string mob, DateTime dateM, string dateSh, string description, string rstr1, string rstr2, string rstr3, string rstr4, int rInt1, int rInt2, int rInt3, int rInt4)
         {
             int count = 0;
-            int num2 = 0;
+            int ret = 0;
             try
             {
                 DbObject @do = new DbObject();
                 SqlParameter[] p = new SqlParameter[] { new SqlParameter("ID", id), new SqlParameter("Mob", mob), new SqlParameter("DateM", dateM), new SqlParameter("DateSH", dateSh), new SqlParameter("Description", description), new SqlParameter("RSTR1", rstr1), new SqlParameter("RSTR2", rstr2), new SqlParameter("RSTR3", rstr3), new SqlParameter("RSTR4", rstr4), new SqlParameter("RInt1", rInt1), new SqlParameter("RInt2", rInt2), new SqlParameter("RInt3", rInt3), new SqlParameter("RInt4", rInt4) };
-                num2 = @do.RunProcedure("sp_BlackList_Update", p, out count);
+                ret = @do.RunProcedure("sp_BlackList_Update", p, out count);
             }
             catch (Exception exception)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(exception, "", "UpdateRow", @"D:\Projects\IXRIVAN\WebService_Team\Accounting6\Payamak\PayamakDAL\DAL\_Blacklist.cs", 0x6f);
             }
-            return num2;
+            return ret;
         }
 
         /// <summary>
@@ -107,18 +107,18 @@ namespace PayamakDAL.DAL
         public int DeleteRow(int id)
         {
             int count = 0;
-            int num2 = 0;
+            int ret = 0;
             try
             {
                 DbObject @do = new DbObject();
                 SqlParameter[] p = new SqlParameter[] { new SqlParameter("ID", id) };
-                num2 = @do.RunProcedure("sp_BlackList_DeleteRow", p, out count);
+                ret = @do.RunProcedure("sp_BlackList_DeleteRow", p, out count);
             }
             catch (Exception exception)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(exception, "", "DeleteRow", @"D:\Projects\IXRIVAN\WebService_Team\Accounting6\Payamak\PayamakDAL\DAL\_Blacklist.cs", 0x85);
             }
-            return num2;
+            return ret;
         }
     }
 }

@@ -58,18 +58,18 @@ namespace PayamakDAL.DAL
         {
             int count = 0;
             // Stays 0 if the procedure throws, so 0 doubles as the failure value.
-            int num2 = 0;
+            int ret = 0;
             try
             {
                 DbObject @do = new DbObject();
                 SqlParameter[] p = new SqlParameter[] { new SqlParameter("ID", id), new SqlParameter("ParentID", parentId), new SqlParameter("Code", code), new SqlParameter("Name", name), new SqlParameter("ST", st), new SqlParameter("Description", description) };
-                num2 = @do.RunProcedure("sp_BoxTree_Insert", p, out count);
+                ret = @do.RunProcedure("sp_BoxTree_Insert", p, out count);
             }
             catch (Exception exception)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(exception, "", "InsertRow", @"D:\Projects\IXRIVAN\WebService_Team\Accounting6\Payamak\PayamakDAL\DAL\_BoxTree.cs", 0x48);
             }
-            return num2;
+            return ret;
         }
 
         /// <summary>
@@ -80,18 +80,18 @@ namespace PayamakDAL.DAL
         public int UpdateRow(int id, int parentId, string code, string name, bool st, string description)
         {
             int count = 0;
-            int num2 = 0;
+            int ret = 0;
             try
             {
                 DbObject @do = new DbObject();
                 SqlParameter[] p = new SqlParameter[] { new SqlParameter("ID", id), new SqlParameter("ParentID", parentId), new SqlParameter("Code", code), new SqlParameter("Name", name), new SqlParameter("ST", st), new SqlParameter("Description", description) };
-                num2 = @do.RunProcedure("sp_BoxTree_Update", p, out count);
+                ret = @do.RunProcedure("sp_BoxTree_Update", p, out count);
             }
             catch (Exception exception)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(exception, "", "UpdateRow", @"D:\Projects\IXRIVAN\WebService_Team\Accounting6\Payamak\PayamakDAL\DAL\_BoxTree.cs", 0x63);
             }
-            return num2;
+            return ret;
         }
 
         /// <summary>
@@ -101,18 +101,18 @@ namespace PayamakDAL.DAL
         public int DeleteRow(int id)
         {
             int count = 0;
-            int num2 = 0;
+            int ret = 0;
             try
             {
                 DbObject @do = new DbObject();
                 SqlParameter[] p = new SqlParameter[] { new SqlParameter("ID", id) };
-                num2 = @do.RunProcedure("sp_BoxTree_DeleteRow", p, out count);
+                ret = @do.RunProcedure("sp_BoxTree_DeleteRow", p, out count);
             }
             catch (Exception exception)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(exception, "", "DeleteRow", @"D:\Projects\IXRIVAN\WebService_Team\Accounting6\Payamak\PayamakDAL\DAL\_BoxTree.cs", 120);
             }
-            return num2;
+            return ret;
         }
     }
 }
