@@ -198,30 +198,30 @@ namespace PacketParser
                     IO.Directory.CreateDirectory(_LocalPath);
                 }
 
-                var str = IO.Path.Combine(_LocalPath, "Files");
-                if (!IO.Directory.Exists(str))
+                var filesFolder = IO.Path.Combine(_LocalPath, "Files");
+                if (!IO.Directory.Exists(filesFolder))
                 {
-                    IO.Directory.CreateDirectory(str);
+                    IO.Directory.CreateDirectory(filesFolder);
                 }
 
-                var str2 = IO.Path.Combine(str, DPTID.ToString());
-                var str3 = "";
-                if (!IO.Directory.Exists(str2))
+                var departmentFolder = IO.Path.Combine(filesFolder, DPTID.ToString());
+                var partFolder = "";
+                if (!IO.Directory.Exists(departmentFolder))
                 {
-                    IO.Directory.CreateDirectory(str2);
+                    IO.Directory.CreateDirectory(departmentFolder);
                 }
 
                 // A part without a mapping gets the folder "unknown".
-                str3 = IO.Path.Combine(str2, new Negasht(PartID).DirName);
-                if (!IO.Directory.Exists(str3))
+                partFolder = IO.Path.Combine(departmentFolder, new Negasht(PartID).DirName);
+                if (!IO.Directory.Exists(partFolder))
                 {
-                    IO.Directory.CreateDirectory(str3);
+                    IO.Directory.CreateDirectory(partFolder);
                 }
 
                 // Two callers can build the same path at once. TryAdd keeps the first one, and
                 // both values are equal.
-                dic_WindowsPath.TryAdd(filePathKey, str3);
-                return Task.FromResult(str3);
+                dic_WindowsPath.TryAdd(filePathKey, partFolder);
+                return Task.FromResult(partFolder);
             }
             catch (OperationCanceledException) { Task.FromResult(""); }
             catch (Exception ex) { WebErrorLog.ErrorLogInstance.StartLog(ex); }
