@@ -24,8 +24,8 @@ namespace AccountingDal.SqlServerMaliYearClass
             string path = "";
             try
             {
-                bool flag = false;
-                bool flag2 = false;
+                bool inName = false;
+                bool inConnection = false;
                 path = Path.Combine(Application.StartupPath, "data.dat");
                 if (!File.Exists(path))
                 {
@@ -47,20 +47,20 @@ namespace AccountingDal.SqlServerMaliYearClass
                             {
                                 if (reader.Name == "CN")
                                 {
-                                    flag2 = true;
+                                    inConnection = true;
                                 }
                                 break;
                             }
-                            flag = true;
+                            inName = true;
                             break;
 
                         case XmlNodeType.Text:
-                            if (!flag)
+                            if (!inName)
                             {
-                                if (flag2)
+                                if (inConnection)
                                 {
                                     item.Connection = reader.Value;
-                                    flag2 = false;
+                                    inConnection = false;
                                     if (list == null)
                                     {
                                         list = new List<AccountingMaliYears>();
@@ -72,7 +72,7 @@ namespace AccountingDal.SqlServerMaliYearClass
                             else
                             {
                                 item.Title = reader.Value;
-                                flag = false;
+                                inName = false;
                             }
                             break;
                     }
