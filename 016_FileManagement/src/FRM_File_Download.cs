@@ -96,16 +96,16 @@ namespace FileManagement
 			{
 				// Received and total bytes are converted to whole megabytes by dividing twice by
 				// 1024 and truncating, e.g. 5,767,168 bytes gives 5 MB.
-				double num = double.Parse(e.BytesReceived.ToString());
-				double num2 = double.Parse(e.TotalBytesToReceive.ToString());
-				if (num > 0.0)
+				double received = double.Parse(e.BytesReceived.ToString());
+				double total = double.Parse(e.TotalBytesToReceive.ToString());
+				if (received > 0.0)
 				{
-					num /= 1024.0;
-					num /= 1024.0;
+					received /= 1024.0;
+					received /= 1024.0;
 				}
-				num2 /= 1024.0;
-				num2 /= 1024.0;
-				SetProgressValues(e.ProgressPercentage, (int)num, (int)num2);
+				total /= 1024.0;
+				total /= 1024.0;
+				SetProgressValues(e.ProgressPercentage, (int)received, (int)total);
 			}
 			catch (Exception ex)
 			{
