@@ -218,13 +218,13 @@ namespace EntityCache.Business
                     return;
                 ReceptionCheckBusiness chequeM = await ReceptionCheckBusiness.GetAsync(this.ContextGuid, this.GuidCheck, token, "");
                 ReceptionBusiness receptionMasterAsync = await chequeM.GetReceptionMasterAsync(PacketParser.Entities.EnSystem.Client, token, "");
-                string str1 = "";
+                string payerName = "";
                 // The payer name comes from the reception document, unless there is none or the
                 // cheque is flagged Aval2re. In that case the A2re payer tafsil's name is used,
                 // marked as an opening balance of the period or of the transitional period.
                 if (receptionMasterAsync != null && !chequeM.Aval2re)
                 {
-                    str1 = await receptionMasterAsync.GetFullNameAsync(PacketParser.Entities.EnSystem.Client, token, "");
+                    payerName = await receptionMasterAsync.GetFullNameAsync(PacketParser.Entities.EnSystem.Client, token, "");
                 }
                 else
                 {
@@ -236,12 +236,12 @@ namespace EntityCache.Business
                         re2PardazandeTafsilGuid = chequeM.A2re_PardazandeTafsilGuid;
                         System.Guid guidKey = re2PardazandeTafsilGuid.Value;
                         TafsilBusiness byGuidAsync = await TafsilBusiness.GetAsync(contextGuid, system, guidKey, "", token, "UpdateDescForDisplayAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\WebService\\SharedEntityCache\\Business\\Accounting\\Khazane\\Pardakht\\PardakhtCheckMBusiness.cs");
-                        str1 = (chequeM.IsEnteghali ? byGuidAsync?.Name + " (ابتدای دوره انتقالی)" : byGuidAsync?.Name + " (ابتدای دوره)");
+                        payerName = (chequeM.IsEnteghali ? byGuidAsync?.Name + " (ابتدای دوره انتقالی)" : byGuidAsync?.Name + " (ابتدای دوره)");
                     }
                 }
                 // Built as due date | bank | number | payer. It is stored before any notification,
                 // so a later read returns it even when no listener was told.
-                this._desc = "سررسید : " + chequeM?.DateSh + " | بانک : " + chequeM?.BankName + "  | شماره : " + chequeM?.Number + "  | پردازنده : " + str1;
+                this._desc = "سررسید : " + chequeM?.DateSh + " | بانک : " + chequeM?.BankName + "  | شماره : " + chequeM?.Number + "  | پردازنده : " + payerName;
                 // The event is raised only when something is subscribed and a UI invoker exists,
                 // and only on the UI thread.
                 if (this.PropertyChanged == null || UiInvokerHolder.Instance == null)

@@ -148,11 +148,11 @@ namespace EntityCache.WebService.Repository
                         {
                             case PacketType.SanadStatusReport:
 
-                                var obj1 = PacketParser.Json.FromJson<WebSanadStatusReport>(serializedData);
+                                var webSanadStatusReport = PacketParser.Json.FromJson<WebSanadStatusReport>(serializedData);
                                 var acc = await SanadStatusReportMapper.Instance.MapAsync
                                 (
                                     e.Connection.ContextGuid,
-                                    obj1,
+                                    webSanadStatusReport,
                                     new SanadStatusReportBusiness(e.Connection.ContextGuid)
                                 );
 
@@ -174,11 +174,11 @@ namespace EntityCache.WebService.Repository
 
                             case PacketType.VisitorArea:
 
-                                var obj2 = PacketParser.Json.FromJson<WebVisitorArea>(serializedData);
+                                var webVisitorArea = PacketParser.Json.FromJson<WebVisitorArea>(serializedData);
                                 var descVis = await VisitorAreaMapper.Instance.MapAsync
                                 (
                                     e.Connection.ContextGuid,
-                                   obj2,
+                                   webVisitorArea,
                                     new VisitorAreaBusiness(e.Connection.ContextGuid)
                                 );
 
@@ -285,9 +285,9 @@ namespace EntityCache.WebService.Repository
                     {
                         case PacketType.SanadStatusReport:
 
-                            var obj1 = PacketParser.Json.FromJson<WebSanadStatusReport>(serializedData);
+                            var webSanadStatusReport = PacketParser.Json.FromJson<WebSanadStatusReport>(serializedData);
                             var acc = await SanadStatusReportMapper.Instance.MapAsync(e.Connection.ContextGuid,
-                                                                                      obj1,
+                                                                                      webSanadStatusReport,
                                                                                       new SanadStatusReportBusiness(e.Connection.ContextGuid));
 
                             result.AddReturnedValue
@@ -297,9 +297,9 @@ namespace EntityCache.WebService.Repository
 
                         case PacketType.VisitorArea:
 
-                            var obj2 = PacketParser.Json.FromJson<WebVisitorArea>(serializedData);
+                            var webVisitorArea = PacketParser.Json.FromJson<WebVisitorArea>(serializedData);
                             var descVis = await VisitorAreaMapper.Instance.MapAsync(e.Connection.ContextGuid,
-                                                                                    obj2,
+                                                                                    webVisitorArea,
                                                                                     new VisitorAreaBusiness(e.Connection.ContextGuid));
 
                             result.AddReturnedValue
