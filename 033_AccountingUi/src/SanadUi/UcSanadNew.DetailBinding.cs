@@ -329,16 +329,16 @@ public partial class UcSanadNew : UserControl, PacketParser.Entities.Interfaces.
 						{
 							return;
 						}
-						string text2 = owner.DGrid.CurrentCell?.Value?.ToString() ?? "";
-						if (text2.Length > 0)
+						string cellText = owner.DGrid.CurrentCell?.Value?.ToString() ?? "";
+						if (cellText.Length > 0)
 						{
-							text2 = text2.Remove(text2.Length - 1, 1);
+							cellText = cellText.Remove(cellText.Length - 1, 1);
 						}
 						if (owner.IsDisposed || token.IsCancellationRequested)
 						{
 							return;
 						}
-						owner.DGrid.CurrentCell.Value = text2;
+						owner.DGrid.CurrentCell.Value = cellText;
 					}
 					return;
 				}
@@ -351,8 +351,8 @@ public partial class UcSanadNew : UserControl, PacketParser.Entities.Interfaces.
 				// be added to the text.
 				if (owner.DGrid.CurrentCell.ColumnIndex == owner.DGDescription.Index && ch != '\r' && ch != '\t' && !owner._isCopied)
 				{
-					string text3 = owner.DGrid[owner.DGDescription.Index, owner.DGrid.CurrentRow.Index].Value?.ToString() ?? "";
-					owner.Description = text3 + ch;
+					string currentDescription = owner.DGrid[owner.DGDescription.Index, owner.DGrid.CurrentRow.Index].Value?.ToString() ?? "";
+					owner.Description = currentDescription + ch;
 				}
 				else if (ch >= '0' && ch <= '9')
 				{

@@ -208,20 +208,20 @@ namespace AccountingUi.factor
                             // The unboxing cast to int? requires the reminder cell to hold an int
                             // or null; any other type throws and ends the whole loop in the catch
                             // below.
-                            int? num = (int?)DGrid[DgReminder.Index, i].Value;
+                            int? reminder = (int?)DGrid[DgReminder.Index, i].Value;
                             // Values above reminderDay get only the checked/unchecked colour.
                             // Example with reminderDay 5: 3 gives khaki, 7 keeps the base colour,
                             // -2 goes on to the balance check.
-                            if (num.HasValue && !(num > reminderDay))
+                            if (reminder.HasValue && !(reminder > reminderDay))
                             {
-                                if (num > 0 && num <= reminderDay)
+                                if (reminder > 0 && reminder <= reminderDay)
                                 {
                                     DGrid.Rows[i].DefaultCellStyle.BackColor = Color.Khaki;
                                     // Skips the balance check, so a khaki row is never also tested
                                     // for coral.
                                     continue;
                                 }
-                                if (num <= 0)
+                                if (reminder <= 0)
                                 {
                                     // Rows whose guid is empty cannot be matched to an order and
                                     // keep the base colour.
@@ -235,14 +235,14 @@ namespace AccountingUi.factor
                                             // document price. Example: 400 attached + 300 linked
                                             // against a total of 1000 is still short, so the row
                                             // turns coral.
-                                            decimal num4 = orderReportBusiness.AttachmentSum;
+                                            decimal paid = orderReportBusiness.AttachmentSum;
                                             if (orderReportBusiness.LinkedSanad?.Any() == true)
                                             {
-                                                num4 += orderReportBusiness.LinkedSanad.Select((WebTableRelationShip q) => q.Price).Sum((decimal q) => q);
+                                                paid += orderReportBusiness.LinkedSanad.Select((WebTableRelationShip q) => q.Price).Sum((decimal q) => q);
                                             }
                                             // Equal or larger amounts count as settled and leave
                                             // the base colour.
-                                            if (num4 < orderReportBusiness.TotalSum)
+                                            if (paid < orderReportBusiness.TotalSum)
                                             {
                                                 DGrid.Rows[i].DefaultCellStyle.BackColor = Color.LightCoral;
                                             }

@@ -123,9 +123,9 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                             // Quantities are summed per product on both sides. For example, order
                             // lines of 5 and 3 against an invoice total of 6 record old 8 and new
                             // 6. Only decreases are recorded.
-                            decimal num1 = this._order.ListKala.Where(q => q.ProductGuid == newDetail.ProductGuid).Sum(q => q.Quantity);
+                            decimal oldTotalAmount = this._order.ListKala.Where(q => q.ProductGuid == newDetail.ProductGuid).Sum(q => q.Quantity);
                             decimal newTotalAmount = me.ListKala.Where(q => q.ProductGuid == newDetail.ProductGuid).Sum(q => q.Quantity);
-                            if (num1 > newTotalAmount)
+                            if (oldTotalAmount > newTotalAmount)
                                 orderDiffrance.Add(new OrderDetailDiffrenceModel()
                                 {
                                     ProductCode = newDetail.Code,
@@ -133,7 +133,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                                     ProductVahedName = newDetail.ProductVahed,
                                     ProductGuid = newDetail.ProductGuid,
                                     NewQuantity = newTotalAmount,
-                                    OldQuantity = num1
+                                    OldQuantity = oldTotalAmount
                                 });
                         }
                     }
@@ -144,8 +144,8 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                         if (det != null)
                         {
                             IEnumerable<OrderDetailBusiness> source = me?.ListKala?.Where(q => q.ProductGuid == det.ProductGuid);
-                            bool flag2 = source != null && source.Any();
-                            if (!flag2)
+                            bool stillInInvoice = source != null && source.Any();
+                            if (!stillInInvoice)
                                 orderDiffrance.Add(new OrderDetailDiffrenceModel()
                                 {
                                     ProductCode = det.Code,

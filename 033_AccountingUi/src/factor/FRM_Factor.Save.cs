@@ -178,8 +178,8 @@ namespace AccountingUi.factor
 
                     var contextGuid = ContextGuid;
                     var statusReport = _order;
-                    var obj2 = await _order.GetId2Async(system);
-                    var btn = await clsSanadStatusReport.CheckId2InRangeAsync(contextGuid, statusReport, obj2, this);
+                    var id2 = await _order.GetId2Async(system);
+                    var btn = await clsSanadStatusReport.CheckId2InRangeAsync(contextGuid, statusReport, id2, this);
                     if (btn == DialogResult.Cancel)
                     {
                         isSuccess = false;

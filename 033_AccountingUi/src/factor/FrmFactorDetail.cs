@@ -185,13 +185,13 @@ namespace AccountingUi.factor
 
                 KardexMojodiY y = await det.SelectFromKardexAsync(system, changeQuantity, upOrDown, activeAccsns.Value, token);
                 prd = y.UID;
-                string text2 = $"اطلاعات کالا با کد کالا {prd} در موجودی یافت نشد";
+                string notFoundMessage = $"اطلاعات کالا با کد کالا {prd} در موجودی یافت نشد";
 
                 // An empty UID or no serial means the product has no stock record. The message
                 // shows the UID as returned, which may be empty.
                 if (string.IsNullOrEmpty(prd) || y.Serial.Count == 0)
                 {
-                    MessageBoxShow(text2, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBoxShow(notFoundMessage, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
                 else if (y.Serial.Count == 1)
                 {

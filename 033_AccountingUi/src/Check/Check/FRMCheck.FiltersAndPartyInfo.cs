@@ -128,10 +128,10 @@ namespace AccountingUi.Check.Check
 					{
 						// Inside checked, a year value outside the int range throws
 						// OverflowException, which the catch below logs.
-						int num1 = checked((int)txtShYear1.Value);
-						string d1 = num1.ToString() + "/" + Conversions.ToString(txtShMounth1.Value) + "/" + Conversions.ToString(txtShDay1.Value);
-						num1 = checked((int)txtShYear2.Value);
-						string d2 = num1.ToString() + "/" + Conversions.ToString(txtShMounth2.Value) + "/" + Conversions.ToString(txtShDay2.Value);
+						int year = checked((int)txtShYear1.Value);
+						string d1 = year.ToString() + "/" + Conversions.ToString(txtShMounth1.Value) + "/" + Conversions.ToString(txtShDay1.Value);
+						year = checked((int)txtShYear2.Value);
+						string d2 = year.ToString() + "/" + Conversions.ToString(txtShMounth2.Value) + "/" + Conversions.ToString(txtShDay2.Value);
 
 						// The to-date is pushed forward one day so that cheques due on the to-date
 						// itself still pass the "<" test below.

@@ -159,9 +159,9 @@ public partial class FRMCheck : AccountingBaseForm
 	{
 		try
 		{
-			decimal num = 0.0m;
-			int num2 = 0;
-			decimal num3 = 0.0m;
+			decimal sumOfAll = 0.0m;
+			int selectedCount = 0;
+			decimal selectedSum = 0.0m;
 			DGCheckSH.MultiSelect = true;
 			for (int i = 0; i <= DGCheckSH.RowCount - 1; i++)
 			{
@@ -170,8 +170,8 @@ public partial class FRMCheck : AccountingBaseForm
 				if ((bool)DGCheckSH[DGCheckSH_Check.Index, i].Value)
 				{
 					DGCheckSH.Rows[i].DefaultCellStyle.BackColor = Color.Aqua;
-					num3 += (decimal)DGCheckSH[dgP_Price.Index, i].Value;
-					num2++;
+					selectedSum += (decimal)DGCheckSH[dgP_Price.Index, i].Value;
+					selectedCount++;
 				}
 				else if (DGCheckSH.Rows[i].DefaultCellStyle.BackColor != Color.White)
 				{
@@ -180,12 +180,12 @@ public partial class FRMCheck : AccountingBaseForm
 			}
 			for (int j = 0; j <= DGCheckSH.RowCount - 1; j++)
 			{
-				num += (decimal)DGCheckSH[dgP_Price.Index, j].Value;
+				sumOfAll += (decimal)DGCheckSH[dgP_Price.Index, j].Value;
 			}
-			LBLSHCountOFSelected.Text = Utilities.GetTranslate($"{num2:N0} فقره");
-			LBLSHSelectedSum.Text = Utilities.GetTranslate($"{num3:N0} ریال ");
+			LBLSHCountOFSelected.Text = Utilities.GetTranslate($"{selectedCount:N0} فقره");
+			LBLSHSelectedSum.Text = Utilities.GetTranslate($"{selectedSum:N0} ریال ");
 			LBLSHCountOFAll.Text = Utilities.GetTranslate($"{DGCheckSH.RowCount:N0} فقره");
-			LBLSHSumOFAll.Text = Utilities.GetTranslate($"{num:N0} ریال ");
+			LBLSHSumOFAll.Text = Utilities.GetTranslate($"{sumOfAll:N0} ریال ");
 		}
 		catch (Exception ex5)
 		{

@@ -115,14 +115,14 @@ namespace AccountingUi.Sell_.UC
 					{
 						break;
 					}
-					decimal num = DGrid.Current.Quantity;
-					decimal num2 = DGrid.Current.Price;
+					decimal quantity = DGrid.Current.Quantity;
+					decimal price = DGrid.Current.Price;
 					// Converts an amount to a row percent. With T = 5000, quantity 2 and price
 					// 12,345, the line is 24,690, so 5000 × 100 / 24,690 gives 20.25. A zero line
 					// total throws DivideByZeroException, which the catch logs, and the row is
 					// left unchanged.
-					decimal num3 = Math.Round(T * 100m / Math.Round(num * num2, 0), 2);
-					DGrid.Current.DiscountPercentString = num3.ToString().Replace(".", "/");
+					decimal percent = Math.Round(T * 100m / Math.Round(quantity * price, 0), 2);
+					DGrid.Current.DiscountPercentString = percent.ToString().Replace(".", "/");
 					break;
 				}
 				case 5:
@@ -166,22 +166,22 @@ namespace AccountingUi.Sell_.UC
 				{
 					return;
 				}
-				decimal num = default(decimal);
+				decimal sum = default(decimal);
 				if (TXTSum.Text != "")
 				{
-					num = TXTSum.Value;
+					sum = TXTSum.Value;
 				}
 				if (TXTDiscount.Text != "")
 				{
-					num += TXTDiscount.Value;
+					sum += TXTDiscount.Value;
 				}
 				// Rounds the total down to a multiple of KasreRial by using the remainder as
 				// discount. A sum of 1,234,500 with KasreRial 1,000 gives a discount of 500. This
 				// runs only when the setting is positive and no discount was typed.
-				decimal num2 = Math.Round(num % kasreRial);
-				if (num2 > decimal.Zero)
+				decimal rounding = Math.Round(sum % kasreRial);
+				if (rounding > decimal.Zero)
 				{
-					TXTDiscount.Value = num2;
+					TXTDiscount.Value = rounding;
 				}
 			}
 			catch (Exception ex)
@@ -197,19 +197,19 @@ namespace AccountingUi.Sell_.UC
 				decimal addHazine = LocalSettingBusiness.GetSetting(ContextGuid).Factors.AddHazine;
 				if (!(addHazine <= decimal.Zero) && !(TXTHazine.Text != ""))
 				{
-					decimal num = default(decimal);
+					decimal sum = default(decimal);
 					if (TXTSum.Text != "")
 					{
-						num = TXTSum.Value;
+						sum = TXTSum.Value;
 					}
 					// Rounds the total up to a multiple of AddHazine by adding the gap as a
 					// charge. A sum of 1,234,300 with AddHazine 1,000 leaves 300, so the charge is
 					// 700. An exact multiple adds nothing.
-					decimal num2 = Math.Round(num % addHazine);
-					if (!(num2 <= decimal.Zero))
+					decimal rounding = Math.Round(sum % addHazine);
+					if (!(rounding <= decimal.Zero))
 					{
-						num2 = addHazine - num2;
-						TXTHazine.Value = num2;
+						rounding = addHazine - rounding;
+						TXTHazine.Value = rounding;
 					}
 				}
 			}

@@ -253,12 +253,12 @@ public class FRMAbad : AccountingBaseForm
 
             // Both totals come from the working list rather than the grid. A null or empty list
             // shows 0.
-            decimal num = _abadDetDisplayList?.Sum((AbadDetBusinessForDisplay p) => p.TotalMohit) ?? decimal.Zero;
-            decimal num2 = _abadDetDisplayList?.Sum((AbadDetBusinessForDisplay p) => p.TotalMasahat) ?? decimal.Zero;
+            decimal totalMohit = _abadDetDisplayList?.Sum((AbadDetBusinessForDisplay p) => p.TotalMohit) ?? decimal.Zero;
+            decimal totalMasahat = _abadDetDisplayList?.Sum((AbadDetBusinessForDisplay p) => p.TotalMasahat) ?? decimal.Zero;
             // The totals are rounded to 3 places and "/" is shown as the decimal separator, e.g.
             // 12.3456 becomes "12/346".
-            LBLTotalMasahat.Text = Math.Round(num2, 3).ToString().Replace(".", "/");
-            LBLTotalMohit.Text = Math.Round(num, 3).ToString().Replace(".", "/");
+            LBLTotalMasahat.Text = Math.Round(totalMasahat, 3).ToString().Replace(".", "/");
+            LBLTotalMohit.Text = Math.Round(totalMohit, 3).ToString().Replace(".", "/");
         }
         catch (Exception ex)
         {

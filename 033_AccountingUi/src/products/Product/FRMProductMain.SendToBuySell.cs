@@ -73,10 +73,10 @@ public partial class FrmProductMain : AccountingBaseForm
                     globalSettings.Sells.AddOriginalPriceToOrder);
                 var productPriceRelationBusiness =
                     await ProductPriceRelationBusiness.GetLastBuyAsync(ContextGuid, system, productGuids[num]);
-                var num2 = productPriceRelationBusiness?.Price ?? 0m;
+                var lastBuyPrice = productPriceRelationBusiness?.Price ?? 0m;
                 // The price is the last purchase price, or 1 when there is none or it is zero or
                 // below. For example, a last price of 0 gives 1, so no line is priced at 0.
-                await orderDetailBusiness.SetPriceAsync(system, (num2 > 0m) ? num2 : 1m);
+                await orderDetailBusiness.SetPriceAsync(system, (lastBuyPrice > 0m) ? lastBuyPrice : 1m);
                 list.Add(orderDetailBusiness);
             }
 
@@ -172,10 +172,10 @@ public partial class FrmProductMain : AccountingBaseForm
                     globalSettings.Sells.AddOriginalPriceToOrder);
                 var productPriceRelationBusiness =
                     await ProductPriceRelationBusiness.GetLastBuyAsync(ContextGuid, system, productGuids[num]);
-                var num2 = productPriceRelationBusiness?.Price ?? 0m;
+                var lastBuyPrice = productPriceRelationBusiness?.Price ?? 0m;
                 // This uses the same pricing rule as the purchase path: the last buy price,
                 // otherwise 1.
-                await orderDetailBusiness.SetPriceAsync(system, (num2 > 0m) ? num2 : 1m);
+                await orderDetailBusiness.SetPriceAsync(system, (lastBuyPrice > 0m) ? lastBuyPrice : 1m);
                 list.Add(orderDetailBusiness);
             }
 
