@@ -47,10 +47,10 @@ namespace TimeAttendanceUI.Forms.Reports
                 TaradodFullDetView taradodFullDetView = await TaradodFullDet.GetAsync(ContextGuid, person, _to, gharardad, deviceInfoList, true, token);
                 TaradodFullDet taradodFullDet = taradodFullDetView;
 
-                string str = "[اصلاح اطلاعات تردد جناب] " + taradodFullDet.FullName + " [در روز] " + taradodFullDet.DateSh + "\n";
+                string logText = "[اصلاح اطلاعات تردد جناب] " + taradodFullDet.FullName + " [در روز] " + taradodFullDet.DateSh + "\n";
 
-                string str1 = "";
-                string str2 = "";
+                string beforeText = "";
+                string afterText = "";
                 CoupleTaradod[] currentDay = taradodFullDet.CoupleTaradodCurrentDay;
                 // Each slot pairs an in column with an out column, so the offset from DG_V1Time
                 // halves to a slot index; 0..7 gives eight slots, e.g. an offset of 5 is slot 2,
@@ -65,43 +65,43 @@ namespace TimeAttendanceUI.Forms.Reports
                         // out of the before text.
                         if (currentDay[index1].Vtaradod?.DateTimeLogM.ToString("HH:mm:ss") != "00:00:00")
                         {
-                            var str3 = currentDay[index1].VTime;
-                            if (str3 != null)
-                                str1 += str3 + "-";
+                            var entryTime = currentDay[index1].VTime;
+                            if (entryTime != null)
+                                beforeText += entryTime + "-";
                         }
                         // The before text must be captured before this call, since it replaces the
                         // slot's in record.
                         await currentDay[index1].SetVorodAsync(stringBuilder, "23:00", token: token);
                         if (currentDay[index1].Vtaradod?.DateTimeLogM.ToString("HH:mm:ss") != "00:00:00")
                         {
-                            var str4 = currentDay[index1].VTime;
-                            if (str4 != null)
-                                str2 += str4 + "-";
+                            var entryTime = currentDay[index1].VTime;
+                            if (entryTime != null)
+                                afterText += entryTime + "-";
                         }
                     }
                     else
                     {
                         if (currentDay[index1].Ktaradod?.DateTimeLogM.ToString("HH:mm:ss") != "00:00:00")
-                            str1 += currentDay[index1].KTime + "-";
+                            beforeText += currentDay[index1].KTime + "-";
                         await currentDay[index1].SetKhorojAsync(stringBuilder, "22:00", token: token);
                         if (currentDay[index1].Ktaradod?.DateTimeLogM.ToString("HH:mm:ss") != "00:00:00")
                         {
-                            var str5 = currentDay[index1].KTime;
-                            if (str5 != null)
-                                str2 += str5 + "-";
+                            var exitTime = currentDay[index1].KTime;
+                            if (exitTime != null)
+                                afterText += exitTime + "-";
                         }
                     }
                 }
                 // Each time was appended with a trailing dash, so only the last one is stripped.
                 char[] trimChars = new char[] { '-' };
-                if (str1 != "")
-                    str += $"\n [اطلاعات تردد قبل از ویرایش] : {str1.TrimEnd(trimChars)}";
-                if (str2 != "")
-                    str += $"\n [اطلاعات تردد بعد از ویرایش]  : {str2.TrimEnd(trimChars)}";
+                if (beforeText != "")
+                    logText += $"\n [اطلاعات تردد قبل از ویرایش] : {beforeText.TrimEnd(trimChars)}";
+                if (afterText != "")
+                    logText += $"\n [اطلاعات تردد بعد از ویرایش]  : {afterText.TrimEnd(trimChars)}";
 
                 // The log entry is written even when the column lies outside the time slots and
                 // only the header text is present.
-                await LogUsers.RegisterNewLogAsync(ContextGuid, str, "Taradod.TaradodUpdate");
+                await LogUsers.RegisterNewLogAsync(ContextGuid, logText, "Taradod.TaradodUpdate");
 
                 return taradodFullDetView;
             }
