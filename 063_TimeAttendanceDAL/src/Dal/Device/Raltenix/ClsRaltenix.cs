@@ -528,13 +528,13 @@ namespace TimeAttendanceDevices.Raltenix
                              false,
                              result2
                         };
-                        bool flag7 = (bool)eDeviceConnection.Call(DeviceCommand.SUK_GetUserFunction, fparams, null, userInfo.Id);
-                        if (flag7)
+                        bool re = (bool)eDeviceConnection.Call(DeviceCommand.SUK_GetUserFunction, fparams, null, userInfo.Id);
+                        if (re)
                         {
                             fparams[2] = Convert.ToInt32(userInfo.Privilege);
                             fparams[3] = userInfo.Group;
                             fparams[6] = result2;
-                            flag7 = (bool)eDeviceConnection.Call(DeviceCommand.SUK_SetUserFunction, fparams, null, userInfo.Id);
+                            re = (bool)eDeviceConnection.Call(DeviceCommand.SUK_SetUserFunction, fparams, null, userInfo.Id);
                         }
                     }
                     else
@@ -545,19 +545,19 @@ namespace TimeAttendanceDevices.Raltenix
                              1
                         };
                         eDeviceConnection.Call(DeviceCommand.SUK_GetUserPassword, fparams3, null, userInfo.Id);
-                        int num5 = (int)fparams3[1];
+                        int privilegeRelateType = (int)fparams3[1];
                         string text = fparams3[0].ToString().Trim();
                         // The existing password is written back to slot 1 when the terminal
                         // reports type 3, and to slot 2 when it reports type 5. Any other type
                         // leaves it unchanged.
-                        if (num5 == 3)
+                        if (privilegeRelateType == 3)
                             eDeviceConnection.Call(DeviceCommand.SUK_SetUserPassword, true, text, 1, userInfo.Id);
-                        else if (num5 == 5)
+                        else if (privilegeRelateType == 5)
                             eDeviceConnection.Call(DeviceCommand.SUK_SetUserPassword, true, text, 2, userInfo.Id);
                         fparams = new object[7]
                         {
                              false,
-                             num5,
+                             privilegeRelateType,
                              Convert.ToInt32(userInfo.Privilege),
                              Convert.ToInt32(userInfo.Group),
                              userInfo.Time_Zone1,
