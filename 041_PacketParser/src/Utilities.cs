@@ -508,8 +508,7 @@ namespace PacketParser
         {
             var persian = new PersianCalendar();
             var year = persian.GetYear(dateM);
-            var end = persian.ToDateTime(year, 12, persian.GetDaysInMonth(year, 12), 23, 59, 59, 0);
-            return end;
+            return persian.ToDateTime(year, 12, persian.GetDaysInMonth(year, 12), 23, 59, 59, 0);
         }
         #endregion
 
