@@ -12,7 +12,7 @@ namespace JallaLio.Persistence.Repositories
 {
     /// <summary>
     /// ICustomerCompactRepository's members in the order EntityCache calls them, handed to the pieces of this
-    /// class that hold the queries (the code and guid lookups of .6 and .7, the filtered list of .4).
+    /// class that hold the queries (the code and guid lookups of CustomerCompactPersistenceRepositoryBase.GetByCode.cs and .GetByGuid.cs, the filtered list of .GetAllByFields.cs).
     /// </summary>
     public partial class CustomerCompactPersistenceRepositoryBase
     {

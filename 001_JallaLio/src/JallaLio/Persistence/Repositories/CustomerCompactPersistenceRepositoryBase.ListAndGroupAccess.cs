@@ -22,7 +22,7 @@ namespace JallaLio.Persistence.Repositories
     {
         #region Getter
 
-#if false // another version: JaegerMonitor.StartTrace, Conn, Customer.Code/AllMoeinList and ToListOfBusinessAsync exist nowhere; nothing calls it (.4 GetAllAsync serves the same filter)
+#if false // another version: JaegerMonitor.StartTrace, Conn, Customer.Code/AllMoeinList and ToListOfBusinessAsync exist nowhere; nothing calls it (GetAllAsync of CustomerCompactPersistenceRepositoryBase.GetAllByFields.cs serves the same filter)
         public async Task<List<CusCompactBusiness>> GetListAsync(bool? status, string name, string family, long code,
             Guid? guid, List<Guid> lstMoeinGuids, List<Guid> lstTafsilGroupGuids, string tranName = "",
             CancellationToken token = default(CancellationToken))

@@ -209,7 +209,7 @@ namespace JallaLio.Persistence.Repositories
         #endregion SpecialByGroupGuid
 
         #region UpdateProductsAsync
-#if false // another version: ProductUpdateBaseModel.IsTransactional and UpdateProductAsync exist nowhere; .6 holds the UpdateProductsAsync that is built
+#if false // another version: ProductUpdateBaseModel.IsTransactional and UpdateProductAsync exist nowhere; ProductPersistenceRepositoryBase.UpdateProducts.cs holds the UpdateProductsAsync that is built
         /// <summary>
         /// Items are applied one at a time in list order. Only items with IsTransactional set are
         /// written and the rest are skipped. The first item that fails stops the batch, and its own
@@ -458,7 +458,7 @@ namespace JallaLio.Persistence.Repositories
                 }
             }
 
-#if false // repeats the Product-to-ProductBusiness MapAsync of .4 (built); this one reads categories and decimal properties that exist nowhere
+#if false // repeats the Product-to-ProductBusiness MapAsync of ProductPersistenceRepositoryBase.Mapper.cs (built); this one reads categories and decimal properties that exist nowhere
             /// <summary>
             /// This maps an entity to a business object and reads the category from the database.
             /// For that reason it needs its own context, which is disposed on the same tranName
@@ -650,7 +650,7 @@ namespace JallaLio.Persistence.Repositories
         #endregion GetAllProductGroupConflict
 
         #region GetProductionCapacity
-#if false // repeats GetProductionCapacityAsync of .5 (built); no context holds ProductionCapacities
+#if false // repeats GetProductionCapacityAsync of ProductPersistenceRepositoryBase.ProductionCapacity.cs (built); no context holds ProductionCapacities
         public async Task<decimal?> GetProductionCapacityAsync(Guid guid, 
             System.Threading.CancellationToken token,
             string tranName)

@@ -280,7 +280,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
-#if false // another version's list query (report fields and tables this model lacks); .5's GetAllAsync answers the interface (ReceptionPersistenceRepositoryBase.Interface.cs)
+#if false // another version's list query (report fields and tables this model lacks); GetAllAsync of ReceptionPersistenceRepositoryBase.GetAllByFilter.cs answers the interface (ReceptionPersistenceRepositoryBase.Interface.cs)
         public async Task<List<ReceptionReportBusiness>> GetAllAsync(KhazaneFilter filter, CancellationToken token ,string tranName)
         {
             var context = await dbContext.GetContextAsync(tranName);

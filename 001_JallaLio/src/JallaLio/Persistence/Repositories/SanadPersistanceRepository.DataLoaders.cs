@@ -338,7 +338,7 @@ on Acc_ViewSanadDetail.SanadNo=Acc_Sanad.SanadNo where Acc_ViewSanadDetail.Guid 
             }
         }
 
-#if false // another version's header reader (InfoKind, cheque and bill columns, coding and assigned-cheque collections); .7's LoadDataAsync is the one built and called
+#if false // another version's header reader (InfoKind, cheque and bill columns, coding and assigned-cheque collections); LoadDataAsync of SanadPersistanceRepository.LoadDataAndBargashtDate.cs is the one built and called
         private async Task<SanadBusiness> LoadDataAsync(DbDataReader dr, bool isLoadDets,
             CancellationToken token, string tranName = "")
         {

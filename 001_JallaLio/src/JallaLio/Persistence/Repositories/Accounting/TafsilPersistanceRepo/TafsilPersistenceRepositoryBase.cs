@@ -109,7 +109,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
         {
             throw new ArgumentException("Should Not Delete Range Data!!!");
         }
-#if false // repeats GetAsync(long, token, tranName) of TafsilPersistenceRepositoryBase.7 (the fuller copy, built)
+#if false // repeats GetAsync(long, token, tranName) of TafsilPersistenceRepositoryBase.GetByCodeAndName.cs (the fuller copy, built)
         public virtual async Task<TafsilBusiness> GetAsync(Int64 tafsilCode, CancellationToken token, string tranName)
         {
             TafsilBusiness ret = null;
