@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business
 {
-    /// <summary>What the invoice window (033 FRM_Factor.9, .3) calls on the order: the SMS after a save, its short description, the instalment reset, its notes.</summary>
+    /// <summary>What the invoice window (033 FRM_Factor.Save.cs, .ButtonHandlers.cs) calls on the order: the SMS after a save, its short description, the instalment reset, its notes.</summary>
     public partial class OrderBusiness
     {
         /// <summary>The customer's SMS for the saved invoice (the rules of the private SendMessageAsync), sent through the window.</summary>

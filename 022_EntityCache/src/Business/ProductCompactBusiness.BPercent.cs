@@ -5,7 +5,7 @@ namespace EntityCache.Business
 {
     /// <summary>
     /// The marketers' (bazaryab 1-4) percents of the product, read from its full record; the invoice
-    /// window (033 FRM_Factor.15) copies them onto the lines of a copied invoice that have none.
+    /// window (033 FRM_Factor.RealFactor.cs) copies them onto the lines of a copied invoice that have none.
     /// </summary>
     public partial class ProductCompactBusiness
     {

@@ -7,7 +7,7 @@ namespace EntityCache.Business
 {
     /// <summary>
     /// Empties one kind of the receipt's rows (cash, bank, cheque, transfer), as the invoice window's cash
-    /// settlement (033 FRM_Factor.16/.12 SaveCashAsync) does before it adds its single row.
+    /// settlement (033 FRM_Factor.Operations.cs/.OtherSaveCash.cs SaveCashAsync) does before it adds its single row.
     /// </summary>
     public partial class ReceptionBusiness
     {

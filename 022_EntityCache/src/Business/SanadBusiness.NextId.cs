@@ -10,7 +10,7 @@ namespace EntityCache.Business
     public partial class SanadBusiness
     {
         /// <summary>
-        /// One lock per voucher number (SaveAsync of SanadBusiness.4), so two saves of the same
+        /// One lock per voucher number (SaveAsync of SanadBusiness.Save.cs), so two saves of the same
         /// number run one after the other.
         /// </summary>
         private static readonly BaseLocks _sanadNoSemaphores = new BaseLocks(60);

@@ -1921,7 +1921,7 @@ namespace PacketParser.Entities
         Hozor = 310,
         // The site-management link window (033 FRMHyperlink) names the web service's errors so.
         BackEnd = 294,
-        // The invoice window (033 FRM_Factor.13 SelectCustomerAsync) reads the visitor/supervisor names for its prompt under this system.
+        // The invoice window (033 FRM_Factor.CustomerAndColor.cs SelectCustomerAsync) reads the visitor/supervisor names for its prompt under this system.
         DorvoVex = 295,
         // The time-attendance program's checks of this machine's settings (063 Utility's IP and port checks).
         LocalSystem = 296,

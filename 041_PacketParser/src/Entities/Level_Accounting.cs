@@ -44,7 +44,7 @@ public enum Level_Accounting
     Expired = 26,
     SoftwareIsNotActive = 27,
     NeedToPayToTellNumber = 28,
-    // Levels the invoice line window (033 FrmFactorDetail.3) limits its boxes by.
+    // Levels the invoice line window (033 FrmFactorDetail.LoadData.cs) limits its boxes by.
     CommercialPlus = 29,
     Premium = 30,
 }
