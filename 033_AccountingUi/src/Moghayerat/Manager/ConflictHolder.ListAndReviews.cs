@@ -166,7 +166,7 @@ namespace AccountingUi.Moghayerat.Manager
             }
         }          
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks47To50AndReviews.cs
         /// <summary>
         /// The review checks below open a modal dialog that runs its own comparison. Their Tasks
         /// contain no await, so each one finishes only after the dialog is closed.
@@ -182,7 +182,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs
         private async Task btnMoein_OnClick()
         {
             frmMoeinErrorComparison frm = new()
@@ -193,7 +193,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs
         private async Task btnTafsil_OnClick()
         {
             frmTafsilErrorComparison frm = new()
@@ -204,7 +204,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs
         private async Task btnTafsilGroup_OnClick()
         {
             frmTafsilGroupErrorComparison frm = new()
@@ -215,7 +215,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs
         private async Task btnProduct_OnClick()
         {
             frmProductErrorComparison frm = new()
@@ -226,7 +226,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs
         /// <summary>
         /// The document-list checks fetch their results first, then pass the number of rows to
         /// ShowErrorForm along with a new report form.
@@ -247,7 +247,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks47To50AndReviews.cs
         private async Task btnDocumentError_OnClick()
         {
             // Unlike btnSanadError, the form gets no rows here. The data is queried only to get
@@ -258,7 +258,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks17To23.cs
         private async Task btn21_OnClick()
         {
             // The same pattern is used from here on: a new ManagerDAL for the current ContextGuid,
@@ -270,7 +270,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks17To23.cs
         private async Task btn22_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -279,7 +279,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks23To28.cs
         private async Task btn23_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -288,7 +288,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks23To28.cs
         private async Task btn24_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -297,7 +297,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks23To28.cs
         private async Task btn25_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -307,7 +307,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks23To28.cs
         private async Task btn26_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -317,7 +317,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks23To28.cs
         private async Task btn27_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -327,7 +327,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks23To28.cs
         private async Task btn28_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -337,7 +337,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks29To35.cs
         private async Task btn29_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -347,7 +347,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks29To35.cs
         private async Task btn30_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -357,7 +357,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks29To35.cs
         private async Task btn31_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -367,7 +367,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks29To35.cs
         private async Task btn32_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -377,7 +377,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks29To35.cs
         private async Task btn33_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -387,7 +387,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks29To35.cs
         private async Task btn34_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -397,7 +397,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks29To35.cs
         private async Task btn35_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -407,7 +407,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs
         private async Task btn36_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -417,7 +417,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs
         private async Task btn37_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -427,7 +427,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs
         private async Task btn38_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -437,7 +437,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs
         private async Task btn39_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -447,7 +447,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks40To46.cs
         private async Task btn40_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -457,7 +457,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks40To46.cs
         private async Task btn41_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -467,7 +467,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks40To46.cs
         private async Task btn42_OnClick()
         {
             // This check counts rows from GetSanadVbargeChekNo_KardexChekGharinegi but opens the
@@ -479,7 +479,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks40To46.cs
         private async Task btn43_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -489,7 +489,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks40To46.cs
         private async Task btn44_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -499,7 +499,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks40To46.cs
         private async Task btn45_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -509,7 +509,7 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.Checks40To46.cs
         private async Task btn46_OnClick()
         {
             // With no results, the report still opens with a count of 0 next to the success

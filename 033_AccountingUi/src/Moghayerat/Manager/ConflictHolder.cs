@@ -123,7 +123,7 @@ namespace AccountingUi.Moghayerat.Manager
             }
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks47To50AndReviews.cs
         /// <summary>
         /// Every handler below follows the same pattern. It awaits the check's Get with this
         /// instance's context, access and owner, then hands the resulting tuple to ShowErrorForm.
@@ -155,97 +155,97 @@ namespace AccountingUi.Moghayerat.Manager
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.SanadErrorForm.Get(ContextGuid, Access, Owner));
         }
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks47To50AndReviews.cs
         async Task btnDocumentError_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.SanadByDocumentErrorForm.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks17To23.cs
         async Task btn21_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code21.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks17To23.cs
         async Task btn22_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code22.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks23To28.cs
         async Task btn23_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code23.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks23To28.cs
         async Task btn24_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code24.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks23To28.cs
         async Task btn25_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code25.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks23To28.cs
         async Task btn26_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code26.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks23To28.cs
         async Task btn27_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code27.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks23To28.cs
         async Task btn28_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code28.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks29To35.cs
         async Task btn30_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code30.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks29To35.cs
         async Task btn29_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code29.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks29To35.cs
         async Task btn31_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code31.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks29To35.cs
         async Task btn32_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code32.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks29To35.cs
         async Task btn33_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code33.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks29To35.cs
         async Task btn34_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code34.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks29To35.cs
         async Task btn35_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code35.Get(ContextGuid, Access, Owner));
@@ -267,19 +267,19 @@ namespace AccountingUi.Moghayerat.Manager
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code39.Get(ContextGuid, Access, Owner));
         }
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks40To46.cs
         async Task btn40_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code40.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks40To46.cs
         async Task btn41_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code41.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks40To46.cs
         async Task btn42_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code42.Get(ContextGuid, Access, Owner));
@@ -289,55 +289,55 @@ namespace AccountingUi.Moghayerat.Manager
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.KalaDifferentAttribute.Get(ContextGuid, Access, Owner));
         }
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks40To46.cs
         async Task btn43_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code43.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks40To46.cs
         async Task btn44_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code44.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks40To46.cs
         async Task btn45_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code45.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks40To46.cs
         async Task btn46_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code46.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks47To50AndReviews.cs
         async Task btn47_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code47.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks17To23.cs
         async Task btn17_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code17.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks17To23.cs
         async Task btn20_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code20.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks17To23.cs
         async Task btn19_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code19.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks17To23.cs
         async Task btn18_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code18.Get(ContextGuid, Access, Owner));
@@ -347,19 +347,19 @@ namespace AccountingUi.Moghayerat.Manager
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.SanadStatusReportErrorForm.Get(ContextGuid, Access, Owner));
         }
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks47To50AndReviews.cs
         async Task btn48_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code48.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks47To50AndReviews.cs
         async Task btn49_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code49.Get(ContextGuid, Access, Owner));
         }
 #endif
-#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.Checks47To50AndReviews.cs
         async Task btn50_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code50.Get(ContextGuid, Access, Owner));

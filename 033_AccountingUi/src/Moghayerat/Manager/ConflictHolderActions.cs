@@ -67,223 +67,223 @@ namespace AccountingUi.Moghayerat.Manager
             }
         }
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.WebServiceSync.cs
         public async Task btnKol_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.WebServiceSync.cs
         public async Task btnMoein_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Reviews.cs
         public async Task btnTafsil_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Reviews.cs
         public async Task btnTafsilGroup_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.WebServiceSync.cs
         public async Task btnProductGroup_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.WebServiceSync.cs
         public async Task btnProduct_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Reviews.cs
         public async Task btnSanadError_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.WebServiceSync.cs
         public async Task btnDocumentError_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks17To23.cs
         public async Task btn21_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks17To23.cs
         public async Task btn22_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks17To23.cs
         public async Task btn23_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks24To29.cs
         public async Task btn24_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks24To29.cs
         public async Task btn25_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks24To29.cs
         public async Task btn26_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks24To29.cs
         public async Task btn27_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks24To29.cs
         public async Task btn28_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks30To36.cs
         public async Task btn30_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks24To29.cs
         public async Task btn29_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks30To36.cs
         public async Task btn31_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks30To36.cs
         public async Task btn32_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks30To36.cs
         public async Task btn33_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks30To36.cs
         public async Task btn34_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks30To36.cs
         public async Task btn35_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks30To36.cs
         public async Task btn36_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks36To42.cs
         public async Task btn37_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks36To42.cs
         public async Task btn38_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks36To42.cs
         public async Task btn39_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks36To42.cs
         public async Task btn40_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks36To42.cs
         public async Task btn41_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks36To42.cs
         public async Task btn42_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks42To48.cs
         public async Task btn43_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks42To48.cs
         public async Task btn44_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks42To48.cs
         public async Task btn45_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks17To23.cs
         public async Task btn20_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks17To23.cs
         public async Task btn19_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks17To23.cs
         public async Task btn18_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks17To23.cs
         /// <summary>
         /// Loads the conflicting records for check 17. An empty result marks the holder as passed;
         /// otherwise the records are listed.
@@ -309,97 +309,97 @@ namespace AccountingUi.Moghayerat.Manager
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.WebServiceSync.cs
         public async Task btnProductAttribute_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks42To48.cs
         public async Task btn46_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks42To48.cs
         public async Task btn47_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Reviews.cs
         public async Task btnSanadStatusReport_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks42To48.cs
         public async Task btn48_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks48To54.cs
         public async Task btn49_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks48To54.cs
         public async Task btn50_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks48To54.cs
         public async Task btn51_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks48To54.cs
         public async Task btn52_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks48To54.cs
         public async Task btn53_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks48To54.cs
         public async Task btn54_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks54To60.cs
         public async Task btn55_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks54To60.cs
         public async Task btn56_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks54To60.cs
         public async Task btn57_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks54To60.cs
         public async Task btn58_OnClick(ConflictHolder holder)
         {
         }
 #endif
 
-#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.2-.10.cs
+#if OTHER_VERSION // an empty handler of another version; the check's body is in ConflictHolderActions.Checks54To60.cs
         public async Task btn60_OnClick(ConflictHolder holder)
         {
         }
