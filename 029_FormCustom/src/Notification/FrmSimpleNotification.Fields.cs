@@ -10,7 +10,7 @@ namespace FormCustom.Notification
 {
     /// <summary>
     /// The fields of the pop-up that neither the form's code (FrmSimpleNotification.OtherVersion.cs) nor its designer
-    /// piece (.2.Designer.cs) declares: the designer's controls and the state the code keeps.
+    /// piece (.OtherVersion.Designer.cs) declares: the designer's controls and the state the code keeps.
     /// </summary>
     public partial class FrmSimpleNotification
     {

@@ -21,8 +21,8 @@ namespace AccountingUi.Report
     /// The turnover of a tafsil account (گردش حساب): its voucher lines between two dates (or of the last days
     /// given; on the moeins given only), with the balance after each. Gathered (tajmi) it shows one row per
     /// document over all the account's moeins (DGTajmi), else every line (DGTafsil). The first commit's pieces
-    /// hold the search (FRMRPTGardeshPerson.cs), the instalment and bank menus (.2) and the keys, print and report
-    /// type (.3); this piece holds what they use and no piece had: the constructors, the state, the load, the
+    /// hold the search (FRMRPTGardeshPerson.cs), the instalment and bank menus (.Menus.cs) and the keys, print and report
+    /// type (.ButtonsAndPrint.cs); this piece holds what they use and no piece had: the constructors, the state, the load, the
     /// totals, the checked rows, the menus' state, the voucher preview and the access.
     /// </summary>
     public partial class FRMRPTGardeshPerson : AccountingBaseForm

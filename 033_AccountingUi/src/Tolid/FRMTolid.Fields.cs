@@ -1,5 +1,5 @@
-// The production window's designer fields: the InitializeComponent parts (FRMTolid.Designer.cs, .2-.5 Designer,
-// .3.cs) create and lay out these controls, and no piece declares them; declared here under the names and types
+// The production window's designer fields: the InitializeComponent parts (FRMTolid.Designer.cs, .InitializeComponentPart2/3/5/6/8.Designer.cs,
+// .InitializeComponentPart4.cs) create and lay out these controls, and no piece declares them; declared here under the names and types
 // the parts create them with, with the few fields of the window's own state that the kept pieces use.
 namespace AccountingUi.Tolid
 {

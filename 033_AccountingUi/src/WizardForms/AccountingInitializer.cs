@@ -47,7 +47,7 @@ namespace AccountingUi.WizardForms
 #if OTHER_VERSION // AppStartUpHelper exists in no part
             await AppStartUpHelper.UpdateAppInitAsync(filter.ContextGuid);
 #endif
-            // The year's cache opens first (as in the other versions' InitAsync, .5.2 and .7): every step below,
+            // The year's cache opens first (as in the other versions' InitAsync, .FileInformationInit.cs and .InitAccountingFilter.cs): every step below,
             // and the main window after the login, read through it.
             var cacheResult = await Bazsazi.BazsaziDataAccounting.GetBazsaziInstance(filter.ContextGuid)
                 .InitCacheAsync(filter.ContextGuid, filter.ConnectionString, false, filter.Owner);

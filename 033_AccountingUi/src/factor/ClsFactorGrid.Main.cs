@@ -22,7 +22,7 @@ namespace AccountingUi.factor
     /// <summary>
     /// The invoice grid's own piece (no designer of it is in the tree): the lines grid Dgrid, its columns
     /// and menu, the order it shows, and the row operations the invoice window (FRM_Factor) and the
-    /// production window (FRMTolid) call. The other pieces (ClsFactorGrid.2/.3/.4/.5/.8) hold the key,
+    /// production window (FRMTolid) call. The other pieces (ClsFactorGrid.OrderItems/.MenuAndKeys/.HazineAndFocus/.PrintBarcodeSerial/.Events.cs) hold the key,
     /// click, print and focus handlers.
     /// </summary>
     public partial class ClsFactorGrid

@@ -21,7 +21,7 @@ namespace AccountingUi.Check.Report
     /// suppliers' instalments from today to the given number of days ahead (all of them without a day count), by
     /// date, with the count and sum of each kind under them; the row's menu cashes, bounces, voids or takes back
     /// from the bank the chosen cheques and shows the account's turnover. The main piece of the window: its list,
-    /// grid, menu and loading, over the menu handlers of frmBedehiTalabNew.cs and .2.cs.
+    /// grid, menu and loading, over the menu handlers of frmBedehiTalabNew.cs and .GridMenu.cs.
     /// </summary>
     public partial class frmBedehiTalabNew : AccountingBaseForm
     {

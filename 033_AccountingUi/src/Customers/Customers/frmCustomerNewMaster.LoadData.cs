@@ -23,7 +23,7 @@ namespace AccountingUi.Customers.Customers
 {
     public partial class frmCustomerNewMaster : AccountingBaseForm
     {
-#if false // another version's load (LengthUpdater, AccountingBusiness, SetSelectedAccountingAsync... exist nowhere); InitAsync (.6) loads this window
+#if false // another version's load (LengthUpdater, AccountingBusiness, SetSelectedAccountingAsync... exist nowhere); InitAsync (frmCustomerNewMaster.Init.cs) loads this window
         /// <summary>
         /// Loads in a fixed order because each step needs the one before it: the group gives the
         /// tafsil group Guid, and the tafsil group gives the moein Guid.

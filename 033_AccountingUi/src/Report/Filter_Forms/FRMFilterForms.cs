@@ -178,7 +178,7 @@ namespace AccountingUi.Report.Filter_Forms
                     case ENFilterType.Gardesh_Hazine:
                         Text = PacketParser.Utilities.GetTranslate("گزارش گردش عملکرد هزینه ");
                         break;
-                    // The cash box and the bank account are picked as the other version's piece (.2, SandoghCompare and
+                    // The cash box and the bank account are picked as the other version's piece (FRMFilterForms.OtherVersion.cs, SandoghCompare and
                     // BankCompare) picks them.
                     case ENFilterType.Bank:
                         var frmBank = new FrmBankHesabMain(ContextGuid, Access, true, false);

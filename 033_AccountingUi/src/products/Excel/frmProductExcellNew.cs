@@ -238,7 +238,7 @@ namespace AccountingUi.Products.Excel
         }
 
         public Task<string> GetPrdCodeAsync(string code) => FinalNewProductCode(code);
-#if OTHER_VERSION // the code choice of another version (sheet code / highest code plus one / barcode-style code, over ProductBusiness.GetMaximumCodeAsync and GetNewBarcodeType12, which no part holds); this window's CMBNoCode and CMBDuplicateCode offer the choices FinalNewProductCode (.5) follows
+#if OTHER_VERSION // the code choice of another version (sheet code / highest code plus one / barcode-style code, over ProductBusiness.GetMaximumCodeAsync and GetNewBarcodeType12, which no part holds); this window's CMBNoCode and CMBDuplicateCode offer the choices FinalNewProductCode (.UnitsCodesPrefetch.cs) follows
         public async Task<string> GetPrdCodeAsync(string code)
         {
             try
@@ -288,7 +288,7 @@ namespace AccountingUi.Products.Excel
 #endif
 
         public Task<Guid> GetVahedGuidAsync(string input, Guid oldUnitGuid) => GetPrdVahedBusinessInfo(input, oldUnitGuid);
-#if OTHER_VERSION // the unit lookup of another version, over VahedBusiness, ProductUnitBusiness and QuickFormInputValueAsync, which no part holds; GetPrdVahedBusinessInfo (.5) does it over the built PrdVahedBusiness
+#if OTHER_VERSION // the unit lookup of another version, over VahedBusiness, ProductUnitBusiness and QuickFormInputValueAsync, which no part holds; GetPrdVahedBusinessInfo (.UnitsCodesPrefetch.cs) does it over the built PrdVahedBusiness
         public async Task<Guid> GetVahedGuidAsync(string input, Guid oldUnitGuid)
         {
             // An empty name means no unit and gives Guid.Empty, without any lookup.
@@ -334,7 +334,7 @@ namespace AccountingUi.Products.Excel
 #endif
         
         public Task<Guid> GetGroupGuidAsync(string input) => FindOrCreateProductGroupAsync(input);
-#if OTHER_VERSION // the group lookup of another version, over ProductGroupBusiness.GetCollection, QuickFormInputValueAsync and EnCodeGeneratorType, which no part holds; FindOrCreateProductGroupAsync (.3) does it over the built PrdGroupBusiness
+#if OTHER_VERSION // the group lookup of another version, over ProductGroupBusiness.GetCollection, QuickFormInputValueAsync and EnCodeGeneratorType, which no part holds; FindOrCreateProductGroupAsync (.LoadAndGroups.cs) does it over the built PrdGroupBusiness
         public async Task<Guid> GetGroupGuidAsync(string input)
         {
             if (!string.IsNullOrEmpty(input))
@@ -422,7 +422,7 @@ namespace AccountingUi.Products.Excel
             }
         }
 
-#if OTHER_VERSION // the row of another version, a flat Excel_Products of its own (Name, Code, Sell1..8, StoreRooms, FileInfos, Kardex_FIFO_NEW...) that no part holds; GetProductAsync (.4) builds the row over the built Excel_Products, and SaveItem saves that
+#if OTHER_VERSION // the row of another version, a flat Excel_Products of its own (Name, Code, Sell1..8, StoreRooms, FileInfos, Kardex_FIFO_NEW...) that no part holds; GetProductAsync (.GetProduct.cs) builds the row over the built Excel_Products, and SaveItem saves that
         private async Task<Excel_Products> GetItemAsync(int index)
         {
             try
