@@ -9,8 +9,8 @@ using PacketParser.Entities;
 namespace FormCustom.Notification
 {
     /// <summary>
-    /// The fields of the pop-up that neither the form's code (FrmSimpleNotification.OtherVersion.cs) nor its designer
-    /// piece (.OtherVersion.Designer.cs) declares: the designer's controls and the state the code keeps.
+    /// The fields of the pop-up that neither the form's code (FrmSimpleNotification.cs) nor its designer
+    /// piece (.Designer.cs) declares: the designer's controls and the state the code keeps.
     /// </summary>
     public partial class FrmSimpleNotification
     {

@@ -1,8 +1,15 @@
-namespace FormCustom.Notification {
-    partial class FrmSimpleNotification {
+namespace FormCustom.Notification
+{
+    partial class FrmSimpleNotification
+    {
         #region Windows Form Designer generated code
 
-        private void InitializeComponent() {
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
             this.groupPanel1 = new DevComponents.DotNetBar.Controls.GroupPanel();
             this.lblDateTime = new System.Windows.Forms.Label();
             this.lblTitle = new System.Windows.Forms.Label();
@@ -13,9 +20,7 @@ namespace FormCustom.Notification {
             ((System.ComponentModel.ISupportInitialize)(this.picCustomer)).BeginInit();
             this.panel1.SuspendLayout();
             this.SuspendLayout();
-            // 
             // groupPanel1
-            // 
             this.groupPanel1.AutoScroll = true;
             this.groupPanel1.BackColor = System.Drawing.Color.Transparent;
             this.groupPanel1.Controls.Add(this.lblTitle);
@@ -41,11 +46,10 @@ namespace FormCustom.Notification {
             this.groupPanel1.StyleMouseDown.CornerType = DevComponents.DotNetBar.eCornerType.Square;
             this.groupPanel1.StyleMouseOver.CornerType = DevComponents.DotNetBar.eCornerType.Square;
             this.groupPanel1.TabIndex = 21;
-            // 
             // lblDateTime
-            // 
             this.lblDateTime.AllowDrop = true;
-            this.lblDateTime.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+            this.lblDateTime.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.lblDateTime.BackColor = System.Drawing.Color.Transparent;
             this.lblDateTime.ForeColor = System.Drawing.Color.DarkBlue;
             this.lblDateTime.Location = new System.Drawing.Point(372, 58);
@@ -56,10 +60,9 @@ namespace FormCustom.Notification {
             this.lblDateTime.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.lblDateTime.Click += new System.EventHandler(this.control_Click);
             this.lblDateTime.DoubleClick += new System.EventHandler(this.control_DoubleClick);
-            // 
             // lblTitle
-            // 
-            this.lblTitle.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+            this.lblTitle.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.lblTitle.Cursor = System.Windows.Forms.Cursors.Hand;
             this.lblTitle.Font = new System.Drawing.Font("B Yekan", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
             this.lblTitle.ForeColor = System.Drawing.Color.White;
@@ -70,9 +73,7 @@ namespace FormCustom.Notification {
             this.lblTitle.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.lblTitle.Click += new System.EventHandler(this.control_Click);
             this.lblTitle.DoubleClick += new System.EventHandler(this.control_DoubleClick);
-            // 
             // picCustomer
-            // 
             this.picCustomer.Cursor = System.Windows.Forms.Cursors.Hand;
             this.picCustomer.Image = global::FormCustom.Properties.Resources.Error;
             this.picCustomer.Location = new System.Drawing.Point(372, 12);
@@ -83,10 +84,9 @@ namespace FormCustom.Notification {
             this.picCustomer.TabStop = false;
             this.picCustomer.Click += new System.EventHandler(this.control_Click);
             this.picCustomer.DoubleClick += new System.EventHandler(this.control_DoubleClick);
-            // 
             // lblMessage
-            // 
-            this.lblMessage.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+            this.lblMessage.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.lblMessage.Cursor = System.Windows.Forms.Cursors.Hand;
             this.lblMessage.Font = new System.Drawing.Font("B Traffic", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
             this.lblMessage.ForeColor = System.Drawing.Color.White;
@@ -97,9 +97,7 @@ namespace FormCustom.Notification {
             this.lblMessage.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.lblMessage.Click += new System.EventHandler(this.control_Click);
             this.lblMessage.DoubleClick += new System.EventHandler(this.control_DoubleClick);
-            // 
             // panel1
-            // 
             this.panel1.BackColor = System.Drawing.Color.Gainsboro;
             this.panel1.Controls.Add(this.groupPanel1);
             this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -107,9 +105,7 @@ namespace FormCustom.Notification {
             this.panel1.Name = "panel1";
             this.panel1.Size = new System.Drawing.Size(435, 88);
             this.panel1.TabIndex = 22;
-            // 
             // FrmSimpleNotification
-            // 
             this.AllowDrop = true;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -136,8 +132,10 @@ namespace FormCustom.Notification {
             ((System.ComponentModel.ISupportInitialize)(this.picCustomer)).EndInit();
             this.panel1.ResumeLayout(false);
             this.ResumeLayout(false);
+
         }
 
         #endregion
+
     }
 }
