@@ -10,7 +10,7 @@ namespace EntityCache.Business.Products
     /// <summary>
     /// A price relation travels to the server with its product and takes no part in delivery
     /// tracking of its own, so, as its other sync members, these refuse to run (the same members of
-    /// the whole second copy ProductPriceRelationBusiness.cs, left out of the build, do likewise).
+    /// the whole second copy ProductPriceRelationBusiness.OtherVersion.cs, left out of the build, do likewise).
     /// </summary>
     public partial class ProductPriceRelationBusiness
     {
