@@ -24,21 +24,21 @@ namespace AccountingUi.Tests
             window.Show();
             var save = (UcButtons)typeof(frmAnbarGardaniDetailNew).GetField("btnSabt", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
 
-            var errors = 0;
+            var boxes = new System.Collections.Generic.HashSet<Form>(); // a box closing may still show on the next tick
             using var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 foreach (var box in Application.OpenForms.OfType<FrmShowErrorMessage>().Where(f => f.Visible).ToList())
                 {
-                    errors++;
+                    boxes.Add(box);
                     box.Close();
                 }
             };
             timer.Start();
             save.PerformClick();
-            WaitFor(() => errors > 0 || window.IsDisposed);
+            WaitFor(() => boxes.Count > 0 || window.IsDisposed);
 
-            Assert.Equal(1, errors);
+            Assert.Single(boxes);
             Assert.False(window.IsDisposed);
             Assert.NotEqual(DialogResult.OK, window.DialogResult);
         }

@@ -31,6 +31,7 @@ namespace IssabelCore.Tests
             await asking.StartAsync();
             await other.StartAsync();
             await accounting.StartAsync();
+            await Task.Delay(1000); // the service has handled the accounting side's connect before the question
             try
             {
                 await asking.SendAsync("GetAllAsync", true, CancellationToken.None, "tran-7");
