@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -24,7 +25,7 @@ namespace AccountingUi.Tests
             window.Show();
             var save = (UcButtons)typeof(frmAnbarGardaniDetailNew).GetField("btnSabt", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
 
-            var boxes = new System.Collections.Generic.HashSet<Form>(); // a box closing may still show on the next tick
+            var boxes = new HashSet<Form>(); // a box closing may still show on the next tick
             using var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
