@@ -199,9 +199,10 @@ namespace IssabelCore.Tests
                 Assert.Equal("Normal Clearing", hangup.Cause_txt);
 
                 // Each event is also written to the call's log: a folder per linked id, a file per
-                // unique id (its letters, digits and '_').
+                // unique id (its letters, digits and '_'). The file is made on the call's first event,
+                // so the wait is for the hangup's lines in it.
                 var callLog = Path.Combine(".", "LogCalls", "1700000000.1", "17000000001.json");
-                for (var i = 0; i < 100 && !File.Exists(callLog); i++)
+                for (var i = 0; i < 100 && !(File.Exists(callLog) && File.ReadAllText(callLog).Contains("Normal Clearing")); i++)
                     await Task.Delay(100);
                 Assert.Contains("Normal Clearing", File.ReadAllText(callLog));
 
