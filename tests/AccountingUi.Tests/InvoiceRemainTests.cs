@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using AccountingUi.factor;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
@@ -32,9 +33,11 @@ namespace AccountingUi.Tests
 
             using var window = new FRM_Factor(new CashierBusiness(cache.ContextGuid), cache.ContextGuid, order);
             var remain = (TextBoxFa)typeof(FRM_Factor).GetField("TXTMandeSum", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
+            // The load fills the box, then marks itself finished: the test waits for that mark, not for any text in the box.
+            var loaded = (TaskCompletionSource<bool>)typeof(FRM_Factor).GetField("loadInvokeFinished", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
             SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
             window.Show();
-            WaitFor(() => remain.Text != "");
+            Run(loaded.Task);
 
             Assert.Equal(600, remain.Value);
         }
