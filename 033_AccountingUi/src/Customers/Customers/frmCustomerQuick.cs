@@ -1393,11 +1393,13 @@ public class frmCustomerQuick : CacheBaseForm
     }
 
     /// <summary>
-    /// Renumbers the row column on every paint, so rows stay numbered 1..n after any add or remove.
+    /// Renumbers the row column on every paint, so rows stay numbered 1..n after any add or remove. It is written only
+    /// when it differs: a write repaints the cell, so it painted the grid for ever.
     /// </summary>
     private void DGrid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
     {
-        ((DataGridView)DGrid).Rows[e.RowIndex].Cells["dg_Radif"].Value = e.RowIndex + 1;
+        if (!Equals(((DataGridView)DGrid).Rows[e.RowIndex].Cells["dg_Radif"].Value, e.RowIndex + 1))
+            ((DataGridView)DGrid).Rows[e.RowIndex].Cells["dg_Radif"].Value = e.RowIndex + 1;
     }
 
     private void DGrid_KeyPress(object sender, KeyPressEventArgs e)
