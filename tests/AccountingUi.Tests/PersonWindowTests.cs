@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.Customers;
 using AccountingUi.Customers.Customers;
@@ -131,7 +132,12 @@ namespace AccountingUi.Tests
             using var quick = new frmCustomerQuick(cache.ContextGuid);
             _ = quick.Handle;
             SynchronizationContext.SetSynchronizationContext(new WindowContext(quick));
+            // The user types once the window's load has ended: its busy box goes, after the load has written the
+            // (empty) name and family of the new person, and the focus moves to the code.
+            var loaded = new TaskCompletionSource<bool>();
+            quick.ControlRemoved += (s, e) => { if (e.Control.Name == "pnlWaiter") loaded.TrySetResult(true); };
             quick.Show();
+            Run(loaded.Task);
             var panel = quick.Controls.Find("UcName_Family1", true).OfType<AccountingUi.Customers.Customers.UC.UCName_Family>().Single();
             quick.Controls.Find("txt_name", true).Single().Text = "علی";
             // The panel follows what the user types: the family box reacts only while it has the focus.
