@@ -71,5 +71,23 @@ namespace JallaLio.Tests
                     s => s.Sql.Contains("[" + d.Table + "]") && s.Sql.Contains("[" + d.Name + "]")));
             }
         }
+
+        [Fact]
+        public void Acc_Improve_Tolid_step_fills_the_production_totals_left_null_before_it_makes_them_required()
+        {
+            using (var context = ModelTests.Create("Acc"))
+            {
+                var sql = string.Join("\n", context.GetService<IMigrationsSqlGenerator>()
+                    .Generate(UpOperations(context, "20211028093701_Improve_Tolid"), context.Model).Select(c => c.CommandText));
+
+                foreach (var column in new[] { "SumMavad", "SumMahsol", "SumHazine" })
+                {
+                    var alter = sql.IndexOf("ALTER COLUMN [" + column + "] decimal(18, 3) NOT NULL", System.StringComparison.Ordinal);
+                    var fill = sql.IndexOf("[" + column + "] = ISNULL([" + column + "], 0)", System.StringComparison.Ordinal);
+                    Assert.True(alter > 0, column);
+                    Assert.InRange(fill, 0, alter);
+                }
+            }
+        }
     }
 }

@@ -517,10 +517,10 @@ namespace JallaLio.Migrations.Acc_Model
                 nullable: true,
                 schema: "Dbo");
 
-            // Changing this to NOT NULL gives no default for existing rows. Any row where SumMavad
-            // is still NULL makes this statement fail, so those values must be filled before the
-            // migration runs. The rename above must come first, because this step looks the column
-            // up by its new name.
+            // A total still NULL becomes 0 first, as SQL Server will not make a column that holds
+            // a NULL NOT NULL. The rename above must come first, because this step looks the
+            // column up by its new name.
+            migrationBuilder.Sql("UPDATE [Dbo].[Acc_Tolid] SET [SumMavad] = ISNULL([SumMavad], 0), [SumMahsol] = ISNULL([SumMahsol], 0), [SumHazine] = ISNULL([SumHazine], 0)");
             migrationBuilder.AlterColumn<decimal>(
                 name: "SumMavad",
                 table: "Acc_Tolid",
@@ -531,8 +531,6 @@ namespace JallaLio.Migrations.Acc_Model
                 oldNullable: true,
                 schema: "Dbo");
 
-            // Same rule as SumMavad: no row may hold NULL in SumMahsol when this runs, or the
-            // ALTER fails.
             migrationBuilder.AlterColumn<decimal>(
                 name: "SumMahsol",
                 table: "Acc_Tolid",
@@ -543,8 +541,6 @@ namespace JallaLio.Migrations.Acc_Model
                 oldNullable: true,
                 schema: "Dbo");
 
-            // Same rule as SumMavad: no row may hold NULL in SumHazine when this runs, or the
-            // ALTER fails.
             migrationBuilder.AlterColumn<decimal>(
                 name: "SumHazine",
                 table: "Acc_Tolid",
