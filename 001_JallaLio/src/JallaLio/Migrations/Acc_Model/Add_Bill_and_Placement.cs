@@ -72,14 +72,13 @@ namespace JallaLio.Migrations.Acc_Model
                 newName: "Acc_Facilities",
                 newSchema: "Dbo");
 
-            // A non-nullable column added to a table that already has rows needs a default, and
-            // every existing receipt line takes this value.
+            // Existing receipt lines take NULL here: no placement exists yet for them to point at,
+            // and the foreign key below accepts NULL.
             migrationBuilder.AddColumn<Guid>(
                 name: "PlacementGuid",
                 schema: "Dbo",
                 table: "Hotel_ReciptDetal",
-                nullable: false,
-                defaultValue: new Guid("00000000-0000-0000-0000-000000000000"));
+                nullable: true);
 
             // The key goes back onto the same Guid column under the new table's name. The
             // Acc_Placement foreign key below points at this column.
@@ -295,8 +294,7 @@ namespace JallaLio.Migrations.Acc_Model
                 column: "PlacementGuid");
 
             // This foreign key is added last because Acc_Placement did not exist when
-            // PlacementGuid was added. Every existing receipt line must then hold a PlacementGuid
-            // that matches a row in Acc_Placement, or this step fails.
+            // PlacementGuid was added.
             migrationBuilder.AddForeignKey(
                 name: "FK_Hotel_ReciptDetal_Acc_Placement_PlacementGuid",
                 schema: "Dbo",
