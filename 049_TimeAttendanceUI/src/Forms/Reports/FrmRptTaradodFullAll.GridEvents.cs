@@ -577,10 +577,8 @@ namespace TimeAttendanceUI.Forms.Reports
             try
             {
                 if (SelectedRow == null) return;
-                // Both the vacation permission and the day's status are assigned to Enabled here,
-                // and the second assignment is the one left in place.
-                CMS_InsertMorakhasi.Enabled = UserAttendance.SelectedUser.AccessLevelMerg.Vacation.VacationMain;
-                CMS_InsertMorakhasi.Enabled = await SelectedRow.GetStatuseTaradodAsync() == StatuseTaradodEnumType.Gheybat;
+                CMS_InsertMorakhasi.Enabled = UserAttendance.SelectedUser.AccessLevelMerg.Vacation.VacationMain
+                    && await SelectedRow.GetStatuseTaradodAsync() == StatuseTaradodEnumType.Gheybat;
                 CmsGroupEdit.Enabled = UserAttendance.SelectedUser.AccessLevelMerg.Taradod.TaradodInsert;
                 // The menu item is always relabelled and shown here, whatever state it had before.
                 CmsGroupEdit.Text    = "افزودن تردد گروهی";
