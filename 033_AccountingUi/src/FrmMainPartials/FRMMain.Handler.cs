@@ -87,16 +87,14 @@ public partial class FRMMain
             this.CMDepot.Enabled = _menu.Depot;
             this.CMProductsEnteghal.Enabled = _menu.ProductsEnteghal;
             this.CMDPTEnteghal.Enabled = _menu.DPTEnteghal;
-            // These two results are replaced a few lines down by the production package check. The
-            // user's AddTolid and TolidReport rights therefore have no effect on the final state.
             this.CMAADDTolid.Enabled = _menu.AddTolid;
             this.TolidReport.Enabled = _menu.TolidReport;
             this.CMAFormulaTolidDef.Enabled = _menu.FormulaTolidDef;
-            // Only the production package decides these two entries. They are disabled when config
+            // These two entries also need the production package. They are disabled when config
             // or its ActivePackages is null, or when Package1 is not in the list. For example, a
             // user with the AddTolid right but without Package1 active sees CMAADDTolid disabled.
-            this.CMAADDTolid.Enabled = config?.ActivePackages?.Any(q => q == Package.Tolid) ?? false;
-            this.TolidReport.Enabled = config?.ActivePackages?.Any(q => q == Package.Tolid) ?? false;
+            this.CMAADDTolid.Enabled = _menu.AddTolid && (config?.ActivePackages?.Any(q => q == Package.Tolid) ?? false);
+            this.TolidReport.Enabled = _menu.TolidReport && (config?.ActivePackages?.Any(q => q == Package.Tolid) ?? false);
             // "== true" turns the nullable result of the null-conditional chain into a plain
             // condition, so a missing config adds nothing to the title.
             if (config?.ActivePackages?.Any(q => q == Package.Tolid) == true)
