@@ -376,7 +376,7 @@ namespace EntityCache.Business
 
 					if (await GetIsEditAsync(token, tranName, system))
 					{
-						if (!(user?.UserAccess.ManualSanad.ManualSanad_Update ?? false))
+						if (!(user?.UserAccess.ManualSanad.ManualSanad_Update ?? false) && !(user?.UserAccess.ManualSanad.ManualSanad_Update_Self ?? false))
 						{
 							ret.AddError(system, "شما دسترسی اصلاح سند را ندارید");
 						}
