@@ -349,9 +349,7 @@ namespace Server.Core.Connection.Dal
             try
             {
 
-                // Undelivered items are fetched without a department filter and sent to this
-                // connection.
-                var IDs = await Initializer.Dal.SyncEntity.SelectNotDeliveryItems();
+                var IDs = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.WebEntitySync, connection.cancellationToken);
                 if (connection.cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
                 if (IDs == null || IDs?.Count <= 0)
