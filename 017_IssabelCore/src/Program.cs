@@ -142,7 +142,7 @@ InnerInnserException:
         try
         {
             PowerShell ps = PowerShell.Create();
-            ps.AddScript(@"Set-ExecutionPolicy -ExecutionPolicy Unrestricted");
+            ps.AddScript(@"Set-ExecutionPolicy -ExecutionPolicy Unrestricted -Scope Process");
             ps.AddScript(@"Import-Module NetSecurity");
             ps.AddScript(@$"Get-NetFirewallRule -Name IssabelService{port}");
             ps.Invoke();

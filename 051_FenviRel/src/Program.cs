@@ -162,7 +162,7 @@ internal static class Program
         try
         {
             var command = PowerShell.Create();
-            command.AddScript("Set-ExecutionPolicy -ExecutionPolicy Unrestricted");
+            command.AddScript("Set-ExecutionPolicy -ExecutionPolicy Unrestricted -Scope Process");
             command.AddScript("Import-Module NetSecurity");
             command.AddScript($"Get-NetFirewallRule -Name lockService{port}");
             command.Invoke();

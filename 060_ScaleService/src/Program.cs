@@ -381,7 +381,7 @@ namespace ScaleService {
 				// A rule with the same name is removed first, so running the command twice
 				// replaces the rule instead of failing on a duplicate name.
 				PowerShell ps = PowerShell.Create();
-				ps.AddScript("Set-ExecutionPolicy -ExecutionPolicy Unrestricted");
+				ps.AddScript("Set-ExecutionPolicy -ExecutionPolicy Unrestricted -Scope Process");
 				ps.AddScript("Import-Module NetSecurity");
 				ps.AddScript($"Get-NetFirewallRule -Name ScaleService{port}");
 				ps.Invoke();
