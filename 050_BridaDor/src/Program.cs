@@ -24,6 +24,8 @@ namespace BridaDor
             var ip = IPAddress.Parse(config["Server:Ip"] ?? "127.0.0.1");
             int port = int.Parse(config["Server:Port"] ?? "7600");
             WebHesabDAL.ClsConnection.ConnectionString = config["WebHesabDAL:ConnectionString"];
+            bussiness.ClsDepartment.AdminUser = config["Department:AdminUser"];
+            bussiness.ClsDepartment.AdminPass = config["Department:AdminPass"];
 
             var stopped = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stopped.TrySetResult(true); };

@@ -18,8 +18,10 @@ namespace BridaDor.bussiness
 	using WebHesabDAL;
 	public class ClsDepartment:IDalDepartment
 	{
-		public const string AdminUser = "siteadmin";
-		public const string AdminPass = "<ADMIN_PASSWORD>";
+		// The admin credential of the guarded methods; the start sets it from the settings
+		// Department:AdminUser and Department:AdminPass of appsettings.json.
+		public static string AdminUser { get; set; }
+		public static string AdminPass { get; set; }
 		static ConcurrentDictionary<short, Tuple<DateTime, WebDepartment>> _cachedDepartments =new ConcurrentDictionary<short,Tuple<DateTime,WebDepartment>>();
 		private WebDepartment GetDepartmentFromBuffer(short id, short expireSeconds=10)
 		{
