@@ -26,6 +26,8 @@ namespace BridaDor
             WebHesabDAL.ClsConnection.ConnectionString = config["WebHesabDAL:ConnectionString"];
             bussiness.ClsDepartment.AdminUser = config["Department:AdminUser"];
             bussiness.ClsDepartment.AdminPass = config["Department:AdminPass"];
+            ServerHub.Assistance.EncriptDecriptUrlData.EncryptionKey = config["UrlData:EncryptionKey"];
+            ServerHub.Assistance.EncriptDecriptUrlData.Salt = config["UrlData:Salt"];
 
             var stopped = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stopped.TrySetResult(true); };

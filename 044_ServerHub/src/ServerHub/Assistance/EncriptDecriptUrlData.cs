@@ -9,14 +9,18 @@ namespace ServerHub.Assistance
 {
     public static class EncriptDecriptUrlData
     {
+        // The key and salt of the URL data; the start sets them from the settings UrlData:EncryptionKey
+        // and UrlData:Salt of appsettings.json.
+        public static string EncryptionKey { get; set; }
+        public static string Salt { get; set; }
+
         public static string Encrypt(string clearText)
         {
             try
             {
-                string EncryptionKey = "ENCRYPTION_KEY_PLACEHOLDER";
                 byte[] clearBytes = Encoding.Unicode.GetBytes(clearText);
                 using Aes encryptor = Aes.Create();
-                byte[] keyBytes = Encoding.UTF8.GetBytes("SALT_PLACEHOLDER");
+                byte[] keyBytes = Encoding.UTF8.GetBytes(Salt);
 
                 Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(EncryptionKey, keyBytes);
                 encryptor.Key = pdb.GetBytes(32);
@@ -44,12 +48,11 @@ namespace ServerHub.Assistance
         {
             try
             {
-                string EncryptionKey = "ENCRYPTION_KEY_PLACEHOLDER";
                 cipherText = cipherText.Replace(" ", "+");
                 byte[] cipherBytes = WebEncoders.Base64UrlDecode(cipherText);
                 using (Aes encryptor = Aes.Create())
                 {
-                    byte[] keyBytes = Encoding.UTF8.GetBytes("SALT_PLACEHOLDER");
+                    byte[] keyBytes = Encoding.UTF8.GetBytes(Salt);
                     Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(EncryptionKey, keyBytes);
                     encryptor.Key = pdb.GetBytes(32);
                     encryptor.IV = pdb.GetBytes(16);
