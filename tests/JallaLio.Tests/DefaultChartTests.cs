@@ -149,6 +149,8 @@ namespace JallaLio.Tests
             Assert.Equal(expectedMoeins.Select(m => m.Guid).OrderBy(g => g), moeins.Select(m => m.Guid).OrderBy(g => g));
             Assert.All(moeins, m => Assert.Contains(kols, k => k.Guid == m.KolGuid));
             Assert.Equal(moeins.Count, moeins.Select(m => m.Code).Distinct().Count());
+            // As the kols, every default account takes either side (a payable or a sale is credited).
+            Assert.All(moeins, m => Assert.Equal(ENMahiat.Debit_Credit, m.Mahiat));
 
             // Tafsils, the expense ones among them, are saved under their groups with the codes the
             // save hands out (the defaults come coded 0); a tafsil without a fixed guid is found by name.
