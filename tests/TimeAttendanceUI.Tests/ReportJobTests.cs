@@ -18,7 +18,7 @@ namespace TimeAttendanceUI.Tests
     /// <summary>
     /// The report jobs that run without SQL Server: the report producer's filter and its date input, the main window's
     /// report filter opening the report of its kind, the reports' right to open, the person's report's right-click, the
-    /// hand-typed time's minutes, the daily leave's check before its save and the print window's paper. What the
+    /// day's report's menu, the hand-typed time's minutes, the daily leave's check before its save and the print window's paper. What the
     /// reports then read, and what the windows save, goes through SQL Server.
     /// </summary>
     public class ReportJobTests
@@ -202,6 +202,33 @@ namespace TimeAttendanceUI.Tests
 
                 Assert.Equal((2, 1), (grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex));
                 Assert.Same(days.ListTaradodDets[1], frm.SelectedRow);
+            }
+            finally { UserAttendance.SelectedUser = user; }
+        }
+    
+        [Fact]
+        public void TheDaysReportsMenuLeavesLeaveInsertionOffOnAnAbsentDayForAUserWithoutTheLeaveRight()
+        {
+            var user = UserAttendance.SelectedUser;
+            UserAttendance.SelectedUser = new UserAttendance(Ctx);
+            UserAttendance.SelectedUser.AccessLevelMerg.Taradod.TaradodReportTaradodPersonnelOnADay = true;
+            UserAttendance.SelectedUser.AccessLevelMerg.Vacation.VacationMain = false;
+            try
+            {
+                using var frm = new FrmRptTaradodFullAll(Ctx, SystemFonts.DefaultFont, new List<int>(), DateTime.Today);
+                frm.Show();
+                // With no SQL Server the report gathers no persons; one absent day is bound as its load binds its days.
+                var absent = new TimeAttendanceDAL.Dal.Taradod.TaradodFullDetView
+                    { DateM = DateTime.Today, TaradodStatus = PacketParser.Attendance.StatuseTaradodEnumType.Gheybat };
+                Field<BindingSource>(frm, "taradodFullDetViewBindingSource").DataSource = new List<TimeAttendanceDAL.Dal.Taradod.TaradodFullDetView> { absent };
+                Assert.Same(absent, frm.SelectedRow);
+
+                typeof(ToolStripDropDown).GetMethod("OnOpened", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(Field<ContextMenuStrip>(frm, "CMS"), new object[] { EventArgs.Empty });
+                // The menu's handler relabels the group edit last.
+                Pump(() => Field<ToolStripMenuItem>(frm, "CmsGroupEdit").Text == "افزودن تردد گروهی");
+
+                Assert.False(Field<ToolStripMenuItem>(frm, "CMS_InsertMorakhasi").Enabled);
             }
             finally { UserAttendance.SelectedUser = user; }
         }
