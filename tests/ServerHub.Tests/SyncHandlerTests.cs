@@ -65,6 +65,30 @@ namespace ServerHub.Tests
             }
         }
 
+        [Fact]
+        public async Task UndeliveredEntitySyncRowsResentToAConnectionAreOnlyThoseOfItsDepartment()
+        {
+            // Row a is department 1's, row b department 2's; both are still undelivered.
+            Guid a = Guid.NewGuid(), b = Guid.NewGuid();
+            var entities = new SyncEntities(a, b);
+            var ctor = typeof(AggregateDal).GetConstructors().Single();
+            Server.Core.Assistance.Initializer.Init((AggregateDal)ctor.Invoke(ctor.GetParameters()
+                .Select(p => p.Name == "entitiesDeliveryStatus" ? new NotSentRows(a, b) : p.Name == "dalSyncEntity" ? (object)entities : null).ToArray()));
+            try
+            {
+                var client = new ClsConnectionData(new WebUser { Id = 5 }, null) { DepId = 1, HashId = 7, Source = ENSource.Client, ClientVersion = 21 };
+
+                var ret = await ClsSyncEntity.Instance.SendNotDeliverd(client, "");
+
+                Assert.False(ret.HasError, ret.ErrorMessage);
+                Assert.Equal(new[] { a }, entities.Loaded);
+            }
+            finally
+            {
+                Server.Core.Assistance.Initializer.Init(null);
+            }
+        }
+
         /// <summary>The data layer with these installment groups; the rest is not reached.</summary>
         private static AggregateDal DataLayer(IDalAghsatMGroup groups)
         {
@@ -102,6 +126,40 @@ namespace ServerHub.Tests
             public Task<List<WebAghsatShakhsi>> GetAllAsync(short DepId, CancellationToken cancellationToken) => throw new NotSupportedException();
             public Task<List<WebAghsatShakhsi>> GetallFromClients_ListForServerAsync(short DepId, CancellationToken cancellationToken) => throw new NotSupportedException();
             public Task<WebAghsatShakhsi> GetAsync(Guid guid, short depId) => throw new NotSupportedException();
+        }
+
+        /// <summary>The not-sent entity sync rows: department 1 has the first, department 2 the second.</summary>
+        private class NotSentRows : IDalEntitiesDeliveryStatus
+        {
+            private readonly Guid _dep1, _dep2;
+            public NotSentRows(Guid dep1, Guid dep2) { _dep1 = dep1; _dep2 = dep2; }
+
+            public Task<List<Guid>> GetAllNotSentAsync(short depId, EntityPart part, CancellationToken cancellationToken)
+                => Task.FromResult(part != EntityPart.WebEntitySync ? new List<Guid>() : depId == 1 ? new List<Guid> { _dep1 } : depId == 2 ? new List<Guid> { _dep2 } : new List<Guid>());
+            public Task<List<WebDelivery>> GetAllAsync(short depId, long hashId, int partitionId, CancellationToken token) => throw new NotSupportedException();
+            public Task<WebDelivery> Get(short depId, EntityPart part, Guid guid) => throw new NotSupportedException();
+            public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> DeleteAsync(short depId, EntityPart part, Guid guid) => throw new NotSupportedException();
+            public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> DeleteAsync(short depId, EntityPart part, Guid guid, System.Data.SqlClient.SqlConnection cn) => throw new NotSupportedException();
+            public Task<List<int>> GetAllPartitionsAsync(short depId, int hashId, CancellationToken token) => throw new NotSupportedException();
+        }
+
+        /// <summary>Entity sync rows undelivered in every department; records the rows loaded to be sent.</summary>
+        private class SyncEntities : IDalSyncEntity
+        {
+            private readonly Guid[] _notDelivered;
+            public readonly List<Guid> Loaded = new List<Guid>();
+            public SyncEntities(params Guid[] notDelivered) => _notDelivered = notDelivered;
+
+            public Task<List<Guid>> SelectNotDeliveryItems() => Task.FromResult(_notDelivered.ToList());
+            public Task<WebEntitySync> LoadDataAsync(Guid guid)
+            {
+                Loaded.Add(guid);
+                return Task.FromResult<WebEntitySync>(null);
+            }
+            public Task<IEnumerable<WebEntitySync>> GetAllAsync(IClsConnectionData connection, short partition) => throw new NotSupportedException();
+            public Task<IEnumerable<SaveResponse>> Save(short depId, long hashId, IEnumerable<WebEntitySync> lst, ENSource source, CancellationToken token) => throw new NotSupportedException();
+            public Task<IEnumerable<short>> GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<SyncInformation> GetSyncInformation(short depId, long hashId, CancellationToken cancellationToken) => throw new NotSupportedException();
         }
 
         /// <summary>A device hash whose sync row asks for no reset, and the partitions it records as synced.</summary>
