@@ -71,6 +71,26 @@ namespace AccountingUi.Tests
         }
 
         [Fact]
+        public void A_user_without_the_production_rights_gets_no_production_entries_where_the_production_package_is_active()
+        {
+            var cache = WindowWaits.Run(LocalStore.OpenAsync());
+            var year = new SqlMaliYears { Guid = Guid.NewGuid(), MaliYear = 1404, TypeApp = ENSource.Accounting };
+            using var main = new FRMMain(cache.ContextGuid, "6.0.0", year, true);
+            // As SetMenuAsync builds them for a simple edition: the user's rights, here every right but production's
+            // insert and reports (so no AddTolid or TolidReport), and the installation's packages, with production's.
+            var rights = new PacketParser.Access.AccessLevel { Tolid = new PacketParser.Access.TolidAccess { Tolid_Insert = false, Tolid_Report = false, Tolid_ReportSelf = false } };
+            var config = new AccountingDal.Access.MenuAccessConfig { UserAccess = rights, ActivePackages = new List<Package> { Package.Tolid } };
+
+            main.ApplyMenuAccess("title", new AccountingDal.Access.Accounting.clsPrimaryAccess(config), config);
+
+            ToolStripMenuItem Item(string name) => (ToolStripMenuItem)typeof(FRMMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+            Assert.False(Item("CMAADDTolid").Enabled);
+            Assert.False(Item("TolidReport").Enabled);
+            // The package still counts: the title names it.
+            Assert.Contains(PacketParser.Utilities.GetTranslate("- بسته تولید فعال "), main.Text);
+        }
+
+        [Fact]
         public void The_logins_initializer_opens_the_years_cache_first()
         {
             var contextGuid = Guid.NewGuid().ToString();
