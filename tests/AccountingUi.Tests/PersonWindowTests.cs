@@ -207,6 +207,9 @@ namespace AccountingUi.Tests
             Field<Button>(window, "btn_sabt").PerformClick();
             var saved = new List<TafsilNumberBusiness>();
             WaitFor(() => (saved = Run(TafsilNumberBusiness.GetAsync(cache.ContextGuid, window.Str.Guid))).Count > 0, 10000);
+            // The save goes on to the group's account (none here, so it ends in an error box): its end is
+            // awaited, or its box would show in the next test's window.
+            WaitFor(() => window.DialogResult == DialogResult.OK || shown.Count > 0, 10000);
             timer.Dispose();
             Assert.True(saved.Count == 1, string.Join("\n", shown));
             Assert.Equal(9121234567, saved[0].OriginalNumber);
