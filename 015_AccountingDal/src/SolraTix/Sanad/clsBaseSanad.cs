@@ -142,7 +142,7 @@ namespace SolraTix.Sanad
 
                 res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName, 60 * 1000));
                 res.AddReturnedValue(await sanad.SaveAsync(EnSystem.Acc, token, isAutomaticSanad: true, tranName: tranName, lst: null, autoSanadItemsForSave: new Tuple<Document, System.Guid>[]{
-                    new Tuple<Document, Guid>(Document.BankBardashteNaghd, sanad.Guid)
+                    new Tuple<Document, Guid>(sanad.ListSanad_Det.Last().AsType, sanad.Guid)
                 }));
                 // Old entries are removed only after the save reported no error.
                 if (!res.HasError)
