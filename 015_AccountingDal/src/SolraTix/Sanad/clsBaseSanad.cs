@@ -136,13 +136,14 @@ namespace SolraTix.Sanad
             try
             {
                 // The old Guid is kept because the stored procedure removes the legacy entries by
-                // that Guid. The saved voucher gets a new Guid.
+                // that Guid, and the voucher's lines name their source row by it. The saved
+                // voucher gets a new Guid.
                 System.Guid oldGuid = sanad.Guid;
                 sanad.Guid = System.Guid.NewGuid();
 
                 res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName, 60 * 1000));
                 res.AddReturnedValue(await sanad.SaveAsync(EnSystem.Acc, token, isAutomaticSanad: true, tranName: tranName, lst: null, autoSanadItemsForSave: new Tuple<Document, System.Guid>[]{
-                    new Tuple<Document, Guid>(sanad.ListSanad_Det.Last().AsType, sanad.Guid)
+                    new Tuple<Document, Guid>(sanad.ListSanad_Det.Last().AsType, oldGuid)
                 }));
                 // Old entries are removed only after the save reported no error.
                 if (!res.HasError)
