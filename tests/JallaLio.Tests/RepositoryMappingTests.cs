@@ -67,5 +67,19 @@ namespace JallaLio.Tests
             Assert.Equal("p", row.Password);
             Assert.Equal(user.ToString(false), row.UserData);
         }
+
+        [Fact]
+        public async Task A_loaded_visit_keeps_its_tickets()
+        {
+            var repository = Aggregator().IVisit;
+            var ticket = Guid.NewGuid();
+            var row = await Mapper<IItemAsyncMapper<VisitBusiness, Visit>>(repository, "MapToDatabase")
+                .MapAsync("test", new VisitBusiness("test") { TicketGuids = new List<Guid> { ticket } });
+
+            var visit = await Mapper<IItemAsyncMapper<Visit, VisitBusiness>>(repository, "MapFromDatabase")
+                .MapAsync("test", row);
+
+            Assert.Equal(new[] { ticket }, visit.TicketGuids);
+        }
     }
 }

@@ -52,8 +52,7 @@ namespace JallaLio.Persistence.Repositories
                         destination.VisitNo = ((WebVisit)source).VisitNo;
                         destination.VisitIsCompleted = ((WebVisit)source).VisitIsCompleted;
                         // Ticket guids are stored as one serialized value; the reverse mapping
-                        // does not copy this field back, so loading a row leaves the business
-                        // object's ticket list as it was.
+                        // reads it back into the ticket list.
                         destination.SerializedTicketGuids = ((WebVisit)source).GetSerializedTicketGuids();
                         destination.ServerStatus = ((WebVisit)source).ServerStatus;
                         destination.DeliveryDate = ((WebVisit)source).DeliveryDate;
@@ -117,6 +116,7 @@ namespace JallaLio.Persistence.Repositories
                             ((WebVisit)destination).DeliveryMessage = source.DeliveryMessage;
                             ((WebVisit)destination).DeliveryShortMessage = source.DeliveryShortMessage;
                             ((WebVisit)destination).HostRefrenced = source.HostRefrenced;
+                            ((WebVisit)destination).TicketGuids = PacketParser.Json.FromJson<System.Collections.Generic.List<Guid>>(source.SerializedTicketGuids);
                         }
 
                     }

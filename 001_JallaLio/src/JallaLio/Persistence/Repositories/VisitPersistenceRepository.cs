@@ -89,9 +89,8 @@ namespace JallaLio.Persistence.Repositories
                     destination.Description = source.Description;
                     destination.VisitNo = source.VisitNo;
                     destination.VisitIsCompleted = source.VisitIsCompleted;
-                    // The ticket links are stored as one serialized value. The reverse mapping
-                    // never reads SerializedTicketGuids back, so a business object loaded from a
-                    // row carries no ticket links from this mapper.
+                    // The ticket links are stored as one serialized value, which the reverse
+                    // mapping reads back into TicketGuids.
                     destination.SerializedTicketGuids = source.GetSerializedTicketGuids();
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
@@ -148,6 +147,7 @@ namespace JallaLio.Persistence.Repositories
                         destination.DeliveryMessage = source.DeliveryMessage;
                         destination.DeliveryShortMessage = source.DeliveryShortMessage;
                         destination.HostRefrenced = source.HostRefrenced;
+                        destination.TicketGuids = PacketParser.Json.FromJson<List<Guid>>(source.SerializedTicketGuids);
                     }
                     catch (OperationCanceledException) { throw; }
                     catch (Exception ex)
