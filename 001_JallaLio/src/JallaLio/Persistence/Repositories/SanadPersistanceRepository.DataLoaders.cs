@@ -586,13 +586,13 @@ on Acc_ViewSanadDetail.SanadNo=Acc_Sanad.SanadNo where Acc_ViewSanadDetail.Guid 
                         decimal sumDebit = (decimal)dr["SumDebit"];
                         // Credit minus debit gives each account's net balance. The closing row
                         // posts it on the opposite side so the account ends at zero. For example,
-                        // SumCredit 1,500 and SumDebit 2,000 give -500, which becomes a 500 debit.
-                        // SumCredit 800 and SumDebit 300 give a 500 credit.
+                        // SumCredit 1,500 and SumDebit 2,000 give -500, which becomes a 500 credit.
+                        // SumCredit 800 and SumDebit 300 give a 500 debit.
                         decimal sum = (decimal)dr["SumCredit"] - sumDebit;
                         if (sum < 0)
-                            det.Debit = -sum;
+                            det.Credit = -sum;
                         else if (sum > 0)
-                            det.Credit = sum;
+                            det.Debit = sum;
                         else continue;
                         await det.SetMoeinGuidAsync((Guid)dr["MoeinGuid"], token, tranName).ConfigureAwait(false);
                         if (dr["TafsilGuid"] != DBNull.Value)
