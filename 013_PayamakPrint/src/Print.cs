@@ -190,8 +190,8 @@ namespace PayamakPrint
         }
 
         /// <summary>
-        /// Reads and writes the same PRNT012U key as AutoPrintAfterUpdate, so setting either one
-        /// changes both. Only the fallback differs: true here, false there.
+        /// Kept under its own key, apart from AutoPrintAfterUpdate's PRNT012U. A missing or
+        /// unreadable value reads as true.
         /// </summary>
         static public bool AskQuestionForPrint
         {
@@ -200,7 +200,7 @@ namespace PayamakPrint
                 bool result;
                 try
                 {
-                    result = Conversions.ToBoolean(DalnenorSettings.ReadSettings.GetValue("PRNT012U" + Conversions.ToString(SMSUser.SelectedUserId)));
+                    result = Conversions.ToBoolean(DalnenorSettings.ReadSettings.GetValue("PRNT013U" + Conversions.ToString(SMSUser.SelectedUserId)));
                 }
                 catch (Exception ex)
                 {
@@ -213,7 +213,7 @@ namespace PayamakPrint
 
             set
             {
-                DalnenorSettings.ReadSettings.SetValue("PRNT012U" + Conversions.ToString(SMSUser.SelectedUserId), Conversions.ToString(value));
+                DalnenorSettings.ReadSettings.SetValue("PRNT013U" + Conversions.ToString(SMSUser.SelectedUserId), Conversions.ToString(value));
             }
         }
     }
