@@ -189,16 +189,16 @@ namespace JallaLio.Persistence.Repositories
                     decimal SumDebit = (decimal)dr["SumDebit"];
                     // deltaDebit is credit minus debit, and the line is posted on the opposite
                     // side to close the balance. For example, SumDebit 700 and SumCredit 400 give
-                    // a delta of -300, which becomes Debit 300. SumDebit 400 and SumCredit 700
-                    // give Credit 300.
+                    // a delta of -300, which becomes Credit 300. SumDebit 400 and SumCredit 700
+                    // give Debit 300.
                     decimal deltaDebit = (decimal)dr["SumCredit"] - SumDebit;
                     if (deltaDebit < 0)
                     {
-                        det.Debit = -deltaDebit;
+                        det.Credit = -deltaDebit;
                     }
                     else if (deltaDebit > 0)
                     {
-                        det.Credit = deltaDebit;
+                        det.Debit = deltaDebit;
                     }
                     else
                     {

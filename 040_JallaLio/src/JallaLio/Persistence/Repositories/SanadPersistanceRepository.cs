@@ -1010,18 +1010,18 @@ namespace JallaLio.Persistence.Repositories
                     Sanad_DetBusiness det = new Sanad_DetBusiness(dbContext.Context.Guid, EnSystem.AccDoc, Guid.Empty, Document.AccSanad, ordinal++);
 
                     var sumDebit = (decimal)dr["SumDebit"];
-                    // The difference is credit minus debit. A negative value becomes a debit and a
-                    // positive one a credit, and zero rows are skipped without adding a line,
-                    // although the ordinal has already advanced.
+                    // The difference is credit minus debit. A negative value becomes a credit and a
+                    // positive one a debit, the side opposite the balance, and zero rows are skipped
+                    // without adding a line, although the ordinal has already advanced.
                     var sum = (decimal)dr["SumCredit"] - sumDebit;
 
                     if (sum < 0)
                     {
-                        det.Debit = (-sum);
+                        det.Credit = (-sum);
                     }
                     else if (sum > 0)
                     {
-                        det.Credit = sum;
+                        det.Debit = sum;
                     }
                     else
                     {
@@ -1840,11 +1840,11 @@ namespace JallaLio.Persistence.Repositories
 
                         if (sum < 0)
                         {
-                            det.Debit = (-sum);
+                            det.Credit = (-sum);
                         }
                         else if (sum > 0)
                         {
-                            det.Credit = sum;
+                            det.Debit = sum;
                         }
                         else
                         {
@@ -1900,11 +1900,11 @@ namespace JallaLio.Persistence.Repositories
 
                         if (sum < 0)
                         {
-                            det.Debit = (-sum);
+                            det.Credit = (-sum);
                         }
                         else if (sum > 0)
                         {
-                            det.Credit = sum;
+                            det.Debit = sum;
                         }
                         else
                         {
