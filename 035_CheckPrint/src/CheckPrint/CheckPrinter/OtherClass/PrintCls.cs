@@ -149,9 +149,6 @@ namespace CheckPrint.CheckPrinter.OtherClass
                 CheckSettings.CLSRegistry.Write("PRNT021U", $"{value}");
             }
         }
-        /// <summary>
-        /// Shares key PRNT012U with AskQuestionForPrint, so setting either property changes both.
-        /// </summary>
         public static bool AutoPrintAfterUpdate
         {
             //اگر اطلاعات بروزرسانی شد فرم مورد نظر چاپ گردد
@@ -169,12 +166,11 @@ namespace CheckPrint.CheckPrinter.OtherClass
             //سوال بشود چاپ بشود یا نه اگر اطلاعات بروزرسانی شد فرم مورد نظر چاپ گردد
             get
             {
-                // Reads the same key as AutoPrintAfterUpdate.
-                return PacketParser.Utilities.ParseToBoolean(CheckSettings.CLSRegistry.Read("PRNT012U"), false);
+                return PacketParser.Utilities.ParseToBoolean(CheckSettings.CLSRegistry.Read("PRNT013U"), false);
             }
             set
             {
-                CheckSettings.CLSRegistry.Write("PRNT012U", value.ToString());
+                CheckSettings.CLSRegistry.Write("PRNT013U", value.ToString());
             }
         }
     }
