@@ -12,6 +12,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLog
     public class CallingLogClientHub : Hub
     {
         static IHubCallerClients Clients;
+        static IClientProxy _getAllCaller;
+        static IClientProxy _getCaller;
         static CallingLogClientHub _server;
         public static CallingLogClientHub Server { get { return _server; } }
         private void SetServer(CallingLogClientHub value)
@@ -81,6 +83,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLog
             try
             {
                 SetServer(this);
+                _getAllCaller = base.Clients.Caller;
                 if (CallingLogAccountingHub.Server == null)
                     return;
                 await (CallingLogAccountingHub.Server).GetAllAsync( filter, token ,tranName);
@@ -95,7 +98,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLog
         {
             try
             {
-                await (Clients.Caller).SendAsync("OnGetAllAsync", e);
+                await _getAllCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (System.Exception ex)
             {
@@ -107,6 +110,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLog
             try
             {
                 SetServer(this);
+                _getCaller = base.Clients.Caller;
                 if (CallingLogAccountingHub.Server == null)
                     return;
                 await (CallingLogAccountingHub.Server).GetAsync( uuid, token,  tranName);
@@ -121,7 +125,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLog
         {
             try
             {
-                await (Clients.Caller).SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (System.Exception ex)
             {

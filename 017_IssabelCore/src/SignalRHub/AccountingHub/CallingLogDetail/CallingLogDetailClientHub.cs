@@ -15,6 +15,9 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLogDetail
     public class CallingLogDetailClientHub : Hub
     {
         static IHubCallerClients Clients;
+        static IClientProxy _getAllByFilterCaller;
+        static IClientProxy _getCaller;
+        static IClientProxy _saveCaller;
 
         private static CallingLogDetailClientHub _server = null;
 
@@ -87,6 +90,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLogDetail
             try
             {
                 SetServer(this);
+                _getAllByFilterCaller = base.Clients.Caller;
 
                 if (CallingLogDetailAccountingHub.Server is null)
                 {
@@ -104,7 +108,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLogDetail
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetAllByFilter", e);
+                await _getAllByFilterCaller.SendAsync("OnGetAllByFilter", e);
             }
             catch (Exception ex)
             {
@@ -116,6 +120,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLogDetail
             try
             {
                 SetServer(this);
+                _getCaller = base.Clients.Caller;
 
                 if (CallingLogDetailAccountingHub.Server is null)
                 {
@@ -133,7 +138,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLogDetail
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (Exception ex)
             {
@@ -144,7 +149,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLogDetail
         {
             try
             {
-                await Clients.Caller.SendAsync("OnSaveAsync", e);
+                await _saveCaller.SendAsync("OnSaveAsync", e);
             }
             catch (Exception ex)
             {
@@ -156,6 +161,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLogDetail
             try
             {
                 SetServer(this);
+                _saveCaller = base.Clients.Caller;
 
                 if (CallingLogDetailAccountingHub.Server is null)
                 {

@@ -11,6 +11,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.CashierLog
     {
         private static CashierLogClientHub _server = null;
         private static IHubCallerClients _clients;
+        private static IClientProxy _getFromDatabaseCaller;
+        private static IClientProxy _saveCaller;
         public static CashierLogClientHub Server
         {
             get { return _server; }
@@ -81,7 +83,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CashierLog
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetFromDatabaseAsync", e);
+                await _getFromDatabaseCaller.SendAsync("OnGetFromDatabaseAsync", e);
             }
             catch (Exception ex)
             {
@@ -93,6 +95,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CashierLog
             try
             {
                 SetServer(this);
+                _getFromDatabaseCaller = Clients.Caller;
                 if (CashierLogAccountingHub.Server == null)
                     return;
                 await (CashierLogAccountingHub.Server).GetFromDatabaseAsync(guid, token, tranName);
@@ -106,7 +109,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CashierLog
         {
             try
             {
-                await _clients.Caller.SendAsync("OnSaveAsync", e);
+                await _saveCaller.SendAsync("OnSaveAsync", e);
             }
             catch (Exception ex)
             {
@@ -118,6 +121,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CashierLog
             try
             {
                 SetServer(this);
+                _saveCaller = Clients.Caller;
                 if (CashierLogAccountingHub.Server == null)
                     return;
               await  (CashierLogAccountingHub.Server).SaveAsync(item, tryCount, token, tranName);

@@ -12,6 +12,10 @@ namespace IssabelCore.SignalRHub.AccountingHub.ContextHolder
         /// SignalR Client SignalR Hub Callers
         /// </summary>
         static IHubCallerClients Clients;
+        static IClientProxy _rollBackTransactionCaller;
+        static IClientProxy _beginTransactionCaller;
+        static IClientProxy _commitTransactionCaller;
+        static IClientProxy _existsTransactionCaller;
 
         /// <summary>
         /// SignalR Client SignalR Server
@@ -97,6 +101,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.ContextHolder
             try
             {
                 this.SetServer(this);
+                _rollBackTransactionCaller = base.Clients.Caller;
                 if (ContextHolderAccountingHub.Server == null)
                 {
                     return;
@@ -110,7 +115,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.ContextHolder
         {
             try
             {
-                await Clients.Caller.SendAsync("OnRollBackTransaction", e);
+                await _rollBackTransactionCaller.SendAsync("OnRollBackTransaction", e);
             }
             catch (Exception e1) { Serilog.Log.Error(e1, ""); }
         }
@@ -122,6 +127,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.ContextHolder
             try
             {
                 this.SetServer(this);
+                _beginTransactionCaller = base.Clients.Caller;
                 if (ContextHolderAccountingHub.Server == null)
                 {
                     return;
@@ -135,7 +141,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.ContextHolder
         {
             try
             {
-                await Clients.Caller.SendAsync("OnBeginTransaction", e);
+                await _beginTransactionCaller.SendAsync("OnBeginTransaction", e);
             }
             catch (Exception e1) { Serilog.Log.Error(e1, ""); }
         }
@@ -147,6 +153,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.ContextHolder
             try
             {
                 this.SetServer(this);
+                _commitTransactionCaller = base.Clients.Caller;
                 if (ContextHolderAccountingHub.Server == null)
                 {
                     return;
@@ -160,7 +167,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.ContextHolder
         {
             try
             {
-                await Clients.Caller.SendAsync("OnCommitTransaction", e);
+                await _commitTransactionCaller.SendAsync("OnCommitTransaction", e);
             }
             catch (Exception e1) { Serilog.Log.Error(e1, ""); }
         }
@@ -174,6 +181,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.ContextHolder
             try
             {
                 this.SetServer(this);
+                _existsTransactionCaller = base.Clients.Caller;
                 if (ContextHolderAccountingHub.Server == null)
                 {
                     return;
@@ -187,7 +195,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.ContextHolder
         {
             try
             {
-                await Clients.Caller.SendAsync("OnExistTransaction", e);
+                await _existsTransactionCaller.SendAsync("OnExistTransaction", e);
             }
             catch (Exception e1) { Serilog.Log.Error(e1, ""); }
         }

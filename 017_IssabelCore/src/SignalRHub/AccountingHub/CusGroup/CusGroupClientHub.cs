@@ -9,6 +9,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusGroup
     {
         private static CusGroupClientHub _server;
         private static IHubCallerClients _clients;
+        private static IClientProxy _getAllCaller;
+        private static IClientProxy _getCaller;
 
         public static new CusGroupClientHub Server
         {
@@ -75,7 +77,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusGroup
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllAsync", e);
+                await _getAllCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (Exception ex)
             {
@@ -88,6 +90,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusGroup
             try
             {
                 SetServer(this);
+                _getAllCaller = Clients.Caller;
                 if (CusGroupAccountingHub.Server == null)
                 {
                     return;
@@ -104,7 +107,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusGroup
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (Exception ex)
             {
@@ -117,6 +120,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusGroup
             try
             {
                 SetServer(this);
+                _getCaller = Clients.Caller;
                 if (CusGroupAccountingHub.Server == null)
                 {
                     return;

@@ -14,6 +14,10 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
     {
         private static CustomerClientHub? _server;
         private static IHubCallerClients? _clients;
+        private static IClientProxy? _getCaller;
+        private static IClientProxy? _saveCaller;
+        private static IClientProxy? _getByNameCaller;
+        private static IClientProxy? _getFromDatabaseCaller;
 
         public static CustomerClientHub? Server { get => _server; }
 
@@ -87,7 +91,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller!.SendAsync("OnGetAsync", e);
             }
             catch (Exception ex)
             {
@@ -99,6 +103,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
             try
             {
                 SetServer(this);
+                _getCaller = Clients.Caller;
                 if (CustomerAccountingHub.Server == null) return;
 
                 await CustomerAccountingHub.Server.GetAsync(cusGuid, token, tranName);
@@ -114,7 +119,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
         {
             try
             {
-                await _clients.Caller.SendAsync("OnSaveAsync", e);
+                await _saveCaller!.SendAsync("OnSaveAsync", e);
             }
             catch (Exception ex)
             {
@@ -126,6 +131,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
             try
             {
                 SetServer(this);
+                _saveCaller = Clients.Caller;
                 if (CustomerAccountingHub.Server == null) return;
 
                 await CustomerAccountingHub.Server.SaveAsync(cus, token, tranName);
@@ -141,7 +147,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetByNameAsync", e);
+                await _getByNameCaller!.SendAsync("OnGetByNameAsync", e);
 
             }
             catch (Exception ex)
@@ -154,6 +160,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
             try
             {
                 SetServer(this);
+                _getByNameCaller = Clients.Caller;
                 if (CustomerAccountingHub.Server == null) return;
 
                 await CustomerAccountingHub.Server.GetByNameAsync(firstName, lastName, guid, token, tranName);
@@ -169,7 +176,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetFromDatabaseAsync", e);
+                await _getFromDatabaseCaller!.SendAsync("OnGetFromDatabaseAsync", e);
             }
             catch (Exception ex)
             {
@@ -181,6 +188,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
             try
             {
                 SetServer(this);
+                _getFromDatabaseCaller = Clients.Caller;
                 if (CustomerAccountingHub.Server == null) return;
 
                 await CustomerAccountingHub.Server.GetFromDatabaseAsync(guid, token, tranName);

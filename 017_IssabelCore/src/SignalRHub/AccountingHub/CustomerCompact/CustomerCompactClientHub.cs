@@ -14,6 +14,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerCompact
     public class CustomerCompactClientHub : Hub
     {
         private static new IHubCallerClients Clients;
+        private static IClientProxy _getCaller;
+        private static IClientProxy _getAllCaller;
         private static CustomerCompactClientHub _server;
 
         public static CustomerCompactClientHub Server => _server;
@@ -82,6 +84,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerCompact
             try
             {
                 SetServer(this);
+                _getCaller = base.Clients.Caller;
                 if (CustomerCompactAccountingHub.Server == null)
                     return;
                 await CustomerCompactAccountingHub.Server.GetAsync(guid, lstMoeinGuids, token, tranName);
@@ -96,7 +99,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerCompact
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetItem", e);
+                await _getCaller.SendAsync("OnGetItem", e);
             }
             catch (Exception e2)
             {
@@ -110,6 +113,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerCompact
             try
             {
                 SetServer(this);
+                _getAllCaller = base.Clients.Caller;
                 if (CustomerCompactAccountingHub.Server == null)
                     return;
                 await CustomerCompactAccountingHub.Server.GetAllAsync(lstMoeinGuids, status, token, tranName);
@@ -124,7 +128,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerCompact
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetAllAsync", e);
+                await _getAllCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (Exception e2)
             {

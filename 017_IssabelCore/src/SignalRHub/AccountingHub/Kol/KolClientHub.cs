@@ -12,6 +12,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Kol
     {
         private static KolClientHub _server;
         private static IHubCallerClients _clients;
+        private static IClientProxy _getCaller;
         public static KolClientHub Server
         {
             get
@@ -77,7 +78,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Kol
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (Exception e1) { Log.Error(e1, ""); }
         }
@@ -89,6 +90,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Kol
             try
             {
                 SetServer(this);
+                _getCaller = Clients.Caller;
 
                 if (KolAccountingHub.Server == null)
                     return;

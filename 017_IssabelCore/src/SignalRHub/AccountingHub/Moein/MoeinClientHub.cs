@@ -12,6 +12,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.Moein
     {
         private static MoeinClientHub _server;
         private static IHubCallerClients _clients;
+        private static IClientProxy _getCaller;
+        private static IClientProxy _saveCaller;
         public static MoeinClientHub Server => _server;
 
         public void SetServer(MoeinClientHub client)
@@ -84,7 +86,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Moein
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (Exception e1)
             {
@@ -98,6 +100,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Moein
             try
             {
                 SetServer(this);
+                _getCaller = Clients.Caller;
                 if (MoeinAccountingHub.Server is null)
                     return;
                 await MoeinAccountingHub.Server.GetAsync(guid, token, tranName);
@@ -113,7 +116,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Moein
         {
             try
             {
-                await _clients.Caller.SendAsync("OnSaveAsync", e);
+                await _saveCaller.SendAsync("OnSaveAsync", e);
             }
             catch (Exception e1)
             {
@@ -127,6 +130,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Moein
             try
             {
                 SetServer(this);
+                _saveCaller = Clients.Caller;
                 if (MoeinAccountingHub.Server is null)
                     return;
                 await MoeinAccountingHub.Server.SaveAsync(moein, updateAccount, tryCount, token, tranName);

@@ -10,6 +10,10 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
 
         private static NoteClientHub _server;
         private static IHubCallerClients _clients;
+        private static IClientProxy _getAllByFilterCaller;
+        private static IClientProxy _getCaller;
+        private static IClientProxy _countNumbersInGroupCaller;
+        private static IClientProxy _saveCaller;
 
         public static NoteClientHub Server
         {
@@ -102,7 +106,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllByFilterAsync", e);
+                await _getAllByFilterCaller.SendAsync("OnGetAllByFilterAsync", e);
             }
             catch (Exception er)
             {
@@ -115,6 +119,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             try
             {
                 SetServer(this);
+                _getAllByFilterCaller = Clients.Caller;
                 if (NoteAccountingHub.Server == null) { return; }
                 await NoteAccountingHub.Server.GetAllByFilterAsync(filter, token, tranName);
             }
@@ -132,7 +137,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (Exception er)
             {
@@ -145,6 +150,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             try
             {
                 SetServer(this);
+                _getCaller = Clients.Caller;
                 if (NoteAccountingHub.Server == null) { return; }
                 await NoteAccountingHub.Server.GetAsync(guid, token, tranName);
             }
@@ -163,7 +169,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
         {
             try
             {
-                await _clients.Caller.SendAsync("OnCountNumbersInGroupAsync", e);
+                await _countNumbersInGroupCaller.SendAsync("OnCountNumbersInGroupAsync", e);
             }
             catch (Exception er)
             {
@@ -176,6 +182,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             try
             {
                 SetServer(this);
+                _countNumbersInGroupCaller = Clients.Caller;
                 if (NoteAccountingHub.Server == null) { return; }
                 await NoteAccountingHub.Server.CountNumbersInGroupAsync(groupGuid, token, tranName);
             }
@@ -194,7 +201,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
         {
             try
             {
-                await _clients.Caller.SendAsync("OnSaveAsync", e);
+                await _saveCaller.SendAsync("OnSaveAsync", e);
             }
             catch (Exception er)
             {
@@ -207,6 +214,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             try
             {
                 SetServer(this);
+                _saveCaller = Clients.Caller;
                 if (NoteAccountingHub.Server == null) { return; }
                 await NoteAccountingHub.Server.SaveAsync(item, tryCount, token, tranName);
             }

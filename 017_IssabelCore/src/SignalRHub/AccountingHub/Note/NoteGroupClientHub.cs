@@ -8,6 +8,12 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
     {
         private static NoteGroupClientHub _server;
         private static IHubCallerClients _clients;
+        private static IClientProxy _getAllCaller;
+        private static IClientProxy _countGroupChildsCaller;
+        private static IClientProxy _getCaller;
+        private static IClientProxy _getAllByGuidCaller;
+        private static IClientProxy _checkNameCaller;
+        private static IClientProxy _saveCaller;
 
         public static NoteGroupClientHub Server
         {
@@ -100,7 +106,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllAsync", e);
+                await _getAllCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (Exception er)
             {
@@ -116,6 +122,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             try
             {
                 SetServer(this);
+                _getAllCaller = Clients.Caller;
                 if (NoteGroupAccountingHub.Server == null) { return; }
                 await NoteGroupAccountingHub.Server.GetAllAsync(token, tranName);
             }
@@ -137,7 +144,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
         {
             try
             {
-                await _clients.Caller.SendAsync("OnCountGroupChildsAsync", e);
+                await _countGroupChildsCaller.SendAsync("OnCountGroupChildsAsync", e);
             }
             catch (Exception er)
             {
@@ -153,6 +160,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             try
             {
                 SetServer(this);
+                _countGroupChildsCaller = Clients.Caller;
                 if (NoteGroupAccountingHub.Server == null) { return; }
                 await NoteGroupAccountingHub.Server.CountGroupChildsAsync(guid, token, tranName);
             }
@@ -173,7 +181,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (Exception er)
             {
@@ -189,6 +197,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             try
             {
                 SetServer(this);
+                _getCaller = Clients.Caller;
                 if (NoteGroupAccountingHub.Server == null) { return; }
                 await NoteGroupAccountingHub.Server.GetAsync(guid, token, tranName);
             }
@@ -210,7 +219,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllAsync", e);
+                await _getAllByGuidCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (Exception er)
             {
@@ -226,6 +235,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             try
             {
                 SetServer(this);
+                _getAllByGuidCaller = Clients.Caller;
                 if (NoteGroupAccountingHub.Server == null) { return; }
                 await NoteGroupAccountingHub.Server.GetAllByGuidAsync(guid, token, tranName);
             }
@@ -246,7 +256,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
         {
             try
             {
-                await _clients.Caller.SendAsync("OnCheckNameAsync", e);
+                await _checkNameCaller.SendAsync("OnCheckNameAsync", e);
             }
             catch (Exception er)
             {
@@ -262,6 +272,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             try
             {
                 SetServer(this);
+                _checkNameCaller = Clients.Caller;
                 if (NoteGroupAccountingHub.Server == null) { return; }
                 await NoteGroupAccountingHub.Server.CheckNameAsync(guid, name, token, tranName);
             }
@@ -282,7 +293,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
         {
             try
             {
-                await _clients.Caller.SendAsync("OnSaveAsync", e);
+                await _saveCaller.SendAsync("OnSaveAsync", e);
             }
             catch (Exception er)
             {
@@ -298,6 +309,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             try
             {
                 SetServer(this);
+                _saveCaller = Clients.Caller;
                 if (NoteGroupAccountingHub.Server == null) { return; }
                 await NoteGroupAccountingHub.Server.SaveAsync(item, tryCount, token, tranName);
             }

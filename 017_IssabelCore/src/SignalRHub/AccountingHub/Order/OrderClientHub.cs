@@ -14,6 +14,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.Order
         private static OrderClientHub _server;
         public static OrderClientHub Server { get { return _server; } }
         private IHubCallerClients _clients;
+        private static IClientProxy _getLastOrderByTafsilGuidCaller;
+        private static IClientProxy _getAllCaller;
         private void SetServer(OrderClientHub client)
         {
             try
@@ -74,6 +76,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Order
             try
             {
                 SetServer(this);
+                _getLastOrderByTafsilGuidCaller = Clients.Caller;
                 if (OrderAccountingHub.Server == null)
                     return;
 
@@ -89,7 +92,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Order
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetLastOrderByTafsilGuidAsync", e);
+                await _getLastOrderByTafsilGuidCaller.SendAsync("OnGetLastOrderByTafsilGuidAsync", e);
             }
             catch (Exception e1)
             {
@@ -102,6 +105,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Order
             try
             {
                 SetServer(this);
+                _getAllCaller = Clients.Caller;
                 if (OrderAccountingHub.Server == null)
                     return;
 
@@ -116,7 +120,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Order
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllAsync", e);
+                await _getAllCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (Exception e1)
             {

@@ -13,6 +13,11 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
     {
         private static CustomerClientHub _server;
         private static IHubCallerClients _clients;
+        private static IClientProxy _getCaller;
+        private static IClientProxy _saveCaller;
+        private static IClientProxy _getByNameCaller;
+        private static IClientProxy _getFromDatabaseCaller;
+        private static IClientProxy _checkUserNameCaller;
         public static CustomerClientHub Server => _server;
         public void SetServer(CustomerClientHub client)
         {
@@ -76,7 +81,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (Exception ex)
             {
@@ -88,6 +93,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
             try
             {
                 SetServer(this);
+                _getCaller = Clients.Caller;
                 if (CustomerAccountingHub.Server == null)
                     return;
                 await CustomerAccountingHub.Server.GetAsync(cusGuid, token, tranName);
@@ -101,7 +107,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
         {
             try
             {
-                await _clients.Caller.SendAsync("OnSaveAsync", e);
+                await _saveCaller.SendAsync("OnSaveAsync", e);
             }
             catch (Exception ex)
             {
@@ -113,6 +119,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
             try
             {
                 SetServer(this);
+                _saveCaller = Clients.Caller;
                 if (CustomerAccountingHub.Server == null)
                     return;
                 await CustomerAccountingHub.Server.SaveAsync(cus, token, tranName);
@@ -126,7 +133,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetByNameAsync", e);
+                await _getByNameCaller.SendAsync("OnGetByNameAsync", e);
             }
             catch (Exception ex)
             {
@@ -139,6 +146,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
             try
             {
                 SetServer(this);
+                _getByNameCaller = Clients.Caller;
                 if (CustomerAccountingHub.Server == null)
                     return;
                 await CustomerAccountingHub.Server.GetByNameAsync(firstName, lastName, guid, token, tranName);
@@ -153,7 +161,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetFromDatabaseAsync", e);
+                await _getFromDatabaseCaller.SendAsync("OnGetFromDatabaseAsync", e);
             }
             catch (Exception ex)
             {
@@ -166,6 +174,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
             try
             {
                 SetServer(this);
+                _getFromDatabaseCaller = Clients.Caller;
                 if (CustomerAccountingHub.Server == null)
                     return;
                 await CustomerAccountingHub.Server.GetFromDatabaseAsync(guid, token, tranName);
@@ -181,6 +190,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
             try
             {
                 SetServer(this);
+                _checkUserNameCaller = Clients.Caller;
                 if (CustomerAccountingHub.Server == null)
                     return;
                 await CustomerAccountingHub.Server.CheckUserNameAsync(guid,userName, token, tranName);
@@ -195,7 +205,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
         {
             try
             {
-                await _clients.Caller.SendAsync("OnCheckUserNameAsync", e);
+                await _checkUserNameCaller.SendAsync("OnCheckUserNameAsync", e);
             }
             catch (Exception ex)
             {
