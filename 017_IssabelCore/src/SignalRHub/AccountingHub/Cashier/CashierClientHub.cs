@@ -11,6 +11,9 @@ namespace IssabelCore.SignalRHub.AccountingHub.Cashier
     public class CashierClientHub : Hub
     {
         static IHubCallerClients Clients;
+        static IClientProxy _getAllCaller;
+        static IClientProxy _getCaller;
+        static IClientProxy _getByUsernameCaller;
         static CashierClientHub _server;
         public static CashierClientHub Server { get { return _server; } }
         private void SetServer(CashierClientHub value)
@@ -80,6 +83,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Cashier
             try
             {
                 SetServer(this);
+                _getAllCaller = base.Clients.Caller;
                 if (CashierAccountingHub.Server == null)
                     return;
                 await (CashierAccountingHub.Server).GetAllAsync( status, token, tranName);
@@ -94,7 +98,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Cashier
         {
             try
             {
-                await (Clients.Caller).SendAsync("OnGetAllItems", e);
+                await _getAllCaller.SendAsync("OnGetAllItems", e);
             }
             catch (Exception ee)
             {
@@ -107,6 +111,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Cashier
             try
             {
                 SetServer(this);
+                _getCaller = base.Clients.Caller;
                 if (CashierAccountingHub.Server == null)
                     return;
               await  (CashierAccountingHub.Server).GetAsync(guid, token, tranName);
@@ -121,7 +126,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Cashier
         {
             try
             {
-                await (Clients.Caller).SendAsync("OnGetItem", e);
+                await _getCaller.SendAsync("OnGetItem", e);
             }
             catch (Exception ee)
             {
@@ -133,6 +138,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Cashier
             try
             {
                 SetServer(this);
+                _getByUsernameCaller = base.Clients.Caller;
                 if (CashierAccountingHub.Server == null)
                     return ;
                await (CashierAccountingHub.Server).GetByUsernameAsync(username, token, tranName);
@@ -146,7 +152,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Cashier
         {
             try
             {
-                await (Clients.Caller).SendAsync("OnGetByUsernameAsync", e);
+                await _getByUsernameCaller.SendAsync("OnGetByUsernameAsync", e);
             }
             catch (Exception ee)
             {

@@ -13,6 +13,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CheckedSave
         /// SignalR Client SignalR Hub Callers
         /// </summary>
         static IHubCallerClients Clients;
+        static IClientProxy _getAllCaller;
 
         /// <summary>
         /// SignalR Client SignalR Server
@@ -100,6 +101,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CheckedSave
             try
             {
                 this.SetServer(this);
+                _getAllCaller = base.Clients.Caller;
                 if (CheckedSaveAccountingHub.Server == null)
                 {
                     return;
@@ -113,7 +115,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CheckedSave
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetAllItems", e);
+                await _getAllCaller.SendAsync("OnGetAllItems", e);
             }
             catch (Exception e1) { Serilog.Log.Error(e1, ""); }
         }

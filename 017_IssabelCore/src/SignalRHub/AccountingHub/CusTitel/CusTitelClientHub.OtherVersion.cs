@@ -11,6 +11,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusTitel
     {
         private static CusTitelClientHub _server;
         private static IHubCallerClients _clients;
+        private static IClientProxy _getAllCaller;
+        private static IClientProxy _getCaller;
 
         public static new CusTitelClientHub Server
         {
@@ -78,7 +80,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusTitel
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllAsync", e);
+                await _getAllCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (Exception ex)
             {
@@ -91,6 +93,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusTitel
             try
             {
                 SetServer(this);
+                _getAllCaller = Clients.Caller;
                 if (CusTitelAccountingHub.Server == null)
                 {
                     return;
@@ -107,7 +110,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusTitel
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (Exception ex)
             {
@@ -120,6 +123,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusTitel
             try
             {
                 SetServer(this);
+                _getCaller = Clients.Caller;
                 if (CusTitelAccountingHub.Server == null)
                 {
                     return;

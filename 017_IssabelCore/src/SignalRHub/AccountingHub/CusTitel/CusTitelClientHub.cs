@@ -16,6 +16,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusTitel
     {
         private static CusTitelClientHub _server;
         private static IHubCallerClients _clients;
+        private static IClientProxy _getAllCaller;
+        private static IClientProxy _getCaller;
 
         public static CusTitelClientHub Server => _server;
 
@@ -82,7 +84,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusTitel
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllAsync", e);
+                await _getAllCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (Exception e2)
             {
@@ -95,6 +97,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusTitel
             try
             {
                 SetServer(this);
+                _getAllCaller = Clients.Caller;
                 if (CusTitelAccountingHub.Server == null)
                     return;
                 await CusTitelAccountingHub.Server.GetAllAsync(status, token, tranName);
@@ -109,7 +112,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusTitel
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (Exception e2)
             {
@@ -122,6 +125,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusTitel
             try
             {
                 SetServer(this);
+                _getCaller = Clients.Caller;
                 if (CusTitelAccountingHub.Server == null)
                     return;
                 await CusTitelAccountingHub.Server.GetAsync(guid, token, tranName);

@@ -16,6 +16,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerRole
     {
         private static CustomerRuleClientHub _server;
         private static IHubCallerClients _clients;
+        private static IClientProxy _getAllCaller;
+        private static IClientProxy _getCaller;
 
         public static CustomerRuleClientHub Server => _server;
 
@@ -82,7 +84,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerRole
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllAsync", e);
+                await _getAllCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (Exception e2)
             {
@@ -96,6 +98,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerRole
             try
             {
                 SetServer(this);
+                _getAllCaller = Clients.Caller;
                 if (CustomerRoleAccountingHub.Server == null)
                     return;
                 await CustomerRoleAccountingHub.Server.GetAllAsync(status, token, tranName);
@@ -110,7 +113,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerRole
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (Exception e2)
             {
@@ -123,6 +126,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerRole
             try
             {
                 SetServer(this);
+                _getCaller = Clients.Caller;
                 if (CustomerRoleAccountingHub.Server == null)
                     return;
                 await CustomerRoleAccountingHub.Server.GetAsync(guid, token, tranName);

@@ -12,6 +12,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.GardeshTafsil
     public class GardeshTafsilClientHub : Microsoft.AspNetCore.SignalR.Hub
     {
         private static IHubCallerClients Clients;
+        private static IClientProxy _getAllCaller;
         private static GardeshTafsilClientHub _server;
         public static GardeshTafsilClientHub Server
         {
@@ -78,6 +79,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.GardeshTafsil
             try
             {
                 SetServer(this);
+                _getAllCaller = base.Clients.Caller;
 
                 if (GardeshTafsilAccountingHub.Server == null)
                     return;
@@ -91,7 +93,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.GardeshTafsil
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetAllItems", e);
+                await _getAllCaller.SendAsync("OnGetAllItems", e);
             }
             catch (Exception e1) { Log.Error(e1, ""); }
         }

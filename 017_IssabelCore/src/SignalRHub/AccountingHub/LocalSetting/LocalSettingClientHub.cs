@@ -20,6 +20,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.LocalSetting
         }
 
         private Microsoft.AspNetCore.SignalR.IHubCallerClients _client;
+        private static IClientProxy _getCaller;
         private void SetServer(LocalSettingClientHub server)
         {
             try
@@ -81,6 +82,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.LocalSetting
             try
             {
                 SetServer(this);
+                _getCaller = Clients.Caller;
 
                 if (LocalSettingAccountinHub.Server == null)
                 {
@@ -98,7 +100,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.LocalSetting
         {
             try
             {
-                await _client.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (Exception e1) { Log.Error(e1, ""); }
 

@@ -13,6 +13,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.MetaData
     {
         private static MetaDataClientHub _server;
         private static IHubCallerClients _clients;
+        private static IClientProxy _getAllCaller;
+        private static IClientProxy _removeRangeCaller;
         public static MetaDataClientHub Server => _server;
 
         public void SetServer(MetaDataClientHub client)
@@ -84,7 +86,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.MetaData
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllAsync", e);
+                await _getAllCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (Exception e1)
             {
@@ -97,6 +99,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.MetaData
             try
             {
                 SetServer(this);
+                _getAllCaller = Clients.Caller;
                 if (MetaDataAccountinHub.Server is null)
                     return;
                 await MetaDataAccountinHub.Server.GetAllAsync(filter, token, tranName);
@@ -111,7 +114,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.MetaData
         {
             try
             {
-                await _clients.Caller.SendAsync("OnRemoveRangeAsync", e);
+                await _removeRangeCaller.SendAsync("OnRemoveRangeAsync", e);
             }
             catch (Exception e1)
             {
@@ -124,6 +127,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.MetaData
             try
             {
                 SetServer(this);
+                _removeRangeCaller = Clients.Caller;
                 if (MetaDataAccountinHub.Server is null)
                     return;
                 await MetaDataAccountinHub.Server.RemoveRangeAsync(entityGuid, part, token, tranName);

@@ -12,6 +12,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.MoeinTafsilGroupRelations
     {
         private static MoeinTafsilGroupRelationsClientHub _server;
         private static IHubCallerClients _clients;
+        private static IClientProxy _getAllCaller;
         public static MoeinTafsilGroupRelationsClientHub Server => _server;
 
         public void SetServer(MoeinTafsilGroupRelationsClientHub client)
@@ -83,7 +84,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.MoeinTafsilGroupRelations
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllAsync", e);
+                await _getAllCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (Exception e1)
             {
@@ -96,6 +97,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.MoeinTafsilGroupRelations
             try
             {
                 SetServer(this);
+                _getAllCaller = Clients.Caller;
                 if (MoeinTafsilGroupRelationsAccountingHub.Server is null)
                     return;
                 await MoeinTafsilGroupRelationsAccountingHub.Server.GetAllAsync(moeinGuid, tafsilLevelGuid, token, tranName);

@@ -10,6 +10,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Reception
     public class ReceptionClientHub : Hub
     {
         private static IHubCallerClients Clients;
+        private static IClientProxy _getReportCaller;
 
         private static ReceptionClientHub _server;
         public static ReceptionClientHub Server { get { return _server; } }
@@ -73,6 +74,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Reception
             try
             {
                 SetServer(this);
+                _getReportCaller = base.Clients.Caller;
                 if (ReceptionAccountingHub.Server == null)
                     return;
 
@@ -87,7 +89,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Reception
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetResponseAsync", e);
+                await _getReportCaller.SendAsync("OnGetResponseAsync", e);
             }
             catch (Exception e1)
             {

@@ -98,6 +98,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.SanadPrint
     public class SanadPrintClientHub : Hub
     {
         private static IHubCallerClients Clients;
+        private static IClientProxy _getCaller;
         private static SanadPrintClientHub _server;
         public static SanadPrintClientHub Server
         {
@@ -163,6 +164,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.SanadPrint
 			try
 			{
                 SetServer(this);
+                _getCaller = base.Clients.Caller;
                 if (SanadPrintAccountingHub.Server != null)
 					await SanadPrintAccountingHub.Server.GetAsync(asGuid, asType, token, tranName);
 			}
@@ -175,7 +177,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.SanadPrint
         {
 			try
 			{
-				await Clients.Caller.SendAsync("OnGetItem", e);
+				await _getCaller.SendAsync("OnGetItem", e);
 			}
 			catch (Exception ex)
 			{

@@ -98,6 +98,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.SanadStatusReport
     public class SanadStatusReportClientHub : Hub
     {
         private static IHubCallerClients Clients;
+        private static IClientProxy _getAllCaller;
         private static SanadStatusReportClientHub _server;
         public static SanadStatusReportClientHub Server
         {
@@ -163,6 +164,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.SanadStatusReport
 			try
 			{
                 SetServer(this);
+                _getAllCaller = base.Clients.Caller;
                 if (SanadStatusReportAccountingHub.Server != null)
 					await SanadStatusReportAccountingHub.Server.GetAllAsync(asType, status, token, tranName);
 			}
@@ -175,7 +177,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.SanadStatusReport
         {
 			try
 			{
-				await Clients.Caller.SendAsync("OnGetAllItems", e);
+				await _getAllCaller.SendAsync("OnGetAllItems", e);
 			}
 			catch (Exception ex)
 			{

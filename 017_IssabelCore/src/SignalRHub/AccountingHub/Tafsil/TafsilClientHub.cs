@@ -15,6 +15,12 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
         #region Fields
 
         private static IHubCallerClients Clients;
+        private static IClientProxy _getCaller;
+        private static IClientProxy _getAllCaller;
+        private static IClientProxy _nextCodeInGroupCaller;
+        private static IClientProxy _getByTypeAndCodeCaller;
+        private static IClientProxy _getByCodeCaller;
+        private static IClientProxy _saveCaller;
         private static TafsilClientHub _server;
 
         #endregion
@@ -90,6 +96,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
             try
             {
                 SetServer(this);
+                _getCaller = base.Clients.Caller;
                 if (TafsilAccountingHub.Server is null)
                     return;
                 await TafsilAccountingHub.Server.GetAsync(guid, token, tranName);
@@ -104,7 +111,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetTafsil", e);
+                await _getCaller.SendAsync("OnGetTafsil", e);
             }
             catch (Exception ex)
             {
@@ -117,6 +124,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
             try
             {
                 SetServer(this);
+                _getAllCaller = base.Clients.Caller;
                 if (TafsilAccountingHub.Server is null)
                     return;
                 await TafsilAccountingHub.Server.GetAllAsync(system, filter, token, tranName);
@@ -131,7 +139,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetAllItems", e);
+                await _getAllCaller.SendAsync("OnGetAllItems", e);
             }
             catch (Exception ex)
             {
@@ -145,6 +153,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
             try
             {
                 SetServer(this);
+                _nextCodeInGroupCaller = base.Clients.Caller;
                 if (TafsilAccountingHub.Server is null)
                     return;
                 await TafsilAccountingHub.Server.NextCodeInGroupAsync(tfGuid, suggestionMode, token, tranName);
@@ -159,7 +168,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
         {
             try
             {
-                await Clients.Caller.SendAsync("OnNextCodeInGroupAsync", e);
+                await _nextCodeInGroupCaller.SendAsync("OnNextCodeInGroupAsync", e);
             }
             catch (Exception ex)
             {
@@ -173,6 +182,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
             try
             {
                 SetServer(this);
+                _getByTypeAndCodeCaller = base.Clients.Caller;
                 if (TafsilAccountingHub.Server is null)
                     return;
                 await TafsilAccountingHub.Server.GetByTypeAndCodeAsync(hesabType, code, token, tranName);
@@ -187,7 +197,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetByTypeAndCodeAsync", e);
+                await _getByTypeAndCodeCaller.SendAsync("OnGetByTypeAndCodeAsync", e);
             }
             catch (Exception ex)
             {
@@ -200,6 +210,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
             try
             {
                 SetServer(this);
+                _getByCodeCaller = base.Clients.Caller;
                 if (TafsilAccountingHub.Server is null)
                     return;
                 await TafsilAccountingHub.Server.GetByCodeAsync(tafsilCode, token, tranName);
@@ -214,7 +225,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetByCodeAsync", e);
+                await _getByCodeCaller.SendAsync("OnGetByCodeAsync", e);
             }
             catch (Exception ex)
             {
@@ -226,7 +237,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
         {
             try
             {
-                await Clients.Caller.SendAsync("OnSaveAsync", e);
+                await _saveCaller.SendAsync("OnSaveAsync", e);
             }
             catch (Exception ex)
             {
@@ -240,6 +251,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
             try
             {
                 SetServer(this);
+                _saveCaller = base.Clients.Caller;
                 if (TafsilAccountingHub.Server is null)
                     return;
                 await TafsilAccountingHub.Server.SaveAsync(tafsil, updateAccount, tryCount, token, tranName);

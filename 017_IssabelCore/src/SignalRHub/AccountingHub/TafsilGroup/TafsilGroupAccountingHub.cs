@@ -121,6 +121,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilGroup
     public class TafsilGroupClientHub : Hub
     {
         private static IHubCallerClients Clients;
+        private static IClientProxy _getAllCaller;
+        private static IClientProxy _getCaller;
         private static TafsilGroupClientHub _server;
         public static TafsilGroupClientHub Server
         {
@@ -185,6 +187,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilGroup
 			try
 			{
                 SetServer(this);
+                _getAllCaller = base.Clients.Caller;
                 if (TafsilGroupAccountingHub.Server != null)
 					await TafsilGroupAccountingHub.Server.GetAllAsync(status, token, tranName);
 			}
@@ -197,7 +200,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilGroup
         {
 			try
 			{
-				await Clients.Caller.SendAsync("OnGetAllItems", e);
+				await _getAllCaller.SendAsync("OnGetAllItems", e);
 			}
 			catch (Exception ex)
 			{
@@ -209,6 +212,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilGroup
 			try
 			{
                 SetServer(this);
+                _getCaller = base.Clients.Caller;
                 if (TafsilGroupAccountingHub.Server != null)
 					await TafsilGroupAccountingHub.Server.GetAsync(guid, token, tranName);
 			}
@@ -221,7 +225,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilGroup
         {
 			try
 			{
-				await Clients.Caller.SendAsync("OnGetAsync", e);
+				await _getCaller.SendAsync("OnGetAsync", e);
 			}
 			catch (Exception ex)
 			{

@@ -14,6 +14,12 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
         #region Fields
 
         private static IHubCallerClients Clients;
+        private static IClientProxy _getInfoCaller;
+        private static IClientProxy _getAllCaller;
+        private static IClientProxy _getTitleListCaller;
+        private static IClientProxy _removeCaller;
+        private static IClientProxy _getAllReportCaller;
+        private static IClientProxy _getInfoByCalcNumberCaller;
         private static TafsilNumberClientHub _server;
 
         #endregion
@@ -89,6 +95,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
             try
             {
                 SetServer(this);
+                _getInfoCaller = base.Clients.Caller;
                 if (TafsilNumberAccountingHub.Server is null)
                     return;
                 await TafsilNumberAccountingHub.Server.GetInfoAsync(number, status, token, tranName);
@@ -103,7 +110,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetInfoAsync", e);
+                await _getInfoCaller.SendAsync("OnGetInfoAsync", e);
             }
             catch (Exception ex)
             {
@@ -116,6 +123,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
             try
             {
                 SetServer(this);
+                _getAllCaller = base.Clients.Caller;
                 if (TafsilNumberAccountingHub.Server is null)
                     return;
                 await TafsilNumberAccountingHub.Server.GetAllAsync(tafsilGuid, token, tranName);
@@ -130,7 +138,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetAllAsync", e);
+                await _getAllCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (Exception ex)
             {
@@ -143,6 +151,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
             try
             {
                 SetServer(this);
+                _getTitleListCaller = base.Clients.Caller;
                 if (TafsilNumberAccountingHub.Server is null)
                     return;
                 await TafsilNumberAccountingHub.Server.GetTitleListAsync(token, tranName);
@@ -157,7 +166,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetTitleListAsync", e);
+                await _getTitleListCaller.SendAsync("OnGetTitleListAsync", e);
             }
             catch (Exception ex)
             {
@@ -170,6 +179,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
             try
             {
                 SetServer(this);
+                _removeCaller = base.Clients.Caller;
                 if (TafsilNumberAccountingHub.Server is null)
                     return;
                 await TafsilNumberAccountingHub.Server.RemoveAsync(tafsilGuid, tryCount, token, tranName);
@@ -184,7 +194,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
         {
             try
             {
-                await Clients.Caller.SendAsync("OnRemoveAsync", e);
+                await _removeCaller.SendAsync("OnRemoveAsync", e);
             }
             catch (Exception ex)
             {
@@ -197,6 +207,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
             try
             {
                 SetServer(this);
+                _getAllReportCaller = base.Clients.Caller;
                 if (TafsilNumberAccountingHub.Server is null)
                     return;
                 await TafsilNumberAccountingHub.Server.GetAllReportAsync(token, tranName);
@@ -211,7 +222,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetAllReportAsync", e);
+                await _getAllReportCaller.SendAsync("OnGetAllReportAsync", e);
             }
             catch (Exception ex)
             {
@@ -224,6 +235,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
             try
             {
                 SetServer(this);
+                _getInfoByCalcNumberCaller = base.Clients.Caller;
                 if (TafsilNumberAccountingHub.Server is null)
                     return;
                 await TafsilNumberAccountingHub.Server.GetInfoByCalcNumberAsync(number, token, tranName);
@@ -240,7 +252,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetInfoByCalcNumberAsync", e);
+                await _getInfoByCalcNumberCaller.SendAsync("OnGetInfoByCalcNumberAsync", e);
             }
             catch (Exception ex)
             {

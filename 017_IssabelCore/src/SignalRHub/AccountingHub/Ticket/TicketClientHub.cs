@@ -15,6 +15,10 @@ namespace IssabelCore.SignalRHub.AccountingHub.Ticket
         #region Properties
 
         static IHubCallerClients Clients;
+        static IClientProxy _saveCaller;
+        static IClientProxy _getAllCaller;
+        static IClientProxy _getCaller;
+        static IClientProxy _changeStatusCaller;
 
         static TicketClientHub _server;
         public static TicketClientHub Server
@@ -114,6 +118,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Ticket
             try
             {
                 SetServer(this);
+                _saveCaller = base.Clients.Caller;
 
                 if (TicketAccountingHub.Server == null) // Accounting is not connected
                 {
@@ -137,7 +142,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Ticket
         {
             try
             {
-                await Clients.Caller.SendAsync("OnSaveResponse", e);
+                await _saveCaller.SendAsync("OnSaveResponse", e);
             }
             catch (Exception ex)
             {
@@ -160,6 +165,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Ticket
             try
             {
                 SetServer(this);
+                _getAllCaller = base.Clients.Caller;
 
                 if (TicketAccountingHub.Server == null) // Accounting is not connected
                 {
@@ -183,7 +189,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Ticket
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetAllItems", e);
+                await _getAllCaller.SendAsync("OnGetAllItems", e);
             }
             catch (Exception ex)
             {
@@ -206,6 +212,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Ticket
             try
             {
                 SetServer(this);
+                _getCaller = base.Clients.Caller;
 
                 if (TicketAccountingHub.Server == null) // Accounting is not connected
                 {
@@ -229,7 +236,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Ticket
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetItem", e);
+                await _getCaller.SendAsync("OnGetItem", e);
             }
             catch (Exception ex)
             {
@@ -252,6 +259,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Ticket
             try
             {
                 SetServer(this);
+                _changeStatusCaller = base.Clients.Caller;
 
                 if (TicketAccountingHub.Server == null) // Accounting is not connected
                 {
@@ -275,7 +283,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Ticket
         {
             try
             {
-                await Clients.Caller.SendAsync("OnChangeStatusResponse", e);
+                await _changeStatusCaller.SendAsync("OnChangeStatusResponse", e);
             }
             catch (Exception ex)
             {

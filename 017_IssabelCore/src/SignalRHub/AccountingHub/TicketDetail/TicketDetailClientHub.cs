@@ -13,6 +13,9 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketDetail
     public class TicketDetailClientHub : Hub
     {
 		static IHubCallerClients Clients;
+		static IClientProxy _saveCaller;
+		static IClientProxy _getAllCaller;
+		static IClientProxy _getAllByFilterCaller;
 		static TicketDetailClientHub _server;
 		public static TicketDetailClientHub Server { get => _server; }
 		void SetServer(TicketDetailClientHub value)
@@ -82,6 +85,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketDetail
 			try
 			{
 				SetServer(this);
+				_saveCaller = base.Clients.Caller;
 				if (TicketDetailAccountingHub.Server == null) return;
 				await TicketDetailAccountingHub.Server.SaveAsync(item, token, tranName);
 			}
@@ -92,7 +96,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketDetail
 		}
 		public async Task SaveResponse(ReturnedSaveFuncInfo e)
 		{
-			try { await Clients.Caller.SendAsync("OnSaveResponse", e); }
+			try { await _saveCaller.SendAsync("OnSaveResponse", e); }
 			catch (Exception ex) { Log.Error(ex, ""); }
 		}
 
@@ -101,6 +105,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketDetail
 			try
 			{
 				SetServer(this);
+				_getAllCaller = base.Clients.Caller;
 				if (TicketDetailAccountingHub.Server == null) return;
 				await TicketDetailAccountingHub.Server.GetAllAsync(masterGuid, token, tranName);
 			}
@@ -111,7 +116,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketDetail
 		}
 		public async Task GetAllResponse(List<WebTicketDet> e)
 		{
-			try { await Clients.Caller.SendAsync("OnGetAllItems", e); }
+			try { await _getAllCaller.SendAsync("OnGetAllItems", e); }
 			catch (Exception ex) { Log.Error(ex, ""); }
 		}
 
@@ -120,6 +125,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketDetail
 			try
 			{
 				SetServer(this);
+				_getAllByFilterCaller = base.Clients.Caller;
 				if (TicketDetailAccountingHub.Server == null) return;
 				await TicketDetailAccountingHub.Server.GetAllByFilterAsync(filter, token, tranName);
 			}
@@ -130,7 +136,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketDetail
 		}
 		public async Task GetAllByFilterResponseAsync(List<WebTicketReport> e)
 		{
-			try { await Clients.Caller.SendAsync("OnGetAllByFilterResponseAsync", e); }
+			try { await _getAllByFilterCaller.SendAsync("OnGetAllByFilterResponseAsync", e); }
 			catch (Exception ex) { Log.Error(ex, ""); }
 		}
 	}

@@ -14,6 +14,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketPart
         #region Properties
 
         static IHubCallerClients Clients;
+        static IClientProxy _getAllCaller;
+        static IClientProxy _getCaller;
 
         static TicketPartClientHub _server;
         public static TicketPartClientHub Server
@@ -113,6 +115,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketPart
             try
             {
                 SetServer(this);
+                _getAllCaller = base.Clients.Caller;
 
                 if (TicketPartAccountingHub.Server == null) // Accounting is not connected
                 {
@@ -136,7 +139,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketPart
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetAllItems", e);
+                await _getAllCaller.SendAsync("OnGetAllItems", e);
             }
             catch (Exception ex)
             {
@@ -159,6 +162,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketPart
             try
             {
                 SetServer(this);
+                _getCaller = base.Clients.Caller;
 
                 if (TicketPartAccountingHub.Server == null) // Accounting is not connected
                 {
@@ -182,7 +186,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketPart
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetItem", e);
+                await _getCaller.SendAsync("OnGetItem", e);
             }
             catch (Exception ex)
             {

@@ -14,6 +14,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketTarget
         #region Properties
 
         static IHubCallerClients Clients;
+        static IClientProxy _getAllCaller;
 
         static TicketTargetClientHub _server;
         public static TicketTargetClientHub Server
@@ -113,6 +114,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketTarget
             try
             {
                 SetServer(this);
+                _getAllCaller = base.Clients.Caller;
 
                 if (TicketTargetAccountingHub.Server == null) // Accounting is not connected
                 {
@@ -136,7 +138,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketTarget
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetAllItems", e);
+                await _getAllCaller.SendAsync("OnGetAllItems", e);
             }
             catch (Exception ex)
             {

@@ -13,6 +13,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.UserAcc
     public class UserAccClientHub : Hub
     {
         private static IHubCallerClients Clients;
+        private static IClientProxy _getCaller;
         private static UserAccClientHub _server = null;
         public static UserAccClientHub Server
         {
@@ -78,6 +79,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.UserAcc
             {
 
                 SetServer(this);
+                _getCaller = base.Clients.Caller;
                 if (UserAccAccountingHub.Server == null) { return; }
                 await UserAccAccountingHub.Server.GetAsync(guid, token, tranName);
             }
@@ -90,7 +92,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.UserAcc
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetUser", e);
+                await _getCaller.SendAsync("OnGetUser", e);
             }
             catch (Exception ex)
             {

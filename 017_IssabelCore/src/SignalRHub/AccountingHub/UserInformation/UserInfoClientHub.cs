@@ -13,6 +13,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.UserInformation
     public class UserInfoClientHub : Hub
     {
         private static IHubCallerClients Clients;
+        private static IClientProxy _getCaller;
         private static UserInfoClientHub _server = null;
         public static UserInfoClientHub Server
         {
@@ -76,6 +77,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.UserInformation
             {
 
                 SetServer(this);
+                _getCaller = base.Clients.Caller;
                 if (UserCalbeFenHub.Server == null) { return; }
                 await UserCalbeFenHub.Server.GetAsync(token, tranName);
             }
@@ -88,7 +90,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.UserInformation
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetItem", e);
+                await _getCaller.SendAsync("OnGetItem", e);
             }
             catch (Exception ex)
             {

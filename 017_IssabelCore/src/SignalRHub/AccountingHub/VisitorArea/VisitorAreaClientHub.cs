@@ -19,6 +19,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.VisitorArea
             get { return _server; }
         }
         private static IHubCallerClients _clients = null;
+        private static IClientProxy _getAllCaller;
+        private static IClientProxy _getCaller;
         public void SetServer(VisitorAreaClientHub client)
         {
             try
@@ -75,7 +77,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.VisitorArea
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllAsync", e);
+                await _getAllCaller.SendAsync("OnGetAllAsync", e);
             }
             catch (Exception ex)
             {
@@ -88,6 +90,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.VisitorArea
             try
             {
                 SetServer(this);
+                _getAllCaller = Clients.Caller;
                 if (VisitorAreaAccountingHub.Server == null)
                 {
                     return;
@@ -103,7 +106,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.VisitorArea
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAsync", e);
+                await _getCaller.SendAsync("OnGetAsync", e);
             }
             catch (Exception ex)
             {
@@ -115,6 +118,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.VisitorArea
             try
             {
                 SetServer(this);
+                _getCaller = Clients.Caller;
                 if (VisitorAreaAccountingHub.Server == null)
                 {
                     return;

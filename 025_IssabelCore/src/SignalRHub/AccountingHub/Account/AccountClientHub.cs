@@ -18,6 +18,7 @@ public class AccountClientHub : Hub
 
     private static AccountClientHub? _service;
     private static IHubCallerClients? _client;
+    private static IClientProxy? _getAccountSumCaller;
 
     public static AccountClientHub? Service => _service;
 
@@ -107,6 +108,7 @@ public class AccountClientHub : Hub
         try
         {
             SetService(this);
+            _getAccountSumCaller = Clients.Caller;
             if (AccountAccountingClientHub.Service == null)
                 return;
 
@@ -119,8 +121,7 @@ public class AccountClientHub : Hub
     }
 
     /// <summary>
-    /// Sends the balance to the caller of the cached client proxies, which is the caller of the
-    /// last hub call that set them, not necessarily the client that asked.
+    /// Sends the balance to the client that asked (its caller proxy, kept by GetAccountSumAsync).
     /// </summary>
     public async Task GetAccountSunResponseAsync(decimal e)
     {
@@ -128,7 +129,7 @@ public class AccountClientHub : Hub
         {
             if (_client?.All != null)
             {
-                await _client.Caller.SendAsync("OnGetAccountSumResponseAsync", e);
+                await _getAccountSumCaller!.SendAsync("OnGetAccountSumResponseAsync", e);
             }
         }
         catch (Exception exception)
