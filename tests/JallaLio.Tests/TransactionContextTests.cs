@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using JallaLio.Persistence.Repositories;
 using PacketParser.Entities;
 using Xunit;
 
@@ -32,6 +33,16 @@ namespace JallaLio.Tests
 
             Assert.True(rollback.HasError);
             Assert.True(context.IsDisposed);
+        }
+
+        [Fact]
+        public async Task A_product_delivery_result_is_saved_through_a_context_of_its_own()
+        {
+            var products = (ProductPersistenceRepositoryBase)RepositoryMappingTests.Aggregator().IProduct;
+
+            var result = await products.SetDelivery(new WebDelivery { Guid = Guid.NewGuid(), DeliveryStatus = true }, default);
+
+            Assert.True(result.HasError);
         }
     }
 }

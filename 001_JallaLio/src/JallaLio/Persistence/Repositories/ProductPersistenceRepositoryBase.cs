@@ -170,7 +170,7 @@ namespace JallaLio.Persistence.Repositories
 
         public Task<ReturnedSaveFuncInfo> SetDelivery(WebDelivery del, CancellationToken token)
         {
-            return SetDelivery(del, token);
+            return SetDeliveryAsync(del, token);
         }
         #endregion
         public override void Dispose()
