@@ -4,6 +4,7 @@ using JallaLio.Model;
 using EntityCache.Business.Accounting.Aghsat;
 using EntityCache.Core.Repository.Accounting.Aghsat;
 using Microsoft.EntityFrameworkCore;
+using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
@@ -266,7 +267,13 @@ namespace JallaLio.Persistence.Repositories.Accounting.Aghsat
 
             try
             {
-                return await MapFromDatabase.MapListAsync(ContextGuid, context.AghsatM?.ToList());
+                var query = context.AghsatM.AsQueryable();
+                foreach (var word in search?.FixString()?.SplitString() ?? new List<string>())
+                    if (!string.IsNullOrEmpty(word)) query = query.Where(p => EF.Functions.Like(p.Description, $"%{word}%"));
+                if (pardakhtType != 0) query = query.Where(p => p.TypePardakht == pardakhtType);
+                var list = await query.ToListAsync(token);
+                // Status is not a column, so it is matched on the loaded rows.
+                return await MapFromDatabase.MapListAsync(ContextGuid, list.Where(p => status == null || p.Status == status.Value));
             }
             catch (OperationCanceledException)
             {
