@@ -1239,7 +1239,7 @@ namespace JallaLio.Persistence.Repositories
 
         public Task<ReturnedSaveFuncInfo> SetDelivery(WebDelivery del, CancellationToken token)
         {
-            return SetDelivery(del, token);
+            return SetDeliveryAsync(del, token);
         }
 
 
