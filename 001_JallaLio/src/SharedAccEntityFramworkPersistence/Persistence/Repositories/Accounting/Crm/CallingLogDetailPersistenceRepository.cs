@@ -91,9 +91,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 
                     CallingLogDetail dbItem = await MapToDatabase.MapAsync(ContextGuid, item, null, tranName, token).ConfigureAwait(false);
 
-                    // The parent's PickUpDateM is copied only when the parent has none. Otherwise
+                    // The parent's PickUpDateM is copied only when the detail has none. Otherwise
                     // the detail keeps the value it was mapped with.
-                    if (!(master.PickUpDateM.HasValue))
+                    if (!(dbItem.PickUpDateM.HasValue))
                     {
                         dbItem.PickUpDateM = master.PickUpDateM;
                     }   
