@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using Modem.Dal;
@@ -29,6 +31,25 @@ namespace Modem.Tests
 
             Assert.Equal(new[] { "3", "1", "RING", "2" }, ring.ToArray());
             Assert.Equal(new[] { "3", "", "DEVICECONNECT", "SERIAL=778,COUNTLINE=4" }, connect.ToArray());
+        }
+
+        [Fact]
+        public void SavedInitializerCommandsAreReadBackAfterARestart()
+        {
+            // A restart leaves the patterns' cache empty, so the commands are read again from Modem.txt.
+            var cache = typeof(RegexInfo).GetField("_initializer", BindingFlags.NonPublic | BindingFlags.Static);
+            try
+            {
+                RegexInfo.Initializer = new List<string> { "ATZ", "AT+VCID=1" };
+                cache.SetValue(null, null);
+
+                Assert.Equal(new[] { "ATZ", "AT+VCID=1" }, RegexInfo.Initializer);
+            }
+            finally
+            {
+                RegexInfo.Initializer = new List<string>();
+                cache.SetValue(null, null);
+            }
         }
 
         [Fact]

@@ -448,9 +448,8 @@ namespace Modem.Dal
                     #region[Write]
 
                     _initializer = value;
-                    // Writes under the key "6", not "Initializer", so saved values are not the
-                    // ones this getter reads back.
-                    WriteLineNo(Convert.ToString(6), value);
+                    // Writes under the getter's key "Initializer", so saved values are read back.
+                    WriteLineNo("Initializer", value);
 
                     #endregion
 
