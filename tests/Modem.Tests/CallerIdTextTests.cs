@@ -79,5 +79,34 @@ namespace Modem.Tests
                 device.Stop();
             }
         }
+
+        [Fact]
+        public async Task TheClientClosesAndSaysSoWhenTheNetworkDeviceClosesTheConnection()
+        {
+            // The test plays the network caller-ID device on loopback: it reads the client's greeting, then closes.
+            var device = new TcpListener(IPAddress.Loopback, 0);
+            device.Start();
+            var disconnected = new TaskCompletionSource<bool>();
+            var client = new TcpClientCls(Guid.NewGuid().ToString(), "127.0.0.1", ((IPEndPoint)device.LocalEndpoint).Port,
+                (sender, e) => { });
+            client.DisConnect += sender => disconnected.TrySetResult(true);
+            try
+            {
+                using (var socket = await device.AcceptTcpClientAsync())
+                {
+                    var greeting = new byte["Reconnect test".Length];
+                    for (int read = 0; read < greeting.Length;)
+                        read += await socket.GetStream().ReadAsync(greeting, read, greeting.Length - read);
+                }
+
+                Assert.Same(disconnected.Task, await Task.WhenAny(disconnected.Task, Task.Delay(10000)));
+                Assert.False(client.Connected);
+            }
+            finally
+            {
+                client.CloseConnection();
+                device.Stop();
+            }
+        }
     }
 }

@@ -165,6 +165,12 @@ namespace Modem.TCP
                         line = 11;
                         continue;
                     }
+                    // A read of zero bytes: the peer closed the connection, so it is closed here too.
+                    if (lData == 0)
+                    {
+                        CloseConnection();
+                        return;
+                    }
                     line = 12;
                     bool hasData = false;
                     line = 13;
