@@ -31,7 +31,7 @@ namespace Sms_Ban.Business
         /// 48	Message deleted by SMSC
         /// 49	Does not exist
         /// </summary>
-        public DeliveryStateEnum DeliveryState { get { return (DeliveryStateEnum)TP_Indx; } }
+        public DeliveryStateEnum DeliveryState { get { int.TryParse(TP_ST, out int state); return (DeliveryStateEnum)state; } }
         ///<summary>
         /// شماره پیام
         ///</summary>
