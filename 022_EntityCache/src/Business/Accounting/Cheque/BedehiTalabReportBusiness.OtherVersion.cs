@@ -561,8 +561,8 @@ namespace EntityCache.Business.Accounting.Cheque
                             // Blank or whitespace-only terms are skipped so they cannot match
                             // every row.
                             if (!string.IsNullOrEmpty(item) && item.Trim() != "")
-                                lst = lst.Where(x => x.BankName.ToLower().Contains(item) ||
-                                                     x.TafsilName.ToLower().Contains(item) ||
+                                lst = lst.Where(x => (x.BankName?.ToLower().Contains(item) ?? false) ||
+                                                     (x.TafsilName?.ToLower().Contains(item) ?? false) ||
                                                      x.Number.ToLower().Contains(item)
                                 ).ToList();
                         }

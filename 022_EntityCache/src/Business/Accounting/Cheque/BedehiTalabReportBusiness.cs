@@ -666,8 +666,8 @@ namespace EntityCache.Business.Accounting.Cheque
                         {
                             if (string.IsNullOrEmpty(item) || item.Trim() == "") continue;
 
-                            lst = lst.Where(x => x.BankName.ToLower().Contains(item)
-                                                 || x.TafsilName.ToLower().Contains(item)
+                            lst = lst.Where(x => (x.BankName?.ToLower().Contains(item) ?? false)
+                                                 || (x.TafsilName?.ToLower().Contains(item) ?? false)
                                                  || x.Number.ToLower().Contains(item)).ToList();
                         }
                 }
