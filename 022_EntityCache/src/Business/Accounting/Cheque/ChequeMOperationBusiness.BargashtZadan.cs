@@ -188,10 +188,10 @@ namespace EntityCache.Business.Accounting.Cheque
 
         SanadBusiness sanad = ret.value;
         returned.value = sanad;
-        // Settles an owned transaction right after the save with the current error state; the
-        // status update and voucher number writes that follow still pass tranName.
+        // Saves an owned transaction's changes right after the save with the current error state;
+        // the status update and voucher number writes that follow run in the same transaction.
         if (localTransaction)
-          returned.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, returned.HasError));
+          returned.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, returned.HasError, false));
         ViewChequeMForceUpdateConfig forceUpdateConfig = new()
         {
           ChequeGuid = config.ChequeGuid,

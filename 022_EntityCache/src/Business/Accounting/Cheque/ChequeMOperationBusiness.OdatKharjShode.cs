@@ -189,10 +189,10 @@ namespace EntityCache.Business.Accounting.Cheque
                 var sanad = saveResult.value;
                 res.value = sanad;
 
-                // An owned transaction is settled here, before the view refresh and the voucher number
-                // update below, which therefore run under the same transaction name after it.
+                // An owned transaction's changes are saved here, before the view refresh and the
+                // voucher number update below, which run in the same transaction; finally commits it.
                 if (autoTran)
-                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
 
                 // The data center skips the forced status refresh of the cheque view.
                 if (config.System != EnSystem.emDataCenter)
@@ -326,10 +326,10 @@ namespace EntityCache.Business.Accounting.Cheque
                 var sanad = saveResult.value;
                 res.value = sanad;
 
-                // As in the spent-cheque path, an owned transaction is settled before the view is
-                // refreshed and the voucher number is stored.
+                // As in the spent-cheque path, an owned transaction's changes are saved before the
+                // view is refreshed and the voucher number is stored.
                 if (autoTran)
-                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
 
                 var e = new ViewChequeMForceUpdateConfig()
                 {

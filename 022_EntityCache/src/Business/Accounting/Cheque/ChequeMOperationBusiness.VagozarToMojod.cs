@@ -148,11 +148,11 @@ namespace EntityCache.Business.Accounting.Cheque
                 }
 
                 SanadBusiness sanad = saveResult.value;
-                // When owned here, settles the transaction right after the save, before the view
-                // update and the voucher-number write that follow under the same tranName.
+                // When owned here, saves the transaction's changes right after the save, before the
+                // view update and the voucher-number write that follow in the same transaction.
                 if (autoTran)
                 {
-                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
                 }
                 if (res.HasError)
                 {
@@ -274,11 +274,11 @@ namespace EntityCache.Business.Accounting.Cheque
                 SanadBusiness sanad = saveResult.value;
                 // Unlike VagozarToMojodAsync, this method returns the voucher as the result value.
                 res.value = sanad;
-                // The outcome of settling an owned transaction is not checked before continuing to
-                // the view update.
+                // The outcome of saving an owned transaction's changes is not checked before
+                // continuing to the view update.
                 if (autoTran)
                 {
-                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
                 }
                 ViewChequeMForceUpdateConfig forceUpdateConfig = new ViewChequeMForceUpdateConfig()
                 {

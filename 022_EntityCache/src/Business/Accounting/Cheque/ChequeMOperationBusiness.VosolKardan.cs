@@ -121,9 +121,10 @@ namespace EntityCache.Business.Accounting.Cheque
                 }
                 var sanad = (SanadBusiness)o.value;
                 res.value = sanad;
-                // An owned voucher posting is settled before the cheque view is force-updated.
+                // An owned voucher posting is saved (not yet committed) before the cheque view is
+                // force-updated; the finally block commits it.
                 if (autoTran)
-                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
                 var fu = new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
