@@ -188,7 +188,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     IsCreditTafsilAffective = true,
                     IsDebitTafsilAffective = false,
                     Modified = DateTime.Now,
-                    NewState = ENUMCheck.bargashti,
+                    NewState = ENUMCheck.Mojod,
                     OldState = oldState,
                     Ordinal = (Int16)ordinal,
                     SanadNO = config.SanadNo,
@@ -216,8 +216,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 res.value = sanad;
                 if (autoTran)
                     res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
-                // The displayed status is forced to Paid_1 here, while the operation row records
-                // Received_2.
+                // The displayed status is forced to Mojod, the state the operation row records.
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
