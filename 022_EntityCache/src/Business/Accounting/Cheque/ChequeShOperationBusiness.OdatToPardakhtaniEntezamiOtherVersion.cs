@@ -285,7 +285,7 @@ public partial class ChequeShOperationBusiness : IChequeShOperation
                     // Items are saved one by one, and saving stops at the first error. With a
                     // shared tranName, the caller's transaction decides whether earlier saves are
                     // kept. A null or empty list returns a result with no error.
-                    item.ServerStatus = ServerStatusForClient.Remove;
+                    item.ServerStatus = ServerStatusForClient.Insert;
                     res.AddReturnedValue(await item.SaveAsync(system, sendToServer, token, true, 10, tranName));
                     if (res.HasError)
                     {

@@ -85,6 +85,11 @@ namespace EntityCache.Business.Accounting.Cheque
                             }
                         }
 
+                        // The last operation by Ordinal already matches the status, so nothing is
+                        // recorded.
+                        if (lstOperation?.LastOrDefault()?.NewState == pardakhtCheque.Status)
+                            return CacheMessage;
+
                         var param = new PacketParser.Filters.Configs.ChequeShOperationConfig
                         {
                             CashierGuid = CashierBusiness.GetCurrentCashierGuid(contextGuid),
