@@ -59,11 +59,11 @@ namespace EntityCache.Business.Accounting.Hotel
             // services 50, minus a discount of 40, gives 300 + 120 + 10 + 30 + 50 - 40 = 470.
             // Penalty is not part of the total.
             get => ((CountStateNight * PricePerNight) + (CountStateNight * ExtraPrice * ExtraCount) + Avarez + Tax + SumServes) - Discount;
+            // The total is always computed from its parts; an assigned value only raises the event.
             set
             {
                 try
                 {
-                    _tax = value;
                     OnRowSumChanged?.RaiseEvent(this, new EventArgs());
                 }
                 catch (Exception ex)

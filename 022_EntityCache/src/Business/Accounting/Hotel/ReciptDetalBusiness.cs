@@ -48,13 +48,12 @@ namespace EntityCache.Business.Accounting.Hotel
             // at 20 gives 300 + 120 = 420 before the other terms.
             get => CountStateNight * PricePerNight + CountStateNight * ExtraPrice * ExtraCount
                 + Avarez + Tax + SumServes - Discount;
-            // The assigned value is written to the tax field, not to the total; the getter always
-            // recomputes the total from its parts.
+            // The getter always recomputes the total from its parts; an assigned value only
+            // raises the event.
             set
             {
                 try
                 {
-                    _tax = value;
                     OnRowSumChanged?.RaiseEvent(this, new EventArgs());
                 }
                 catch (Exception ex)

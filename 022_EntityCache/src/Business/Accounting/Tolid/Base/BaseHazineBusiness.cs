@@ -43,11 +43,6 @@ namespace EntityCache.Business.Accounting.Tolid.Base
         [JsonIgnore]
         public string MoeinName => Moein?.Name;
 
-        /// <summary>
-        /// Excluded from JSON, so the chosen Tafsil account is lost after a serialize round trip,
-        /// while MoeinGuid is kept.
-        /// </summary>
-        [JsonIgnore]
         public Guid? TafsilGuid { get; set; }
 
 
