@@ -256,13 +256,16 @@ namespace EntityCache.Business.Products
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ProductPriceLevel.SetSaveResult(item, token, 10, tranName).ConfigureAwait(false));
                 }
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException ex)
             {
+                // Marked so the finally block rolls the owned transaction back.
+                ret.AddReturnedValue(ex);
                 throw;
             }
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                ret.AddReturnedValue(ex);
                 throw;
             }
             finally
