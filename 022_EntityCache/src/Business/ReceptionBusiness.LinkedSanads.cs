@@ -196,11 +196,24 @@ namespace EntityCache.Business
 					dets.Add(new Sanad_DetBusiness(ContextGuid)
 					{
 						Guid = Guid.NewGuid(),
-						Bedehkar = 0,
-						Bestankar = check.Amount,
+						Bestankar = 0,
+						Bedehkar = check.Amount,
 						TafsilCode = tafsil.Code,
 						HesabCode = NoteRecivableHesabGuid,
 						Sharh = $"دفتر اسناد مالی دریافتنی بابت سند {Code} روی حساب {tafsil?.Dsc}",
+						SanadGuid = this.Guid
+					});
+
+					// The received cheque is balanced on the receipt's tafsil, as cash and transfers are.
+					tafsil = await TafsilBusiness.GetAsync(ContextGuid, this.TafsilGuid);
+					dets.Add(new Sanad_DetBusiness(ContextGuid)
+					{
+						Guid = Guid.NewGuid(),
+						Bedehkar = 0,
+						Bestankar = check.Amount,
+						TafsilCode = tafsil.Code,
+						HesabCode = ReceiveCashHesabGuid,
+						Sharh = $"دریافت چک به حساب {tafsil?.Dsc} بابت سند {Code}",
 						SanadGuid = this.Guid
 					});
 					cover = new ViewSanadDetailCoverBusiness(ContextGuid)
