@@ -791,12 +791,12 @@ namespace EntityCache.Business
                         // box.
                         res.AddReturnedValue(await receptionCheque.SaveAsync(EnSystem.Reception, 10, token), ReturnedState.True);
 
-                        if (receptionCheque.MasterGuid.GetValueOrDefault() == Guid.Empty) continue;
-
-                        var reception = await ReceptionBusiness.GetAsync(contextGuid, receptionCheque.MasterGuid.Value, EnSystem.UnknownOrAll, token: token);
-                        if (reception == null) continue;
-
-                        res.AddReturnedValue(await reception.SaveAsync(EnSystem.UnknownOrAll, true, token: token), ReturnedState.True);
+                        // A cheque with no master, or whose master cannot be loaded, still has its
+                        // operations repaired below.
+                        var reception = receptionCheque.MasterGuid.GetValueOrDefault() == Guid.Empty ? null
+                            : await ReceptionBusiness.GetAsync(contextGuid, receptionCheque.MasterGuid.Value, EnSystem.UnknownOrAll, token: token);
+                        if (reception != null)
+                            res.AddReturnedValue(await reception.SaveAsync(EnSystem.UnknownOrAll, true, token: token), ReturnedState.True);
                     }
 
                     var listOperation = await ChequeMOperationBusiness.GetAllAsync(contextGuid, new ChequeMOperationFilter { ChequeGuid = item.Guid }, token);
