@@ -84,10 +84,10 @@ namespace EntityCache.Business
         [System.Xml.Serialization.XmlIgnore()]
         public ISanadBusiness MasterSanadItem { get; set; }
         /// <summary>
-        /// Note the mapping: a positive debit reports Bestankar and everything else, including a
-        /// zero line, reports Bedehkar.
+        /// A positive debit reports Bedehkar and everything else, including a zero line, reports
+        /// Bestankar.
         /// </summary>
-        public override KhazaneType Type => Debit > 0M ? KhazaneType.Bestankar : KhazaneType.Bedehkar;
+        public override KhazaneType Type => Debit > 0M ? KhazaneType.Bedehkar : KhazaneType.Bestankar;
 
         public new Guid Guid
         {
