@@ -99,11 +99,24 @@ namespace EntityCache.DescriptionParser
             try
             {
                 //--------------------
+                // Prices are shown rounded with group separators and no decimals.
+                desc = desc.Replace(Buy1, PacketParser.Utilities.ParseToDecimal(p.Buy1.ToString(), 0, 3).ToString("N0"));
+                desc = desc.Replace(Buy2, PacketParser.Utilities.ParseToDecimal(p.Buy2.ToString(), 0, 3).ToString("N0"));
+                desc = desc.Replace(Buy3, PacketParser.Utilities.ParseToDecimal(p.Buy3.ToString(), 0, 3).ToString("N0"));
+                desc = desc.Replace(BuyLast, PacketParser.Utilities.ParseToDecimal(p.BuyLast.ToString(), 0, 3).ToString("N0"));
                 desc = desc.Replace(Code, p.IdProduct);
                 // Replace is ordinal and case-sensitive; a null value removes the placeholder
                 // instead of throwing.
                 desc = desc.Replace(Description, p.Description);
                 desc = desc.Replace(Name, p.Name);
+                desc = desc.Replace(Sell1, PacketParser.Utilities.ParseToDecimal(p.Sell1.ToString(), 0, 3).ToString("N0"));
+                desc = desc.Replace(Sell2, PacketParser.Utilities.ParseToDecimal(p.Sell2.ToString(), 0, 3).ToString("N0"));
+                desc = desc.Replace(Sell3, PacketParser.Utilities.ParseToDecimal(p.Sell3.ToString(), 0, 3).ToString("N0"));
+                desc = desc.Replace(Sell4, PacketParser.Utilities.ParseToDecimal(p.Sell4.ToString(), 0, 3).ToString("N0"));
+                desc = desc.Replace(Sell5, PacketParser.Utilities.ParseToDecimal(p.Sell5.ToString(), 0, 3).ToString("N0"));
+                desc = desc.Replace(Sell6, PacketParser.Utilities.ParseToDecimal(p.Sell6.ToString(), 0, 3).ToString("N0"));
+                desc = desc.Replace(Sell7, PacketParser.Utilities.ParseToDecimal(p.Sell7.ToString(), 0, 3).ToString("N0"));
+                desc = desc.Replace(Sell8, PacketParser.Utilities.ParseToDecimal(p.Sell8.ToString(), 0, 3).ToString("N0"));
                 //--------------------
                 var list = await p.GetPrdTechnicalListAsync(system, token, tranName);
                 // SingleOrDefault throws when two entries share a TechnicalType, which ends all
