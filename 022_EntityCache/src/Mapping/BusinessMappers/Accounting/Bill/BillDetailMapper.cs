@@ -10,15 +10,14 @@ using System.Threading.Tasks;
 namespace EntityCache.Mapping.BusinessMappers.Accounting.Bill
 {
     /// <summary>
-    /// Copies only the order, master and placement links of a bill line, stamped with the caller's
-    /// context.
+    /// Copies a bill line's identity, status, time and its order, master and placement links,
+    /// stamped with the caller's context.
     /// </summary>
     public class BillDetailMapper : IItemAsyncMapper<BillDetailBusiness, BillDetailBusiness>
     {
 
         /// <summary>
-        /// A null source returns null. The destination's own Guid and any fields not listed here
-        /// are left as the destination had them.
+        /// A null source returns null.
         /// </summary>
         public Task<BillDetailBusiness> MapAsync(string contextGuid, BillDetailBusiness source, BillDetailBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
@@ -38,6 +37,9 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Bill
                 // The context comes from the argument, so a copy can be moved into another
                 // context.
                 destination.ContextGuid = contextGuid;
+                destination.Guid = source.Guid;
+                destination.Status = source.Status;
+                destination.Modified = source.Modified;
                 destination.OrderGuid = source.OrderGuid;
                 destination.MasterGuid = source.MasterGuid;
                 destination.PlacementGuid = source.PlacementGuid;

@@ -46,6 +46,9 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.PhoneBook
                 destination.Zip = source.Zip;
                 destination.Address1 = source.Address1;
                 destination.Address2 = source.Address2;
+                destination.Name = source.Name;
+                destination.Family = source.Family;
+                destination.TitleGuid = source.TitleGuid;
                 // Numbers are added to the destination's existing list, not replacing it, so
                 // mapping twice into the same destination adds each number twice.
                 if (source.NumbersList?.Any() == true)
@@ -73,8 +76,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.PhoneBook
             }
         }
         /// <summary>
-        /// Shares the contact fields with the overload above and adds Name, Family and TitleGuid,
-        /// which only the customer record receives.
+        /// Shares the contact fields with the overload above; an unset TitleGuid becomes
+        /// Guid.Empty on the customer record.
         /// </summary>
         public async Task<CusBusiness> MapAsync(string contextGuid, PhoneBookBusiness source, CusBusiness destination = null, string tranName = "", CancellationToken token=default)
         {
