@@ -48,11 +48,8 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.Bearing = (double)source.Bearing;
                 destination.ColorHex = source.ColorHex;
                 destination.DateM = source.DateM;
-                // DateMUtc is filled from DateM converted with ToLocalTime, not ToUniversalTime. A
-                // DateM already of Local kind comes through unchanged, and an Unspecified one is
-                // treated as UTC and shifted. The reverse mapper also applies ToLocalTime to
-                // DateMUtc, so changing either side changes what DateM holds after a round trip.
-                destination.DateMUtc = source.DateM.ToLocalTime();
+                // DateMUtc is DateM in UTC; the reverse mapper turns it back into local time.
+                destination.DateMUtc = source.DateM.ToUniversalTime();
                 destination.Description = source.Description;
                 destination.Distance = (double)source.Distance;
                 destination.FromLastPointDistance = (double)source.FromLastPointDistance;
