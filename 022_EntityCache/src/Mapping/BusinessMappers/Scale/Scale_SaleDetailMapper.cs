@@ -26,8 +26,7 @@ namespace EntityCache.Mapping.BusinessMappers.Scale
 						if (destination == null) {
 							destination = new Scale_SaleDetailBusiness(contextGuid);
 						}
-						// Guid is not copied here, so the destination keeps the Guid it was built
-						// with or already had.
+						destination.Guid = source.Guid;
 						destination.ScaleGuid = source.ScaleGuid;
 						destination.ProductGuid = source.ProductGuid;
 						destination.ProductCode = source.ProductCode;
