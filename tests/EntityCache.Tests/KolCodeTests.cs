@@ -10,7 +10,7 @@ namespace EntityCache.Tests
 {
     /// <summary>
     /// Saving general (Kol) accounts of one account group in the local store: a repeated code is
-    /// moved to the next free code of the group, and the account's nature (Mahiat) is kept.
+    /// moved to the next free code of the group, and the account's nature (Mahiat) and turnover are kept.
     /// </summary>
     public class KolCodeTests
     {
@@ -52,6 +52,21 @@ namespace EntityCache.Tests
 
             Assert.False(res.HasError, res.GetErrorMessage());
             Assert.Equal(ENMahiat.Bestankar, (await KolBusiness.GetAsync(cache.ContextGuid, kol.Guid)).Mahiat);
+        }
+
+        [Fact]
+        public async Task AnAccountReadAndSavedAgainKeepsItsTurnover()
+        {
+            var (cache, group) = await OpenWithGroupAsync();
+            var kol = new KolBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), Name = "حساب های پرداختنی", Code = 4000, GroupGuid = group, GardeshHesab = new byte[] { 1, 2, 3 } };
+            Assert.False((await SaveAsync(kol)).HasError);
+
+            var read = await KolBusiness.GetAsync(cache.ContextGuid, 4000);
+            read.Description = "بازبینی";
+            var res = await SaveAsync(read);
+
+            Assert.False(res.HasError, res.GetErrorMessage());
+            Assert.Equal(new byte[] { 1, 2, 3 }, await KolBusiness.GetGardeshHesabAsync(cache.ContextGuid, kol.Guid));
         }
     }
 }

@@ -29,7 +29,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         /// the current context without a second pass. The column list must stay in step with the
         /// properties of the row type it is read into.
         /// </summary>
-        string Query => @"SELECT '" + ContextGuid + @"' AS ContextGuid,[Guid],[Name],[GroupGuid],[Mahiat],[Code],[Status],[Description],[System],[Account],[ServerStatus],[DeliveryDate],[DeliveryId],[DeliveryMessage],[DeliveryShortMessage],[HostRefrenced],[DateM],[Modified]  FROM Kol";
+        string Query => @"SELECT '" + ContextGuid + @"' AS ContextGuid,[Guid],[Name],[GroupGuid],[Mahiat],[Code],[Status],[Description],[System],[Account],[ServerStatus],[DeliveryDate],[DeliveryId],[DeliveryMessage],[DeliveryShortMessage],[HostRefrenced],[DateM],[Modified],[GardeshHesab]  FROM Kol";
         /// <summary>
         /// This reads sub-account rows from Moein. It is used here only to count the children of
         /// one top-level account.
@@ -315,10 +315,9 @@ namespace EntityCache.Persistence.Repository.Accounting
             using var monitor = new JaegerMonitor();
             try
             {
-                // This reads from Acc_Kol with all columns rather than through the Kol column
-                // list. Only the stored turnover bytes are returned, or null if the row is absent
-                // or the read fails.
-                var query = @"SELECT * FROM [Acc_Kol] where Guid=?";
+                // This reads all columns rather than through the Kol column list. Only the stored
+                // turnover bytes are returned, or null if the row is absent or the read fails.
+                var query = @"SELECT * FROM [Kol] where Guid=?";
                 var data = await AsyncConnection.QueryAsync<KolBusinessWithEmptyConstructor>(query, guid.ToString());
                 return data?.FirstOrDefault()?.GardeshHesab;
             }
@@ -395,7 +394,6 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.HostRefrenced = source.HostRefrenced;
                     destination.DeliveryDate = source.DeliveryDate;
 
-                    // The turnover data is copied to the stored row in this direction only.
                     destination.GardeshHesab = source.GardeshHesab;
 
                 }
@@ -440,6 +438,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.DeliveryShortMessage = source.DeliveryShortMessage;
                     destination.HostRefrenced = source.HostRefrenced;
                     destination.DeliveryDate = source.DeliveryDate;
+                    destination.GardeshHesab = source.GardeshHesab;
 
                     // A freshly read object is marked Original, so it does not count as a pending
                     // change.
