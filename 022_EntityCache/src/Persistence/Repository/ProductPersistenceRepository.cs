@@ -176,12 +176,19 @@ namespace EntityCache.Persistence.Repository
                 }
 
                 // All writes through Locks.DbSemaphore are serialized; the finally block releases
-                // it on every path out of the try.
+                // it on every path out of the inner try, before any retry waits for it again.
                 await Locks.DbSemaphore.WaitAsync();
-                foreach (ProductBusiness prdBusiness in items)
+                try
                 {
-                    _ = await AsyncConnection.Table<Product>()
-                        .DeleteAsync(x => x.Guid == prdBusiness.Guid);
+                    foreach (ProductBusiness prdBusiness in items)
+                    {
+                        _ = await AsyncConnection.Table<Product>()
+                            .DeleteAsync(x => x.Guid == prdBusiness.Guid);
+                    }
+                }
+                finally
+                {
+                    Locks.DbSemaphore.Release();
                 }
             }
             catch (Exception Ex)
@@ -195,10 +202,6 @@ namespace EntityCache.Persistence.Repository
                 }
 
                 WebErrorLog.ErrorLogInstance.StartLog(Ex);
-            }
-            finally
-            {
-                Locks.DbSemaphore.Release();
             }
 
             return new ReturnedSaveFuncInfo();
