@@ -67,7 +67,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts,
                     e.PacketReferenceId))
                 {
-                    var syncPacket = Sync.GenerateSyncDone(EntityPart.BaseVahedAndGoroh, e.PartitionId);
+                    var syncPacket = Sync.GenerateSyncDone(EntityPart.CouponDiscount, e.PartitionId);
                     await Cache.SendData(syncPacket,Priority.Low);
                 }
             }
