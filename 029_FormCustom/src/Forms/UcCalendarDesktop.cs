@@ -32,6 +32,7 @@ namespace FormCustom.Forms
         public bool IsDisposed => _isDisposed || base.IsDisposed;
         private bool _isDisposed;
         private System.Timers.Timer _timer;
+        private DateTime _today = DateTime.Now.Date;
 
         private IContainer components;
         private MonthCalendarX monthCalendar;
@@ -56,8 +57,12 @@ namespace FormCustom.Forms
 
             DateTime currentDate = DateTime.Now.Date;
             DateTime calendarDate = monthCalendar.GetSelectedDateInDateTime().Date;
+            DateTime lastToday = _today;
+            _today = currentDate;
 
-            if (currentDate != calendarDate)
+            // Only a change of day moves the selection, and only while it still shows the day
+            // that ended; a day the user picked stays selected.
+            if (currentDate != lastToday && calendarDate == lastToday)
             {
                 // System.Timers.Timer raises Elapsed on a thread-pool thread, so the calendar
                 // update is marshalled to the UI thread with BeginInvoke instead of touching the

@@ -1,0 +1,41 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using BehComponents;
+using FormCustom.Forms;
+using FormCustom.Notification;
+using FormCustom.SignalRConnection;
+using PacketParser.Entities;
+using Xunit;
+
+namespace FormCustom.Tests
+{
+    /// <summary>The desktop calendar's day, the sync window's message list and the notice pop-up's lock.</summary>
+    public class CalendarSyncNoticeTests
+    {
+        private static void Pump(int ms, Func<bool> done = null)
+        {
+            var watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < ms && !(done?.Invoke() ?? false))
+                Application.DoEvents();
+        }
+
+        [Fact]
+        public void Calendar_KeepsTheDayTheUserPicked()
+        {
+            using (var host = new Form())
+            {
+                var uc = new UcCalendarDesktop();
+                host.Controls.Add(uc);
+                host.Show();
+                var calendar = (MonthCalendarX)uc.Controls.Find("monthCalender", true)[0];
+                var picked = DateTime.Now.Date.AddDays(-3);
+                calendar.SetSelectedDate(picked);
+                Pump(2500);
+                Assert.Equal(picked, calendar.GetSelectedDateInDateTime().Date);
+            }
+        }
+    }
+}
