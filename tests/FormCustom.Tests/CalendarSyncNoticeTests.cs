@@ -37,5 +37,19 @@ namespace FormCustom.Tests
                 Assert.Equal(picked, calendar.GetSelectedDateInDateTime().Date);
             }
         }
+
+        [Fact]
+        public void SyncStatus_ShowsEveryMessageSentBeforeTheWindowOpens()
+        {
+            using (var frm = new frmMasterConnectionSyncStatus("sync-test"))
+            {
+                _ = frm.AddErrorAsync("خطای اول");
+                _ = frm.AddInformationAsync("پیام دوم");
+                frm.Show();
+                var grid = (DataGridView)frm.Controls.Find("dgridRet", true)[0];
+                Pump(4000, () => grid.Rows.Count == 2);
+                Assert.Equal(2, grid.Rows.Count);
+            }
+        }
     }
 }

@@ -78,11 +78,9 @@ namespace FormCustom.SignalRConnection
                 {
                     return;
                 }
-                // A new message cancels the previous message's token, so an earlier message still
-                // waiting for the window handle is dropped and not added to the grid. The token
-                // also expires after 60000 ms, so a message is dropped if the window is not ready
-                // within a minute.
-                _retToken?.Cancel();
+                // Each message keeps its own token, so an earlier message still waiting for the
+                // window handle is added too. The token expires after 60000 ms, so a message is
+                // dropped if the window is not ready within a minute.
                 _retToken = new CancellationTokenSource(60000);
                 var tkn = _retToken.Token;
                 // The load task is started but not awaited, so this method returns before the row
@@ -103,9 +101,7 @@ namespace FormCustom.SignalRConnection
                 {
                     return;
                 }
-                // A warning shares _retToken with errors and information, so any new message of
-                // these three kinds cancels a pending one of another kind.
-                _retToken?.Cancel();
+                // As with errors, a new message leaves a pending one in place.
                 _retToken = new CancellationTokenSource(60000);
                 var tkn = _retToken.Token;
                 Task.Run(() => LoadRetuernedSaveFuncInfoToGridAsync(warningMessage, tkn));
@@ -123,7 +119,6 @@ namespace FormCustom.SignalRConnection
                 {
                     return;
                 }
-                _retToken?.Cancel();
                 _retToken = new CancellationTokenSource(60000);
                 var tkn = _retToken.Token;
                 Task.Run(()=>LoadRetuernedSaveFuncInfoToGridAsync(message,tkn));
@@ -149,8 +144,7 @@ namespace FormCustom.SignalRConnection
                     try
                     {
                         // This is checked again on the UI thread because the form can be disposed,
-                        // or a newer update can cancel this one, between the first check and the
-                        // marshalled call.
+                        // or the token can expire, between the first check and the marshalled call.
                         if (IsDisposed || token.IsCancellationRequested) return;
                         dgridRet.Rows.Add(message);
 
