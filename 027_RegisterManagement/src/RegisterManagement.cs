@@ -7,32 +7,34 @@ namespace RegisterManagement
 {
     public class RegisterManagement
     {
-        static void AxImage_OCX_PelvoLor(string strPath)
+        static int AxImage_OCX_PelvoLor(string strPath)
         {
             try
             {
                 // Quotes are stripped from the combined path so that it can be wrapped in exactly
                 // one pair of quotes below, which keeps paths with spaces as a single argument.
                 string Cmd = (strPath + @"\AxImage.ocx").Replace("\"", string.Empty);
-                // The /s switch suppresses regsvr32 dialogs. Wait is false, so Shell returns at
-                // once and the 60000 ms timeout has no effect.
-                Interaction.Shell("regsvr32.exe /s " + "\"" + Cmd + "\"",AppWinStyle.Hide,false,60000);
+                // The /s switch suppresses regsvr32 dialogs. Shell waits up to 60000 ms for it to finish
+                // and returns 0 if it did, else the id of the still running process.
+                return Interaction.Shell("regsvr32.exe /s " + "\"" + Cmd + "\"",AppWinStyle.Hide,true,60000);
             }
             catch(Exception ex)
             {
                 Console.WriteLine(ex);
+                return 0;
             }
         }
-        static void RealSvrOcxTcp_OCX_PelvoLor(string strPath)
+        static int RealSvrOcxTcp_OCX_PelvoLor(string strPath)
         {
             try
             {
                 string Cmd = (strPath + @"\RealSvrOcxTcp.ocx").Replace("\"", string.Empty);
-                Interaction.Shell("regsvr32.exe /s " + "\"" + Cmd + "\"", AppWinStyle.Hide, false, 60000);
+                return Interaction.Shell("regsvr32.exe /s " + "\"" + Cmd + "\"", AppWinStyle.Hide, true, 60000);
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
+                return 0;
             }
         }
         /// <summary>Registers a device SDK's COM file that ships beside the program (the folder 046 copies
@@ -57,11 +59,12 @@ namespace RegisterManagement
         public static void Register_zkemkeeper() => RegisterFromProgramFolder("zkemkeeper.dll");
         public static void RegisterOCXs_PelvoLor(string strPath)
         {
+            int AxImageId = 0, RealSvrOcxTcpId = 0;
             try
             {
                 try
                 {
-                    AxImage_OCX_PelvoLor(strPath);
+                    AxImageId = AxImage_OCX_PelvoLor(strPath);
                 }
                 catch (Exception ex)
                 {
@@ -69,7 +72,7 @@ namespace RegisterManagement
                 }
                 try
                 {
-                    RealSvrOcxTcp_OCX_PelvoLor(strPath);
+                    RealSvrOcxTcpId = RealSvrOcxTcp_OCX_PelvoLor(strPath);
                 }
                 catch (Exception ex)
                 {
@@ -78,12 +81,12 @@ namespace RegisterManagement
                 System.Threading.Thread.Sleep(100);
 
                 System.Threading.Thread.Sleep(100);
-                // Any process whose name contains REGSVR is killed, whether or not it was started
-                // here. If one throws, the outer catch ends the whole loop.
+                // Only a regsvr32 started here that is still running when its wait timed out is killed.
+                // If one throws, the outer catch ends the whole loop.
                 var Prcs = Process.GetProcesses();
                 foreach (var Prc in Prcs)
                 {
-                    if(Prc.ProcessName.ToUpper().Contains("REGSVR"))
+                    if((Prc.Id == AxImageId || Prc.Id == RealSvrOcxTcpId) && Prc.ProcessName.ToUpper().Contains("REGSVR"))
                     {
                         Prc.Kill();
                         Prc.WaitForExit();
