@@ -51,5 +51,12 @@ namespace FormCustom.Tests
                 Assert.Equal(2, grid.Rows.Count);
             }
         }
+
+        [Fact]
+        public async Task Notice_WhoseOwnerLookupFails_ReturnsWithoutError()
+        {
+            var notice = new SimpleNotificationFactory(null);
+            Assert.Null(await Record.ExceptionAsync(() => notice.DisplayAsync("t", "m", default(ReturnedState), CancellationToken.None)));
+        }
     }
 }

@@ -66,10 +66,11 @@ namespace FormCustom.Notification
         {
             // Records the last step reached, so the log shows where the failure happened.
             int line = 0;
+            // Taken before the try, so the finally releases only a semaphore this call holds.
+            await _semaphore.WaitAsync();
             try
             {
                 var owner = OwnerFactory.Instance.GetOwner(ContextGuid);
-                await _semaphore.WaitAsync();
                 line = 1;
                 // A missing or closed popup gets a new form. An open one is refreshed in place, so
                 // only one popup shows at a time.
