@@ -635,7 +635,7 @@ namespace Tele
         {
             try
             {
-                if (Math.Abs(_lastDate.Subtract(DateTime.Now).Seconds) > 120)
+                if (Status != ENStatus.Dissconnectd && Math.Abs(_lastDate.Subtract(DateTime.Now).TotalSeconds) > 120)
                 {
                     Disconnect();
                     Connect();

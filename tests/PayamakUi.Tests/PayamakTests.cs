@@ -40,6 +40,20 @@ namespace PayamakUi.Tests
             Assert.Equal(ENStatus.Dissconnectd, phone.Status);
             Assert.Equal("", phone.ExecCommnad("AT"));
         }
+
+        [Fact]
+        public void A_connection_quiet_for_over_two_minutes_is_reset()
+        {
+            var phone = new TelvebexPhone("/dev/ttyNONE9", 115200, 8, System.IO.Ports.StopBits.One, System.IO.Ports.Parity.None, System.IO.Ports.Handshake.None, 3);
+            phone.TResetConnection.Stop();
+            phone.TReadLine.Stop();
+            phone.Status = ENStatus.Ready;
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            typeof(TelvebexPhone).GetField("_lastDate", flags).SetValue(phone, DateTime.Now.AddMinutes(-3));
+            typeof(TelvebexPhone).GetMethod("t_Tick", flags).Invoke(phone, new object[] { null, EventArgs.Empty });
+            // The reset closes and reopens the port; with no modem there it finds the phone gone.
+            Assert.Equal(ENStatus.Dissconnectd, phone.Status);
+        }
     }
 
     public class ComposerTests
