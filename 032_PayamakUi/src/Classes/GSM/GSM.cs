@@ -45,7 +45,8 @@
             #region constructor
             /// <summary>
             /// Only this constructor resolves the hub instance that SaveAsync and SaveExcelAsync
-            /// write through.
+            /// write through; for an object built by another, they resolve it from the context
+            /// they are given.
             /// </summary>
             public GSM(string contextGuid, string message, System.Collections.Generic.List<string> Numbers)
             {
@@ -175,6 +176,7 @@
                 int line = 0;
                 try
                 {
+                    _instance ??= ClientHub.AccountingHubs.PayamakClientHubInstances.GetInstance(contextGuid);
                     line = 1;
                     bool parametric = false;
                     line = 2;
@@ -264,10 +266,11 @@
             /// Queues the message to the single number without filling placeholders. It writes one
             /// row per scheduled date, or one row dated now when no dates are given.
             /// </summary>
-            public async Task SaveExcelAsync()
+            public async Task SaveExcelAsync(string contextGuid)
             {
                 try
                 {
+                    _instance ??= ClientHub.AccountingHubs.PayamakClientHubInstances.GetInstance(contextGuid);
                     if (_ScadulingDate == null || !_ScadulingDate.Any())
                     {
                         var date = DateTime.Now;
