@@ -55,4 +55,30 @@ namespace PayamakUi.Tests
             Assert.Equal("09122222222", outBox.Saved.Last().Number);
         }
     }
+
+    public class PhoneBookEditTests
+    {
+        [Fact]
+        public void With_no_group_yet_the_group_button_opens_the_group_window()
+        {
+            var opened = 0;
+            using (var frm = new FRMPhoneBook_AddList(""))
+            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var f in Application.OpenForms.OfType<FRMPersonGroupMain>().ToList())
+                    {
+                        opened++;
+                        f.Close();
+                    }
+                };
+                timer.Start();
+                frm.Show();
+                ((Button)frm.Controls.Find("BtnMore", true).Single()).PerformClick();
+                MainWindowTests.Pump(() => opened > 0);
+            }
+            Assert.Equal(1, opened);
+        }
+    }
 }

@@ -277,8 +277,8 @@ public class FRMPhoneBook_AddList : CacheBaseForm
             CmbGroup.Focus();
             FRMPersonGroupMain fRMPersonGroupMain = new FRMPersonGroupMain(ContextGuid);
             // The current group is remembered before the dialog opens, so it can be reselected
-            // after the list reloads unless the dialog returns a new ID.
-            short GroupId = (short)CmbGroup.SelectedValue;
+            // after the list reloads unless the dialog returns a new ID; with no group yet it is 0.
+            short GroupId = SelectedGroup;
             if (fRMPersonGroupMain.ShowDialog(this) == DialogResult.OK)
             {
                 GroupId = fRMPersonGroupMain.ID;
