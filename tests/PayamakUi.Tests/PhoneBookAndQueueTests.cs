@@ -80,5 +80,15 @@ namespace PayamakUi.Tests
             }
             Assert.Equal(1, opened);
         }
+
+        [Fact]
+        public async Task A_contact_s_third_phone_shows_in_its_own_box()
+        {
+            using (var uc = new PayamakUi.UC.UCPhoneBook.UCPhoneBook())
+            {
+                await uc.LoadDataAsync(new PhoneBook { Number3 = "02133333333", Number7 = "02177777777" });
+                Assert.Equal("02133333333", uc.Controls.Find("TXTNumber3", true).Single().Text);
+            }
+        }
     }
 }

@@ -171,7 +171,8 @@ namespace PayamakUi.UC.UCPhoneBook
                 TXTNumber4.Text = _cls.Number4;
                 TXTNumber5.Text = _cls.Number5;
                 TXTNumber6.Text = _cls.Number6;
-                TXTNumber3.Text = _cls.Number7;
+                // There are boxes for Number1 to Number6 only; GetData edits the loaded record in
+                // place, so Number7 to Number10 are saved as they were loaded.
                 TxtDescription.Text = _cls.Description;
             }
             catch (Exception ex)
