@@ -86,8 +86,17 @@ namespace PayamakUi.UC.UCSMS
                         CMBUsers.DataSource = retUser.value;
                         if (ret.HasError == false)
                         {
+                            // The rows go in as a table: the binding source filters only a list
+                            // that supports filtering (a table's view does, a List does not), so
+                            // the search box's filter narrows them.
+                            var table = new System.Data.DataTable();
+                            var properties = typeof(SMSLog).GetProperties();
+                            foreach (var property in properties)
+                                table.Columns.Add(property.Name, property.PropertyType);
+                            foreach (var item in ret.value)
+                                table.Rows.Add(Array.ConvertAll(properties, property => property.GetValue(item)));
                             SMSLogBindingSource.DataSource =
-                                ret.value;
+                                table;
                         }
                     }
                     catch (Exception ex)
