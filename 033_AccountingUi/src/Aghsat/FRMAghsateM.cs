@@ -318,16 +318,12 @@ namespace AccountingUi.Aghsat
                 {
                     _currentObject.GuidGroup = Guid.NewGuid();
                 }
-                if (_group == null)
-                {
-                    _group = new AghsatM_GroupBusiness(ContextGuid);
-                }
-                // The group always mirrors this one installment, so Count is 1 and Sum equals its
-                // price.
+                // A stored group is read back, so its other installments and accounts are kept; a
+                // new group starts with this one installment, so Count is 1 and Sum its price.
+                _group = await AghsatM_GroupBusiness.GetAsync(ContextGuid, _currentObject.GuidGroup)
+                         ?? new AghsatM_GroupBusiness(ContextGuid) { Count = 1, Sum = _currentObject.Price };
                 _group.Guid = _currentObject.GuidGroup;
                 _group.Modified = _currentObject.Modified;
-                _group.Count = 1;
-                _group.Sum = _currentObject.Price;
                 _group.TafsilGuid = _currentObject.TafsilGuid;
                 _group.CashierGuid = _currentObject.UserGuid;
                 // The group is saved before the installment. If the group save reports an error,
@@ -339,6 +335,9 @@ namespace AccountingUi.Aghsat
                 // itself after 1 * 60000 ms, which is one minute.
                 _token = new CancellationTokenSource(1 * 60000);
                 res.AddReturnedValue(await _currentObject.SaveAsync(PacketParser.Entities.EnSystem.Accounting, _token.Token, PacketParser.Entities.Priority.Low), PacketParser.Entities.ReturnedState.None, "BTNOK_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Aghsat\\FRMAghsateM.cs", 226);
+                // The group's count and sum are taken again from all its installments, this one
+                // included.
+                if (!res.HasError) res.AddReturnedValue(await _group.UpdateSumAsync());
             }
             catch (Exception ex)
             {
