@@ -564,14 +564,11 @@ namespace AccountingUi.FrmMainPartials
                     // report.
                     GC.WaitForPendingFinalizers();
 
-                    // The counter is advanced here and again two lines below, so each pass moves
-                    // two places through the names. For example, a counter of -1 reads names[1] on
-                    // the first pass and names[3] on the second.
+                    // The counter moves one place per pass, so a counter of -1 reads names[0] on
+                    // the first pass and names[1] on the second.
                     counter++;
 
                     max++;
-
-                    counter = counter + 1;
 
                     // Indexing with the advanced counter throws when it passes the end of the
                     // list. That exception is caught below, logged and rolled back, so the method
