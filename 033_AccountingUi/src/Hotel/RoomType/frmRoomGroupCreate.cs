@@ -112,7 +112,11 @@ namespace AccountingUi.Hotel.RoomType
                 // logged.
                 _picFileInfo = fileInfos?.SingleOrDefault();
                 if (_picFileInfo != null && _picFileInfo.Status)
-                    PIC.Image = await FileInfoCreator.GetImageFromFileInfo(_picFileInfo);
+                {
+                    // This runs on a pool thread, so the picture box is set on the window's thread.
+                    var image = await FileInfoCreator.GetImageFromFileInfo(_picFileInfo);
+                    BeginInvoke(new Action(() => PIC.Image = image));
+                }
             }
             catch (Exception ex)
             {
