@@ -264,9 +264,10 @@ namespace AccountingUi.Khazane
                         else
                         {
                             if (bankGuid != Guid.Empty) CMBBank.SelectedValue = bankGuid;
-                            if (Master.ChangeStatus == EntityChangeSt.Deleted)
+                            if (Master.ChangeStatus == EntityChangeSt.New)
                             {
-                                // HavaleKey keeps receipts and payments under separate keys.
+                                // A new document takes the bank last chosen under HavaleKey, which
+                                // keeps receipts and payments under separate keys.
                                 await CMBBank.SetSelectedValueAsync(ContextGuid, HavaleKey);
                             }
                         }
