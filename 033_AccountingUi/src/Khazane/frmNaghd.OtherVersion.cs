@@ -163,9 +163,9 @@ namespace AccountingUi.Khazane
                         SetDateUi();
                         TXTNaghd_Price.Text = Price.ToString() ?? "0";
 
-                        // For an approved master, reselects the cash box saved under NaghdKey.
+                        // For a new document, reselects the cash box saved under NaghdKey.
                         // This overrides the line's own cash box.
-                        if (Master.ChangeStatus == EntityChangeSt.Approved)
+                        if (Master.ChangeStatus == EntityChangeSt.New)
                             await CMBSandogh.SetSelectedValueAsync(ContextGuid, NaghdKey);
 
                         // Falls back to the first cash box only when nothing else selected one.
